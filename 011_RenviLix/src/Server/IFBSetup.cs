@@ -1,0 +1,22 @@
+using LanvaNex.Config;
+using LanvaNex.Datamanager;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Server.DataContracts;
+using SWConfigDataSharedLib.Tracing;
+
+namespace RenviLix.Server
+{
+    /// <summary>
+    /// Responsible for initialising the IFB/Standby settings
+    /// </summary>
+    public class IFBSetup
+    {
+        #region constructor
+
+        public IFBSetup()
+        {
+        }
+        #endregion
+    }
+}

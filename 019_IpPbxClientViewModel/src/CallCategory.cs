@@ -1,0 +1,15 @@
+namespace IpPbx.Client.ViewModel
+{
+    public enum CallCategory
+    {
+        /// <summary>
+        /// AllCalls is zero and acts as the no-filter default.
+        /// </summary>
+        AllCalls = 0,
+        Incoming,
+        Missed,
+        Outgoing,
+        Forwarded,
+        ForwardedToVoicemail
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using IpPbx.Web.Model.DataAnotations;
+
+namespace IpPbx.Configuration.Controller.Model
+{   
+    /// <summary>
+    /// Per-user special relation list; the relations collection starts empty.
+    /// </summary>
+    public class SpecialRelationList
+    {
+        public SpecialRelationList()
+        {
+            this.SpecialRelations = new List<SpecialRelation>();
+        }
+
+        public int SpecialRelationListID { get; set; }
+        public int UserID { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+
+        /// <summary>
+        /// These stamps are UTC by attribute.
+        /// </summary>
+        [DateTimeKind(DateTimeKind.Utc)]
+        public System.DateTime Created { get; set; }
+
+        [DateTimeKind(DateTimeKind.Utc)]
+        public System.DateTime Updated { get; set; }
+
+        [DateTimeKind(DateTimeKind.Utc)]
+        public Nullable<System.DateTime> Imported { get; set; }
+        public int MaxCount { get; set; }
+        public byte[] Timestamp { get; set; }
+    
+        public virtual ICollection<SpecialRelation> SpecialRelations { get; set; }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using IpPbx.Web.Model.DataAnotations;
+
+namespace IpPbx.Configuration.Controller.Model
+{    
+    /// <summary>
+    /// Per-user tab list; the tabs collection starts empty.
+    /// </summary>
+    public class TabList
+    {
+        public TabList()
+        {
+            this.Tabs = new List<Tab>();
+        }
+
+        public int TabListID { get; set; }
+        public int UserID { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+
+        /// <summary>
+        /// These stamps are UTC by attribute.
+        /// </summary>
+        [DateTimeKind(DateTimeKind.Utc)]
+        public System.DateTime Created { get; set; }
+
+        [DateTimeKind(DateTimeKind.Utc)]
+        public System.DateTime Updated { get; set; }
+
+        [DateTimeKind(DateTimeKind.Utc)]
+        public Nullable<System.DateTime> Imported { get; set; }
+        public int MaxCount { get; set; }
+        public byte[] Timestamp { get; set; }
+    
+        public virtual ICollection<Tab> Tabs { get; set; }
+    }
+}
