@@ -1,0 +1,2 @@
+using Xunit;
+public class Probe { [Fact] public void Runs() { Assert.NotNull(new IpPbxConfigurationEngine.ConfigurationEngine()); } }
