@@ -177,18 +177,20 @@ namespace IpPbxConfigurationEngine
 
                     var xpath = string.Format(CultureInfo.InvariantCulture, "/def:IpPbxConfiguration/def:Task[@Id=\"{0}\"]", taskName);
                     // Null when no Task element has this Id, as for a type found only by the
-                    // assembly scan. With duplicate Ids the first element is used for every
-                    // instance.
+                    // assembly scan; such a task gets no Task element values and no conditions.
+                    // With duplicate Ids the first element is used for every instance.
                     var node = this.taskConfigurationDocument.SelectSingleNode(xpath, namespaceManager);
 
-                    task.PopulateParameterCollection(node);
+                    if (node != null)
+                        task.PopulateParameterCollection(node);
 
                     foreach (var pair in CommandLineParameters)
                     {
                         task.Parameters[pair.Key] = pair.Value;
                     }
 
-                    task.LoadConditionEvaluator(node);
+                    if (node != null)
+                        task.LoadConditionEvaluator(node);
                 }
 
                 return task;
@@ -776,12 +778,13 @@ namespace IpPbxConfigurationEngine
         #region internal methods
 
         /// <summary>
-        /// Iterates without dequeuing, so the queue can be run again. nextTaskToExecute is never
-        /// reset, so a later run on this engine first skips to the name the previous run left.
+        /// Iterates without dequeuing, so the queue can be run again; each run starts at the first
+        /// task, whatever jump target the previous run left.
         /// </summary>
         internal bool DoWork()
         {
             LogMessage(TraceEventType.Information, "Start running tasks...");
+            nextTaskToExecute = null;
             int i = 1;
 
             foreach (var task in this.TaskQueue)
@@ -829,7 +832,6 @@ namespace IpPbxConfigurationEngine
                     }
 
                     ReportProgress(task, i++ * 100 / TaskQueue.Count, UserState, isSkipped);
-                    LogMessage(TraceEventType.Information, "Finished running tasks.");
                 }
                 catch (Exception ex)
                 {
@@ -846,6 +848,7 @@ namespace IpPbxConfigurationEngine
                 }
             }
 
+            LogMessage(TraceEventType.Information, "Finished running tasks.");
             return true;
         }
 

@@ -11,6 +11,7 @@ namespace IpPbxConfigUtility
     public class IgnoreCaseComparer : IEqualityComparer<string>
     {
         private System.Collections.CaseInsensitiveComparer comparer;
+        private CompareInfo compareInfo;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="IgnoreCaseComparer"/> class using the invariant culture.
@@ -19,6 +20,7 @@ namespace IpPbxConfigUtility
         {
             // DefaultInvariant makes results independent of the thread's current culture.
             this.comparer = CaseInsensitiveComparer.DefaultInvariant;
+            this.compareInfo = CultureInfo.InvariantCulture.CompareInfo;
         }
 
         /// <summary>
@@ -28,6 +30,7 @@ namespace IpPbxConfigUtility
         public IgnoreCaseComparer(CultureInfo culture)
         {
             this.comparer = new CaseInsensitiveComparer(culture);
+            this.compareInfo = culture.CompareInfo;
         }
 
         /// <summary>
@@ -44,7 +47,7 @@ namespace IpPbxConfigUtility
         }
 
         /// <summary>
-        /// Returns a hash code for the specified object, using the invariant culture
+        /// Returns a hash code for the specified object, using the comparer's culture
         /// </summary>
         /// <param name="obj">The object for which a hash code is to be returned</param>
         /// <returns>A hash code for the specified object.</returns>
@@ -55,10 +58,9 @@ namespace IpPbxConfigUtility
                 throw new ArgumentNullException(new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().ToString());
             }
 
-            // Always hashes with the invariant culture, even for the culture constructor. Under a
-            // culture with different casing rules, such as Turkish i, strings that compare equal
-            // may hash differently, which breaks hashed collections.
-            return obj.ToUpperInvariant().GetHashCode();
+            // The case-insensitive sort key of the comparer's culture, so strings that compare
+            // equal (e.g. "\u00DF" and "ss") hash equal too.
+            return this.compareInfo.GetSortKey(obj, CompareOptions.IgnoreCase).GetHashCode();
         }
     }
 }

@@ -101,8 +101,8 @@ namespace IpPbxConfigUtility
         /// <returns>The name of the method</returns>
         private static string GetMethodName(int skipFrames)
         {
-            // The extra frame skips GetMethodName itself, so 0 names the caller. From LogMessage
-            // or LogException that caller is the logging helper, not the method that logged.
+            // The extra frame skips GetMethodName itself, so 0 names the caller. LogMessage and
+            // LogException pass 1 to name the method that logged.
             return new StackTrace(true).GetFrame(skipFrames + 1).GetMethod().Name;
         }
 
@@ -120,7 +120,7 @@ namespace IpPbxConfigUtility
             {
                 LogMessageEventArgs e = new LogMessageEventArgs();
                 e.TraceEventType = eventType;
-                e.MethodName = GetMethodName(0);
+                e.MethodName = GetMethodName(1);
                 // A null argument array skips string.Format, so braces in a literal message are
                 // not taken as placeholders.
                 if (arguments != null)
@@ -151,7 +151,7 @@ namespace IpPbxConfigUtility
             {
                 LogMessageEventArgs e = new LogMessageEventArgs();
                 e.TraceEventType = eventType;
-                e.MethodName = GetMethodName(0);
+                e.MethodName = GetMethodName(1);
                 if (arguments != null)
                 {
                     e.Message = string.Format(CultureInfo.InvariantCulture, message, arguments);
@@ -581,7 +581,7 @@ namespace IpPbxConfigUtility
                 SecurityIdentifier sidToAdd = (SecurityIdentifier)windowsAccount.Translate(typeof(SecurityIdentifier));
                 // Execute is always included. On systems older than XP only Execute (1) is
                 // granted. Example: launch plus local activation on XP or newer gives 1|2|8 = 11.
-                if (grantLocalLaunch | grantLocalActivation)
+                if (grantLocalLaunch | grantLocalActivation | grantRemoteActivation)
                 {
                     if (this.IsWindowsXPOrNewer())
                     {
@@ -592,9 +592,7 @@ namespace IpPbxConfigUtility
                             activationOrLeaunch |= (int)ComRights.ExecuteLocal;
                         }
 
-                        // Remote activation is only added when launch or local activation is also
-                        // requested. Alone, it adds no entry, yet the launch value is still
-                        // rewritten below.
+                        // Remote activation alone gives Execute|ActivateRemote = 1|16 = 17.
                         if (grantRemoteActivation)
                         {
                             this.LogMessage(TraceEventType.Verbose, "Adding permission: RemoteActivation (ActivateRemote)");
@@ -725,9 +723,8 @@ namespace IpPbxConfigUtility
 
                 // Add account for launch and activation or access rights
                 SecurityIdentifier sidToAdd = new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null);
-                // ActivateLocal|ExecuteLocal is 8|2 = 10; adding Execute gives 11. The trailing
-                // "24" does not match this value.
-                const int ComRightsLocalActivation = (int)(ComRights.ActivateLocal | ComRights.ExecuteLocal); // 24
+                // ActivateLocal|ExecuteLocal is 8|2 = 10; adding Execute gives 11.
+                const int ComRightsLocalActivation = (int)(ComRights.ActivateLocal | ComRights.ExecuteLocal);
                 // AddAccess merges with an existing matching entry, so repeated runs do not add
                 // duplicate entries for Authenticated Users.
                 permissions.DiscretionaryAcl.AddAccess(

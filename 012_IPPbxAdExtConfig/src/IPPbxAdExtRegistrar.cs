@@ -3,6 +3,9 @@ namespace IPPbxAdExtConfig {
 
   public class IPPbxAdExtRegistrar {
     private static TraceSource ts = new TraceSource("AdExtReg");
+    // Setting "LdapServer" (host:port) names the directory server, whose root DSE is read at the empty DN;
+    // unset keeps the serverless "LDAP://rootDSE".
+    private static string ldapServer = System.Configuration.ConfigurationManager.AppSettings["LdapServer"] is string s && s.Length > 0 ? s + "/" : "";
 
     private static System.Guid CLSID_UserWizExt = new System.Guid("{f8e555a5-4c00-11d3-80bc-00105a653379}");
     private static System.Guid CLSID_UserPropExt = new System.Guid("{f8e555a6-4c00-11d3-80bc-00105a653379}");
@@ -30,17 +33,17 @@ namespace IPPbxAdExtConfig {
       bool ret = ProcessDisplaySpecifiers(action);
       switch (action) {
         case ProcessAction.Check:
-          ts.TraceInformation("IpPbxAdExt display specifiers " + (ret ? "" : "not") + " registered");
+          ts.TraceEvent(TraceEventType.Information, 0, "IpPbxAdExt display specifiers " + (ret ? "" : "not") + " registered");
           return ret;
 
         case ProcessAction.Remove:
-          ts.TraceInformation("IpPbxAdExt display specifiers removed");
+          ts.TraceEvent(TraceEventType.Information, 0, "IpPbxAdExt display specifiers removed");
           // Remove always reports success; ProcessDisplaySpecifiers rethrows directory errors
           // instead of returning false for them.
           return true;
 
         case ProcessAction.Add:
-          ts.TraceInformation("IpPbxAdExt display specifiers " + (ret ? "" : "not") + " registered");
+          ts.TraceEvent(TraceEventType.Information, 0, "IpPbxAdExt display specifiers " + (ret ? "" : "not") + " registered");
           return ret;
       }
       return false;
@@ -68,12 +71,12 @@ namespace IPPbxAdExtConfig {
     /// <param name="action">the action to carry out</param>
     private bool ProcessDisplaySpecifiers(ProcessAction action) {
       try {
-        using ( System.DirectoryServices.DirectoryEntry rootDSE = new System.DirectoryServices.DirectoryEntry("LDAP://rootDSE") ){
+        using ( System.DirectoryServices.DirectoryEntry rootDSE = new System.DirectoryServices.DirectoryEntry(ldapServer.Length > 0 ? "LDAP://" + ldapServer : "LDAP://rootDSE") ){
           // The display specifiers live in the configuration naming context, so its distinguished
           // name is read from rootDSE first.
           string configurationNC = (string)rootDSE.Properties["configurationNamingContext"].Value;
 
-          using ( System.DirectoryServices.DirectoryEntry displaySpecs = new System.DirectoryServices.DirectoryEntry("LDAP://cn=DisplaySpecifiers," + configurationNC) ) {
+          using ( System.DirectoryServices.DirectoryEntry displaySpecs = new System.DirectoryServices.DirectoryEntry("LDAP://" + ldapServer + "cn=DisplaySpecifiers," + configurationNC) ) {
 
             // Each child is one language container. Every container gets the same six edits, so
             // the extensions appear whatever the console's language.
@@ -131,7 +134,7 @@ namespace IPPbxAdExtConfig {
       // then throws a NullReferenceException.
       System.DirectoryServices.DirectoryEntry child = GetChild(d, childname);
 
-      ts.TraceInformation("Object:" + child.Path);
+      ts.TraceEvent(TraceEventType.Information, 0, "Object:" + child.Path);
       System.Collections.Generic.List<string> propvals = GetPropertyStrings(child, attributeName);
       bool found = false;
 
@@ -139,7 +142,7 @@ namespace IPPbxAdExtConfig {
         string s = propvals[i];
         if (ContainsGuid(s, guid)) {
           if (action != ProcessAction.Remove)
-            ts.TraceInformation("  exist:" + attributeName + "= " + s);
+            ts.TraceEvent(TraceEventType.Information, 0, "  exist:" + attributeName + "= " + s);
           found = true;
         }
       }
@@ -156,7 +159,7 @@ namespace IPPbxAdExtConfig {
           // place.
           foreach (string s in propvals.FindAll(OwnSpecifier)) {
             child.Properties[attributeName].Remove(s);
-            ts.TraceInformation("  removed:" + attributeName + "= " + s);
+            ts.TraceEvent(TraceEventType.Information, 0, "  removed:" + attributeName + "= " + s);
           }
           child.CommitChanges();
           break;
@@ -170,7 +173,7 @@ namespace IPPbxAdExtConfig {
             string newval = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", maxIdx + 1, guid.ToString("B"));
             child.Properties[attributeName].Add(newval);
             child.CommitChanges();
-            ts.TraceInformation("  added: " + attributeName + "= " + newval);
+            ts.TraceEvent(TraceEventType.Information, 0, "  added: " + attributeName + "= " + newval);
             return true;
           }
           break;

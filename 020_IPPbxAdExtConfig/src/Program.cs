@@ -1,4 +1,4 @@
-using IPPbxAdExtRegistrar;
+using ProcessAction = IPPbxAdExtConfig.IPPbxAdExtRegistrar.ProcessAction;
 using System;
 
 namespace IPPbxAdExtConfig
@@ -18,7 +18,7 @@ namespace IPPbxAdExtConfig
 		static void Main(string[] args)
 		{
 			// Only lowercase switches match.
-			ProcessAction procAction = ProcessAction.Verify;
+			ProcessAction procAction = ProcessAction.Check;
 
 			char cmd = '-';
 			// Only the second character of the first argument is read, so "/r", "-r" and "xr" all
@@ -30,13 +30,13 @@ namespace IPPbxAdExtConfig
 			switch (cmd)
 			{
 				case 'r':
-					procAction = ProcessAction.Install;
+					procAction = ProcessAction.Add;
 					break;
 				case 'u':
-					procAction = ProcessAction.Uninstall;
+					procAction = ProcessAction.Remove;
 					break;
 				case 'v':
-					procAction = ProcessAction.Verify;
+					procAction = ProcessAction.Check;
 					break;
 				case '?':
 					Usage();
@@ -52,13 +52,13 @@ namespace IPPbxAdExtConfig
 			
 			switch (procAction)
 			{
-				case ProcessAction.Verify:
+				case ProcessAction.Check:
 					Console.WriteLine("Show IpPbx display specifiers");
 					break;
-				case ProcessAction.Uninstall:
+				case ProcessAction.Remove:
 					Console.WriteLine("Remove IpPbx display specifiers");
 					break;
-				case ProcessAction.Install:
+				case ProcessAction.Add:
 					Console.WriteLine("Add IpPbx display specifiers");
 					break;
 			}
@@ -68,7 +68,7 @@ namespace IPPbxAdExtConfig
 			if (Console.ReadKey(true).KeyChar != 'y')
 				return;
 
-			IPPbxAdExtRegistrar.IPPbxAdExtRegistrar adRegistrar = new IPPbxAdExtRegistrar.IPPbxAdExtRegistrar();
+			IPPbxAdExtRegistrar adRegistrar = new IPPbxAdExtRegistrar();
 
 			adRegistrar.Process(procAction);
 		}

@@ -128,14 +128,48 @@ namespace IpPbx.Client {
             }
         }
         
+        event _IAudioVolumeControlEvents_OnAudioVolumeEventEventHandler _IAudioVolumeControlEvents_Event.OnAudioVolumeEvent {
+            add { this.add_OnAudioVolumeEvent(value); }
+            remove { this.remove_OnAudioVolumeEvent(value); }
+        }
+        
         public _IAudioVolumeControlEvents_EventProvider(object container) {
             // The cast throws if the object does not expose IConnectionPointContainer, so a wrong
             // container fails here and not on the first add.
             this.m_wkConnectionPointContainer = new System.WeakReference(((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(container)), false);
         }
         
+        /// <summary>
+        /// Unadvises every sink still attached and releases the connection point. Errors are
+        /// swallowed, since this also runs on the finalizer thread.
+        /// </summary>
+        private void ReleaseSinks() {
+            try {
+                System.Threading.Monitor.Enter(this);
+                if ((this.m_ConnectionPoint != null)) {
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int index = 0; (index < count); index = (index + 1)) {
+                        _IAudioVolumeControlEvents_SinkHelper eventSink = ((_IAudioVolumeControlEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
+                        this.m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            catch (System.Exception) {
+            }
+            finally {
+                System.Threading.Monitor.Exit(this);
+            }
+        }
+        
+        ~_IAudioVolumeControlEvents_EventProvider() {
+            this.ReleaseSinks();
+        }
+        
         public void Dispose() {
-            this.Finalize();
+            this.ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }
@@ -212,6 +246,8 @@ namespace IpPbx.Client {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(13)]
         public virtual extern void SetSourceMute([System.Runtime.InteropServices.InAttribute()] uint LineIndex);
+        
+        public virtual extern event _IAudioVolumeControlEvents_OnAudioVolumeEventEventHandler OnAudioVolumeEvent;
     }
     
     /// <summary>

@@ -49,7 +49,9 @@ namespace IpPbx.DCF.Provisioning.Model
     {
         Unknown = 0,
         Incoming = 1,
-        Outgoing = 2
+        Outgoing = 2,
+        Inbound = Incoming,
+        Outbound = Outgoing
     }
 
     public enum CallType
@@ -74,6 +76,7 @@ namespace IpPbx.DCF.Provisioning.Model
         Busy = 3,
         Failed = 4,
         ForwardedToVoicemail = 5,
-        Unknown = 6
+        Unknown = 6,
+        Connected = Accepted
     }
 }

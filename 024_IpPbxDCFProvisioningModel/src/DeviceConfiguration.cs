@@ -14,12 +14,18 @@ namespace IpPbx.DCF.Provisioning.Model
         Italian = 2,
         French = 3,
         Dutch = 4,
+        de_DE = German,
+        fr_FR = French,
+        it_IT = Italian,
+        nl_NL = Dutch,
+        en_EN = English,
     }
 
     public enum SipConfigurationType
     {
         Voip = 0,
-        UaCsta = 1
+        UaCsta = 1,
+        Csta = UaCsta
     }
 
     /// <summary>

@@ -31,7 +31,10 @@ namespace IpPbx.DCF.Provisioning.Model
     {
         MacAddress = 0,
         DeviceType = 1,
-        Vendor = 2
+        Vendor = 2,
+        Group = 3,
+        Global = 4,
+        Device = 5
     }
 
     public enum FileType
@@ -42,5 +45,9 @@ namespace IpPbx.DCF.Provisioning.Model
         Wav = 3,
         Lang = 4,
         VendorSpecific = 5,
+        StaticConfiguration = 6,
+        Configuration = 7,
+        Log = 8,
+        Image = 9,
     }
 }

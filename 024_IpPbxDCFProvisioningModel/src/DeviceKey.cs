@@ -39,5 +39,14 @@ namespace IpPbx.DCF.Provisioning.Model
         CallPickup,
         LogonLogoff,
         InternalNumber,
+        NotInUse,
+        ThreeWayConferenceAuxiliary,
+        LocalHold,
+        DND,
+        SingleCallAppearanceFeature,
+        Auxiliary,
+        MakeCallFacility,
+        LineAuxiliary,
+        HotelingLogoff,
     }
 }

@@ -23,8 +23,10 @@ namespace IpPbx.DCF.Provisioning.Yealink {
                     return isInternalNumber ? YeaLinkFunctionKeyType.BLF : YeaLinkFunctionKeyType.SpeedDial;
                 case DeviceKeyFunction.Auxiliary:
                     return YeaLinkFunctionKeyType.BLF;
-                // Has no direct phone equivalent, so it becomes a custom key.
+                // Has no direct phone equivalent, so it becomes a custom key; the hoteling log-off key is
+                // a custom key bound to its EDK entry.
                 case DeviceKeyFunction.MakeCallFacility:
+                case DeviceKeyFunction.HotelingLogoff:
                     return YeaLinkFunctionKeyType.Custom;
                 case DeviceKeyFunction.LineAuxiliary:
                     return YeaLinkFunctionKeyType.Line;

@@ -453,10 +453,10 @@ namespace IpPbx.DCF.Provisioning.Yealink
             {
                 SetLocalTimeParam(configLines, "summer_time", "1");
                 SetLocalTimeParam(configLines, "dst_time_type", "0");
-                // Uses the "hh" format, which is a 12-hour clock, so hour 14 is written as 02. A
+                // Month/day/hour with a 24-hour clock, so 14:00 is written as 14. A
                 // null date writes an empty value.
-                SetLocalTimeParam(configLines, "start_time", config.DlstStart?.ToString("MM/dd/hh", CultureInfo.InvariantCulture));
-                SetLocalTimeParam(configLines, "end_time", config.DlstEnd?.ToString("MM/dd/hh", CultureInfo.InvariantCulture));
+                SetLocalTimeParam(configLines, "start_time", config.DlstStart?.ToString("MM/dd/HH", CultureInfo.InvariantCulture));
+                SetLocalTimeParam(configLines, "end_time", config.DlstEnd?.ToString("MM/dd/HH", CultureInfo.InvariantCulture));
                 SetLocalTimeParam(configLines, "offset_time", config.DlstOffset?.ToString());
             }
             else

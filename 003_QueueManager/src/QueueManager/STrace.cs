@@ -7,14 +7,6 @@ using Microsoft.Win32;
 namespace QueueManager
 {
     /// <summary>
-    /// Names the trace channel. QueueMgr is the only module defined.
-    /// </summary>
-    public enum TraceModules
-    {
-        QueueMgr = 1
-    }
-
-    /// <summary>
     /// Holds the trace context (module, class and current function) of a component.
     /// Objects of this class are passed to STrace, which writes the trace output
     /// depending on the configured trace level.

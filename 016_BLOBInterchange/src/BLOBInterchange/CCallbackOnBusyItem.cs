@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// Settings record for one call-back-on-busy request, holding the peer, the own line and

@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// One dial-history entry, which holds only the dialed number.

@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// Settings for one line key: the outgoing and incoming extensions, the title, display flags and

@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// Speed-dial (name) key: the number to dial, the title, the bitmap and the dial options. Its

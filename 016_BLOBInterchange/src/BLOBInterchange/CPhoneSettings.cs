@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// Phone-wide settings: the ring tones, the volumes, the label contrast, self-labeling flags and

@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// The only class here marked Serializable.

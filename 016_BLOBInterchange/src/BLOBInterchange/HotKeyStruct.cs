@@ -1,6 +1,6 @@
 using System;
 
-namespace BLOBInterchange
+namespace IpPbxBLOB
 {
   /// <summary>
   /// Hotkey description: the modifier flags (as ints), key, scan code and bound command, plus state

@@ -120,6 +120,19 @@ namespace IpPbxBLOB
 		public DateTime m_LatestCallbackRequestTimeStamp;
 
 		/// <summary>
+		/// Creates the native record with its defaults and fills the fields from it, so GetBLOB on a
+		/// new instance gives the default BLOB. The two arrays whose Set...Number helper reads the
+		/// old Length start empty.
+		/// </summary>
+		public unsafe UserSettings()
+		{
+			m_LineKeySettings = new CLineKeySetting[0];
+			m_PhoneSettings = new CPhoneSettings[0];
+			m_Blob = SClPrivateUserAttributes.New();
+			LoadSettings();
+		}
+
+		/// <summary>
 		/// Copy constructor. It copies only when objother is a different instance. Passing null
 		/// throws inside op_Assign because it reads objother's array lengths.
 		/// </summary>
@@ -1209,6 +1222,25 @@ namespace IpPbxBLOB
 			m_Blob->LatestCallbackRequestSecond = m_LatestCallbackRequestTimeStamp.Second;
 
 		}
+		/// <summary>
+		/// Writes the fields into the native record and returns the record as a BLOB.
+		/// </summary>
+		public unsafe byte[] GetBLOB()
+		{
+			SaveSettings();
+			return m_Blob->GetBLOB();
+		}
+
+		/// <summary>
+		/// Reads the BLOB into the native record and fills the fields from it. A BLOB that does not
+		/// parse throws before LoadSettings changes any field.
+		/// </summary>
+		public unsafe void SetBLOB(byte[] blob)
+		{
+			m_Blob->SetBLOB(blob);
+			LoadSettings();
+		}
+
 		/// <summary>
 		/// Runs SaveSettings first, so the reported size reflects the current managed fields. As a
 		/// side effect, the native record and the count fields are updated.

@@ -63,7 +63,7 @@ namespace IpPbx.Cloud.RegistrationApi.DataAnnotations {
                 exceptionExp = String.Format(exceptionExp, name);
             }
 
-            return exceptionExp ?? base.FormatErrorMessage(name);
+            return String.IsNullOrWhiteSpace(exceptionExp) ? base.FormatErrorMessage(name) : exceptionExp;
         }
     }
 }

@@ -1,2 +1,0 @@
-using Xunit;
-public class Probe { [Fact] public void Runs() { Assert.NotNull(new IpPbxConfigurationEngine.ConfigurationEngine()); } }
