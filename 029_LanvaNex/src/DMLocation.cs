@@ -5,10 +5,10 @@ using System.Data;
 using System.Data.SqlClient;
 using LanvaNex;
 using LanvaNex.Factories;
-using TorroTia;
-using TorroTia.Globalization;
-using TorroTia.Tags;
-using TorroTia.Exceptions;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Tags;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex
 {

@@ -1,8 +1,8 @@
 using System.Data.SqlClient;
 using System.Collections;
 using System.Data;
-using SelneRioSharedLib.Defaults;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Defaults;
+using SWConfigDataSharedLib.Exceptions;
 
 #pragma warning disable 1591
 

@@ -1,8 +1,8 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.UpdateDACFx.Setup;
 using System;
 using System.Collections;

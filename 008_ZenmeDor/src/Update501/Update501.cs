@@ -4,9 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Global;
-using SelneRioSharedLib.DataClasses;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Global;
+using SWConfigDataSharedLib.DataClasses;
 
 namespace ZenmeDor.Update501
 {
@@ -26,7 +26,7 @@ namespace ZenmeDor.Update501
 
           
         }
-        public Update501(SelneRioSharedLib.Config.SDBConnection connection)
+        public Update501(SWConfigDataSharedLib.Config.SDBConnection connection)
         {
             m_strConnection = connection.ConnectionString(false, false);
 

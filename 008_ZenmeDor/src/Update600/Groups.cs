@@ -2,15 +2,15 @@ using System;
 using System.Data;
 using System.Diagnostics;
 
-using SelneRioClientLib;
-using SelneRioClientLib.Proxies.Admin;
-using SelneRioClientLib.Proxies.Groups;
-using SelneRioClientLib.Proxies.InternalNumbers;
-using SelneRioClientLib.Proxies.Locations;
-using SelneRioClientLib.Proxies.Users;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataClientLib;
+using SWConfigDataClientLib.Proxies.Admin;
+using SWConfigDataClientLib.Proxies.Groups;
+using SWConfigDataClientLib.Proxies.InternalNumbers;
+using SWConfigDataClientLib.Proxies.Locations;
+using SWConfigDataClientLib.Proxies.Users;
+using SWConfigDataSharedLib.Exceptions;
 using ZenmeDor.DataManager._501;
-using SelneRioClientLib.Data;
+using SWConfigDataClientLib.Data;
 
 
 namespace ZenmeDor.Update600

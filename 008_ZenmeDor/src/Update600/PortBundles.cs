@@ -2,26 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
-using SelneRioClientLib;
+using SWConfigDataClientLib;
 using ZenmeDor.DataManager._501;
-using SelneRioSharedLib.Tracing;
-using SelneRioSharedLib.Exceptions;
-using SelneRioClientLib.Proxies.Users;
-using SelneRioClientLib.Proxies.InternalNumbers;
+using SWConfigDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataClientLib.Proxies.Users;
+using SWConfigDataClientLib.Proxies.InternalNumbers;
 using System.Diagnostics;
 using LanvaNex.Exceptions;
 using LanvaNex.DB;
 using LanvaNex.Config.DBConfig;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Security;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Security;
 using System.ServiceProcess;
-using SelneRioClientLib.Data;
+using SWConfigDataClientLib.Data;
 
 namespace ZenmeDor.Update600
 {
     class PortBundles
     {
-        static SelneRioSharedLib.Tracing.STraceInfo ClassTrace = new SelneRioSharedLib.Tracing.STraceInfo(TraceModules.Converter, typeof(PortBundles));
+        static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new SWConfigDataSharedLib.Tracing.STraceInfo(TraceModules.Converter, typeof(PortBundles));
 
         /// <summary>
         /// The numeric values match the LineType column of the source rows and are cast straight
@@ -42,7 +42,7 @@ namespace ZenmeDor.Update600
 
         private DataSet501 ds;
         private string m_machineName;
-        private SelneRioClientLib.LibManager m_LibManager;
+        private SWConfigDataClientLib.LibManager m_LibManager;
         private int m_DefaultLocation;
         private StringCollection knownNumberHeads;
         private UserEnum m_userEnum;
@@ -53,7 +53,7 @@ namespace ZenmeDor.Update600
         private UpdateReport m_report;
         private int m_DefaultProfileID;
 
-        public PortBundles(SelneRioClientLib.LibManager libManager, DataSet501 ds, int LocationID, int DefaultProfileID, UpdateReport report)
+        public PortBundles(SWConfigDataClientLib.LibManager libManager, DataSet501 ds, int LocationID, int DefaultProfileID, UpdateReport report)
         {
             m_LibManager = libManager;
             this.ds = ds;
@@ -77,7 +77,7 @@ namespace ZenmeDor.Update600
                 // The collection is cleared at the start so that a second run does not keep heads
                 // from an earlier pass.
                 this.knownNumberHeads.Clear();
-                Dictionary<string, SelneRioClientLib.Proxies.PortBundle.PortBundleEntry> portBundleMap = new Dictionary<string, SelneRioClientLib.Proxies.PortBundle.PortBundleEntry>();
+                Dictionary<string, SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry> portBundleMap = new Dictionary<string, SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry>();
                 
                 // The import needs exactly one GlobalConfig row, because country code, area code,
                 // number range and the LCR setting are all read from it.
@@ -94,7 +94,7 @@ namespace ZenmeDor.Update600
                 new Users(m_LibManager, ds, m_DefaultLocation, 0, m_report).removeAllUsers(); // remove users, because some of them could be assigned ass special gateway user
 
                 
-                SelneRioClientLib.Proxies.AccessProfiles.AccessProfileEnum accessProfileEnum = m_LibManager.GetAccessProfileEnum();
+                SWConfigDataClientLib.Proxies.AccessProfiles.AccessProfileEnum accessProfileEnum = m_LibManager.GetAccessProfileEnum();
                 accessProfileEnum.ExecuteAllFilter(new OrderByList());
 
                 // The "all public" access profile must exist. It is assigned to every gateway
@@ -103,9 +103,9 @@ namespace ZenmeDor.Update600
                 {
                     throw new SSystemException("Cannont import PortBundles without correct AccessProfiles configuration.");
                 }
-                SelneRioClientLib.Proxies.AccessProfiles.AccessProfileEntry AllPublicProfile = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_ADA980B2_A38A_4556_A94D_04E866E21D09_NAME));
+                SWConfigDataClientLib.Proxies.AccessProfiles.AccessProfileEntry AllPublicProfile = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_ADA980B2_A38A_4556_A94D_04E866E21D09_NAME));
 
-                SelneRioClientLib.Proxies.PortBundle.PortBundleEnum bundleEnum = m_LibManager.GetPortBundleEnum();
+                SWConfigDataClientLib.Proxies.PortBundle.PortBundleEnum bundleEnum = m_LibManager.GetPortBundleEnum();
                 bundleEnum.ExecuteAllFilter(new OrderByList());
                 // All existing bundles are removed and the change is saved. The import then
                 // refuses to run if any bundle is still left, so bundles are never imported into a
@@ -140,7 +140,7 @@ namespace ZenmeDor.Update600
                         SCl5LineType LineType = (SCl5LineType)dsLineRow.LineType;
                         bool bAppended = false;
                         String PortNumberKey = "";
-                        SelneRioClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry = new SelneRioClientLib.Proxies.PortBundle.PortBundleEntry();
+                        SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry();
                         portBundleEntry.SetAccessPrefixNull();
 
                         if (!dsGateWayRow.IsH323AliasNull())
@@ -165,13 +165,13 @@ namespace ZenmeDor.Update600
                         // Every gateway line defaults to ISDN BRI. Only the two analog line types
                         // become FXS, and the provider profiles are then looked up for that bundle
                         // type.
-                        portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.ISDNBri;
+                        portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.ISDNBri;
                         if (LineType == SCl5LineType.SCl5LineTypePSTNAnalogDirect
                                     || LineType == SCl5LineType.SCl5LineTypePSTNAnalogPBX)
-                            portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.FXS;
+                            portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.FXS;
                         try
                         {
-                            SelneRioClientLib.Proxies.PortBundle.ProviderProfilePrimaryCollection providerProfiles = bundleEnum.GetProviderProfileByPortBundleType(portBundleEntry.PortBundleType);
+                            SWConfigDataClientLib.Proxies.PortBundle.ProviderProfilePrimaryCollection providerProfiles = bundleEnum.GetProviderProfileByPortBundleType(portBundleEntry.PortBundleType);
                             // Line types up to PSTN-via-PBX (values 1 to 5) choose between the ddi
                             // and msn profiles. The choice depends on whether the line has a
                             // non-empty subscriber number. The "...Italy" variants are used when
@@ -258,7 +258,7 @@ namespace ZenmeDor.Update600
                         if (LineType == SCl5LineType.SCl5LineTypeSubPBX
                             && dsLineRow.GetLineOutNumRangesRows().Length == 0)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
 
                             routedEntry.Description = "";
                             routedEntry.GrantAccess = true;
@@ -273,7 +273,7 @@ namespace ZenmeDor.Update600
 
                             portBundleEntry.RoutedNumberEntryCollection.Add(routedEntry);
 
-                            routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
 
                             routedEntry.Description = "";
                             routedEntry.GrantAccess = false;
@@ -291,7 +291,7 @@ namespace ZenmeDor.Update600
                         else
                         if (dsLineRow.GetLineOutNumRangesRows().Length == 0)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
 
                             routedEntry.Description = "";
                             routedEntry.GrantAccess = true;
@@ -326,7 +326,7 @@ namespace ZenmeDor.Update600
 
                                     for (ulCurrentNumber = ulStart; ulCurrentNumber <= ulEnd; ulCurrentNumber++)
                                     {
-                                        SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                                        SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
 
                                         routedEntry.Description = "";
                                         routedEntry.GrantAccess = true;
@@ -372,7 +372,7 @@ namespace ZenmeDor.Update600
 
                         }
 
-                        SelneRioClientLib.Proxies.PortBundle.PortEntry portEntry = new SelneRioClientLib.Proxies.PortBundle.PortEntry();
+                        SWConfigDataClientLib.Proxies.PortBundle.PortEntry portEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortEntry();
 
                         // The port name joins the bundle name, "Line " and the CAPI controller
                         // with no separator before "Line".
@@ -383,7 +383,7 @@ namespace ZenmeDor.Update600
                         portEntry.Description = "";
                         portEntry.Enabled = dsGateWayRow.Enabled;
                         ClassTrace.TraceInfo("ISDN Port: Enabled" + portEntry.Enabled);
-                        portEntry.CallingPartyNumberSignaling = SelneRioClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
+                        portEntry.CallingPartyNumberSignaling = SWConfigDataClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
                         // The channel count of the line caps total, incoming and outgoing calls
                         // alike.
                         portEntry.MaxOutgoingCalls = (int)dsLineRow.NumberOfChannels;
@@ -391,15 +391,15 @@ namespace ZenmeDor.Update600
                         portEntry.MaxCalls = (int)dsLineRow.NumberOfChannels;
                         portEntry.CAPIController = (int)dsLineRow.CAPIController;
                         portEntry.Host = m_machineName;
-                        SelneRioClientLib.Proxies.PortBundle.PortNumberRangeEntry rangeEntry = null;
+                        SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeEntry rangeEntry = null;
 
                         if (!dsLineRow.IsSubscriberNumNull())
                         {
-                            rangeEntry = new SelneRioClientLib.Proxies.PortBundle.PortNumberRangeEntry();
+                            rangeEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeEntry();
                             rangeEntry.CountryCode = globalConfig.CountryCode;
                             rangeEntry.AreaCode = globalConfig.AreaCode;
                             rangeEntry.HeadNumber = dsLineRow.SubscriberNum;
-                            rangeEntry.NumberType = SelneRioClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
+                            rangeEntry.NumberType = SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
                             rangeEntry.TailNumberEnd = globalConfig.NumberRangeEnd;
                             rangeEntry.TailNumberStart = globalConfig.NumberRangeStart;
                             rangeEntry.Realm = "";
@@ -440,11 +440,11 @@ namespace ZenmeDor.Update600
                             // skipped.
                             if (rangeEntry == null)
                             {
-                                rangeEntry = new SelneRioClientLib.Proxies.PortBundle.PortNumberRangeEntry();
+                                rangeEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeEntry();
                                 rangeEntry.CountryCode = globalConfig.CountryCode;
                                 rangeEntry.AreaCode = globalConfig.AreaCode;
                                 rangeEntry.HeadNumber = msnRow.MSN;
-                                rangeEntry.NumberType = SelneRioClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
+                                rangeEntry.NumberType = SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
                                 rangeEntry.TailNumberEnd = "";
                                 rangeEntry.TailNumberStart = "";
                                 rangeEntry.Realm = "";
@@ -471,11 +471,11 @@ namespace ZenmeDor.Update600
                                     else
                                     {
                                         // add new rangeEntry
-                                        rangeEntry = new SelneRioClientLib.Proxies.PortBundle.PortNumberRangeEntry();
+                                        rangeEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeEntry();
                                         rangeEntry.CountryCode = globalConfig.CountryCode;
                                         rangeEntry.AreaCode = globalConfig.AreaCode;
                                         rangeEntry.HeadNumber = msnRow.MSN;
-                                        rangeEntry.NumberType = SelneRioClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
+                                        rangeEntry.NumberType = SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
                                         rangeEntry.TailNumberEnd = "";
                                         rangeEntry.TailNumberStart = "";
                                         rangeEntry.Realm = "";
@@ -494,11 +494,11 @@ namespace ZenmeDor.Update600
                                     else
                                     {
                                         // add new rangeEntry
-                                        rangeEntry = new SelneRioClientLib.Proxies.PortBundle.PortNumberRangeEntry();
+                                        rangeEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeEntry();
                                         rangeEntry.CountryCode = globalConfig.CountryCode;
                                         rangeEntry.AreaCode = globalConfig.AreaCode;
                                         rangeEntry.HeadNumber = msnRow.MSN;
-                                        rangeEntry.NumberType = SelneRioClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
+                                        rangeEntry.NumberType = SWConfigDataClientLib.Proxies.PortBundle.PortNumberRangeType.Head;
                                         rangeEntry.TailNumberEnd = "";
                                         rangeEntry.TailNumberStart = "";
                                         rangeEntry.Realm = "";
@@ -521,18 +521,18 @@ namespace ZenmeDor.Update600
                             // reverse direction.
                             if (!outRepl.Number.Equals(outRepl.Replacement))
                             {
-                                SelneRioClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry numRepl = new SelneRioClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry();
+                                SWConfigDataClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry numRepl = new SWConfigDataClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry();
                                 numRepl.Number = outRepl.Number;
                                 numRepl.Replacement = outRepl.Replacement;
-                                numRepl.PartyType = SelneRioClientLib.Proxies.PortBundle.PartyType.Calling;
-                                numRepl.ReplacementType = SelneRioClientLib.Proxies.PortBundle.ReplacementType.Prefix;
+                                numRepl.PartyType = SWConfigDataClientLib.Proxies.PortBundle.PartyType.Calling;
+                                numRepl.ReplacementType = SWConfigDataClientLib.Proxies.PortBundle.ReplacementType.Prefix;
                                 portBundleEntry.PortBundleLineOutNumReplEntryCollection.Add(numRepl);
 
-                                numRepl = new SelneRioClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry();
+                                numRepl = new SWConfigDataClientLib.Proxies.PortBundle.PortBundleLineOutNumReplEntry();
                                 numRepl.Number = outRepl.Replacement;
                                 numRepl.Replacement = outRepl.Number;
-                                numRepl.PartyType = SelneRioClientLib.Proxies.PortBundle.PartyType.Called;
-                                numRepl.ReplacementType = SelneRioClientLib.Proxies.PortBundle.ReplacementType.Complete;
+                                numRepl.PartyType = SWConfigDataClientLib.Proxies.PortBundle.PartyType.Called;
+                                numRepl.ReplacementType = SWConfigDataClientLib.Proxies.PortBundle.ReplacementType.Complete;
                                 portBundleEntry.PortBundleLineOutNumReplEntryCollection.Add(numRepl);
 
                             }
@@ -556,7 +556,7 @@ namespace ZenmeDor.Update600
 
                 foreach (DataSet501.LinksRow dsLinksRow in ds.Links.Rows)
                 {
-                    SelneRioClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry = new SelneRioClientLib.Proxies.PortBundle.PortBundleEntry();
+                    SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry();
                     portBundleEntry.Name = dsLinksRow.Name; ;
                     portBundleEntry.LocationID = m_DefaultLocation;
                     portBundleEntry.SetAccessPrefixNull();
@@ -568,26 +568,26 @@ namespace ZenmeDor.Update600
                     // Link types that are not listed leave PortBundleType at its default value,
                     // and the provider profiles are then looked up for that default.
                     switch (dsLinksRow.LinkType) {
-                        case ((int)SelneRioClientLib.WSLinks.SLinkType.SH323UP):
+                        case ((int)SWConfigDataClientLib.WSLinks.SLinkType.SH323UP):
                         {
-                            portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.H323;
+                            portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.H323;
                         }
                         break;
                         
-                        case ((int)SelneRioClientLib.WSLinks.SLinkType.SH323DOWN):
+                        case ((int)SWConfigDataClientLib.WSLinks.SLinkType.SH323DOWN):
                         {
-                            portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.H323;
+                            portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.H323;
                         }
                         break;
-                        case ((int)SelneRioClientLib.WSLinks.SLinkType.SSIPUP):
+                        case ((int)SWConfigDataClientLib.WSLinks.SLinkType.SSIPUP):
                         {
-                            portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.SIP;
+                            portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.SIP;
                         }
                         break;
 
-                        case ((int)SelneRioClientLib.WSLinks.SLinkType.SEXTERNALSIPUP):
+                        case ((int)SWConfigDataClientLib.WSLinks.SLinkType.SEXTERNALSIPUP):
                         {
-                             portBundleEntry.PortBundleType = SelneRioClientLib.Proxies.PortBundle.PortBundleType.ExternalSIP;
+                             portBundleEntry.PortBundleType = SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.ExternalSIP;
                              break;
                         }
 
@@ -595,7 +595,7 @@ namespace ZenmeDor.Update600
                     }
 
 
-                    SelneRioClientLib.Proxies.PortBundle.ProviderProfilePrimaryCollection providerProfiles = bundleEnum.GetProviderProfileByPortBundleType(portBundleEntry.PortBundleType);
+                    SWConfigDataClientLib.Proxies.PortBundle.ProviderProfilePrimaryCollection providerProfiles = bundleEnum.GetProviderProfileByPortBundleType(portBundleEntry.PortBundleType);
                     // Profile choice for links works as follows. A SIP link without a provider ID
                     // is skipped. A SIP link with an unknown ID other than "custom" (ignoring
                     // case) is skipped too. A known ID uses its own profile. "custom" or external
@@ -604,12 +604,12 @@ namespace ZenmeDor.Update600
                     // profile of the type.
                     if (providerProfiles.Count > 0)
                     {
-                        if (dsLinksRow.IsSIPProviderIDNull() && portBundleEntry.PortBundleType == SelneRioClientLib.Proxies.PortBundle.PortBundleType.SIP)
+                        if (dsLinksRow.IsSIPProviderIDNull() && portBundleEntry.PortBundleType == SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.SIP)
                         {
                             m_report.AddMessage(ReportEntryType.Warning, String.Format("Link {0} has not been imported because of missing ProviderID.", dsLinksRow.Name));
                             continue;
                         }
-                        else if (!dsLinksRow.IsSIPProviderIDNull() && !providerProfiles.ContainsEntryInLocalCollectionByProviderID(dsLinksRow.SIPProviderID) && portBundleEntry.PortBundleType == SelneRioClientLib.Proxies.PortBundle.PortBundleType.SIP && !dsLinksRow.SIPProviderID.ToLower().Equals("custom"))
+                        else if (!dsLinksRow.IsSIPProviderIDNull() && !providerProfiles.ContainsEntryInLocalCollectionByProviderID(dsLinksRow.SIPProviderID) && portBundleEntry.PortBundleType == SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.SIP && !dsLinksRow.SIPProviderID.ToLower().Equals("custom"))
                         {
                             m_report.AddMessage(ReportEntryType.Warning, String.Format("Link {0} has not been imported because of unknown ProviderID {1}.", dsLinksRow.Name, dsLinksRow.SIPProviderID));
                             continue;
@@ -618,7 +618,7 @@ namespace ZenmeDor.Update600
                         {
                             portBundleEntry.setProviderProfile(providerProfiles.GetEntryFromLocalCollectionByProviderID(dsLinksRow.SIPProviderID));
                         }
-                        else if ((!dsLinksRow.IsSIPProviderIDNull() && dsLinksRow.SIPProviderID.Equals("custom")) || portBundleEntry.PortBundleType == SelneRioClientLib.Proxies.PortBundle.PortBundleType.ExternalSIP)
+                        else if ((!dsLinksRow.IsSIPProviderIDNull() && dsLinksRow.SIPProviderID.Equals("custom")) || portBundleEntry.PortBundleType == SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.ExternalSIP)
                         {
                             providerProfiles = bundleEnum.GetProviderProfileByProviderID("custom");
                             // If no "custom" profile exists, the first profile of the bundle type
@@ -692,27 +692,27 @@ namespace ZenmeDor.Update600
                     // The stored permission is cast straight to CallPermission. A value that
                     // matches no case leaves ProfileID unset. Restricted has no match in the new
                     // profiles and is mapped to the same profile as None.
-                    SelneRioClientLib.Proxies.AccessProfiles.CallPermission permission = (SelneRioClientLib.Proxies.AccessProfiles.CallPermission)(uint)dsLinksRow.IncomingCallPermission;
+                    SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission permission = (SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission)(uint)dsLinksRow.IncomingCallPermission;
                     switch (permission)
                     {
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.Part:
-                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_2A71F311_4DF0_4c96_9812_E62844F848E2_NAME)).ProfileID;
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.Part:
+                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_2A71F311_4DF0_4c96_9812_E62844F848E2_NAME)).ProfileID;
                             break;
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.None:
-                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_DB35DCF2_F13A_481d_8627_AE190598B7D0_NAME)).ProfileID;
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.None:
+                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_DB35DCF2_F13A_481d_8627_AE190598B7D0_NAME)).ProfileID;
                             break;
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.All:
-                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_ADA980B2_A38A_4556_A94D_04E866E21D09_NAME)).ProfileID;
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.All:
+                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_ADA980B2_A38A_4556_A94D_04E866E21D09_NAME)).ProfileID;
                             break;
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.AllInternal:
-                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_43DBA8C0_DA14_44b3_9CE8_799288924D2A_NAME)).ProfileID;
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.AllInternal:
+                            portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_43DBA8C0_DA14_44b3_9CE8_799288924D2A_NAME)).ProfileID;
                             break;
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.National:
-                             portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_0B128F1C_A3E6_4f28_BFBD_83AFA463C316_NAME)).ProfileID;
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.National:
+                             portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_0B128F1C_A3E6_4f28_BFBD_83AFA463C316_NAME)).ProfileID;
                              break;
-                        case SelneRioClientLib.Proxies.AccessProfiles.CallPermission.Restricted:
+                        case SWConfigDataClientLib.Proxies.AccessProfiles.CallPermission.Restricted:
                              // not existing in new profile
-                             portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_DB35DCF2_F13A_481d_8627_AE190598B7D0_NAME)).ProfileID;
+                             portBundleEntry.ProfileID = accessProfileEnum.getAccessProfileEntryFromCollection(SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.IDS_ACCESS_PROFILE_DB35DCF2_F13A_481d_8627_AE190598B7D0_NAME)).ProfileID;
                              break;
                         
 
@@ -720,18 +720,18 @@ namespace ZenmeDor.Update600
 
                     portBundleEntry.EnableLCR = false;
 
-                    SelneRioClientLib.Proxies.PortBundle.PortEntry portEntry = new SelneRioClientLib.Proxies.PortBundle.PortEntry();
+                    SWConfigDataClientLib.Proxies.PortBundle.PortEntry portEntry = new SWConfigDataClientLib.Proxies.PortBundle.PortEntry();
                     portEntry.Name = portBundleEntry.Name;
                     portEntry.Host = m_machineName;
                     // CallingPartyNumberSignaling is set again below from the same flag. The later
                     // value is the one that stays.
                     if (dsLinksRow.SIPSuppressNumOutgoing)
                     {
-                        portEntry.CallingPartyNumberSignaling = SelneRioClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
+                        portEntry.CallingPartyNumberSignaling = SWConfigDataClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
                     }
                     else
                     {
-                        portEntry.CallingPartyNumberSignaling = SelneRioClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.Public;
+                        portEntry.CallingPartyNumberSignaling = SWConfigDataClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.Public;
                     }
                     portEntry.MaxCalls = (int)dsLinksRow.MaxConnections;
                     portEntry.MaxIncommingCalls = (int)dsLinksRow.MaxConnections;
@@ -741,9 +741,9 @@ namespace ZenmeDor.Update600
                     portEntry.CodecG729 = dsLinksRow.CodecG729;
                     portEntry.CodecT38 = dsLinksRow.CodecT38;
 
-                    if (portBundleEntry.PortBundleType == SelneRioClientLib.Proxies.PortBundle.PortBundleType.H323)
+                    if (portBundleEntry.PortBundleType == SWConfigDataClientLib.Proxies.PortBundle.PortBundleType.H323)
                     {
-                        portEntry.LinkType = (SelneRioClientLib.Proxies.PortBundle.SLinkType)dsLinksRow.LinkType;
+                        portEntry.LinkType = (SWConfigDataClientLib.Proxies.PortBundle.SLinkType)dsLinksRow.LinkType;
 
                         if (dsLinksRow.IsRemoteServerNull())
                         {
@@ -774,7 +774,7 @@ namespace ZenmeDor.Update600
                     {
                         // The stored SIP password is hex-encoded and encrypted. It is decrypted
                         // here, so the port holds it as plain text for the new configuration.
-                        portEntry.SIPPasswordDecrypted = SelneRioSharedLib.Security.SCrypt.DecryptFromHex(dsLinksRow.SIPPassword);
+                        portEntry.SIPPasswordDecrypted = SWConfigDataSharedLib.Security.SCrypt.DecryptFromHex(dsLinksRow.SIPPassword);
                     }
                     // This overwrites any ProviderID that setProviderProfile set above with the
                     // raw ID from the source row, or with empty when there is none.
@@ -804,11 +804,11 @@ namespace ZenmeDor.Update600
                     }
                     if (dsLinksRow.SIPSuppressNumOutgoing)
                     {
-                        portEntry.CallingPartyNumberSignaling = SelneRioClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.None;
+                        portEntry.CallingPartyNumberSignaling = SWConfigDataClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.None;
                     }
                     else
                     {
-                        portEntry.CallingPartyNumberSignaling = SelneRioClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
+                        portEntry.CallingPartyNumberSignaling = SWConfigDataClientLib.Proxies.PortBundle.SCallingPartyNumberSignalingTemplate.PublicNumber;
                     }
 
 
@@ -818,9 +818,9 @@ namespace ZenmeDor.Update600
                         // The four link types build the same routing entry at priority 750, which
                         // ranks these routes apart from the gateway routes at 500. A link of any
                         // other type gets no routes from its number definitions.
-                        if (dsLinksRow.LinkType == (byte)SelneRioClientLib.WSLinks.SLinkType.SH323UP)
+                        if (dsLinksRow.LinkType == (byte)SWConfigDataClientLib.WSLinks.SLinkType.SH323UP)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
                             routedEntry.Description = portEntry.Name;
                             routedEntry.GrantAccess = true;
                             routedEntry.Priority = 750;
@@ -834,9 +834,9 @@ namespace ZenmeDor.Update600
                             portBundleEntry.RoutedNumberEntryCollection.Add(routedEntry);
                         }
 
-                        if (dsLinksRow.LinkType == (byte)SelneRioClientLib.WSLinks.SLinkType.SH323DOWN)
+                        if (dsLinksRow.LinkType == (byte)SWConfigDataClientLib.WSLinks.SLinkType.SH323DOWN)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
                             routedEntry.Description = portEntry.Name;
                             routedEntry.GrantAccess = true;
                             routedEntry.Priority = 750;
@@ -850,9 +850,9 @@ namespace ZenmeDor.Update600
                             portBundleEntry.RoutedNumberEntryCollection.Add(routedEntry);
                         }
 
-                        if (dsLinksRow.LinkType == (byte)SelneRioClientLib.WSLinks.SLinkType.SSIPUP)
+                        if (dsLinksRow.LinkType == (byte)SWConfigDataClientLib.WSLinks.SLinkType.SSIPUP)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
                             routedEntry.Description = portEntry.Name;
                             routedEntry.GrantAccess = true;
                             routedEntry.Priority = 750;
@@ -866,9 +866,9 @@ namespace ZenmeDor.Update600
                             portBundleEntry.RoutedNumberEntryCollection.Add(routedEntry);
                         }
 
-                        if (dsLinksRow.LinkType == (byte)SelneRioClientLib.WSLinks.SLinkType.SEXTERNALSIPUP)
+                        if (dsLinksRow.LinkType == (byte)SWConfigDataClientLib.WSLinks.SLinkType.SEXTERNALSIPUP)
                         {
-                            SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SelneRioClientLib.Proxies.PortBundle.RoutedNumberEntry();
+                            SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry routedEntry = new SWConfigDataClientLib.Proxies.PortBundle.RoutedNumberEntry();
                             routedEntry.Description = portEntry.Name;
                             routedEntry.GrantAccess = true;
                             routedEntry.Priority = 750;
@@ -895,7 +895,7 @@ namespace ZenmeDor.Update600
                 // ranges and ports are saved only here.
                 bundleEnum.Update();
 
-                foreach (SelneRioClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry in bundleEnum.PrimaryCollection)
+                foreach (SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry portBundleEntry in bundleEnum.PrimaryCollection)
                 {
                     m_report.AddMessage(ReportEntryType.Info, "TrunkGroup of type " + portBundleEntry.PortBundleType.ToString() + " added: " + portBundleEntry.Name);
                 }
@@ -1081,7 +1081,7 @@ namespace ZenmeDor.Update600
                m_InternalNumbersEnum.ExecuteNumberFilter(outNumRow.Number,  new OrderByList());
 
                {
-                   SelneRioClientLib.Proxies.InternalNumbers.InternalNumberEntry internalNumberEntry;
+                   SWConfigDataClientLib.Proxies.InternalNumbers.InternalNumberEntry internalNumberEntry;
                    // An existing entry is reused as it is, and its UserID is not changed. Only a
                    // new entry is linked to the special user.
                    if (m_InternalNumbersEnum.PrimaryCollection.ContainsEntryInLocalCollectionByNumber(outNumRow.Number))
@@ -1090,7 +1090,7 @@ namespace ZenmeDor.Update600
                    }
                    else
                    {
-                       internalNumberEntry = new SelneRioClientLib.Proxies.InternalNumbers.InternalNumberEntry();
+                       internalNumberEntry = new SWConfigDataClientLib.Proxies.InternalNumbers.InternalNumberEntry();
 
                         internalNumberEntry.Hide = false;
                
@@ -1103,7 +1103,7 @@ namespace ZenmeDor.Update600
                    // add known heads
                    foreach (String head in this.knownNumberHeads)
                    {
-                       SelneRioClientLib.Proxies.InternalNumbers.PublicNumberEntry publicNumberEntry = new SelneRioClientLib.Proxies.InternalNumbers.PublicNumberEntry();
+                       SWConfigDataClientLib.Proxies.InternalNumbers.PublicNumberEntry publicNumberEntry = new SWConfigDataClientLib.Proxies.InternalNumbers.PublicNumberEntry();
                        publicNumberEntry.Hide = false;
                        publicNumberEntry.Number = "+" + head + internalNumberEntry.Number;
                        if (!internalNumberEntry.PublicNumberEntryCollection.ContainsEntryInLocalCollectionByNumber("+" + head + internalNumberEntry.Number))
@@ -1141,7 +1141,7 @@ namespace ZenmeDor.Update600
         {
             user.AutoLogin = false;
 
-            user.SIPAuthMode = SelneRioClientLib.Proxies.Users.SIPAuthMode.None;
+            user.SIPAuthMode = SWConfigDataClientLib.Proxies.Users.SIPAuthMode.None;
             user.LoginDeviceType = LoginDeviceType.Fon;
             user.LocationID = m_DefaultLocation;
             user.ProfileID = this.m_DefaultProfileID;
@@ -1159,11 +1159,11 @@ namespace ZenmeDor.Update600
         /// route is active all day, every day. The loop depends on the day values running without
         /// gaps from Sunday up to Saturday.
         /// </summary>
-        private void addEveryDayTimeSlices(SelneRioClientLib.Proxies.PortBundle.TimeSliceEntryCollection col)
+        private void addEveryDayTimeSlices(SWConfigDataClientLib.Proxies.PortBundle.TimeSliceEntryCollection col)
         {
-            for (SelneRioClientLib.Proxies.PortBundle.SDayOfWeek x = SelneRioClientLib.Proxies.PortBundle.SDayOfWeek.Sunday; x <= SelneRioClientLib.Proxies.PortBundle.SDayOfWeek.Saturday; x++)
+            for (SWConfigDataClientLib.Proxies.PortBundle.SDayOfWeek x = SWConfigDataClientLib.Proxies.PortBundle.SDayOfWeek.Sunday; x <= SWConfigDataClientLib.Proxies.PortBundle.SDayOfWeek.Saturday; x++)
             {
-                SelneRioClientLib.Proxies.PortBundle.TimeSliceEntry e = new SelneRioClientLib.Proxies.PortBundle.TimeSliceEntry();
+                SWConfigDataClientLib.Proxies.PortBundle.TimeSliceEntry e = new SWConfigDataClientLib.Proxies.PortBundle.TimeSliceEntry();
                 e.DayOfWeek = x;
                 e.StartMinOfDay = 0;
                 e.EndMinOfDay = 1440;
@@ -1204,7 +1204,7 @@ namespace ZenmeDor.Update600
         /// pre-incremented, so the first suffix is (2). Only bundles already in PrimaryCollection
         /// are checked, so names are unique only against bundles added before this call.
         /// </summary>
-        private string getUnusedName(SelneRioClientLib.Proxies.PortBundle.PortBundleEnum bundleEnum, string name)
+        private string getUnusedName(SWConfigDataClientLib.Proxies.PortBundle.PortBundleEnum bundleEnum, string name)
         {
             int counter = 1;
             string returnName = name;
@@ -1212,7 +1212,7 @@ namespace ZenmeDor.Update600
             do
             {
                 unusedName = true;
-                foreach (SelneRioClientLib.Proxies.PortBundle.PortBundleEntry p in bundleEnum.PrimaryCollection)
+                foreach (SWConfigDataClientLib.Proxies.PortBundle.PortBundleEntry p in bundleEnum.PrimaryCollection)
                 {if (p.Name.ToLower().Equals(returnName.ToLower()))
                     {
                        returnName = String.Format("{0}({1})", name, ++counter);

@@ -4,12 +4,12 @@ using System.Data;
 using System.Diagnostics;
 using System.Text;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.Properties;
 using LanvaNex.Factories;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System.Data.Linq;
 using System.Linq;
 
@@ -1037,7 +1037,7 @@ namespace ZenmeDor.Update600
                         // The warning goes to both the event log and the report, so the
                         // administrator learns which trunk group lost its prefix.
                         string message = string.Format("The AccessPrefix of the TrunkGroup '{0}' has been removed because the AccessPrefix was not unique. A non unique access prefix will removed from all TrunkGroups.", dataSetPortBundle.PortBundle[0].Name);
-                        SEventLog.Log(SEventLog.IpPbxService.Unknown, EventLogEntryType.Warning, SelneRioSharedLib.Globalization.EventCategoryConfigDataStore.MessageIDs.DatabaseUpgradeProblem, message);
+                        SEventLog.Log(SEventLog.IpPbxService.Unknown, EventLogEntryType.Warning, SWConfigDataSharedLib.Globalization.EventCategoryConfigDataStore.MessageIDs.DatabaseUpgradeProblem, message);
                         m_report.AddMessage(ReportEntryType.Warning, message);
                     }
                 }

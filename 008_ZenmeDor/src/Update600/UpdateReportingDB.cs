@@ -1,8 +1,8 @@
 using System;
 using System.Security.Cryptography;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.Properties;
 

@@ -3,25 +3,25 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 
-using SelneRioSharedLib;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.Exceptions;
 using ZenmeDor.DataManager._501;
-using SelneRioClientLib;
+using SWConfigDataClientLib;
 using ZenmeDor.DataManager._500;
 using ZenmeDor.DatabaseManager;
-using SelneRioClientLib.Proxies.GlobalConfig;
-using SelneRioClientLib.Proxies.Users;
-using SelneRioClientLib.Proxies.InternalNumbers;
-using SelneRioClientLib.Data;
+using SWConfigDataClientLib.Proxies.GlobalConfig;
+using SWConfigDataClientLib.Proxies.Users;
+using SWConfigDataClientLib.Proxies.InternalNumbers;
+using SWConfigDataClientLib.Data;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Globalization;
-using SelneRioClientLib.Proxies.Locations;
-using SelneRioClientLib.Proxies.IppbxServer;
-using SelneRioClientLib.Proxies.AccessProfiles;
-using SelneRioClientLib.Proxies.Admin;
-using SelneRioClientLib.Proxies.Groups;
-using SelneRioSharedLib.Security;
-using SelneRioClientLib.Proxies.ComplexDataTypes;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataClientLib.Proxies.Locations;
+using SWConfigDataClientLib.Proxies.IppbxServer;
+using SWConfigDataClientLib.Proxies.AccessProfiles;
+using SWConfigDataClientLib.Proxies.Admin;
+using SWConfigDataClientLib.Proxies.Groups;
+using SWConfigDataSharedLib.Security;
+using SWConfigDataClientLib.Proxies.ComplexDataTypes;
 
 namespace ZenmeDor.Update600
 {

@@ -1,10 +1,10 @@
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
-using static SelneRioSharedLib.Tracing.STracing;
+using static SWConfigDataSharedLib.Tracing.STracing;
 
 namespace ZenmeDor.UpdateDACFx
 {

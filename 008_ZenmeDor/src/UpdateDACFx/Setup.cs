@@ -11,10 +11,10 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.Text;
-using SelneRioSharedLib.Tracing;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Extensions;
+using SWConfigDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Extensions;
 using LanvaNex.File;
 using LanvaNex.Factories;
 
@@ -41,7 +41,7 @@ namespace ZenmeDor.UpdateDACFx
         private SDBConnection				m_CDSDBConnection;
         private SDBConnection m_CDSDBConnectionAdmin;
 
-        private SelneRioClientLib.LibManager m_LibManager;
+        private SWConfigDataClientLib.LibManager m_LibManager;
         private WindowsIdentity m_CurrentUser;
         private ZenmeDor.CDSManager.CDSManager m_CDSManager;
 		private string m_CDSServer;
@@ -101,11 +101,11 @@ namespace ZenmeDor.UpdateDACFx
 		/// <summary>
 		/// Initialize Setup-Object "localhost" is used as computername
 		/// </summary>
-		public Setup() : this("127.0.0.1", (ushort)SelneRioClientLib.LibManager.DefaultTCPPort)
+		public Setup() : this("127.0.0.1", (ushort)SWConfigDataClientLib.LibManager.DefaultTCPPort)
 		{
 		}
 
-        public Setup(string CDSServer, SDBConnection productionConnection, SDBConnection adminConnection) : this(CDSServer, (ushort) SelneRioClientLib.LibManager.DefaultTCPPort, productionConnection, adminConnection)
+        public Setup(string CDSServer, SDBConnection productionConnection, SDBConnection adminConnection) : this(CDSServer, (ushort) SWConfigDataClientLib.LibManager.DefaultTCPPort, productionConnection, adminConnection)
         {
         }
 
@@ -114,7 +114,7 @@ namespace ZenmeDor.UpdateDACFx
             m_CDSServer = CDSServer;
             m_TCPPort = TCPPort;
             m_CDSManager = new ZenmeDor.CDSManager.CDSManager();
-            m_LibManager = new SelneRioClientLib.LibManager();
+            m_LibManager = new SWConfigDataClientLib.LibManager();
             m_report = new UpdateReport();
             m_CDSDBConnection = productionConnection;
             m_CDSDBConnectionAdmin = adminConnection;
@@ -139,7 +139,7 @@ namespace ZenmeDor.UpdateDACFx
         /// Initialize Setup-Object
 		/// </summary>
         /// <param name="CDSServer">ComputerName of Server</param>
-		public Setup(string CDSServer) : this(CDSServer, (ushort)SelneRioClientLib.LibManager.DefaultTCPPort)
+		public Setup(string CDSServer) : this(CDSServer, (ushort)SWConfigDataClientLib.LibManager.DefaultTCPPort)
 		{
 		}
 
@@ -155,7 +155,7 @@ namespace ZenmeDor.UpdateDACFx
             m_CDSServer = CDSServer;
             m_TCPPort = TCPPort;
             m_CDSManager = new ZenmeDor.CDSManager.CDSManager();
-            m_LibManager = new SelneRioClientLib.LibManager();
+            m_LibManager = new SWConfigDataClientLib.LibManager();
             m_report = new UpdateReport();
 
             m_CDSDBConnection = GetCurrentDatabaseConfigurationFromRegistry(SDBConnection.ConnectionType.IpPbx);
@@ -185,8 +185,8 @@ namespace ZenmeDor.UpdateDACFx
             // local server over TCP without authentication, whatever CDSServer holds.
             m_LibManager.WSBaseUrl = Environment.MachineName;
 
-            m_LibManager.AuthenticationMode = SelneRioClientLib.SProxyObject.AuthenticationMode.Anonymous;
-            m_LibManager.BaseProtocol = SelneRioClientLib.SProxyObject.BaseProtocol.Tcp;
+            m_LibManager.AuthenticationMode = SWConfigDataClientLib.SProxyObject.AuthenticationMode.Anonymous;
+            m_LibManager.BaseProtocol = SWConfigDataClientLib.SProxyObject.BaseProtocol.Tcp;
 
         }
 
@@ -284,9 +284,9 @@ namespace ZenmeDor.UpdateDACFx
         };
         #endregion
 
-        #region public void UploadVendorPackages(SelneRioClientLib.LibManager libManager)
+        #region public void UploadVendorPackages(SWConfigDataClientLib.LibManager libManager)
 
-        public void UploadVendorPackages(SelneRioClientLib.LibManager libManager)
+        public void UploadVendorPackages(SWConfigDataClientLib.LibManager libManager)
         {
             ClassTrace.Trace("UploadVendorPackages", string.Empty, string.Empty);
             System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
@@ -376,7 +376,7 @@ namespace ZenmeDor.UpdateDACFx
             }
         }
 
-        private bool UploadVendorPackage(SelneRioClientLib.LibManager libManager, System.IO.DirectoryInfo tempDirectory, IpPbx.DCF.Provisioning.Model.Content vendorContent,
+        private bool UploadVendorPackage(SWConfigDataClientLib.LibManager libManager, System.IO.DirectoryInfo tempDirectory, IpPbx.DCF.Provisioning.Model.Content vendorContent,
             System.IO.DirectoryInfo unzippedDirectory, IpPbx.Configuration.Model.Entities.VendorPackage packageInDb)
         {
             ClassTrace.Trace("UploadVendorPackage", string.Empty, string.Empty);
@@ -407,8 +407,8 @@ namespace ZenmeDor.UpdateDACFx
             System.IO.Compression.ZipFile.CreateFromDirectory(unzippedDirectory.FullName, zipFile.FullName);
 
             var fileListEntry = libManager.GetFilesFacade().AddIpPbxFile(zipFile.Name,
-                SelneRioClientLib.Proxies.Files.FileScope.FileDataFileDCFVendorPackage,
-                SelneRioClientLib.Proxies.Files.PreDefinedFileCategory.Builder,
+                SWConfigDataClientLib.Proxies.Files.FileScope.FileDataFileDCFVendorPackage,
+                SWConfigDataClientLib.Proxies.Files.PreDefinedFileCategory.Builder,
                 0, false, false, "Builder package", false, false, string.Empty, zipFile.FullName, true, true);
 
             // The new package is imported from the uploaded file and then activated. The result is
@@ -514,7 +514,7 @@ namespace ZenmeDor.UpdateDACFx
                 int Estimated = 8;
                 int Current = 0;
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.CheckingDatabasePleaseWait, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.CheckingDatabasePleaseWait, Current++, Estimated);
 
                 ZenmeDor.DatabaseManager.DatabaseManager dbmgr = new ZenmeDor.DatabaseManager.DatabaseManager();
                 bool need;
@@ -536,7 +536,7 @@ namespace ZenmeDor.UpdateDACFx
                 // a missing database is created first.
                 if (need | overrideWhenExits)
                 {
-                    onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.InitializingDatabasePleaseWait, Current++, Estimated);
+                    onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.InitializingDatabasePleaseWait, Current++, Estimated);
                     if (need)
                     {
                         ClassTrace.Trace("Creating Database...");
@@ -575,16 +575,16 @@ namespace ZenmeDor.UpdateDACFx
                     Current++;
                 }
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
                 // The login must exist and be mapped before InitData and before the connection is
                 // written to the registry, because WriteConnectionString tests it.
                 CheckDBSecurity();
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.InitializingDatabaseTables, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.InitializingDatabaseTables, Current++, Estimated);
                 dbmgr.InitData(m_CDSDBConnectionAdmin.ConnectionString(false));
                 ClassTrace.TraceVerbose("done");
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
 
                 Security security = new Security(m_CDSDBConnectionAdmin.ConnectionString(false));
                 ClassTrace.TraceInfo("Initialize CDS Security....");
@@ -592,14 +592,14 @@ namespace ZenmeDor.UpdateDACFx
                 security.addAdminWindowsUser(m_CurrentUser.Name, false, DefaultAdminProfile);
                 ClassTrace.TraceVerbose("done");
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.WritingConnectionString, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.WritingConnectionString, Current++, Estimated);
                 WriteConnectionString();
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.InitializingChangeManagement, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.InitializingChangeManagement, Current++, Estimated);
                 InitChangeManagement(m_CDSDBConnectionAdmin);
 
                 ClassTrace.TraceInfo("Database was created successfully");
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, 0, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, 0, Current++, Estimated);
 
                 // AUTO_CLOSE and AUTO_SHRINK are switched off last. Failures are only traced.
                 SetDefaultDBOptions();
@@ -626,7 +626,7 @@ namespace ZenmeDor.UpdateDACFx
                 int Estimated = 5;
                 int Current = 0;
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.CheckingDatabasePleaseWait, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.CheckingDatabasePleaseWait, Current++, Estimated);
 
                 ZenmeDor.DatabaseManager.DatabaseManager dbmgr = new ZenmeDor.DatabaseManager.DatabaseManager();
                 bool need;
@@ -641,7 +641,7 @@ namespace ZenmeDor.UpdateDACFx
                 if (createSchemaOnly && need)
                     throw new SConfigException("Database does not exist.");
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.InitializingDatabasePleaseWait, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.InitializingDatabasePleaseWait, Current++, Estimated);
 
                 ClassTrace.TraceInfo("Creating new Database....");
                 System.IO.FileInfo fi = new System.IO.FileInfo(GetType().Assembly.Location);
@@ -658,11 +658,11 @@ namespace ZenmeDor.UpdateDACFx
 
                 ClassTrace.TraceVerbose("done");
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.CheckingUserAccess, Current++, Estimated);
                 CheckDBSecurity();
                 ClassTrace.TraceVerbose("done");
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CreateDBAccess, SelneRioSharedLib.Globalization.SStringResources.WritingConnectionString, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CreateDBAccess, SWConfigDataSharedLib.Globalization.SStringResources.WritingConnectionString, Current++, Estimated);
                 WriteConnectionString(m_CDSDBConnection, SDBConnection.ConnectionType.Reporting);
 
                 ClassTrace.TraceInfo("Database was created successfully");
@@ -1365,7 +1365,7 @@ namespace ZenmeDor.UpdateDACFx
                 // failures are only traced, because the login may already exist.
                 if (m_CDSDBConnection.Password == null)
                 {
-                    m_CDSDBConnection.Password = SelneRioSharedLib.Security.SRandomPassword.Generate(10);
+                    m_CDSDBConnection.Password = SWConfigDataSharedLib.Security.SRandomPassword.Generate(10);
                 }
                 try
                 {
@@ -1397,7 +1397,7 @@ namespace ZenmeDor.UpdateDACFx
             SDBConnection maintenenaceConnection = 
                 new SDBConnection(m_CDSDBConnection.ConnectionString(false));
             maintenenaceConnection.UserName = "IpPbxMaintenance";
-            maintenenaceConnection.Password = SelneRioSharedLib.Security.SRandomPassword.Generate(10);
+            maintenenaceConnection.Password = SWConfigDataSharedLib.Security.SRandomPassword.Generate(10);
 
             try
             {
@@ -1427,7 +1427,7 @@ namespace ZenmeDor.UpdateDACFx
             ClassTrace.TraceInfo("RemoveMaintenanceAccess", "()");
             try
             {
-                string companyRegistryKeyName = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.RegistryIpPbx);
+                string companyRegistryKeyName = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.RegistryIpPbx);
                 // Key exists, so let's get its value.
                 string configDataStoreRegistryKey = @"Software\" + companyRegistryKeyName + @"\ConfigDataStore\CurrentVersion\Options";
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(configDataStoreRegistryKey, true);
@@ -1488,13 +1488,13 @@ namespace ZenmeDor.UpdateDACFx
 
         private void CheckStaticConfigurationReport()
         {
-            onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingFeatures, 0, 2);
+            onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingFeatures, 0, 2);
             new LanvaNex.Datamanager.DMFeatureProfiles().CheckFeatureListConfiguration(new SDBConnection(m_CDSDBConnection.ConnectionString(false)));
 
-            onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingAccountItemList, 1, 2);
+            onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingAccountItemList, 1, 2);
             new LanvaNex.Datamanager.DMReportLicensing(m_CDSDBConnection).CheckAccountingItemListConfiguration();
 
-            onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingAccountItemList, 2, 2);
+            onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingAccountItemList, 2, 2);
         }
 
         private void CheckStaticConfigurationCDS(LanvaNex.Datamanager.ServerType serverType)
@@ -1529,7 +1529,7 @@ namespace ZenmeDor.UpdateDACFx
                 int Current = 0;
 
                 // Entferne ggf. Features welche es nicht mehr in der FeatureListe gibt
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingFeatures, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingFeatures, Current++, Estimated);
 
                 // CodeBase is a file URI. The part after the last '\' or '/' is cut off, leaving
                 // the directory with a trailing separator that the XML file names are appended to.
@@ -1545,7 +1545,7 @@ namespace ZenmeDor.UpdateDACFx
                 var featureListConfigAdapter = new IpPbx.Configuration.Controller.Adapter.FeatureProfileDataAdapter(m_CDSDBConnection.ConnectionString(false));
                 // Obsolete features are removed from the list and from all profiles before the
                 // feature list is rebuilt, so no profile still refers to a removed feature.
-                featureListConfigAdapter.RemoveFeaturesFromListAndProfiles(SelneRioSharedLib.Config.FeatureListBase.ObsoleteUserFeatureIDs);
+                featureListConfigAdapter.RemoveFeaturesFromListAndProfiles(SWConfigDataSharedLib.Config.FeatureListBase.ObsoleteUserFeatureIDs);
 
                 LanvaNex.Datamanager.DMFeatureProfiles dmProf = new LanvaNex.Datamanager.DMFeatureProfiles(m_CDSDBConnection.ConnectionString(false));
 
@@ -1553,12 +1553,12 @@ namespace ZenmeDor.UpdateDACFx
                 dmProf.CheckFeatureListConfiguration(new SDBConnection(m_CDSDBConnection.ConnectionString(false)));
 
                 ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Roles");
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
                 LanvaNex.Datamanager.DMSecurity dmSecurity = new LanvaNex.Datamanager.DMSecurity(m_CDSDBConnection.ConnectionString(false));
                 dmSecurity.CheckStaticRoleConfiguration(new SDBConnection(m_CDSDBConnection.ConnectionString(false)));
 
                 ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Feature Profiles");
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
                 DefaultFeatureProfiles dfp = new DefaultFeatureProfiles();
                 LanvaNex.Datamanager.DataSetFeatureProfile dsp = new LanvaNex.Datamanager.DataSetFeatureProfile();
 
@@ -1591,10 +1591,10 @@ namespace ZenmeDor.UpdateDACFx
                 dmProf.updateDataSet(dsp);
 
                 ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Trigger");
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.InitializingChangeManagement, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.InitializingChangeManagement, Current++, Estimated);
                 InitChangeManagement(m_CDSDBConnectionAdmin);
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, 0, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, 0, Current++, Estimated);
 
                 ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "PerformanceCounter CDS");
                 // Update Performance Counter
@@ -1605,7 +1605,7 @@ namespace ZenmeDor.UpdateDACFx
                 IpPbxCDSSharedServiceLib.Config.SPerformanceCounterManager.Setup(true);
 
                 ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Adminstrative Profiles");
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
                 // Überprüfe ob alle Werte in der APIProfilesliste vorhanden sind, wenn nicht, dann lege null Profile an
                 DefaultAdminProfiles dp = new DefaultAdminProfiles();
                 LanvaNex.Datamanager.DataSetSecurity ds = new LanvaNex.Datamanager.DataSetSecurity();
@@ -1634,21 +1634,21 @@ namespace ZenmeDor.UpdateDACFx
                 LanvaNex.Datamanager.DataSetLocations dsx = new LanvaNex.Datamanager.DataSetLocations();
                 dm.fillDataSet(ref dsx, new OrderBy[0], LanvaNex.Datamanager.DMLocation.SubtableNames.All);
                 dm.updateDataSet(dsx);
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
 
                 // revokeBefore=true: the maintenance login gets a new random password on every
                 // run, and its registry entry is rewritten.
                 CreateMaintenanceAccess(true);
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
                 int DefaultFeatureProfileID;
                 int DefaultEmptyFeatureProfileID;
                 int DefaultAdminProfileID;
 
                 GetDefaultProfileIds(out DefaultFeatureProfileID, out DefaultEmptyFeatureProfileID, out DefaultAdminProfileID);
 
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SelneRioSharedLib.Globalization.SStringResources.CheckingHttpConfig, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingProfiles, Current++, Estimated);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.CheckingStaticConfiguration, SWConfigDataSharedLib.Globalization.SStringResources.CheckingHttpConfig, Current++, Estimated);
 
                 this.ConfigureHttp();
 
@@ -1673,7 +1673,7 @@ namespace ZenmeDor.UpdateDACFx
                     cfgManager.WriteGlobalConfigItem("DCF", "System", "RpsClientId", rpsClientID);
                 }
 
-                var crypt = new SelneRioSharedLib.Security.SCrypt();
+                var crypt = new SWConfigDataSharedLib.Security.SCrypt();
                 // Only the DES-encrypted form of the 6-digit local web password is stored. A
                 // password that already exists is kept.
                 byte[] pass = (byte[])cfgManager.ReadGlobalConfigItem("DCF", "System", "LocalWebAccessPassword");
@@ -1683,7 +1683,7 @@ namespace ZenmeDor.UpdateDACFx
                 }
                 else
                 {
-                    string newPass = SelneRioSharedLib.Security.SRandomPassword.RandomNumericString(6);
+                    string newPass = SWConfigDataSharedLib.Security.SRandomPassword.RandomNumericString(6);
                     ClassTrace.TraceInfo("CheckStaticConfigurationCDS", "password for local web access generated");
                     cfgManager.WriteGlobalConfigItem("DCF", "System", "LocalWebAccessPassword", crypt.EncryptDES(newPass));
                 }
@@ -2038,7 +2038,7 @@ namespace ZenmeDor.UpdateDACFx
             {
                 // The service counts as running when the setup-mode query returns at all. Its
                 // value is not used.
-                SelneRioSharedLib.Config.Config.GetSetupModusEnabled(GetIpAddress(Host), (int)TCPPort);
+                SWConfigDataSharedLib.Config.Config.GetSetupModusEnabled(GetIpAddress(Host), (int)TCPPort);
                 return true;
             }
             catch (Exception e)
@@ -2060,7 +2060,7 @@ namespace ZenmeDor.UpdateDACFx
         /// </summary>
         public static bool IsCDSSetupModusEnabled(string Host)
         {
-            return IsCDSSetupModusEnabled(Host, (ushort)SelneRioClientLib.LibManager.DefaultTCPPort);
+            return IsCDSSetupModusEnabled(Host, (ushort)SWConfigDataClientLib.LibManager.DefaultTCPPort);
         }
         #endregion
 
@@ -2076,7 +2076,7 @@ namespace ZenmeDor.UpdateDACFx
             bool result;
             try
             {
-                result = SelneRioSharedLib.Config.Config.GetSetupModusEnabled(GetIpAddress(Host), (int)TCPPort);
+                result = SWConfigDataSharedLib.Config.Config.GetSetupModusEnabled(GetIpAddress(Host), (int)TCPPort);
             }
             catch (Exception e)
             {
@@ -2212,18 +2212,18 @@ namespace ZenmeDor.UpdateDACFx
                         && file.FileDataLocation != (int)LanvaNex.Datamanager.FileDataLocation.Database)
                     {
                         dmf.SetDataLocation(file.FileID, LanvaNex.Datamanager.FileDataLocation.Database, bCheckUnchangedFiles);
-                        progArgs.LastAction = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.LocationToDatabase);
+                        progArgs.LastAction = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.LocationToDatabase);
                     }
                     else if (!LanvaNex.File.FileDataManager.IsResponsibleForCategory((FileCategory)file.Category)
                         && file.FileDataLocation != (int)LanvaNex.Datamanager.FileDataLocation.Disk)
                     {
                         dmf.SetDataLocation(file.FileID, LanvaNex.Datamanager.FileDataLocation.Disk, bCheckUnchangedFiles);
-                        progArgs.LastAction = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.LocationToDisk);
+                        progArgs.LastAction = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.LocationToDisk);
                     }
                     else
                     {
                         dmf.SetDataLocation(file.FileID, (LanvaNex.Datamanager.FileDataLocation)file.FileDataLocation, bCheckUnchangedFiles);
-                        progArgs.LastAction = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.LocationAlreadySet);
+                        progArgs.LastAction = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.LocationAlreadySet);
                     }
                     OnCheckDataLocationOffAllFilesProgress(progArgs);
                 }
@@ -2317,18 +2317,18 @@ namespace ZenmeDor.UpdateDACFx
         {
             string answer;
 
-            if (SelneRioSharedLib.Config.HttpConfig.IsUrlRegistered(true, baseUrl, port, out answer))
+            if (SWConfigDataSharedLib.Config.HttpConfig.IsUrlRegistered(true, baseUrl, port, out answer))
             {
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out answer))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out answer))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:");
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
                 }
             }
 
-            if (SelneRioSharedLib.Config.HttpConfig.IsUrlRegistered(false, baseUrl, port, out answer))
+            if (SWConfigDataSharedLib.Config.HttpConfig.IsUrlRegistered(false, baseUrl, port, out answer))
             {
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out answer))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out answer))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:");
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
@@ -2365,7 +2365,7 @@ namespace ZenmeDor.UpdateDACFx
             try
             {
 
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlRegister(true, "ippbx", 9100, out answer))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlRegister(true, "ippbx", 9100, out answer))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9100 failed:");
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
@@ -2385,7 +2385,7 @@ namespace ZenmeDor.UpdateDACFx
             try
             {
 
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlRegister(true, "ippbx", 9101, out answer))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlRegister(true, "ippbx", 9101, out answer))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9101 failed:");
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
@@ -2408,7 +2408,7 @@ namespace ZenmeDor.UpdateDACFx
 
                 // Port 9200 is registered with the first argument false. Ports 9100 and 9101 use
                 // true.
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlRegister(false, "ippbx", 9200, out answer))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlRegister(false, "ippbx", 9200, out answer))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCeritficate", "add urlacl for 9200 failed:");
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
@@ -2437,7 +2437,7 @@ namespace ZenmeDor.UpdateDACFx
                 {
                     ClassTrace.Trace("AddUrlAndSslCertificate", "Cert 9100");
 
-                    var existingCert = SelneRioSharedLib.Config.HttpConfig.GetSslCertificate(9100, out _, out answer);
+                    var existingCert = SWConfigDataSharedLib.Config.HttpConfig.GetSslCertificate(9100, out _, out answer);
 
                     var checkedCert = CheckExistingCertificate(fqdnCollection, existingCert, out var certValid);
 
@@ -2461,7 +2461,7 @@ namespace ZenmeDor.UpdateDACFx
                     {
                         // The old binding is removed before binding a new one, because a port can
                         // carry only one SSL binding.
-                        SelneRioSharedLib.Config.HttpConfig.DeleteSslCertificate(9100, out answer);
+                        SWConfigDataSharedLib.Config.HttpConfig.DeleteSslCertificate(9100, out answer);
                         answer = string.Empty;
 
                         // One generated certificate is shared between ports 9100 and 9101. It is
@@ -2492,7 +2492,7 @@ namespace ZenmeDor.UpdateDACFx
                         // bind it
                         if (cert != null)
                         {
-                            if (!SelneRioSharedLib.Config.HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out answer))
+                            if (!SWConfigDataSharedLib.Config.HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out answer))
                             {
                                 // When binding fails, the new certificate is removed from the
                                 // store and cert is cleared. The next attempt then generates a
@@ -2535,7 +2535,7 @@ namespace ZenmeDor.UpdateDACFx
             {
                 try
                 {
-                    var existingCert = SelneRioSharedLib.Config.HttpConfig.GetSslCertificate(9101, out _, out answer);
+                    var existingCert = SWConfigDataSharedLib.Config.HttpConfig.GetSslCertificate(9101, out _, out answer);
 
                     var checkedCert = CheckExistingCertificate(fqdnCollection, existingCert, out var valid);
 
@@ -2554,7 +2554,7 @@ namespace ZenmeDor.UpdateDACFx
                     }
                     else
                     {
-                        SelneRioSharedLib.Config.HttpConfig.DeleteSslCertificate(9101, out answer);
+                        SWConfigDataSharedLib.Config.HttpConfig.DeleteSslCertificate(9101, out answer);
                         answer = string.Empty;
 
                         if (cert == null)
@@ -2577,7 +2577,7 @@ namespace ZenmeDor.UpdateDACFx
 
                         if (cert != null)
                         {
-                            if (!SelneRioSharedLib.Config.HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out answer))
+                            if (!SWConfigDataSharedLib.Config.HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out answer))
                             {
                                 X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
                                 store.Open(OpenFlags.MaxAllowed);
@@ -2693,7 +2693,7 @@ namespace ZenmeDor.UpdateDACFx
         catch (System.Exception exc)
         {
             ClassTrace.TraceError("AddUrlAndSslCertificate", $"Cannot get FQDN of this machine: {exc.Message}");
-            hostname = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.DefaultHostname);
+            hostname = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.DefaultHostname);
         }
         
 
@@ -2701,7 +2701,7 @@ namespace ZenmeDor.UpdateDACFx
         fqdnCollection.Insert(0, hostname);
 
         // Add ip address from registry if available
-        string ipaddress = SelneRioSharedLib.Win32.IpAddressHelper.GetLocalIpAddressFromRegistry();
+        string ipaddress = SWConfigDataSharedLib.Win32.IpAddressHelper.GetLocalIpAddressFromRegistry();
         // An IP address from the registry takes priority. The DNS-derived address is used only
         // when the registry has none, and it is skipped if already listed.
         if (!string.IsNullOrEmpty(ipaddress))
@@ -2765,7 +2765,7 @@ namespace ZenmeDor.UpdateDACFx
             try
             {
                 string answer;
-                if (!SelneRioSharedLib.Config.HttpConfig.UrlRegister(true, baseUrl, port, out answer, account))
+                if (!SWConfigDataSharedLib.Config.HttpConfig.UrlRegister(true, baseUrl, port, out answer, account))
                 {
                     ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for {0} failed:", port);
                     STrace.WriteBlock(ClassTrace, TraceLevel.Error, answer);
@@ -2790,7 +2790,7 @@ namespace ZenmeDor.UpdateDACFx
             {
                 try
                 {
-                    var existingCert = SelneRioSharedLib.Config.HttpConfig.GetSslCertificate(port, out _, out var existingMessage);
+                    var existingCert = SWConfigDataSharedLib.Config.HttpConfig.GetSslCertificate(port, out _, out var existingMessage);
 
                     //SSL certificate is already bound, so don't bind it again
                     if (existingCert != null)
@@ -2800,7 +2800,7 @@ namespace ZenmeDor.UpdateDACFx
                     }
                     else
                     {
-                        SelneRioSharedLib.Config.HttpConfig.DeleteSslCertificate(port, out existingMessage);
+                        SWConfigDataSharedLib.Config.HttpConfig.DeleteSslCertificate(port, out existingMessage);
 
                         // A certificate created in an earlier failed attempt is removed from the
                         // store before a new one is made.
@@ -2821,7 +2821,7 @@ namespace ZenmeDor.UpdateDACFx
                         catch (Exception exc)
                         {
                             ClassTrace.TraceError("AddUrlAndSslCertificate", "Cannot get FQDN of this machine: {0}", exc.Message);
-                            hostname = SelneRioSharedLib.Globalization.SResourceManager.Localize(SelneRioSharedLib.Globalization.SStringResources.DefaultHostname); ;
+                            hostname = SWConfigDataSharedLib.Globalization.SResourceManager.Localize(SWConfigDataSharedLib.Globalization.SStringResources.DefaultHostname); ;
                         }
 
                         IpPbx.Certificate.X509CertGenerator generator = new IpPbx.Certificate.X509CertGenerator();                        
@@ -2839,7 +2839,7 @@ namespace ZenmeDor.UpdateDACFx
                         ClassTrace.Trace("AddUrlAndSslCertificate", "New certificate added to store {0}", cert.Subject);
 
                         // bind it
-                        if (!SelneRioSharedLib.Config.HttpConfig.SetSslCertificate(port, Guid.NewGuid(), cert.Thumbprint, out existingMessage))
+                        if (!SWConfigDataSharedLib.Config.HttpConfig.SetSslCertificate(port, Guid.NewGuid(), cert.Thumbprint, out existingMessage))
                         {
                             ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for {0} failed, will retry({1}):", port, trialCounter + 1);
                             STrace.WriteBlock(ClassTrace, TraceLevel.Error, existingMessage);
@@ -3053,7 +3053,7 @@ namespace ZenmeDor.UpdateDACFx
 
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateReadUserData, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateReadUserData, count + 1, m_ids.Count);
                 m_ClientUserDataActions[id] = dmBlobL.getUserData(id);
                 count++;
             }
@@ -3061,7 +3061,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateGenericLists, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateGenericLists, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData!=null && BlobData.Length>0)
                 {
@@ -3074,7 +3074,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateNameList, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateNameList, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3087,7 +3087,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateLineKeys, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateLineKeys, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3100,7 +3100,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateHotKeys, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateHotKeys, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3113,7 +3113,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigratePhoneSettings, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigratePhoneSettings, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3126,7 +3126,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateUrlLists, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateUrlLists, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3139,7 +3139,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateRedirectionHistory, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateRedirectionHistory, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3152,7 +3152,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateRingingSettings, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateRingingSettings, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3166,7 +3166,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateSpecialRealtions, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateSpecialRealtions, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3179,7 +3179,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateTabs, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateTabs, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3191,7 +3191,7 @@ namespace ZenmeDor.UpdateDACFx
             count = 0;
             foreach (int id in m_ids)
             {
-                onProgress(SelneRioSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SelneRioSharedLib.Globalization.SStringResources.MigrateCallbacks, count + 1, m_ids.Count);
+                onProgress(SWConfigDataSharedLib.Globalization.SStringResources.MigrateNamekeyLists, SWConfigDataSharedLib.Globalization.SStringResources.MigrateCallbacks, count + 1, m_ids.Count);
                 byte[] BlobData = m_ClientUserDataActions[id];
                 if (BlobData != null && BlobData.Length > 0)
                 {
@@ -3213,9 +3213,9 @@ namespace ZenmeDor.UpdateDACFx
             ClassTrace.TraceVerbose("ConfigureAdLds", "(port = {0}, baseDn = {1})", port, baseDn);
 
             //Generate two new  passwords 
-            SelneRioSharedLib.Security.SCrypt crypt = new SelneRioSharedLib.Security.SCrypt();
-            string adminDefaultPassword = SelneRioSharedLib.Security.SRandomPassword.Generate(20);
-            string readerDefaultPassword = SelneRioSharedLib.Security.SRandomPassword.Generate(20);
+            SWConfigDataSharedLib.Security.SCrypt crypt = new SWConfigDataSharedLib.Security.SCrypt();
+            string adminDefaultPassword = SWConfigDataSharedLib.Security.SRandomPassword.Generate(20);
+            string readerDefaultPassword = SWConfigDataSharedLib.Security.SRandomPassword.Generate(20);
 
             System.Net.IPAddress ipAddress = GetOwnIpAddress();
 
@@ -3507,7 +3507,7 @@ namespace ZenmeDor.UpdateDACFx
                 ClassTrace.TraceError(method, "ValidationResult: " + vex.ValidationResult.ErrorMessage);
             }
 
-            var sex = inner as SelneRioSharedLib.Exceptions.SBaseException;
+            var sex = inner as SWConfigDataSharedLib.Exceptions.SBaseException;
             if (sex != null)
             {
                 ClassTrace.TraceError(method, "Failed: " + sex.MessageSummary);
@@ -3526,12 +3526,12 @@ namespace ZenmeDor.UpdateDACFx
         public event OnProgressEventHandler OnProgress;
         public class ProgressEvent : EventArgs
         {
-            private SelneRioSharedLib.Globalization.SStringResources m_MainCategory;
-            private SelneRioSharedLib.Globalization.SStringResources m_SubCategory;
+            private SWConfigDataSharedLib.Globalization.SStringResources m_MainCategory;
+            private SWConfigDataSharedLib.Globalization.SStringResources m_SubCategory;
             private int m_Estimated;
             private int m_Current;
 
-            internal ProgressEvent(SelneRioSharedLib.Globalization.SStringResources category, SelneRioSharedLib.Globalization.SStringResources subcategory, int Estimated, int Current)
+            internal ProgressEvent(SWConfigDataSharedLib.Globalization.SStringResources category, SWConfigDataSharedLib.Globalization.SStringResources subcategory, int Estimated, int Current)
             {
                 m_Current = Current;
                 m_Estimated = Estimated;
@@ -3542,8 +3542,8 @@ namespace ZenmeDor.UpdateDACFx
             {
                 get
                 {
-                    if (m_MainCategory != SelneRioSharedLib.Globalization.SStringResources.UNKNOWN)
-                        return SelneRioSharedLib.Globalization.SResourceManager.Localize(m_MainCategory);
+                    if (m_MainCategory != SWConfigDataSharedLib.Globalization.SStringResources.UNKNOWN)
+                        return SWConfigDataSharedLib.Globalization.SResourceManager.Localize(m_MainCategory);
 
                     return "";
                 }
@@ -3553,8 +3553,8 @@ namespace ZenmeDor.UpdateDACFx
             {
                 get
                 {
-                    if(m_SubCategory!=SelneRioSharedLib.Globalization.SStringResources.UNKNOWN)
-                        return SelneRioSharedLib.Globalization.SResourceManager.Localize(m_SubCategory);
+                    if(m_SubCategory!=SWConfigDataSharedLib.Globalization.SStringResources.UNKNOWN)
+                        return SWConfigDataSharedLib.Globalization.SResourceManager.Localize(m_SubCategory);
 
                     return "";
                 }
@@ -3588,7 +3588,7 @@ namespace ZenmeDor.UpdateDACFx
                 return string.Format("ProgressEvent {0}, {1}: {2}/{3} ({4})", this.MainCategory, this.SubCategory, CurrentlyDone, this.EstimatedCount, this.CurrentPercentage);
             }
         }
-        internal void onProgress(SelneRioSharedLib.Globalization.SStringResources maincategory, SelneRioSharedLib.Globalization.SStringResources subcategory, int Current, int Estimated)
+        internal void onProgress(SWConfigDataSharedLib.Globalization.SStringResources maincategory, SWConfigDataSharedLib.Globalization.SStringResources subcategory, int Current, int Estimated)
         {
             if (OnProgress!=null)
             {

@@ -8,12 +8,12 @@ using System.Globalization;
 using System.IO;
 using LanvaNex.Datamanager;
 using LanvaNex.Defaults;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Logging;
-using SelneRioSharedLib.Security;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Logging;
+using SWConfigDataSharedLib.Security;
+using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.UpdateDACFx.DefaultFeautureProfilesTableAdapters;
 using IpPbx.Configuration.Controller;
@@ -21,7 +21,7 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Entities;
 using IpPbxCDSSharedServiceLib.Security;
-using SelneRioSharedLib.Types;
+using SWConfigDataSharedLib.Types;
 
 
 namespace ZenmeDor.UpdateDACFx

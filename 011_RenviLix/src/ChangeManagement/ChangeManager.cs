@@ -1,5 +1,5 @@
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.ChangeManagement.Detection.Partials;
 using RenviLix.RestServices;

@@ -1,5 +1,5 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using IpPbx.Configuration.Model.CommonModules;
 using System;
 using RenviLix.Server.SyncManager;

@@ -5,8 +5,8 @@ using System.Diagnostics;
 using System.ServiceModel;
 using System.Threading;
 using IpPbxCDSSharedServiceLib.CommonModules;
-using TorroTia.Config;
-using TorroTia.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.Server.PhonebookManager;
 

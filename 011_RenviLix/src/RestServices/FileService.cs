@@ -1,6 +1,6 @@
 using IpPbx.Web.Model;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement.Detection;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.RestServices.Interfaces;

@@ -13,7 +13,7 @@ using IpPbx.Model.Info;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Config;
+using SWConfigDataSharedLib.Config;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Activity;
 using RenviLix.ChangeManagement.Detection.RestServices;
@@ -23,7 +23,7 @@ using RenviLix.Server.SyncManager;
 using RenviLix.Security;
 using RenviLix.Server.Licensing;
 using RenviLix.Server.WebCall;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.WebServices;
 using System.ServiceModel.Web;
 

@@ -1,5 +1,5 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System.Linq;
 using System.Security.Principal;
 

@@ -1,5 +1,5 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System;
 
 namespace RenviLix.Security

@@ -4,8 +4,8 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Security.Principal;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Security.HTTPDigest;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Security.HTTPDigest;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
 
 namespace RenviLix.Security
@@ -18,7 +18,7 @@ namespace RenviLix.Security
     /// </summary>
     public abstract class SPrincipal : IPrincipal
     {
-        internal static SelneRioSharedLib.Tracing.STraceInfo ClassTrace = new SelneRioSharedLib.Tracing.STraceInfo((SelneRioSharedLib.Tracing.TraceModules)50, typeof(SPrincipal));
+        internal static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new SWConfigDataSharedLib.Tracing.STraceInfo((SWConfigDataSharedLib.Tracing.TraceModules)50, typeof(SPrincipal));
         private static object StaticLock = new object();
 
         protected StringCollection m_RoleNames;

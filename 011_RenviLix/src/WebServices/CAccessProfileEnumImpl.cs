@@ -1,5 +1,5 @@
 using System;
-using PelvoMexDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using RenviLix.WebServices.WCFUtils;
 using LanvaNex.Factories;
 using LanvaNex.Datamanager;
@@ -10,7 +10,7 @@ using System.Data;
 using RenviLix.ChangeManagement.Detection.WebServices;
 using RenviLix.Security;
 using LanvaNex.Sessions;
-using PelvoMexDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System.ServiceModel;
 
 

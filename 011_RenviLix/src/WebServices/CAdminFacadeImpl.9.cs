@@ -14,12 +14,12 @@ namespace RenviLix.WebServices
     using LanvaNex.Help;
     using LanvaNex.Installer;
     using LanvaNex.UMConfigHelp;
-    using SelneRioSharedLib.Enums;
-    using SelneRioSharedLib.Exceptions;
-    using SelneRioSharedLib.Globalization;
-    using SelneRioSharedLib.Soap.Interfaces;
-    using SelneRioSharedLib.Tracing;
-    using SelneRioSharedLib.Utils;
+    using SWConfigDataSharedLib.Enums;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Globalization;
+    using SWConfigDataSharedLib.Soap.Interfaces;
+    using SWConfigDataSharedLib.Tracing;
+    using SWConfigDataSharedLib.Utils;
     using RenviLix.ChangeManagement;
     using RenviLix.ChangeManagement.Detection;
     using RenviLix.ClientProvisioning;

@@ -4,8 +4,8 @@ using System.ServiceModel;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Tracing;
 
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Tracing;
 
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 

@@ -12,8 +12,8 @@ using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Server.Licensing;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Tracing;
 
 using IpPbxSrvRCW;
 
@@ -38,7 +38,7 @@ namespace RenviLix.WebServices
                 return WSConfig.GetSupportedClientVersionsStrings(WSConfig.ClientType.ServerClient);
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetSupportedClientVersions", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -54,7 +54,7 @@ namespace RenviLix.WebServices
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetCurrentUserID", "Failed with {0}", ex.Message);
                 ClassTrace.TraceException(ex, true);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -75,7 +75,7 @@ namespace RenviLix.WebServices
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetCurrentUserName", "Failed with {0}", ex.Message);
                 ClassTrace.TraceException(ex, true);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -91,7 +91,7 @@ namespace RenviLix.WebServices
                 }
             } catch (Exception ex) {
                 ClassTrace.TraceError("CheckVersion", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -105,7 +105,7 @@ namespace RenviLix.WebServices
                 return false;
             } catch (Exception ex) {
                 ClassTrace.TraceError("HasRole", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -117,7 +117,7 @@ namespace RenviLix.WebServices
                 return CalleNex.GetCurrentPossibleIpPbxUserNames ();
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetPossibleIpPbxUserNames", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -132,7 +132,7 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("GetServerRequestTimeOut", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -146,7 +146,7 @@ namespace RenviLix.WebServices
                 DataRowStore.Instance.RemoveDataSet (RowId);
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetPossibleIpPbxUserNames", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -166,7 +166,7 @@ namespace RenviLix.WebServices
                 return TOrderBy.CreateTransportOrderByList(LanvaNex.Factories.OrderByFactory.generateCompleteOrderByList(new DataSetFaxServer().FaxServerConfig));
             } catch (Exception ex) {
                 ClassTrace.TraceError("getOrderByList", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -238,12 +238,12 @@ namespace RenviLix.WebServices
                     entry.Init(ds.FaxServerConfig[0]);
 
                 }
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("updateEntry", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("updateEntry", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
             ClassTrace.TraceVerbose("Done");
         }
@@ -295,13 +295,13 @@ namespace RenviLix.WebServices
                     //Detect changes
                     changeDetector?.DetectChanges(configDataSet);
                 }
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("updateEnum", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("updateEnum", "Failed with {0}", ex.Message);
                 ClassTrace.TraceExceptionVerbose(ex, true);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -338,12 +338,12 @@ namespace RenviLix.WebServices
                         }
                     }
                 }
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("reloadEnum", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("reloadEnum", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -360,12 +360,12 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
                 return TValueList.GetTransport(new DMFaxServer().getValueLists((DMFaxServer.ValueLists)ValueLists));
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("getValueLists", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("getValueLists", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -410,12 +410,12 @@ namespace RenviLix.WebServices
                 }
 
                 return returnEnum;
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetEnum", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetEnum", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -444,12 +444,12 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
                 return FaxServerManager.GetServerInfo();
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetServerInfo", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetServerInfo", "Failed with: {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -467,12 +467,12 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
                 return FaxServerManager.ServerStatusString;
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetServerStatusString", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetServerStatusString", "Failed with: {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -494,13 +494,13 @@ namespace RenviLix.WebServices
                 }
 
                 // Notexisting Channel
-                throw new SelneRioSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist, new object[] { });
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+                throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist, new object[] { });
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("getFaxChannelStatusEntry", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("getFaxChannelStatusEntry", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -523,12 +523,12 @@ namespace RenviLix.WebServices
 
                 FaxServerManager.SetFaxChannelStatus(ChannelID, entry);
 
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("setFaxChannelStatusEntry", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("setFaxChannelStatusEntry", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -562,12 +562,12 @@ namespace RenviLix.WebServices
                 }
                 return InvalidFeatures;
 
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("FillFeatureList", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("FillFeatureList", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -586,12 +586,12 @@ namespace RenviLix.WebServices
                 dmFaxServer.fillDataSetWithFwdTableView(dataSetFaxServer);
 
                 return new TFaxFwdTableViewEnum(dataSetFaxServer);
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetFaxFwdTableView", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetFaxFwdTableView", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -614,7 +614,7 @@ namespace RenviLix.WebServices
                     BuildInRoles.PrivilegeFaxServerViewOnly,
                     BuildInRoles.PrivilegeFaxServerTerminal);
                 
-                SClLicense pbxController = new SClLicense(SelneRioSharedLib.Config.Config.IpPbxServerAddress);
+                SClLicense pbxController = new SClLicense(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress);
                 TSCl9TotalLicenseSummary summary =
                     new TSCl9TotalLicenseSummary();
 
@@ -629,15 +629,15 @@ namespace RenviLix.WebServices
                 ClassTrace.TraceInfo("GetTotalLicenses", "done");
                 return result;
 
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetTotalLicenses", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (COMException ce) {
                 ClassTrace.TraceWarning("GetTotalLicenses", "{0}: {1}", ce.GetType().Name, ce.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ce));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ce));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetTotalLicenses", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
 
         }
@@ -680,7 +680,7 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("GetAvailableLicenses", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
 
             var availableCount =
@@ -704,10 +704,10 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("GetAvailableLicenses", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
             
-            SClLicense pbxController = new SClLicense(SelneRioSharedLib.Config.Config.IpPbxServerAddress);
+            SClLicense pbxController = new SClLicense(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress);
             TSCl9TotalLicenseSummary summary = new TSCl9TotalLicenseSummary();
 
             pbxController.GetTotalLicenses(ref summary);
@@ -749,18 +749,18 @@ namespace RenviLix.WebServices
                 dataMapperSystemConfig.fillDataSetWithServerSettings(ref dataSetSystemConfig, 0);
 
                 if (dataSetSystemConfig.FaxServerConfig.Rows.Count == 0) {
-                    throw new SelneRioSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist);
+                    throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist);
                 }
                 if (dataSetSystemConfig.FaxServerConfig[0].IsLastJournalPrintTimeNull()) {
                     return DateTime.MinValue;
                 }
                 return dataSetSystemConfig.FaxServerConfig[0].LastJournalPrintTime;
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("GetLastJournalPrintTime", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("GetLastJournalPrintTime", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
 
@@ -781,17 +781,17 @@ namespace RenviLix.WebServices
                 dataMapperSystemConfig.fillDataSetWithServerSettings(ref dataSetSystemConfig, 0);
 
                 if (dataSetSystemConfig.FaxServerConfig.Rows.Count == 0) {
-                    throw new SelneRioSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist);
+                    throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SMessageResources.ItemDoesNotExist);
                 } else {
                     dataSetSystemConfig.FaxServerConfig[0].LastJournalPrintTime = printTime;
                     dataMapperSystemConfig.updateDataSetServerSettings(dataSetSystemConfig, true);
                 }
-            } catch (SelneRioSharedLib.Exceptions.SArgumentException ae) {
+            } catch (SWConfigDataSharedLib.Exceptions.SArgumentException ae) {
                 ClassTrace.TraceWarning("SetLastJournalPrintTime", "{0}: {1}", ae.GetType().Name, ae.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ae));
             } catch (Exception ex) {
                 ClassTrace.TraceError("SetLastJournalPrintTime", "Failed with {0}", ex.Message);
-                throw new FaultException<SelneRioSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
+                throw new FaultException<SWConfigDataSharedLib.Exceptions.TException>(SSoapException.CreateTException(ex));
             }
         }
         
@@ -826,7 +826,7 @@ namespace RenviLix.WebServices
 
             if (!CloudLicenseBroker.Get().CanEnableFaxChannels(faxChannelEnables))
             {
-                throw new SelneRioSharedLib.Exceptions.SArgumentException(SMessageResources.ReachedCurrentLicLimit);
+                throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SMessageResources.ReachedCurrentLicLimit);
             }
         }
         

@@ -13,8 +13,8 @@ using LanvaNex.Factories;
 using LanvaNex.Misc;
 using RenviLix.Server.PhonebookManager;
 using RenviLix.Server.SyncManager;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
 using RenviLix.WebServices.WCFUtils;
 

@@ -1,7 +1,7 @@
 #region using directives
 using System.Data.SqlClient;
-using SelneRioSharedLib;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.Tracing;
 #endregion
 
 namespace LanvaNex.Datamanager

@@ -5,7 +5,7 @@ using System.Data;
 using System.Text;
 using System.Collections.Specialized;
 using LanvaNex.Datamanager;
-using TorroTia.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using IpPbx.Configuration.Model;
 
 namespace LanvaNex.Datamanager
@@ -369,7 +369,7 @@ namespace LanvaNex.Datamanager
                 // Any failure on any table stops the whole sequence; triggers dropped before the
                 // failure stay dropped and the rest remain in place. Only the message of the inner
                 // exception is kept.
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.EOtherError, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.EOtherError, ex.Message);
             }
         }
 
@@ -576,7 +576,7 @@ namespace LanvaNex.Datamanager
                 // A failure leaves the database with the triggers created up to that table;
                 // calling the method again is possible because each trigger is altered in place or
                 // created.
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.EOtherError, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.EOtherError, ex.Message);
             }
         }
         #region Update trigger tablename for foreign key
@@ -1104,11 +1104,11 @@ namespace LanvaNex.Datamanager
             {
                 // InvalidOperationException, for example when the connection cannot be opened, is
                 // mapped to the same error code as other failures.
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.ENts, nsEx.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.ENts, nsEx.Message);
             }
             catch (Exception ex)
             {
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
             }
         }
 
@@ -1165,13 +1165,13 @@ namespace LanvaNex.Datamanager
             {
                 // SQL errors keep the original exception; all other errors keep only their
                 // message.
-                throw new TorroTia.Exceptions.UserDbException(ex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(ex);
             }
             catch (Exception ex)
             {
                 // The error code is the same as in UpdateStatistics, so callers cannot tell the
                 // two apart by the code.
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
             }
         }
 
@@ -1213,12 +1213,12 @@ namespace LanvaNex.Datamanager
             catch (SqlException ex)
             {
                 // Server-side failures keep the SqlException details for the caller.
-                throw new TorroTia.Exceptions.UserDbException(ex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(ex);
             }
             catch (Exception ex)
             {
                 // On failure DBTime stays empty, because it was cleared before the fill.
-                throw new TorroTia.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(UserDbException.Err.ENts, ex.Message);
             }
         }
     }

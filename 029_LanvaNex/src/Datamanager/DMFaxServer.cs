@@ -5,8 +5,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 
-using TorroTia;
-using TorroTia.Exceptions;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.Exceptions;
 
 using LanvaNex.Factories;
 

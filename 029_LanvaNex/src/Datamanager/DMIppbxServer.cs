@@ -7,8 +7,8 @@ using System.Collections.Generic;
 
 using LanvaNex.Factories;
 
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Config;
 using LanvaNex.Datamanager;
 
 using LanvaNex.SQLStoredProcedures;

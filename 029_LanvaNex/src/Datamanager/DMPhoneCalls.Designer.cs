@@ -21,7 +21,7 @@ namespace LanvaNex.Datamanager
             container.Add(this);
 
             this.InitializeComponent();
-            this.connectionManager = new ConnectionManager(ref this.sqlConnection1,new SelneRioSharedLib.Config.SDBConnection.ConnectionType());
+            this.connectionManager = new ConnectionManager(ref this.sqlConnection1,new SWConfigDataSharedLib.Config.SDBConnection.ConnectionType());
         }
 
         public void fillDataSetPhoneCallbackRequestForRequester(LanvaNex.DataSetPhoneCalls ds, int UserID)
@@ -42,7 +42,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -66,7 +66,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -91,11 +91,11 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Data.SqlClient.SqlException sqlex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(sqlex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(sqlex);
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -119,11 +119,11 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Data.SqlClient.SqlException sqlex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(sqlex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(sqlex);
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -147,7 +147,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -176,7 +176,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -199,7 +199,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -227,11 +227,11 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Data.SqlClient.SqlException sqlex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(sqlex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(sqlex);
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -250,24 +250,24 @@ namespace LanvaNex.Datamanager
                     if (result is int)
                         return (int)result;
                     else
-                        throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DataseRetrievalFailed,"Invalid result type");
+                        throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DataseRetrievalFailed,"Invalid result type");
                 }
                 finally
                 {
                     this.connectionManager.close();
                 }
             }
-            catch (SelneRioSharedLib.Exceptions.UserDbException)
+            catch (SWConfigDataSharedLib.Exceptions.UserDbException)
             {
                 throw;
             }
             catch (System.Data.SqlClient.SqlException sqlex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(sqlex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(sqlex);
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 
@@ -289,17 +289,17 @@ namespace LanvaNex.Datamanager
             catch (System.Data.DBConcurrencyException cex)
             {
                 this.connectionManager.rollbackTransaction();
-                throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException(cex);
+                throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException(cex);
             }
             catch (System.Data.SqlClient.SqlException sqlex)
             {
                 this.connectionManager.rollbackTransaction();
-                throw new SelneRioSharedLib.Exceptions.UserDbException(sqlex);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(sqlex);
             }
             catch (System.Exception ex)
             {
                 this.connectionManager.rollbackTransaction();
-                throw new SelneRioSharedLib.Exceptions.SSystemException(ex.Message, ex);
+                throw new SWConfigDataSharedLib.Exceptions.SSystemException(ex.Message, ex);
             }
             finally
             {
@@ -342,7 +342,7 @@ namespace LanvaNex.Datamanager
             }
             catch (System.Exception ex)
             {
-                throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
+                throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DbAccessFailed, ex.Message);
             }
         }
 

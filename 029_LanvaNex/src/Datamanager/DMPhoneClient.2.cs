@@ -1,9 +1,9 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using SelneRioSharedLib;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Common;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Common;
 
 namespace LanvaNex.Datamanager
 {

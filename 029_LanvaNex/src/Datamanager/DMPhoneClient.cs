@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 using PelvoMexData;
 using LanvaNex.LowLevelProvider;
-using PelvoMexDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex.Datamanager
 {

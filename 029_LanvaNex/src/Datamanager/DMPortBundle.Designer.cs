@@ -382,7 +382,7 @@ namespace LanvaNex.Datamanager
 			}
 			catch (System.Exception e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
 			}
 		}
 		
@@ -428,7 +428,7 @@ namespace LanvaNex.Datamanager
 		{
 			if (((object)(portBundleRow.Table.DataSet)) != ((object)(ds)))
 			{
-				throw new SelneRioSharedLib.Exceptions.SBaseException("fillDataSetWithChildData invoked with disjointed DataSet and DataRow parameter.");
+				throw new SWConfigDataSharedLib.Exceptions.SBaseException("fillDataSetWithChildData invoked with disjointed DataSet and DataRow parameter.");
 			}
 			
 			try
@@ -495,15 +495,15 @@ namespace LanvaNex.Datamanager
 			}
 			catch (System.InvalidOperationException e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
 			}
 			catch (System.Data.SqlClient.SqlException e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
 			}
 			catch (System.Exception e)
 			{
-				throw new SelneRioSharedLib.Exceptions.SSystemException(e.Message, e);
+				throw new SWConfigDataSharedLib.Exceptions.SSystemException(e.Message, e);
 			}
 			finally
 			{
@@ -576,7 +576,7 @@ namespace LanvaNex.Datamanager
 			{
 				connectionManager.rollbackTransaction();
 				// replace exception to provide uniform error notification for all client programs
-				throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException(e);
+				throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException(e);
 			}
 			catch (System.Data.SqlClient.SqlException e)
 			{
@@ -584,22 +584,22 @@ namespace LanvaNex.Datamanager
 
 				if (e.Message.Contains("dbo.UniqueTrunkSipUserIDView"))
 				{
-					throw new SelneRioSharedLib.Exceptions.SArgumentException(SelneRioSharedLib.Exceptions.SMessageResources.ESC_VOIP_DUPLICATE_TRUNK_USER);
+					throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SWConfigDataSharedLib.Exceptions.SMessageResources.ESC_VOIP_DUPLICATE_TRUNK_USER);
 				}
 				else if (e.Message.Contains("SIPUserID is already configured by an user"))
 				{
-					throw new SelneRioSharedLib.Exceptions.SArgumentException(SelneRioSharedLib.Exceptions.SMessageResources.ESC_VOIP_DUPLICATE_TRUNK_USER);
+					throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SWConfigDataSharedLib.Exceptions.SMessageResources.ESC_VOIP_DUPLICATE_TRUNK_USER);
 				}
 				else if (e.Message.Contains("IX_Port"))
 				{
-					throw new SelneRioSharedLib.Exceptions.SArgumentException(SelneRioSharedLib.Exceptions.SMessageResources.ESC_PORTBUNDLE_IX_PORTS_VIOLATION);
+					throw new SWConfigDataSharedLib.Exceptions.SArgumentException(SWConfigDataSharedLib.Exceptions.SMessageResources.ESC_PORTBUNDLE_IX_PORTS_VIOLATION);
 				}
-				else throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
+				else throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
 			}
 			catch (System.Exception e)
 			{
 				connectionManager.rollbackTransaction();
-				throw new SelneRioSharedLib.Exceptions.SSystemException(e.Message, e);
+				throw new SWConfigDataSharedLib.Exceptions.SSystemException(e.Message, e);
 			}
 			finally 
 			{
@@ -638,11 +638,11 @@ namespace LanvaNex.Datamanager
 			catch (System.Data.DBConcurrencyException e)
 			{
 				// replace exception to provide uniform error notification for all client programs
-				throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException(e);
+				throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException(e);
 			}
 			catch (System.Exception e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
 			}
 			finally
 			{
@@ -679,14 +679,14 @@ namespace LanvaNex.Datamanager
 				connectionManager.close();
 				System.Data.DataRow[] portBundleRow = ds.PortBundle.Select("PortBundleID=" + PortBundleID.ToString());
 				if (portBundleRow.Length == 0)
-					throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, "PortBundle not found by GroupID: " + PortBundleID);
+					throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, "PortBundle not found by GroupID: " + PortBundleID);
 				DataSetPortBundle.PortBundleRow ret = (DataSetPortBundle.PortBundleRow)portBundleRow[0];
 				fillDataSetWithChildData(ref ds, ret, embeddedSubTables);
 				return ret;
 			}
 			catch (System.Data.SqlClient.SqlException e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseProblem, e.Message);
 			}
 		}
 
@@ -715,11 +715,11 @@ namespace LanvaNex.Datamanager
 			}
 			catch (System.InvalidOperationException e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
 			}
 			catch (System.Data.SqlClient.SqlException e)
 			{
-				throw new SelneRioSharedLib.Exceptions.UserDbException(SelneRioSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
+				throw new SWConfigDataSharedLib.Exceptions.UserDbException(SWConfigDataSharedLib.Exceptions.UserDbException.Err.DatabaseError, e.Message);
 			}
 			finally
 			{

@@ -5,8 +5,8 @@ namespace LanvaNex.Datamanager
     using System.Data.SqlClient;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using SelneRioSharedLib.Exceptions;
-    using SelneRioSharedLib.Enums;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Enums;
 
     public partial class DMPortBundle : System.ComponentModel.Component
     {

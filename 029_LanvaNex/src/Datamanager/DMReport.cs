@@ -9,8 +9,8 @@ namespace LanvaNex.Datamanager
     using System.Collections;
     using System.Text;
 
-    using SelneRioSharedLib.Tracing;
-    using SelneRioSharedLib.Config;
+    using SWConfigDataSharedLib.Tracing;
+    using SWConfigDataSharedLib.Config;
 
     /// <summary>
     /// Class serving database access to the report tables.

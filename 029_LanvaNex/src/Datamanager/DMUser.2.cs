@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SelneRioSharedLib.Datasets;
+using SWConfigDataSharedLib.Datasets;
 using System.Data.SqlClient;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using System.ComponentModel;
 using System.Data;
 using IpPbxConfiguration;
@@ -31,7 +31,7 @@ namespace LanvaNex.Datamanager
         /// pending transaction is rolled back, and the error is rethrown as UserDbException or
         /// SSystemException.
         /// </summary>
-        public void fillDataSetWithRedialItems(ref SelneRioSharedLib.Datasets.DataSetUser ds, int UserID)
+        public void fillDataSetWithRedialItems(ref SWConfigDataSharedLib.Datasets.DataSetUser ds, int UserID)
         {
             try
             {
@@ -66,7 +66,7 @@ namespace LanvaNex.Datamanager
         /// Replaces ds.RedialItems with the entry whose Id is PhoneCallID. If nothing matches, the
         /// table is left empty.
         /// </summary>
-        public void fillDataSetWithRedialItem(ref SelneRioSharedLib.Datasets.DataSetUser ds, int PhoneCallID)
+        public void fillDataSetWithRedialItem(ref SWConfigDataSharedLib.Datasets.DataSetUser ds, int PhoneCallID)
         {
             try
             {

@@ -10,7 +10,7 @@ using System.Security;
 using LanvaNex.Factories;
 using LanvaNex.File;
 using LanvaNex.Datamanager.DataSetTableAdapters;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex.Datamanager
 {

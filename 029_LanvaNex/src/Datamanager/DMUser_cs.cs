@@ -7,10 +7,10 @@ using System.Collections.Generic;
 using System.Security.Principal;
 
 using LanvaNex.Factories;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.WinAPI;
-using SelneRioSharedLib;
-using SelneRioSharedLib.ConfigurationFileAccess;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.WinAPI;
+using SWConfigDataSharedLib;
+using SWConfigDataSharedLib.ConfigurationFileAccess;
 
 namespace LanvaNex.Datamanager
 {

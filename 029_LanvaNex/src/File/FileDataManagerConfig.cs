@@ -6,10 +6,10 @@ using System.Security.Principal;
 using System.Text;
 using IpPbx.Win32;
 using LanvaNex.Datamanager.Extensions;
-using SelneRioSharedLib.Config;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Security;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Security;
+using SWConfigDataSharedLib.Tracing;
 
 namespace LanvaNex.File
 {
@@ -37,7 +37,7 @@ namespace LanvaNex.File
         {
             get
             {
-                return SelneRioSharedLib.Config.Config.ApplicationDataRootPath + "\\IpPbxServer\\Data\\FileData";
+                return SWConfigDataSharedLib.Config.Config.ApplicationDataRootPath + "\\IpPbxServer\\Data\\FileData";
             }
         }
 

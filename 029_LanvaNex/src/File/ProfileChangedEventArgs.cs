@@ -1,4 +1,4 @@
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 
 namespace LanvaNex.File
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
-using static SelneRioSharedLib.Tracing.STraceInfo;
+using static SWConfigDataSharedLib.Tracing.STraceInfo;
 
 
 namespace LanvaNex.File
@@ -15,7 +15,7 @@ namespace LanvaNex.File
     public class RecordingCodecManager
     {
         private static RecordingCodecManager sRecordingCodecManager = null;
-        private static SelneRioSharedLib.Tracing.STraceInfo ClassTrace = new SelneRioSharedLib.Tracing.STraceInfo(SelneRioSharedLib.Tracing.TraceModules.RECORDINGCODECSLIB, typeof(RecordingCodecManager));
+        private static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new SWConfigDataSharedLib.Tracing.STraceInfo(SWConfigDataSharedLib.Tracing.TraceModules.RECORDINGCODECSLIB, typeof(RecordingCodecManager));
 
         #region Locator for Files
         private string m_BuildInFile;

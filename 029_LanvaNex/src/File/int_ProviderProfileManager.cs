@@ -4,8 +4,8 @@ using System.Timers;
 using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Controller.Model;
 using LanvaNex.Config;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Tracing;
 
 namespace LanvaNex.File
 {

@@ -55,10 +55,10 @@ namespace IpPbxCDSSharedServiceLib.Services
 
         internal static UserNamePasswordValidator ms_JasonWebTokenValidator = null;
 
-        internal static ServiceAuthenticationManager ms_ServiceAuthenticationManager = null;
-        internal static ServiceAuthenticationManager ms_DcfMacAddressWithDevicePinAuthenticationManager = null;
-        internal static ServiceAuthenticationManager ms_DcfInternalWithUserPinAuthenticationManager = null;
-        internal static ServiceAuthenticationManager ms_NamedPipesAuthenticationManager = null;
+        internal static object ms_ServiceAuthenticationManager = null; // object: Mono lacks the type, and a static field of it stops the class from loading
+        internal static object ms_DcfMacAddressWithDevicePinAuthenticationManager = null;
+        internal static object ms_DcfInternalWithUserPinAuthenticationManager = null;
+        internal static object ms_NamedPipesAuthenticationManager = null;
 
         public static X509Certificate2 ServiceCertificate { get; set; }
 
@@ -407,9 +407,9 @@ namespace IpPbxCDSSharedServiceLib.Services
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
                     _host.AddServiceEndpoint(m_InterfaceType, dcfAddressWithDevicePinBinding, m_ServiceName);
-                    _host.Authentication.ServiceAuthenticationManager = m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin
+                    SetServiceAuthenticationManager(_host, m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin
                                                                             ? ms_DcfMacAddressWithDevicePinAuthenticationManager
-                                                                            : ms_DcfInternalWithUserPinAuthenticationManager;
+                                                                            : ms_DcfInternalWithUserPinAuthenticationManager);
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
 
@@ -431,7 +431,7 @@ namespace IpPbxCDSSharedServiceLib.Services
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
                     _host.AddServiceEndpoint(m_InterfaceType, jasonWebTokenBinding, m_ServiceName);
-                    _host.Authentication.ServiceAuthenticationManager = ms_ServiceAuthenticationManager;
+                    SetServiceAuthenticationManager(_host, ms_ServiceAuthenticationManager);
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
 
@@ -485,6 +485,18 @@ namespace IpPbxCDSSharedServiceLib.Services
             }
 
 
+            // The two helpers hold members that Mono's WCF lacks: Mono fails a whole method that names
+            // one, so they stay out of the methods that build every endpoint.
+            private static void SetServiceAuthenticationManager(ServiceHostBase host, object manager)
+            {
+                host.Authentication.ServiceAuthenticationManager = (ServiceAuthenticationManager)manager;
+            }
+
+            private static void SetPolicy15(ServiceMetadataBehavior smb)
+            {
+                smb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
+            }
+
             internal ServiceHost CreateService(bool bHttpAvailable)
             {
                 if (m_bRestFull)
@@ -525,7 +537,7 @@ namespace IpPbxCDSSharedServiceLib.Services
                                 smb = new ServiceMetadataBehavior();
 
                             smb.HttpsGetEnabled = true;
-                            smb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
+                            SetPolicy15(smb);
 
                             this.m_ServiceHost.Description.Behaviors.Add(smb);
                         }
@@ -598,7 +610,7 @@ namespace IpPbxCDSSharedServiceLib.Services
                         if (m_AuthenticationType == AuthentificationType.JasonWebToken)
                         {
                             m_ServiceHost.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
-                            m_ServiceHost.Authentication.ServiceAuthenticationManager = ms_NamedPipesAuthenticationManager;
+                            SetServiceAuthenticationManager(m_ServiceHost, ms_NamedPipesAuthenticationManager);
 
                             var policies = new List<System.IdentityModel.Policy.IAuthorizationPolicy>();
                             policies.Add(new SWAuthorizationPolicy());
@@ -754,7 +766,7 @@ namespace IpPbxCDSSharedServiceLib.Services
                         smb = new ServiceMetadataBehavior();
 
                     smb.HttpGetEnabled = true;
-                    smb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
+                    SetPolicy15(smb);
 
                     m_ServiceHost.Description.Behaviors.Add(smb);
 

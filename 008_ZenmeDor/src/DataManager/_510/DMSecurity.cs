@@ -1,4 +1,4 @@
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Data;

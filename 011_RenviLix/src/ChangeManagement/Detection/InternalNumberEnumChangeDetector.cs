@@ -4,8 +4,8 @@ namespace RenviLix.ChangeManagement.Detection
     using System.Collections.Generic;
     using IpPbx.Web.Controller;
     using LanvaNex.Datamanager;
-    using TorroTia.ExceptionManagement;
-    using TorroTia.Tracing;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Tracing;
     using RenviLix.ChangeManagement.Logging;
     using RenviLix.Transport.InternalNumbers;
     using RenviLix.WebSockets;

@@ -3,7 +3,7 @@ namespace RenviLix.ChangeManagement.Detection
     using System;
     using System.Linq;
     using LanvaNex.Datamanager;
-    using TorroTia.Tracing;
+    using SWConfigDataSharedLib.Tracing;
     using RenviLix.ChangeManagement.Logging;
     using RenviLix.Security;
     using RenviLix.WebSockets;

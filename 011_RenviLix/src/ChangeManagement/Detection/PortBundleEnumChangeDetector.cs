@@ -2,8 +2,8 @@ namespace RenviLix.ChangeManagement.Detection
 {
     using System;
     using LanvaNex.Datamanager;
-    using TorroTia.ExceptionManagement;
-    using TorroTia.Tracing;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Tracing;
     using RenviLix.ChangeManagement.Logging;
     using RenviLix.Transport.PortBundle;
 

@@ -4,8 +4,8 @@ namespace RenviLix.ChangeManagement.Detection
     using System.Collections.Generic;
     using System.Linq;
     using LanvaNex.Datamanager;
-    using TorroTia.ExceptionManagement;
-    using TorroTia.Tracing;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Tracing;
     using RenviLix.ChangeManagement.Logging;
     using RenviLix.Security;
     using RenviLix.Transport.Users;

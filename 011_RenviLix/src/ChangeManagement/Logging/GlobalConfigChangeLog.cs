@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using IpPbx.Configuration.Model.Info;
 using LanvaNex.Parsing;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using LanvaNex.Datamanager;
 using System;
 using System.Data;

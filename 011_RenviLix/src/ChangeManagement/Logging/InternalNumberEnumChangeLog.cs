@@ -1,5 +1,5 @@
 using System;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 
 namespace RenviLix.ChangeManagement.Logging
 {
@@ -15,7 +15,7 @@ namespace RenviLix.ChangeManagement.Logging
         /// <summary>
         /// Static tracer, shared by all instances of this class.
         /// </summary>
-        private static SelneRioSharedLib.Tracing.STraceInfo ClassTrace = new STraceInfo(TraceModules.ChangeLog, typeof(InternalNumberEnumChangeLog));
+        private static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new STraceInfo(TraceModules.ChangeLog, typeof(InternalNumberEnumChangeLog));
 
         /// <summary>
         /// Snapshot of conference users keyed by user id; AddRoom and RemoveRoom change its counts

@@ -10,7 +10,7 @@ using System.Text;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model.Info;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 
 using RenviLix.ChangeManagement;
 using IpPbx.Configuration.Controller.Model;

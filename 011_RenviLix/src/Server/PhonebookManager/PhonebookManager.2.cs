@@ -16,7 +16,7 @@ namespace RenviLix.Server.PhonebookManager
 {
 	public partial class PhonebookManager
 	{
-	    internal static SelneRioSharedLib.Tracing.STraceInfo ClassTrace = new SelneRioSharedLib.Tracing.STraceInfo(SelneRioSharedLib.Tracing.TraceModules.PhonebookManager, typeof(PhonebookManager));
+	    internal static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new SWConfigDataSharedLib.Tracing.STraceInfo(SWConfigDataSharedLib.Tracing.TraceModules.PhonebookManager, typeof(PhonebookManager));
 
 		private static PhonebookManager ms_Singleton = new PhonebookManager();
 

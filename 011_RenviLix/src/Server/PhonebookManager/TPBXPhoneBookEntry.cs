@@ -1,8 +1,8 @@
 using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Enums;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Enums;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.Transport.SiteMerging;
 using RenviLix.Transport.UserPhoneBook;

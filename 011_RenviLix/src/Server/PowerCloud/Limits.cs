@@ -4,7 +4,7 @@ namespace RenviLix.Server.PowerCloud
 using IpPbx.Configuration.Model.Info;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System;
 using System.ServiceModel;
 #endregion Using Directives

@@ -9,10 +9,10 @@ namespace RenviLix.Server.PowerCloud
     using Microsoft.IdentityModel.Tokens;
     using Newtonsoft.Json;
     using LanvaNex.Datamanager;
-    using SelneRioSharedLib.Exceptions;
-    using SelneRioSharedLib.Security;
-    using SelneRioSharedLib.Tracing;
-    using SelneRioSharedLib.Win32;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Security;
+    using SWConfigDataSharedLib.Tracing;
+    using SWConfigDataSharedLib.Win32;
     using IpPbx.Configuration.Model.RedirectProvisioningService;
     using System;
     using System.Net;

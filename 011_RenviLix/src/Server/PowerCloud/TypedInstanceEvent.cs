@@ -2,8 +2,8 @@ using IpPbx.Cloud.RegistrationApi.Model;
 using IpPbx.Web.Controller.Events;
 using IpPbx.Web.Model.Events;
 using System;
-using SelneRioSharedLib.Tracing;
-using static SelneRioSharedLib.Tracing.STraceInfo;
+using SWConfigDataSharedLib.Tracing;
+using static SWConfigDataSharedLib.Tracing.STraceInfo;
 
 namespace RenviLix.Server.PowerCloud
 {

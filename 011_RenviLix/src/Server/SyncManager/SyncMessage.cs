@@ -15,10 +15,10 @@ using RenviLix.ChangeManagement;
 using RenviLix.Server.PhonebookManager;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.Sync;
-using SelneRioSharedLib.ApplicationInterface;
-using SelneRioSharedLib.Tracing;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Util;
+using SWConfigDataSharedLib.ApplicationInterface;
+using SWConfigDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Util;
 
 using Xceed.Compression;
 
@@ -555,7 +555,7 @@ namespace RenviLix.Server.SyncManager
                         info.AppendLine(String.Format("Relations in message: {0}", this.m_FullPayLoad.RelationItems.Length));
                         info.AppendLine(String.Format("Removed Relations in message: {0}", this.m_FullPayLoad.RemovedRelationItems.Length));
 
-                        SelneRioSharedLib.Tracing.STrace.WriteBlock(ClassTrace, System.Diagnostics.TraceLevel.Verbose, info.ToString());
+                        SWConfigDataSharedLib.Tracing.STrace.WriteBlock(ClassTrace, System.Diagnostics.TraceLevel.Verbose, info.ToString());
                     }
 
                     //
@@ -904,7 +904,7 @@ namespace RenviLix.Server.SyncManager
                             if (dNumberList.ContainsKey(sInvariantNumber) && dNumberList[sInvariantNumber].SiteID != iLocalSenderSiteID)
                             {
                                 STrace.Trace(ClassTrace.TraceSwitch.TraceWarning, ClassTrace.Category, "ProcessFullSync", "The fax number {0} of user {1} is not unique and will not be imported from sync message", sNumber, userItem.Name);
-                                SelneRioSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", userItem.Name, this.SenderSide.MasterServer));
+                                SWConfigDataSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", userItem.Name, this.SenderSide.MasterServer));
                                 // Do not update existing numbers
                             }
                             else if (dExternalNumbersSync.ContainsKey(sNumber))
@@ -957,7 +957,7 @@ namespace RenviLix.Server.SyncManager
                             if (dNumberList.ContainsKey(sInvariantNumber) && dNumberList[sInvariantNumber].SiteID != iLocalSenderSiteID)
                             {
                                 STrace.Trace(ClassTrace.TraceSwitch.TraceWarning, ClassTrace.Category, "ProcessFullSync", "The number {0} of group {1} is not unique and will not be imported from sync message", sNumber, groupItem.Name);
-                                SelneRioSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", groupItem.Name, this.SenderSide.MasterServer));
+                                SWConfigDataSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", groupItem.Name, this.SenderSide.MasterServer));
                                 // Do not update existing numbers
                             }
                             else if (dExternalNumbersSync.ContainsKey(sNumber))
@@ -994,7 +994,7 @@ namespace RenviLix.Server.SyncManager
                             if (dNumberList.ContainsKey(sInvariantNumber) && dNumberList[sInvariantNumber].SiteID != iLocalSenderSiteID)
                             {
                                 STrace.Trace(ClassTrace.TraceSwitch.TraceWarning, ClassTrace.Category, "ProcessFullSync", "The number {0} of group {1} is not unique and will not be imported from sync message", sNumber, groupItem.Name);
-                                SelneRioSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", groupItem.Name, this.SenderSide.MasterServer));
+                                SWConfigDataSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Warning, EventCategoryConfigDataStore.MessageIDs.E_CDS_GLOBAL_USER_GROUP_NUMBER_ALREADY_KNOWN, sNumber, String.Format("{0}({1})", groupItem.Name, this.SenderSide.MasterServer));
                                 // Do not update existing numbers
                             }
                             else if (dExternalNumbersSync.ContainsKey(sNumber))
@@ -1236,7 +1236,7 @@ namespace RenviLix.Server.SyncManager
                                 }
                                 else
                                 {
-                                    SelneRioSharedLib.Tracing.STrace.Trace(ClassTrace.TraceSwitch.TraceWarning, ClassTrace.Category, "ProcessFullSync", "Proccessing already existings relation with diffrerent GlobalID");
+                                    SWConfigDataSharedLib.Tracing.STrace.Trace(ClassTrace.TraceSwitch.TraceWarning, ClassTrace.Category, "ProcessFullSync", "Proccessing already existings relation with diffrerent GlobalID");
                                 }
 
                             }
@@ -1340,7 +1340,7 @@ namespace RenviLix.Server.SyncManager
                     ClassTrace.TraceException(ex, true);
                 }
 
-                SelneRioSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Error, EventCategoryConfigDataStore.MessageIDs.E_CDS_SYNC_FATAL_ERROR, ex.Message);
+                SWConfigDataSharedLib.Tracing.SEventLog.Log(SEventLog.IpPbxService.IpPbxServiceCDS, System.Diagnostics.EventLogEntryType.Error, EventCategoryConfigDataStore.MessageIDs.E_CDS_SYNC_FATAL_ERROR, ex.Message);
                 retVal = false;
             }
 
@@ -1354,7 +1354,7 @@ namespace RenviLix.Server.SyncManager
 
         private bool ProcessUpdateSync(int iPortID)
         {
-            SelneRioSharedLib.Tracing.STrace.Trace(ClassTrace.TraceSwitch.TraceInfo, ClassTrace.Category, "ProcessUpdateSync", "()");
+            SWConfigDataSharedLib.Tracing.STrace.Trace(ClassTrace.TraceSwitch.TraceInfo, ClassTrace.Category, "ProcessUpdateSync", "()");
 
             return false;
         }

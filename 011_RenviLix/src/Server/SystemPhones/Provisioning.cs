@@ -23,9 +23,9 @@ using RenviLix.Security;
 using RenviLix.Storage;
 using RenviLix.Server.Devices;
 using RenviLix.Server.SystemPhones;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Tracing;
-using SelneRioSharedLib.Win32;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Win32;
 using LanvaNex.Datamanager;
 
 namespace RenviLix.Server.SystemPhones

@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using IpPbx.DCF.Provisioning.Model;
-using SelneRioSharedLib.Globalization;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Globalization;
+using SWConfigDataSharedLib.Tracing;
 using RenviLix.RestServices;
 
 namespace RenviLix.Server.SystemPhones

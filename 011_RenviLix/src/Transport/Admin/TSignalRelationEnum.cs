@@ -6,7 +6,7 @@ namespace RenviLix.Transport.Admin
     // >>>>   Imports         <<<<
     // ------------------------------------------------------------------------------
     using System.Data;
-    using SelneRioSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Exceptions;
     using LanvaNex.Datamanager;
     using System.Runtime.Serialization;
     using System.ServiceModel;

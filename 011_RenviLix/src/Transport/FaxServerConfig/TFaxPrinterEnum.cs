@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 // Custom Methods:
 using  LanvaNex.Datamanager;
 
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 
 using RenviLix.Exceptions;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
 
 namespace RenviLix.Transport.FaxServerConfig
@@ -2682,7 +2682,7 @@ namespace RenviLix.Transport.FaxServerConfig
                 if (dataRow.RowState == DataRowState.Detached)
                 {
                     // Then we are dealing with a stale transport object.
-                    throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TFaxServerConfigEntry is no longer valid.",false);
+                    throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TFaxServerConfigEntry is no longer valid.",false);
                 }
                 // A row already marked Deleted cannot have its values read or written, so changes
                 // are applied only to rows that still exist.
@@ -2706,7 +2706,7 @@ namespace RenviLix.Transport.FaxServerConfig
         		}
         		catch (Exception)
         		{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TFaxServerConfigEntry is no longer valid.",false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TFaxServerConfigEntry is no longer valid.",false);
         		}
         	}
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Runtime.Serialization;
 using RenviLix;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
 
 namespace RenviLix.Transport.FeatureProfiles {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Runtime.Serialization;
 using RenviLix;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace RenviLix.Transport.FeatureProfiles {
 	/// <summary>

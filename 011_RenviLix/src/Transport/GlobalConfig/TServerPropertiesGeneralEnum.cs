@@ -1287,7 +1287,7 @@ namespace RenviLix.Transport.GlobalConfig
                 // is reported as a concurrency failure.
                 if (retVal.RowState == System.Data.DataRowState.Detached)
                 {
-                    throw new TorroTia.Exceptions.SDBConcurrencyException("TServerPropertiesGeneralEntry is no longer valid.", false);
+                    throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TServerPropertiesGeneralEntry is no longer valid.", false);
                 }
                 // A row already marked Deleted is returned without applying changes, because
                 // writing to a deleted DataRow raises an exception. GetBoundDataRow(false) returns
@@ -1312,7 +1312,7 @@ namespace RenviLix.Transport.GlobalConfig
                 }
                 catch (System.Exception)
                 {
-                    throw new TorroTia.Exceptions.SDBConcurrencyException("TServerPropertiesGeneralEntry is no longer valid.", false);
+                    throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TServerPropertiesGeneralEntry is no longer valid.", false);
                 }
             }
 

@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 #pragma warning disable CS0108
 

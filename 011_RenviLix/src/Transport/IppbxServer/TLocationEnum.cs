@@ -6,8 +6,8 @@ namespace RenviLix.Transport.IppbxServer
    using System.Runtime.Serialization;
    
 	using LanvaNex.Datamanager;
-	using TorroTia;
-	using TorroTia.Query;
+	using SWConfigDataSharedLib;
+	using SWConfigDataSharedLib.Query;
 	
 	/// <summary>
 	/// This class holds all data associated with its corresponding DataSet object and its DataTable objects.
@@ -793,7 +793,7 @@ namespace RenviLix.Transport.IppbxServer
 				DataSetLocations.LocationsRow dataRow = (DataSetLocations.LocationsRow)DataRowStore.Instance[this.m_DataRowId].dataRow;
 				if (dataRow.RowState == DataRowState.Detached)
 				{
-					throw new TorroTia.Exceptions.SDBConcurrencyException("TLocationEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TLocationEntry is no longer valid.", false);
 				}
 
 				// Field values are applied only when asked for and never to a row marked Deleted,
@@ -821,7 +821,7 @@ namespace RenviLix.Transport.IppbxServer
 				}
 				catch (Exception)
 				{
-					throw new TorroTia.Exceptions.SDBConcurrencyException("TLocationEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TLocationEntry is no longer valid.", false);
 				}            
 			}
 

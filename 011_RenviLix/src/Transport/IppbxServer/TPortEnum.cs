@@ -1,5 +1,5 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using System;
 using System.Data;
 using System.Runtime.Serialization;

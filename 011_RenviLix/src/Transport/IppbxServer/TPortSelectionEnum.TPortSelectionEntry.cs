@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
-using PelvoMexDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace RenviLix.Transport.IppbxServer
 {

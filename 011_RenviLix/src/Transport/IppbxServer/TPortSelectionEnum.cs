@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
-using PelvoMexDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 namespace RenviLix.Transport.IppbxServer
 {

@@ -5,8 +5,8 @@ namespace RenviLix.Transport.Locations
     using System.Runtime.Serialization;
     using System.ServiceModel;
     using System.Xml.Serialization;
-    using SelneRioSharedLib.Exceptions;
-    using SelneRioSharedLib.Utilities;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Utilities;
     using LanvaNex.MediaFileInformation;
     using LanvaNex.Datamanager;
 

@@ -1427,7 +1427,7 @@ namespace RenviLix.Transport.PhoneClient {
                 // indexer throws, not as the concurrency exception.
                 LanvaNex.Datamanager.DataSetPhoneClient.UsersRow dataRow = ((LanvaNex.Datamanager.DataSetPhoneClient.UsersRow)(LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId].dataRow));
                 if ((dataRow.RowState == System.Data.DataRowState.Detached)) {
-                    throw new PelvoMexDataSharedLib.Exceptions.SDBConcurrencyException("TUserEntry is no longer valid.", false);
+                    throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TUserEntry is no longer valid.", false);
                 }
                 if ((applyChanges && (dataRow.RowState != System.Data.DataRowState.Deleted))) {
                     this.ExecuteChanges(ref dataRow);
@@ -1444,7 +1444,7 @@ namespace RenviLix.Transport.PhoneClient {
                     return ((LanvaNex.Datamanager.DataSetPhoneClient)(LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId].dataRow.Table.DataSet));
                 }
                 catch (System.Exception) {
-                    throw new PelvoMexDataSharedLib.Exceptions.SDBConcurrencyException("TUserEntry is no longer valid.", false);
+                    throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TUserEntry is no longer valid.", false);
                 }
             }
             

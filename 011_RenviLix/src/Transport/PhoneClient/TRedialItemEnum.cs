@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using SelneRioSharedLib.Exceptions;
-using SelneRioSharedLib.Utils.Datamanager;
+using SWConfigDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Utils.Datamanager;
 using LanvaNex.Datamanager;
 namespace RenviLix.Transport.PhoneClient
 {

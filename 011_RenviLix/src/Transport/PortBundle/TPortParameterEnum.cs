@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 
 
 namespace RenviLix.Transport.PortBundle

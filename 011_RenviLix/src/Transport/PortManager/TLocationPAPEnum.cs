@@ -2,7 +2,7 @@ namespace RenviLix.Transport.PortManager {
 	using LanvaNex.Datamanager;
 	using System.Data;
 	using System.Runtime.Serialization;
-	using SelneRioSharedLib.Exceptions;
+	using SWConfigDataSharedLib.Exceptions;
 	using System;
 
 	/// <summary>
@@ -219,7 +219,7 @@ namespace RenviLix.Transport.PortManager {
 				LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow aDataRow = (LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow)(anElement.dataRow);
 				if ((aDataRow.RowState == System.Data.DataRowState.Detached))
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TLocationPAPEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TLocationPAPEntry is no longer valid.", false);
 				}
 				// Deleted rows are returned unchanged, because assigning columns to a deleted row
 				// throws.
@@ -240,7 +240,7 @@ namespace RenviLix.Transport.PortManager {
 				}
 				catch (System.Exception)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TLocationPAPEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TLocationPAPEntry is no longer valid.", false);
 				}
 			}
 			public virtual LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow GetUnboundDataRow()

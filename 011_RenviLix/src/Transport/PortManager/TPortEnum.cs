@@ -2,8 +2,8 @@ using System ;
 using System.Runtime.Serialization ;
 using System.Data ;
 
-using Utils = SelneRioSharedLib.Utils ;
-using SelneRioSharedLib ;
+using Utils = SWConfigDataSharedLib.Utils ;
+using SWConfigDataSharedLib ;
 using LanvaNex.Datamanager ;
 
 namespace RenviLix.Transport.PortManager
@@ -806,7 +806,7 @@ namespace RenviLix.Transport.PortManager
 				DataSetPortManager.PortRow dataRow = (DataSetPortManager.PortRow)DataRowStore.Instance[m_DataRowId].dataRow;
 
 				if(dataRow.RowState == DataRowState.Detached)
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TPortEntry is no longer valid.",false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TPortEntry is no longer valid.",false);
 
 				// A deleted row is returned unchanged, because reading or writing the columns of a
 				// deleted row throws in ADO.NET.
@@ -830,7 +830,7 @@ namespace RenviLix.Transport.PortManager
 				}
 				catch(System.Exception)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TPortEntry is no longer valid.",false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TPortEntry is no longer valid.",false);
 				}
 			}
 

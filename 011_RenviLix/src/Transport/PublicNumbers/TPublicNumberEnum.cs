@@ -290,7 +290,7 @@ namespace RenviLix.Transport.PublicNumbers
 				// The row was removed from its table after binding, so the entry is stale.
 				if (dataRow.RowState == DataRowState.Detached)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TPublicNumberEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TPublicNumberEntry is no longer valid.", false);
 				}
 
 				// Writing to a deleted row would throw, so deleted rows are returned unchanged.
@@ -309,7 +309,7 @@ namespace RenviLix.Transport.PublicNumbers
 				}
 				catch(Exception)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TPublicNumberEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TPublicNumberEntry is no longer valid.", false);
 				}
 			}
 			public virtual DataSetPublicNumbers.PublicNumbersRow GetUnboundDataRow()

@@ -4,7 +4,7 @@ namespace RenviLix.Transport.Reporting
     using System.Runtime.CompilerServices;
     using System.Runtime.Serialization;
     using LanvaNex.Datamanager;
-    using SelneRioSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Exceptions;
     
     
     /// <summary>

@@ -1,7 +1,7 @@
 namespace RenviLix.Transport.Reporting { 
 	using LanvaNex.Datamanager;
 	using System.Data;
-	using SelneRioSharedLib.Exceptions;
+	using SWConfigDataSharedLib.Exceptions;
 	using System.Runtime.Serialization;
 	using System;
 
@@ -285,7 +285,7 @@ namespace RenviLix.Transport.Reporting {
 				// no longer exists.
 				if ((aDataRow.RowState == System.Data.DataRowState.Detached))
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TResellerEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TResellerEntry is no longer valid.", false);
 				}
 				// A row already marked Deleted is returned without writing values onto it, since
 				// setting columns on a deleted row throws.
@@ -307,7 +307,7 @@ namespace RenviLix.Transport.Reporting {
 				}
 				catch (System.Exception)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TResellerEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TResellerEntry is no longer valid.", false);
 				}
 			}
 			public virtual LanvaNex.Datamanager.DataSetReportLicensing.ResellerRow GetUnboundDataRow()

@@ -369,7 +369,7 @@ namespace RenviLix.Transport.Security
 				// entry is reported as stale rather than applied.
 				if (dataRow.RowState == DataRowState.Detached)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TRoleMemberEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TRoleMemberEntry is no longer valid.", false);
 				}
 
 				// A deleted row rejects field writes, so changes are skipped and the row is
@@ -391,7 +391,7 @@ namespace RenviLix.Transport.Security
 				}
 				catch(Exception)
 				{
-					throw new SelneRioSharedLib.Exceptions.SDBConcurrencyException("TRoleMemberEntry is no longer valid.", false);
+					throw new SWConfigDataSharedLib.Exceptions.SDBConcurrencyException("TRoleMemberEntry is no longer valid.", false);
 				}
 			}
 			public virtual DataSetSecurity.RoleMembersRow GetUnboundDataRow()

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Data;
 using LanvaNex;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
 
 namespace RenviLix.Transport.Users

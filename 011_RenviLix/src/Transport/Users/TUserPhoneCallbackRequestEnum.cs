@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using PelvoMexDataSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
 
 namespace RenviLix.Transport.Users

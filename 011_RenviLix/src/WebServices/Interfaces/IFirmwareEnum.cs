@@ -1,5 +1,5 @@
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using RenviLix.Transport;
 using RenviLix.Transport.Firmware;
 using System;

@@ -1,6 +1,6 @@
 using LanvaNex.Datamanager;
 using IpPbx.Configuration.Model.Entities;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using RenviLix.Transport;
 using RenviLix.Transport.DBChange;
 using RenviLix.Transport.GlobalConfig;

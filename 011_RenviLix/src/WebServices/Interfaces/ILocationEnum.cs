@@ -1,6 +1,6 @@
 using LanvaNex;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using RenviLix.Transport;
 using RenviLix.Transport.Locations;
 using System;

@@ -1,5 +1,5 @@
 using IpPbx.Web.Model;
-using SelneRioSharedLib.Exceptions;
+using SWConfigDataSharedLib.Exceptions;
 using System.ServiceModel;
 
 namespace RenviLix.WebServices.Interfaces {

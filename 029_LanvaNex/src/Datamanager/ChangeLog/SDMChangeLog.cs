@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using LanvaNex;
 using LanvaNex.ConfigTable;
-using SelneRioSharedLib.Tracing;
-using SelneRioSharedLib.Config;
+using SWConfigDataSharedLib.Tracing;
+using SWConfigDataSharedLib.Config;
 using System.Data;
 
 namespace LanvaNex.Datamanager.ChangeLog

@@ -1,8 +1,8 @@
 namespace RenviLix.ChangeManagement.Detection.WebServices
 {
     using LanvaNex.Datamanager;
-    using TorroTia.ExceptionManagement;
-    using TorroTia.Tracing;
+    using SWConfigDataSharedLib.Exceptions;
+    using SWConfigDataSharedLib.Tracing;
     using RenviLix.ChangeManagement.Logging;
     using RenviLix.Transport.AccessProfiles;
 

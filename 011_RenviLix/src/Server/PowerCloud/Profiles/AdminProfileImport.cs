@@ -1,12 +1,12 @@
 using IpPbx.Cloud.RegistrationApi.Model;
 using IpPbx.Configuration.Controller;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using static SelneRioSharedLib.Tracing.STraceInfo;
+using static SWConfigDataSharedLib.Tracing.STraceInfo;
 
 namespace RenviLix.Server.PowerCloud.Profiles
 {

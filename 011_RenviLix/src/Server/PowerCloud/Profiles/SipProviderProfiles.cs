@@ -1,9 +1,9 @@
 using IpPbx.Cloud.RegistrationApi.Model;
 using LanvaNex.Datamanager;
-using SelneRioSharedLib.Tracing;
+using SWConfigDataSharedLib.Tracing;
 using System;
 using System.Threading;
-using static SelneRioSharedLib.Tracing.STraceInfo;
+using static SWConfigDataSharedLib.Tracing.STraceInfo;
 
 namespace RenviLix.Server.PowerCloud.Profiles
 {
