@@ -18,7 +18,7 @@ namespace NorvoLor
         /// will be returned.</returns>
         public static System.Tuple<string, string> GetCredential()
         {
-            var getCredendials = CredentialManager.GetCredentials(CredentialTarget, CredentialManager.CredentialType.Generic);
+            var getCredendials = CredentialManager.GetCredentials(CredentialTarget, CredentialType.Generic);
 
             // No stored entry for the target means the caller must prompt.
             if (getCredendials == null)
