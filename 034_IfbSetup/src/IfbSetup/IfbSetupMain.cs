@@ -205,6 +205,7 @@ namespace IfbSetup
                     ms_bDoNotStart = true;
                     return;
                 }
+                if (ms_bDoNotStart) return;
                 if (IntPtr.Size == 8)
                 {
                     CDatabaseConfig cConfig = new CDatabaseConfig();
@@ -396,7 +397,7 @@ namespace IfbSetup
                 string sLocation = Assembly.GetEntryAssembly().Location;
                 // The working directory is set to the executable folder so oem.resources and
                 // IfbSetup32.exe resolve relative to it.
-                sLocation = sLocation.Substring(0, sLocation.LastIndexOf('\\'));
+                sLocation = System.IO.Path.GetDirectoryName(sLocation);
                 System.Environment.CurrentDirectory = sLocation;
                 System.Windows.Forms.Application.Run(new IfbSetupMain(args));
             }

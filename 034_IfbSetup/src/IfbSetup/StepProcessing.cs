@@ -1137,8 +1137,10 @@ namespace IfbSetup
 					}
 				} // else of if( m_uSqlServerVersion == 8 )				
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				bContinue = false;
+				m_sResult += e.Message + "\r\n";
 			}
 
 			// m_bResult is set before FinalUiUpdate is queued. Next only becomes enabled after

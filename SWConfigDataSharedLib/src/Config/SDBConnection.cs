@@ -10,7 +10,6 @@ namespace SWConfigDataSharedLib.Config
     /// </summary>
     public partial class SDBConnection
     {
-        /// <summary>Seconds a connection attempt waits for the server.</summary>
         public const int DefaultConnectTimeout = 15;
 
         public SDBConnection(string a_sInstance, string a_sDBName)
@@ -18,7 +17,11 @@ namespace SWConfigDataSharedLib.Config
             DBInstance = a_sInstance;
             DBName = a_sDBName;
             IntegratedSecurity = true;
+            ConnectTimeout = DefaultConnectTimeout;
         }
+
+        /// <summary>Seconds a connection attempt waits for the server.</summary>
+        public int ConnectTimeout { get; set; }
 
         /// <summary>SQL Server instance, e.g. "server\SQLEXPRESS" or ".".</summary>
         public string DBInstance { get; set; }
@@ -48,7 +51,7 @@ namespace SWConfigDataSharedLib.Config
                 cBuilder.UserID = UserName ?? "";
                 cBuilder.Password = a_bHidePassword ? "****" : (Password ?? "");
             }
-            cBuilder.ConnectTimeout = DefaultConnectTimeout;
+            cBuilder.ConnectTimeout = ConnectTimeout;
             return cBuilder.ConnectionString;
         }
 

@@ -29,6 +29,8 @@ namespace TSWizards
         private readonly Stack<string> m_cHistory = new Stack<string>();
         private BaseStep m_cCurrent;
         private bool m_bFinished;
+        private bool m_bShowTop = true;
+        private bool m_bShowSideBar;
         private bool m_bBackEnabled = true;
         private bool m_bNextEnabled = true;
 
@@ -47,7 +49,6 @@ namespace TSWizards
 
             wizardTop = new Panel();
             wizardTop.Name = "wizardTop";
-            wizardTop.Dock = DockStyle.Top;
             wizardTop.Height = 64;
             wizardTop.BackColor = Color.White;
             wizardTop.BackgroundImageLayout = ImageLayout.Stretch;
@@ -64,17 +65,14 @@ namespace TSWizards
             wizardTop.Controls.Add(m_cSubTitle);
 
             m_cSideBar = new PictureBox();
-            m_cSideBar.Dock = DockStyle.Left;
             m_cSideBar.Width = 164;
             m_cSideBar.SizeMode = PictureBoxSizeMode.StretchImage;
             m_cSideBar.Visible = false;
 
             panelStep = new Panel();
             panelStep.Name = "panelStep";
-            panelStep.Dock = DockStyle.Fill;
 
             m_cButtonBar = new Panel();
-            m_cButtonBar.Dock = DockStyle.Bottom;
             m_cButtonBar.Height = 44;
             m_cBack = new Button();
             m_cBack.Name = "back";
@@ -178,9 +176,12 @@ namespace TSWizards
             m_bNextEnabled = true;
 
             bool bExterior = cStep is BaseExteriorStep;
-            wizardTop.Visible = !bExterior;
-            m_cSideBar.Visible = bExterior && m_cSideBar.Image != null;
+            m_bShowTop = !bExterior;
+            m_bShowSideBar = bExterior && m_cSideBar.Image != null;
+            wizardTop.Visible = m_bShowTop;
+            m_cSideBar.Visible = m_bShowSideBar;
             UpdateHeader();
+            PerformLayout();
             cStep.Visible = true;
             cStep.BringToFront();
             UpdateButtons();
@@ -237,6 +238,25 @@ namespace TSWizards
             m_cBack.Enabled = m_bBackEnabled && bHasBack;
             m_cNext.Enabled = m_bNextEnabled;
             m_cNext.Text = (m_cCurrent != null && string.IsNullOrEmpty(m_cCurrent.NextStep)) ? FinishText : NextText;
+        }
+
+        /// <summary>
+        /// Places the bands by hand, so a derived wizard that adds wizardTop or panelStep to its
+        /// Controls again does not change the layout: buttons at the bottom, the top band (interior
+        /// steps) or the side bar (exterior steps), the step in the rest.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            if (m_cButtonBar == null) return;
+            Size cClient = ClientSize;
+            m_cButtonBar.SetBounds(0, cClient.Height - m_cButtonBar.Height, cClient.Width, m_cButtonBar.Height);
+            int iTop = m_bShowTop ? wizardTop.Height : 0;
+            wizardTop.SetBounds(0, 0, cClient.Width, wizardTop.Height);
+            int iHeight = Math.Max(0, cClient.Height - m_cButtonBar.Height - iTop);
+            int iLeft = m_bShowSideBar ? m_cSideBar.Width : 0;
+            m_cSideBar.SetBounds(0, iTop, m_cSideBar.Width, iHeight);
+            panelStep.SetBounds(iLeft, iTop, Math.Max(0, cClient.Width - iLeft), iHeight);
         }
 
         protected override void OnLoad(EventArgs e)
