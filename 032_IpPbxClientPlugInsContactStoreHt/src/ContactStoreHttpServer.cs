@@ -797,7 +797,7 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 				}
 				finally
 				{
-					var refCnt = Marshal.ReleaseComObject(clmgrLine);
+					var refCnt = Marshal.IsComObject(clmgrLine) ? Marshal.ReleaseComObject(clmgrLine) : 0;
 					clmgrLine = null;
 					Tracer.TraceInformation("GetCurrentLineInfo > Release on line object: {0}", refCnt);
 				}
@@ -983,7 +983,7 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 					}
 					finally
 					{
-						var refCnt = Marshal.ReleaseComObject(clmgrLine);
+						var refCnt = Marshal.IsComObject(clmgrLine) ? Marshal.ReleaseComObject(clmgrLine) : 0;
 						clmgrLine = null;
 						Tracer.TraceInformation("IsInCallSituation > Release on line object: {0}", refCnt);
 					}

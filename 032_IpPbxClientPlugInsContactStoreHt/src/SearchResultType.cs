@@ -11,6 +11,8 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 
         Call,
 
-        ManualDuringCall
+        ManualDuringCall,
+
+        MissedCalls
     }
 }
