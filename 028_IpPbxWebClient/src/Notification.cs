@@ -33,7 +33,7 @@ namespace IpPbx.Web.Client
 
             // The server should also receive close request.
             if (webSocket != null && webSocket.IsAlive && (webSocket.ReadyState != WebSocketState.Closed))
-                await webSocket.CloseAsync(CloseStatusCode.Normal, "Done");
+                await Task.Run(() => webSocket.Close(CloseStatusCode.Normal, "Done"));
         }
 
         private async Task ConnectAsync()
@@ -60,7 +60,7 @@ namespace IpPbx.Web.Client
                 OnNotifyCallback?.Invoke(this, notification);
             };
 
-            await webSocket.ConnectAsync();
+            await Task.Run(() => webSocket.Connect());
         }
     }
 }

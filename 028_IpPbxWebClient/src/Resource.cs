@@ -191,7 +191,7 @@ namespace IpPbx.Web.Client
                 Dictionary<string, string> args = new Dictionary<string, string>
                 {
                     { "paginationIndex", Convert.ToString(paginationIndex) },
-                    { "paginationationCount",  Convert.ToString(paginationCount) },
+                    { "paginationCount",  Convert.ToString(paginationCount) },
                     { "search", search }
                 };
 

@@ -177,7 +177,7 @@ namespace IpPbx.Web.Client {
 
             var content = new StringContent(string.Empty);
             var response =
-                DataHttpClient.PostAsync(string.Format("{0}/sipregistertoken", accessTicket.UserId), content).Result;
+                DataHttpClient.PostAsync(string.Format("user/{0}/sipregistertoken", accessTicket.UserId), content).Result;
             response.EnsureSuccessStatusCode();
             return
                 Newtonsoft.Json.JsonConvert.DeserializeObject<SipRegisterToken>(response.Content.ReadAsStringAsync().Result);

@@ -42,6 +42,7 @@ namespace IpPbx.Web.Client
     public interface IRestProxy
     {
         IResource Resource { get; }
+        Notification Notification { get; }
         /// <summary>
         /// The thumbprint defaults to empty, and login defaults to Windows authentication.
         /// </summary>

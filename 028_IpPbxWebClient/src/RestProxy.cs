@@ -89,7 +89,7 @@ namespace IpPbx.Web.Client {
         /// <remarks>
         /// The instance is created on demand on the first call.
         /// </remarks>
-        private Notification Notification {
+        public Notification Notification {
             get {
                 if (!isLoggedIn) {
                     throw new RestProxyException("Not logged in.");

@@ -1,0 +1,27 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+using System.Collections.Generic;
+
+namespace IpPbx.Web.Model
+{
+    public class CallConfiguration
+    {
+        public bool IsOwnNumberSuppressed { get; set; }
+
+        public bool IsRedialImmediatelyEnabled { get; set; }
+
+        public bool IsSecondCallEnabled { get; set; }
+
+        /// <summary>
+        /// Set by the administrator; a client cannot change it.
+        /// </summary>
+        public DefaultMediaEncryptionType DefaultMediaEncryptionType { get; set; }
+
+        public ICollection<LineKeyConfiguration> LineKeyConfiguration { get; set; }
+
+        /// <summary>
+        /// Set by the administrator; a client cannot add or remove numbers.
+        /// </summary>
+        public ICollection<string> UserIntrusionNumbers { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    public class ChatConfiguration
+    {
+        public string ChatUserId { get; set; }
+    }
+}

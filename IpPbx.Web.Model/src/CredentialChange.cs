@@ -1,0 +1,16 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// The body of login/credentials (password change).
+    /// </summary>
+    public class CredentialChange
+    {
+        public string UserName { get; set; }
+
+        public string OldPassword { get; set; }
+
+        public string NewPassword { get; set; }
+    }
+}

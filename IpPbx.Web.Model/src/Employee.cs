@@ -1,0 +1,19 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// An entry of the PBX directory (employees/{siteId}/{employeeId}).
+    /// </summary>
+    public class Employee
+    {
+        public int EmployeeId { get; set; }
+
+        /// <summary>
+        /// Identifies one server in a set of linked installations.
+        /// </summary>
+        public int SiteId { get; set; }
+
+        public string Name { get; set; }
+    }
+}

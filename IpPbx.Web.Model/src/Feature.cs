@@ -1,0 +1,33 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// The features a feature profile can enable, as the REST client API names them.
+    /// </summary>
+    public enum Feature
+    {
+        BasicFunctionality,
+        VelvodexCTI,
+        VelvodexFax,
+        OptionPackVelvodexVoicemail,
+        OptionPackVelvodexRecord,
+        CallRouting,
+        OptionPackVelvodexECR,
+        Conferencing,
+        ThirdPartyVelvodexPhone,
+        VelvodexPhoneDCF,
+        OptionPackVelvodexMonitor,
+        VelvodexMobile,
+        OptionPackLotusNotesAccess,
+        VelvodexPlusVisualContacts,
+        VelvodexPlusDATEV,
+        VelvodexPlusVisualApps,
+        VelvodexPlusVisualGroupsStandard,
+        VelvodexPlusVisualGroupsEnhanced,
+        VelvodexCTIPlus,
+        VelvodexSkypeConnector,
+        UserFeatureVelvodexPlusVisualGroupsStandard,
+        UserFeatureVelvodexPlusVisualGroupsEnhanced
+    }
+}

@@ -1,0 +1,16 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// One forwarding: its state, its destination number and (for no reply) the timeout.
+    /// </summary>
+    public class Forwarding
+    {
+        public ForwardingState State { get; set; }
+
+        public string Number { get; set; }
+
+        public int? Timeout { get; set; }
+    }
+}

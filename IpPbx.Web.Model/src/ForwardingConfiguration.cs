@@ -1,0 +1,26 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+using System.Collections.Generic;
+
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// The call forwardings of a user: unconditional, on no reply and on busy, plus parallel calls.
+    /// </summary>
+    public class ForwardingConfiguration
+    {
+        public Forwarding Unconditional { get; set; }
+
+        public Forwarding NoReply { get; set; }
+
+        public Forwarding Busy { get; set; }
+
+        public bool? IsParallelCallsEnabled { get; set; }
+
+        public ICollection<string> ParallelNumbers { get; set; }
+
+        public string AnnouncementFilename { get; set; }
+
+        public int? MaxRecordLengthForVoiceMail { get; set; }
+    }
+}

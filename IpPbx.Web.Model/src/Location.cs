@@ -1,0 +1,22 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// The dialling location of a user (also the Locations entity of 018).
+    /// </summary>
+    public class Location
+    {
+        public int LocationId { get; set; }
+
+        public string PublicAccessPrefix { get; set; }
+
+        public string LongDistCallPrefix { get; set; }
+
+        public string InternationalCallPrefix { get; set; }
+
+        public string CountryCode { get; set; }
+
+        public string AreaCode { get; set; }
+    }
+}

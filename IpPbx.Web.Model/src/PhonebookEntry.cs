@@ -1,0 +1,15 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+namespace IpPbx.Web.Model
+{
+    public class PhonebookEntry
+    {
+        public int PhonebookId { get; set; }
+
+        public int SiteId { get; set; }
+
+        public string Name { get; set; }
+
+        public string DialNumber { get; set; }
+    }
+}

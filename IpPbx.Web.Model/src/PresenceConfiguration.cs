@@ -1,0 +1,27 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
+// REST contracts of 011 (RestServices/Interfaces).
+using System;
+
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// What the user sets about his presence: away, do not disturb, an appointment, and which
+    /// kinds of device log him in.
+    /// </summary>
+    public class PresenceConfiguration
+    {
+        public bool IsAway { get; set; }
+
+        public string AwayText { get; set; }
+
+        public bool DoNotDisturb { get; set; }
+
+        public DateTime? Expiration { get; set; }
+
+        public string AppointmentText { get; set; }
+
+        public DateTime? AppointmentExpiration { get; set; }
+
+        public LoginDeviceType LoginDeviceType { get; set; }
+    }
+}
