@@ -269,9 +269,9 @@ namespace IpPbxOutlookAddin
             {
                 // Releases the RCWs for the explorer, selection and item, because the dialog may
                 // stay open for a long time while Outlook keeps the objects.
-                if (explorer != null) Marshal.ReleaseComObject(explorer);
-                if (selection != null) Marshal.ReleaseComObject(selection);
-                if (item != null) Marshal.ReleaseComObject(item);
+                if (explorer != null) MultiTool.ReleaseComObject(explorer);
+                if (selection != null) MultiTool.ReleaseComObject(selection);
+                if (item != null) MultiTool.ReleaseComObject(item);
             }
 
             ADXRibbonButton ribbonButton = sender as ADXRibbonButton;
@@ -315,7 +315,7 @@ namespace IpPbxOutlookAddin
             }
             finally
             {
-                if (inspector != null) Marshal.ReleaseComObject(inspector);
+                if (inspector != null) MultiTool.ReleaseComObject(inspector);
             }
 
             ADXRibbonButton ribbonButton = sender as ADXRibbonButton;
@@ -557,7 +557,7 @@ namespace IpPbxOutlookAddin
                 {
                     // The RCW for the option pages collection is released whether or not adding
                     // the pages succeeded.
-                    Marshal.ReleaseComObject(optionPages);
+                    MultiTool.ReleaseComObject(optionPages);
                 }
             }
             Log.TraceInfo(nameof(this.adxOutlookEvents_OptionPagesAdd), "Done");
@@ -1467,7 +1467,7 @@ namespace IpPbxOutlookAddin
             finally
             {
                 // Releases the LanguageSettings RCW on both the success and the failure path.
-                Marshal.ReleaseComObject(languageSettings);
+                MultiTool.ReleaseComObject(languageSettings);
             }
 
             return 0;

@@ -121,11 +121,11 @@ namespace IpPbxOutlookAddin
                 // The COM objects taken here are released in the finally block so Outlook's
                 // references are freed even when building the tree fails.
                 if (contactsFolderDefault != null)
-                    Marshal.ReleaseComObject(contactsFolderDefault);
+                    MultiTool.ReleaseComObject(contactsFolderDefault);
                 if (oFolders != null)
-                    Marshal.ReleaseComObject(oFolders);
+                    MultiTool.ReleaseComObject(oFolders);
                 if (locNameSpace != null)
-                    Marshal.ReleaseComObject(locNameSpace);
+                    MultiTool.ReleaseComObject(locNameSpace);
             }
 
             // The first root node is selected once the tree is built. This is skipped when nothing
@@ -263,7 +263,7 @@ namespace IpPbxOutlookAddin
             finally
             {
                 if (subFolders != null)
-                    Marshal.ReleaseComObject(subFolders);
+                    MultiTool.ReleaseComObject(subFolders);
             }
         }
 
@@ -319,7 +319,7 @@ namespace IpPbxOutlookAddin
                         finally
                         {
                             if (oneFolder != null)
-                                Marshal.ReleaseComObject(oneFolder);
+                                MultiTool.ReleaseComObject(oneFolder);
                         }
                     }
                 }
@@ -335,11 +335,11 @@ namespace IpPbxOutlookAddin
             finally
             {
                 if (oFolders != null)
-                    Marshal.ReleaseComObject(oFolders);
+                    MultiTool.ReleaseComObject(oFolders);
                 if (locFolder != null)
-                    Marshal.ReleaseComObject(locFolder);
+                    MultiTool.ReleaseComObject(locFolder);
                 if (locNameSpace != null)
-                    Marshal.ReleaseComObject(locNameSpace);
+                    MultiTool.ReleaseComObject(locNameSpace);
             }
         }
 

@@ -39,7 +39,7 @@ namespace OutlookAccessLib
         {
             // We need a non-thread-specific object
             // so we use the ole32 flavor instead of the CoType flavor.
-            IClientLineMgrPub clm = (IClientLineMgrPub)Activator.CreateInstance(System.Type.GetTypeFromCLSID(new Guid(CLSID_ClientLineMgr)));
+            IClientLineMgrPub clm = (IClientLineMgrPub)ComHelper.CreateInstance(new Guid(CLSID_ClientLineMgr));
 
             // The local reference is released in finally whether or not registration succeeds;
             // later calls reach the object through the cookie only.
@@ -53,7 +53,7 @@ namespace OutlookAccessLib
             }
             finally
             {
-                if (clm != null) Marshal.ReleaseComObject(clm);
+                if (clm != null) ComHelper.ReleaseComObject(clm);
             }
         }
 
@@ -125,7 +125,7 @@ namespace OutlookAccessLib
                         {
                             // The line object is released even if a getter throws; the manager
                             // proxy is released by ClmAction.
-                            Marshal.ReleaseComObject(iLineObj);
+                            ComHelper.ReleaseComObject(iLineObj);
                         }
                     }
                 });
@@ -187,7 +187,7 @@ namespace OutlookAccessLib
         private static void ReleaseNonNullComObj(Object o)
         {
             if (o != null)
-                Marshal.ReleaseComObject(o);
+                ComHelper.ReleaseComObject(o);
         }
 
         private IClientLineMgrPub GetCLM()
@@ -260,7 +260,7 @@ namespace OutlookAccessLib
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(clm);
+                    ComHelper.ReleaseComObject(clm);
                 }
             }
         }

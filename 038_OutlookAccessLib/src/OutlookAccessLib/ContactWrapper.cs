@@ -38,7 +38,7 @@ namespace OutlookAccessLib
         const string IDS_PagerNumber = "IDS_PagerNumber";
         const string IDS_PrimaryTelephoneNumber = "IDS_PrimaryTelephoneNumber";
         const string IDS_RadioTelephoneNumber = "IDS_RadioTelephoneNumber";
-        const string IDS_CompanyMainTelephoneNumber = "IDS_CompanyMainTelephoneNumb";
+        const string IDS_CompanyMainTelephoneNumber = "IDS_CompanyMainTelephoneNumber";
 
         const string IDS_Email1Address = "IDS_Email1Address";
         const string IDS_Email2Address = "IDS_Email2Address";

@@ -1,6 +1,8 @@
 using IpPbx;
 using IpPbx.CLMgrLib;
 using IpPbx.Client.Interfaces;
+using IpPbx.Client.Helpers;
+using EResult = MS.WindowsAPICodePack.Internal.HResult;
 using IpPbx.Client.Plugin.Outlook.RegistrySettings;
 using SWConfigDataSharedLib.Tracing;
 using System;
@@ -256,22 +258,16 @@ namespace OutlookAccessLib
             try {
                 Log.TraceVerbose($"CLM Notification: {(PubCLMgrMessages)e.Msg}");
                 switch ((PubCLMgrMessages) e.Msg) {
-                    case PubCLMgrMessages.PUBCLMGR_SET_LINESTATE:
+                    case PubCLMgrMessages.PubCLMgrLineStateChangedMessage:
                         GetLineDetails(e.Param)?.OnLineStateChanged();
                         break;
-                    case PubCLMgrMessages.PUBCLMGR_CHANGED_NUMBERLIST:
-                        break;
-                    case PubCLMgrMessages.PUBCLMGR_SET_LINESTATE_EXTERN:
+                    case PubCLMgrMessages.PubCLMgrLineStateChangedMessageEx:
                         GetLineDetails(e.Param)?.OnLineStateChanged();
                         break;
-                    case PubCLMgrMessages.PUBCLMGR_SET_NRLINES:
+                    case PubCLMgrMessages.PubCLMgrNumberOfLinesChangedMessage:
                         // The line count changed, so all LineDetails are rebuilt and the old ones
                         // disposed.
                         LoadLines(e.Param);
-                        break;
-                    case PubCLMgrMessages.PUBCLMGR_SET_CALL_ACCEPTED:
-                        break;
-                    case PubCLMgrMessages.PUBCLMGR_SET_CALL_PART_ACCEPTED:
                         break;
                 }
             } catch (Exception ex) {
@@ -627,7 +623,7 @@ namespace OutlookAccessLib
         /// <returns>The result code</returns>
         public int GetPreferredNumberStyle(out int preferredNumberStyle) {
             // Always asks for the raw number. ResolveNumber applies its own dial-plan conversion.
-            preferredNumberStyle = (int)EPreferredNumberStyle.PreferUnformattedNumbers;
+            preferredNumberStyle = (int)PreferredNumberStyle.Plain;
 
             Log.TraceInfo($"GetPreferredNumberStyle()  returning {preferredNumberStyle}");
             return (int)EResult.Ok;
@@ -989,7 +985,7 @@ namespace OutlookAccessLib
                         SendSearchResult(addToCollection, searchResult);
 
                 // No more matches ..
-                Marshal.ReleaseComObject(addToCollection);
+                ComHelper.ReleaseComObject(addToCollection);
                 ret = (int)EResult.Ok;
             } catch (Exception ex) {
                 Log.TraceException(ex, true);
@@ -1217,9 +1213,9 @@ namespace OutlookAccessLib
                 // The COM contact item is released even when adding it to the cache throws. The
                 // cache gets it before release.
                 try {
-                    phoneList.AddPrivateContact(cItem, idInStore, bChangedProperties: false);
+                    phoneList.AddPrivateContact(cItem, idInStore, replaceExisting: false);
                 } finally {
-                    Marshal.ReleaseComObject(cItem);
+                    ComHelper.ReleaseComObject(cItem);
                 }
 
                 return (int)EResult.Ok;
@@ -1331,7 +1327,7 @@ namespace OutlookAccessLib
             } finally {
                 // The item is released whether or not it was added to the collection.
                 if(searchResultItem!=null)
-                    Marshal.ReleaseComObject(searchResultItem);
+                    ComHelper.ReleaseComObject(searchResultItem);
             }
         }
 

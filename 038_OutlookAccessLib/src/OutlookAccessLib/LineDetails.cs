@@ -3,6 +3,7 @@ namespace OutlookAccessLib
     using System;
     using System.Runtime.InteropServices;
     using IpPbx.Client.Interfaces;
+    using IpPbx.Client.Helpers;
     using Microsoft.Office.Interop.Outlook;
     using SWConfigDataSharedLib.Tracing;
 
@@ -122,7 +123,7 @@ namespace OutlookAccessLib
             lock (instanceAccess)
             {
                 if (contact != null)
-                    Marshal.ReleaseComObject(contact);
+                    ComHelper.ReleaseComObject(contact);
                 contact = null;
             }
         }
@@ -132,7 +133,7 @@ namespace OutlookAccessLib
             lock (instanceAccess)
             {
                 if (journalItem != null)
-                    Marshal.ReleaseComObject(journalItem);
+                    ComHelper.ReleaseComObject(journalItem);
                 journalItem = null;
             }
         }

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using IpPbx.Client.Plugin.Outlook.RegistrySettings;
 using SWConfigDataSharedLib;
+using IpPbx.Client.Helpers;
 using SWConfigDataSharedLib.Tracing;
 
 namespace OutlookAccessLib
@@ -38,9 +39,9 @@ namespace OutlookAccessLib
 
         public static bool IsOutlookRunning()
         {
-            // Checks for a process by name only; a running process does not mean the object model
+            // Checks for a process by name (or a client object registered in this process); a running process does not mean the object model
             // is reachable, which is what IsOutlookReady adds.
-            return (Process.GetProcessesByName("OUTLOOK").Length > 0);
+            return ComHelper.IsActiveObjectRegistered("Outlook.Application") || (Process.GetProcessesByName("OUTLOOK").Length > 0);
         }
 
         public static bool IsOutlookReady()
@@ -929,7 +930,7 @@ namespace OutlookAccessLib
 
                                         // Each occurrence is released before moving to the next,
                                         // because recurrence expansion can yield many items.
-                                        Marshal.ReleaseComObject(newItem);
+                                        ComHelper.ReleaseComObject(newItem);
                                         newItem = restrictItems.GetNext() as AppointmentItem;
                                     }
 
@@ -1003,18 +1004,18 @@ namespace OutlookAccessLib
                             // stop firing once the Items object is released or collected.
                             newFolderItems = calFolder.Items;
 
-                            newFolderItems.ItemAdd += eventSink.ContactEvents_itemAdd;
-                            newFolderItems.ItemChange += eventSink.ContactEvents_itemChange;
-                            newFolderItems.ItemRemove += eventSink.ContactEvents_itemRemove;
+                            newFolderItems.ItemAdd += eventSink.ItemAdd;
+                            newFolderItems.ItemChange += eventSink.ItemChange;
+                            newFolderItems.ItemRemove += eventSink.ItemRemove;
                             localFolderItems = newFolderItems;
                             if (Initiator.IsNetworkDataFolder(calFolder))
                                 storeId = calFolder.StoreID;
                         }
                         else
                         {
-                            localFolderItems.ItemAdd -= eventSink.ContactEvents_itemAdd;
-                            localFolderItems.ItemChange -= eventSink.ContactEvents_itemChange;
-                            localFolderItems.ItemRemove -= eventSink.ContactEvents_itemRemove;
+                            localFolderItems.ItemAdd -= eventSink.ItemAdd;
+                            localFolderItems.ItemChange -= eventSink.ItemChange;
+                            localFolderItems.ItemRemove -= eventSink.ItemRemove;
                         }
                     }
                     catch (Exception e)
@@ -1189,7 +1190,7 @@ namespace OutlookAccessLib
         /// </remarks>
         private static void ReleaseNonNullComObj(object o)
         {
-            if (o != null) Marshal.ReleaseComObject(o);
+            if (o != null) ComHelper.ReleaseComObject(o);
         }
 
         /// <summary>
@@ -1263,7 +1264,7 @@ namespace OutlookAccessLib
                 // relationship between client and object, but this is neither a one-to-one relationship nor
                 // controlled by the IpPbxClient. This could therefore lead to unexpected connections of
                 // the COM-object IpPbxClient to the wrong Outlook instance!
-                return Marshal.GetActiveObject("Outlook.Application") as Application;
+                return ComHelper.GetActiveObject("Outlook.Application") as Application;
             }
             catch (Exception e)
             {

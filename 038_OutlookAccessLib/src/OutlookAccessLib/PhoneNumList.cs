@@ -1,6 +1,7 @@
 using IpPbx.Client.Plugin.Outlook.RegistrySettings;
 using Microsoft.Office.Interop.Outlook;
 using SWConfigDataSharedLib.Tracing;
+using IpPbx.Client.Helpers;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -637,6 +638,7 @@ namespace OutlookAccessLib
                 Log.TraceVerbose("SaveCacheFile", "Open contact cache file for writing");
 
                 // FileMode.Create truncates an existing file. Any error here is only logged.
+                Directory.CreateDirectory(Path.GetDirectoryName(cacheFilePath));
                 using (FileStream fs = new FileStream(cacheFilePath, FileMode.Create))
                 {
                     Log.TraceInfo("SaveCacheFile", "Serializing contact cache file");
@@ -686,7 +688,7 @@ namespace OutlookAccessLib
                 {
                     // The item is released here whatever happened above, so nothing kept from this
                     // call may use it afterwards.
-                    Marshal.ReleaseComObject(oItem);
+                    ComHelper.ReleaseComObject(oItem);
                 }
             }
         }
@@ -716,7 +718,7 @@ namespace OutlookAccessLib
             {
                 if (oItem != null)
                 {
-                    Marshal.ReleaseComObject(oItem);
+                    ComHelper.ReleaseComObject(oItem);
                 }
             }
         }

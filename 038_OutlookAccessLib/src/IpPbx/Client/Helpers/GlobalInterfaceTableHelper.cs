@@ -12,7 +12,7 @@ namespace IpPbx.Client.Helpers
 
         private static IGlobalInterfaceTable GetGit()
         {
-            return (IGlobalInterfaceTable)Activator.CreateInstance(Type.GetTypeFromCLSID(CLSID_StdGlobalInterfaceTable));
+            return (IGlobalInterfaceTable)ComHelper.CreateInstance(CLSID_StdGlobalInterfaceTable);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace IpPbx.Client.Helpers
             }
             finally
             {
-                Marshal.ReleaseComObject(git);
+                ComHelper.ReleaseComObject(git);
             }
         }
         public static void RevokeInterface( uint cookie )
@@ -42,7 +42,7 @@ namespace IpPbx.Client.Helpers
             }
             finally
             {
-                Marshal.ReleaseComObject(git);
+                ComHelper.ReleaseComObject(git);
             }
         }
         /// <summary>
@@ -58,7 +58,7 @@ namespace IpPbx.Client.Helpers
             }
             finally
             {
-                Marshal.ReleaseComObject(git);
+                ComHelper.ReleaseComObject(git);
             }
         }
     }
