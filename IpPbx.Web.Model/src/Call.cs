@@ -36,6 +36,13 @@ namespace IpPbx.Web.Model
         public DateTime? EndTime { get; set; }
 
         public bool Viewed { get; set; }
+
+        /// <summary>
+        /// Who marked the call as viewed; empty while nobody has.
+        /// </summary>
+        public string ViewedBy { get; set; }
+
+        public DateTime? ViewedAt { get; set; }
     }
 
     public enum CallType
@@ -56,6 +63,9 @@ namespace IpPbx.Web.Model
         Outgoing,
         Connected,
         Cancelled,
-        Rejected
+        Rejected,
+        NotAnswered,
+        Forwarded,
+        ForwardedToVoicemail
     }
 }

@@ -1,5 +1,7 @@
 // The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
 // REST contracts of 011 (RestServices/Interfaces).
+using System.Collections.Generic;
+
 namespace IpPbx.Web.Model
 {
     /// <summary>
@@ -15,5 +17,15 @@ namespace IpPbx.Web.Model
         public int SiteId { get; set; }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The number the employee was found or called by.
+        /// </summary>
+        public string Number { get; set; }
+
+        /// <summary>
+        /// Every phone number and e-mail address of the employee.
+        /// </summary>
+        public ICollection<EmployeeNumber> AllEmployeeNumbers { get; set; } = new List<EmployeeNumber>();
     }
 }

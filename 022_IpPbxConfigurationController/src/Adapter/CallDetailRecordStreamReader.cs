@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using IpPbx.Configuration.Controller.Common;
 using IpPbx.Configuration.Model.Entities;
-using IpPbxCDSSharedLib.Model;
 using Newtonsoft.Json;
 using SWConfigDataSharedLib.Tracing;
 

@@ -817,9 +817,9 @@ namespace IpPbx.Configuration.Controller.Adapter
                         }
                     }
 
-                    // Change detection is off in this method, so whether this timestamp is written
-                    // depends on the context noticing the change at save time.
+                    // Change detection is off in this method, so the change is detected explicitly.
                     device.LastKeyModification = DateTime.UtcNow;
+                    context.ChangeTracker.DetectChanges();
 
                     return context.SaveChanges() > 0;
                 }
@@ -860,6 +860,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                     }
 
                     device.LastKeyModification = DateTime.UtcNow;
+                    context.ChangeTracker.DetectChanges();
 
                     return context.SaveChanges() > 0;
                 }

@@ -803,7 +803,7 @@ namespace IpPbx.Configuration.Controller.Adapter
 
         // add root without private key
         X509Certificate2 privateRoot = new X509Certificate2(root.RawData.Clone() as byte[]);
-        privateRoot.PrivateKey = null;
+        if(privateRoot.HasPrivateKey) privateRoot.PrivateKey = null;
         serverCertificate.Add(privateRoot);
 
         IpPbx.Configuration.Controller.Model.Certificate serverCertificateDB = new IpPbx.Configuration.Controller.Model.Certificate {
@@ -846,7 +846,7 @@ namespace IpPbx.Configuration.Controller.Adapter
 
         // add root without private key
         X509Certificate2 privateRoot = new X509Certificate2(root.RawData.Clone() as byte[]);
-        privateRoot.PrivateKey = null;
+        if(privateRoot.HasPrivateKey) privateRoot.PrivateKey = null;
         clientCertificate.Add(privateRoot);
 
         IpPbx.Configuration.Controller.Model.Certificate clientCertificateDB = new IpPbx.Configuration.Controller.Model.Certificate {

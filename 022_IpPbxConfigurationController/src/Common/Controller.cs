@@ -3,7 +3,6 @@ using SWConfigDataSharedLib.Exceptions;
 using System.Data.SqlClient;
 using SWConfigDataSharedLib.Tracing;
 using System.Diagnostics;
-using SWConfigDataSharedLib.Common;
 using System.Data.Entity;
 using System.Text;
 using System.Data.Entity.Validation;

@@ -7,13 +7,13 @@ namespace IpPbx.Configuration.Controller.Common
   /// <summary>
   /// Copies values between objects by matching public property names through reflection.
   /// </summary>
-  public class EntityOperations
+  public static class EntityOperations
   {
     /// <summary>
     /// Both arguments must be non-null. Only properties readable and writable on dest are copied,
     /// and only when source has a public property of the same name.
     /// </summary>
-    public static void ApplyPropertyValues(object dest,
+    public static void ApplyPropertyValues(this object dest,
                                           object source)
     {
       if (dest == null || source == null)

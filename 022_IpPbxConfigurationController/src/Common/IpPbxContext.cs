@@ -73,7 +73,7 @@ namespace IpPbx.Configuration.Controller.Common
         public DbSet<UserDcfPhoneKey> DcfPhoneKeys { get; set; }
         public DbSet<InternalNumberPhoneKeyContent> InternalNumberPhoneKeyContents { get; set; }
         public DbSet<DcfDevicePhoneKeyConfiguration> DcfDevicePhoneKeyConfigurations { get; set; }
-        public DbSet<Certificate> Certificates { get; set; }
+        public DbSet<Model.Certificate> Certificates { get; set; }
         public DbSet<UserProfileInfo> UserProfileInfos { get; set; }
         public DbSet<FeatureProfileUsage> FeatureProfileUsages { get; set; }
         public DbSet<AdminProfile> AdminProfiles { get; set; }

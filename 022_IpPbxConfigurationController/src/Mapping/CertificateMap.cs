@@ -3,7 +3,7 @@ using IpPbx.Configuration.Controller.Model;
 
 namespace IpPbx.Configuration.Controller.Mapping
 {
-    public class CertificateMap : EntityTypeConfiguration<Certificate>
+    public class CertificateMap : EntityTypeConfiguration<Model.Certificate>
     {
         public CertificateMap()
         {

@@ -2,23 +2,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Net.NetworkInformation;
 using IpPbx.Cloud.RegistrationApi;
 using IpPbx.Cloud.RegistrationApi.Model;
-using IpPbx.Common.Logging;
-using IpPbx.Configuration.Controller.Helpers;
-using IpPbx.ConfigurationBundle;
-using IpPbx.ConfigurationBundle.Extensions;
-using IpPbx.Licensing;
-using IpPbx.Security;
 using IpPbx.Web.Model.DataAnotations;
-using IpPbx.Web.Model.UserManagement;
-using IpPbx.Web.Model.ValidationModel;
-using IpPbx.X509Certificate;
-using IpPbxCDSSharedLib;
-using IpPbxCDSSharedLib.Helpers;
-using IpPbxCDSSharedLib.ILogging;
 using Newtonsoft.Json;
-using SWConfigDataSharedLib.DataUpdateMessages.Request;
-using SWConfigDataSharedLib.DataUpdateMessages.Response;
-using SWConfigDataSharedLib.DbUtilities;
 using SWConfigDataSharedLib.Helpers;
 
 namespace IpPbx.Configuration.Controller.Model

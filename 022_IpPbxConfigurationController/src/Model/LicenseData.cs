@@ -1,4 +1,3 @@
-using IpPbx.Licensing;
 
 namespace IpPbx.Configuration.Controller.Model
 {

@@ -24,14 +24,14 @@ namespace IpPbx.Configuration.Controller.Model
         public int? UserId { get; set; }
 
         /// <summary>
-        /// Throws ValidationException when the format is invalid or the type is Undefined.
+        /// Throws ValidationException when the format is invalid or the type is None.
         /// </summary>
         public void Validate()
         {
             var context = new ValidationContext(this);
             Validator.ValidateObject(this, context, validateAllProperties: true);
 
-            if (Type == MacAddressType.Undefined)
+            if (Type == MacAddressType.None)
             {
                 throw new ValidationException("Invalid type of address");
             }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using IpPbxCDSSharedLib;
 
 namespace IpPbx.Configuration.Controller.Model
 {

@@ -6,7 +6,8 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
     /// </summary>
     public enum ActivationType {
         Standard,
-        Evaluation
+        Evaluation,
+        TrustedRelation
     }
 
     public enum EnterpriseLicenseLimitType { 

@@ -11,6 +11,7 @@ namespace IpPbx.Cloud.Configuration.Controller
     using IpPbx.Configuration.Controller.Model;
     using IpPbx.Configuration.Model;
     using IpPbx.Configuration.Model.Info;
+    using PortBundleType = IpPbx.Cloud.RegistrationApi.Model.PortBundleType;
     using IpPbx.Web.Model;
 
     /// <summary>

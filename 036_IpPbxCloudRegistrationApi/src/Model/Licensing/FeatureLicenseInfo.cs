@@ -1,0 +1,11 @@
+using System;
+
+namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
+    /// <summary>A licensed feature as shown to administrators: how many are licensed and until when.</summary>
+    public class FeatureLicenseInfo {
+        public Guid FeatureId { get; set; }
+        public string FeatureName { get; set; }
+        public int Amount { get; set; }
+        public DateTime? ExpirationDate { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
+    /// <summary>A licensed feature profile as shown to administrators: how many users it may hold and until when.</summary>
+    public class ProfileLicenseInfo {
+        public Guid GlobalFeatureProfileId { get; set; }
+        public string ProfileName { get; set; }
+        public int Amount { get; set; }
+        public DateTime? ExpirationDate { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+namespace IpPbx.Configuration.Model.Entities
+{
+    /// <summary>Function of a desk phone key.</summary>
+    public enum PhoneKeyFunction
+    {
+        None = 0,
+        Default,
+        Line,
+        SpeedDial,
+        DirectCallBusyLamp,
+        CallPickup,
+        DirectedCallPickup,
+        CallForward,
+        DND,
+        Hold,
+        Transfer,
+        Parking,
+        Redial,
+        Hotline,
+        Headset,
+        Speaker,
+        Timer,
+        Custom,
+        UserDefined,
+        Reserved,
+    }
+}

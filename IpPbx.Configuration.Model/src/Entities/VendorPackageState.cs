@@ -1,0 +1,10 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+namespace IpPbx.Configuration.Model.Entities
+{
+    public enum VendorPackageState
+    {
+        Draft = 0,
+        Enabled = 1,
+        Active = 2,
+    }
+}

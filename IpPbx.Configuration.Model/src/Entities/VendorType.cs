@@ -1,0 +1,9 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+namespace IpPbx.Configuration.Model.Entities
+{
+    /// <summary>Vendor and model family of a desk phone.</summary>
+    public enum VendorType
+    {
+        DinstarT41S = 0,
+    }
+}

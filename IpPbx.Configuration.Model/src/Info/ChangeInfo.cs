@@ -1,0 +1,16 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+namespace IpPbx.Configuration.Model.Info
+{
+    /// <summary>
+    /// One change a data adapter made on its own (e.g. a licence-driven reduction), reported to the
+    /// caller for the change log. The kind of change (KindOfChange) is added with 029.
+    /// </summary>
+    public class ChangeInfo
+    {
+        public int ItemId { get; set; }
+        public string ItemName { get; set; }
+        public string ItemAttributeName { get; set; }
+        public string OldValue { get; set; }
+        public string NewValue { get; set; }
+    }
+}

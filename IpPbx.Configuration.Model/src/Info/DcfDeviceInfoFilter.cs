@@ -1,0 +1,12 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+namespace IpPbx.Configuration.Model.Info
+{
+    /// <summary>Column a desk phone list is filtered by.</summary>
+    public enum DcfDeviceInfoFilter
+    {
+        MacAddress,
+        Name,
+        InternalNumber,
+        UserId,
+    }
+}

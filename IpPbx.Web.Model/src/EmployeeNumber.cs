@@ -1,0 +1,13 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (019, 002).
+namespace IpPbx.Web.Model
+{
+    /// <summary>
+    /// One phone number or e-mail address of an employee.
+    /// </summary>
+    public class EmployeeNumber
+    {
+        public EmployeeNumberType NumberType { get; set; }
+
+        public string Number { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (002, 014).
+namespace IpPbx.Web.Model
+{
+    public enum PresenceStatus
+    {
+        /// <summary>The user has no presence of the PBX (e.g. an external contact).</summary>
+        NoneIpPbxPresence = 0,
+        Offline,
+        Available,
+        Speaking,
+        Busy,
+        Away,
+        DoNotDisturb
+    }
+}

@@ -1,0 +1,32 @@
+using System.Linq;
+using IpPbx.Configuration.Controller.Model;
+using Xunit;
+
+namespace IpPbx.Configuration.Controller.Tests
+{
+    public class FeatureProfileTests
+    {
+        [Fact]
+        public void SystemUsersAreMovedToTheGivenProfile()
+        {
+            var db = new MemoryDatabase();
+            using (var ctx = db.Main())
+            {
+                ctx.UserProfileInfos.Add(new UserProfileInfo { UserID = 1, Name = "Alice", FeatureProfileID = 1 });
+                ctx.UserProfileInfos.Add(new UserProfileInfo { UserID = 2, Name = "Fax", ShortName = "FAX", FeatureProfileID = 1 });
+                ctx.UserProfileInfos.Add(new UserProfileInfo { UserID = 3, Name = "Conference", ConferenceUser = true, FeatureProfileID = 1 });
+                ctx.UserProfileInfos.Add(new UserProfileInfo { UserID = 4, Name = "Pool", ShortName = "dcfPool", FeatureProfileID = 9 });
+                ctx.SaveChanges();
+            }
+
+            var moved = new MemUserDataAdapter(db).MoveSystemUsersToProfile(9);
+
+            Assert.Equal(new[] { 2, 3 }, moved.Select(u => u.UserID).OrderBy(i => i));
+            using (var ctx = db.Main())
+            {
+                Assert.Equal(1, ctx.UserProfileInfos.Single(u => u.UserID == 1).FeatureProfileID);
+                Assert.Equal(9, ctx.UserProfileInfos.Single(u => u.UserID == 2).FeatureProfileID);
+            }
+        }
+    }
+}

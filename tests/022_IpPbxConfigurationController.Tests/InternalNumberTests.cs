@@ -1,0 +1,30 @@
+using IpPbx.Configuration.Controller.Model;
+using Xunit;
+
+namespace IpPbx.Configuration.Controller.Tests
+{
+    public class InternalNumberTests
+    {
+        // Only numbers of the longest length count; the first gap is free, else the next number.
+        [Theory]
+        [InlineData("", 0)]
+        [InlineData("100,101,103", 102)]
+        [InlineData("10,11,100", 101)]
+        [InlineData("200,201,abc", 202)]
+        public void FreeNumberIsTheFirstGapAmongTheLongestNumbers(string numbers, int expected)
+        {
+            var db = new MemoryDatabase();
+            using (var ctx = db.Main())
+            {
+                int id = 1;
+                foreach (var number in numbers.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+                {
+                    ctx.InternalNumbers.Add(new InternalNumber { InternalNumberID = id++, Number = number });
+                }
+                ctx.SaveChanges();
+            }
+
+            Assert.Equal(expected, new MemInternalNumberDataAdapter(db).GetFreeInternalNumber());
+        }
+    }
+}
