@@ -11,11 +11,11 @@ using IpPbx.Web.Controller.Info;
 using IpPbx.Web.Model;
 
 using SWConfigDataSharedLib.Config;
-using SWConfigDataSharedLib.Diagnostic;
 using SWConfigDataSharedLib.Enums;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Tracing;
+using Feature = IpPbx.Web.Model.Feature;
 
 namespace IpPbx.Web.Controller
 {

@@ -3,7 +3,6 @@ using System.Data.Entity.Infrastructure;
 using IpPbx.Web.Controller.Entities;
 using IpPbx.Web.Controller.Mapping;
 using IpPbx.Web.Model;
-using IpPbx.Web.Model.AspNet;
 using IpPbx.Web.Model.DataAnotations;
 
 namespace IpPbx.Web.Controller.Context

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using IpPbx.Web.Controller.Implementation.Validators;
 using IpPbx.Web.Model.DataAnotations;
 
 namespace IpPbx.Web.Controller.Entities

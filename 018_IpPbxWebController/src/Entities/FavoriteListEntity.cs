@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using IpPbx.Web.Controller.Common;
 using IpPbx.Web.Controller.Context;
-using IpPbx.Web.Controller.Implementation.Validators;
 using IpPbx.Web.Model.DataAnotations;
 using SWConfigDataSharedLib.Exceptions;
 

@@ -1,6 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using IpPbx.Web.Controller.Implementation.Validators;
-using IpPbx.Web.Model.AspNet;
 
 namespace IpPbx.Web.Controller.Entities
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using IpPbx.Web.Controller.Implementation.Validators;
 
 namespace IpPbx.Web.Controller.Entities
 {

@@ -4,7 +4,6 @@ using System.Data.Entity.Validation;
 using SWConfigDataSharedLib.Exceptions;
 using IpPbx.Web.Controller.Common;
 using IpPbx.Web.Controller.Context;
-using IpPbx.Web.Controller.Implementation.Validators;
 
 namespace IpPbx.Web.Controller.Entities
 {

@@ -1,4 +1,3 @@
-using IpPbx.Web.Controller.Implementation.Validators;
 using IpPbx.Web.Model.DataAnotations;
 using System;
 
