@@ -2,6 +2,7 @@ using IpPbx.Configuration.Controller.Mapping;
 using IpPbx.Configuration.Controller.Model;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.DataAnnotations;
+using IpPbx.Web.Model.DataAnotations;
 using IpPbx.Configuration.Model.Entities;
 using System.Data.Common;
 using System.Data.Entity;

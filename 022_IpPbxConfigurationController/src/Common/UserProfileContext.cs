@@ -4,6 +4,7 @@ using System.Data.Entity.Infrastructure;
 using IpPbx.Configuration.Controller.Mapping;
 using IpPbx.Configuration.Controller.Model;
 using IpPbx.Configuration.Model.DataAnnotations;
+using IpPbx.Web.Model.DataAnotations;
 
 namespace IpPbx.Configuration.Controller.Common
 {
