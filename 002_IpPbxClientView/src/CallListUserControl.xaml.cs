@@ -37,7 +37,7 @@ namespace IpPbx.Client.View
 
             // Category All accepts every call; otherwise only calls whose category equals the
             // selected one pass.
-            if (callListViewModel.SelectedCallCategory == CallCategory.All)
+            if (callListViewModel.SelectedCallCategory == CallCategory.AllCalls)
             {
                 e.Accepted = true;
                 return;

@@ -56,7 +56,7 @@ namespace IpPbx.Client.View
 
             // The category comes from the selected employee, not from the list view model, so each
             // employee keeps its own filter choice.
-            if (callListViewModel.SelectedCall.EmployeeViewModel.SelectedCallCategory == CallCategory.All)
+            if (callListViewModel.SelectedCall.EmployeeViewModel.SelectedCallCategory == CallCategory.AllCalls)
             {
                 e.Accepted = true;
                 return;

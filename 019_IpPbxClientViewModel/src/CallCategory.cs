@@ -10,6 +10,10 @@ namespace IpPbx.Client.ViewModel
         Missed,
         Outgoing,
         Forwarded,
-        ForwardedToVoicemail
+        ForwardedToVoicemail,
+        /// <summary>
+        /// No category: what the category text converter reads back from a label it does not know.
+        /// </summary>
+        None
     }
 }

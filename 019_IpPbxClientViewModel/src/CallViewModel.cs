@@ -80,10 +80,10 @@ namespace IpPbx.Client.ViewModel
             {
                 switch (Call.Direction)
                 {
-                    case CallDirection.Inbound:
+                    case CallDirection.Incoming:
                         return call.CallingNumber;
 
-                    case CallDirection.Outbound:
+                    case CallDirection.Outgoing:
                         return call.CalledNumber;
 
                     default:
@@ -126,7 +126,7 @@ namespace IpPbx.Client.ViewModel
         {
             switch (Call.Direction)
             {
-                case CallDirection.Inbound:
+                case CallDirection.Incoming:
                     switch (Call.State)
                     {
                         case CallState.NotAnswered:
@@ -142,7 +142,7 @@ namespace IpPbx.Client.ViewModel
                             return CallCategory.Incoming;
                     }
 
-                case CallDirection.Outbound:
+                case CallDirection.Outgoing:
                     return CallCategory.Outgoing;
 
                 // An unmapped direction falls back to AllCalls, the category that lists every

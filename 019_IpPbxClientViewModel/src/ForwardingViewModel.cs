@@ -470,14 +470,14 @@ namespace IpPbx.Client.ViewModel
             // but the forward-to text below is still set.
             switch (forwarding.State)
             {
-                case ForwardingState.EnabledWithNumber:
+                case ForwardingState.Enabled:
                     setIsForwardingEnabled(true);
                     // The voicemail option is offered whenever the target is a number. It is
                     // hidden only when the target already is voicemail, whether or not forwarding
                     // is enabled.
                     setIsForwardingToVoiceMailVisible(true);
                     break;
-                case ForwardingState.EnabledWithVoicemail:
+                case ForwardingState.ToVoiceMail:
                     setIsForwardingEnabled(true);
                     setIsForwardingToVoiceMailVisible(false);
                     break;
@@ -509,7 +509,7 @@ namespace IpPbx.Client.ViewModel
 
             // Entering a number always enables forwarding with that number, even when this
             // forwarding type was disabled before.
-            this.ForwardingConfiguration.Busy.State = ForwardingState.EnabledWithNumber;
+            this.ForwardingConfiguration.Busy.State = ForwardingState.Enabled;
             this.ForwardingConfiguration.Busy.Number = this.forwardToNumberViewModel.Number;
             this.lastNumberBusy = this.forwardToNumberViewModel.Number;
             this.IsForwardToVoiceMailBusyVisible = true;
@@ -540,7 +540,7 @@ namespace IpPbx.Client.ViewModel
                 return;
             }
 
-            this.ForwardingConfiguration.NoReply.State = ForwardingState.EnabledWithNumber;
+            this.ForwardingConfiguration.NoReply.State = ForwardingState.Enabled;
             this.ForwardingConfiguration.NoReply.Number = this.forwardToNumberViewModel.Number;
             this.lastNumberNoReply = this.forwardToNumberViewModel.Number;
             this.IsForwardToVoiceMailNoReplyVisible = true;
@@ -569,7 +569,7 @@ namespace IpPbx.Client.ViewModel
                 return;
             }
 
-            this.ForwardingConfiguration.Unconditional.State = ForwardingState.EnabledWithNumber;
+            this.ForwardingConfiguration.Unconditional.State = ForwardingState.Enabled;
             this.ForwardingConfiguration.Unconditional.Number = this.forwardToNumberViewModel.Number;
             this.lastNumberUnconditional = this.forwardToNumberViewModel.Number;
             this.IsForwardToVoiceMailUnconditionalVisible = true;
@@ -594,7 +594,7 @@ namespace IpPbx.Client.ViewModel
         {
             // Switching to voicemail leaves lastNumberBusy untouched, so the number dialog still
             // offers the previously used number.
-            this.ForwardingConfiguration.Busy.State = ForwardingState.EnabledWithVoicemail;
+            this.ForwardingConfiguration.Busy.State = ForwardingState.ToVoiceMail;
             this.ForwardingConfiguration.Busy.Number = "voicemail";
             this.IsForwardToVoiceMailBusyVisible = false;
             this.ForwardToIfBusy = Resources.Voicemail;
@@ -615,7 +615,7 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToVoiceMailNoReply(object param)
         {
-            this.ForwardingConfiguration.NoReply.State = ForwardingState.EnabledWithVoicemail;
+            this.ForwardingConfiguration.NoReply.State = ForwardingState.ToVoiceMail;
             this.ForwardingConfiguration.NoReply.Number = "voicemail";
             this.IsForwardToVoiceMailNoReplyVisible = false;
             this.ForwardToIfNoReply = Resources.Voicemail;
@@ -636,7 +636,7 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToVoiceMailUnconditional(object param)
         {
-            this.ForwardingConfiguration.Unconditional.State = ForwardingState.EnabledWithVoicemail;
+            this.ForwardingConfiguration.Unconditional.State = ForwardingState.ToVoiceMail;
             this.ForwardingConfiguration.Unconditional.Number = "voicemail";
             this.IsForwardToVoiceMailUnconditionalVisible = false;
             this.ForwardToIfUnconditional = Resources.Voicemail;
@@ -673,13 +673,13 @@ namespace IpPbx.Client.ViewModel
 
             // Either enabled state turns into Disabled. Re-enabling picks voicemail or number from
             // the stored target, so the target survives the off and on cycle.
-            if (this.ForwardingConfiguration.Busy.State == ForwardingState.EnabledWithNumber || this.ForwardingConfiguration.Busy.State == ForwardingState.EnabledWithVoicemail)
+            if (this.ForwardingConfiguration.Busy.State == ForwardingState.Enabled || this.ForwardingConfiguration.Busy.State == ForwardingState.ToVoiceMail)
             {
                 this.ForwardingConfiguration.Busy.State = ForwardingState.Disabled;
             }
             else
             {
-                this.ForwardingConfiguration.Busy.State = this.ForwardingConfiguration.Busy.Number == "voicemail" ? ForwardingState.EnabledWithVoicemail : ForwardingState.EnabledWithNumber;
+                this.ForwardingConfiguration.Busy.State = this.ForwardingConfiguration.Busy.Number == "voicemail" ? ForwardingState.ToVoiceMail : ForwardingState.Enabled;
             }
 
             // The flag is flipped rather than derived from State. This only stays correct while
@@ -719,13 +719,13 @@ namespace IpPbx.Client.ViewModel
 
             // Toggling keeps the stored target and only switches between Disabled and the enabled
             // state that matches it.
-            if (this.ForwardingConfiguration.NoReply.State == ForwardingState.EnabledWithNumber || this.ForwardingConfiguration.NoReply.State == ForwardingState.EnabledWithVoicemail)
+            if (this.ForwardingConfiguration.NoReply.State == ForwardingState.Enabled || this.ForwardingConfiguration.NoReply.State == ForwardingState.ToVoiceMail)
             {
                 this.ForwardingConfiguration.NoReply.State = ForwardingState.Disabled;
             }
             else
             {
-                this.ForwardingConfiguration.NoReply.State = this.ForwardingConfiguration.NoReply.Number == "voicemail" ? ForwardingState.EnabledWithVoicemail : ForwardingState.EnabledWithNumber;
+                this.ForwardingConfiguration.NoReply.State = this.ForwardingConfiguration.NoReply.Number == "voicemail" ? ForwardingState.ToVoiceMail : ForwardingState.Enabled;
             }
 
             this.IsForwardingNoReplyEnabled = !this.IsForwardingNoReplyEnabled;
@@ -761,13 +761,13 @@ namespace IpPbx.Client.ViewModel
 
             // Toggling keeps the stored target and only switches between Disabled and the enabled
             // state that matches it.
-            if (this.ForwardingConfiguration.Unconditional.State == ForwardingState.EnabledWithNumber || this.ForwardingConfiguration.Unconditional.State == ForwardingState.EnabledWithVoicemail)
+            if (this.ForwardingConfiguration.Unconditional.State == ForwardingState.Enabled || this.ForwardingConfiguration.Unconditional.State == ForwardingState.ToVoiceMail)
             {
                 this.ForwardingConfiguration.Unconditional.State = ForwardingState.Disabled;
             }
             else
             {
-                this.ForwardingConfiguration.Unconditional.State = this.ForwardingConfiguration.Unconditional.Number == "voicemail" ? ForwardingState.EnabledWithVoicemail : ForwardingState.EnabledWithNumber;
+                this.ForwardingConfiguration.Unconditional.State = this.ForwardingConfiguration.Unconditional.Number == "voicemail" ? ForwardingState.ToVoiceMail : ForwardingState.Enabled;
             }
 
             this.IsForwardingUnconditionalEnabled = !this.IsForwardingUnconditionalEnabled;

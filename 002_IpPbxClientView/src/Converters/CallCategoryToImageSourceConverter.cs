@@ -14,7 +14,7 @@ namespace IpPbx.Client.View.Converters {
                // Pack URIs point at PNGs compiled as Resource items into the IpPbx.Client.View
                // assembly; renaming or moving a file breaks its icon at run time.
                return new BitmapImage(new Uri("pack://application:,,,/IpPbx.Client.View;component/Resources/png/transfer_180.png"));
-            case CallCategory.ForwardedToVoicemaild:
+            case CallCategory.ForwardedToVoicemail:
                return new BitmapImage(new Uri("pack://application:,,,/IpPbx.Client.View;component/Resources/png/recents_voicemessage_180.png"));
             case CallCategory.Incoming:
                return new BitmapImage(new Uri("pack://application:,,,/IpPbx.Client.View;component/Resources/png/recents_incoming_180.png"));

@@ -13,7 +13,7 @@ namespace IpPbx.Client.View.Converters {
             switch ((CallCategory)value) {
                case CallCategory.Forwarded:
                   return Resources.CallCategory_Forwarded;
-               case CallCategory.ForwardedToVoicemaild:
+               case CallCategory.ForwardedToVoicemail:
                   return Resources.CallCategory_ForwardedToVoicemaild;
                case CallCategory.Incoming:
                   return Resources.CallCategory_Incoming;
@@ -43,7 +43,7 @@ namespace IpPbx.Client.View.Converters {
             return CallCategory.Forwarded;
          }
          if (Resources.CallCategory_ForwardedToVoicemaild.Equals(stringVal)) {
-            return CallCategory.ForwardedToVoicemaild;
+            return CallCategory.ForwardedToVoicemail;
          }
          if (Resources.CallCategory_Incoming.Equals(stringVal)) {
             return CallCategory.Incoming;

@@ -32,6 +32,7 @@ namespace IpPbx.Client.ClMgr.Audio
         {
             Trace.Info(string.Empty);
             clientLineManager = new ClientLineMgrClass();
+            clientLineManager.DispOnLineMgrNotification += OnLineMgrNotification;
         }
 
         /// <summary>

@@ -237,12 +237,13 @@ namespace IpPbx.Client.ClMgr.Calls
         {
             Trace.Info(string.Empty);
 
-            // Internal numbers are shown as delivered; only external numbers go through conversion
-            // and keep their raw form in UnconvertedNumber.
+            // Internal numbers are shown as delivered; only external numbers go through conversion.
+            // Both keep their raw form in UnconvertedNumber, which later details changes compare.
             if (lineDetails.m_bIsInternalCall == 1)
             {
                 Trace.Debug("Internal call");
                 controlCall.Number = clientLine.DispPeerNumber;
+                controlCall.UnconvertedNumber = clientLine.DispPeerNumber;
             }
             else
             {

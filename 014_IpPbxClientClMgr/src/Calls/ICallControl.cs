@@ -1,6 +1,5 @@
 using IpPbx.CLMgrLib;
 using IpPbx.Client.ViewModel.Interfaces;
-using IpPbxBLOB32;
 using NLog;
 using System;
 

@@ -10,7 +10,7 @@ namespace IpPbx.Client.ClMgr.Cti
     /// <summary>
     /// Encapsulates the CTI functionality of the LineMgr
     /// </summary>
-    public class CtiControl : ICtiControl
+    public partial class CtiControl : ICtiControl
     {
         private static readonly Logger Trace = LogManager.GetCurrentClassLogger();
         /// <summary>

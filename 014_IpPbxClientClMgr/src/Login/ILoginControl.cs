@@ -5,7 +5,6 @@ using NLog;
 using IpPbx.Client.ViewModel.POCOs;
 using IpPbx.Client.ViewModel.Enums;
 using IpPbx.CLMgrLib;
-using IpPbx.Client.ViewModel.Helpers;
 
 namespace IpPbx.Client.ClMgr.Login
 {

@@ -5,7 +5,6 @@ namespace IpPbx.Client.ClMgr.Login
     using System.Threading.Tasks;
 
     using IpPbx.CLMgrLib;
-    using IpPbx.Web.Model.Profile;
 
     using NLog;
 
@@ -313,7 +312,7 @@ namespace IpPbx.Client.ClMgr.Login
                 // The saved username is preferred if it appears anywhere in the newline-separated
                 // list. This is a substring test, so for example a saved "anna" also matches
                 // "annabel".
-                if (usernames.Contains(Settings.User))
+                if (!string.IsNullOrEmpty(Settings.User) && usernames.Contains(Settings.User))
                 {
                     ipPbxUsernameForWindowsLogin = Settings.User;
                 }

@@ -28,6 +28,7 @@ namespace IpPbx.Client.ClMgr.Notification
         public NotificationControl()
         {
             this.clientLineManager = new ClientLineMgrClass();
+            this.clientLineManager.DispOnLineMgrNotification += this.OnLineMgrNotification;
         }
 
         public event EventHandler IncomingCallListChanged;

@@ -11,7 +11,7 @@ namespace IpPbx.Client.ClMgr.Presence
     /// Tracks the current user's own presence through the line manager and raises events when the
     /// own name key state or the manual presence setting changes.
     /// </summary>
-    public class PresenceControl : IPresenceControl
+    public partial class PresenceControl : IPresenceControl
     {
         private static readonly Logger Trace = LogManager.GetCurrentClassLogger();
 

@@ -8,6 +8,10 @@ namespace IpPbx.Client.ViewModel.Enums
         NotActive = 0,
         InProcess = 1,
         Success = 2,
-        NoSuccess = 3
+        NoSuccess = 3,
+        /// <summary>
+        /// Back to the start (e.g. after a logout); the dialog then switches CTI off.
+        /// </summary>
+        Init = 4
     }
 }

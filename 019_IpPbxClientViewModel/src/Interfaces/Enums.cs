@@ -17,6 +17,7 @@ namespace IpPbx.Client.ViewModel.Interfaces
     /// </summary>
     public enum DisconnectReason
     {
+        Unknown = -1,
         Disconnected,
         Busy,
         Rejected,
@@ -265,6 +266,7 @@ namespace IpPbx.Client.ViewModel.Interfaces
         Hold,
         ConferenceOnHold,
         Terminated,
+        Ringing = Incoming, Dialing = Outgoing, Talking = Active, Holding = Hold, HeldConference = ConferenceOnHold, PrimaryCallOnHold = ConferenceActive, HookOffInternal = WaitingForControlledDev, CallEnded = Terminated, ConnectionEstablished,
         None
     }
 
@@ -274,6 +276,7 @@ namespace IpPbx.Client.ViewModel.Interfaces
     public enum VoicemailButtonAction
     {
         OpenEmailApplication = 0,
-        RemoteInquiry
+        RemoteInquiry,
+        CheckVoiceMail = OpenEmailApplication, DialVoicemailNumber = RemoteInquiry
     }
 }
