@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 using SWConfigDataSharedLib.Tracing;
-using IpPbxCDSSharedLib.Framework;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using IpPbxCDSSharedServiceLib.Config;
@@ -11,7 +10,6 @@ using IpPbxCDSSharedServiceLib.Config;
 using IpPbxPresMgr.Config;
 using IpPbxPresMgr.SyncManagement;
 
-using IpPbxPresMgr.Common;
 using IpPbxPresMgr.WCFFacades;
 using IpPbxPresMgr.PresentityManagement;
 using IpPbxPresMgr.PresentityManagement.ActionItems;
@@ -27,7 +25,7 @@ namespace IpPbxPresMgr
     /// COMException HRESULTs, because exceptions must not cross the COM boundary in any other form.
     /// </summary>
     [ComVisible(true), Guid("f8e555cf-4c00-11d3-80bc-00105a653379"), ProgId("IpPbxPresMgr.PresenceManagerImpl")]
-    public class PresenceManagerImpl : IPresenceManager
+    public partial class PresenceManagerImpl : IPresenceManager
     {
         #region Public Interface of Presence Manager
 
@@ -465,7 +463,7 @@ namespace IpPbxPresMgr
                 EntityID cUserThatIsBeeingQueried = cPresentity.GetEntityID();
                 // The requesting user is always assumed to be on the local site. Only the queried
                 // user's entity ID comes from its own context.
-                EntityID cRequestingUser = new EntityID(PresentitySiteManager.LocalPresentitySiteManager.iSiteID, iRequestingUserID);
+                EntityID cRequestingUser = new EntityID(PresentitiySiteManager.LocalPresentitySiteManager.iSiteID, iRequestingUserID);
                 if (cPresenceManager.SignalRelationManager.IsUserAAllowedToReceiveStatusFromUserB(cRequestingUser, cUserThatIsBeeingQueried, SignalType.Status) == false)
                 {
                     ClassTrace.TraceInfo("GetFreeStatusText", "No Status signalling from user {0} to user {1} configured", cUserThatIsBeeingQueried, cRequestingUser);
@@ -824,7 +822,7 @@ namespace IpPbxPresMgr
 
                 EntityID cUserThatIsBeeingQueried = cPresentity.GetEntityID();
                 // As in GetFreeStatusText, the requester is assumed to be on the local site.
-                EntityID cRequestingUser = new EntityID(PresentitySiteManager.LocalPresentitySiteManager.iSiteID, iRequestingUserID);
+                EntityID cRequestingUser = new EntityID(PresentitiySiteManager.LocalPresentitySiteManager.iSiteID, iRequestingUserID);
                 if (cPresenceManager.SignalRelationManager.IsUserAAllowedToReceiveStatusFromUserB(cRequestingUser, cUserThatIsBeeingQueried, SignalType.Status) == false)
                 {
                     ClassTrace.TraceInfo("GetSimpleUserState", "No Status signalling from user {0} to user {1} configured", cUserThatIsBeeingQueried, cRequestingUser);

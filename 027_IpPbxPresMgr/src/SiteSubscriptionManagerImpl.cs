@@ -3,16 +3,9 @@ namespace IpPbxPresMgr
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;
-    using IpPbxCDSSharedLib;
     using IpPbxCDSSharedServiceLib.CommonModules;
     using IpPbxPresMgr.Config;
-    using IpPbxPresMgr.Notification;
-    using IpPbxPresMgr.Notification.NONotificationControlCenters;
-    using IpPbxPresMgr.Notification.NONotify;
-    using IpPbxPresMgr.Notification.NONotifyFiles;
-    using IpPbxPresMgr.Notification.NONotifyMsgs;
     using IpPbxPresMgr.PresentityManagement;
-    using IpPbxPresMgr.PresentityPublications;
     using IpPbxPresMgrSubs;
     using SWConfigDataSharedLib.Tracing;
 

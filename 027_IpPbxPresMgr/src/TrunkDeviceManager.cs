@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
-using IpPbxCDSSharedServiceLib.CDS.Miscellaneous;
 using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 

@@ -3,7 +3,6 @@ using System.Security.Principal;
 using IpPbxPresMgr;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using SWConfigDataSharedLib.Tracing;
-using IpPbxCDSSharedServiceLib.DbAccess;
 using IpPbxCDSSharedServiceLib.PresMgr;
 
 namespace IpPbxPresMgr.Main

@@ -1,5 +1,4 @@
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
-using IpPbxPresMgr.PresentityManagement.PresenceCategoryData;
 
 namespace IpPbxPresMgr.PresentityManagement
 {

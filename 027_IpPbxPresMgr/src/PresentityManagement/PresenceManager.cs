@@ -1,9 +1,7 @@
-using IpPbxCDSSharedLib.CDS.DataContracts;
 using IpPbxCDSSharedServiceLib;
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using IpPbxCDSSharedServiceLib.Config;
-using IpPbxCDSSharedServiceLib.Tracing;
 using IpPbxPresMgrSubs;
 using System;
 using System.Collections.Generic;
@@ -200,16 +198,16 @@ namespace IpPbxPresMgr.PresentityManagement
                 //We need to test counter creation if we delete it before the last worker closes
                 //Also the check svc uses the counters
                 //So there will always be someone initting the counters
-                ms_SiteCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_SITES, false);
-                ms_SubsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_SUBSCRIPTIONS, false);
-                ms_SubsPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_NOTIFIES_PER_SEC, false);
-                ms_NotifyPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_SUBS_PER_SEC, false);
-                ms_NotifyDataPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_SUBS_WITH_DATA_PER_SEC, false);
-                ms_PresentityContextCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_PRESENCE_CONTEXTS, false);
-                ms_StatusChangesPerSecondCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_STATUSCHANGES_PER_SEC, false);
-                ms_AllActivityQueueLengthCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_ACTIVITYQUEUE_LENGTH, false);
-                ms_NotifyPhonebookStatePerSecond = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_NOTIFIES_PHONEBOOK, false);
-                ms_IntersiteNotifiesPerSecond = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.CONST_REDCOUNTER_INTERSITE_NOTIFICATIONS, false);
+                ms_SiteCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.SiteCount, false);
+                ms_SubsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.SubscriptionCount, false);
+                ms_SubsPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.SubscriptionCountPerSecond, false);
+                ms_NotifyPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.NotifyCounterPerSeconds, false);
+                ms_NotifyDataPerSecondsCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.NotifyDataCountPerSeconds, false);
+                ms_PresentityContextCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.PresentityContextCount, false);
+                ms_StatusChangesPerSecondCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.StateChangeCounterPerSecond, false);
+                ms_AllActivityQueueLengthCounter = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.AllActionQueueLengthCounter, false);
+                ms_NotifyPhonebookStatePerSecond = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.NotifyPhoneBookStatePerSecond, false);
+                ms_IntersiteNotifiesPerSecond = SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.IntersiteNotifyCounterPerSeconds, false);
 
                 ClassTrace.TraceInfo("InitAllCounters", "() done");
             }

@@ -7,8 +7,6 @@ using SWConfigDataSharedLib.Tracing;
 using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using IpPbxCDSSharedServiceLib.CommonModules;
-using IpPbxCDSSharedServiceLib.Interfaces.CDS;
-using IpPbxCDSSharedServiceLib.Interfaces.CDS.CallBackMgr;
 using IpPbxCDSSharedServiceLib.Interfaces.PresMgr;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using IpPbxPresMgr.SyncManagement;
@@ -78,14 +76,14 @@ namespace IpPbxPresMgr.PresentityManagement {
         /// The constructor overrides this with Unknown, so the first full notify always differs
         /// from the computed status and is sent.
         /// </summary>
-        private PhonebookStatus m_LastPhonebookStatus = PhonebookStatus.LoggedOut;
+        private PhonebookStatus m_LastPhonebookStatus = PhonebookStatus.LoggedOff;
         private ExternalUserStatus m_cExternalUserStatus;
         /// <summary>
         /// Rebuilt as a whole new dictionary by CreateNewNumberStatusList rather than changed in
         /// place. GetBusyStatus can therefore read a stable reference.
         /// </summary>
         private Dictionary<string, ENumberStatus> m_NumberStatusList; // { Number,       ENumberStatus } // 11.04.2011
-        private RichUserState m_LastUserStatus = RichUserState.unknown; // 19.10.2010
+        private RichUserState m_LastUserStatus = RichUserState.Unavailable; // 19.10.2010
 
         internal RichUserState LastUserStatus
         {
@@ -93,7 +91,7 @@ namespace IpPbxPresMgr.PresentityManagement {
         }
 
 
-        private RichUserState m_LastUserStatusInclAlerting = RichUserState.unknown; // 09.07.2010
+        private RichUserState m_LastUserStatusInclAlerting = RichUserState.Unavailable; // 09.07.2010
         internal RichUserState LastUserStatusInclAlerting
         {
             get { return m_LastUserStatusInclAlerting; }
@@ -129,11 +127,11 @@ namespace IpPbxPresMgr.PresentityManagement {
             // replaces the existing device rather than adding a second one.
             this.m_UserDevices = new Dictionary<string, UserDevice>(4, StringComparer.InvariantCultureIgnoreCase);
             this.m_UserDevicesNotInStateAvailable = new List<string>();
-            this.m_LastPhonebookStatus = PhonebookStatus.Unknown;
+            this.m_LastPhonebookStatus = PhonebookStatus.NoStatus;
             this.m_cExternalUserStatus = new ExternalUserStatus();
             this.m_RemovedSubscriptions = new List<Subscription>(4);
-            this.m_LastUserStatus = RichUserState.unknown;
-            this.m_LastUserStatusInclAlerting = RichUserState.unknown;
+            this.m_LastUserStatus = RichUserState.Unavailable;
+            this.m_LastUserStatusInclAlerting = RichUserState.Unavailable;
 
 
             #region Away and AppointmentText redundancy checking
@@ -692,7 +690,7 @@ namespace IpPbxPresMgr.PresentityManagement {
             // Cleared before the state is computed, so changes arriving from here on queue a new
             // notify.
             this.m_bNotifyQueued = false;
-            RichUserState eNewUserState = RichUserState.unknown;
+            RichUserState eNewUserState = RichUserState.Unavailable;
 
             if (this.IsLocalPresentitiy)
             {
@@ -739,29 +737,29 @@ namespace IpPbxPresMgr.PresentityManagement {
 
                 // A manual away overrides only a plain logged-in state. Busy, talking or
                 // not-logged-in states stay as they are.
-                if (eNewUserState == RichUserState.loggedIn && this.m_bIsAway == true)
+                if (eNewUserState == RichUserState.LoggedOn && this.m_bIsAway == true)
                 {
-                    eNewUserState = RichUserState.away;
+                    eNewUserState = RichUserState.Away;
                     ClassTrace.TraceVerbose("NotifySync", "UserState of user {0}({1}) is set to 'Away' because away status is manually set.", this.m_Name, this.UserID);
                 }
 
                 // DND overrides both logged-in and away, so it wins over away when both flags are
                 // set.
-                if ((eNewUserState == RichUserState.loggedIn || eNewUserState == RichUserState.away) && this.m_bDoNotDisturb == true)
+                if ((eNewUserState == RichUserState.LoggedOn || eNewUserState == RichUserState.Away) && this.m_bDoNotDisturb == true)
                 {
-                    eNewUserState = RichUserState.doNotDisturb;
+                    eNewUserState = RichUserState.DoNotDisturb;
                     ClassTrace.TraceVerbose("NotifySync", "UserState of user {0}({1}) is set to 'DoNotDisturb' because do no disturb status is manually set.", this.m_Name, this.UserID);
                 }
 
                 // compute rich presence state with alerting state
                 this.m_LastUserStatusInclAlerting = this.GetRichStateFromDeviceListWithAlerting();
-                if(this.m_LastUserStatusInclAlerting == RichUserState.loggedIn && this.m_bIsAway == true)
+                if(this.m_LastUserStatusInclAlerting == RichUserState.LoggedOn && this.m_bIsAway == true)
                 {
-                    this.m_LastUserStatusInclAlerting = RichUserState.away;
+                    this.m_LastUserStatusInclAlerting = RichUserState.Away;
                 }
-                if((this.m_LastUserStatusInclAlerting == RichUserState.loggedIn || this.m_LastUserStatusInclAlerting == RichUserState.away) && this.m_bDoNotDisturb == true)
+                if((this.m_LastUserStatusInclAlerting == RichUserState.LoggedOn || this.m_LastUserStatusInclAlerting == RichUserState.Away) && this.m_bDoNotDisturb == true)
                 {
-                    this.m_LastUserStatusInclAlerting = RichUserState.doNotDisturb;
+                    this.m_LastUserStatusInclAlerting = RichUserState.DoNotDisturb;
                 }
             }
             else
@@ -872,7 +870,7 @@ namespace IpPbxPresMgr.PresentityManagement {
              */
             if (cSubscription == null)
             {
-                PhonebookStatus newPhonebookStatus = PhonebookStatus.LoggedOut;
+                PhonebookStatus newPhonebookStatus = PhonebookStatus.LoggedOff;
 
                 // map the user state to phonebook state
                 if (this.IsLocalPresentitiy == true)
@@ -881,54 +879,54 @@ namespace IpPbxPresMgr.PresentityManagement {
                     {
                         if (cur_device.IsUserLoginStateTrueByThisDevice(this.m_eLoginDeviceType))
                         {
-                            newPhonebookStatus = PhonebookStatus.LoggedIn;
+                            newPhonebookStatus = PhonebookStatus.LoggedOn;
                             break;
                         }
                     }
 
-                    if (eNewUserState == RichUserState.talking || eNewUserState == RichUserState.busy)
-                        newPhonebookStatus = PhonebookStatus.Busy;
+                    if (eNewUserState == RichUserState.ActiveExternal || eNewUserState == RichUserState.ActiveInternal)
+                        newPhonebookStatus = PhonebookStatus.Active;
 
-                    if (newPhonebookStatus == PhonebookStatus.LoggedIn && eNewUserState == RichUserState.away)
+                    if (newPhonebookStatus == PhonebookStatus.LoggedOn && eNewUserState == RichUserState.Away)
                         newPhonebookStatus = PhonebookStatus.Away;
 
-                    if (newPhonebookStatus == PhonebookStatus.LoggedIn && eNewUserState == RichUserState.doNotDisturb)
+                    if (newPhonebookStatus == PhonebookStatus.LoggedOn && eNewUserState == RichUserState.DoNotDisturb)
                         newPhonebookStatus = PhonebookStatus.DoNotDisturb;
                 }
                 else
                 {
                     // external user
-                    newPhonebookStatus = PhonebookStatus.Unknown;
+                    newPhonebookStatus = PhonebookStatus.NoStatus;
                     switch (eNewUserState)
                     {
-                        case RichUserState.loggedIn:
-                        case RichUserState.alerting:
+                        case RichUserState.LoggedOn:
+                        case RichUserState.Alerting:
                             {
-                                newPhonebookStatus = PhonebookStatus.LoggedIn;
+                                newPhonebookStatus = PhonebookStatus.LoggedOn;
                                 break;
                             }
-                        case RichUserState.busy:
-                        case RichUserState.talking:
+                        case RichUserState.ActiveInternal:
+                        case RichUserState.ActiveExternal:
                             {
-                                newPhonebookStatus = PhonebookStatus.Busy;
+                                newPhonebookStatus = PhonebookStatus.Active;
                                 break;
                             }
-                        case RichUserState.unknown:
+                        case RichUserState.Unavailable:
                             {
-                                newPhonebookStatus = PhonebookStatus.Unknown;
+                                newPhonebookStatus = PhonebookStatus.NoStatus;
                                 break;
                             }
-                        case RichUserState.notLoggedIn:
+                        case RichUserState.LoggedOff:
                             {
-                                newPhonebookStatus = PhonebookStatus.LoggedOut;
+                                newPhonebookStatus = PhonebookStatus.LoggedOff;
                                 break;
                             }
-                        case RichUserState.away:
+                        case RichUserState.Away:
                             {
                                 newPhonebookStatus = PhonebookStatus.Away;
                                 break;
                             }
-                        case RichUserState.doNotDisturb:
+                        case RichUserState.DoNotDisturb:
                             {
                                 newPhonebookStatus = PhonebookStatus.DoNotDisturb;
                                 break;
@@ -993,7 +991,7 @@ namespace IpPbxPresMgr.PresentityManagement {
                 return;
             }
 
-            if (publication.Type == ERegLessPublicationType.undefined)
+            if (publication.Type == ERegLessPublicationType.None)
             {
                 ClassTrace.TraceError("PublicateSync", "Unknown publication type");
                 return;
@@ -1034,9 +1032,9 @@ namespace IpPbxPresMgr.PresentityManagement {
             if (this.m_UserDevices.ContainsKey(strDeviceSessionID))
             {
                 // 'idle' and 'alerting' are stored as 'unknown'
-                if(eStatus == SimpleUserCallState.idle || eStatus == SimpleUserCallState.alerting)
+                if(eStatus == SimpleUserCallState.None || eStatus == SimpleUserCallState.Alerting)
                 {
-                    eStatus = SimpleUserCallState.unknown;
+                    eStatus = SimpleUserCallState.None;
                 }
                 bool bSaveStatus = false;
                 if (this.m_UserDevices[strDeviceSessionID].ServerUserCallState == SimpleUserCallState.restpiCall)
@@ -1047,7 +1045,7 @@ namespace IpPbxPresMgr.PresentityManagement {
                 {
                     bSaveStatus = true;
                 }
-                else if (this.m_UserDevices[strDeviceSessionID].ServerUserCallState == SimpleUserCallState.talking)
+                else if (this.m_UserDevices[strDeviceSessionID].ServerUserCallState == SimpleUserCallState.ActiveExternal)
                 {
                     bSaveStatus = true;
                 }
@@ -1059,7 +1057,7 @@ namespace IpPbxPresMgr.PresentityManagement {
                 {
                     bSaveStatus = true;
                 }
-                else if (eStatus == SimpleUserCallState.talking)
+                else if (eStatus == SimpleUserCallState.ActiveExternal)
                 {
                     bSaveStatus = true;
                 }
@@ -1101,9 +1099,9 @@ namespace IpPbxPresMgr.PresentityManagement {
             if (this.m_UserDevices.ContainsKey(strDeviceSessionID))
             {
                 // 'idle' and 'alerting' are stored as 'unknown'
-                if (eStatus == SimpleUserCallState.idle || eStatus == SimpleUserCallState.alerting)
+                if (eStatus == SimpleUserCallState.None || eStatus == SimpleUserCallState.Alerting)
                 {
-                    eStatus = SimpleUserCallState.unknown;
+                    eStatus = SimpleUserCallState.None;
                 }
                 this.m_UserDevices[strDeviceSessionID].RestApiUserCallState = eStatus; // store value
                 if (skipNotify == false)
@@ -1198,7 +1196,7 @@ namespace IpPbxPresMgr.PresentityManagement {
                         t_result = BusyStatus.Disabled;
                         break;
 
-                    case ENumberStatus.Idle:
+                    case ENumberStatus.Free:
                         t_result = BusyStatus.Free;
                         break;
                 }
@@ -1563,7 +1561,7 @@ namespace IpPbxPresMgr.PresentityManagement {
             // line that is not disabled. With no devices, the user stays notLoggedIn instead of
             // DND.
             bool bNoDeviceActive = this.m_UserDevices.Values.Count > 0; // if no device of the user is online, the user can't be busy, doNotDisturb or away.
-            RichUserState uRichState = RichUserState.notLoggedIn;
+            RichUserState uRichState = RichUserState.LoggedOff;
             foreach (UserDevice cur_udev in this.m_UserDevices.Values)
             {
                 if (ClassTrace.TraceSwitch.TraceVerbose == true)
@@ -1578,9 +1576,9 @@ namespace IpPbxPresMgr.PresentityManagement {
                 else if (ClassTrace.TraceSwitch.TraceVerbose == true)
                     stbMsg.AppendFormat("All lines are disabled for device {0} are disabled\n", cur_udev.DeviceSessionID);
 
-                if (cur_udev.IsUserLoginStateTrueByThisDevice(this.m_eLoginDeviceType) && uRichState == RichUserState.notLoggedIn)
+                if (cur_udev.IsUserLoginStateTrueByThisDevice(this.m_eLoginDeviceType) && uRichState == RichUserState.LoggedOff)
                 {
-                    uRichState = RichUserState.loggedIn;
+                    uRichState = RichUserState.LoggedOn;
                     if (ClassTrace.TraceSwitch.TraceVerbose == true)
                     {
                         stbMsg.AppendFormat("User get logged in state from this device\n");
@@ -1591,7 +1589,7 @@ namespace IpPbxPresMgr.PresentityManagement {
                 // busy to loggedIn.
                 if (cur_udev.HasBusyLine == true)
                 {
-                    uRichState = RichUserState.busy;
+                    uRichState = RichUserState.ActiveInternal;
                     if (ClassTrace.TraceSwitch.TraceVerbose == true)
                     {
                         stbMsg.AppendFormat("device {0} has at least one busy (not ringing, not disabled, not free) line.\n", cur_udev.DeviceSessionID);
@@ -1599,20 +1597,20 @@ namespace IpPbxPresMgr.PresentityManagement {
                 }
 
                 
-                if (cur_udev.UserCallState != SimpleUserCallState.unknown)
+                if (cur_udev.UserCallState != SimpleUserCallState.None)
                 {
                     // This check is never reached once talking is set, because talking breaks the
                     // loop.
-                    if (uRichState != RichUserState.talking && cur_udev.UserCallState == SimpleUserCallState.restpiCall)
-                        uRichState = RichUserState.busy;
+                    if (uRichState != RichUserState.ActiveExternal && cur_udev.UserCallState == SimpleUserCallState.restpiCall)
+                        uRichState = RichUserState.ActiveInternal;
 
-                    if (cur_udev.UserCallState == SimpleUserCallState.talking)
+                    if (cur_udev.UserCallState == SimpleUserCallState.ActiveExternal)
                     {
                         if (ClassTrace.TraceSwitch.TraceVerbose == true)
                         {
                             stbMsg.AppendFormat("User is active external no further check nessesary.\n");
                         }
-                        uRichState = RichUserState.talking;
+                        uRichState = RichUserState.ActiveExternal;
                         break; // is external and no further check is nessesary;
                     }
                 }
@@ -1637,16 +1635,16 @@ namespace IpPbxPresMgr.PresentityManagement {
 
             if (bNoDeviceActive == true)
             {
-                uRichState = RichUserState.doNotDisturb;
+                uRichState = RichUserState.DoNotDisturb;
                 if (ClassTrace.TraceSwitch.TraceVerbose == true)
                 {
                     stbMsg.AppendFormat("All lines of all devices are disabled, so state is 'DoNotDisturb'\n");
                 }
             }
 
-            if (bCanBeAway == true && bIsNotAway == true && uRichState == RichUserState.loggedIn)
+            if (bCanBeAway == true && bIsNotAway == true && uRichState == RichUserState.LoggedOn)
             {
-                uRichState = RichUserState.away; // all relevant away enabled devices are away.
+                uRichState = RichUserState.Away; // all relevant away enabled devices are away.
             }
 
             #region trace result
@@ -1681,29 +1679,29 @@ namespace IpPbxPresMgr.PresentityManagement {
         {
             bool bCanBeAway = false; // a user can be away if one device can be away. restapi directors can not be away.
             bool bIsNotAway = true; // stays true only while every away enabled device is away
-            RichUserState uRichState = RichUserState.notLoggedIn;
+            RichUserState uRichState = RichUserState.LoggedOff;
             foreach (UserDevice cur_udev in this.m_UserDevices.Values)
             {
                 // search for login/away information
-                if (cur_udev.IsUserLoginStateTrueByThisDevice(this.m_eLoginDeviceType) && uRichState == RichUserState.notLoggedIn)
+                if (cur_udev.IsUserLoginStateTrueByThisDevice(this.m_eLoginDeviceType) && uRichState == RichUserState.LoggedOff)
                 {
-                    uRichState = RichUserState.loggedIn;
+                    uRichState = RichUserState.LoggedOn;
                 }
 
                 // search for user call state
-                if (cur_udev.UserCallState != SimpleUserCallState.unknown)
+                if (cur_udev.UserCallState != SimpleUserCallState.None)
                 {
                     // Alerting does not override busy. It can however be overwritten by a busy or
                     // talking device found later.
-                    if (uRichState != RichUserState.talking && uRichState != RichUserState.busy && cur_udev.UserCallState == SimpleUserCallState.disturbed)
-                        uRichState = RichUserState.alerting;
+                    if (uRichState != RichUserState.ActiveExternal && uRichState != RichUserState.ActiveInternal && cur_udev.UserCallState == SimpleUserCallState.disturbed)
+                        uRichState = RichUserState.Alerting;
 
-                    if (uRichState != RichUserState.talking && cur_udev.UserCallState == SimpleUserCallState.restpiCall)
-                        uRichState = RichUserState.busy;
+                    if (uRichState != RichUserState.ActiveExternal && cur_udev.UserCallState == SimpleUserCallState.restpiCall)
+                        uRichState = RichUserState.ActiveInternal;
 
-                    if (cur_udev.UserCallState == SimpleUserCallState.talking)
+                    if (cur_udev.UserCallState == SimpleUserCallState.ActiveExternal)
                     {
-                        uRichState = RichUserState.talking; // is external and no further check is nessesary;
+                        uRichState = RichUserState.ActiveExternal; // is external and no further check is nessesary;
                         break;
                     }
                 }
@@ -1716,9 +1714,9 @@ namespace IpPbxPresMgr.PresentityManagement {
                     }
                 }
             }
-            if (bCanBeAway == true && bIsNotAway == true && uRichState == RichUserState.loggedIn)
+            if (bCanBeAway == true && bIsNotAway == true && uRichState == RichUserState.LoggedOn)
             {
-                uRichState = RichUserState.away;
+                uRichState = RichUserState.Away;
             }
 
             return uRichState;
@@ -1834,7 +1832,7 @@ namespace IpPbxPresMgr.PresentityManagement {
             internal ExternalUserStatus()
             {
                 this.m_LockObj = new object();
-                this.eUserState = RichUserState.unknown;
+                this.eUserState = RichUserState.Unavailable;
                 this.sAwayText = String.Empty;
                 this.dStatusDate = DateTime.MinValue;
                 this.bFwdToNumber = false;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using IpPbxCDSSharedLib;
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
@@ -461,11 +460,8 @@ namespace IpPbxPresMgr.PresentityManagement
                     if (m_Queue.Count == 0 && !m_Stop)
                     {
                         ClassTrace.TraceVerbose("worker", "Start Waiting (SiteId: {0})", iSiteID);
-                        // Reset and then wait: a Set that arrives after the Count check but before
-                        // Reset is lost, and the worker then sleeps up to the 100 s timeout.
-                        m_WaitEvent.Reset();
-                        // The 100 s timeout bounds how long a lost wake-up can delay queued
-                        // actions.
+                        // The auto-reset event keeps a Set that arrives after the Count check, so
+                        // the wait returns at once and no wake-up (nor Stop) is lost.
                         m_WaitEvent.WaitOne(100000, false);
                         ClassTrace.TraceVerbose("worker", "Stop Waiting (SiteId: {0})", iSiteID);
                     }

@@ -124,14 +124,14 @@ namespace IpPbxPresMgr.PresentityManagement
             {
                 ClassTrace.TraceInfo("PublicateSync", "Remove publication because period of validity expired");
                 publicationList.Remove(Key);
-                if (Transport.PublicationType == ERegLessPublicationType.Chat)
+                if (Transport.PublicationType == ERegLessPublicationType.LoggedIn)
                 {
                     context.RemoveUserDeviceSync(Transport.DeviceUuId, true);
                 }
-                if (Transport.PublicationType == ERegLessPublicationType.Pickup)
+                if (Transport.PublicationType == ERegLessPublicationType.Speaking)
                 {
                     ClassTrace.TraceVerbose("OnAddPublication", "Set ");
-                    context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.EUSC_IDLE, true);
+                    context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.None, true);
                 }
             }
             else
@@ -141,7 +141,7 @@ namespace IpPbxPresMgr.PresentityManagement
                 context.PresentitiySiteManager.EnqueueNotifyTrigger(new NotifyTrigger(this.ExpirationDate, context));
                 // The device is created only if the context has none for this UUID, so a renewed
                 // Chat publication extends the expiry without re-adding the device.
-                if (Transport.PublicationType == ERegLessPublicationType.Chat && context.GetUserDevice(Transport.DeviceUuId) == null)
+                if (Transport.PublicationType == ERegLessPublicationType.LoggedIn && context.GetUserDevice(Transport.DeviceUuId) == null)
                 {
                     ClassTrace.TraceVerbose("OnAddPublication", "Add new device to list");
 
@@ -163,9 +163,9 @@ namespace IpPbxPresMgr.PresentityManagement
 
                     context.AddUserDeviceSync(Transport.DeviceUuId, device, false);
                 }
-                if (Transport.PublicationType == ERegLessPublicationType.Pickup)
+                if (Transport.PublicationType == ERegLessPublicationType.Speaking)
                 {
-                    context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.EUSC_REMOTE_OFFHOOK, true);
+                    context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.restpiCall, true);
                 }
             }
         }
@@ -173,14 +173,14 @@ namespace IpPbxPresMgr.PresentityManagement
         internal override void OnRemovePublication(PresentitiyContext context, PublicationList publicationList)
         {
             publicationList.Remove(Key);
-            if (Transport.PublicationType == ERegLessPublicationType.Chat)
+            if (Transport.PublicationType == ERegLessPublicationType.LoggedIn)
             {
                 context.RemoveUserDeviceSync(Transport.DeviceUuId, true);
             }
 
-            if (Transport.PublicationType == ERegLessPublicationType.Pickup)
+            if (Transport.PublicationType == ERegLessPublicationType.Speaking)
             {
-                context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.EUSC_IDLE, true);
+                context.SetInternalUserStateFromRestpiCallSync(Transport.DeviceUuId, IpPbxCDSSharedServiceLib.CommonModules.SimpleUserCallState.None, true);
             }
         }
 

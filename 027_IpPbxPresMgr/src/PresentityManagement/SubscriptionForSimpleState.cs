@@ -22,7 +22,7 @@ namespace IpPbxPresMgr.PresentityManagement
       : base(cPresentityContext, iTimeOutInSeconds, SubscriberID)
     {
       m_iSubscription = iSubscription;
-      m_LastNotifiedUserState = IpPbxCDSSharedServiceLib.CommonModules.RichUserState.Unknown;
+      m_LastNotifiedUserState = IpPbxCDSSharedServiceLib.CommonModules.RichUserState.Unavailable;
     }
 
     /// <summary>
@@ -81,8 +81,10 @@ namespace IpPbxPresMgr.PresentityManagement
 
             ClassTrace.TraceVerbose("Unsubscribe", "{0:X}", m_iSubscriptionID);
             m_iSubscription.UnSubscribeByNotifierWithReason((int)m_eUnsubscribeReason);
-            // After this the runtime wrapper is unusable, so the field is cleared straight away.
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(m_iSubscription);
+            // After this the runtime wrapper is unusable, so the field is cleared straight away. A
+            // managed subscriber (no runtime wrapper) has nothing to release.
+            if (System.Runtime.InteropServices.Marshal.IsComObject(m_iSubscription))
+              System.Runtime.InteropServices.Marshal.FinalReleaseComObject(m_iSubscription);
             m_iSubscription = null;
             m_PresentityContext.EnqueueRemoveInvalidSubscriptions(m_iSubscriptionID);
             // Nulled after the removal is queued. Any later use of the context through this

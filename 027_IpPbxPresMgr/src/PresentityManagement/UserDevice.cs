@@ -206,21 +206,21 @@ namespace IpPbxPresMgr.PresentityManagement
         case DeviceType.VelvodexItCTIMaster:
         case DeviceType.MobileApplication:
           // Bitwise test: any overlapping flag is enough.
-          if ((userLoginDeviceType & LoginDeviceType.EMEM) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypeCOMClient) > 0)
           {
             bLoginState = true;
           }
           break;
         case DeviceType.IP600:
         case DeviceType.H323Client:
-          if ((userLoginDeviceType & LoginDeviceType.Phone) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypePhone) > 0)
           {
             bLoginState = true;
           }
           break;
         case DeviceType.PhoneL6x:
         case DeviceType.PhoneL6xx:
-          if ((userLoginDeviceType & LoginDeviceType.MobileApp) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypeMobile) > 0)
           {
             bLoginState = true;
           }
@@ -237,7 +237,7 @@ namespace IpPbxPresMgr.PresentityManagement
         case DeviceType.SIPClient3rdPtyNotMEMCompatible:
         case DeviceType.SIPClient3rdPtyDualModeCompatible:
         case DeviceType.VelvodexItNow:
-          if ((userLoginDeviceType & LoginDeviceType.Transit) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypeSIP) > 0)
           {
             bLoginState = true;
           }
@@ -247,7 +247,7 @@ namespace IpPbxPresMgr.PresentityManagement
           bLoginState = true;
           break;
         case DeviceType.Conference:
-          if ((userLoginDeviceType & LoginDeviceType.Transit) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypeSIP) > 0)
           {
             bLoginState = true;
           }
@@ -255,7 +255,7 @@ namespace IpPbxPresMgr.PresentityManagement
         case DeviceType.Gateway:
         case DeviceType.Link:
         case DeviceType.SIPGateway3rdPty:
-          if ((userLoginDeviceType & LoginDeviceType.Gateway) > 0)
+          if ((userLoginDeviceType & LoginDeviceType.LoginDeviceTypePort) > 0)
           {
             bLoginState = true;
           }

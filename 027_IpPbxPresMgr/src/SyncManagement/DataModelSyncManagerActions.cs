@@ -5,8 +5,6 @@ using IpPbxCDSSharedServiceLib.CommonModules;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using IpPbxPresMgr.PresentityManagement;
 using System.ServiceModel;
-using IpPbxCDSSharedLib;
-using SWConfigData;
 using System.Timers;
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using System.ServiceModel.Description;
@@ -15,7 +13,6 @@ using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;
 using System.Linq;
 using IpPbxPresMgr.WCFPresenceSyncFacade;
-using IpPbxPresMgr.WCFPresenceSyncFacade.TypeAdapters;
 using TGuid = System.Guid;
 
 namespace IpPbxPresMgr.SyncManagement

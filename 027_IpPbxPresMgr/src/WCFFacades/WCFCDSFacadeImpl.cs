@@ -208,7 +208,7 @@ namespace IpPbxPresMgr.WCFFacades
                 // whatever the caller sends.
                 cDevice.m_bIsCTIMaster = false;
                 cDevice.m_dLoginTime = DateTime.FromFileTimeUtc(loginTime);
-                cDevice.m_iDeviceType = (int)LoginDeviceType.deviceMobile;
+                cDevice.m_iDeviceType = (int)DeviceType.MobileApplication;
                 cDevice.m_iUserID = userID;
                 cDevice.m_sIPAddress = ipAddress;
                 cDevice.m_sMacAddress = String.Empty; // not used in CTI
@@ -300,7 +300,7 @@ namespace IpPbxPresMgr.WCFFacades
             ClassTrace.TraceInfo("ReloadUserAndTrunks", "()");
             try
             {
-                var localSite = PresentitySiteManager.LocalPresentitySiteManager;
+                var localSite = PresentitiySiteManager.LocalPresentitySiteManager;
                 // Devices are queued to the sync manager one by one. If one fails, the later ones
                 // and both resends are skipped.
                 foreach (KeyValuePair<string, TUserDevice> kvp in localSite.GetAllUserDevices())

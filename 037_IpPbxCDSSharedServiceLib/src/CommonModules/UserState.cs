@@ -67,7 +67,11 @@ namespace IpPbxCDSSharedServiceLib.CommonModules
         /// <summary>
         /// User currently in an active call, the call is internal (i.e. not an external call)
         /// </summary>
-        ActiveInternal = 5
+        ActiveInternal = 5,
+        /// <summary>The user is in a call placed through the REST API (remote off-hook).</summary>
+        restpiCall = 6,
+        /// <summary>A device of the user is alerted (rings).</summary>
+        disturbed = 7
     }
 
 
@@ -97,6 +101,8 @@ namespace IpPbxCDSSharedServiceLib.CommonModules
         /// simpler enums.
         /// </summary>
         Away = 6,
-        DoNotDisturb = 7
+        DoNotDisturb = 7,
+        /// <summary>Reported instead of ActiveInternal to a busy-callback subscriber while the user is alerted.</summary>
+        AlertingInternal = 8
     }
 }

@@ -13,7 +13,7 @@ namespace IpPbxPresMgr.PresentityManagement.ActionItems
         private bool m_bFwdToNum = false;
         private string m_sFwdNum = null;
         private string m_sName = null;
-        private LoginDeviceType m_eLoginDeviceType = LoginDeviceType.UserAgent;
+        private LoginDeviceType m_eLoginDeviceType = LoginDeviceType.LoginDeviceTypeDefault;
         public UpdateUserConfigAction(PresentitiyContext presentityContext
             ,string sName
             ,LoginDeviceType eLoginDeviceType

@@ -1,7 +1,6 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using IpPbxPresMgr.WCFFacades.DataContracts;
 using IpPbxPresMgr.WCFFacades;
 using IpPbxPresMgr.PresentityManagement;
 

@@ -2,7 +2,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using SWConfigDataSharedLib.Tracing;
-using IpPbxPresMgr.WCFFacades.DataContracts;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using System.Net.Security;
 

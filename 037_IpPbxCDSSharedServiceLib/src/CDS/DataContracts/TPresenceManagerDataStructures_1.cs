@@ -15,7 +15,11 @@ namespace IpPbxCDSSharedServiceLib.CDS.DataContracts
         Free,
         Busy,
         Disabled,
-        Alerted
+        Alerted,
+        /// <summary>Calls to the number are accepted by the device (wins over Busy).</summary>
+        Accept,
+        /// <summary>Calls to the number are refused by the device (wins over every other state).</summary>
+        Deny
     };
 
     /// <summary>
@@ -84,7 +88,11 @@ namespace IpPbxCDSSharedServiceLib.CDS.DataContracts
         /// Mobile/ android apps
         /// </summary>
         [EnumMember]
-        LoginDeviceTypeMobile = 0x80
+        LoginDeviceTypeMobile = 0x80,
+
+        /// <summary>Registration-less (e.g. web) applications</summary>
+        [EnumMember]
+        RegLessApplication = 0x100
     }
 
     #endregion

@@ -14,6 +14,8 @@ namespace IpPbxCDSSharedServiceLib.Interfaces.PresMgr
         /// </summary>
         None = 0,
         LoggedIn = 1,
-        Speaking = 2
+        Speaking = 2,
+        /// <summary>A plain publication (no registerless device) of the presence manager itself.</summary>
+        Unknown = 3
     }
 }
