@@ -49,7 +49,7 @@ namespace IpPbx.Cloud.RegistrationApi.Tests {
 
         [Fact]
         public void Base58CrcAttribute_ValidatesModel() {
-            var model = new KeyModel { Key = Base58.Encode(Guid.NewGuid()) };
+            var model = new KeyModel { Key = Base58.Encode(new Guid("6f9619ff-8b86-d011-b42d-00c04fc964ff")) };
             Assert.True(Validator.TryValidateObject(model, new ValidationContext(model), null, true));
             model.Key = model.Key.Substring(1);
             var results = new System.Collections.Generic.List<ValidationResult>();
