@@ -13,7 +13,8 @@ namespace LanvaNex
         public enum ReportType
         {
             ForBilling = 0,
-            ForInfo = 1
+            ForInfo = 1,
+            ForwardingManual = 2
         }
         public enum RoleMembershipType
         {

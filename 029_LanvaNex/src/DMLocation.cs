@@ -7,7 +7,6 @@ using LanvaNex;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.Tags;
 using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex

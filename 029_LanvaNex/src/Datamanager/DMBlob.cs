@@ -6,7 +6,7 @@ using SWConfigDataSharedLib.Tracing;
 
 namespace LanvaNex.Datamanager
 {
-    public class DMBlob
+    public partial class DMBlob
     {
         #region constructors
         public DMBlob()

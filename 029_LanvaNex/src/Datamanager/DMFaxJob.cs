@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
 using LanvaNex.Datamanager;
-using SWDatamanager;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.HelperClasses;
-using SWLib;
 
 
 namespace LanvaNex.Datamanager

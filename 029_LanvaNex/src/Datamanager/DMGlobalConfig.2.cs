@@ -3,7 +3,6 @@ using System.ComponentModel;
 namespace LanvaNex.Datamanager
 {
     public partial class DMGlobalConfig : Component {
-        private static int _DefaultLoginDeviceType = -1;
         /// <summary>
         /// Starts at 0, which no named member matches.
         /// </summary>

@@ -11,7 +11,6 @@ using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Config;
 using LanvaNex.Datamanager;
 
-using LanvaNex.SQLStoredProcedures;
 
 namespace LanvaNex.Datamanager
 {
@@ -793,9 +792,9 @@ namespace LanvaNex.Datamanager
             {
                 // The three bundle types passed restrict the lookup to ISDN E.164, ISDN
                 // residential and SIP bundles.
-                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType1"].Value = (int)PortBundle.BundleType.ISDN_E164;
-                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType2"].Value = (int)PortBundle.BundleType.ISDN_Residential;
-                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType3"].Value = (int)PortBundle.BundleType.SIP;
+                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType1"].Value = (int)PortBundleType.ISDN_E164;
+                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType2"].Value = (int)PortBundleType.ISDN_Residential;
+                sqlCommandPortIDBySIPUserID.Parameters["@PortBundleType3"].Value = (int)PortBundleType.SIP;
                 sqlCommandPortIDBySIPUserID.Parameters["@SIPUserID"].Value = SIPUserID;
             }
             catch (Exception ex)

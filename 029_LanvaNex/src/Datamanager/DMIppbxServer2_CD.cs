@@ -1,12 +1,4 @@
-using IpPbx.Configuration.Model;
-using IpPbxCDSSharedLib;
-using IpPbxCDSSharedLib.Views;
-using IpPbxWin32;
 using Microsoft.Win32;
-using PelvoMex;
-using PelvoMex.Datamanager;
-using PelvoMexData.Model;
-using LanvaNex.Datamanager.DSIppbxServer2TableAdapters;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.DirectoryServices;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using SWConfigDataSharedLib;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Common;
 
 namespace LanvaNex.Datamanager
 {

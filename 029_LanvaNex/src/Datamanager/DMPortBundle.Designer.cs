@@ -311,7 +311,6 @@ namespace LanvaNex.Datamanager
 		/// Other tables which accumulate over time like, e.g. CDRFiles etc., shall not be automatically loaded
 		/// as embedded subtables.
 		/// </summary>
-		public static SubtableNames embeddedSubTables;
 		
 		/// <summary> 
 		/// Required designer variable.

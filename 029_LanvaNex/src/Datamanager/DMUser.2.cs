@@ -1,29 +1,14 @@
 using System;
 using System.Collections.Generic;
-using SWConfigDataSharedLib.Datasets;
 using System.Data.SqlClient;
 using SWConfigDataSharedLib.Exceptions;
 using System.ComponentModel;
 using System.Data;
-using IpPbxConfiguration;
 
 namespace LanvaNex.Datamanager
 {
-    public class DMUser : Component
+    public partial class DMUser : Component
     {        
-        private SqlDataAdapter sqlDataAdapterRedialItem;
-        private SqlDataAdapter sqlDataAdapterRedialItemById;
-        private SqlDataAdapter sqlDataAdapterGetPublicNumbersWithOwners;
-        private SqlCommand sqlCommandADOwnerGetIpPbxBySID;
-        private SqlCommand sqlCommandSetADOwner;
-        private SqlCommand sqlCommandADOwnerGetOwnerSIDByUserID;
-        private SqlCommand sqlCommandAddOwnerRelation;
-        private SqlDataAdapter sqlDataAdapterUniqueNTAccountMappings;
-        private SqlDataAdapter sqlDataAdapterGetInternalNumbersWithOwnersAndPublicNumberList;
-        private SqlCommand sqlCommandDeleteADOwner;
-        private SqlDataAdapter sqlDataAdapterPSK;
-
-        ConnectionManager connectionManager;
 
        
         /// <summary>
@@ -31,7 +16,7 @@ namespace LanvaNex.Datamanager
         /// pending transaction is rolled back, and the error is rethrown as UserDbException or
         /// SSystemException.
         /// </summary>
-        public void fillDataSetWithRedialItems(ref SWConfigDataSharedLib.Datasets.DataSetUser ds, int UserID)
+        public void fillDataSetWithRedialItems(ref DataSetUser ds, int UserID)
         {
             try
             {
@@ -66,7 +51,7 @@ namespace LanvaNex.Datamanager
         /// Replaces ds.RedialItems with the entry whose Id is PhoneCallID. If nothing matches, the
         /// table is left empty.
         /// </summary>
-        public void fillDataSetWithRedialItem(ref SWConfigDataSharedLib.Datasets.DataSetUser ds, int PhoneCallID)
+        public void fillDataSetWithRedialItem(ref DataSetUser ds, int PhoneCallID)
         {
             try
             {

@@ -9,7 +9,6 @@ using System.Security;
 
 using LanvaNex.Factories;
 using LanvaNex.File;
-using LanvaNex.Datamanager.DataSetTableAdapters;
 using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex.Datamanager

@@ -8,9 +8,7 @@ using System.Security.Principal;
 
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.WinAPI;
 using SWConfigDataSharedLib;
-using SWConfigDataSharedLib.ConfigurationFileAccess;
 
 namespace LanvaNex.Datamanager
 {

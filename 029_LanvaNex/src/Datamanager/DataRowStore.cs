@@ -177,7 +177,7 @@ namespace LanvaNex.Datamanager
             {
                 if (!_entryList.ContainsKey(entry.id))
                 {
-                    RowCacheCount.Increment();
+                    RowCacheCount?.Increment();
                     RowCacheDelta?.Increment();
 					
                 }

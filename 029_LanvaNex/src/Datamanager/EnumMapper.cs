@@ -141,7 +141,7 @@ namespace LanvaNex.Datamanager
             Dictionary.Add("FaxJournal.Direction", typeof(EFaxDirectionType));
 
             // The type is named fully qualified, so this entry depends on that namespace.
-            Dictionary.Add("ChangeLog.Kind", typeof(IpPbx.Configuration.Model.Info.KindOfChange));
+            Dictionary.Add("ChangeLog.Kind", typeof(LanvaNex.Datamanager.KindOfChange));
 
             // This allows us to retrieve the set of enums based on a type name independent of 
             // the attaching column name. (ENUM type + Constant Enums as a literal for the Type Name)
@@ -455,7 +455,7 @@ namespace LanvaNex.Datamanager
             types[9] = typeof(PortNumberRangeType);
             types[10] = typeof(StandbyClientType);
             types[11] = typeof(StandbyServerType);
-            types[12] = typeof(IpPbx.Configuration.Model.Info.KindOfChange);
+            types[12] = typeof(LanvaNex.Datamanager.KindOfChange);
             types[13] = typeof(SiteConnectionType);
             types[14] = typeof(TransportDataType);
             types[15] = typeof(SyncDataType);

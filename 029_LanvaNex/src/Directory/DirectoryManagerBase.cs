@@ -10,7 +10,7 @@ namespace LanvaNex.Directory
 		public DirectoryManagerBase()
 		{
 			if (entryBase==null)
-				entryBase= new DirectoryEntry("LDAP://ldapserver.example");
+				entryBase= new DirectoryEntry(LanvaNex.Config.DBConfig.DirectoryPath ?? "LDAP://ldapserver.example");
 		}
 
 		/// <summary>

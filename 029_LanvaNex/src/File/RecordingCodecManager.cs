@@ -53,7 +53,7 @@ namespace LanvaNex.File
                 path = path.Substring(0, path.LastIndexOf('/') + 1);
             
             if (path.StartsWith("file:///"))
-                path = path.Substring(8);
+                path = new Uri(path).LocalPath;
 
             if (path.StartsWith("file://"))
                 path = path.Substring(7);

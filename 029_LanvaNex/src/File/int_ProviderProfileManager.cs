@@ -9,7 +9,6 @@ using SWConfigDataSharedLib.Tracing;
 
 namespace LanvaNex.File
 {
-    public delegate void OnProfileChanged(object sender, ProfileChangedEventArgs e);
 
     #region ProviderProfileManager
     /// <summary>

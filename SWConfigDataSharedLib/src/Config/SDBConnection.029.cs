@@ -17,6 +17,12 @@ namespace SWConfigDataSharedLib.Config
             ConnectTimeout = cBuilder.ConnectTimeout;
         }
 
+        /// <summary>The connection string of the database (see ConnectionString(bool, bool)).</summary>
+        public string ConnectionString(bool a_bHidePassword)
+        {
+            return ConnectionString(a_bHidePassword, false);
+        }
+
         /// <summary>The latest schema version the database records (table SchemaVersion).</summary>
         public int SchemaVersion
         {

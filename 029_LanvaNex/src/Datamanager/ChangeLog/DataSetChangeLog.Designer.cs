@@ -327,8 +327,6 @@ namespace LanvaNex.Datamanager.ChangeLog {
     /// <summary>
     ///Represents the strongly named DataTable class.
     ///</summary>
-    [global::System.Serializable()]
-    [global::System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedTableSchema")]
     public partial class PhoneClientViewDataTable : global::System.Data.TypedTableBase<PhoneClientViewRow> {
         
         private global::System.Data.DataColumn columnUserID;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using LanvaNex;
-using LanvaNex.ConfigTable;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Config;
 using System.Data;

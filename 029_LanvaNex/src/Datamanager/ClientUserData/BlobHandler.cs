@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using IpPbxBLOB;
+using SWConfigDataSharedLib;
 
 namespace LanvaNex.Datamanager.ClientUserData
 {

@@ -1,0 +1,62 @@
+using System;
+using System.Diagnostics;
+using SWConfigDataSharedLib.Tracing;
+
+namespace LanvaNex.Config
+{
+    /// <summary>
+    /// Performance counters of the data managers (category "IpPbxCDS DataManager"). Counters
+    /// whose category is not registered on this machine are not available: callers get null.
+    /// </summary>
+    public class SPerformanceCounterManager
+    {
+        public const string CategoryName = "IpPbxCDS DataManager";
+
+        public enum CounterName
+        {
+            DataRowCacheCount,
+            DataRowCacheDelta
+        }
+
+        /// <summary>Registers the category with its counters; true on success.</summary>
+        public static bool Setup()
+        {
+            try
+            {
+                if (PerformanceCounterCategory.Exists(CategoryName))
+                    return true;
+                var counters = new CounterCreationDataCollection();
+                counters.Add(new CounterCreationData(CounterName.DataRowCacheCount.ToString(), "Rows in the row cache", PerformanceCounterType.NumberOfItems32));
+                counters.Add(new CounterCreationData(CounterName.DataRowCacheDelta.ToString(), "Rows added to the row cache per second", PerformanceCounterType.RateOfCountsPerSecond32));
+                PerformanceCounterCategory.Create(CategoryName, "Data managers of the configuration store", PerformanceCounterCategoryType.SingleInstance, counters);
+                return true;
+            }
+            catch (Exception exc)
+            {
+                ClassTrace.TraceException(exc);
+                return false;
+            }
+        }
+
+        /// <summary>The counter, reset to 0; null when it is not available.</summary>
+        public static PerformanceCounter CreatePerformanceCounter(CounterName name, bool readOnly)
+        {
+            try
+            {
+                if (!PerformanceCounterCategory.Exists(CategoryName))
+                    return null;
+                var counter = new PerformanceCounter(CategoryName, name.ToString(), readOnly);
+                if (!readOnly)
+                    counter.RawValue = 0;
+                return counter;
+            }
+            catch (Exception exc)
+            {
+                ClassTrace.Trace("CreatePerformanceCounter", "({0},{1}) failed with {2}", new object[] { name, readOnly, exc.Message });
+                return null;
+            }
+        }
+
+        private static readonly STraceInfo ClassTrace = new STraceInfo(TraceModules.Datastore, typeof(SPerformanceCounterManager));
+    }
+}
