@@ -15,6 +15,13 @@ namespace IpPbx.Configuration.Controller.Tests
         protected override UserViewContext CreateUserViewContext() => _db.UserView();
     }
 
+    class MemAddOnFeatureDataAdapter : AddOnFeatureDataAdapter
+    {
+        readonly MemoryDatabase _db;
+        public MemAddOnFeatureDataAdapter(MemoryDatabase db) : base("memory") { _db = db; }
+        protected override IpPbxContext CreateContext() => _db.Main();
+    }
+
     class MemDcfDataAdapter : DcfDataAdapter
     {
         readonly MemoryDatabase _db;

@@ -4,6 +4,7 @@ using System.Linq;
 using IpPbx.Configuration.Controller.Common;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.Configuration.Model.Info;
+using KindOfChange = LanvaNex.Datamanager.KindOfChange;
 using IpPbx.Configuration.Controller.Model.Extensions;
 
 namespace IpPbx.Configuration.Controller.Adapter

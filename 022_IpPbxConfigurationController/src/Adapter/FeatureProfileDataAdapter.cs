@@ -5,6 +5,7 @@ using System.Linq;
 using IpPbx.Configuration.Controller.Common;
 using IpPbx.Configuration.Controller.Model;
 using IpPbx.Configuration.Model.Info;
+using KindOfChange = LanvaNex.Datamanager.KindOfChange;
 
 namespace IpPbx.Configuration.Controller.Adapter
 {

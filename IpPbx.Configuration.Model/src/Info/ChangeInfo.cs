@@ -1,12 +1,15 @@
 // The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+using LanvaNex.Datamanager;
+
 namespace IpPbx.Configuration.Model.Info
 {
     /// <summary>
     /// One change a data adapter made on its own (e.g. a licence-driven reduction), reported to the
-    /// caller for the change log. The kind of change (KindOfChange) is added with 029.
+    /// caller for the change log.
     /// </summary>
     public class ChangeInfo
     {
+        public KindOfChange Type { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemAttributeName { get; set; }
