@@ -1,3 +1,4 @@
+// Stands in for the configuration store (007 hosting 011) as the presence manager reaches it: its presence-manager facade.
 using System;
 using System.Collections.Generic;
 using System.Linq;

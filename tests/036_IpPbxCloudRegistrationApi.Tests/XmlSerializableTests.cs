@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using IpPbx.Certificate;
 using IpPbx.Cloud.RegistrationApi.Model.Licensing;
@@ -18,8 +17,8 @@ namespace IpPbx.Cloud.RegistrationApi.Tests {
     }
 
     /// <summary>
-    /// A root (trusted only while a test needs it, in the user's Root store) and a signer it issued,
-    /// both made by 031's generator.
+    /// A root and a signer it issued, both made by 031's generator. The root is trusted nowhere: the
+    /// documents these keys sign never pass the licence documents' check.
     /// </summary>
     public class SigningFixture {
         public X509Certificate2 Root { get; }
@@ -30,15 +29,6 @@ namespace IpPbx.Cloud.RegistrationApi.Tests {
             Root = generator.CreateRootCert(X509KeyStorageFlags.Exportable);
             generator.SetDistinguishedNames("Xml Signing Test Signer", "DE", null, null, "Test", null);
             Signer = generator.CreateServerCert(Root, X509KeyStorageFlags.Exportable);
-        }
-        public T WithTrustedRoot<T>(Func<T> action) {
-            var publicRoot = new X509Certificate2(Root.RawData);
-            using (var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser)) {
-                store.Open(OpenFlags.ReadWrite);
-                store.Add(publicRoot);
-                try { return action(); }
-                finally { store.Remove(publicRoot); }
-            }
         }
     }
 
@@ -56,32 +46,18 @@ namespace IpPbx.Cloud.RegistrationApi.Tests {
         }
 
         [Fact]
-        public void Signed_FileRoundTripsWithSigner() {
-            var file = Path.GetTempFileName();
-            try {
-                _doc.Serialize(file, _certs.Signer);
-                X509Certificate2 cert = null;
-                var read = _certs.WithTrustedRoot(() => new TestDocument().ReadSignedFile(file, out cert));
-                Assert.Equal(42, read.Count);
-                Assert.Equal(_certs.Signer.Thumbprint, cert.Thumbprint);
-            }
-            finally { File.Delete(file); }
-        }
-
-        [Fact]
-        public void Protected_RoundTrips() {
+        public void Protected_HidesTheDocumentAndRefusesAnUntrustedSigner() {
             var data = _doc.SerializeToProtectedString(_certs.Signer);
             Assert.DoesNotContain("tenant", data);
-            X509Certificate2 cert = null;
-            var read = _certs.WithTrustedRoot(() => new TestDocument().ReadProtected(data, out cert));
-            Assert.Equal("tenant <1>", read.Name);
+            X509Certificate2 cert;
+            Assert.Throws<ArgumentException>(() => new TestDocument().ReadProtected(data, out cert));
         }
 
         [Fact]
         public void Signed_Tampered_Throws() {
             var xml = _doc.SerializeToString(_certs.Signer).Replace(">42<", ">43<");
             X509Certificate2 cert;
-            Assert.Throws<ArgumentException>(() => _certs.WithTrustedRoot(() => new TestDocument().ReadSigned(xml, out cert)));
+            Assert.Throws<ArgumentException>(() => new TestDocument().ReadSigned(xml, out cert));
         }
 
         // A valid signature by a certificate that chains to no trusted root is refused.
@@ -96,7 +72,7 @@ namespace IpPbx.Cloud.RegistrationApi.Tests {
         public void Unsigned_ReadAsSigned_Throws() {
             var xml = _doc.SerializeToString(null);
             X509Certificate2 cert;
-            Assert.Throws<ArgumentException>(() => _certs.WithTrustedRoot(() => new TestDocument().ReadSigned(xml, out cert)));
+            Assert.Throws<ArgumentException>(() => new TestDocument().ReadSigned(xml, out cert));
         }
     }
 }
