@@ -80,6 +80,11 @@ namespace IpPbxSrvRCW
 
         private void m_pEnumActiveCalls7_Release()
         {
+            if (m_pEnumActiveCalls7 != null)
+            {
+                Marshal.Release((IntPtr)m_pEnumActiveCalls7);
+                m_pEnumActiveCalls7 = null;
+            }
         }
 
         unsafe private ICl7EnumActiveCalls* m_pEnumActiveCalls7;
