@@ -1,3 +1,4 @@
+namespace ConfigWiz {
 internal partial class Module1
 {
     internal static unsafe void SetPrintMarginInfo(CGridCtrl* grid, int nHeaderHeight, int nFooterHeight, int nLeftMargin, int nRightMargin, int nTopMargin, int nBottomMargin, int nGap)
@@ -592,4 +593,5 @@ internal partial class Module1
 		faxJob.FailedNotificationPrinterGateway = "";
 		return faxJob;
 	}
+}
 }

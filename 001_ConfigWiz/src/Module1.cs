@@ -9,6 +9,7 @@ using IpPbxConfigurationEngine;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Tracing;
 
+namespace ConfigWiz {
 internal partial class Module1
 {
 	internal static unsafe CBinaryBuffer* bta(CBinaryBuffer* b)
@@ -1176,4 +1177,5 @@ internal partial class Module1
 		*(int*)((byte*)c + 4) = (int)b;
 		return c;
 	}
+}
 }

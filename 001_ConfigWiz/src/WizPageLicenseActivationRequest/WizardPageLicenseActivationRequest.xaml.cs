@@ -4,8 +4,6 @@ using Microsoft.Win32;
 
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model.Info;
-using IpPbx.Configuration.Engine.CertManager;
-using IpPbx.Configuration.Model.Common;
 
 namespace WizPageLicenseActivationRequest
 {

@@ -1,0 +1,8 @@
+// The product's activation result record, missing from the repository: added for 001_ConfigWiz,
+// whose license-activation holders only store and return it (no members are read).
+namespace IpPbx.Configuration.Model.Info
+{
+    public class ActivationResultInfo
+    {
+    }
+}
