@@ -75,6 +75,37 @@ namespace IpPbxSrvRCW
 		public DateTime m_ExpiresOnDate;
 		public int m_bEvaluation;
 		public string m_FriendlyName;
+		/// <summary>
+		/// Copies the server's licence record; a date the server leaves empty (year 0) becomes
+		/// DateTime.MinValue.
+		/// </summary>
+		public unsafe void SetSCl4LicenseInfo(__MIDL___MIDL_itf_ClCOMApiCommon_0000_0000_0057* pInfo)
+		{
+			m_LicenseId = pInfo->m_LicenseId;
+			m_ProductID = pInfo->m_ProductID;
+			m_OEMID = pInfo->m_OEMID;
+			m_VersionNumber = pInfo->m_VersionNumber;
+			m_SerialNumber = pInfo->m_SerialNumber;
+			m_LicenseCount = pInfo->m_LicenseCount;
+			m_Type = pInfo->m_Type;
+			m_LimitationType = pInfo->m_LimitationType;
+			m_ExpirationDays = pInfo->m_ExpirationDays;
+			m_ExpirationDate = ToDateTime(pInfo->m_ExpirationDate);
+			m_ExpiresOnDate = ToDateTime(pInfo->m_ExpiresOnDate);
+			m_bEvaluation = pInfo->m_bEvaluation;
+			m_FriendlyName = 0 == pInfo->m_bstrFriendlyName ? "" : new string((char*)pInfo->m_bstrFriendlyName);
+		}
+		internal static DateTime ToDateTime(SYSTEMTIME st)
+		{
+			return 0 == st.wYear ? DateTime.MinValue : new DateTime(st.wYear, st.wMonth, st.wDay, st.wHour, st.wMinute, st.wSecond);
+		}
+		public unsafe static void FreeMembers(__MIDL___MIDL_itf_ClCOMApiCommon_0000_0000_0057* pInfo)
+		{
+			if (null != pInfo && 0 != pInfo->m_bstrFriendlyName)
+			{
+				Marshal.FreeBSTR(new IntPtr(pInfo->m_bstrFriendlyName));
+			}
+		}
 		public unsafe void WriteToSCl4LicenseInfo(__MIDL___MIDL_itf_ClCOMApiCommon_0000_0000_0057 Info)
 		{
 			_ = m_ExpirationDate.Year;
@@ -526,8 +557,8 @@ namespace IpPbxSrvRCW
 
 	#region "TSCl7ActiveCall"
 	/// <summary>
-	/// Active call record held only as managed fields. No copying to or from a native record is
-	/// defined in this class.
+	/// Active call record held as managed fields, copied from the server's record by
+	/// SetSCl7ActiveCall.
 	/// </summary>
 	public class TSCl7ActiveCall
 	{
@@ -546,6 +577,38 @@ namespace IpPbxSrvRCW
 		public string m_CalledNumber;
 		public string m_CalledName;
 		public uint m_CallID;
+		/// <summary>
+		/// Copies the server's record of one call and frees its strings.
+		/// </summary>
+		public unsafe void SetSCl7ActiveCall(__MIDL___MIDL_itf_CLCOMApi7_ActiveCall* pInfo)
+		{
+			m_validEntries = pInfo->m_validEntries;
+			m_OriginationNumber = TakeBSTR(ref pInfo->m_bstrOriginationNumber);
+			m_DestinationNumber = TakeBSTR(ref pInfo->m_bstrDestinationNumber);
+			m_OriginationName = TakeBSTR(ref pInfo->m_bstrOriginationName);
+			m_DestinationName = TakeBSTR(ref pInfo->m_bstrDestinationName);
+			m_OriginationDeviceName = TakeBSTR(ref pInfo->m_bstrOriginationDeviceName);
+			m_DestinationDeviceName = TakeBSTR(ref pInfo->m_bstrDestinationDeviceName);
+			m_CallStatus = pInfo->m_CallStatus;
+			m_Charges = TakeBSTR(ref pInfo->m_bstrCharges);
+			m_Start = TSCl4LicenseInfo.ToDateTime(pInfo->m_Start);
+			m_Duration = new TimeSpan(pInfo->m_DurationTicks);
+			m_ProjectNumber = TakeBSTR(ref pInfo->m_bstrProjectNumber);
+			m_CalledNumber = TakeBSTR(ref pInfo->m_bstrCalledNumber);
+			m_CalledName = TakeBSTR(ref pInfo->m_bstrCalledName);
+			m_CallID = pInfo->m_CallID;
+		}
+		private static unsafe string TakeBSTR(ref int bstr)
+		{
+			if (0 == bstr)
+			{
+				return null;
+			}
+			string value = new string((char*)bstr);
+			Marshal.FreeBSTR(new IntPtr(bstr));
+			bstr = 0;
+			return value;
+		}
 	}
 	#endregion
 

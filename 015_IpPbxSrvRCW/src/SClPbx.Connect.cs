@@ -18,7 +18,7 @@ namespace IpPbxSrvRCW
         /// </summary>
         protected const string PbxProgId = "CLCOMApi.ClPBX";
 
-        private const int E_NOINTERFACE = unchecked((int)0x80004002);
+        protected const int E_NOINTERFACE = unchecked((int)0x80004002);
 
         /// <summary>
         /// Creates the server's PBX object on m_ServerName and asks it for each interface. IClPBX
@@ -61,7 +61,7 @@ namespace IpPbxSrvRCW
         /// <summary>
         /// Releases every interface pointer held and sets it to null, so a second call does nothing.
         /// </summary>
-        protected void Disconnect()
+        public void Disconnect()
         {
             Release(m_pFirmwareUpdConfig7); m_pFirmwareUpdConfig7 = null;
             Release(m_pPbx12); m_pPbx12 = null;

@@ -8,9 +8,47 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 36)]
 public struct __MIDL___MIDL_itf_CLCOMApi_0000_0000_0024 { }
 
-/// <summary>Licence information (passed by value; the wrapper reads no field of it).</summary>
-[StructLayout(LayoutKind.Sequential, Size = 4)]
-public struct __MIDL___MIDL_itf_ClCOMApiCommon_0000_0000_0057 { }
+/// <summary>Licence information: nine numbers, the two dates, the evaluation flag and the friendly name
+/// (a BSTR slot), 72 bytes.</summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct __MIDL___MIDL_itf_ClCOMApiCommon_0000_0000_0057
+{
+    public uint m_LicenseId;
+    public uint m_ProductID;
+    public uint m_OEMID;
+    public uint m_VersionNumber;
+    public uint m_SerialNumber;
+    public uint m_LicenseCount;
+    public uint m_Type;
+    public uint m_LimitationType;
+    public uint m_ExpirationDays;
+    public SYSTEMTIME m_ExpirationDate;
+    public SYSTEMTIME m_ExpiresOnDate;
+    public int m_bEvaluation;
+    public int m_bstrFriendlyName;
+}
+
+/// <summary>One active call: the valid-entries mask, six BSTR slots for numbers, names and devices, the
+/// status, the charges, start and duration, the project number, the called number and name, the call ID.</summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct __MIDL___MIDL_itf_CLCOMApi7_ActiveCall
+{
+    public uint m_validEntries;
+    public int m_bstrOriginationNumber;
+    public int m_bstrDestinationNumber;
+    public int m_bstrOriginationName;
+    public int m_bstrDestinationName;
+    public int m_bstrOriginationDeviceName;
+    public int m_bstrDestinationDeviceName;
+    public uint m_CallStatus;
+    public int m_bstrCharges;
+    public SYSTEMTIME m_Start;
+    public long m_DurationTicks;
+    public int m_bstrProjectNumber;
+    public int m_bstrCalledNumber;
+    public int m_bstrCalledName;
+    public uint m_CallID;
+}
 
 /// <summary>Licence customer: seven BSTR slots.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 28)]
