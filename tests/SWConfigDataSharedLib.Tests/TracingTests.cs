@@ -16,7 +16,8 @@ namespace SWConfigDataSharedLib.Tests
             string folder = Path.Combine(Path.GetTempPath(), "swtrace-" + Guid.NewGuid().ToString("N"));
             // the form the application's .config gives the listener: "<name>, <folder>"
             var listener = new STraceListener("UnitTest, " + folder);
-            Trace.Listeners.Add(listener);
+            // first, so it is the trace file the library reports even when tracing was set up before
+            Trace.Listeners.Insert(0, listener);
             try
             {
                 var trace = new STraceInfo(TraceModules.CTI, typeof(TracingTests));

@@ -4,27 +4,45 @@ using SWConfigDataSharedLib.Globalization;
 namespace SWConfigDataSharedLib.Config
 {
     /// <summary>
-    /// A licensable feature of the product, identified by its id. No translated feature names are
-    /// shipped, so the localized name is the name of the feature's resource.
+    /// A licensable feature of the product, identified by its id, with whether it is enabled and
+    /// whether the licence covers it. No translated feature names are shipped, so the localized
+    /// name is the name of the feature's resource.
     /// </summary>
     public partial class Feature
     {
         public Feature(Guid featureId)
+            : this(featureId, false, false)
         {
-            FeatureId = featureId;
         }
 
-        public Guid FeatureId { get; private set; }
+        public Feature(Guid featureId, bool enabled, bool licensed)
+        {
+            FeatureID = featureId;
+            Enabled = enabled;
+            Licensed = licensed;
+        }
+
+        public Guid FeatureID { get; private set; }
+
+        public bool Enabled { get; private set; }
+
+        /// <summary>Whether the licence covers the feature.</summary>
+        public bool Licensed { get; set; }
 
         /// <summary>Name of the feature's text resource: "Feature_" and the id.</summary>
         public string ResourceName
         {
-            get { return "Feature_" + FeatureId.ToString("D"); }
+            get { return "Feature_" + FeatureID.ToString("D"); }
         }
 
         public string NameLocalized
         {
             get { return SResourceManager.Localize(ResourceName); }
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1}) enabled: {2}, licensed: {3}", NameLocalized, FeatureID, Enabled, Licensed);
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 
 namespace SWConfigDataSharedLib.Config
 {
@@ -16,19 +14,22 @@ namespace SWConfigDataSharedLib.Config
                 this[id] = new Feature(id);
         }
 
-        /// <summary>
-        /// The ids of the user features: every SClFeature* and SClUserFeature* id of this class.
-        /// </summary>
-        /// <remarks>Read when asked for, after every id field is set.</remarks>
+        /// <summary>The ids of the user features (the features a feature profile switches).</summary>
         public static Guid[] AllUserFeatureIDs
         {
             get
             {
-                return typeof(FeatureListBase)
-                    .GetFields(BindingFlags.Public | BindingFlags.Static)
-                    .Where(f => f.FieldType == typeof(Guid) && (f.Name.StartsWith("SClFeature", StringComparison.Ordinal) || f.Name.StartsWith("SClUserFeature", StringComparison.Ordinal)))
-                    .Select(f => (Guid)f.GetValue(null))
-                    .ToArray();
+                return new[]
+                {
+                    SClFeatureBasicFunctionality, SClFeatureVelvodexCTI, SClFeatureVelvodexFax,
+                    SClFeatureOptionPackVelvodexVoicemail, SClFeatureOptionPackVelvodexRecord, SClFeatureCallRouting,
+                    SClFeatureOptionPackVelvodexECR, SClFeatureConferencing, SClFeatureThirdPartyVelvodexPhone,
+                    SClFeatureVelvodexPhoneDCF, SClFeatureOptionPackVelvodexMonitor, SClFeatureVelvodexMobile,
+                    SClFeatureOptionPackLotusNotesAccess, SClFeatureVelvodexPlusVisualContacts, SClFeatureVelvodexPlusDATEV,
+                    SClFeatureVelvodexPlusVisualApps, SClFeatureVelvodexPlusVisualGroupsStandard,
+                    SClFeatureVelvodexPlusVisualGroupsEnhanced, SClFeatureVelvodexCTIPlus, SClFeatureVelvodexSkypeConnector,
+                    SClUserFeatureVelvodexPlusVisualGroupsStandard, SClUserFeatureVelvodexPlusVisualGroupsEnhanced,
+                };
             }
         }
     }

@@ -8,8 +8,6 @@ namespace SWConfigDataSharedLib.Globalization
     /// </summary>
     public static partial class SResourceManager
     {
-        /// <summary>appSettings key of the product's culture (e.g. "de-DE").</summary>
-        public const string CultureSetting = "Culture";
 
         public static string Localize(SStringResources resource)
         {
@@ -21,13 +19,16 @@ namespace SWConfigDataSharedLib.Globalization
             return resourceName ?? string.Empty;
         }
 
-        /// <summary>The product's culture: the appSettings value "Culture", else the UI culture.</summary>
+        /// <summary>
+        /// The product's culture: the setting "Culture" of the library's settings section, else
+        /// the UI culture.
+        /// </summary>
         public static CultureInfo Culture()
         {
             string name = null;
             try
             {
-                name = ConfigurationManager.AppSettings[CultureSetting];
+                name = SWConfigDataSharedLib.Properties.Settings.Default.Culture;
             }
             catch (ConfigurationErrorsException)
             {

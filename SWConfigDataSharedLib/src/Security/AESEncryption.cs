@@ -13,15 +13,100 @@ namespace SWConfigDataSharedLib.Security
     public class AESEncryption
     {
         readonly X509Certificate2 m_Certificate;
+        readonly bool m_Configured;
 
         public AESEncryption(X509Certificate2 certificate)
         {
             m_Certificate = certificate ?? throw new ArgumentNullException(nameof(certificate));
+            m_Configured = true;
+        }
+
+        /// <summary>
+        /// Encrypts for the certificate named in a configuration: its thumbprint or subject name
+        /// in the store (e.g. "My") of the location ("LocalMachine" or "CurrentUser"). No name
+        /// means no encryption is configured; a name that no usable certificate has leaves
+        /// <see cref="ValidForEncryption"/> false.
+        /// </summary>
+        public AESEncryption(string storeName, string storeLocation, string certificateName)
+        {
+            m_Configured = !string.IsNullOrWhiteSpace(certificateName);
+            if (!m_Configured)
+                return;
+            StoreLocation location;
+            if (!Enum.TryParse(storeLocation, true, out location))
+                location = StoreLocation.LocalMachine;
+            X509Store store = new X509Store(string.IsNullOrWhiteSpace(storeName) ? StoreName.My.ToString() : storeName, location);
+            try
+            {
+                store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);
+                string name = certificateName.Trim();
+                X509Certificate2Collection found = store.Certificates.Find(X509FindType.FindByThumbprint, name.Replace(" ", string.Empty), false);
+                if (found.Count == 0)
+                    found = store.Certificates.Find(X509FindType.FindBySubjectName, name, false);
+                DateTime now = DateTime.Now;
+                foreach (X509Certificate2 candidate in found)
+                {
+                    if (candidate.NotBefore <= now && now <= candidate.NotAfter && (m_Certificate == null || candidate.NotAfter > m_Certificate.NotAfter))
+                        m_Certificate = candidate;
+                }
+            }
+            catch (CryptographicException)
+            {
+                // the store does not exist: no certificate
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        /// <summary>True when a certificate to encrypt for is configured (whether or not it was found).</summary>
+        public bool EncryptionConfigured
+        {
+            get { return m_Configured; }
+        }
+
+        /// <summary>True when a current certificate with an RSA key was found, so <see cref="Encode"/> works.</summary>
+        public bool ValidForEncryption
+        {
+            get
+            {
+                if (m_Certificate == null)
+                    return false;
+                DateTime now = DateTime.Now;
+                if (now < m_Certificate.NotBefore || now > m_Certificate.NotAfter)
+                    return false;
+                using (RSA rsa = m_Certificate.GetRSAPublicKey())
+                {
+                    return rsa != null;
+                }
+            }
+        }
+
+        /// <summary>The certificate with this thumbprint in the store; throws when the store has none.</summary>
+        public static X509Certificate2 GetCertificateFromStoreByThumbprint(StoreName storeName, StoreLocation storeLocation, string thumbprint)
+        {
+            if (string.IsNullOrWhiteSpace(thumbprint))
+                throw new ArgumentException("No thumbprint given", nameof(thumbprint));
+            X509Store store = new X509Store(storeName, storeLocation);
+            try
+            {
+                store.Open(OpenFlags.ReadOnly);
+                X509Certificate2Collection found = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint.Replace(" ", string.Empty), false);
+                if (found.Count == 0)
+                    throw new CryptographicException("No certificate with thumbprint " + thumbprint + " in " + storeLocation + "\\" + storeName);
+                return found[0];
+            }
+            finally
+            {
+                store.Close();
+            }
         }
 
         public byte[] Encode(byte[] plain)
         {
             if (plain == null) throw new ArgumentNullException(nameof(plain));
+            if (m_Certificate == null) throw new InvalidOperationException("No certificate to encrypt for");
             using (RSA rsa = m_Certificate.GetRSAPublicKey())
             using (Aes aes = Aes.Create())
             {
@@ -48,6 +133,7 @@ namespace SWConfigDataSharedLib.Security
         public byte[] Decode(byte[] encoded)
         {
             if (encoded == null) throw new ArgumentNullException(nameof(encoded));
+            if (m_Certificate == null) throw new InvalidOperationException("No certificate to decrypt with");
             if (encoded.Length < 4) throw new CryptographicException("Invalid encrypted data");
             int keyLength = BitConverter.ToInt32(encoded, 0);
             if (keyLength <= 0 || encoded.Length < 4 + keyLength + 16) throw new CryptographicException("Invalid encrypted data");
