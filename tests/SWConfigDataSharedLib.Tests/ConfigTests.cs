@@ -69,6 +69,20 @@ namespace SWConfigDataSharedLib.Tests
         }
 
         [Fact]
+        public void FeaturesReachClientsWithIdAndState()
+        {
+            // the user facade's add-on feature lists travel as data contracts
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(System.Collections.Generic.List<Feature>));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new System.Collections.Generic.List<Feature> { new Feature(FeatureListBase.SClFeatureVelvodexCTI, true, false) });
+            stream.Position = 0;
+            Feature back = ((System.Collections.Generic.List<Feature>)serializer.ReadObject(stream)).Single();
+            Assert.Equal(FeatureListBase.SClFeatureVelvodexCTI, back.FeatureID);
+            Assert.True(back.Enabled);
+            Assert.False(back.Licensed);
+        }
+
+        [Fact]
         public void NoStoreAnsweringMeansTheSetupModeQueryFails()
         {
             // how the database setup tells that no configuration store runs on a host

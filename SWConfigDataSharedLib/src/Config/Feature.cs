@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using SWConfigDataSharedLib.Globalization;
 
 namespace SWConfigDataSharedLib.Config
@@ -6,8 +7,10 @@ namespace SWConfigDataSharedLib.Config
     /// <summary>
     /// A licensable feature of the product, identified by its id, with whether it is enabled and
     /// whether the licence covers it. No translated feature names are shipped, so the localized
-    /// name is the name of the feature's resource.
+    /// name is the name of the feature's resource. The user facade hands features to clients
+    /// (IUserEnum's add-on features), so the three values are a data contract.
     /// </summary>
+    [DataContract]
     public partial class Feature
     {
         public Feature(Guid featureId)
@@ -22,11 +25,14 @@ namespace SWConfigDataSharedLib.Config
             Licensed = licensed;
         }
 
+        [DataMember]
         public Guid FeatureID { get; private set; }
 
+        [DataMember]
         public bool Enabled { get; private set; }
 
         /// <summary>Whether the licence covers the feature.</summary>
+        [DataMember]
         public bool Licensed { get; set; }
 
         /// <summary>Name of the feature's text resource: "Feature_" and the id.</summary>
