@@ -11,6 +11,7 @@ using System.Timers;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Config;
 using LanvaNex.Config;
+using LoadSettingsSync = LanvaNex.Config.LoadSettingsSync;
 
 using IpPbx.Configuration.Model.Entities;
 using SWConfigDataSharedLib.Exceptions;
