@@ -24,7 +24,7 @@ namespace LanvaNex.Datamanager
             this.connectionManager = new ConnectionManager(ref this.sqlConnection1,new SWConfigDataSharedLib.Config.SDBConnection.ConnectionType());
         }
 
-        public void fillDataSetPhoneCallbackRequestForRequester(LanvaNex.DataSetPhoneCalls ds, int UserID)
+        public void fillDataSetPhoneCallbackRequestForRequester(DataSetPhoneCalls ds, int UserID)
         {
             try
             {
@@ -46,7 +46,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetCallbackRequestsByUserID(LanvaNex.DataSetPhoneCalls ds, int UserID)
+        public void fillDataSetCallbackRequestsByUserID(DataSetPhoneCalls ds, int UserID)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetCallbackRequestsByAnyUserID(LanvaNex.DataSetPhoneCalls ds, int UserID, int CalledUserID)
+        public void fillDataSetCallbackRequestsByAnyUserID(DataSetPhoneCalls ds, int UserID, int CalledUserID)
         {
             try
             {
@@ -99,7 +99,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetCallbackRequestsIpPbxCallID(LanvaNex.DataSetPhoneCalls ds, int IpPbxPhoneCallID, bool clear)
+        public void fillDataSetCallbackRequestsIpPbxCallID(DataSetPhoneCalls ds, int IpPbxPhoneCallID, bool clear)
         {
             try
             {
@@ -127,7 +127,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetPhoneCallsByIpPbxCallID(LanvaNex.DataSetPhoneCalls ds, int IpPbxPhoneCallID, int UserID)
+        public void fillDataSetPhoneCallsByIpPbxCallID(DataSetPhoneCalls ds, int IpPbxPhoneCallID, int UserID)
         {
             try
             {
@@ -151,7 +151,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetPhoneCallsByUserID(LanvaNex.DataSetPhoneCalls ds, int UserID)
+        public void fillDataSetPhoneCallsByUserID(DataSetPhoneCalls ds, int UserID)
         {
             try
             {
@@ -180,7 +180,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void fillDataSetUserPhoneCallList(LanvaNex.DataSetPhoneCalls ds, int UserID, bool OnlyNew)
+        public void fillDataSetUserPhoneCallList(DataSetPhoneCalls ds, int UserID, bool OnlyNew)
         {
             try
             {
@@ -271,7 +271,7 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        public void updateDataSet(LanvaNex.DataSetPhoneCalls ds)
+        public void updateDataSet(DataSetPhoneCalls ds)
         {
             try
             {
