@@ -179,7 +179,11 @@ namespace LanvaNex
         {
             None = 0,
             Tight = 1,         // light pipe
-            Loose = 2          // sip trunk
+            Loose = 2,         // sip trunk
+            // port kinds the sync manager reads from Port.SiteConnectionType
+            FullPresenceSyncedPort = 3,
+            PresenceSyncedPortWithoutGUI = 4,
+            NoGUIPort = 5
         };
 
         public enum SLogCDRMode                     // SLogCDRMode definition
@@ -229,7 +233,8 @@ namespace LanvaNex
             /// This server was part of a master and standby pair and must not be switched back into
             /// standby use.
             /// </summary>
-            StandaloneMasterCfgd = 3       // stand alone server (was master standby) not to enable again
+            StandaloneMasterCfgd = 3,      // stand alone server (was master standby) not to enable again
+            CompatibleSource = 4           // standby server that keeps its own counters (section StandbyServer)
         }
 
         // ConfigDataDomainControler
@@ -316,11 +321,12 @@ namespace LanvaNex
             UserState = 32,
             InstantMessaging = 64,
             InterCom = 128,
+            Signal = 256,
             /// <summary>
             /// MaxSignalType is one bit above the highest real kind, so it bounds the range rather
             /// than naming a signal; a new kind placed here would need it moved up.
             /// </summary>
-            MaxSignalType = 256
+            MaxSignalType = 512
         }
 
         //********************************************************
@@ -336,7 +342,21 @@ namespace LanvaNex
             SPCStateDiverted = 4,
             SPCStateDivertedVoicemail = 5,
             SPCStateUnknown = 6,
-            SPCStateAcceptedByTransfer = 7
+            SPCStateAcceptedByTransfer = 7,
+            // Names the call list readers of the REST services use (8 and up).
+            Answered = 8,
+            Cancelled = 9,
+            Rejected = 10,
+            Busy = 11,
+            Unreachable = 12,
+            INCOMING = 13,
+            INCOMING_TRANSFERRED = 14,
+            OUTGOING = 15,
+            OUTGOING_TRANSFERRED = 16,
+            REDIAL = 17,
+            REDIAL_TRANSFERRED = 18,
+            CONNECTED = 19,
+            CONNECTED_TRANSFERRED = 20
         };
         // definition for Property SPhoneCtrlState in PhoneCtrl 
         public enum SPhoneCtrlState

@@ -11,7 +11,31 @@ namespace LanvaNex
             Enterprise = 0,
             Hosted = 1,
             Cloud = 2,
-            CloudLicensed = 3
+            CloudLicensed = 3,
+            Standalone = 4,
+            HostedPowerCloud = 5,
+            PowerCloud = 6,
+            OnPremise = 7,
+            VelvodexOn = 8,
+            eVelvodexITScale = 9,
+            PoC = 10,
+            SINGLE_TENANT = 11,
+            SELF_HOSTED = 12,
+            Reseller = 13,
+            ResellerWithCustomerNumber = 14,
+            OTMCloud20 = 15,
+            OTMCloud21 = 16,
+            Base = 17,
+            System = 18,
+            Standby = 19,
+            WhiteLabel = 20,
+            CloudActivation = 21,
+            CloudPublic = 22,
+            CloudBridge = 23,
+            Client = 24,
+            Publisher = 25,
+            Classic = 26,
+            Essential = 27
         };
     }
 

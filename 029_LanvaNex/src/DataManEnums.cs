@@ -317,7 +317,11 @@ namespace LanvaNex.Datamanager
             StandardProfile = 2,
         }
 
-        /// <summary>Built-in roles; the member name is the role name (ToString()).</summary>
+        /// <summary>
+        /// Built-in roles; the member name is the role name (ToString()). CalleNex casts numbers to
+        /// roles: 24 is the role with its own access message, 34 the service role and 35 the
+        /// administrator role, so those three keep their numbers.
+        /// </summary>
         public enum BuildInRoles
         {
             administrator = 0,
@@ -354,12 +358,12 @@ namespace LanvaNex.Datamanager
             GuestWithPassword = 31,
             PhoneClient = 32,
             CcServer = 33,
-            CcConfigAdmin = 34,
-            EverybodyRole = 35,
+            Service = 34,
+            Admin = 35,
             FaxServerClient = 36,
             FaxServer = 37,
             IpPbxUsers = 38,
-            Admin = 39,
+            EverybodyRole = 39,
             WebAdmin = 40,
             RealmAdmin = 41,
             RealmReadOnlyAdmin = 42,
@@ -518,7 +522,7 @@ namespace LanvaNex.Datamanager
             ViewAdministrator = 195,
             Users = 196,
             AdminClientUser = 197,
-            Service = 198,
+            CcConfigAdmin = 198,
             IPPBX_ADMINISTRATORS = 199,
             IPPBX_CONFIG_VIEWERS = 200,
             IPPBX_CONFIG_ADMINISTRATORS = 201,
