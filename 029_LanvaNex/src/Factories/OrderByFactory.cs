@@ -41,17 +41,31 @@ namespace LanvaNex.Factories
     }
 
     /// <summary>
+    /// A list of OrderBy elements, in the order the columns are sorted by.
+    /// </summary>
+    public class IVOrderBy : ArrayList
+    {
+    }
+
+    /// <summary>
     /// Generate a order by column list
     /// </summary>
     public class OrderByFactory
     {
         /// <summary>
+        /// Order by list with every column of a table, ascending.
+        /// </summary>
+        public class CompleteOrderByList : IVOrderBy
+        {
+        }
+
+        /// <summary>
         /// Erzeugt einen OrderBy Liste mit allen Spalten der Tabelle im aufsteigende Sortierfolge
         /// </summary>
         /// <param name="table">Tabelle</param>
-        public static ArrayList generateCompleteOrderByList(DataTable table)
+        public static CompleteOrderByList generateCompleteOrderByList(DataTable table)
         {
-            ArrayList orderByList = new ArrayList();
+            CompleteOrderByList orderByList = new CompleteOrderByList();
 
             foreach (DataColumn column in table.Columns)
             {

@@ -1,0 +1,12 @@
+namespace LanvaNex.Datamanager.Location
+{
+    /// <summary>
+    /// The part of a location that a reseller (MSP) may change; handed to
+    /// DMLocation.SetResellerLocationEntry by ILocationEnum.updateResellerLocationEntry.
+    /// </summary>
+    public class ResellerLocationEntry
+    {
+        /// <summary>ID of the location to change.</summary>
+        public int LocationID { get; set; }
+    }
+}
