@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanvaNex.Config;
+using LanvaNex.Datamanager.ClientUserData;
 
 namespace LanvaNex.Datamanager
 {

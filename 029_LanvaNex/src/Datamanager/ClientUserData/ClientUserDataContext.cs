@@ -2,6 +2,7 @@ using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Reflection;
+using LanvaNex.Datamanager.ClientUserData;
 
 namespace LanvaNex.Datamanager
 {

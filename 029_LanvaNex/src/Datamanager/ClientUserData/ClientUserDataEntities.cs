@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 
-namespace LanvaNex.Datamanager
+namespace LanvaNex.Datamanager.ClientUserData
 {
     // LINQ to SQL entities of the client profile lists (the .dbml is lost). The tables and columns
     // are those of the EF model of the same names in IpPbx.Configuration.Controller.Model (022);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Linq;
 using System.Linq;
 using LanvaNex.Config;
+using LanvaNex.Datamanager.ClientUserData;
 
 namespace LanvaNex.Datamanager
 {
