@@ -55,7 +55,8 @@ namespace Datamanager
 			/// Every bit is set, so each flag test with &amp; succeeds, including flags added
 			/// later.
 			/// </summary>
-			ALL = System.UInt32.MaxValue 	// loads alls subtables
+			ALL = System.UInt32.MaxValue, 	// loads alls subtables
+			All = ALL
 		}
 		
 		/// <summary>
@@ -366,6 +367,13 @@ namespace Datamanager
 		 *	updateDataSet();
 		 * 
 		 * ============================================= */
+		/// <summary>updateDataSet(ds, out dlstChanged) for callers that do not ask whether daylight saving changed.</summary>
+		public void updateDataSet (DataSetLocations ds)
+		{
+			bool dlstChanged;
+			updateDataSet(ds, out dlstChanged);
+		}
+
 		public void updateDataSet (DataSetLocations ds, out bool dlstChanged)
 		{
 			try

@@ -3,7 +3,7 @@ using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;
-using ZenmeDor.UpdateDACFx.Setup;
+using static ZenmeDor.UpdateDACFx.Setup;
 using System;
 using System.Collections;
 using System.ComponentModel;

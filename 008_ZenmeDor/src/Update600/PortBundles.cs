@@ -11,7 +11,7 @@ using SWConfigDataClientLib.Proxies.InternalNumbers;
 using System.Diagnostics;
 using LanvaNex.Exceptions;
 using LanvaNex.DB;
-using LanvaNex.Config.DBConfig;
+using static LanvaNex.Config.DBConfig;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Security;
 using System.ServiceProcess;

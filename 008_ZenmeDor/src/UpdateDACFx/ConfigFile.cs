@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
-using static SWConfigDataSharedLib.Tracing.STracing;
 
 namespace ZenmeDor.UpdateDACFx
 {

@@ -7,11 +7,9 @@ using System.Diagnostics.Eventing.Reader;
 using System.Globalization;
 using System.IO;
 using LanvaNex.Datamanager;
-using LanvaNex.Defaults;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.Logging;
 using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
@@ -21,7 +19,6 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Entities;
 using IpPbxCDSSharedServiceLib.Security;
-using SWConfigDataSharedLib.Types;
 
 
 namespace ZenmeDor.UpdateDACFx

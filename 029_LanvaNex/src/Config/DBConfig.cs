@@ -73,6 +73,54 @@ namespace LanvaNex.Config
             s_ReportDBConnectionString = connectionString;
         }
 
+        /// <summary>Key of the encrypted connection strings the setup facade exchanges.</summary>
+        public const string CryptedConnectionKey = "ConfigDataStore DBConfig";
+
+        /// <summary>The configuration database's connection, encrypted (SDBConnection.ToCryptedString).</summary>
+        public static string getCryptedDBConnectionString()
+        {
+            return new SDBConnection(getDBConnectionString()).ToCryptedString(CryptedConnectionKey);
+        }
+
+        public static void setCryptedDBConnectionString(string cryptedConnectionString)
+        {
+            setDBConnectionString(SDBConnection.FromCryptedString(CryptedConnectionKey, cryptedConnectionString).ConnectionString(false));
+        }
+
+        /// <summary>The reporting database's connection, encrypted; "" when none is set.</summary>
+        public static string getCryptedReportDBConnectionString()
+        {
+            string connectionString = getReportDBConnectionString();
+            return connectionString.Length == 0 ? "" : new SDBConnection(connectionString).ToCryptedString(CryptedConnectionKey);
+        }
+
+        public static void setCryptedReportDBConnectionString(string cryptedConnectionString)
+        {
+            setReportDBConnectionString(SDBConnection.FromCryptedString(CryptedConnectionKey, cryptedConnectionString).ConnectionString(false));
+        }
+
+        /// <summary>The configuration database's connection for traces (password hidden).</summary>
+        public static string getCSSDBConnectionInfo()
+        {
+            return SDBConnection.ForTracing(getDBConnectionString());
+        }
+
+        private static LanvaNex.File.ProviderProfileManager s_ProviderProfileManager;
+
+        /// <summary>The provider and number profile files of the application folder (one per process).</summary>
+        public static LanvaNex.File.ProviderProfileManager ProviderProfileManager
+        {
+            get
+            {
+                lock (typeof(DBConfig))
+                {
+                    if (s_ProviderProfileManager == null)
+                        s_ProviderProfileManager = new LanvaNex.File.ProviderProfileManager();
+                    return s_ProviderProfileManager;
+                }
+            }
+        }
+
         public static IPAddress getIPAddress() { return s_IPAddress; }
         public static void setIPAddress(IPAddress address) { s_IPAddress = address; }
         public static int getTCPPort() { return s_TCPPort; }

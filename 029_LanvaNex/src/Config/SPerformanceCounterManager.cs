@@ -38,6 +38,22 @@ namespace LanvaNex.Config
             }
         }
 
+        /// <summary>Removes the category with its counters (Setup makes it anew); true when none is left.</summary>
+        public static bool Remove()
+        {
+            try
+            {
+                if (PerformanceCounterCategory.Exists(CategoryName))
+                    PerformanceCounterCategory.Delete(CategoryName);
+                return true;
+            }
+            catch (Exception exc)
+            {
+                ClassTrace.TraceException(exc);
+                return false;
+            }
+        }
+
         /// <summary>The counter, reset to 0; null when it is not available.</summary>
         public static PerformanceCounter CreatePerformanceCounter(CounterName name, bool readOnly)
         {

@@ -416,6 +416,12 @@ namespace LanvaNex.Datamanager
             cmd.Connection = Connection;
         }
 
+        /// <summary>Tests the configuration database's connection (see the overload with a type).</summary>
+        public static bool TestConnection(out String message, out Boolean TimeOutOccured)
+        {
+            return TestConnection(out message, out TimeOutOccured, SDBConnection.ConnectionType.DefaultConnection);
+        }
+
         /// <summary>
         /// TimeOutOccured is set for every SqlException. Other exceptions leave it false, and every
         /// failure returns false.

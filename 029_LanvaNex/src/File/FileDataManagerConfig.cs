@@ -137,6 +137,7 @@ namespace LanvaNex.File
             }
             var crypt = new SCrypt();
             m_cRootPath = new DirectoryInfo(path);
+            m_FileRefList = new Dictionary<Guid, string>(1000);
 
             if( !string.IsNullOrEmpty(userName) && !string.IsNullOrEmpty(password) && !string.IsNullOrEmpty(domain) )
             {
