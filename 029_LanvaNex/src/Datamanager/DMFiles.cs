@@ -340,6 +340,71 @@ namespace LanvaNex.Datamanager
         }
 
         /// <summary>
+        /// Adds a file entry with its data to ds (data kept where the category says); update
+        /// writes both at once.
+        /// </summary>
+        public DataSetFiles.FilesRow AddNewFile(DataSetFiles ds, Guid fileID, string name, int scope, string category, int userID, bool hidden, bool isPrivate,
+            DateTime lastModification, string description, bool systemFile, bool readOnly, string culture, bool compressed, byte[] data, int originalFileSize, bool update)
+        {
+            var file = ds.Files.NewFilesRow();
+            file.FileID = fileID;
+            file.Name = name;
+            file.Scope = scope;
+            file.Category = category;
+            if (userID != 0) file.UserID = userID; else file.SetUserIDNull();
+            file.ReadOnly = readOnly;
+            file.FileDataID = Guid.NewGuid();
+            file.FileDataLocation = (byte)(m_UseFileDataManager && FileDataManager.IsResponsibleForCategory(category) ? FileDataLocation.Disk : FileDataLocation.Database);
+            ds.Files.AddFilesRow(file);
+            return SetFile(ds, file, hidden, isPrivate, lastModification, description, systemFile, culture, compressed, data, originalFileSize, update);
+        }
+
+        /// <summary>
+        /// Gives the file entry new flags and new data (kept where the entry's data is kept);
+        /// update writes them at once.
+        /// </summary>
+        public DataSetFiles.FilesRow SetFile(DataSetFiles ds, DataSetFiles.FilesRow file, bool hidden, bool isPrivate, DateTime lastModification,
+            string description, bool systemFile, string culture, bool compressed, byte[] data, int originalFileSize, bool update)
+        {
+            file.Hidden = hidden;
+            file.Private = isPrivate;
+            file.LastModification = lastModification;
+            file.Description = description;
+            file.SystemFile = systemFile;
+            file.Culture = culture;
+            file.Compressed = compressed;
+            file.FileSize = data.Length;
+            file.OriginalFileSize = originalFileSize;
+            if (update)
+            {
+                WriteData(file.FileDataID, data, (FileDataLocation)file.FileDataLocation);
+                updateDataSetWithoutFileData(ds);
+            }
+            return file;
+        }
+
+        /// <summary>Deletes a file's entry and its data.</summary>
+        public static void DeleteFile(Guid fileID)
+        {
+            var dm = new DMFiles();
+            var ds = new DataSetFiles();
+            dm.fillDataSetWithFile(ref ds, fileID, IsolationLevel.ReadCommitted);
+            dm.DeleteRows(ds);
+        }
+
+        /// <summary>The text (UTF-8) of the file of that name, a global one first; null when there is none.</summary>
+        public string GetTemplateFileData(string name)
+        {
+            var ds = new DataSetFiles();
+            FillFiles(ds.Files, " WHERE Name = @Name ORDER BY CASE WHEN Scope = @Global THEN 0 ELSE 1 END", IsolationLevel.ReadCommitted,
+                DMSqlHelper.P("@Name", name), DMSqlHelper.P("@Global", (int)FileScope.Global));
+            if (ds.Files.Rows.Count == 0)
+                return null;
+            var file = (DataSetFiles.FilesRow)ds.Files.Rows[0];
+            return System.Text.Encoding.UTF8.GetString(ReadData(file.FileDataID, (FileDataLocation)file.FileDataLocation));
+        }
+
+        /// <summary>
         /// Moves the file's data to location (database or disk). An unchanged location is left as
         /// it is unless checkUnchanged, which checks that the data is really there.
         /// </summary>
