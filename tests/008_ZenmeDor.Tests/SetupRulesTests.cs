@@ -20,6 +20,14 @@ namespace ZenmeDor.Tests
         }
 
         [Fact]
+        public void OnlyDatabaseOptionKeywordsReachSqlServer()
+        {
+            // Checked before any connection is opened: the option is written into ALTER DATABASE.
+            var connection = new SDBConnection("nohost", "IpPbxCfg");
+            Assert.Throws<SArgumentException>(() => connection.SetDatabaseOption("AUTO_CLOSE OFF; DROP DATABASE x --", false));
+        }
+
+        [Fact]
         public void UpdateReportSelectsEntriesByType()
         {
             var report = new UpdateReport();
