@@ -144,7 +144,7 @@ namespace ZenmeDor.UpdateDACFx
             {
                 DMSecurity dm = new DMSecurity(m_dbConnection);
                 DataSetSecurity ds = new DataSetSecurity();
-                RoleMembershipType roleType = RoleMembershipType.WindowsUser;
+                RoleMembershipType roleType = RoleMembershipType.RoleMembersUser;
 
                 dm.fillDataSetAll(ref ds, new OrderBy[] { }, DMSecurity.SubtableNames.System);
 

@@ -1,6 +1,5 @@
 using System.DirectoryServices; 
 using IpPbx.CDSLib;
-using IpPbx.Common;
 using System.Security.Cryptography; 
 using System.Security.Principal; 
 namespace IpPbx.CDSLib
