@@ -417,11 +417,11 @@ namespace ConfigDataStoreService
 
                                 new WCFHosting.ServiceBindConfig(typeof(CSetupFacadeImpl), typeof(ISetupFacade), false,
                                     true, false, WCFHosting.tTcpReceiveTimeout)
-                                { AuthentificationType = WCFHosting.AuthentificationType.Integrated },
+                                { AuthentificationType = WCFHosting.AuthentificationType.None },
 
                                 new WCFHosting.ServiceBindConfig(typeof(CLoginImpl), typeof(ILogin), false, true, false,
                                     WCFHosting.tTcpReceiveTimeout)
-                                { AuthentificationType = WCFHosting.AuthentificationType.Integrated }
+                                { AuthentificationType = WCFHosting.AuthentificationType.None }
                             };
 
                             // Adds every facade as four TCP endpoints. The bMexFlag value false
@@ -495,8 +495,8 @@ namespace ConfigDataStoreService
 
                             var services = new System.Collections.Generic.List<WCFHosting.ServiceBindConfig>(20);
 
-                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CSetupFacadeImpl), typeof(ISetupFacade), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.Integrated });
-                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CLoginImpl), typeof(ILogin), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.Integrated });
+                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CSetupFacadeImpl), typeof(ISetupFacade), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.None });
+                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CLoginImpl), typeof(ILogin), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.None });
 
                             m_cWCFHosting = new WCFHosting(services.ToArray(), "ConfigDatastore", 9094, 8094);
                         }
@@ -530,9 +530,9 @@ namespace ConfigDataStoreService
                             // although the other pipe endpoints are skipped.
                             services.Add(new WCFHosting.ServiceBindConfig(typeof(WCFPresenceManagerFacadeImpl), typeof(IWCFPresenceManagerFacade), true, false, false, WCFHosting.tNamedPipesReceiveTimeout));
 
-                            services.Add(new WCFHosting.ServiceBindConfig(typeof (CSetupFacadeImpl), typeof(ISetupFacade), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.Integrated});
+                            services.Add(new WCFHosting.ServiceBindConfig(typeof (CSetupFacadeImpl), typeof(ISetupFacade), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.None});
 
-                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CLoginImpl), typeof(ILogin), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.Integrated });
+                            services.Add(new WCFHosting.ServiceBindConfig(typeof(CLoginImpl), typeof(ILogin), false, true, false, WCFHosting.tTcpReceiveTimeout) { AuthentificationType = WCFHosting.AuthentificationType.None });
 
                             AddWCFServices(services, m_bMexFlag);
 
@@ -640,9 +640,9 @@ namespace ConfigDataStoreService
 
         /// <summary>
         /// A TCP registration adds four endpoints for the same contract. The first uses Windows
-        /// authentication and is the only one that keeps mex. The others use user name and password
-        /// over SSL, JSON web token, and plain user name and password. A named-pipe registration
-        /// adds only the Windows and the user name and password endpoints.
+        /// authentication and is the only one that keeps mex. The others use Windows user name and
+        /// password, JSON web token, and the IpPbx user name and password. A named-pipe registration
+        /// adds only the Windows and the JSON web token endpoints.
         /// </summary>
         internal static void AddWCFServices(System.Collections.Generic.List<WCFHosting.ServiceBindConfig> services, Type cServiceInterfaceType, Type cServiceImpType, bool namedPipes, System.TimeSpan receiveTimeout)
         {
@@ -664,7 +664,7 @@ namespace ConfigDataStoreService
             if (!namedPipes) {
                 //Ohne Login MEX macht keinen Sinn
                 cServiceBind = new WCFHosting.ServiceBindConfig(cServiceImpType, cServiceInterfaceType, false, true, false, receiveTimeout);
-                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.UsernameAndPasswordOverSSL;
+                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.WindowsUserNamePassword;
                 cServiceBind.bDisableMex = true;
                 services.Add(cServiceBind);
             }
@@ -681,13 +681,13 @@ namespace ConfigDataStoreService
                 //Ohne Login MEX macht keinen Sinn
 
                 cServiceBind = new WCFHosting.ServiceBindConfig(cServiceImpType, cServiceInterfaceType, false, true, false, receiveTimeout);
-                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.UsernameAndPassword;
+                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.IpPbxUserNamePassword;
                 cServiceBind.bDisableMex = true;
                 services.Add(cServiceBind);
             }
             else {
                 cServiceBind = new WCFHosting.ServiceBindConfig(cServiceImpType, cServiceInterfaceType, true, false, false, receiveTimeout);
-                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.UsernameAndPassword;
+                cServiceBind.AuthentificationType = WCFHosting.AuthentificationType.JasonWebToken;
                 cServiceBind.bDisableMex = true;
                 services.Add(cServiceBind);
             }
@@ -695,14 +695,14 @@ namespace ConfigDataStoreService
 
         /// <summary>
         /// Adds one endpoint with only the third transport flag set, a fixed 1 minute receive
-        /// timeout and Integrated authentication. Mex is off unless enableMex is true.
+        /// timeout and no authentication of its own. Mex is off unless enableMex is true.
         /// </summary>
         internal static void AddHTTPSWCFService(ref System.Collections.Generic.List<WCFHosting.ServiceBindConfig> services, Type cServiceInterfaceType, Type cServiceImpType, bool enableMex)
         {
             ClassTrace.TraceInfo("AddWCFServices", "({0},{1})", cServiceInterfaceType.Name, cServiceImpType.Name);
 
             var sbc = new WCFHosting.ServiceBindConfig(cServiceImpType, cServiceInterfaceType, false, false, true, TimeSpan.FromMinutes(1));
-            sbc.AuthentificationType = WCFHosting.AuthentificationType.Integrated;
+            sbc.AuthentificationType = WCFHosting.AuthentificationType.None;
             sbc.bDisableMex = !enableMex;
             services.Add(sbc);
         }
@@ -765,21 +765,21 @@ namespace ConfigDataStoreService
         /// <summary>
         /// Endpoints on the main port 9100 and the public port 9101; the public port carries only
         /// login and connector. The DCF port 9200 carries the provisioning, logon and logoff
-        /// endpoints, registered there with enableDcfTls false. Each of these is also registered on
+        /// endpoints, registered there with ssl false. Each of these is also registered on
         /// 9100 with the final flag set to true.
         /// </summary>
         internal static void AddRestServices(System.Collections.Generic.List<WCFHosting.ServiceBindConfig> services, bool enableMex, int port = 9100, int publicPort = 9101, int dcfPort = 9200) {
             // Read from the default settings instance, not from m_Settings.
             if (ConfigDataStoreService.Properties.Settings.Default.SwaggerEnabled) {
-                var swagger = new WCFHosting.ServiceBindConfig(typeof(SwaggerWcfEndpoint), typeof(ISwaggerWcfEndpoint), WCFHosting.AuthentificationType.Integrated, port, false, "swagger"); //http://serverIP:9100/swagger/
+                var swagger = new WCFHosting.ServiceBindConfig(typeof(SwaggerWcfEndpoint), typeof(ISwaggerWcfEndpoint), WCFHosting.AuthentificationType.None, port, false, "swagger"); //http://serverIP:9100/swagger/
                 swagger.RestApiBasePath = "ippbx";
                 services.Add(swagger);
             }
 
-            var login = new WCFHosting.ServiceBindConfig(typeof(LoginService), typeof(ILoginService), WCFHosting.AuthentificationType.Integrated, port, false, "login"); //http://serverIP:9100/login/
+            var login = new WCFHosting.ServiceBindConfig(typeof(LoginService), typeof(ILoginService), WCFHosting.AuthentificationType.None, port, false, "login"); //http://serverIP:9100/login/
             services.Add(login);
 
-            var connector = new WCFHosting.ServiceBindConfig(typeof(ConnectorService), typeof(IConnectorService), WCFHosting.AuthentificationType.UsernameAndPassword, port, false, "connector"); //http://serverIP:9100/connector/
+            var connector = new WCFHosting.ServiceBindConfig(typeof(ConnectorService), typeof(IConnectorService), WCFHosting.AuthentificationType.JasonWebToken, port, false, "connector"); //http://serverIP:9100/connector/
             services.Add(connector);
 
             var windowsLogin = new WCFHosting.ServiceBindConfig(typeof(WindowsLoginService), typeof(IWindowsLoginService), WCFHosting.AuthentificationType.Windows, port, false, "windowslogin"); //http://serverIP:9100/windowslogin/
@@ -787,25 +787,25 @@ namespace ConfigDataStoreService
             // Of the REST endpoints, only windowslogin has its mex switched by enableMex.
             windowsLogin.bDisableMex = !enableMex;
 
-            var users = new WCFHosting.ServiceBindConfig(typeof(UserService), typeof(IUserService), WCFHosting.AuthentificationType.UsernameAndPassword, port, false, "user"); //http://serverIP:9100/user/
+            var users = new WCFHosting.ServiceBindConfig(typeof(UserService), typeof(IUserService), WCFHosting.AuthentificationType.JasonWebToken, port, false, "user"); //http://serverIP:9100/user/
             services.Add(users);
 
-            var employees = new WCFHosting.ServiceBindConfig(typeof(EmployeeService), typeof(IEmployeeService), WCFHosting.AuthentificationType.UsernameAndPassword, port, false, "employees"); //http://serverIP:9100/employees/
+            var employees = new WCFHosting.ServiceBindConfig(typeof(EmployeeService), typeof(IEmployeeService), WCFHosting.AuthentificationType.JasonWebToken, port, false, "employees"); //http://serverIP:9100/employees/
             services.Add(employees);
 
-            var phonebookOld = new WCFHosting.ServiceBindConfig(typeof(PhonebookService), typeof(IPhonebookService), WCFHosting.AuthentificationType.UsernameAndPassword, port, false, "phonebook"); //http://serverIP:9100/phonebook/
+            var phonebookOld = new WCFHosting.ServiceBindConfig(typeof(PhonebookService), typeof(IPhonebookService), WCFHosting.AuthentificationType.JasonWebToken, port, false, "phonebook"); //http://serverIP:9100/phonebook/
             services.Add(phonebookOld);
 
-            var files = new WCFHosting.ServiceBindConfig(typeof(FileService), typeof(IFileService), WCFHosting.AuthentificationType.UsernameAndPassword, port, false, "files"); //http://serverIP:9100/files/
+            var files = new WCFHosting.ServiceBindConfig(typeof(FileService), typeof(IFileService), WCFHosting.AuthentificationType.JasonWebToken, port, false, "files"); //http://serverIP:9100/files/
             services.Add(files);
 
-            var publicloginService = new WCFHosting.ServiceBindConfig(typeof(RenviLix.RestServices.LoginService), typeof(ILoginService), WCFHosting.AuthentificationType.Integrated, publicPort, false, "login"); //http://serverIP:9101/login/
+            var publicloginService = new WCFHosting.ServiceBindConfig(typeof(RenviLix.RestServices.LoginService), typeof(ILoginService), WCFHosting.AuthentificationType.None, publicPort, false, "login"); //http://serverIP:9101/login/
             services.Add(publicloginService);
 
-            var publicconnectorService = new WCFHosting.ServiceBindConfig(typeof(RenviLix.RestServices.ConnectorService), typeof(IConnectorService), WCFHosting.AuthentificationType.UsernameAndPassword, publicPort, false, "connector"); //http://serverIP:9101/connector/
+            var publicconnectorService = new WCFHosting.ServiceBindConfig(typeof(RenviLix.RestServices.ConnectorService), typeof(IConnectorService), WCFHosting.AuthentificationType.JasonWebToken, publicPort, false, "connector"); //http://serverIP:9101/connector/
             services.Add(publicconnectorService);
 
-            var instance = new WCFHosting.ServiceBindConfig(typeof(InstanceService), typeof(IInstanceService), WCFHosting.AuthentificationType.UsernameAndPassword, port, true, "instance"); //http://serverIP:9100/instance/
+            var instance = new WCFHosting.ServiceBindConfig(typeof(InstanceService), typeof(IInstanceService), WCFHosting.AuthentificationType.JasonWebToken, port, true, "instance"); //http://serverIP:9100/instance/
             instance.RestReceiveTimeout = TimeSpan.FromMinutes(5); // this is important. otherwise, the secured waitForPublicLogin-GET will terminate.
             services.Add(instance);
 
@@ -813,19 +813,19 @@ namespace ConfigDataStoreService
             services.Add(pushNotification);
 
             //Port 9200 (DCF) is outside the local net and thus internal authentication methods shall not used! For that purpose the port 9100 is still open.
-            var deviceprovisioningDCF = new WCFHosting.ServiceBindConfig(typeof(ProvisioningService), typeof(IProvisioningService), WCFHosting.AuthentificationType.CredentialsProvider, dcfPort, false, "deviceprovisioning", enableDcfTls: false); //http://serverIP:9200/deviceprovisioning/
+            var deviceprovisioningDCF = new WCFHosting.ServiceBindConfig(typeof(ProvisioningService), typeof(IProvisioningService), WCFHosting.AuthentificationType.BasicDeviceMacAddressPin, dcfPort, false, "deviceprovisioning", ssl: false); //http://serverIP:9200/deviceprovisioning/
             services.Add(deviceprovisioningDCF);
-            var deviceprovisioning = new WCFHosting.ServiceBindConfig(typeof(ProvisioningService), typeof(IProvisioningService), WCFHosting.AuthentificationType.CredentialsProvider, port, false, "deviceprovisioning", true); //http://serverIP:9100/deviceprovisioning/
+            var deviceprovisioning = new WCFHosting.ServiceBindConfig(typeof(ProvisioningService), typeof(IProvisioningService), WCFHosting.AuthentificationType.BasicDeviceMacAddressPin, port, false, "deviceprovisioning", true); //http://serverIP:9100/deviceprovisioning/
             services.Add(deviceprovisioning);
 
-            var devicelogonDCF = new WCFHosting.ServiceBindConfig(typeof(DeviceLoginService), typeof(IDeviceLogonService), WCFHosting.AuthentificationType.DCFServiceUser, dcfPort, false, "devicelogon", enableDcfTls: false); //http://serverIP:9200/devicelogon/
+            var devicelogonDCF = new WCFHosting.ServiceBindConfig(typeof(DeviceLoginService), typeof(IDeviceLogonService), WCFHosting.AuthentificationType.DigestDeviceInternalNumberWithPin, dcfPort, false, "devicelogon", ssl: false); //http://serverIP:9200/devicelogon/
             services.Add(devicelogonDCF);
-            var devicelogon = new WCFHosting.ServiceBindConfig(typeof(DeviceLoginService), typeof(IDeviceLogonService), WCFHosting.AuthentificationType.DCFServiceUser, port, false, "devicelogon", true); //http://serverIP:9100/devicelogon/
+            var devicelogon = new WCFHosting.ServiceBindConfig(typeof(DeviceLoginService), typeof(IDeviceLogonService), WCFHosting.AuthentificationType.DigestDeviceInternalNumberWithPin, port, false, "devicelogon", true); //http://serverIP:9100/devicelogon/
             services.Add(devicelogon);
 
-            var devicelogoffDCF = new WCFHosting.ServiceBindConfig(typeof(DeviceLogoffService), typeof(IDeviceLogoffService), WCFHosting.AuthentificationType.CredentialsProvider, dcfPort, false, "devicelogoff", enableDcfTls: false); //http://serverIP:9200/devicelogoff/
+            var devicelogoffDCF = new WCFHosting.ServiceBindConfig(typeof(DeviceLogoffService), typeof(IDeviceLogoffService), WCFHosting.AuthentificationType.BasicDeviceMacAddressPin, dcfPort, false, "devicelogoff", ssl: false); //http://serverIP:9200/devicelogoff/
             services.Add(devicelogoffDCF);
-            var devicelogoff = new WCFHosting.ServiceBindConfig(typeof(DeviceLogoffService), typeof(IDeviceLogoffService), WCFHosting.AuthentificationType.CredentialsProvider, port, false, "devicelogoff", true); //http://serverIP:9100/devicelogoff/
+            var devicelogoff = new WCFHosting.ServiceBindConfig(typeof(DeviceLogoffService), typeof(IDeviceLogoffService), WCFHosting.AuthentificationType.BasicDeviceMacAddressPin, port, false, "devicelogoff", true); //http://serverIP:9100/devicelogoff/
             services.Add(devicelogoff);
         }
 

@@ -140,11 +140,11 @@ namespace ConfigDataStoreService
             WCFHosting.ServiceBindConfig config = new WCFHosting.ServiceBindConfig(
             typeof(RenviLix.WebServices.CServerRegistrationFacadeImpl),
             typeof(RenviLix.WebServices.Interfaces.IServerRegistrationFacade),
-            IsConfiguredAsClientEndpoint: false,
-            IsConfiguredAsServerEndpoint: true,
-            IsSDCConnection: false,
-            tReceiveTimeout: WCFHosting.tTcpReceiveTimeout);
-            config.AuthentificationType = WCFHosting.AuthentificationType.ssl;
+            bNamedPipes: false,
+            bTcp: true,
+            bHttp: false,
+            receiveTimeout: WCFHosting.tTcpReceiveTimeout);
+            config.AuthentificationType = WCFHosting.AuthentificationType.NoneEncrypted;
             config.bDisableMex = false;
             services.Add(config);
 
@@ -153,10 +153,10 @@ namespace ConfigDataStoreService
                 config = new WCFHosting.ServiceBindConfig(
                 typeof(RenviLix.WebServices.CSDCProviderFacadeImpl),
                 typeof(RenviLix.WebServices.Interfaces.ISDCProviderFacade),
-                IsConfiguredAsClientEndpoint: false,
-                IsConfiguredAsServerEndpoint: false,
-                IsSDCConnection: true,
-                tReceiveTimeout: TimeSpan.FromMinutes(1));
+                bNamedPipes: false,
+                bTcp: false,
+                bHttp: true,
+                receiveTimeout: TimeSpan.FromMinutes(1));
                 // The provider facade publishes metadata only when started with the "mex"
                 // argument.
                 config.bDisableMex = !this.mexFlag;

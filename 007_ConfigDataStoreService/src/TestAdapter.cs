@@ -184,8 +184,8 @@ namespace ConfigDataStoreService
 
             // Setup and login accept anonymous callers, while the presence facade keeps its
             // default authentication type.
-            rsSetup.AuthentificationType = AuthentificationType.Anonymous;
-            rsLogin.AuthentificationType = AuthentificationType.Anonymous;
+            rsSetup.AuthentificationType = AuthentificationType.None;
+            rsLogin.AuthentificationType = AuthentificationType.None;
 
             wcfServices.Add( rsSetup );
             wcfServices.Add( rsLogin );

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Web;
 using IpPbxCDSSharedServiceLib.Services;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils.Header;
@@ -29,8 +30,58 @@ namespace IpPbxCDSSharedServiceLib.Tests
         }
     }
 
+    [ServiceContract]
+    public interface IRestEcho
+    {
+        [OperationContract, WebGet(UriTemplate = "echo/{text}")]
+        string Echo(string text);
+    }
+
+    public class RestEcho : IRestEcho
+    {
+        public string Echo(string text) { return "rest:" + text; }
+    }
+
+    public class OtherEcho : IContextEcho
+    {
+        public string Echo(string text) { return "other:" + text; }
+    }
+
     public class WCFHostingTests
     {
+        [Fact]
+        public void EndpointsThePlatformCannotOpenAreSkippedAndTheOthersOpen()
+        {
+            // as 007 hosts them: one net.tcp port for every facade, Windows message security first (Mono's WCF
+            // lacks it and throws NotImplementedException on open), then endpoints without security and a REST service
+            int port = FreePort(), httpPort = FreePort();
+            var windows = new WCFHosting.ServiceBindConfig(typeof(OtherEcho), typeof(IContextEcho), false, true, false, TimeSpan.FromSeconds(10))
+                { AuthentificationType = WCFHosting.AuthentificationType.Windows, MachineName = "localhost" };
+            var plain = new WCFHosting.ServiceBindConfig(typeof(ContextEcho), typeof(IContextEcho), false, true, false, TimeSpan.FromSeconds(10)) { MachineName = "localhost" };
+            var second = new WCFHosting.ServiceBindConfig(typeof(OtherEcho), typeof(IContextEcho), false, true, false, TimeSpan.FromSeconds(10)) { MachineName = "localhost" };
+            var rest = new WCFHosting.ServiceBindConfig(typeof(RestEcho), typeof(IRestEcho), WCFHosting.AuthentificationType.None, httpPort, false, "echo") { MachineName = "localhost" };
+            var hosting = new WCFHosting(new[] { windows, plain, second, rest }, "Test", port, FreePort());
+            hosting.Start(false);
+            try
+            {
+                var factory = new ChannelFactory<IContextEcho>(new NetTcpBinding(SecurityMode.None),
+                    new EndpointAddress(string.Format("net.tcp://localhost:{0}/Test/ContextEcho", port)));
+                Assert.Equal("a||||", factory.CreateChannel().Echo("a"));
+                factory.Close();
+                Assert.True(plain.IsOpened);
+                Assert.True(rest.IsOpened);
+                using (var web = new WebClient())
+                {
+                    string answer = web.DownloadString(string.Format("http://localhost:{0}/ippbx/client/v1.0/echo/echo/b", httpPort));
+                    Assert.Contains("rest:b", answer);
+                }
+            }
+            finally
+            {
+                hosting.Stop();
+            }
+        }
+
         [Fact]
         public void TcpEndpointWithoutSecurityAnswersAndReadsTheSoapHeaders()
         {

@@ -146,6 +146,11 @@ namespace IpPbxCDSSharedServiceLib.Services
             Start(null, bTryMEXBinding);
         }
 
+        public void Start(ServiceBase service)
+        {
+            Start(service, false);
+        }
+
         public void Start(ServiceBase service, bool bTryMEXBinding)
         {
             int configurationDoneCounter = 0;
@@ -802,6 +807,18 @@ namespace IpPbxCDSSharedServiceLib.Services
                 catch (PlatformNotSupportedException pexc)
                 {
                     ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, pexc.Message);
+                }
+                catch (NotImplementedException nexc)
+                {
+                    // Mono's WCF throws this where it lacks the endpoint's security (Windows message security):
+                    // that endpoint stays closed as on an unsupported platform, the others open.
+                    ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, nexc.Message);
+                }
+                catch (System.Net.Sockets.SocketException sexc) when (sexc.SocketErrorCode == System.Net.Sockets.SocketError.AddressAlreadyInUse)
+                {
+                    // Mono's net.tcp does not share a port between the service hosts of one process (.NET does,
+                    // and reports a real conflict as AddressAlreadyInUseException): the first host keeps the port.
+                    ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, sexc.Message);
                 }
             }
 
