@@ -38,5 +38,38 @@ namespace IpPbx.Configuration.Controller.Tests
             Assert.False(adapter.IsClientCertificateAvailable());
             Assert.True(adapter.IsRootCertificateAvailable());
         }
+
+        [Fact]
+        public void StoredEndpointsGiveTheNamesTheServerCertificateMustCover()
+        {
+            // as 008's ConfigureHttp and 007's TestAdapter read it before binding the SSL certificate
+            var adapter = new MemRemoteConnectorDataAdapter(new MemoryDatabase());
+            Assert.Empty(new IpPbx.Configuration.Model.Entities.RemoteConnectorConfig().GetFqdnList());
+            adapter.SaveRemoteConnectorConfig(new IpPbx.Configuration.Model.Entities.RemoteConnectorConfig
+            {
+                Enabled = true,
+                CertificateMode = IpPbx.Configuration.Model.Entities.CertificateMode.Sdk,
+                AuthenticationEndpoint = new IpPbx.Configuration.Model.Entities.EndPoint { Protocol = "https", Host = "pbx.example.com", Port = 443 },
+                ConnectorEndpoint = new IpPbx.Configuration.Model.Entities.EndPoint { Protocol = "https", Host = "PBX.example.com ", Port = 8443 },
+                ConnectorFallbackEndpoint = new IpPbx.Configuration.Model.Entities.EndPoint { Protocol = "https", Host = "backup.example.com", Port = 8443 },
+            });
+
+            var fqdns = adapter.GetRemoteConnectorConfig(false).GetFqdnList();
+
+            Assert.Equal(new[] { "pbx.example.com", "backup.example.com" }, fqdns);
+        }
+
+        [Theory]
+        [InlineData("corp.example.com", true)]
+        [InlineData("x-1.example", true)]
+        [InlineData("-corp.example.com", false)]
+        [InlineData("corp..example.com", false)]
+        [InlineData("corp_1.example.com", false)]
+        [InlineData("corp.example.com.", false)]
+        public void MachineDomainIsTakenForTheCertificateOnlyWhenItIsADnsName(string domain, bool valid)
+        {
+            // 008's DetermineComputersDomain drops a domain the attribute rejects
+            Assert.Equal(valid, new IpPbx.Configuration.Model.DataAnnotations.DomainAttribute().IsValid(domain));
+        }
     }
 }

@@ -8,6 +8,6 @@ namespace IpPbx.Configuration.Model.Entities
         public string Protocol { get; set; }
         public string Host { get; set; }
         public string Path { get; set; }
-        public int? Port { get; set; }
+        public int Port { get; set; }
     }
 }

@@ -1,4 +1,7 @@
 // The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+using System;
+using System.Collections.Generic;
+
 namespace IpPbx.Configuration.Model.Entities
 {
     /// <summary>
@@ -28,5 +31,24 @@ namespace IpPbx.Configuration.Model.Entities
         public virtual EndPoint AuthenticationFallbackEndpoint { get; set; }
         public virtual EndPoint ConnectorEndpoint { get; set; }
         public virtual EndPoint ConnectorFallbackEndpoint { get; set; }
+
+        /// <summary>
+        /// The host names of the configured endpoints (authentication, connector and their fallbacks), each
+        /// once: the names clients reach this server by, which its SSL certificate must cover.
+        /// </summary>
+        public List<string> GetFqdnList()
+        {
+            var fqdnList = new List<string>();
+            foreach (EndPoint endPoint in new[] { AuthenticationEndpoint, ConnectorEndpoint, AuthenticationFallbackEndpoint, ConnectorFallbackEndpoint })
+            {
+                if (endPoint != null && !string.IsNullOrWhiteSpace(endPoint.Host)
+                    && !fqdnList.Exists(x => string.Equals(x, endPoint.Host.Trim(), StringComparison.OrdinalIgnoreCase)))
+                {
+                    fqdnList.Add(endPoint.Host.Trim());
+                }
+            }
+
+            return fqdnList;
+        }
     }
 }
