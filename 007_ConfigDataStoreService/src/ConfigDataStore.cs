@@ -437,7 +437,7 @@ namespace ConfigDataStoreService
 
                         // Failures are logged and swallowed. The service then keeps running with
                         // its managers started but without WCF endpoints.
-                        m_cWCFHosting.Start(this);
+                        m_cWCFHosting.Start(this, false);
                     }
                     catch (Exception ex)
                     {

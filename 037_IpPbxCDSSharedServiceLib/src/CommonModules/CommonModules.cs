@@ -62,6 +62,14 @@ namespace IpPbxCDSSharedServiceLib.CommonModules
             m_eQualifiedEntityType = QualilifiedEntityType.User;
         }
 
+        /// <summary>
+        /// A user's id: type User, as the default.
+        /// </summary>
+        public QualilifiedEntityID(int iSiteID, int iEntityID)
+            : this(iSiteID, iEntityID, QualilifiedEntityType.User)
+        {
+        }
+
         public QualilifiedEntityID(int iSiteID, int iEntityID, QualilifiedEntityType eQualilfiedEntityType)
             : base(iSiteID, iEntityID)
         {

@@ -146,11 +146,6 @@ namespace IpPbxCDSSharedServiceLib.Services
             Start(null, bTryMEXBinding);
         }
 
-        public void Start(ServiceBase service)
-        {
-            Start(service, false);
-        }
-
         public void Start(ServiceBase service, bool bTryMEXBinding)
         {
             int configurationDoneCounter = 0;
