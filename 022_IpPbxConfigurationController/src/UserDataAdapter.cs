@@ -20,7 +20,7 @@ namespace IpPbx.Configuration.Controller
     /// returned entities are detached. Every exception passes through HandleException and is
     /// rethrown as what it returns.
     /// </summary>
-    public class UserDataAdapter : Common.Controller
+    public class UserDataAdapter : Common.Controller, IUserController
     {
         public UserDataAdapter() { }
 

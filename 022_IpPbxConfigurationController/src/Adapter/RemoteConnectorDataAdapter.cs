@@ -18,7 +18,7 @@ namespace IpPbx.Configuration.Controller.Adapter
 {
   /// <summary>Data adapter for the remote connector configuration and its certificates.<br />
   /// Provides strongly typed access to the RemoteConnector database tables.</summary>
-  public class RemoteConnectorDataAdapter : Common.Controller
+  public class RemoteConnectorDataAdapter : Common.Controller, IRemoteConnectorProvider, IRemoteConnectorCertProvider
   {
     /// <summary>Class tracer.</summary>
     static STraceInfo ClassTrace = new STraceInfo(TraceModules.Controller, typeof(RemoteConnectorDataAdapter));
