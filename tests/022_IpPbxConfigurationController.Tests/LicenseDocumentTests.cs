@@ -38,7 +38,7 @@ namespace IpPbx.Configuration.Controller.Tests
             var instanceCert = generator.CreateRootCert(X509KeyStorageFlags.Exportable);
             string json = JsonConvert.SerializeObject(new ActivationDocument
             {
-                Mode = ActivationType.Standard,
+                Mode = ActivationMode.Cloud,
                 ServerCertificateThumbprint = "AB12",
                 Certificate = Convert.ToBase64String(instanceCert.Export(X509ContentType.Pfx, "secret")),
             });

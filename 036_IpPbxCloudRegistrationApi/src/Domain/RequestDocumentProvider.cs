@@ -39,6 +39,17 @@ namespace IpPbx.Cloud.RegistrationApi.Domain {
         }
 
         /// <summary>
+        /// A new activation key for a standard activation: a random GUID in Base58 with its check
+        /// character, as ValidateActivationKey (Base58.CeckCrc8) checks it. The licence server decides
+        /// whether the key activates anything.
+        /// </summary>
+        public string CreateNewActivationKey() {
+            string key = Base58.Encode(Guid.NewGuid());
+            _trace?.TraceLine(TraceLevel.Info, nameof(CreateNewActivationKey), "Created activation key");
+            return key;
+        }
+
+        /// <summary>
         /// Asks for the current activation document of an instance already activated: a standard
         /// request without an activation key.
         /// </summary>

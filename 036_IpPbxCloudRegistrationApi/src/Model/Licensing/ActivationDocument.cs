@@ -8,7 +8,7 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
     /// thumbprint of the certificate that signs the instance's licence documents.
     /// </summary>
     public class ActivationDocument {
-        public ActivationType Mode { get; set; }
+        public ActivationMode Mode { get; set; }
 
         /// <summary>Thumbprint of the certificate that signs this instance's licence documents.</summary>
         public string ServerCertificateThumbprint { get; set; }

@@ -7,7 +7,15 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
     public enum ActivationType {
         Standard,
         Evaluation,
-        TrustedRelation
+        TrustedRelation,
+        Remote,
+        Renewal
+    }
+
+    /// <summary>How an activated PBX instance gets its licences: downloaded from the licence server (Cloud) or entered as an enterprise licence.</summary>
+    public enum ActivationMode {
+        Cloud,
+        Enterprise
     }
 
     public enum EnterpriseLicenseLimitType { 
@@ -36,6 +44,7 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
     public enum LicenseType {
         Subscription,
         Perpetual,
-        EndDate
+        EndDate,
+        Unlimited
     }
 }

@@ -7,5 +7,15 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
         public string FeatureName { get; set; }
         public int Amount { get; set; }
         public DateTime? ExpirationDate { get; set; }
+
+        /// <summary>The licence as shown under the feature's (localized) name.</summary>
+        public static FeatureLicenseInfo ToInfo(FeatureLicense license, string featureName) {
+            return new FeatureLicenseInfo {
+                FeatureId = license.FeatureId,
+                FeatureName = featureName,
+                Amount = license.Amount,
+                ExpirationDate = license.ExpirationDate
+            };
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
@@ -28,6 +29,15 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
         public bool Changed { get; set; }
 
         public Guid DefaultFeatureProfileId { get; set; }
+
+        /// <summary>The licences: FeatureLicense and ProfileLicense entries.</summary>
+        public List<License> Licenses { get; set; } = new List<License>();
+
+        /// <summary>The feature profiles the licences refer to.</summary>
+        public List<LicenseFeatureProfile> FeatureProfiles { get; set; } = new List<LicenseFeatureProfile>();
+
+        /// <summary>Profiles to be replaced by others: their users move to the destination profile.</summary>
+        public List<LicenseFeatureProfileReplacement> FeatureProfileProfileReplacements { get; set; } = new List<LicenseFeatureProfileReplacement>();
 
         protected override LicenseDocument GetThis() {
             return this;

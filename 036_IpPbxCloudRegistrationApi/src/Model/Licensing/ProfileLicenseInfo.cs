@@ -7,5 +7,15 @@ namespace IpPbx.Cloud.RegistrationApi.Model.Licensing {
         public string ProfileName { get; set; }
         public int Amount { get; set; }
         public DateTime? ExpirationDate { get; set; }
+
+        /// <summary>The licence as shown under the profile's name.</summary>
+        public static ProfileLicenseInfo ToInfo(ProfileLicense license, string profileName) {
+            return new ProfileLicenseInfo {
+                GlobalFeatureProfileId = license.GlobalFeatureProfileId,
+                ProfileName = profileName,
+                Amount = license.Amount,
+                ExpirationDate = license.ExpirationDate
+            };
+        }
     }
 }
