@@ -11,6 +11,7 @@ using IpPbx.Client.ViewModel.Tests;
 using IpPbx.Web.Client;
 using IpPbx.Web.Client.Tests;
 using IpPbx.Web.Model;
+using Version = System.Version;
 
 namespace IpPbx.Client.ViewModel.Example
 {

@@ -1,4 +1,5 @@
 using IpPbx.Web.Model;
+using Version = System.Version;
 using IpPbx.Web.Model.Events;
 using System;
 using System.Collections.Generic;

@@ -15,6 +15,7 @@ using System.Globalization;
 using System.Web.Script.Serialization;
 
 using IpPbx.Web.Model;
+using Version = System.Version;
 
 using NLog;
 #if !(QML)

@@ -8,6 +8,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Timers;
 
 using IpPbx.Web.Model;
+using Version = System.Version;
 
 using NLog;
 using NLog.Config;

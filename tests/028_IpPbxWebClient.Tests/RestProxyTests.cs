@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Security;
 using System.Threading;
 using IpPbx.Web.Model;
+using Version = System.Version;
 using IpPbx.Web.Model.Events;
 using Xunit;
 
