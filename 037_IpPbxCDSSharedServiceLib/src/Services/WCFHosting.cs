@@ -803,6 +803,18 @@ namespace IpPbxCDSSharedServiceLib.Services
                 {
                     ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, pexc.Message);
                 }
+                catch (NotImplementedException nexc)
+                {
+                    // Mono's WCF throws this where it lacks the endpoint's security (Windows message security):
+                    // that endpoint stays closed as on an unsupported platform, the others open.
+                    ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, nexc.Message);
+                }
+                catch (System.Net.Sockets.SocketException sexc) when (sexc.SocketErrorCode == System.Net.Sockets.SocketError.AddressAlreadyInUse)
+                {
+                    // Mono's net.tcp does not share a port between the service hosts of one process (.NET does,
+                    // and reports a real conflict as AddressAlreadyInUseException): the first host keeps the port.
+                    ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, sexc.Message);
+                }
             }
 
             public void Stop()
