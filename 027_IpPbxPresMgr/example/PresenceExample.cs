@@ -44,8 +44,8 @@ class PresenceExample
         }
         catch (System.Runtime.InteropServices.COMException e)
         {
-            // Under Mono each net.tcp service host needs a port of its own; the presence manager
-            // hosts two on 9093 (subscriber and presence sync facade), so Init stops there.
+            // Under Mono each net.tcp service host needs a port of its own: the presence sync
+            // facade listens on IntersiteSyncPort (PresenceExample.exe.config), not on 9093.
             Console.WriteLine("Init failed: 0x{0:X8} {1}", e.ErrorCode, e.Message.Split(new[] { " at " }, StringSplitOptions.None)[0]);
         }
         pm.SetActiveState(true);

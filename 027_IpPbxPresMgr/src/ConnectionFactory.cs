@@ -28,6 +28,12 @@ namespace IpPbxPresMgr
         public const string DefaultCDSAddress = "net.pipe://localhost/ConfigDatastore/WCFPresenceManagerFacadeImpl";
         public const int DefaultIntersiteSyncPort = 9093;
 
+        /// <summary>The TCP port of the presence sync facades (this site's and the other sites').</summary>
+        public static int IntersiteSyncPort
+        {
+            get { return IntSetting("IntersiteSyncPort", DefaultIntersiteSyncPort); }
+        }
+
         /// <summary>A new connection to the configuration store, with the normal send timeout.</summary>
         public static WCFPresenceManagerFacadeClient GetPresencePresMgrFacadeFromCDS()
         {
@@ -64,7 +70,7 @@ namespace IpPbxPresMgr
             {
                 string host = address.Contains(":") && !address.StartsWith("[", StringComparison.Ordinal) ? "[" + address + "]" : address;
                 strUrl = string.Format(CultureInfo.InvariantCulture, "net.tcp://{0}:{1}/IpPbxSrv/WCFPresenceSyncFacadeImpl",
-                    host, IntSetting("IntersiteSyncPort", DefaultIntersiteSyncPort));
+                    host, IntersiteSyncPort);
             }
             WCFPresenceSyncFacadeClient newCnx = new WCFPresenceSyncFacadeClient(
                 CreateBinding(strUrl, TimeSpan.FromSeconds(IntSetting("IntersiteSendTimeoutSeconds", 30))), new EndpointAddress(strUrl));

@@ -17,8 +17,8 @@ namespace IpPbxPresMgr.Tests
     /// <summary>
     /// The telephony server's calls on IPresenceManager, with the configuration store stand-in on
     /// loopback HTTP. Each test reloads the configuration (SetActiveState(true)), which drops
-    /// all devices and states. The sync queue runs as Init starts it (Init itself stops earlier
-    /// under Mono, see README).
+    /// all devices and states. The sync queue runs as Init starts it (started once for all
+    /// tests, as only the Init test calls Init).
     /// </summary>
     /// <summary>Ends what the tests started (the telephony server would call Stop).</summary>
     public sealed class PresenceRun : IDisposable
@@ -76,6 +76,24 @@ namespace IpPbxPresMgr.Tests
         {
             var ex = Assert.Throws<COMException>(() => Pm.Init(host, true));
             Assert.Equal(unchecked((int)0x80070057), ex.ErrorCode);
+        }
+
+        /// <summary>
+        /// Init opens the subscriber facade (net.tcp 9093) and the sync facade (IntersiteSyncPort
+        /// of App.config), tells the store the server runs and starts the sync queue; the sync
+        /// facade answers another site once the server is active.
+        /// </summary>
+        [Fact]
+        public void Init_StartsTheFacades_AndTellsTheStoreTheServerRuns()
+        {
+            Assert.True(Pm.Init(new StandInIntersiteSubscriptionManager(), true));
+            Assert.True(StandInConfigurationStore.WaitForCall("SetIpPbxSrvRunningState True"));
+            Pm.SetActiveState(true);
+            using (var remote = ConnectionFactory.GetRemoteSyncFacade(Environment.MachineName))
+            {
+                Version file;
+                Assert.Equal(typeof(PresenceManagerImpl).Assembly.GetName().Version, remote.GetPresMgrVersion(out file));
+            }
         }
 
         [Fact]

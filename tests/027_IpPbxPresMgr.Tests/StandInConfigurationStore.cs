@@ -83,7 +83,7 @@ namespace IpPbxPresMgr.Tests
             public Config()
             {
                 m_iLocalSiteID = 1;
-                m_colSiteList = new List<TIpPbxSite> { new Site(1, Site1, "localhost").Clone(), new Site(2, Site2, "127.0.0.1").Clone() };
+                m_colSiteList = new List<TIpPbxSite> { new Site(1, Site1, "localhost").Clone(), new Site(2, Site2, "127.0.0.2").Clone() };
                 m_colUserList = new List<TUser> { new User(1, "Alice", "201").Clone(), new User(2, "Bob", "202").Clone(), new User(3, "Carol", "203").Clone() };
                 m_colGroupList = new List<TGroup>();
                 m_colSignalRelationList = new List<TSignalRelation> { new Relation(2, 1).Clone() };
@@ -120,7 +120,7 @@ namespace IpPbxPresMgr.Tests
 
         class Trunk : TPresenceConfiguration.TTrunk
         {
-            public Trunk(int port, string name) { m_iPortID = port; m_sName = name; m_sRemoteMaster = "127.0.0.1"; m_sRemoteStandby = ""; m_bUseForPresenceData = true; m_bUseUpdateBitmaps = true; }
+            public Trunk(int port, string name) { m_iPortID = port; m_sName = name; m_sRemoteMaster = "127.0.0.2"; m_sRemoteStandby = ""; m_bUseForPresenceData = true; m_bUseUpdateBitmaps = true; }
         }
 
         class Routing : TPresenceConfiguration.TRouting

@@ -10,6 +10,7 @@ namespace IpPbxPresMgr.WCFFacades
     internal class WCFManager
     {
         IpPbxCDSSharedServiceLib.Services.WCFHosting m_WCFHosting = null;
+        IpPbxCDSSharedServiceLib.Services.WCFHosting m_SyncHosting = null;
         /// <summary>
         /// The presence sync facade is kept separately so SetActivStatus can open and close it on
         /// its own, apart from the other services.
@@ -26,15 +27,15 @@ namespace IpPbxPresMgr.WCFFacades
             // Unlike the other two services, the sync facade is created with its first flag false.
             // SetActivStatus calls Start on it directly, based on IsOpened.
             m_cServiceSnycFacade = new WCFHosting.ServiceBindConfig(typeof(WCFPresenceSyncFacadeImpl), typeof(IWCFPresenceSyncFacade), false, true, false, WCFHosting.tTcpReceiveTimeout);
-            List<WCFHosting.ServiceBindConfig> cConfigs = new List<WCFHosting.ServiceBindConfig>(aServices);
-            cConfigs.Add(m_cServiceSnycFacade);
 
-            // All three services share one host. Port 9093 and port 8093 are the two endpoint
-            // ports passed to the hosting helper.
-            m_WCFHosting = new WCFHosting(cConfigs.ToArray(),
+            // The subscriber and CDS facades listen on TCP port 9093, the sync facade on the port
+            // other sites call it on (IntersiteSyncPort, default 9093: the same port, which .NET
+            // shares between the hosts of a process and Mono does not); 8093 is the MEX port.
+            m_WCFHosting = new WCFHosting(aServices,
                                                 "IpPbxSrv",
                                                 9093,
                                                 8093);
+            m_SyncHosting = new WCFHosting(new WCFHosting.ServiceBindConfig[] { m_cServiceSnycFacade }, "IpPbxSrv", ConnectionFactory.IntersiteSyncPort, 8093);
         }
         #endregion Singleton stuff
 
@@ -57,6 +58,7 @@ namespace IpPbxPresMgr.WCFFacades
                     ms_Manager = new WCFManager();
                 }
                 ms_Manager.m_WCFHosting.Start(bTryMex);
+                ms_Manager.m_SyncHosting.Start(bTryMex);
             }
         }
 
@@ -71,6 +73,7 @@ namespace IpPbxPresMgr.WCFFacades
                     throw new SSystemException("Stop incoked without prior start");
                 }
                 ms_Manager.m_WCFHosting.Stop();
+                ms_Manager.m_SyncHosting.Stop();
             }
         }
 
