@@ -6,10 +6,12 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Security;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Security;
 using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Globalization;
 using System.Web.Script.Serialization;
@@ -51,6 +53,9 @@ namespace IpPbx.Web.Client {
 
         internal HttpClient DataHttpClient { get; set; }
 
+        /// <summary>The server certificate check of RestProxy.LogIn, given to each handler of the REST calls.</summary>
+        internal Func<HttpRequestMessage, X509Certificate2, X509Chain, SslPolicyErrors, bool> ServerCertificateValidation { get; set; }
+
         public Phonebook GlobalPhonebook { get; set; }
 
         /// <summary>
@@ -68,7 +73,7 @@ namespace IpPbx.Web.Client {
             var oldPasswordPointer = IntPtr.Zero;
             var baseUri = new Uri(GetBaseUri(ipPbxServerAddress));
 
-            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false }, true)) {
+            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false, ServerCertificateCustomValidationCallback = ServerCertificateValidation }, true)) {
                 httpClient.BaseAddress = baseUri;
 
                 HttpResponseMessage response;
@@ -218,6 +223,7 @@ namespace IpPbx.Web.Client {
             var httpClientHandler = new HttpClientHandler {
                 UseProxy = false,
                 AllowAutoRedirect = false,
+                ServerCertificateCustomValidationCallback = ServerCertificateValidation,
             };
 
             DataHttpClient = new HttpClient(httpClientHandler) {
@@ -268,7 +274,7 @@ namespace IpPbx.Web.Client {
 
             var baseUri = new Uri(GetBaseUri(ipPbxServerAddress));
 
-            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false }, true)) {
+            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false, ServerCertificateCustomValidationCallback = ServerCertificateValidation }, true)) {
                 httpClient.BaseAddress = baseUri;
 
                 var actionUri = string.Format("login/refreshtoken?token={0}", refreshtoken);
@@ -386,7 +392,7 @@ namespace IpPbx.Web.Client {
             var baseUri = new Uri(GetBaseUri(ipPbxServerAddress));
 
             Trace.Info("Base Uri: {0}", baseUri);
-            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false }, true)) {
+            using (var httpClient = new HttpClient(new HttpClientHandler { UseProxy = false, ServerCertificateCustomValidationCallback = ServerCertificateValidation }, true)) {
                 httpClient.BaseAddress = baseUri;
 
                 HttpResponseMessage response;
@@ -432,6 +438,7 @@ namespace IpPbx.Web.Client {
             // process level for all HttpWebRequest instances created. Proxy can be set at the HttpWebRequest level, or using the
             // default global proxy value.
             handler.UseProxy = false;
+            handler.ServerCertificateCustomValidationCallback = ServerCertificateValidation;
             var baseUri = new Uri(GetBaseUri(ipPbxServerAddress));
 
             using (var httpClient = new HttpClient(handler, true)) {

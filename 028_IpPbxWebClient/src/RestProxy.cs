@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Http;
 using System.Net.Security;
 using System.Runtime.CompilerServices;
 using System.Security;
@@ -134,11 +135,12 @@ namespace IpPbx.Web.Client {
                 thumbprint = newThumbprint;
                 this.ipPbxServerAddress = ipPbxServerAddress;
 
-                ServicePointManager.ServerCertificateValidationCallback +=
+                RemoteCertificateValidationCallback validation =
                     (sender, certificate, chain, error) => {
-                        var request = sender as HttpWebRequest;
-                        if (request == null ||
-                            !string.Equals(request.RequestUri.Host, this.ipPbxServerAddress, StringComparison.OrdinalIgnoreCase)) {
+                        // HttpWebRequest through ServicePointManager, HttpRequestMessage through the HttpClient handlers.
+                        var requestUri = sender is HttpRequestMessage ? ((HttpRequestMessage)sender).RequestUri : sender is HttpWebRequest ? ((HttpWebRequest)sender).RequestUri : null;
+                        if (requestUri == null ||
+                            !string.Equals(requestUri.Host, this.ipPbxServerAddress, StringComparison.OrdinalIgnoreCase)) {
                             return error == SslPolicyErrors.None;
                         }
 
@@ -173,6 +175,9 @@ namespace IpPbx.Web.Client {
                         Trace.Error("Certificate validation failed: {0}", error);
                         return false;
                     };
+                ServicePointManager.ServerCertificateValidationCallback += validation;
+                // Mono's HttpClient never calls ServicePointManager's callback: the handlers of the REST calls get the same check.
+                resource.ResourceComposer.ServerCertificateValidation = (request, certificate, chain, error) => validation(request, certificate, chain, error);
 
                 resource.LogIn(this.ipPbxServerAddress, username, password, isWindowsLogin);
 

@@ -65,14 +65,19 @@ namespace IpPbx.Web.Client.Tests
             Assert.Throws<RestProxyException>(() => proxy.Resource);
         }
 
+        /// <summary>Reached as localhost, the self-signed certificate is taken only by the thumbprint LogIn is given.</summary>
         [Fact]
-        public void LogIn_ToAServerWhoseCertificateDoesNotMatch_ThrowsCertificateValidationException()
+        public void LogIn_ToASelfSignedServer_IsTakenByItsThumbprintOnly()
         {
             var proxy = new RestProxy(new Version(1, 0), Platform.IpPbx, ApiType.Client);
 
-            // The certificate names 127.0.0.1, so reaching the same server as localhost fails the TLS check.
-            Assert.Throws<RestProxyCertificateValidationException>(() => proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), "", false));
+            var refused = Assert.Throws<RestProxyCertificateValidationException>(() => proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), "0123", false));
+            Assert.Equal(server.Certificate.Thumbprint, refused.Certificate.Thumbprint);
             Assert.Empty(server.Requests);
+
+            Assert.True(proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), server.Certificate.Thumbprint, false));
+            Assert.Equal("Bob", proxy.Resource.GetUser().Name);
+            proxy.LogOut();
         }
 
         [Theory]

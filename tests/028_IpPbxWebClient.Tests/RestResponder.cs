@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IdentityModel.Tokens.Jwt;
 using System.IO;
 using System.Linq;
@@ -21,8 +20,8 @@ namespace IpPbx.Web.Client.Tests
     /// <summary>
     /// Answers on loopback as the per-user REST API (011 RestServices/Interfaces: login, windowslogin, user,
     /// employees, phonebook) and its callbacks websocket. The client builds https://{server}:9100/IpPbx/Client/v1.0/,
-    /// so it listens on 127.0.0.1:9100 with a self-signed certificate that is trusted for this user while it runs
-    /// (Mono's HttpClient checks the chain itself and never asks ServicePointManager).
+    /// so it listens on 127.0.0.1:9100 with a self-signed certificate (CN=127.0.0.1) that nothing trusts: the
+    /// client's own check decides (no check for the remote connector 127.0.0.1, else the thumbprint given to LogIn).
     /// </summary>
     public sealed class RestResponder : IDisposable
     {
@@ -31,7 +30,6 @@ namespace IpPbx.Web.Client.Tests
         public const string Password = "secret";
 
         private readonly HttpServer server;
-        private readonly List<string> trustFiles = new List<string>();
 
         public readonly List<string> Log = new List<string>();   // "METHOD path?query body"
         public readonly Dictionary<string, string> Documents = new Dictionary<string, string>();
@@ -42,12 +40,13 @@ namespace IpPbx.Web.Client.Tests
         public string CurrentToken;
         public string CallbackQueryToken;
         public readonly ManualResetEventSlim CallbackClosed = new ManualResetEventSlim();
+        public readonly X509Certificate2 Certificate;
 
         public RestResponder()
         {
-            var certificate = CreateTrustedCertificate();
+            Certificate = CreateCertificate();
             server = new HttpServer(IPAddress.Loopback, 9100, true);
-            server.SslConfiguration.ServerCertificate = certificate;
+            server.SslConfiguration.ServerCertificate = Certificate;
             server.OnGet += (s, e) => Answer(e);
             server.OnPost += (s, e) => Answer(e);
             server.OnPut += (s, e) => Answer(e);
@@ -207,7 +206,7 @@ namespace IpPbx.Web.Client.Tests
             protected override void OnClose(WebSocketSharp.CloseEventArgs e) => Responder.CallbackClosed.Set();
         }
 
-        private X509Certificate2 CreateTrustedCertificate()
+        private static X509Certificate2 CreateCertificate()
         {
             var rsa = new RSACryptoServiceProvider(2048);
             var builder = new X509CertificateBuilder(3)
@@ -215,28 +214,15 @@ namespace IpPbx.Web.Client.Tests
                 SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=127.0.0.1", SubjectName = "CN=127.0.0.1",
                 NotBefore = DateTime.UtcNow.AddDays(-1), NotAfter = DateTime.UtcNow.AddDays(1), SubjectPublicKey = rsa, Hash = "SHA256"
             };
-            var raw = builder.Sign(rsa);
             var pkcs12 = new PKCS12 { Password = "responder" };
-            pkcs12.AddCertificate(new X509Certificate(raw));
+            pkcs12.AddCertificate(new X509Certificate(builder.Sign(rsa)));
             pkcs12.AddPkcs8ShroudedKeyBag(rsa);
-
-            // cert-sync adds to the user's stores and removes nothing; the files it adds go again on Dispose.
-            var stores = new[] { "certs/Trust", "new-certs/Trust" }
-                .Select(d => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", d)).ToArray();
-            Func<string[]> files = () => stores.Where(Directory.Exists).SelectMany(Directory.GetFiles).ToArray();
-            var before = files();
-            var pem = Path.GetTempFileName();
-            File.WriteAllText(pem, "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(raw, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
-            using (var sync = Process.Start(new ProcessStartInfo("cert-sync", "--quiet --user " + pem) { UseShellExecute = false })) sync.WaitForExit();
-            File.Delete(pem);
-            trustFiles.AddRange(files().Except(before));
             return new X509Certificate2(pkcs12.GetBytes(), "responder");
         }
 
         public void Dispose()
         {
             server.Stop();
-            foreach (var file in trustFiles) File.Delete(file);
         }
     }
 }
