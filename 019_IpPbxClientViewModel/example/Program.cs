@@ -54,6 +54,7 @@ namespace IpPbx.Client.ViewModel.Example
                 Console.WriteLine("REST login on 127.0.0.1:9100: {0}", proxy.LogIn("127.0.0.1:9100", "bob", password, "", false));
 
                 var calls = new CallList(managers, proxy, managers);
+                Console.WriteLine("Call list filter: {0}", string.Join(", ", calls.CallCategories));
                 calls.Initialize();
                 for (var i = 0; i < 100 && calls.CallList.Count < 2; i++) Thread.Sleep(50);
                 foreach (var call in calls.CallList)

@@ -37,8 +37,8 @@ namespace IpPbx.Client.ViewModel
         {
             get
             {
-                // A new list is built on each get, in enum declaration order.
-                return new List<CallCategory>(Enum.GetValues(typeof(CallCategory)).Cast<CallCategory>().ToList());
+                // A new list is built on each get, in enum declaration order; None is no filter of its own.
+                return new List<CallCategory>(Enum.GetValues(typeof(CallCategory)).Cast<CallCategory>().Where(c => c != CallCategory.None).ToList());
             }
         }
 

@@ -52,6 +52,16 @@ namespace IpPbx.Client.ViewModel.Tests
             Assert.Equal(new[] { "1", "3" }, server.Requests.Select(r => Regex.Match(r, @"^PUT user/5/calls/(\d+)/viewed")).Where(m => m.Success).Select(m => m.Groups[1].Value));
         }
 
+        /// <summary>The filter offers each category once; "All calls" is AllCalls (None matches no call).</summary>
+        [Fact]
+        public void CallCategories_OfferEachFilterOnce()
+        {
+            var managers = new Managers();
+            var list = new CallList(managers, host.Proxy, managers);
+
+            Assert.Equal("AllCalls Incoming Missed Outgoing Forwarded ForwardedToVoicemail", string.Join(" ", list.CallCategories));
+        }
+
         [Fact]
         public void CallListChanged_AddsNewCalls_RemovesGoneOnes_AndTakesViewedState()
         {
