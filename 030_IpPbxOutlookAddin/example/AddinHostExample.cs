@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Application = System.Windows.Forms.Application;
 using AddinExpress.MSO;
 using AddinExpress.OL;
+using IpPbx.Client.Plugin.Outlook.RegistrySettings;
 using IpPbxOutlookAddin;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Interop.Outlook.StandIn;
@@ -94,6 +95,12 @@ static class AddinHostExample
         Application.DoEvents();
         var tree = pages.Pages[1].Value.Controls.Find("treeViewContactFolders", true).OfType<TreeView>().First();
         Console.WriteLine($"Option pages: {string.Join(", ", pages.Pages.Select(p => "'" + p.Key + "'"))}; folder tree: {string.Join(", ", tree.Nodes.Cast<TreeNode>().Select(n => n.Text))}");
+        // The user unticks an option and presses OK: the client applies each page that says it is dirty.
+        var identify = pages.Pages[0].Value.Controls.Find("checkBoxIdentifyExternalCall", true).OfType<CheckBox>().First();
+        identify.Checked = !identify.Checked;
+        foreach (ADXOlPropertyPage page in pages.Pages.Select(p => p.Value))
+            if (page.IsDirty()) page.RaiseApply();
+        Console.WriteLine($"Applied: IdentifyExternalCall read back from HKCU\\{AddinOptionsProvider.GetRegKeyPathAddInOptions()}: {AddinOptionsProvider.LoadSettings(null).IdentifyExternalCall}");
         dialog.Close();
 
         module.DisconnectFromHost();

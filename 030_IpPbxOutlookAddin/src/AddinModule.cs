@@ -532,6 +532,8 @@ namespace IpPbxOutlookAddin
                     this.propertyPages = new ADXOlPropertyPage[2];
                     this.propertyPages[0] = new PropertyPageVelvodexIt();
                     this.propertyPages[1] = new PropertyPageNameResolution();
+                    // Applying the Options dialog saves the options of the rendered pages.
+                    foreach (ADXOlPropertyPage newPage in this.propertyPages) newPage.Apply += (s, e) => this.SaveSettings();
                 }
 
                 foreach (ADXOlPropertyPage page in this.propertyPages)

@@ -179,7 +179,7 @@ namespace IpPbxOutlookAddin.Tests
         }
 
         [Fact]
-        public void OptionPages_ShowTheOptionsAndSaveTheChanges()
+        public void OptionPages_ShowTheOptions_AndApplySavesTheChanges()
         {
             Ui.Run(() =>
             {
@@ -205,8 +205,9 @@ namespace IpPbxOutlookAddin.Tests
                     pages.Pages[0].Value.Controls.Find("checkBoxIdentifyExternalCall", true).OfType<CheckBox>().Single().Checked = false;
                     pages.Pages[1].Value.Controls.Find("checkBoxUseOutlookAB", true).OfType<CheckBox>().Single().Checked = false;
                     Assert.True(((ADXOlPropertyPage)pages.Pages[0].Value).IsDirty());
-                    ((IOutlookAddinPropertyPage)pages.Pages[1].Value).Rendered = true;
-                    h.Module.SaveSettings();
+                    // OK in the Options dialog: the client applies each page that says it is dirty.
+                    foreach (ADXOlPropertyPage page in pages.Pages.Select(p => p.Value))
+                        if (page.IsDirty()) page.RaiseApply();
 
                     OutlookAddinOptions saved = AddinOptionsProvider.LoadSettings(new Collection<Exception>());
                     Assert.False(saved.IdentifyExternalCall);

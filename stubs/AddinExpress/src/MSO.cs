@@ -302,6 +302,10 @@ namespace AddinExpress.MSO
     public class ADXOlPropertyPage : UserControl
     {
         public event ADXDirty_EventHandler Dirty;
+        public event EventHandler Apply;
+
+        /// <summary>The user applies the Options dialog (OK or Apply) and the host applies the page: Apply is raised.</summary>
+        public void RaiseApply() => Apply?.Invoke(this, EventArgs.Empty);
 
         /// <summary>The dialog asks whether the page has changes to apply.</summary>
         public bool IsDirty()
