@@ -11,13 +11,11 @@ namespace IfbSetup.Tests
     public class StartupTests
     {
         /// <summary>
-        /// A configured database that does not answer: the 64-bit program hands over to
-        /// IfbSetup32.exe with the LANG= culture of its arguments and does not show its wizard.
+        /// Starts the program in a working directory of its own against a configured database that does not
+        /// answer; a stand-in IfbSetup32.exe there writes its arguments to started.txt.
         /// </summary>
-        [Fact]
-        public void UnreachableDatabase_RestartsAs32BitWithArgumentCulture()
+        private static void WithUnreachableDatabase(string[] args, Action<IfbSetupMain, string> check)
         {
-            Assert.Equal(8, IntPtr.Size);
             string sDir = Path.Combine(Path.GetTempPath(), "ifbsetup_start_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(sDir);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "oem.resources"), Path.Combine(sDir, "oem.resources"));
@@ -35,14 +33,10 @@ namespace IfbSetup.Tests
                 Environment.CurrentDirectory = sDir;
                 IfbSetupMain.ms_bDoNotStart = false;
 
-                using (IfbSetupMain cMain = new IfbSetupMain(new[] { "LANG=de-DE" }))
+                using (IfbSetupMain cMain = new IfbSetupMain(args))
                 {
-                    Assert.True(IfbSetupMain.ms_bDoNotStart);
-                    Assert.Equal("IpPbx", IfbSetupMain.ms_sDbName);
+                    check(cMain, Path.Combine(sDir, "started.txt"));
                 }
-                string sStarted = Path.Combine(sDir, "started.txt");
-                for (int i = 0; i < 50 && !File.Exists(sStarted); i++) Thread.Sleep(100);
-                Assert.Equal("LANG=de-DE", File.ReadAllText(sStarted).Trim());
             }
             finally
             {
@@ -52,6 +46,42 @@ namespace IfbSetup.Tests
                 cKey.Close();
                 Directory.Delete(sDir, true);
             }
+        }
+
+        /// <summary>
+        /// A configured database that does not answer: the 64-bit program hands over to
+        /// IfbSetup32.exe with the LANG= culture of its arguments and does not show its wizard.
+        /// </summary>
+        [Fact]
+        public void UnreachableDatabase_RestartsAs32BitWithArgumentCulture()
+        {
+            Assert.Equal(8, IntPtr.Size);
+            WithUnreachableDatabase(new[] { "LANG=de-DE" }, (cMain, sStarted) =>
+            {
+                Assert.True(IfbSetupMain.ms_bDoNotStart);
+                Assert.Equal("IpPbx", IfbSetupMain.ms_sDbName);
+                for (int i = 0; i < 50 && !File.Exists(sStarted); i++) Thread.Sleep(100);
+                Assert.Equal("LANG=de-DE", File.ReadAllText(sStarted).Trim());
+            });
+        }
+
+        /// <summary>
+        /// Next on the start page runs the domain-admin check; this machine is in no domain, so the wizard
+        /// goes on to the account page (the wizard is shown as if the database had answered).
+        /// </summary>
+        [Fact]
+        public void StartPage_Next_SendsAUserWhoIsNoDomainAdminToTheAccountPage()
+        {
+            WithUnreachableDatabase(new string[0], (cMain, sStarted) =>
+            {
+                IfbSetupMain.ms_bDoNotStart = false;
+                IfbSetupMain.ms_bIsDomainAdminAccount = true;
+                cMain.Show();
+                Assert.Equal("step_start", cMain.CurrentStepName);
+                cMain.Next();
+                Assert.Equal("step_new_account", cMain.CurrentStepName);
+                Assert.False(IfbSetupMain.ms_bIsDomainAdminAccount);
+            });
         }
     }
 }

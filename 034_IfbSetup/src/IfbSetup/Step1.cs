@@ -35,7 +35,7 @@ namespace IfbSetup
             {
                 this.NextStep = "step_sqlacct_fss";
             }
-
+            this.ValidateStep += new System.ComponentModel.CancelEventHandler(this.Step1_ValidateStep);
 
         }
         protected override void Dispose( bool disposing )
@@ -140,6 +140,15 @@ namespace IfbSetup
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Next: a user who is no domain administrator goes on to the account page (Step1a).
+        /// </summary>
+        private void Step1_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            IfbSetupMain.ms_bIsDomainAdminAccount = AccountTest();
+            if (!IfbSetupMain.ms_bIsDomainAdminAccount) this.NextStep = "step_new_account";
         }
 
         private void Step1_ShowStep(object sender, TSWizards.ShowStepEventArgs e)

@@ -1123,6 +1123,11 @@ namespace IfbSetup
 					{
 						bContinue = false;
 					}
+					// Distributed file system: the root, path and link of the DFS pages.
+					else if( !ConfigureFileReplication() )
+					{
+						bContinue = false;
+					}
 					// Restart fss:
 					else if( IfbSetupMain.ms_bMasterInstallation )
 					{
