@@ -27,5 +27,10 @@ namespace IpPbx.Web.Model
         /// Every phone number and e-mail address of the employee.
         /// </summary>
         public ICollection<EmployeeNumber> AllEmployeeNumbers { get; set; } = new List<EmployeeNumber>();
+
+        /// <summary>
+        /// The employee's presence as the asking user may see it.
+        /// </summary>
+        public Presence Presence { get; set; }
     }
 }

@@ -9,6 +9,12 @@ namespace IpPbx.Web.Model
         Private,
 
         /// <summary>An e-mail address, not a phone number.</summary>
-        Email
+        Email,
+
+        /// <summary>A business telephone number.</summary>
+        Telephone,
+
+        /// <summary>A mobile number.</summary>
+        Mobile
     }
 }

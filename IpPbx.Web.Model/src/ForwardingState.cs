@@ -10,6 +10,12 @@ namespace IpPbx.Web.Model
         Enabled,
 
         /// <summary>Forwarded to the voicemail.</summary>
-        ToVoiceMail
+        ToVoiceMail,
+
+        /// <summary>Forwarded to the forwarding's number (011's name for Enabled).</summary>
+        Number = Enabled,
+
+        /// <summary>Forwarded to the voicemail (011's name for ToVoiceMail).</summary>
+        VoiceMail = ToVoiceMail
     }
 }

@@ -11,5 +11,15 @@ namespace IpPbx.Web.Model
         public string Name { get; set; }
 
         public string DialNumber { get; set; }
+
+        /// <summary>The number as it is shown; DialNumber is the one dialled.</summary>
+        public string DisplayNumber { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>The entry's reference id; RemovedGlobalPhonebookEntryReferenceIds of a phonebook update name these.</summary>
+        public long EntryReference { get; set; }
+
+        public bool Hide { get; set; }
     }
 }

@@ -10,6 +10,9 @@ namespace IpPbx.Web.Model
         Speaking,
         Busy,
         Away,
-        DoNotDisturb
+        DoNotDisturb,
+
+        /// <summary>The user's presence is not known or may not be shown to the asking user.</summary>
+        Unavailable
     }
 }

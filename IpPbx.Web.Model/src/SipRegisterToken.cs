@@ -9,6 +9,7 @@ namespace IpPbx.Web.Model
     {
         public string SipRegisterId { get; set; }
 
-        public string PresharedKey { get; set; }
+        /// <summary>The pre-shared key of the SIP registration, as ASCII bytes.</summary>
+        public byte[] PresharedKey { get; set; }
     }
 }

@@ -38,7 +38,7 @@ namespace IpPbx.Web.Model
 
         public int UserId { get; set; }
 
-        public int OemId { get; set; }
+        public string OemId { get; set; }
 
         public bool TwoFactorAuthEnabledRequired { get; set; }
 

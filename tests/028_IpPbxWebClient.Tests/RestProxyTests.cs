@@ -240,7 +240,7 @@ namespace IpPbx.Web.Client.Tests
         {
             var resource = LoggedIn().Resource;
 
-            Assert.Equal("psk", resource.GetSipRegisterToken().PresharedKey);
+            Assert.Equal("psk", System.Text.Encoding.ASCII.GetString(resource.GetSipRegisterToken().PresharedKey));
             resource.PostPresencePublication(new PresencePublication { DeviceUuid = "dev-1", Type = PresencePublicationType.LoggedIn, PeriodInSeconds = 300 });
 
             Assert.Equal(new[] { "POST user/5/sipregistertoken", "POST user/5/presencepublication {\"DeviceUuid\":\"dev-1\",\"Type\":1,\"PeriodInSeconds\":300}" },

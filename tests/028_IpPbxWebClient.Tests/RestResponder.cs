@@ -136,7 +136,7 @@ namespace IpPbx.Web.Client.Tests
             else if (route == user + "/groups") result = new[] { new Group { GroupId = 4, Name = "Sales" } };
             else if (route == user + "/numbers") result = new[] { new Number { InternalNumber = "201", Owner = "Bob", Type = NumberType.Default, PublicNumbers = new[] { "+49301234201" } } };
             else if (route == user + "/featureprofile") result = new FeatureProfile { FeatureProfileId = 9, Name = "Std", EnabledFeatures = new[] { Feature.BasicFunctionality, Feature.VelvodexCTI } };
-            else if (route == user + "/sipregistertoken" && method == "POST") result = new SipRegisterToken { SipRegisterId = "{0D5E}", PresharedKey = "psk" };
+            else if (route == user + "/sipregistertoken" && method == "POST") result = new SipRegisterToken { SipRegisterId = "{0D5E}", PresharedKey = System.Text.Encoding.ASCII.GetBytes("psk") };
             else if (route == user + "/presencepublication" && method == "POST") JsonConvert.DeserializeObject<PresencePublication>(body);
             else if (route == user + "/image")
             {

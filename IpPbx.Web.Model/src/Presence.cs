@@ -1,0 +1,13 @@
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (011's REST services).
+namespace IpPbx.Web.Model
+{
+    /// <summary>An employee's presence: the status, the away text and whether calls are forwarded.</summary>
+    public class Presence
+    {
+        public PresenceStatus Status { get; set; }
+
+        public string StatusText { get; set; }
+
+        public bool IsForwardingEnabled { get; set; }
+    }
+}
