@@ -12,6 +12,10 @@ namespace IpPbx.Configuration.Model.Info
         public KindOfChange Type { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
+
+        /// <summary>Name of what the item belongs to (e.g. the user of a deleted conference room).</summary>
+        public string ParentName { get; set; }
+
         public string ItemAttributeName { get; set; }
         public string OldValue { get; set; }
         public string NewValue { get; set; }

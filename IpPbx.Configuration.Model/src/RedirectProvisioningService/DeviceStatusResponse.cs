@@ -1,0 +1,10 @@
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+namespace IpPbx.Configuration.Model.RedirectProvisioningService
+{
+    /// <summary>Whether a device is registered at the zero-touch (redirect) provisioning service.</summary>
+    public class DeviceStatusResponse
+    {
+        public bool Registered { get; set; }
+        public string Message { get; set; }
+    }
+}
