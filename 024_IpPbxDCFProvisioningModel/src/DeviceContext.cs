@@ -49,5 +49,10 @@ namespace IpPbx.DCF.Provisioning.Model
         Configuration = 7,
         Log = 8,
         Image = 9,
+        General = 10,
+        Favorite = 11,
+        SuperSearch = 12,
+        SuperSearchEntry = 13,
+        Wizard = 14,
     }
 }

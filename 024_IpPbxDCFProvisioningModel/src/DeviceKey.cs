@@ -17,7 +17,8 @@ namespace IpPbx.DCF.Provisioning.Model
     public enum DeviceClass
     {
         Phone = 0,
-        KeyModule = 1
+        KeyModule = 1,
+        OpenStage = 2
     }
 
     /// <summary>
@@ -48,5 +49,6 @@ namespace IpPbx.DCF.Provisioning.Model
         MakeCallFacility,
         LineAuxiliary,
         HotelingLogoff,
+        DirectedCallPickup,
     }
 }

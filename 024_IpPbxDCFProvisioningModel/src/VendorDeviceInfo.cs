@@ -7,6 +7,7 @@ namespace IpPbx.DCF.Provisioning.Model
         UaProfile = 0,
         CheckSync = 1,
         ContactMe = 2,
+        None = 3,
     }
 
 
