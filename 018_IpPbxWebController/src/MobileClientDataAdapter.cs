@@ -1588,7 +1588,8 @@ namespace IpPbx.Web.Controller
 		public enum FavoriteListName
 		{
 			@default = 0,
-			mobile
+			mobile,
+			Favorites
 		};
 
 		/// <summary>

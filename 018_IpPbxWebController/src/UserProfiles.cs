@@ -43,6 +43,9 @@ namespace IpPbx.Web.Controller
 
             // used for mac user data
             Mac,
+
+            // the user's settings as the REST API stores them
+            userSettings,
         }
 
         #endregion

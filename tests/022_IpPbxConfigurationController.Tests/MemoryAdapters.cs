@@ -79,6 +79,13 @@ namespace IpPbx.Configuration.Controller.Tests
         protected override UserProfileContext CreateUserProfileContext() => _db.UserProfile();
     }
 
+    class MemExternalPhonebookAdapter : ExternalPhonebookAdapter
+    {
+        readonly MemoryDatabase _db;
+        public MemExternalPhonebookAdapter(MemoryDatabase db) : base("memory") { _db = db; }
+        protected override IpPbxContext CreateContext() => _db.Main();
+    }
+
     class MemRemoteConnectorDataAdapter : RemoteConnectorDataAdapter
     {
         readonly MemoryDatabase _db;

@@ -32,7 +32,7 @@ namespace IpPbx.Configuration.Controller.Adapter
         /// changes which stored list is read or written; @ lets the keyword "default" be used as a
         /// name.
         /// </summary>
-        public enum LineKeyListName { @default, Mobile, Mac }
+        public enum LineKeyListName { @default, Mobile, Mac, ConferenceExecutive }
 
         public ICollection<LineKeyConfiguration> GetLineKeyConfiguration(int userId, LineKeyListName name)
         {
@@ -114,7 +114,7 @@ namespace IpPbx.Configuration.Controller.Adapter
         /// Member names are stored as the list Name via ToString, so renaming one detaches the
         /// lists already saved under the old name.
         /// </summary>
-        public enum KeyValuePairListName { Main, Mobile, Mac }
+        public enum KeyValuePairListName { Main, Mobile, Mac, GetFunctionalPermissions }
 
         /// <summary>
         /// Creates the list on first use and adds or updates one entry per key; keys not passed in
