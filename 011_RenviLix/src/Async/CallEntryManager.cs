@@ -1,5 +1,6 @@
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using System;
 using System.Collections;

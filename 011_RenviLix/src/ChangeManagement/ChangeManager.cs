@@ -1,4 +1,5 @@
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.ChangeManagement.Detection.Partials;
@@ -15,6 +16,7 @@ using System.Threading;
 using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Configuration.Model.Entities;
+using ProvisioningEventType = IpPbx.DCF.Provisioning.Model.ProvisioningEventType;
 
 namespace RenviLix.ChangeManagement
 {

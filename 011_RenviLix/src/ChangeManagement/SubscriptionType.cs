@@ -80,7 +80,8 @@ namespace RenviLix.ChangeManagement
         Reload,
         MessageCount,
         DcfFirmware,
-        FeatureChanged
+        FeatureChanged,
+        ForwardingFacade
     }
 
 }

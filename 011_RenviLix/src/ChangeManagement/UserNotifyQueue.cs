@@ -6,6 +6,7 @@ using System.ServiceModel;
 using System.Threading;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.Server.PhonebookManager;

@@ -16,6 +16,7 @@ using RenviLix.Server.Licensing;
 using RenviLix.Server.PowerCloud;
 using RenviLix.WebServices;
 using RenviLix.WebServices.WCFUtils;
+using WCFUtils = RenviLix.WebServices.WCFUtils;
 using SwaggerWcf.Attributes;
 using System;
 using System.Collections.Generic;

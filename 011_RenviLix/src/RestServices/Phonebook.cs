@@ -15,6 +15,7 @@ namespace RenviLix.RestServices
     using IpPbx.Configuration.Controller.Info;
     using SWConfigDataSharedLib.Security;
     using RenviLix.WebServices.WCFUtils;
+    using WCFUtils = RenviLix.WebServices.WCFUtils;
     using System;
 
     /// <summary>

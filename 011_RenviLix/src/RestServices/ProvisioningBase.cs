@@ -31,6 +31,7 @@ using RenviLix.Server.SystemPhones;
 using RenviLix.Startup;
 using RenviLix.WebServices;
 using RenviLix.WebServices.WCFUtils;
+using WCFUtils = RenviLix.WebServices.WCFUtils;
 using SystemPhonesProvisioning = RenviLix.Server.SystemPhones.Provisioning;
 using UserInfo = IpPbx.Configuration.Model.Info.UserInfo;
 using System.ServiceModel;
@@ -531,6 +532,17 @@ namespace RenviLix.RestServices
             };
         }
 
+        /// <summary>
+        /// A single call appearance key gets a busy lamp when it dials an internal number of this
+        /// PBX; other keys never do.
+        /// </summary>
+        private static bool IsBlfNumber(DeviceKeyFunction deviceKeyFunction, string dialNumber)
+        {
+            return deviceKeyFunction == DeviceKeyFunction.SingleCallAppearanceFeature
+                   && !string.IsNullOrEmpty(dialNumber)
+                   && new InternalNumberDataAdapter().IsInternalPhoneNumber(dialNumber);
+        }
+
         protected SipCredentials CreateOrUpdateSipCredentials(DeviceConfiguration deviceConfiguration,
             UserInfo userInfo, bool useAsSystemPhone, string transportMode)
         {
@@ -560,7 +572,7 @@ namespace RenviLix.RestServices
                 DisplayName = isPoolUser ? SResourceManager.Localize(SStringResources.CompanyName) : userInfo.Name,
                 SipUserId = sipUserName,
                 SipUserName = sipUserName,
-                SipPassword = DataAnnotations.Encoding.Base58.GenerateDeploymentPin(12),
+                SipPassword = IpPbx.Cloud.RegistrationApi.DataAnnotations.Base58.GenerateDeploymentPin(12),
                 SipServerAddress = ownIpAddress,
                 SipTransportMode = transportMode
             };

@@ -18,6 +18,7 @@ using SWConfigDataSharedServiceLib;
 using SWConfigDataSharedServiceLib.Net;
 using RenviLix.Security;
 using RenviLix.WebServices.WCFUtils;
+using WCFUtils = RenviLix.WebServices.WCFUtils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -32,7 +33,6 @@ using System.ServiceModel;
 using System.ServiceModel.Security;
 using System.ServiceModel.Web;
 using System.Web;
-using static RenviLix.RestServices.ServicesRequester;
 
 namespace RenviLix.RestServices
 {
@@ -57,11 +57,12 @@ namespace RenviLix.RestServices
         /// </summary>
         public static Stream GetHttpsRootCertificate(string filename, string ext, SDcfPrincipal principal, Dictionary<string, string> parameters)
         {
+            string salt;
             if (!filename.Equals("trustedrootcertificates") || !ext.Equals("p12"))
             {
                 return null;
             }
-            else if (!parameters.TryGetValue("salt", out string salt))
+            else if (!parameters.TryGetValue("salt", out salt))
             {
                 salt = String.Empty;
             }

@@ -8,6 +8,7 @@ using System.Threading;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ClientUserData;
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.Transport;

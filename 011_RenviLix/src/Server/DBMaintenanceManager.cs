@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;

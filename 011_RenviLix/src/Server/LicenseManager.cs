@@ -1488,7 +1488,7 @@ namespace RenviLix.Server
                 var resellerInfoDocument = new LicenseDataAdapter().GetResellerInfoDocument();
                 if (resellerInfoDocument != null)
                 {
-                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EMail}.");
+                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EmailAddress}.");
                     RenviLix.Server.Licensing.LicenseAlertMailer.SendLicenseServerConnectionAlertToPartner(
                         resellerInfoDocument, daysSinceLicenceServerHasBeenUnreachable,
                         daysUntilLicenseExpireDate);
@@ -1572,7 +1572,7 @@ namespace RenviLix.Server
                             readDataSet.GlobalConfigReadOnly[0].CDRRetentionDays = readDataSet.GlobalConfigReadOnly[0].CDRRetentionMaxDays;
                             
                             LanvaNex.Datamanager.ChangeLog.DMChangeLog dmChangelog = new LanvaNex.Datamanager.ChangeLog.DMChangeLog("VelvodexOn Backend");
-                            dmChangelog.AddLogEntry(IpPbx.Configuration.Model.Info.KindOfChange.ModifyDatabase, 
+                            dmChangelog.AddLogEntry(LanvaNex.Datamanager.KindOfChange.ModifyDatabase, 
                                 string.Empty, 
                                 "GlobalConfig", 
                                 "CDRRetentionDays",

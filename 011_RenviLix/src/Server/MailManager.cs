@@ -42,7 +42,7 @@ namespace RenviLix.Server
                 }
 
                 ClassTrace.TraceInfo("SendTestMail", "Checking if mail can be sent via the IpPbx Server...");
-                IpPbxSrvRCW.SClPbx ippbxsrv = new IpPbxSrvRCW.SClPbx(Config.IpPbxServerAddress);
+                IpPbxSrvRCW.SClPbx ippbxsrv = new IpPbxSrvRCW.SClPbx(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress);
                 int result = ippbxsrv.SendTestEMail(host, senderAndRecipient, username, password, port, useSsl);
                 ippbxsrv.Dispose();
 

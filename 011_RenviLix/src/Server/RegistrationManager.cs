@@ -253,7 +253,7 @@ namespace RenviLix.Server
 
         private bool _StartAccounting(Guid clientGuid)
         {
-            return _StartAccounting(clientGuid, Config.UTCToday);
+            return _StartAccounting(clientGuid, SWConfigDataSharedLib.Config.Config.UTCToday);
         }
 
 
@@ -545,7 +545,7 @@ namespace RenviLix.Server
             try
             {
                 ClassTrace.TraceInfo("CheckAlbinoniLicense", "()");
-                IpPbxSrvRCW.SClLicense license = new IpPbxSrvRCW.SClLicense(Config.IpPbxServerAddress);
+                IpPbxSrvRCW.SClLicense license = new IpPbxSrvRCW.SClLicense(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress);
                 license.GetEnabledFeaturesList(ref albinoniFeatures);
 
                 if ((null == albinoniFeatures))

@@ -491,15 +491,15 @@ namespace RenviLix.Server
 				AESEncryption cEncrypt;
 				if (eRecipient == Recipient.Velvodex)
 				{ // encrypt for ReportMailCertificateVendor
-					cEncrypt = new AESEncryption(RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
-																		 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
-																		 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateVendor);
+					cEncrypt = new AESEncryption(RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
+																		 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
+																		 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateVendor);
 				}
 				else
 				{ // encrypt for ReportMailCertificateProvider
-					cEncrypt = new AESEncryption(RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
-																		 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
-																		 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateProvider);
+					cEncrypt = new AESEncryption(RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
+																		 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
+																		 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateProvider);
 				}
 				// An encryption failure is logged and the attachment is sent unencrypted, with the
 				// original body.
@@ -508,7 +508,7 @@ namespace RenviLix.Server
 					if (cEncrypt.ValidForEncryption)
 					{ // encrypt...
 						cbaAttachment = cEncrypt.Encode(cbaAttachment);
-						sMailBody = RenviLix.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
+						sMailBody = RenviLix.Server.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
 					}
 					else if (cEncrypt.EncryptionConfigured)
 					{ // error: cannot encrypt even though configured!
@@ -526,7 +526,7 @@ namespace RenviLix.Server
 				MemoryStream cAttachment = new MemoryStream(cbaAttachment);
 
 				// test if it's no mail to provider with disabled provider mail
-				if (eRecipient == Recipient.Provider && ! RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailProviderEnabled)
+				if (eRecipient == Recipient.Provider && ! RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailProviderEnabled)
 				{ // do nothing because send provider mail is disbled
 					ms_cTrace.TraceInfo("ResendReportMail", "No EMail to Provider (ReportMailProviderEnabled=False)");
 				}
@@ -668,14 +668,14 @@ namespace RenviLix.Server
 				// encrypt for the vendor...
 				try
 				{
-					AESEncryption cCryptReport = new AESEncryption(RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
-																							 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
-																							 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateVendor);
+					AESEncryption cCryptReport = new AESEncryption(RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
+																							 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
+																							 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateVendor);
 					if (cCryptReport.ValidForEncryption)
 					{ // encrypt...
 						baReport = cCryptReport.Encode(baReport);
 						cSM = new MemoryStream(baReport);
-						a_sMailBodyVelvodex = RenviLix.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
+						a_sMailBodyVelvodex = RenviLix.Server.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
 					}
 					else if (cCryptReport.EncryptionConfigured)
 					{ // error: cannot encrypt even though configured!
@@ -744,14 +744,14 @@ namespace RenviLix.Server
 				// encrypt, if recipient is provider...
 				try
 				{
-					AESEncryption cCryptReport = new AESEncryption(RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
-																							 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
-																							 , RenviLix.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateProvider);
+					AESEncryption cCryptReport = new AESEncryption(RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateStore
+																							 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateLocation
+																							 , RenviLix.Server.LoadSettingsSync.GetWSLibSettings().ReportMailCertificateProvider);
 					if (cCryptReport.ValidForEncryption)
 					{ // encrypt...
 						baReport = cCryptReport.Encode(baReport);
 						cSM = new MemoryStream(baReport);
-						a_sMailBody = RenviLix.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
+						a_sMailBody = RenviLix.Server.LoadSettingsSync.GetWSLibSettings().MailEncryptedAttachment;
 					}
 					else if (cCryptReport.EncryptionConfigured)
 					{ // error: cannot encrypt even though configured!

@@ -27,10 +27,10 @@ namespace RenviLix.Transport
         }
 
         /// <summary>
-        /// Copies from the registration service's own TReportingPeriod type, which has the same
-        /// shape.
+        /// Copies a period received from another store's registration service, whose contract
+        /// sends this same type.
         /// </summary>
-        internal TReportingPeriod(WSServerRegistration.TReportingPeriod period)
+        internal TReportingPeriod(TReportingPeriod period)
         {
             m_PeriodBegin = period.m_PeriodBegin;
             m_PeriodEnd = period.m_PeriodEnd;

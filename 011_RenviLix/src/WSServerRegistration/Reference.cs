@@ -74,6 +74,6 @@ namespace RenviLix.WSServerRegistration {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerRegistrationFacade/GetReportingPeriods", ReplyAction="http://tempuri.org/IServerRegistrationFacade/GetReportingPeriodsResponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(SWConfigDataSharedLib.Exceptions.TException), Action="http://tempuri.org/IServerRegistrationFacade/GetReportingPeriodsTExceptionFault", Name="TException", Namespace="http://schemas.datacontract.org/2004/07/SWConfigDataSharedLib.Exceptions")]
-        TReportingPeriod[] GetReportingPeriods(System.Guid ClientID);
+        RenviLix.Transport.TReportingPeriod[] GetReportingPeriods(System.Guid ClientID);
     }
 }

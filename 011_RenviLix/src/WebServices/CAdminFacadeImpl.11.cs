@@ -19,7 +19,6 @@ using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Utilities;
 using SWConfigDataSharedLib.Communication;
 using LanvaNex.Datamanager.Data;
-using LanvaNex.Datamanager.DataSetGroups;
 using LanvaNex.Datamanager.Validation;
 using LanvaNex.Datamanager.Jobs;
 

@@ -542,7 +542,7 @@ namespace RenviLix.WebServices
 
 		public IpPbx.Configuration.Model.Entities.UserWebInfo GetFirstAdminUserWebViewEntry()
 		{
-			SDiagnostics.OnCallReceived(ClassTrace, nameof(GetFirstAdminUserWebAdminViewEntry));
+			SDiagnostics.OnCallReceived(ClassTrace, nameof(GetFirstAdminUserWebViewEntry));
 			try
 			{
 				var userAdapter = new IpPbx.Configuration.Controller.UserDataAdapter();

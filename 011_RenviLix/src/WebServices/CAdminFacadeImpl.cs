@@ -26,7 +26,6 @@ using RenviLix.Server.ValueAdded;
 using RenviLix.Transport.Types.ADM;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
-using WCFUtils = RenviLix.WebServices.WCFUtils.WCFUtils;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using SharedPbxCDSSecretImpl.Interfaces;
 using IpPbx.WWW;

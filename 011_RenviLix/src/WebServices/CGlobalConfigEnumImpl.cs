@@ -36,7 +36,7 @@ using RenviLix.Transport.DBChange;
 using RenviLix.Transport.GlobalConfig;
 using RenviLix.Transport.PowerCloud;
 using RenviLix.WebServices.WCFUtils;
-using LanvaNex.Config.DBConfig;
+using static LanvaNex.Config.DBConfig;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
 using LanvaNex.Datamanager.GlobalConfig;

@@ -10,7 +10,6 @@ using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 
 using RenviLix.Transport;
-using RenviLix.Server.LicenseManager;
 using RenviLix.Security;
 using RenviLix.Transport.InternalNumbers;
 using RenviLix.Database;

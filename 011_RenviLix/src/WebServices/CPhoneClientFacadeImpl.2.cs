@@ -74,7 +74,7 @@ namespace RenviLix.WebServices
                 ClassTrace.TraceVerbose("Try to get meta information for version " + instanceId + " from Firmware Information Service");
                 FisResult result = client.GetFirmwareAsync(instanceId).Result;
 
-                if (result.Result != FisResultType.Ok) // call failed
+                if (result.Result != RenviLix.Server.FisRestClient.Result.Succeeded) // call failed
                 {
                     ClassTrace.TraceWarning("Could not get version information from Firmware Information Service: " + result.Message);
                     return new[] { firmwareDCF.FwVersion, firmwareDCF.FwUrl };

@@ -24,33 +24,8 @@ using RenviLix.Security;
 
 namespace RenviLix.WebServices
 {
-    /// <summary>
-    /// One instance serves all callers at once (Single with Multiple concurrency), so the class
-    /// keeps only static, read-only role lists and creates its data objects per call.
-    /// </summary>
-    [ServiceBehavior(
-        IncludeExceptionDetailInFaults = true,
-        ConcurrencyMode = ConcurrencyMode.Multiple,
-        InstanceContextMode = InstanceContextMode.Single,
-        MaxItemsInObjectGraph = System.Int32.MaxValue)]
-    public class CPhoneClientFacadeImpl : IPhoneClientFacade
+    public partial class CPhoneClientFacadeImpl : IPhoneClientFacade
     {
-        #region private data members
-
-        private static STraceInfo ClassTrace = new STraceInfo(STrace.Layer.WEBSERVICES,"CPhoneClientFacade");
-        /// <summary>
-        /// FullUser alone is required when users act on their own data.
-        /// </summary>
-        private static BuildInRoles[] accessRoles = new BuildInRoles[]{BuildInRoles.FullUser};
-        /// <summary>
-        /// Reads of another user's feature or profile data accept FullUser or Server.
-        /// </summary>
-        private static BuildInRoles[] accessRolesServer = new BuildInRoles[] { BuildInRoles.FullUser, BuildInRoles.Server};
-        /// <summary>
-        /// Writes of another user's profile data also accept the Configuration role.
-        /// </summary>
-        private static BuildInRoles[] writeAccessRolesServer = new BuildInRoles[] { BuildInRoles.FullUser,BuildInRoles.Configuration, BuildInRoles.Server};
-        #endregion
 
         #region IPhoneClientFacade Members
 

@@ -38,7 +38,7 @@ namespace RenviLix.WebServices
                      ConcurrencyMode                 = ConcurrencyMode.Multiple,
                      InstanceContextMode             = InstanceContextMode.Single,
                      MaxItemsInObjectGraph           = 2147483647)]
-    public class CPhoneClientFacadeImpl : IPhoneClientFacade
+    public partial class CPhoneClientFacadeImpl : IPhoneClientFacade
     {
         #region //// members ////
 

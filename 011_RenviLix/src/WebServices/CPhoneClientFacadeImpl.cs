@@ -43,10 +43,6 @@ namespace RenviLix.WebServices
     /// <summary>
     /// This type needs to be public because the tests use it!
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true,
-        ConcurrencyMode = ConcurrencyMode.Multiple,
-        InstanceContextMode = InstanceContextMode.Single,
-        MaxItemsInObjectGraph = int.MaxValue)]
     public partial class CPhoneClientFacadeImpl : IPhoneClientFacade
     {
         #region test stuff

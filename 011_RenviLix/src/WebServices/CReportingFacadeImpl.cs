@@ -31,6 +31,7 @@ using IpPbxCDSSharedServiceLib.Security;
 using IpPbx.Cloud.RegistrationApi.Controller;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.DCF.Provisioning.Model;
+using Status = RenviLix.Server.HSWClient.StatusValue;
 
 namespace RenviLix.WebServices
 {

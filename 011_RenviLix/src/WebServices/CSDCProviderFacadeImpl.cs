@@ -17,7 +17,7 @@ using IpPbx.Configuration.Model.Info;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
 using LanvaNex.Datamanager.Reporting;
-using static RenviLix.WebServices.WCFUtils;
+using RenviLix.WebServices.WCFUtils;
 
 namespace RenviLix.WebServices
 {

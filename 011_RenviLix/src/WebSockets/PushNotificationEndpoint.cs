@@ -4,6 +4,7 @@ using IpPbx.Web.Model.Events;
 using IpPbxSrvRCW;
 using Newtonsoft.Json;
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.Config;

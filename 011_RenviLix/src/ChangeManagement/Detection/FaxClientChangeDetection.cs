@@ -66,7 +66,7 @@ namespace RenviLix.ChangeManagement.Detection
             this.changeLog.CurrentID = config.UserID;
             // The user's name comes from the shared name lookup, since the config itself holds
             // only the ID.
-            this.changeLog.CurrentName = Logging.ObjectNames.GetUserName(config.UserID);
+            this.changeLog.CurrentName = ObjectNames.GetUserName(config.UserID);
 
             config.Log = changeLog;
 

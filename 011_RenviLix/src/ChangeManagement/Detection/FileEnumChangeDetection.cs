@@ -66,7 +66,7 @@ namespace RenviLix.ChangeManagement.Detection
                     // case-insensitively; other scripts are logged only.
                     if (row.Name.ToLower().EndsWith(".vbs")) 
                     {
-                        ChangeManager.NotifyChanged(Configuration.SubscriptionType.ScriptFiles, -1, false, false);    
+                        ChangeManager.NotifyChanged(SubscriptionType.ScriptFiles, -1, false, false);    
                     }
                     
                      
@@ -81,7 +81,7 @@ namespace RenviLix.ChangeManagement.Detection
                 {
                     if (origConfig.Name.ToLower().EndsWith(".vbs")) 
                     {
-                        ChangeManager.NotifyChanged(Configuration.SubscriptionType.ScriptFiles, -1, false, false);    
+                        ChangeManager.NotifyChanged(SubscriptionType.ScriptFiles, -1, false, false);    
                     }
                     this.changeLog.LogScriptFileRemoved(origConfig);
                 }
@@ -92,7 +92,7 @@ namespace RenviLix.ChangeManagement.Detection
                 {
                     if (row.Name.ToLower().EndsWith(".vbs")) 
                     {
-                        ChangeManager.NotifyChanged(Configuration.SubscriptionType.ScriptFiles, -1, false, false);    
+                        ChangeManager.NotifyChanged(SubscriptionType.ScriptFiles, -1, false, false);    
                     }
                     this.changeLog.LogScriptFileChanged(origConfig);
                 }

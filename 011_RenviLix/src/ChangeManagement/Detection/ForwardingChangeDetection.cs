@@ -394,7 +394,7 @@ namespace RenviLix.ChangeManagement.Detection
             changeLog.ClearCurrent();
             changeLog.CurrentID = config.UserID;
             // Phone-client rows carry no name, so the name is looked up by ID.
-            changeLog.CurrentName = RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(config.UserID);
+            changeLog.CurrentName = RenviLix.ChangeManagement.ObjectNames.GetUserName(config.UserID);
 
             config.Log = changeLog;
 
@@ -441,7 +441,7 @@ namespace RenviLix.ChangeManagement.Detection
         {
             changeLog.ClearCurrent();
             changeLog.CurrentID = config.UserID;
-            changeLog.CurrentName = RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(config.UserID);
+            changeLog.CurrentName = RenviLix.ChangeManagement.ObjectNames.GetUserName(config.UserID);
 
             config.Log = changeLog;
 

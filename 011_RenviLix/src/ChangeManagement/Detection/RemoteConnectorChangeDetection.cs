@@ -103,7 +103,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// </summary>
         internal bool ChangedConfig(TRemoteConnectorConfig config, IpPbx.Configuration.Model.Entities.RemoteConnectorConfig changedConfig)
         {
-            var changeTracker = new Logging.ChangeTracker(true);
+            var changeTracker = new ChangeTracker(true);
 
             _changeLog.CurrentName = "Remote Connector Config";
             _changeLog.CurrentID = config.Id;

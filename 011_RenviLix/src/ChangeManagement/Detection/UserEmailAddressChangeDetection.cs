@@ -210,7 +210,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// </summary>
         internal bool changedUserEmailAddressConfig(Transport.Users.TUserEmailAddress config, LanvaNex.Datamanager.DataSetUser.UserEmailAddressesRow row)
         {
-            var changeTracker = new Logging.ChangeTracker(false);
+            var changeTracker = new ChangeTracker(false);
 
             // The change is logged under the owning user's ID and name.
             this.changeLog.CurrentID = config.UserID;

@@ -54,7 +54,7 @@ namespace RenviLix.ChangeManagement.Detection
         {
             var tracker = new ChangeTracker(false);
             // Sets which user the log entries refer to before any property is reapplied.
-            changeLog.CurrentName = Logging.ObjectNames.GetUserName(userRow.UserID);
+            changeLog.CurrentName = ObjectNames.GetUserName(userRow.UserID);
             changeLog.CurrentID = userRow.UserID;
             config.Log = changeLog;
             config.PropertyChanged += tracker.PropertyChangedEventHandler;

@@ -81,7 +81,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// </summary>
         internal bool changedUserStaticClientConfig(RenviLix.Transport.Users.TUserStaticClient config, LanvaNex.Datamanager.DataSetPhoneClient.UsersRow userRow)
         {
-            var changeTracker = new Logging.ChangeTracker(false);
+            var changeTracker = new ChangeTracker(false);
             
             // The name is cleared so a value left from an earlier entry is not logged against this
             // user.

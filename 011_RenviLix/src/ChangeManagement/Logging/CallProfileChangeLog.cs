@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using IpPbx.Configuration.Model.Info;
+using KindOfChange = LanvaNex.Datamanager.KindOfChange;
 
 namespace RenviLix.ChangeManagement.Logging
 {

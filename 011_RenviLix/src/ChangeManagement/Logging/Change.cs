@@ -1,4 +1,5 @@
 using IpPbx.Configuration.Model.Info;
+using KindOfChange = LanvaNex.Datamanager.KindOfChange;
 
 
 namespace RenviLix.ChangeManagement.Logging
@@ -69,7 +70,7 @@ namespace RenviLix.ChangeManagement.Logging
         public Change(
             int id, // element which was changed
             string itemName, // current value of its Name attribute
-            IpPbx.Configuration.Model.Info.KindOfChange kindOfChange, // What kind of change was made?
+            LanvaNex.Datamanager.KindOfChange kindOfChange, // What kind of change was made?
             object newValue,                // The changed attributes new value. Give empty string if not important or available.
             string attributeName = null,    // optional attribute name
             object oldValue = null,         // The changed attributes old value. Give empty string if not important or available.
@@ -81,7 +82,7 @@ namespace RenviLix.ChangeManagement.Logging
             string ownerName, // its name
             int id, // element which was changed
             string itemName, // current value of its Name attribute
-            IpPbx.Configuration.Model.Info.KindOfChange kindOfChange, // What kind of change was made?
+            LanvaNex.Datamanager.KindOfChange kindOfChange, // What kind of change was made?
             object newValue,        // The changed attributes new value. Give empty string if not important or available.
             string attributeName = null, // optional attribute name
             object oldValue = null, // The changed attributes old value. Give empty string if not important or available.

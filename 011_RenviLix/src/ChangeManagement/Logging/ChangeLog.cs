@@ -4,6 +4,7 @@ using LanvaNex.Datamanager.ChangeLog;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
+using RenviLix.Transport.FeatureProfiles;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,6 +5,7 @@ namespace RenviLix.ChangeManagement.Logging
 {
     using System.Collections.Generic;
     using IpPbx.Configuration.Model.Info;
+    using KindOfChange = LanvaNex.Datamanager.KindOfChange;
     using LanvaNex.Datamanager.ChangeLog;
 
     /// <summary>

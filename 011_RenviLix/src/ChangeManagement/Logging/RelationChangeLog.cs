@@ -1,6 +1,7 @@
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Info;
+using KindOfChange = LanvaNex.Datamanager.KindOfChange;
 using System;
 
 namespace RenviLix.ChangeManagement.Logging

@@ -71,6 +71,40 @@ namespace RenviLix.Server.LdapPhonebookSync
             _reloadDataCache.Enabled = true;
         }
 
+        /// <summary>
+        /// Runs once, 40 s after start-up: connects to the phone book directory on this machine,
+        /// writes every entry the store holds to it and schedules the hourly reload.
+        /// </summary>
+        private void OnInitLdapSynchronizer(object source, ElapsedEventArgs e)
+        {
+            _initSynchronizer.Enabled = false;
+            try
+            {
+                ClassTrace.TraceVerbose(nameof(OnInitLdapSynchronizer), "Initializing LDAP synchronizer.");
+                _ldapSynchronizer = new LdapSynchronizer("localhost");
+                LoadDataCache();
+                PerformLdapSynchronization();
+                ReloadExternalPhoneBookEntries();
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceException(ex, true);
+            }
+            ScheduleReloadDataCache();
+        }
+
+        /// <summary>
+        /// Fills the user, group and editable entries from the store's global and editable phone
+        /// books.
+        /// </summary>
+        private void LoadDataCache()
+        {
+            ClassTrace.TraceVerbose(nameof(LoadDataCache), "Loading data cache.");
+            var adapter = new GlobalPhonebookAdapter();
+            StoreGlobalPhonebookEntriesToCache(adapter.GetGlobalPhonebookEntries());
+            StoreEditablePhonebookEntriesToCache(adapter.GetEditablePhonebookEntries());
+        }
+
         #endregion
 
         #region Public Methods        

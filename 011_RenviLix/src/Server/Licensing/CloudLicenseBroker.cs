@@ -9,7 +9,7 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Controller.Info;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Model;
-using LanvaNex.Datamanager.DMFaxServer;
+using static LanvaNex.Datamanager.DMFaxServer;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;

@@ -10,7 +10,7 @@ using IpPbxCDSSharedServiceLib;
 using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using RenviLix.ChangeManagement;
-using RenviLix.Transport.UserPhoneBook.TPBXPhoneBookEnum;
+using static RenviLix.Transport.UserPhoneBook.TPBXPhoneBookEnum;
 
 namespace RenviLix.Server.PhonebookManager
 {

@@ -2,6 +2,7 @@ using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Enums;
+using QualilifiedEntityType = IpPbxCDSSharedServiceLib.CommonModules.QualilifiedEntityType;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.Transport.SiteMerging;

@@ -2,6 +2,7 @@ using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
 using LanvaNex.Configuration.Model;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.Sync;
+using PreDefinedFileScope = LanvaNex.Datamanager.FileScope;
 using SWConfigDataSharedLib.Tracing;
 using System;
 using System.Collections.Generic;

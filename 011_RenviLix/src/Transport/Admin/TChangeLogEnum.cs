@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
+using ChangeLog = LanvaNex.Datamanager.ChangeLog;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Logging;
 using SWDBHelper.SqlCommandGenerator;

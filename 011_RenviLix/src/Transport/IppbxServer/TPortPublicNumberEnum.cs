@@ -81,7 +81,6 @@ namespace RenviLix.Transport.IppbxServer
 		#endregion
 
 
-		[DataContract]
 		public partial class TPortPublicNumberEntry
 		{
 			#region Constructors

@@ -77,7 +77,6 @@ namespace RenviLix.Transport.IppbxServer
 		#endregion
 
 
-		[DataContract]
 		public partial class TPortSelectionEntry
 		{
 			#region Constructors

@@ -14,7 +14,7 @@ namespace RenviLix.Transport.PortManager
     /// know intrinsic details.
     /// </summary>
     [DataContract]
-    public class TPortBundleLineOutNumReplEnum : IpPbxCDSSharedServiceLib.Transport.TEnum
+    public class TPortBundleLineOutNumReplEnum : RenviLix.Transport.TEnum
     {
 
         [DataMember]

@@ -14,7 +14,7 @@ namespace RenviLix.Transport.PortManager
     /// know intrinsic details.
     /// </summary>
     [DataContract]
-    public class TPortBundleParameterEnum : IpPbxCDSSharedServiceLib.Transport.TEnum
+    public class TPortBundleParameterEnum : RenviLix.Transport.TEnum
     {
 
         [DataMember]

@@ -11,7 +11,7 @@ namespace RenviLix.Transport.Reporting
     /// Serialization class for type ReportDocDataTable.
     /// </summary>
     [DataContractAttribute()]
-    public class TReportDocEnum : RenviLix.Transport.Reporting.TEnum
+    public class TReportDocEnum : RenviLix.Transport.TEnum
     {
         /// <summary>
         /// Serialized entries of type ReportDocDataTable.

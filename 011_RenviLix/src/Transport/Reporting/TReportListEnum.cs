@@ -11,7 +11,7 @@ namespace RenviLix.Transport.Reporting
     /// Serialization class for type ReportListDataTable.
     /// </summary>
     [DataContractAttribute()]
-    public class TReportListEnum : RenviLix.Transport.Reporting.TEnum
+    public class TReportListEnum : RenviLix.Transport.TEnum
     {
         /// <summary>
         /// Serialized entries of type ReportListDataTable.

@@ -8,7 +8,7 @@ namespace RenviLix.Transport.Users {
     ///</summary>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification="Generated code.")]
     [System.Runtime.Serialization.DataContractAttribute()]
-    public class TMembershipEnum : TransportUtilities.TEnum {
+    public class TMembershipEnum : RenviLix.Transport.TEnum {
         
         /// <summary>
         /// Transport copy of the rows being kept. Entries that are bound refer back to stored rows
@@ -351,7 +351,7 @@ namespace RenviLix.Transport.Users {
     ///</summary>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification="Generated code.")]
     [System.Runtime.Serialization.DataContractAttribute()]
-    public class TParallelCallEnum : TransportUtilities.TEnum {
+    public class TParallelCallEnum : RenviLix.Transport.TEnum {
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public TParallelCallEnum.TParallelCallEntry[] ParallelCallsEntries;
@@ -652,7 +652,7 @@ namespace RenviLix.Transport.Users {
     ///</summary>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification="Generated code.")]
     [System.Runtime.Serialization.DataContractAttribute()]
-    public class TPhoneBookEnum : TransportUtilities.TEnum {
+    public class TPhoneBookEnum : RenviLix.Transport.TEnum {
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public TPhoneBookEnum.TPhoneBookEntry[] PhoneBookEntries;

@@ -18,7 +18,7 @@ namespace RenviLix.Transport.Users
 	/// current entries, client-deleted entries, and UpdateDataSet to write both into a DataSetUser.
 	/// </summary>
 	[System.Runtime.Serialization.DataContractAttribute()]
-	public class TInternalNumberEnum : RenviLix.Transport.Users.TEnum
+	public class TInternalNumberEnum : RenviLix.Transport.TEnum
 	{
 		[System.Runtime.Serialization.DataMemberAttribute]
 		public TInternalNumberEnum.TInternalNumberEntry[] InternalNumbersEntries;

@@ -19,7 +19,7 @@ namespace RenviLix.Transport.Users
 	/// DataSetPhoneCalls.
 	/// </summary>
 	[System.Runtime.Serialization.DataContractAttribute()]
-	public class TUserPhoneCallListEnum : RenviLix.Transport.Users.TEnum
+	public class TUserPhoneCallListEnum : RenviLix.Transport.TEnum
 	{
 		/// <summary>
 		/// Entries with an empty m_DataRowId are treated as new rows by UpdateDataSet; all others

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 
 using SWConfigDataSharedLib.Config;
+using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Exceptions;
 using System.ServiceModel;
