@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using IpPbx.Web.Controller.Helper;
 using SWConfigDataSharedLib.Tracing;
 
 namespace RenviLix

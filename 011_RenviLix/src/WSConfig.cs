@@ -6,7 +6,6 @@ using System.ServiceModel;
 using SWConfigDataSharedLib.Tracing;
 using IpPbxSrvRCW;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.DataModel;
 using System.Security.Cryptography;
 using System.Text;
 using IpPbx.Cloud.RegistrationApi.Model;

@@ -26,7 +26,6 @@ using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
 using IpPbxSrvRCW;
 using Microsoft.IdentityModel.Tokens;
-using SW.VelvodexWare.Diagnostics.Logging;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;

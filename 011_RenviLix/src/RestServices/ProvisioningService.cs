@@ -10,6 +10,7 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Controller.Model;
 using IpPbx.DCF.Provisioning.Model;
 using IpPbx.Web.Model;
+using Call = IpPbx.DCF.Provisioning.Model.Call;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;

@@ -9,7 +9,6 @@ using SWConfigDataSharedLib.Security;
 namespace RenviLix.Security
 {
     using SWConfigDataSharedLib.Exceptions;
-    using IpPbxControllers;
     using SWConfigDataSharedLib.Tracing;
     using LanvaNex.Datamanager;
     using RenviLix.ChangeManagement.Detection;

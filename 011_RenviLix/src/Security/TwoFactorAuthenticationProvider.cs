@@ -6,7 +6,6 @@ using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Security.GoogleAuthenticator;
 using SWConfigDataSharedLib.Tracing;
-using RenviLix.Config;
 using RenviLix.Properties;
 using RenviLix.Server;
 using System;

@@ -1,5 +1,4 @@
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Security.GoogleAuthenticator;
 using SWConfigDataSharedLib.Tracing;
 using System;
 using System.Collections.Concurrent;

@@ -10,7 +10,6 @@ using RenviLix;
 using RenviLix.Transport;
 using RenviLix.WebServices.Interfaces;
 
-using LanvaNex.Datamanager.DataSetFaxServerTableAdapters;
 using RenviLix.Transport.FaxServerConfig;
 
 

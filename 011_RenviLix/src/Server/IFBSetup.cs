@@ -2,7 +2,6 @@ using LanvaNex.Config;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Server.DataContracts;
 using SWConfigDataSharedLib.Tracing;
 
 namespace RenviLix.Server

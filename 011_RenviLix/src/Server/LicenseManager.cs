@@ -14,7 +14,6 @@ using SWConfigDataSharedLib.Extensions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Win32;
-using RenviLix.ModelExtensions;
 using RenviLix.Properties;
 using RenviLix.RestServices;
 using RenviLix.Server.Config;

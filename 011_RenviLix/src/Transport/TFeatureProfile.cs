@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using SWConfigDataSharedLib.FeatureManagement;
 
 namespace RenviLix.Transport
 {

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using LanvaNex.Factories;
-using SWConfigDataSharedLib.Requests;
 using LanvaNex.Datamanager;
 using System.Collections;
 

@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
-using RenviLix.Datamanager;
 
 namespace RenviLix.Transport
 {

@@ -7,9 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 
-using Velvodex.Wcf.Diagnostics;
-using Velvodex.Wcf.Security;
-using Velvodex.PBX.Ip.Shared;
 
 using LanvaNex;
 using SWConfigDataSharedLib;
@@ -25,27 +22,14 @@ using LanvaNex.Datamanager.Jobs;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 using RenviLix.ChangeManagement;
-using RenviLix.Tools;
 using RenviLix.Transport;
-using RenviLix.Server.Jobs;
-using RenviLix.Server.ClientDownload;
 using RenviLix.Server.Monitoring;
-using RenviLix.Server.MOH;
 using RenviLix.Server;
-using RenviLix.Server.Net;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.Server.Licensing;
-using RenviLix.Server.SipProxy.ProProxy;
-using RenviLix.Server.DataExport;
-using RenviLix.Server.DataExport.Providers;
 using RenviLix.Security;
-using RenviLix.Server.Trunks;
-using RenviLix.Server.Conference;
-using RenviLix.Server.Conference.MediaService;
-using RenviLix.Server.DigitalStation;
 using LanvaNex.Components;
 using LanvaNex.Chaching;
-using RenviLix.Server.Setup;
 using LanvaNex.Common;
 
 using IpPbx.Configuration.Service;

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using IpPbxSrvRCW;
-using iraf = HttpWebClient.IpPbx.Web.Model.Raf.IpPbx;
 using LanvaNex;
 using LanvaNex.Datamanager;
 using LanvaNex.Config;
@@ -12,8 +11,6 @@ using LanvaNex.File;
 using LanvaNex.Media;
 using LanvaNex.Reporting;
 using LanvaNex.SystemData;
-using RenviLix.Message;
-using RenviLix.Misc;
 using RenviLix.Security;
 using RenviLix.Transport;
 using SWConfigDataSharedLib.Config;
@@ -22,7 +19,6 @@ using SWConfigDataSharedLib.Tracing;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 using SWConfigDataSharedLib.Interfaces.DataTransferObjects;
-using IpPbxXmlDefinitions;
 using IpPbx.Configuration.Controller;
 using System.ServiceModel.Web;
 using IpPbx.Web.Controller;
@@ -36,10 +32,8 @@ using System.Linq;
 using System.Net.Mime;
 using System.Security.Principal;
 using System.Security.Cryptography;
-using GaduLDAPLib;
 using static IpPbxSrvRCW.SClAlarms;
 using System.Security.AccessControl;
-using RenviLix.Helper;
 
 
 namespace RenviLix.WebServices

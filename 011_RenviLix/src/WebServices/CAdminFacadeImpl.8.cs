@@ -278,6 +278,16 @@ namespace RenviLix.WebServices
       }
     }
 
+    /// <summary>
+    /// The certificate that protects stored passwords (setting PasswordCertificateThumbprint, local
+    /// machine store); the remote connector's certificate password is kept encrypted with it.
+    /// </summary>
+    private System.Security.Cryptography.X509Certificates.X509Certificate2 GetEncryptionCertificate()
+    {
+      return AESEncryption.GetCertificateFromStoreByThumbprint(System.Security.Cryptography.X509Certificates.StoreName.My,
+        System.Security.Cryptography.X509Certificates.StoreLocation.LocalMachine, Properties.Settings.Default.PasswordCertificateThumbprint);
+    }
+
     public string GetCertificateSecurityPassword(string parent)
     {
       string data = (string) null;

@@ -6,8 +6,6 @@ namespace RenviLix.WebServices
     using IpPbx.Configuration.Model.Parameters;
     using IpPbx.Web.Controller;
     using IpPbx.Web.Model;
-    using IpPbxSrv_RCW;
-    using ServiceModelEx;
     using LanvaNex.Datamanager;
     using LanvaNex.Datamanager.ClientUserData;
     using LanvaNex.Encryption;
@@ -22,12 +20,9 @@ namespace RenviLix.WebServices
     using SWConfigDataSharedLib.Utils;
     using RenviLix.ChangeManagement;
     using RenviLix.ChangeManagement.Detection;
-    using RenviLix.ClientProvisioning;
     using RenviLix.Security;
     using RenviLix.Server;
     using RenviLix.Transport;
-    using RenviLix.VoiceMail;
-    using RenviLix.WebServices.Extension;
     using RenviLix.WebServices.Interfaces;
     using RenviLix.WebServices.WCFUtils;
     using System;

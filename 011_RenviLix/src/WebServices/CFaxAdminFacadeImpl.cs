@@ -8,11 +8,9 @@ using SWConfigDataSharedLib.Tracing;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 
 using LanvaNex.Datamanager;
-using LanvaNex.Common.Extensions;
 
 using RenviLix.Server;
 using RenviLix.Transport;
-using RenviLix.Transport.FaxAdmin;
 
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;

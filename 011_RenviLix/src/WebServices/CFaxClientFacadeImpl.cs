@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
-using IpPbxCDSServiceLib.ServiceModel;
 using RenviLix.WebServices.Interfaces;
 using SWConfigDataSharedLib.Serialization;
 using RenviLix.WebServices.WCFUtils;

@@ -11,12 +11,9 @@ namespace RenviLix.WebServices
 	using RenviLix.Transport;
 	using RenviLix.Transport.FaxJobs;
 	using System.Data;
-	using IpPbxCDSWebServicesLib.Interfaces;
 	using RenviLix.WebServices.Interfaces;
 	using RenviLix.WebServices.WCFUtils;
 	using IpPbxCDSSharedServiceLib.Services.WCFUtils;
-	using IpPbxCDSSharedLib.Extensions;
-	using IpPbxCDSSharedLib.Interfaces;
 
 
 	// CFaxJobEnum WCF-Service Implementation

@@ -4,8 +4,6 @@ using System.Linq;
 using System.ServiceModel;
 using RenviLix.WebServices.Interfaces;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
-using IpPbxCDSSharedLib.FaxServerSecurity;
-using IpPbxCDSSharedLib.TranslationHelpers;
 using RenviLix.WebServices.WCFUtils;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;

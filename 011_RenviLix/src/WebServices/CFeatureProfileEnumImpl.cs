@@ -19,7 +19,6 @@ using RenviLix.ChangeManagement.Logging;
 using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Server.Licensing;
-using RenviLix.Session;
 using RenviLix.Transport;
 using RenviLix.Transport.FeatureProfiles;
 using RenviLix.WebServices.Interfaces;

@@ -16,13 +16,11 @@ using SWConfigDataSharedLib.SharedTools.CleanUp;
 using LanvaNex.Datamanager;
 using LanvaNex.File;
 
-using RenviLix.Transport.Simple;
 using RenviLix.Transport.Files;
 using RenviLix.WebServices.WCFUtils;
 using RenviLix.Server;
 using RenviLix.Server.SyncManager;
 using RenviLix.Security;
-using RenviLix.ChangeManagement.MessageProvider;
 using RenviLix.ChangeManagement.Detection;
 using RenviLix.ChangeManagement;
 

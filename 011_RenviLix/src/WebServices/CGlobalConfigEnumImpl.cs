@@ -50,9 +50,6 @@ using IpPbx.Configuration.Controller.Infrastructure;
 using RenviLix.ModelExtensions;
 using RenviLix.Server.Licensing;
 using RenviLix.Properties;
-using RenviLix.Server.SwigProxies;
-using static RenviLix.Server.SIPManager.SIPManager;
-using static RenviLix.Server.PowerCloud.PowerCloudExceptionHandling;
 
 namespace RenviLix.WebServices
 {

@@ -13,12 +13,10 @@ using SWConfigDataSharedLib.Helpers;
 
 using RenviLix.WebServices.WCFUtils;
 using RenviLix.Security;
-using RenviLix.WebServices.Requests;
 
 using RenviLix.Transport;
 using RenviLix.Transport.Groups;
 
-using RenviLix.Transport.Requests;
 
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;

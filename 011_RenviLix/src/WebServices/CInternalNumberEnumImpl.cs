@@ -12,7 +12,6 @@ using LanvaNex.Factories;
 using RenviLix.Transport;
 using RenviLix.Security;
 using RenviLix.Transport.InternalNumbers;
-using RenviLix.Database;
 using RenviLix.ChangeManagement.Detection;
 using RenviLix.ChangeManagement;
 using RenviLix.Server.SyncManager;

@@ -6,7 +6,6 @@ using System.ServiceModel;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
-using RenviLix.SWConfigDataService;
 using RenviLix.WebServices.Interfaces;
 using LanvaNex.Datamanager;
 using RenviLix.WebServices.WCFUtils;

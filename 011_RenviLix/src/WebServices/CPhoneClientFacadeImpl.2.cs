@@ -11,7 +11,6 @@ using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
-using RenviLix.Server.AlertingManager;
 using RenviLix.Server.FisRestClient;
 using RenviLix.Server.PhonebookManager;
 using RenviLix.Server.SyncManager;
@@ -20,7 +19,6 @@ using RenviLix.Transport.PhoneClient;
 using RenviLix.Transport.PublicNumbers;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
-using RenviLix.Cloud.Registration.Manager;
 using RenviLix.Security;
 using Timer = System.Timers.Timer;
 

@@ -16,7 +16,6 @@ using RenviLix.Transport;
 using RenviLix.Transport.PhoneClient;
 
 using SWConfigDataSharedLib.Tracing;
-using SWConfigDataSharedLib.Transport.CDS;
 
 using System.Runtime.InteropServices;
 using RenviLix.WebServices.WCFUtils;

@@ -15,14 +15,10 @@ using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Detection;
-using RenviLix.DM.Core;
-using RenviLix.DM.Extensions;
-using RenviLix.Enterprises.Phones.Config.PhoneKeys;
 using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Server.SyncManager;
 using RenviLix.Server.SystemPhones;
-using RenviLix.WebServices.Extensions;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 

@@ -7,6 +7,7 @@ using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Controller.Entities;
 using IpPbx.Web.Model;
+using Group = IpPbx.Web.Model.Group;
 using Microsoft.Win32;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;

@@ -9,7 +9,6 @@ using RenviLix.Transport;
 using RenviLix.Transport.PortManager;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
-using IpPbxCDSLib.Security;
 using IpPbxCDSSharedServiceLib.Services;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using System.Xml.Serialization;

@@ -9,7 +9,6 @@ using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Config;
 using RenviLix.Server;
 using RenviLix.Server.Licensing;
-using RenviLix.Utils;
 using RenviLix.Security;
 using RenviLix.WebServices;
 using RenviLix.WebServices.Interfaces;
@@ -120,7 +119,7 @@ namespace RenviLix.WebServices
             foreach (DataSetReportLicensing.ClientRow clientRow in dataSetReportLicensing.Client.Rows)
             {
                 // skip terminated customers
-                if (clientRow.Status == (int)IpPbx.Cloud.RegistrationApi.Model.ClientStatus.Deactivated) continue;
+                if (clientRow.Status == (int)HSWClient.StatusValue.Deactivated) continue;
                 // get client with youngest LastClientCheck
                 if (lastClient == null || clientRow.LastClientCheck > lastClient.LastClientCheck) lastClient = clientRow;
             }
@@ -305,7 +304,7 @@ namespace RenviLix.WebServices
                 foreach(DataSetReportLicensing.ClientRow r in dataSetReportLicensing.Client.Rows)
                 {
                     // not (not deactivated)
-                    if (r.IsDeactivationDateNull() || r.DeactivationDate > DateTime.Now || r.Status != (int)IpPbx.Cloud.RegistrationApi.Model.ClientStatus.Deactivated)
+                    if (r.IsDeactivationDateNull() || r.DeactivationDate > DateTime.Now || r.Status != (int)HSWClient.StatusValue.Deactivated)
                     {
                         // The HashSet drops duplicate server names, so a server with several
                         // client rows appears once.

@@ -7,7 +7,6 @@ using SWConfigDataSharedLib.Config;
 using SPerformanceCounterManager = LanvaNex.Config.SPerformanceCounterManager;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
-using RenviLix.Config;
 using RenviLix.Security;
 using RenviLix.WebSockets.NotifyActions;
 using System;

@@ -5,7 +5,6 @@ using LanvaNex.Datamanager;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Users;
 
-using NormevexPbxOpenApiLib.Config.Core;
 
 namespace RenviLix.ChangeManagement.Detection
 {

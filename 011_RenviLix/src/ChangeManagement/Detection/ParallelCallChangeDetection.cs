@@ -7,7 +7,6 @@ using LanvaNex.Datamanager.Controller;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Users;
 
-using NormevexPbxOpenApiLib.Config.Core;
 
 namespace RenviLix.ChangeManagement.Detection
 {

@@ -5,8 +5,6 @@ using LanvaNex.Datamanager.Controller;
 
 using RenviLix.ChangeManagement.Logging;
 
-using NormevexPbxOpenApiLib.Config.Core;
-using NormevexPbxOpenApiLib.Config.Services;
 
 namespace RenviLix.ChangeManagement.Detection
 {

@@ -8,7 +8,6 @@ using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Groups;
 using RenviLix.Transport.Users;
 
-using NormevexPbxOpenApiLib.Config.Core;
 
 namespace RenviLix.ChangeManagement.Detection
 {

@@ -1,6 +1,5 @@
 using RenviLix.Transport.Users;
 using RenviLix.ChangeManagement.Logging;
-using RenviLix.Configuration;
 using System.Linq;
 using System.Collections.Generic;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Net.Security;
-using RenviLix.Server.Data;
-using RenviLix.Server.MisData;
 using RenviLix.Server.PhonebookManager;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Info;

@@ -1,8 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.Net.Security;
-using RenviLix.Server.Data;
-using RenviLix.Server.MisData;
 
 namespace RenviLix.ChangeManagement.Interfaces
 {

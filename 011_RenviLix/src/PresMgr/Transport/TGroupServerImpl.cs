@@ -1,8 +1,6 @@
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.DataSetSyncManager;
 using SWConfigDataSharedLib.Tracing;
-using SWConfigDataSharedLib.Utils;
 
 namespace RenviLix.PresMgr.Transport
 {

@@ -1,6 +1,6 @@
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.DataSetSyncManager;
+using static LanvaNex.Datamanager.DataSetSyncManager;
 using SWConfigDataSharedLib.Tracing;
 
 namespace RenviLix.PresMgr.Transport

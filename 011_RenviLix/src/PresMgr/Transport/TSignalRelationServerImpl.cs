@@ -1,5 +1,5 @@
 using IpPbxCDSSharedServiceLib.CDS.DataContracts;
-using LanvaNex.Datamanager.DataSetSyncManager;
+using static LanvaNex.Datamanager.DataSetSyncManager;
 
 namespace RenviLix.PresMgr.Transport
 {

@@ -9,13 +9,12 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Controller.Info;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Model;
+using Feature = SWConfigDataSharedLib.Config.Feature;
 using static LanvaNex.Datamanager.DMFaxServer;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Logging;
-using RenviLix.ChangeManagement.SubscriptionManagement;
-using RenviLix.Server.Lib.Classes;
 
 namespace RenviLix.Server.Licensing
 {

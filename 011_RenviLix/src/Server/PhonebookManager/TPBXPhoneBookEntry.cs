@@ -5,7 +5,6 @@ using SWConfigDataSharedLib.Enums;
 using QualilifiedEntityType = IpPbxCDSSharedServiceLib.CommonModules.QualilifiedEntityType;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
-using RenviLix.Transport.SiteMerging;
 using RenviLix.Transport.UserPhoneBook;
 using System;
 using System.IO;

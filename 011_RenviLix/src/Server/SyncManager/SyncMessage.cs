@@ -9,8 +9,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Net;
 
-using RenviLix.Server.SOAP;
-using RenviLix.ServiceContracts;
 using RenviLix.ChangeManagement;
 using RenviLix.Server.PhonebookManager;
 using LanvaNex.Datamanager;

@@ -20,7 +20,6 @@ using IpPbx.Web.Controller.Services;
 using RenviLix.ChangeManagement;
 using RenviLix.RestServices;
 using RenviLix.Security;
-using RenviLix.Storage;
 using RenviLix.Server.Devices;
 using RenviLix.Server.SystemPhones;
 using SWConfigDataSharedLib.Globalization;

@@ -3,8 +3,6 @@ using System.Data;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Logging;
-using SWDBHelper.SqlCommandGenerator;
 
 namespace RenviLix.Transport.Admin
 {

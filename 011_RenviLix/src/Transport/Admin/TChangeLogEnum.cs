@@ -4,8 +4,6 @@ using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
 using ChangeLog = LanvaNex.Datamanager.ChangeLog;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Logging;
-using SWDBHelper.SqlCommandGenerator;
 
 namespace RenviLix.Transport.Admin
 {

@@ -5,7 +5,6 @@ namespace RenviLix.Transport.Admin
     using System.Runtime.Serialization;
     using LanvaNex.Datamanager;
     using SWConfigDataSharedLib.Exceptions;
-    using LanvaNex.Utility;
 
 
 

@@ -3,9 +3,7 @@ namespace RenviLix.Transport.Admin
     using System;
     using System.Data;
     using SWConfigDataSharedLib.Exceptions;
-    using LanvaNex.Datamanager.TypedEnums;
     using System.Runtime.Serialization;
-    using IPPbxControllerLib.EntityProcessors;
     using LanvaNex.Datamanager;
 
     /// <summary>

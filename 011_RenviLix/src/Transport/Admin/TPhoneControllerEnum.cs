@@ -5,8 +5,6 @@ namespace RenviLix.Transport.Admin
     using System.Runtime.Serialization;
     using SWConfigDataSharedLib.Exceptions;
     using LanvaNex.Datamanager;
-    using LanvaNex.Datamanager.TypedEnums;
-    using IPPbxControllerLib.EntityProcessors;
 
     /// <summary>
     ///Definition of the Enumeration of the Entity PhoneController

@@ -3,7 +3,6 @@ using System.Data;
 using System.Runtime.Serialization;
 using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.Features;
 namespace RenviLix.Transport.Admin
 {
 	/// <summary>

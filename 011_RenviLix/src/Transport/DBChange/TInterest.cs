@@ -3,12 +3,9 @@ namespace RenviLix.Transport.DBChange
     using System;
     using System.Runtime.Serialization;
 
-    using SWConfigDataSharedLib.Datatypes;
     using SWConfigDataSharedLib.Exceptions;
-    using SWConfigDataSharedLib.Transport;
 
     using LanvaNex.Datamanager;
-    using LanvaNex.DBQuery;
     
     /// <summary>
     /// One client's interest in changes to one configuration table, with SubTableInterests for the

@@ -4,11 +4,6 @@ using System.Data.SqlClient;
 
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Common;
-using LanvaNex.UserContextManager;
-using LanvaNex.Dataconnector;
-using LanvaNex.Resourcemanager;
-using RenviLix.Utilities;
 
 namespace RenviLix.Transport.FaxJobs 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 
-using RenviLix.Exceptions;
 using SWConfigDataSharedLib.Exceptions;
 using LanvaNex.Datamanager;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Runtime.Serialization;
-using RenviLix.Transport.GlobalCommon;
 using RenviLix.Transport.GlobalConfig;
 using LanvaNex.Datamanager;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using LanvaNex.Datamanager;
-using LanvaNex.Enums;
 
 
 namespace RenviLix.Transport.InternalNumbers

@@ -1,5 +1,4 @@
 using System;
-using RenviLix.SWConfigDataServerWS;
 using LanvaNex;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;

@@ -6,8 +6,6 @@ using System.ServiceModel;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataServer.SqlExecutive;
-using SWConfigDataSharedLib.XmlSchemaClasses.UserDataSync;
 
 namespace RenviLix.Transport.IppbxServer
 {

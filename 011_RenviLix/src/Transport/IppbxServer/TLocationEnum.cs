@@ -7,7 +7,6 @@ namespace RenviLix.Transport.IppbxServer
    
 	using LanvaNex.Datamanager;
 	using SWConfigDataSharedLib;
-	using SWConfigDataSharedLib.Query;
 	
 	/// <summary>
 	/// This class holds all data associated with its corresponding DataSet object and its DataTable objects.

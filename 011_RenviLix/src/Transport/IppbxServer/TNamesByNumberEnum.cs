@@ -5,8 +5,6 @@ using System.ServiceModel;
 using System.Xml.Serialization;
 using RenviLix.Transport.IppbxServer;
 using LanvaNex.Datamanager;
-using SWConfigDataSharedLib.Crypto;
-using LanvaNex.ComTools;
 using Constants = LanvaNex.Db.Constants;
 
 

@@ -4,11 +4,7 @@ namespace RenviLix.Transport.IppbxServer
     using System.Data;
     using System.Runtime.Serialization;
     using LanvaNex.Datamanager;
-    using LanvaNex.Datamanager.HelperFunctions;
-    using LanvaNex.Datamanager.TransactionStorage;
     using SWConfigDataSharedLib.Exceptions;
-    using LanvaNex.Datamanager.Logger;
-    using LanvaNex.Datamanager.SendBuildIn;
     using System.Data.SqlClient;
     using System.Data.OleDb;
     using IpPbxServerConstraints = SWConfigDataSharedLib.Constraints.IpPbxServerConstraints;

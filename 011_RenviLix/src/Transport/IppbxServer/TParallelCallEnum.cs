@@ -7,7 +7,6 @@ namespace RenviLix.Transport.IppbxServer
     using System.Runtime.Serialization;
     using LanvaNex;
     using LanvaNex.Datamanager;
-    using LanvaNex.Datasetenums;
     using SWConfigDataSharedLib.Exceptions;
 
     /// <summary>

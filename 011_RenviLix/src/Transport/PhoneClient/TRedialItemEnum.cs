@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Utils.Datamanager;
 using LanvaNex.Datamanager;
 namespace RenviLix.Transport.PhoneClient
 {

@@ -2,8 +2,6 @@ using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
 using System;
-using SWBaseLib;
-using IpPbxCDSSharedLib;
 using LanvaNex;
 using SWConfigDataSharedLib;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.ReadHelper;
 
 namespace RenviLix.Transport.PortBundle {
 

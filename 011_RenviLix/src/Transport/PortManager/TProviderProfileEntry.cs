@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Net.Sockets;
 
-using IppbxCDS;
-using TorvivanCommonLib;
-using TorvivanCommonLib.Database;
 
 using LanvaNex;
 using LanvaNex.Datamanager;

@@ -10,8 +10,6 @@ using SWConfigDataSharedLib.Exceptions;
 
 using SWConfigDataSharedLib;
 
-using IpPbxCDSLib;
-using IpPbxCDSLib.Exceptions;
 
 namespace RenviLix.Transport.Users
 {

@@ -3,14 +3,11 @@ namespace RenviLix.Transport.Users
 	using System;
 	using System.Security;
 	using System.Xml.Serialization;
-	using SWConfigServiceBaseLib;
 	using System.Runtime.Serialization;
 	using System.Xml.Xsl;
 	using System.Data;
 	using System.Collections;
-	using SWConfigServicesLib;
 	using LanvaNex.Datamanager;
-    using IpPbxCDSLib;
 	
 	
 	/// <summary>

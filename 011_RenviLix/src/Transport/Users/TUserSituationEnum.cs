@@ -4,10 +4,8 @@ namespace RenviLix.Transport.Users
 	using System.Data;
 	using System.Runtime.Serialization;
 	using LanvaNex.Datamanager;
-	using LanvaNex.Datamanager.TableAdapters;
 	using SWConfigDataSharedLib;
 	using SWConfigDataSharedLib.Exceptions;
-	using SWConfigDataSharedLib.Logger;
 	
 	
 	/// <summary>

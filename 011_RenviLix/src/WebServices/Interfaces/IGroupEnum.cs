@@ -5,12 +5,9 @@ using System.Net.Security;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using LanvaNex.Datamanager;
-using LanvaNex.Strings;
 using LanvaNex.Config;
-using RenviLix.Config;
 using SWConfigDataSharedLib.Exceptions;
 using RenviLix.Transport.Groups;
-using LanvaNex.Interface.Datamanager.Groups;
 using RenviLix.Server;
 using RenviLix.Transport;
 

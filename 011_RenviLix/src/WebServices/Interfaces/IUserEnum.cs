@@ -8,6 +8,7 @@ using RenviLix.Transport;
 using RenviLix.Transport.Users;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Model;
+using Feature = SWConfigDataSharedLib.Config.Feature;
 
 namespace RenviLix.WebServices.Interfaces
 {
