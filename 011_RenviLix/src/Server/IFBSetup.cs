@@ -9,7 +9,7 @@ namespace RenviLix.Server
     /// <summary>
     /// Responsible for initialising the IFB/Standby settings
     /// </summary>
-    public class IFBSetup
+    public partial class IFBSetup
     {
         #region constructor
 
