@@ -14,7 +14,6 @@ using SWConfigDataSharedLib.Extensions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Win32;
-using RenviLix.ModelExtensions;
 using RenviLix.Properties;
 using RenviLix.RestServices;
 using RenviLix.Server.Config;
@@ -1488,7 +1487,7 @@ namespace RenviLix.Server
                 var resellerInfoDocument = new LicenseDataAdapter().GetResellerInfoDocument();
                 if (resellerInfoDocument != null)
                 {
-                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EMail}.");
+                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EmailAddress}.");
                     RenviLix.Server.Licensing.LicenseAlertMailer.SendLicenseServerConnectionAlertToPartner(
                         resellerInfoDocument, daysSinceLicenceServerHasBeenUnreachable,
                         daysUntilLicenseExpireDate);
@@ -1572,7 +1571,7 @@ namespace RenviLix.Server
                             readDataSet.GlobalConfigReadOnly[0].CDRRetentionDays = readDataSet.GlobalConfigReadOnly[0].CDRRetentionMaxDays;
                             
                             LanvaNex.Datamanager.ChangeLog.DMChangeLog dmChangelog = new LanvaNex.Datamanager.ChangeLog.DMChangeLog("VelvodexOn Backend");
-                            dmChangelog.AddLogEntry(IpPbx.Configuration.Model.Info.KindOfChange.ModifyDatabase, 
+                            dmChangelog.AddLogEntry(LanvaNex.Datamanager.KindOfChange.ModifyDatabase, 
                                 string.Empty, 
                                 "GlobalConfig", 
                                 "CDRRetentionDays",

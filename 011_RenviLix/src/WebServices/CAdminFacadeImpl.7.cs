@@ -1,21 +1,12 @@
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
 using IpPbx.Web.Model.Simple;
-using IpPbxCDSSharedLib.Device;
-using IpPbxCDSWebServicesLib.Smartphone;
-using IpPbxCDSWebServicesLib.UI;
 using IpPbxSrvRCW;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
-using RenviLix.Configuration;
-using RenviLix.CSTASimulator;
-using RenviLix.CSTAWrapper;
-using RenviLix.Logging;
-using RenviLix.Presence;
-using RenviLix.Presence.Events;
 using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Server.Devices;
@@ -24,19 +15,10 @@ using RenviLix.Server.PhonebookManager;
 using RenviLix.Server.SyncManager;
 using RenviLix.Transport;
 using RenviLix.Transport.Admin;
-using RenviLix.Transport.AuthManager;
-using RenviLix.Transport.CSTAWrapper;
-using RenviLix.Transport.Phonebook;
-using RenviLix.Transport.Presence;
 using RenviLix.Transport.Security;
 using RenviLix.WebServices.Interfaces;
-using RenviLix.WebServices.SmartphoneProvisioning;
 using RenviLix.WebServices.WCFUtils;
 using RenviLix.WCFPresMgrCDSFacade;
-using RenviLix.WebServices.UI;
-using SWCSTASimulatorWSLib.WebServices.Simulator;
-using SWLogAnalyzerWSLib.Transport;
-using SWLogAnalyzerWSLib.WorkItems;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -542,7 +524,7 @@ namespace RenviLix.WebServices
 
 		public IpPbx.Configuration.Model.Entities.UserWebInfo GetFirstAdminUserWebViewEntry()
 		{
-			SDiagnostics.OnCallReceived(ClassTrace, nameof(GetFirstAdminUserWebAdminViewEntry));
+			SDiagnostics.OnCallReceived(ClassTrace, nameof(GetFirstAdminUserWebViewEntry));
 			try
 			{
 				var userAdapter = new IpPbx.Configuration.Controller.UserDataAdapter();

@@ -36,7 +36,7 @@ using RenviLix.Transport.DBChange;
 using RenviLix.Transport.GlobalConfig;
 using RenviLix.Transport.PowerCloud;
 using RenviLix.WebServices.WCFUtils;
-using LanvaNex.Config.DBConfig;
+using static LanvaNex.Config.DBConfig;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
 using LanvaNex.Datamanager.GlobalConfig;
@@ -50,9 +50,6 @@ using IpPbx.Configuration.Controller.Infrastructure;
 using RenviLix.ModelExtensions;
 using RenviLix.Server.Licensing;
 using RenviLix.Properties;
-using RenviLix.Server.SwigProxies;
-using static RenviLix.Server.SIPManager.SIPManager;
-using static RenviLix.Server.PowerCloud.PowerCloudExceptionHandling;
 
 namespace RenviLix.WebServices
 {

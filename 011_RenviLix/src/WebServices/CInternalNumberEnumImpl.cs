@@ -10,10 +10,8 @@ using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 
 using RenviLix.Transport;
-using RenviLix.Server.LicenseManager;
 using RenviLix.Security;
 using RenviLix.Transport.InternalNumbers;
-using RenviLix.Database;
 using RenviLix.ChangeManagement.Detection;
 using RenviLix.ChangeManagement;
 using RenviLix.Server.SyncManager;

@@ -7,6 +7,7 @@ using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Controller.Entities;
 using IpPbx.Web.Model;
+using Group = IpPbx.Web.Model.Group;
 using Microsoft.Win32;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
@@ -38,7 +39,7 @@ namespace RenviLix.WebServices
                      ConcurrencyMode                 = ConcurrencyMode.Multiple,
                      InstanceContextMode             = InstanceContextMode.Single,
                      MaxItemsInObjectGraph           = 2147483647)]
-    public class CPhoneClientFacadeImpl : IPhoneClientFacade
+    public partial class CPhoneClientFacadeImpl : IPhoneClientFacade
     {
         #region //// members ////
 

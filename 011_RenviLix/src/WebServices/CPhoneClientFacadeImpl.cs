@@ -9,10 +9,6 @@ using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Text;
-using IpPbxCCOSharedLib.Enumerations;
-using IpPbxCDSServices.Security.Security;
-using IpPbxCDSServices.Security.Security.Authentication.OAuth;
-using IpPbxCDSServices.Security.Security.Interfaces;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
@@ -21,21 +17,7 @@ using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
 using RenviLix.WebServices.WCFUtils;
-using IpPbxCDSServices.Cloud.Api;
-using IpPbxCDSSharedLib.Crypt;
-using IpPbxCDSSharedLib.Tracing;
-using IpPbxCDSWebServicesLib.Events.EventHandlers;
-using IpPbxCDSWebServicesLib.Events.EventArgs;
-using IpPbxCDSWebServicesLib.Provisioning;
-using IpPbxCDSWebServicesLib.Events;
-using IpPbxCDSWebServicesLib.Wdm.Json;
-using IpPbxCDSWebServicesLib.Security;
-using IpPbxCDSWebServicesLib.WebServices.DeviceHandling.Interfaces;
-using IpPbxCDSWebServicesLib.WebServices.Provisioning.Interfaces;
-using IpPbxCDSWebServicesLib.WebServices.Provisioning.Json;
-using IpPbxOauthCDSSharedLib.Types;
 using SWConfigDataSharedLib.Globalization;
-using RenviLix.Events;
 using RenviLix.WebServices.Interfaces;
 
 namespace RenviLix.WebServices
@@ -43,10 +25,6 @@ namespace RenviLix.WebServices
     /// <summary>
     /// This type needs to be public because the tests use it!
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true,
-        ConcurrencyMode = ConcurrencyMode.Multiple,
-        InstanceContextMode = InstanceContextMode.Single,
-        MaxItemsInObjectGraph = int.MaxValue)]
     public partial class CPhoneClientFacadeImpl : IPhoneClientFacade
     {
         #region test stuff

@@ -7,7 +7,6 @@ using System.ServiceModel.Activation;
 using IpPbx.Configuration.Controller.CfgCntrl;
 using IpPbx.Web.Controller.Cntrl;
 using IpPbx.Web.Model.Xml;
-using IpPbxCDSCommonConfigLib.Common;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
@@ -21,9 +20,6 @@ using RenviLix.Server;
 using RenviLix.Transport.Reporting;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
-using IpPbxCDSSharedLib.Config;
-using IpPbxCDSSharedLib.Xml;
-using IpPbxCDSSharedLib.Exceptions;
 using IpPbxCDSSharedServiceLib.Exceptions;
 using IpPbxCDSSharedServiceLib.Services;
 using IpPbxCDSSharedServiceLib.Tracing;
@@ -31,6 +27,7 @@ using IpPbxCDSSharedServiceLib.Security;
 using IpPbx.Cloud.RegistrationApi.Controller;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.DCF.Provisioning.Model;
+using Status = RenviLix.Server.HSWClient.StatusValue;
 
 namespace RenviLix.WebServices
 {

@@ -3,14 +3,11 @@ namespace RenviLix.Transport.Users
 	using System;
 	using System.Security;
 	using System.Xml.Serialization;
-	using SWConfigServiceBaseLib;
 	using System.Runtime.Serialization;
 	using System.Xml.Xsl;
 	using System.Data;
 	using System.Collections;
-	using SWConfigServicesLib;
 	using LanvaNex.Datamanager;
-    using IpPbxCDSLib;
 	
 	
 	/// <summary>
@@ -19,7 +16,7 @@ namespace RenviLix.Transport.Users
 	/// DataSetPhoneCalls.
 	/// </summary>
 	[System.Runtime.Serialization.DataContractAttribute()]
-	public class TUserPhoneCallListEnum : RenviLix.Transport.Users.TEnum
+	public class TUserPhoneCallListEnum : RenviLix.Transport.TEnum
 	{
 		/// <summary>
 		/// Entries with an empty m_DataRowId are treated as new rows by UpdateDataSet; all others
