@@ -92,6 +92,24 @@ namespace LanvaNex.Datamanager
             return adapter;
         }
 
+        /// <summary>
+        /// A copy of the adapter's select restricted to rows whose column is one of the values
+        /// (each value a parameter); null when there are no values.
+        /// </summary>
+        internal static SqlDataAdapter WhereIn(SqlDataAdapter template, string column, IEnumerable<int> values)
+        {
+            List<int> list = values.Distinct().ToList();
+            if (list.Count == 0)
+                return null;
+            SqlDataAdapter adapter = LanvaNex.Factories.SQLFactory.cloneDataAdapaterSelectCommandOnly(template);
+            SqlCommand select = adapter.SelectCommand;
+            select.CommandText += (select.CommandText.ToUpper().Contains(" WHERE ") ? " AND " : " WHERE ") +
+                "(" + column + " IN (" + string.Join(", ", list.Select((v, i) => "@In" + i)) + "))";
+            for (int i = 0; i < list.Count; i++)
+                select.Parameters.Add(new SqlParameter("@In" + i, SqlDbType.Int) { Value = list[i] });
+            return adapter;
+        }
+
         /// <summary>An adapter filling the DataSet's table of this name (Fill(ds)) from a stored procedure.</summary>
         internal static SqlDataAdapter ProcedureAdapter(SqlConnection connection, string tableName, string procedure, params SqlParameter[] parameters)
         {

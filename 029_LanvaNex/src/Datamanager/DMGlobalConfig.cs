@@ -758,9 +758,9 @@ namespace LanvaNex.Datamanager
         /// Returns an empty DataSet for the given value list.
         /// </summary>
         /// <returns>DataSet</returns>
-        public DataSet getValueLists(ValueLists valueLists)
+        public DMValueLists getValueLists(ValueLists valueLists)
         {
-            DataSet valueListDS = new DataSet();
+            DMValueLists valueListDS = new DMValueLists();
             try
             {
                 return valueListDS;
