@@ -26,7 +26,7 @@ namespace LanvaNex.Datamanager
         /// <summary>"SELECT c1, c2 FROM from [WHERE where]" over the typed table's columns.</summary>
         internal static string Select(DataTable table, string from, string where)
         {
-            string text = "SELECT " + string.Join(", ", StoredColumns(table).Select(c => c.ColumnName)) + " FROM " + from;
+            string text = "SELECT " + string.Join(", ", StoredColumns(table).Select(c => "[" + c.ColumnName + "]")) + " FROM " + from;
             return string.IsNullOrEmpty(where) ? text : text + " WHERE " + where;
         }
 
@@ -130,18 +130,18 @@ namespace LanvaNex.Datamanager
             if (written.Count == 0)
                 return;
 
-            string insert = "INSERT INTO " + into + " (" + string.Join(", ", written.Select(c => c.ColumnName)) +
+            string insert = "INSERT INTO " + into + " (" + string.Join(", ", written.Select(c => "[" + c.ColumnName + "]")) +
                 ") VALUES (" + string.Join(", ", written.Select(c => "@" + c.ColumnName)) + ")";
             if (key.Length == 1 && key[0].AutoIncrement)
-                insert += "; " + Select(table, into, "(" + key[0].ColumnName + " = SCOPE_IDENTITY())");
+                insert += "; " + Select(table, into, "([" + key[0].ColumnName + "] = SCOPE_IDENTITY())");
             adapter.InsertCommand = Command(connection, insert, written.Select(c => P(c, "@" + c.ColumnName, DataRowVersion.Current)).ToArray());
             adapter.InsertCommand.UpdatedRowSource = UpdateRowSource.FirstReturnedRecord;
 
-            string keyWhere = string.Join(" AND ", key.Select(c => "(" + c.ColumnName + " = @Original_" + c.ColumnName + ")"));
+            string keyWhere = string.Join(" AND ", key.Select(c => "([" + c.ColumnName + "] = @Original_" + c.ColumnName + ")"));
             List<SqlParameter> update = written.Select(c => P(c, "@" + c.ColumnName, DataRowVersion.Current)).ToList();
             update.AddRange(key.Select(c => P(c, "@Original_" + c.ColumnName, DataRowVersion.Original)));
             adapter.UpdateCommand = Command(connection,
-                "UPDATE " + into + " SET " + string.Join(", ", written.Select(c => c.ColumnName + " = @" + c.ColumnName)) + " WHERE " + keyWhere,
+                "UPDATE " + into + " SET " + string.Join(", ", written.Select(c => "[" + c.ColumnName + "] = @" + c.ColumnName)) + " WHERE " + keyWhere,
                 update.ToArray());
             adapter.UpdateCommand.UpdatedRowSource = UpdateRowSource.None;
             adapter.DeleteCommand = Command(connection, "DELETE FROM " + into + " WHERE " + keyWhere,

@@ -78,7 +78,7 @@ namespace LanvaNex.Datamanager
             this.sqlCommandGetDirectlyDependantPublicNumbersByPortNumberRange = DMAdapters.Procedure(c, "dbo.ixtenex_GetDirectlyDependantPublicNumbersByPortNumberRange",
                 DMAdapters.P("@PortNumberRangeID", SqlDbType.Int));
             this.sqlCommandGetLooseConnectedSiteIDs = DMAdapters.Procedure(c, "dbo.ixtenex_GetLooseConnectedSiteIDs");
-            this.sqlCommandGetNumberOfConferenceRooms = DMAdapters.Procedure(c, "dbo.ixtenex_GetNumberOfConferenceRooms");
+            this.sqlCommandGetNumberOfConferenceRooms = DMAdapters.Command(c, "SELECT COUNT(*) FROM ConferenceRooms");
         }
     }
 }

@@ -200,7 +200,7 @@ namespace LanvaNex.Datamanager
             return DMAdapters.Read(connectionManager, this.sqlCommandGetLooseConnectedSiteIDs, r => r.GetInt32(0)).ToArray();
         }
 
-        /// <summary>The number of conference rooms configured.</summary>
+        /// <summary>The number of conference rooms configured (table ConferenceRooms).</summary>
         public int GetNumberOfConferenceRooms()
         {
             object result = DMAdapters.Scalar(connectionManager, this.sqlCommandGetNumberOfConferenceRooms);

@@ -88,7 +88,7 @@ namespace LanvaNex.Datamanager.ChangeLog
                     foreach (LogEntry entry in m_Entries)
                     {
                         using (var cmd = new SqlCommand(
-                            "INSERT INTO ChangeLog (Date, UserName, Kind, OwnerName, ItemName, AttributeName, OldValue, NewValue) " +
+                            "INSERT INTO ChangeLog ([Date], [User], Kind, OwnerName, ItemName, AttributeName, OriginalValue, ModifiedValue) " +
                             "VALUES (@Date, @UserName, @Kind, @OwnerName, @ItemName, @AttributeName, @OldValue, @NewValue)", connection, transaction))
                         {
                             cmd.Parameters.Add("@Date", SqlDbType.DateTime).Value = entry.Date;
@@ -110,6 +110,75 @@ namespace LanvaNex.Datamanager.ChangeLog
             {
                 if (own) connection.Dispose();
             }
+        }
+
+        /// <summary>Runs the action on the caller's connection, or on one of its own.</summary>
+        private T OnConnection<T>(Func<SqlConnection, T> action)
+        {
+            if (m_ExternalConnection != null)
+                return action(m_ExternalConnection);
+            using (SqlConnection connection = new SqlConnection(LanvaNex.Config.DBConfig.getDBConnectionString()))
+            {
+                connection.Open();
+                return action(connection);
+            }
+        }
+
+        /// <summary>The select of the ChangeLog table's columns (as DataSetChangeLog holds them), with the condition.</summary>
+        internal static string SelectChangeLog(string where)
+        {
+            return DMAdapters.Select(new DataSetChangeLog().ChangeLog, "ChangeLog", where) + " ORDER BY [Date]";
+        }
+
+        private void fill(DataSetChangeLog ds, string where, params SqlParameter[] parameters)
+        {
+            OnConnection(connection =>
+            {
+                using (SqlDataAdapter adapter = new SqlDataAdapter(DMAdapters.Command(connection, SelectChangeLog(where), parameters)))
+                    return adapter.Fill(ds.ChangeLog);
+            });
+        }
+
+        /// <summary>Fills the entries of the period (start inclusive, end exclusive), oldest first.</summary>
+        public void fillDataSet(DataSetChangeLog ds, DateTime start, DateTime end)
+        {
+            fill(ds, "([Date] >= @Start) AND ([Date] < @End)",
+                new SqlParameter("@Start", SqlDbType.DateTime) { Value = start }, new SqlParameter("@End", SqlDbType.DateTime) { Value = end });
+        }
+
+        /// <summary>Fills the entries the user made, oldest first.</summary>
+        public void fillDataSet(DataSetChangeLog ds, string user)
+        {
+            fill(ds, "([User] = @User)", new SqlParameter("@User", SqlDbType.NVarChar) { Value = user });
+        }
+
+        /// <summary>Deletes the entries of the period (start inclusive, end exclusive); returns how many.</summary>
+        public int DeletePeriod(DateTime start, DateTime end)
+        {
+            return OnConnection(connection =>
+            {
+                using (SqlCommand cmd = DMAdapters.Command(connection, "DELETE FROM ChangeLog WHERE ([Date] >= @Start) AND ([Date] < @End)",
+                    new SqlParameter("@Start", SqlDbType.DateTime) { Value = start }, new SqlParameter("@End", SqlDbType.DateTime) { Value = end }))
+                    return cmd.ExecuteNonQuery();
+            });
+        }
+
+        /// <summary>The dates of the oldest and the newest entry; both now when the log is empty.</summary>
+        public void GetMinAndMaxDate(out DateTime datefrom, out DateTime dateuntil)
+        {
+            DateTime[] range = OnConnection(connection =>
+            {
+                using (SqlCommand cmd = DMAdapters.Command(connection, "SELECT MIN([Date]), MAX([Date]) FROM ChangeLog"))
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    DateTime now = DateTime.Now;
+                    if (!reader.Read() || reader.IsDBNull(0))
+                        return new[] { now, now };
+                    return new[] { reader.GetDateTime(0), reader.GetDateTime(1) };
+                }
+            });
+            datefrom = range[0];
+            dateuntil = range[1];
         }
 
         /// <summary>The conference users (by UserID) with their number of internal numbers.</summary>
