@@ -8,7 +8,7 @@ namespace LanvaNex.Datamanager
     /// Data manager of the connected sites (table ConnectedSites): the local site of this
     /// configuration store. Written from the callers in this part and in the setup.
     /// </summary>
-    public class DMSyncManager
+    public partial class DMSyncManager
     {
         private readonly string m_ConnectionString;
 
@@ -17,6 +17,7 @@ namespace LanvaNex.Datamanager
         public DMSyncManager(string connectionString)
         {
             m_ConnectionString = connectionString;
+            InitializeComponent();
         }
 
         /// <summary>ID of the local site (the lowest if several are marked local); 0 without one.</summary>
