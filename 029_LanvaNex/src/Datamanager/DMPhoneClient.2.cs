@@ -9,7 +9,7 @@ namespace LanvaNex.Datamanager
 	/// <summary>
 	/// Summary description for DMPhoneClient.
 	/// </summary>
-	public class DMPhoneClient : System.ComponentModel.Component
+	public partial class DMPhoneClient : System.ComponentModel.Component
 	{
 		// Member-Variablen
 		protected ConnectionManager  connectionManager;

@@ -254,7 +254,9 @@ namespace LanvaNex.Datamanager
         /// Bit flags that can be combined to pick subtables. Bits 0 to 2 and 13 are not used here;
         /// ALL sets every bit, including those.
         /// </summary>
-        public enum SubtableNames : uint { None = 0, PhoneBook = 1 << 3, NTAccounts = 1 << 4, Situations = 1 << 5, StatusReceivers = 1 << 6, IncomingCallReceivers = 1 << 7, GroupsList = 1 << 8, FileNameList = 1 << 9, SignalRelations = 1 << 10, InternalNumbers = 1 << 11, GroupMembership = 1 << 12, CurrentUserDevices = 1 << 14, ParallelCalls = 1 << 15, IntrusionNumbers = 1 << 16, SubstitutedNumbers = 1 << 17, FaxForwarding = 1<<18, UserEmailAddresses = 1 << 19, ALL = 0xFFFFFFFF }
+        public enum SubtableNames : uint { None = 0, PhoneBook = 1 << 3, NTAccounts = 1 << 4, Situations = 1 << 5, StatusReceivers = 1 << 6, IncomingCallReceivers = 1 << 7, GroupsList = 1 << 8, FileNameList = 1 << 9, SignalRelations = 1 << 10, InternalNumbers = 1 << 11, GroupMembership = 1 << 12, CurrentUserDevices = 1 << 14, ParallelCalls = 1 << 15, IntrusionNumbers = 1 << 16, SubstitutedNumbers = 1 << 17, FaxForwarding = 1<<18, UserEmailAddresses = 1 << 19, ALL = 0xFFFFFFFF,
+            // the names the server's callers use for the same sets
+            All = ALL, NONE = None, NoSubtables = None, NotSet = None, UserFaxForwarding = FaxForwarding, UserFileNames = FileNameList, UserSituations = Situations }
         /// <summary>
         /// Each flag is a distinct single bit, so the XOR here gives the same value as OR.
         /// </summary>
@@ -266,7 +268,10 @@ namespace LanvaNex.Datamanager
         /// Bit flags that can be combined to pick value lists.
         /// </summary>
         public enum ValueLists : uint { InternalNumberID = 1, GroupID = 1 << 1, ProfileID = 1 << 2, LocationID = 1 << 3, UserID = 1 << 4, AdminProfileID = 1 << 5, FeatureProfileID = 1 << 6, LocationDefaultPAP = 1 << 7, 
-            NotOwnedUsers = 1 << 8, ExternalUsers = 1 << 9, ExternalGroups = 1 << 10, ALL = 0xFFFFFFFF }
+            NotOwnedUsers = 1 << 8, ExternalUsers = 1 << 9, ExternalGroups = 1 << 10, ALL = 0xFFFFFFFF,
+            // the names the change log's callers use for the same lists (ID, name)
+            Internals = InternalNumberID, Locations = LocationID, SCfgLocations = LocationID, CallProfiles = ProfileID, SCfgCallProfiles = ProfileID,
+            Codecs = ProfileID, AdminProfiles = AdminProfileID, FeatureProfile = FeatureProfileID, Features = FeatureProfileID }
 
 
 
