@@ -55,7 +55,13 @@ namespace Datamanager
 			/// Every bit is set, so each flag test with &amp; succeeds, including flags added
 			/// later.
 			/// </summary>
-			ALL = System.UInt32.MaxValue 	// loads alls subtables
+			ALL = System.UInt32.MaxValue, 	// loads alls subtables
+
+			// the names the server's callers use for the same sets
+			All = ALL,
+			NoSubtables = None,
+			/// <summary>The Locations table alone.</summary>
+			Location = None
 		}
 		
 		/// <summary>
@@ -366,6 +372,13 @@ namespace Datamanager
 		 *	updateDataSet();
 		 * 
 		 * ============================================= */
+		/// <summary>Writes the DataSet's changes (daylight saving times computed as in the overload below).</summary>
+		public void updateDataSet (DataSetLocations ds)
+		{
+			bool dlstChanged;
+			updateDataSet(ds, out dlstChanged);
+		}
+
 		public void updateDataSet (DataSetLocations ds, out bool dlstChanged)
 		{
 			try

@@ -25,12 +25,19 @@ namespace LanvaNex.Datamanager
 				// this notification is sent out when a fax channel is deleted
 				FaxChannelDeleted = 3,
 
-				FaxServerSettings = 4
+				FaxServerSettings = 4,
+
+				// the fax server's settings changed (the name the administration uses)
+				ChangeSettings = FaxServerSettings,
+
+				// the users' fax permissions may have changed: the fax server checks them again
+				CheckPermissions = 5
 			}
 
 			public enum NotifyTypeID: int
 			{
-				SettingChangeNotification = 1
+				SettingChangeNotification = 1,
+				SettingChange = SettingChangeNotification
 			}
 
 			protected NotifyTypeID m_Type;
@@ -147,6 +154,8 @@ namespace LanvaNex.Datamanager
 			None = 0,
 			FaxChannels = 1,
 			FaxPrinters = 2,
+			subFaxChannels = FaxChannels,
+			subFaxPrinters = FaxPrinters,
 			/// <summary>
 			/// ALL sets every bit (0xFFFFFFFF), so it matches any flag, including ones added later.
 			/// </summary>

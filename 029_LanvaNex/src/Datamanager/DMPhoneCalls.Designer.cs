@@ -1,6 +1,6 @@
 namespace LanvaNex.Datamanager
 {
-    public class DMPhoneCalls : System.ComponentModel.Component
+    public partial class DMPhoneCalls : System.ComponentModel.Component
     {
         /// <summary> 
         /// Required designer variable.

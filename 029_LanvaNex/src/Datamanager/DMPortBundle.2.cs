@@ -23,6 +23,7 @@ namespace LanvaNex.Datamanager {
         /// Each member is one bit so sets combine with |; bit 0x10 has no name.
         /// </summary>
         public enum SubtableNames : uint {
+            None = 0,
             RoutedNumbers = 0x00000001,
             LineOutNumRepls = 0x00000002,
             Ports = 0x00000004,

@@ -15,7 +15,7 @@ namespace LanvaNex.Datamanager
     /// <summary>
     /// Class serving database access to the report tables.
     /// </summary>
-    public class DMReport : System.ComponentModel.Component
+    public partial class DMReport : System.ComponentModel.Component
     {	
         /// <summary>
         /// The data class for information about clients needed for the report.
