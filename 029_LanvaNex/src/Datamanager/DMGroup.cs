@@ -82,7 +82,7 @@ namespace LanvaNex.Datamanager
                 if ((subtables & SubtableNames.InternalNumbers) != 0)
                     SQLFactory.createDA4ForeignSelect(this.sqlDataAdapterInternalNumbersForForeign, "GroupID", da, "GroupID").Fill(target);
                 if ((subtables & SubtableNames.Members) != 0)
-                    SQLFactory.createDA4ForeignSelect(this.sqlDataAdapterMembershipForForeign, "GroupID", da, "GroupID").Fill(target);
+                    membersOf(da).Fill(target);
                 if ((subtables & SubtableNames.NumberTranslation) != 0)
                     SQLFactory.createDA4ForeignSelect(this.sqlDataAdapterSubstitutedNumbersForForeign, "GroupID", da, "GroupID").Fill(target);
                 if ((subtables & SubtableNames.SignalRelations) != 0)
@@ -93,9 +93,20 @@ namespace LanvaNex.Datamanager
         /// <summary>Fills the groups matching the filters (GroupID &gt; 0, Name and InternalName with LIKE, IsEveryoneGroup when set).</summary>
         public void fillDataSet(ref DataSetGroups ds, OrderBy[] orderByList, int GroupID, string Name, string InternalName, SBoolean IsEveryoneGroup, SubtableNames subtables)
         {
-            SqlDataAdapter da = GroupsSQLFactory.getDataAdapterGroupSearch(this.sqlConnection1, this.sqlDataAdapterGroups, orderByList,
+            fillDataSet(search(orderByList, GroupID, Name, InternalName, IsEveryoneGroup), ref ds, subtables);
+        }
+
+        /// <summary>The groups select with the filters that are set (see GroupsSQLFactory).</summary>
+        internal SqlDataAdapter search(OrderBy[] orderByList, int GroupID, string Name, string InternalName, SBoolean IsEveryoneGroup)
+        {
+            return GroupsSQLFactory.getDataAdapterGroupSearch(this.sqlConnection1, this.sqlDataAdapterGroups, orderByList,
                 GroupID, Name ?? "", InternalName ?? "", IsEveryoneGroup);
-            fillDataSet(da, ref ds, subtables);
+        }
+
+        /// <summary>The select of the subtable's rows that belong to the groups the master adapter finds.</summary>
+        internal SqlDataAdapter membersOf(SqlDataAdapter groups)
+        {
+            return SQLFactory.createDA4ForeignSelect(this.sqlDataAdapterMembershipForForeign, "GroupID", groups, "GroupID");
         }
 
         /// <summary>Fills the group of this ID.</summary>
