@@ -31,13 +31,18 @@ namespace LanvaNex.Datamanager
 				ChangeSettings = FaxServerSettings,
 
 				// the users' fax permissions may have changed: the fax server checks them again
-				CheckPermissions = 5
+				CheckPermissions = 5,
+
+				// a fax channel's configuration was changed (the name the licence broker uses)
+				UPDATE = FaxChannelModified
 			}
 
 			public enum NotifyTypeID: int
 			{
 				SettingChangeNotification = 1,
-				SettingChange = SettingChangeNotification
+				SettingChange = SettingChangeNotification,
+				// channel changes are setting changes too (see the two-argument constructor)
+				CHANNEL_CONFIG = SettingChangeNotification
 			}
 
 			protected NotifyTypeID m_Type;
