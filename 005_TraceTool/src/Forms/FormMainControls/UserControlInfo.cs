@@ -7,8 +7,6 @@ using System.Media;
 using System.Security.AccessControl;
 using System.Threading;
 using System.Windows.Forms;
-using IpPbxCDSSharedLib;
-using IpPbxCDSUpdateLib;
 using TraceTool.Classes;
 using TraceTool.Forms.FormMainControls;
 using TraceTool.Properties;
