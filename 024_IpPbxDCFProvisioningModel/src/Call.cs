@@ -77,6 +77,10 @@ namespace IpPbx.DCF.Provisioning.Model
         Failed = 4,
         ForwardedToVoicemail = 5,
         Unknown = 6,
-        Connected = Accepted
+        Connected = Accepted,
+        // states of the REST call lists (011's provisioning service)
+        Cancelled = 7,
+        Rejected = 8,
+        Ringing = 9
     }
 }

@@ -7,7 +7,7 @@ namespace IpPbx.Web.Model
     /// </summary>
     public class FileInformation
     {
-        public int FileInformationId { get; set; }
+        public System.Guid FileInformationId { get; set; }
 
         public string Name { get; set; }
 

@@ -17,6 +17,11 @@ using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Configuration.Model.Entities;
 using ProvisioningEventType = IpPbx.DCF.Provisioning.Model.ProvisioningEventType;
+using TPhoneUser = RenviLix.Transport.Users.TPhoneUser;
+using TPhoneUserClient = RenviLix.Transport.PhoneClient.TPhoneUserClient;
+using TGlobalFirmware = RenviLix.Transport.Firmware.TGlobalFirmware;
+using TRecordingConfig = RenviLix.Transport.GlobalConfig.TRecordingConfig;
+using TRemoteConnectorConfig = RenviLix.Transport.SystemSettings.RemoteConnectorConfig.TRemoteConnectorConfig;
 
 namespace RenviLix.ChangeManagement
 {
@@ -127,10 +132,10 @@ namespace RenviLix.ChangeManagement
             {
                 switch (args.ChangedProfileType)
                 {
-                    case LanvaNex.File.ProfileChangedEventArgs.ProfileType.ProviderProfile:
+                    case LanvaNex.File.ProfileChangedEventArgs.ProfileType.Provider:
                         ChangeManager.NotifyChanged(SubscriptionType.ProviderProfiles, -1, false, false);
                         break;
-                    case LanvaNex.File.ProfileChangedEventArgs.ProfileType.NumberProfile:
+                    case LanvaNex.File.ProfileChangedEventArgs.ProfileType.Number:
                         ChangeManager.NotifyChanged(SubscriptionType.NumberProfiles, -1, false, false);
                         break;
                 }
@@ -311,7 +316,7 @@ namespace RenviLix.ChangeManagement
         /// ChangedNotifyAction means subscribers registered with EntityID 0 always receive the
         /// notice. Others receive it only when their EntityID equals EntityID here.
         /// </summary>
-        public static void NotifyChanged(SubscriptionType Type, int EntityID, bool Deleted, bool Created)
+        public static void NotifyChanged(SubscriptionType Type, int EntityID = 0, bool Deleted = false, bool Created = false)
         {
             ClassTraceNotify.TraceInfo("NotifyChanged", "({0},{1})", Type, EntityID);
             ms_Singleton.AddAction(new ChangedNotifyAction(Type, EntityID, Deleted, Created));
@@ -484,7 +489,7 @@ namespace RenviLix.ChangeManagement
             ms_Singleton.AddAction(new PortNotifyAction(iPortID, modifiedProperties));
         }
 
-        public static void NotifyInternalNumberChanged(int iNumberID, TInternalNumber config, bool Deleted, bool Created)
+        public static void NotifyInternalNumberChanged(int iNumberID, TInternalNumber config, bool Deleted = false, bool Created = false)
         {
             ClassTraceNotify.TraceInfo("NotifyInternalNumberChanged", "({0},{1},{2})", iNumberID, Deleted, Created);
             ms_Singleton.AddAction(new InternalNumberNotifyAction(iNumberID, config, Deleted, Created));
@@ -547,7 +552,7 @@ namespace RenviLix.ChangeManagement
         }
 
 
-        public static void NotifyUserMembershipChanged(int iUserID, TMembership config, bool Deleted, bool Created, bool UserDeleted)
+        public static void NotifyUserMembershipChanged(int iUserID, TMembership config, bool Deleted, bool Created, bool UserDeleted = false)
         {
             ClassTraceNotify.TraceInfo("NotifyUserMembershipChanged", "({0},{1},{2})", iUserID, Deleted, Created);
             // The trailing flags tell subscribers the entity is a user: groupOwner false,
@@ -555,7 +560,7 @@ namespace RenviLix.ChangeManagement
             ms_Singleton.AddAction(new MembershipNotifyAction(iUserID, config, Deleted, Created, false, true, UserDeleted));
         }
 
-        public static void NotifyGroupMembershipChanged(int iGroupID, TMembership config, bool Deleted, bool Created, bool GroupDeleted)
+        public static void NotifyGroupMembershipChanged(int iGroupID, TMembership config, bool Deleted, bool Created, bool GroupDeleted = false)
         {
             ClassTraceNotify.TraceInfo("NotifyGroupMembershipChanged", "({0},{1},{2})", iGroupID, Deleted, Created);
             // Same action as for a user, with the owner flags reversed: groupOwner true, userOwner
@@ -643,7 +648,7 @@ namespace RenviLix.ChangeManagement
         /// UserSystemPhone notice per device. When called from inside an action on the worker, the
         /// new notices join the queue and are delivered in the same drain loop.
         /// </summary>
-        public static void NotifyUserDcfDevices(int userId, bool clearCache)
+        public static void NotifyUserDcfDevices(int userId, bool clearCache = false)
         {
             ClassTraceNotify.TraceInfo("NotifyUserDevices", "({0})", userId);
 
@@ -1377,14 +1382,14 @@ namespace RenviLix.ChangeManagement
                 : base(SubscriptionType.DcfFirmware)
             {
                 // A FirmwareDcf is mapped onto the Firmware shape subscribers expect. Logo support
-                // is always false and the file type always SIP for firmware coming this way.
+                // is always false and the file type always Dcf_Firmware for firmware coming this way.
                 _config = new IpPbx.Configuration.Controller.Model.Firmware
                 {
                     Enabled = config.UpdateEnabled,
                     PhoneID = config.DeviceTypeId,
                     Version = config.FwVersion,
                     SupportsLogoOnDevice = false,
-                    FileType = IpPbx.Configuration.Controller.Model.FirmwareFileType.SIP,
+                    FileType = IpPbx.Configuration.Controller.Model.FirmwareFileType.Dcf_Firmware,
                     EntryID = config.Id
                 };
                 _deleted = deleted;

@@ -1,6 +1,5 @@
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Tracing;
-using IpPbx.Configuration.Model.CommonModules;
 using System;
 using RenviLix.Server.SyncManager;
 using System.Collections.Concurrent;
@@ -61,7 +60,7 @@ namespace RenviLix.ChangeManagement
 
             foreach (DataSetSyncManager.GlobalUserListRow row in syncData.GlobalUserList)
             {
-                var id = new QualilifiedEntityID(row.SiteID, row.UserID, QualilifiedEntityType.Subscriber);
+                var id = new QualilifiedEntityID(row.SiteID, row.UserID, QualilifiedEntityType.User);
                 singleton.idMap[id] = row.Name;
             }
 
@@ -99,7 +98,7 @@ namespace RenviLix.ChangeManagement
         /// <param name="name">Value in the dictionary</param>
         public static void AddUserName(int userID, string name)
         {
-            var id = new QualilifiedEntityID(SyncManager.iSideID, userID, QualilifiedEntityType.Subscriber);
+            var id = new QualilifiedEntityID(SyncManager.iSideID, userID, QualilifiedEntityType.User);
             // TryAdd keeps an existing name, so calling this again never renames a user.
             singleton.idMap.TryAdd(id, name);
         }
@@ -111,7 +110,7 @@ namespace RenviLix.ChangeManagement
         /// <param name="userID">The id to look for</param>
         public static string GetUserName(int userID)
         {
-            var id = new QualilifiedEntityID(SyncManager.iSideID, userID, QualilifiedEntityType.Subscriber);
+            var id = new QualilifiedEntityID(SyncManager.iSideID, userID, QualilifiedEntityType.User);
             string name = string.Empty;
             if (!singleton.idMap.TryGetValue(id, out name))
             {
@@ -135,7 +134,7 @@ namespace RenviLix.ChangeManagement
         /// <param name="userID">The id to look for</param>
         public static string GetUserName(int iSiteID, int userID)
         {
-            var id = new QualilifiedEntityID(iSiteID, userID, QualilifiedEntityType.Subscriber);
+            var id = new QualilifiedEntityID(iSiteID, userID, QualilifiedEntityType.User);
             string name = string.Empty;
             if (!singleton.idMap.TryGetValue(id, out name))
             {

@@ -297,7 +297,7 @@ namespace RenviLix.ChangeManagement
             ms_Singleton.AddUserNotifyAction(new PhonebookUserEMailAddressNotifyAction(data, Deleted, Created));
         }
 
-        public static void NotifyChatUserIdChanged(TPBXPhonebookUserData data, bool Deleted, bool Created)
+        public static void NotifyChatUserIdChanged(TPBXPhonebookUserData data, bool Deleted = false, bool Created = false)
         {
             ClassTrace.TraceInfo("NotifyChatUserIdChanged", "(UserEMail: {0},{1},{2})", data.m_EntityID, Deleted, Created);
             ms_Singleton.AddUserNotifyAction(new PhonebookChatUserIdNotifyAction(data, Deleted, Created));

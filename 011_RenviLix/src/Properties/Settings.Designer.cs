@@ -510,6 +510,16 @@ namespace RenviLix.Properties
             }
         }
 
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("net.pipe://localhost/IpPbxSrv/WCFCDSFacadeImpl")]
+        public string PresMgrCDSFacadeAddress
+        {
+            get
+            {
+                return ((string)(this["PresMgrCDSFacadeAddress"]));
+            }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string VelvodexWareInstanceId

@@ -47,7 +47,7 @@ namespace RenviLix.RestServices
 
                 var entryId = new QualilifiedEntityID
                 {
-                    m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+                    m_eQualifiedEntityType = QualilifiedEntityType.User,
                     m_iEntityID = iEmployeeId,
                     m_iSiteID = iSiteId
                 };
@@ -115,7 +115,7 @@ namespace RenviLix.RestServices
                     // Lets the client see a restart of the server, after which its timestamp no
                     // longer applies.
                     ServerProcessRef = CUserPhoneBookEnumImpl.ms_lServerProcessRef,
-                    Timestamp = serverTimestamp,
+                    Timstamp = serverTimestamp,
                     EmployeePresences = presences.ToList()
                 };
             }
@@ -134,7 +134,7 @@ namespace RenviLix.RestServices
         {
             return new QualilifiedEntityID
             {
-                m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+                m_eQualifiedEntityType = QualilifiedEntityType.User,
                 m_iEntityID = CalleNex.GetCurrentIpPbxUserID(),
                 m_iSiteID = SyncManager.iSideID
             };

@@ -20,7 +20,6 @@ using System.Text.RegularExpressions;
 using IpPbx.Cloud.RegistrationApi.Model.Licensing;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Controller.Adapter;
-using IpPbx.Configuration.Model.Entities.Info;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
@@ -31,6 +30,7 @@ using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Security;
+using PasswordPolicy = SWConfigDataSharedLib.Security.PasswordPolicy;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.Security;
@@ -620,7 +620,7 @@ namespace RenviLix.RestServices
                                    SBoolean.NullBoolean, SBoolean.NullBoolean, "", "");
 
             TUserStatic info = ChangeManagement.Detection.UserStaticConfigChangeDetection.getConfig(dataset.Users[0]);
-            ChangeManager.NotifyUserStaticChanged(userId, info, /* hasChanged = */ false, existsExternal: false, removed: false); //we need a notify event to restart authentication listener
+            ChangeManager.NotifyUserStaticChanged(userId, info, /* hasChanged = */ false, Created: false, NotifyPhone: false); //we need a notify event to restart authentication listener
         }
 
         private void SendPasswordByEmail(int userId, string userEmail)

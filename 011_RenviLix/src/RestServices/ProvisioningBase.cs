@@ -21,7 +21,6 @@ using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ClientUserData;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.Logging;
 using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Win32;
@@ -102,7 +101,7 @@ namespace RenviLix.RestServices
             {
                 VendorDeviceInfo vendorDeviceInfo = SystemPhonesProvisioning
                     .GetAllGenericVendorDeviceInfos()
-                    .FirstOrDefault(x => x.DeviceClass == DeviceClass.IpPhone &&
+                    .FirstOrDefault(x => x.DeviceClass == DeviceClass.Phone &&
                                          x.DeviceTypeId == deviceContext.DeviceTypeId);
 
                 // A device type the vendor package does not know gets no firmware settings at all.
@@ -281,7 +280,7 @@ namespace RenviLix.RestServices
             {
                 // Only the uaCSTA account takes the current system phone flag. The direct SIP
                 // account keeps the value it was cached with.
-                if (sipConfiguration.Type == SipConfigurationType.SipEstablishedByUaCSTA)
+                if (sipConfiguration.Type == SipConfigurationType.UaCsta)
                     sipConfiguration.UseAsSystemPhone = useAsSystemPhone;
                 // The transport mode is always overwritten, so a change to the transport setting
                 // reaches phones served from the cache.
@@ -322,7 +321,7 @@ namespace RenviLix.RestServices
             VendorDeviceInfo phone = SystemPhonesProvisioning
                 .GetAllGenericVendorDeviceInfos()
                 .FirstOrDefault(x =>
-                    x.DeviceClass == DeviceClass.IpPhone &&
+                    x.DeviceClass == DeviceClass.Phone &&
                     x.DeviceTypeId == deviceContext.DeviceTypeId);
 
             if (!IsFunctionKeyConfigurationValid(phone)) return;
@@ -372,7 +371,7 @@ namespace RenviLix.RestServices
 
             VendorDeviceInfo phone = SystemPhonesProvisioning
                 .GetAllGenericVendorDeviceInfos()
-                .FirstOrDefault(x => x.DeviceClass == DeviceClass.IpPhone &&
+                .FirstOrDefault(x => x.DeviceClass == DeviceClass.Phone &&
                                      x.DeviceTypeId == deviceContext.DeviceTypeId);
 
             if (!IsFunctionKeyConfigurationValid(phone)) return;
@@ -495,7 +494,7 @@ namespace RenviLix.RestServices
         private static void AddSpeedDialKeyForIndex(List<UserDcfPhoneKey> userDcfPhoneKeys, NameKeyList nameKeyList,
             int phoneKeyIndex, int speedDialIndex)
         {
-            ClientUserData.NameKeyListEntry entry =
+            NameKeyListEntry entry =
                 nameKeyList?.NameKeyListEntries?.FirstOrDefault(x => x.NameKeyNumber == speedDialIndex);
 
             userDcfPhoneKeys.Add(new UserDcfPhoneKey()
@@ -511,7 +510,7 @@ namespace RenviLix.RestServices
         private static DeviceKey CreateDeviceKeyFromKeyConfig(DcfDevicePhoneKeyConfiguration keyConfig,
             string ownIpAddress)
         {
-            var deviceKeyFunction = keyConfig.Function;
+            var deviceKeyFunction = ToDeviceKeyFunction(keyConfig.Function);
             bool isDirectedCallPickup = deviceKeyFunction ==
                                         DeviceKeyFunction.DirectedCallPickup;
             var uriCallPickup = "call-notifications@" + ownIpAddress;
@@ -530,6 +529,24 @@ namespace RenviLix.RestServices
                 BlfNumber = isBlfNumber,
                 InternalNumber = keyConfig.InternalNumber
             };
+        }
+
+        /// <summary>
+        /// The plug-ins' key function of a stored key function: the one of the same name; Transfer
+        /// is CallTransfer, and a direct call busy lamp key is a single call appearance (which
+        /// IsBlfNumber gives its lamp). A function the plug-ins don't know is None.
+        /// </summary>
+        private static DeviceKeyFunction ToDeviceKeyFunction(PhoneKeyFunction function)
+        {
+            switch (function)
+            {
+                case PhoneKeyFunction.Transfer:
+                    return DeviceKeyFunction.CallTransfer;
+                case PhoneKeyFunction.DirectCallBusyLamp:
+                    return DeviceKeyFunction.SingleCallAppearanceFeature;
+            }
+            DeviceKeyFunction deviceKeyFunction;
+            return Enum.TryParse(function.ToString(), out deviceKeyFunction) ? deviceKeyFunction : DeviceKeyFunction.None;
         }
 
         /// <summary>
@@ -568,7 +585,7 @@ namespace RenviLix.RestServices
             {
                 Account = 0,
                 UseAsSystemPhone = false,
-                Type = SipConfigurationType.DirectSipConfiguration,
+                Type = SipConfigurationType.Voip,
                 DisplayName = isPoolUser ? SResourceManager.Localize(SStringResources.CompanyName) : userInfo.Name,
                 SipUserId = sipUserName,
                 SipUserName = sipUserName,
@@ -585,7 +602,7 @@ namespace RenviLix.RestServices
             {
                 Account = 1,
                 UseAsSystemPhone = useAsSystemPhone,
-                Type = SipConfigurationType.SipEstablishedByUaCSTA,
+                Type = SipConfigurationType.UaCsta,
                 DisplayName = "uaCSTA",
                 SipUserId = remoteK.SipUserId,
                 SipUserName = remoteK.SipUserName,

@@ -11,6 +11,9 @@ using IpPbx.Configuration.Controller.Model;
 using IpPbx.DCF.Provisioning.Model;
 using IpPbx.Web.Model;
 using Call = IpPbx.DCF.Provisioning.Model.Call;
+using CallType = IpPbx.DCF.Provisioning.Model.CallType;
+using CallDirection = IpPbx.DCF.Provisioning.Model.CallDirection;
+using CallState = IpPbx.DCF.Provisioning.Model.CallState;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
@@ -240,7 +243,7 @@ namespace RenviLix.RestServices
                 CallingName = callRow.CallingName,
                 CallingNumber = callRow.CallingNumber,
                 StartTime = DateTime.SpecifyKind(callRow.DateTime, DateTimeKind.Utc),
-                Type=CallType.Phone,
+                Type=CallType.Voice,
                 Direction = CallDirection.Inbound
             };
 
@@ -268,17 +271,17 @@ namespace RenviLix.RestServices
             // missed. Any other value leaves State at its default.
             switch ((SPCState)callRow.State)
             {
-                case SPCState.Accepted:
+                case SPCState.SPCStateAccepted:
                     call.State = CallState.Accepted;
                     break;
                 case SPCState.Answered:
                     call.State = CallState.Accepted;
                     break;
-                case SPCState.Forwarded:
+                case SPCState.SPCStateDiverted:
                     call.State = CallState.Accepted;
                     break;
-                case SPCState.Missed:
-                    call.State = CallState.Missed;
+                case SPCState.SPCStateNotAccepted:
+                    call.State = CallState.NotAccepted;
                     break;
                 case SPCState.Cancelled:
                     call.State = CallState.Cancelled;
@@ -287,10 +290,10 @@ namespace RenviLix.RestServices
                     call.State = CallState.Rejected;
                     break;
                 case SPCState.Busy:
-                    call.State = CallState.Missed;
+                    call.State = CallState.NotAccepted;
                     break;
                 case SPCState.Unreachable:
-                    call.State = CallState.Missed;
+                    call.State = CallState.NotAccepted;
                     break;
             }
             // Only the flag is stored, so viewer and time are filled with "unknown" and the time
@@ -314,7 +317,7 @@ namespace RenviLix.RestServices
                 CallId = callRow.Id,
                 UserId = callRow.UserID,                
                 StartTime = DateTime.SpecifyKind(callRow.DateTime, DateTimeKind.Utc),
-                Type = CallType.Phone,
+                Type = CallType.Voice,
                 Direction = CallDirection.Outbound,
                 CalledNumber = callRow.Number,
                 CalledName = String.IsNullOrEmpty(callRow.Name)?null:callRow.Name,

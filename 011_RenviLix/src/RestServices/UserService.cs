@@ -490,7 +490,7 @@ namespace RenviLix.RestServices
 								                                                                        Os = "", 
 								                                                                        Language = "", 
 								                                                                        OsVersion = "", 
-								                                                                        PublicationType = publication.Type, 
+								                                                                        PublicationType = (IpPbxCDSSharedServiceLib.Interfaces.PresMgr.ERegLessPublicationType)publication.Type, 
 								                                                                        PeriodOfValidity = TimeSpan.FromSeconds( publication.PeriodInSeconds ),
 								                                                                        Version = version
 								                                                                    }));
@@ -968,7 +968,7 @@ namespace RenviLix.RestServices
 				// lookups are done from that user's point of view.
 				var ownQualifiedEntityID = new QualilifiedEntityID
 				{
-					m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+					m_eQualifiedEntityType = QualilifiedEntityType.User,
 					m_iEntityID = CalleNex.GetCurrentIpPbxUserID(),
 					m_iSiteID = SyncManager.iSideID
 				};
@@ -979,7 +979,7 @@ namespace RenviLix.RestServices
                     if (favorite.Employee != null) {
                         var tmpEntityID = new QualilifiedEntityID
                         {
-                            m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+                            m_eQualifiedEntityType = QualilifiedEntityType.User,
                             m_iEntityID = favorite.Employee.EmployeeId,
                             m_iSiteID = favorite.Employee.SiteId
                         };
@@ -1033,13 +1033,13 @@ namespace RenviLix.RestServices
 
                 if (favorite.Employee != null) {
                     var ownQualifiedEntityID = new QualilifiedEntityID {
-                        m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+                        m_eQualifiedEntityType = QualilifiedEntityType.User,
                         m_iEntityID = CalleNex.GetCurrentIpPbxUserID(),
                         m_iSiteID = SyncManager.iSideID
                     };
 
                     var tmpEntityID = new QualilifiedEntityID {
-                        m_eQualifiedEntityType = QualilifiedEntityType.QEIDT_EMPLOYEE,
+                        m_eQualifiedEntityType = QualilifiedEntityType.User,
                         m_iEntityID = favorite.Employee.EmployeeId,
                         m_iSiteID = favorite.Employee.SiteId
                     };

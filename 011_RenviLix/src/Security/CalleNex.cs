@@ -71,7 +71,7 @@ namespace RenviLix.Security
 				}
 				// For first-factor tokens the default is 1 minute. A value of zero or less means
 				// no limit, expressed as MaxValue.
-				int minutes = (int)new DMGlobalConfig().ReadGlobalConfigItem("CDS", "STS", "FirstFactorAccessTokenExpMinutes", 1, useGlobalCacheAsDefault: true);
+				int minutes = (int)new DMGlobalConfig().ReadGlobalConfigItem("CDS", "STS", "FirstFactorAccessTokenExpMinutes", 1, writeDefault: true);
 				if (minutes > 0)
 				{
 					_firstFactorAccessTokenExpiration = TimeSpan.FromMinutes(minutes);
@@ -94,7 +94,7 @@ namespace RenviLix.Security
 				}
 				// The first-login first-factor lifetime defaults to 30 minutes. A value of zero or
 				// less means MaxValue.
-				int minutes = (int)new DMGlobalConfig().ReadGlobalConfigItem("CDS", "STS", "FirstTimeFirstFactorAccessTokenExpMinutes", 30, useGlobalCacheAsDefault: true);
+				int minutes = (int)new DMGlobalConfig().ReadGlobalConfigItem("CDS", "STS", "FirstTimeFirstFactorAccessTokenExpMinutes", 30, writeDefault: true);
 				if (minutes > 0)
 				{
 					_firstTimefirstFactorAccessTokenExpiration = TimeSpan.FromMinutes(minutes);

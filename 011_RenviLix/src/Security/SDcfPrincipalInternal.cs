@@ -43,7 +43,7 @@ namespace RenviLix.Security
         public void Validate(DigestHeaderInternal digestHeader)
         {
             var adapter = new UserDataAdapter();
-            if (string.IsNullOrEmpty(m_Pin) || !digestHeader.Validate(m_Pin))
+            if (string.IsNullOrEmpty(m_Pin) || !digestHeader.IsValid(m_Pin))
             {
                 adapter.IncreasePhonePinAuthFailedCount(GetIpPbxUserID());
                 ClassTrace.TraceWarning("Validate", "Digest of internal number {0} does not match", InternalNumber);

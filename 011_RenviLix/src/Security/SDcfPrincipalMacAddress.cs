@@ -58,7 +58,7 @@ namespace RenviLix.Security
         /// </summary>
         public void Validate(DigestHeaderMacAddress digestHeader)
         {
-            if (string.IsNullOrEmpty(m_Pin) || !digestHeader.Validate(m_Pin))
+            if (string.IsNullOrEmpty(m_Pin) || !digestHeader.IsValid(m_Pin))
             {
                 ClassTrace.TraceWarning("Validate", "Digest of device {0} does not match", MacAddress);
                 throw new SSecurityException("Digest authentication failed for device " + MacAddress);

@@ -316,7 +316,7 @@ namespace RenviLix.Security
             {
                 // Exactly one user row is expected for this ID. Zero or several rows are logged as
                 // an error and the entry is left with its masks.
-                dmUser.fillDataSet(ref dsUser, new Factories.OrderBy[] { }, inIncludeAllUsers: true, inShowUserCredentials: false, Datamanager.DMUser.SubtableNames.NONE, userID, "", "", "", Factories.SBoolean.NullBoolean, Factories.SBoolean.NullBoolean, "", "");
+                dmUser.fillDataSet(ref dsUser, new Factories.OrderBy[] { }, clear: true, orJoined: false, Datamanager.DMUser.SubtableNames.NONE, userID, "", "", "", Factories.SBoolean.NullBoolean, Factories.SBoolean.NullBoolean, "", "");
                 if (dsUser.Users.Rows.Count != 1)
                 {
                     ClassTrace.TraceError("RevertSecureRelevantValues", "Invalid user entry ID {0}.", userID);

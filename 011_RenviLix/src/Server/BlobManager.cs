@@ -352,7 +352,7 @@ namespace RenviLix.Server
                 {
                     if (changed)
                     {
-                        handler.SaveBlob(Data, true);
+                        handler.SaveBlob(Data, null, true);
                     }
                 }
                 catch (Exception e)
@@ -366,7 +366,7 @@ namespace RenviLix.Server
                     {
                         // Retry
                         m_sSingleton._OnDBError();
-                        handler.SaveBlob(Data, true);
+                        handler.SaveBlob(Data, null, true);
                     }
                     catch (Exception e2)
                     {
@@ -453,7 +453,7 @@ namespace RenviLix.Server
                             profileData.ValueString = element.ValueString;
                         }
                     }
-                    m_BlobList[userID].SaveBlob(blobData, true);                    
+                    m_BlobList[userID].SaveBlob(blobData, null, true);                    
                 }
 
             }

@@ -190,7 +190,7 @@ namespace RenviLix.Server
                 }
                 if (strType.ToUpper().CompareTo("STANDALONE") == 0)
                 {
-                    m_eStandbyType = StandbyServerType.StandAlone;
+                    m_eStandbyType = StandbyServerType.Standalone;
                 }
 
                 //read server

@@ -7,7 +7,6 @@ using IpPbxSrvRCW;
 using LanvaNex.Config;
 using LanvaNex.Datamanager;
 using LanvaNex.File;
-using SWConfigDataSharedLib.Client;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Extensions;
@@ -1487,7 +1486,7 @@ namespace RenviLix.Server
                 var resellerInfoDocument = new LicenseDataAdapter().GetResellerInfoDocument();
                 if (resellerInfoDocument != null)
                 {
-                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EmailAddress}.");
+                    ClassTrace.TraceInfo($"Sending license alert to.{resellerInfoDocument.EMail}.");
                     RenviLix.Server.Licensing.LicenseAlertMailer.SendLicenseServerConnectionAlertToPartner(
                         resellerInfoDocument, daysSinceLicenceServerHasBeenUnreachable,
                         daysUntilLicenseExpireDate);

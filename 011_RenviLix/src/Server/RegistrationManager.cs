@@ -17,7 +17,6 @@ using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Extensions;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.File;
 using SWConfigDataSharedLib.Config;
 using RenviLix;
 using RenviLix.WebServices;
@@ -254,6 +253,45 @@ namespace RenviLix.Server
         private bool _StartAccounting(Guid clientGuid)
         {
             return _StartAccounting(clientGuid, SWConfigDataSharedLib.Config.Config.UTCToday);
+        }
+
+        /// <summary>
+        /// One accounting pass for the day: each registered client (all of them for Guid.Empty)
+        /// that is not deactivated by then is verified against its database, the check is stored
+        /// with the client and a verified client's access is accounted for the day. A client
+        /// checked less than MinAccountingInterval ago is left for a later pass of today. Nothing
+        /// is accounted without the licence. True when every client of the pass was verified.
+        /// </summary>
+        private bool _StartAccounting(Guid clientGuid, DateTime day)
+        {
+            InitAlbinoniLicense();
+            if (!m_AlbinoniLicensed)
+            {
+                ClassTrace.TraceWarning("_StartAccounting", "No license: no accounting for {0}", day);
+                return false;
+            }
+            DMReportLicensing dmReportLicensing = new DMReportLicensing();
+            DataSetReportLicensing ds = new DataSetReportLicensing();
+            if (clientGuid == Guid.Empty)
+                dmReportLicensing.fillDataSetWithAllClients(ds);
+            else
+                dmReportLicensing.fillDataSetWithClientsByClientID(ds, clientGuid);
+
+            bool allVerified = true;
+            foreach (DataSetReportLicensing.ClientRow clientRow in ds.Client.Rows)
+            {
+                if (!clientRow.IsDeactivationDateNull() && clientRow.DeactivationDate <= day)
+                    continue;
+                if (day.Date == DateTime.UtcNow.Date && DateTime.UtcNow - clientRow.LastClientCheck < MinAccountingInterval)
+                    continue;
+                bool verified = CheckClientRegistration(clientRow);
+                if (verified)
+                    dmReportLicensing.AddClientAccessAccounting(clientRow.ClientID, day);
+                allVerified &= verified;
+            }
+            dmReportLicensing.updateDataSet(ds);
+            ClassTrace.TraceInfo("_StartAccounting", "({0}, {1}) {2} clients, all verified: {3}", clientGuid, day, ds.Client.Rows.Count, allVerified);
+            return allVerified;
         }
 
 

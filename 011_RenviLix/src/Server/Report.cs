@@ -281,7 +281,7 @@ namespace RenviLix.Server
 			Guid scReportId = Guid.Empty;
 			try
 			{
-				scReportId = cDbReportLic.CreateReport(a_scResellerId, ReportType.Automatic, scPeriodStart, scPeriodEnd);
+				scReportId = cDbReportLic.CreateReport(a_scResellerId, ReportType.ForBilling, scPeriodStart, scPeriodEnd);
 			}
 			catch (Exception e)
 			{
@@ -398,7 +398,7 @@ namespace RenviLix.Server
 			Guid scReportId = Guid.Empty;
 			try
 			{
-				scReportId = cDbReportLic.CreateReport(a_scResellerId, ReportType.Manual, scPeriodStart, scPeriodEnd);
+				scReportId = cDbReportLic.CreateReport(a_scResellerId, ReportType.ForwardingManual, scPeriodStart, scPeriodEnd);
 			}
 			catch (Exception e)
 			{

@@ -5,7 +5,6 @@ using System.Reflection;
 using RenviLix.WebServices;
 using LanvaNex.Config;
 using SWConfigDataSharedLib.Common;
-using SWConfigDataSharedLib.CommonClass;            
 
 namespace RenviLix.Transport
 {

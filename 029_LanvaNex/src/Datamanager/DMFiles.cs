@@ -207,7 +207,7 @@ namespace LanvaNex.Datamanager
         }
 
         /// <summary>File data in the database that no file entry refers to.</summary>
-        public List<Guid> GetAbandonedFileDataIds()
+        public Guid[] GetAbandonedFileDataIds()
         {
             var ds = new DataSetFiles();
             DMSqlHelper.Fill(ConnectionString, ds.FileDataInfo,
@@ -216,7 +216,7 @@ namespace LanvaNex.Datamanager
             var result = new List<Guid>();
             foreach (DataSetFiles.FileDataInfoRow row in ds.FileDataInfo.Rows)
                 result.Add(row.FileDataID);
-            return result;
+            return result.ToArray();
         }
 
         /// <summary>FileDataID to FileID of the files whose data is kept at location.</summary>

@@ -74,6 +74,11 @@ namespace LanvaNex.Datamanager
             return row;
         }
 
+        public void fillDataSetWithAllClients(DataSetReportLicensing ds)
+        {
+            DMSqlHelper.Fill(ConnectionString, ds.Client, "SELECT * FROM Client");
+        }
+
         public void fillDataSetWithClientsByClientID(DataSetReportLicensing ds, Guid clientID)
         {
             DMSqlHelper.Fill(ConnectionString, ds.Client, "SELECT * FROM Client WHERE ClientID = @ClientID", DMSqlHelper.P("@ClientID", clientID));
@@ -138,14 +143,18 @@ namespace LanvaNex.Datamanager
             return row;
         }
 
-        /// <summary>Records an access of the client (its accounting and the client's last access).</summary>
-        public void AddClientAccessAccounting(Guid clientID)
+        /// <summary>
+        /// Records an access of the client (its accounting and the client's last access), now or
+        /// for the given day.
+        /// </summary>
+        public void AddClientAccessAccounting(Guid clientID, DateTime? day = null)
         {
             DMSqlHelper.Execute(ConnectionString,
                 "UPDATE Client SET LastClientAccess = GETUTCDATE() WHERE ClientID = @ClientID;" +
-                " INSERT INTO Accounting (AccountingID, ClientID, AccountingTime, AccountingDay, Status) VALUES (@AccountingID, @ClientID, GETUTCDATE(), CAST(GETUTCDATE() AS date), 0);" +
+                " INSERT INTO Accounting (AccountingID, ClientID, AccountingTime, AccountingDay, Status) VALUES (@AccountingID, @ClientID, COALESCE(@Day, GETUTCDATE()), CAST(COALESCE(@Day, GETUTCDATE()) AS date), 0);" +
                 " INSERT INTO AccountingPosition (AccountingID, AccountingItemType, Amount) VALUES (@AccountingID, @Type, 1)",
-                DMSqlHelper.P("@ClientID", clientID), DMSqlHelper.P("@AccountingID", Guid.NewGuid()), DMSqlHelper.P("@Type", ClientAccessItemType));
+                DMSqlHelper.P("@ClientID", clientID), DMSqlHelper.P("@AccountingID", Guid.NewGuid()), DMSqlHelper.P("@Type", ClientAccessItemType),
+                DMSqlHelper.P("@Day", day));
         }
 
         public void DeleteAccountings()

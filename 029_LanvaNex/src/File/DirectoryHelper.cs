@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 
 namespace LanvaNex.File
@@ -6,6 +7,15 @@ namespace LanvaNex.File
     public static class DirectoryHelper
     {
         private const string InvalidChars = "<>:\"/\\|?*";
+
+        /// <summary>
+        /// The folder the machine keeps the data of all users in (the common application data
+        /// folder, once "Documents and Settings\All Users\Application Data"), where license.dat lies.
+        /// </summary>
+        public static string GetStdDocumentAndSettingsPath()
+        {
+            return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+        }
 
         /// <summary>
         /// The name without the characters a Windows file or folder name cannot hold (the

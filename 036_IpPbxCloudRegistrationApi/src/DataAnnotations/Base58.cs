@@ -56,6 +56,17 @@ namespace IpPbx.Cloud.RegistrationApi.DataAnnotations {
             return bytes.ToArray();
         }
 
+        /// <summary>
+        /// A random text of length characters of the Base58 alphabet (no 0, O, I or l to mistake),
+        /// e.g. a password a phone is deployed with.
+        /// </summary>
+        public static string GenerateDeploymentPin(int length) {
+            var random = new byte[length];
+            using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+                rng.GetBytes(random);
+            return new string(random.Select(b => Alphabet[b % Alphabet.Length]).ToArray());
+        }
+
         public static bool CeckCrc8(string encodedText) {
             var bytes = Decode(encodedText);
             // At least one data byte plus the trailing check byte are needed.

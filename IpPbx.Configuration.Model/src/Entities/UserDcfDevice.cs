@@ -34,7 +34,7 @@ namespace IpPbx.Configuration.Model.Entities
         /// <summary>Number of key modules configured for the phone.</summary>
         public int ConfiguredKeyModules { get; set; }
 
-        public int? SupportedKeyModules { get; set; }
+        public string SupportedKeyModules { get; set; }
         public int? MaxNumberOfKeyModules { get; set; }
         public bool FirmwareUpdateEnabled { get; set; }
 

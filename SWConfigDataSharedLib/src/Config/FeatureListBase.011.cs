@@ -56,6 +56,12 @@ namespace SWConfigDataSharedLib.Config
             return new FeatureListBase(AllUserFeatureIDs);
         }
 
+        /// <summary>Each feature of the list on a line with its state (for the trace).</summary>
+        public string Verbose()
+        {
+            return string.Join(Environment.NewLine, Values.Select(feature => string.Format("{0}: licensed {1}, enabled {2}", feature.FeatureID, feature.Licensed, feature.Enabled)));
+        }
+
         /// <summary>A new list of the tenant features, none licensed.</summary>
         public static FeatureListBase GetTenantFeatureList()
         {

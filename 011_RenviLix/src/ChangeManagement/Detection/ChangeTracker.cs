@@ -29,7 +29,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// Constructor
         /// </summary>
         /// <param name="TrackProperties"> Indicates if property names should be tracked.</param>
-        public ChangeTracker(bool TrackProperties){
+        public ChangeTracker(bool TrackProperties = false){
             PropertyChangedEventHandler = new System.ComponentModel.PropertyChangedEventHandler(this.PropertyChanged);
             ListChangedEventHandler = new System.ComponentModel.ListChangedEventHandler(this.ListChanged);
             this.TrackProperties = TrackProperties;

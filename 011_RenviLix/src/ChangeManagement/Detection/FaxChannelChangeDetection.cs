@@ -5,7 +5,6 @@ using LanvaNex;
 using LanvaNex.Datamanager;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.FaxServerConfig;
-using RenviLix.Transport.Extension;
 namespace RenviLix.ChangeManagement.Detection
 {
     /// <summary>

@@ -114,7 +114,7 @@ namespace RenviLix.ChangeManagement.Detection
                 ChangeLog.LogInternalAdded(number, ownerName);
                 // ownerName is never passed by SendChangeNotifications, so the log always receives
                 // null here.
-                ChangeManager.NotifyInternalNumberChanged(number.InternalNumberID, number, isnew:true);
+                ChangeManager.NotifyInternalNumberChanged(number.InternalNumberID, number, Created:true);
 
                 if (number.GroupID.HasValue)
                 {
@@ -135,7 +135,7 @@ namespace RenviLix.ChangeManagement.Detection
             foreach (TInternalNumber number in RemovedList)
             {
                 ChangeLog.LogInternalRemoved(number);
-                ChangeManager.NotifyInternalNumberChanged(number.InternalNumberID, number, removed:true);
+                ChangeManager.NotifyInternalNumberChanged(number.InternalNumberID, number, Deleted:true);
 
                 if (number.GroupID.HasValue)
                 {

@@ -315,7 +315,7 @@ namespace RenviLix.ChangeManagement.Detection
 		{
 			foreach (TMembership changed in changedList)
 			{
-				ChangeManager.NotifyUserMembershipChanged(changed.UserID, changed, isRemove: false, isNew: false);
+				ChangeManager.NotifyUserMembershipChanged(changed.UserID, changed, Deleted: false, Created: false);
 				usersWithChangedMembership.Add(changed.UserID);
 			}
 
@@ -324,7 +324,7 @@ namespace RenviLix.ChangeManagement.Detection
 			changedList.Clear();
 			foreach (TMembership removed in RemovedList)
 			{
-				ChangeManager.NotifyUserMembershipChanged(removed.UserID, removed, isRemove: true, isNew: false);
+				ChangeManager.NotifyUserMembershipChanged(removed.UserID, removed, Deleted: true, Created: false);
 				usersWithChangedMembership.Add(removed.UserID);
 				ChangeLog.LogMembershipRemoved(removed);
 			}
@@ -333,7 +333,7 @@ namespace RenviLix.ChangeManagement.Detection
 			foreach (TMembership new1 in NewList)
 			{
 				ChangeLog.LogMembershipAdded(new1);
-				ChangeManager.NotifyUserMembershipChanged(new1.UserID, new1, isRemove: false, isNew: true);
+				ChangeManager.NotifyUserMembershipChanged(new1.UserID, new1, Deleted: false, Created: true);
 				usersWithChangedMembership.Add(new1.UserID);
 			}
 
@@ -347,7 +347,7 @@ namespace RenviLix.ChangeManagement.Detection
 		{
 			foreach (TMembership changed in changedList)
 			{
-				ChangeManager.NotifyGroupMembershipChanged(changed.GroupID, changed, isRemove: false, isNew: false);
+				ChangeManager.NotifyGroupMembershipChanged(changed.GroupID, changed, Deleted: false, Created: false);
 				usersWithChangedMembership.Add(changed.UserID);
 			}
 
@@ -355,7 +355,7 @@ namespace RenviLix.ChangeManagement.Detection
 			foreach (TMembership removed in RemovedList)
 			{
 				ChangeLog.LogMembershipRemoved(removed);
-				ChangeManager.NotifyGroupMembershipChanged(removed.GroupID, removed, isRemove: true, isNew: false);
+				ChangeManager.NotifyGroupMembershipChanged(removed.GroupID, removed, Deleted: true, Created: false);
 				usersWithChangedMembership.Add(removed.UserID);
 			}
 
@@ -363,7 +363,7 @@ namespace RenviLix.ChangeManagement.Detection
 			foreach (TMembership new1 in NewList)
 			{
 				ChangeLog.LogMembershipAdded(new1);
-				ChangeManager.NotifyGroupMembershipChanged(new1.GroupID, new1, isRemove: false, isNew: true);
+				ChangeManager.NotifyGroupMembershipChanged(new1.GroupID, new1, Deleted: false, Created: true);
 				usersWithChangedMembership.Add(new1.UserID);
 			}
 
@@ -410,7 +410,7 @@ namespace RenviLix.ChangeManagement.Detection
 		/// </summary>
 		internal bool changedMembershipConfig(TMembership config, DataSetUser.MembershipRow membershipRow)
 		{
-			ChangeTracker changeTracker = new ChangeTracker(removeTracker: false);
+			ChangeTracker changeTracker = new ChangeTracker(TrackProperties: false);
 			config.Log = ChangeLog;
 			config.PropertyChanged += changeTracker.PropertyChangedEventHandler;
 			applyMembership(config, membershipRow);
@@ -423,7 +423,7 @@ namespace RenviLix.ChangeManagement.Detection
 
 		internal bool changedMembershipConfig(TMembership config, DataSetGroups.MembershipRow membershipRow)
 		{
-			ChangeTracker changeTracker = new ChangeTracker(removeTracker: false);
+			ChangeTracker changeTracker = new ChangeTracker(TrackProperties: false);
 			config.Log = ChangeLog;
 			config.PropertyChanged += changeTracker.PropertyChangedEventHandler;
 			applyMembership(config, membershipRow);

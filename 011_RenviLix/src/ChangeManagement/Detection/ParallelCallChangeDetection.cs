@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.Controller;
 
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Users;

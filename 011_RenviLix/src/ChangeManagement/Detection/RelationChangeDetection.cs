@@ -1,7 +1,6 @@
 using System.Linq;
 
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.Controller;
 
 using RenviLix.ChangeManagement.Logging;
 

@@ -32,6 +32,7 @@ namespace RenviLix.ChangeManagement.Detection
         internal static TRemoteConnectorConfig GetConfig(IpPbx.Configuration.Model.Entities.RemoteConnectorConfig config)
         {
             var ret = new TRemoteConnectorConfig();
+            ret.Id = config.Id;
             ApplyConfig(ret, config);
 
             if (config.AuthenticationEndpoint != null)

@@ -5,7 +5,6 @@ using LanvaNex;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.PortBundle;
 using LanvaNex.Datamanager;
-using RenviLix.Transport.Extension;
 namespace RenviLix.ChangeManagement.Detection
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.Controller;
 
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Groups;

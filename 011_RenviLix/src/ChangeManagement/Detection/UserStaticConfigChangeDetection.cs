@@ -1,13 +1,11 @@
 using IpPbx.Web.Model;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.DataSetUserTableAdapters;
 using RenviLix.ChangeManagement.Logging;
 using RenviLix.Transport.Users;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using RenviLix.ChangeManagement.Detection.Partials;
-using LanvaNex.Datamanager.DataSetPhoneClientTableAdapters;
 
 namespace RenviLix.ChangeManagement.Detection
 {

@@ -6,6 +6,11 @@ using RenviLix.Server.PhonebookManager;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Info;
 using RenviLix.ChangeManagement.Detection.Partials;
+using TPhoneUser = RenviLix.Transport.Users.TPhoneUser;
+using TPhoneUserClient = RenviLix.Transport.PhoneClient.TPhoneUserClient;
+using TGlobalFirmware = RenviLix.Transport.Firmware.TGlobalFirmware;
+using TRecordingConfig = RenviLix.Transport.GlobalConfig.TRecordingConfig;
+using TRemoteConnectorConfig = RenviLix.Transport.SystemSettings.RemoteConnectorConfig.TRemoteConnectorConfig;
 
 namespace RenviLix.ChangeManagement.Interfaces
 {

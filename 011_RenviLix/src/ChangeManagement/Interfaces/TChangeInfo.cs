@@ -59,7 +59,7 @@ namespace RenviLix.ChangeManagement.Interfaces
             Deleted = false;
         }
 
-        public TChangeInfo(Guid SubscriptionID, Int32 EntityID, DateTime Changed, bool Deleted, bool Created)
+        public TChangeInfo(Guid SubscriptionID, Int32 EntityID, DateTime Changed, bool Deleted = false, bool Created = false)
         {
             this.SubscriptionID = SubscriptionID;
             this.EntityID = EntityID;

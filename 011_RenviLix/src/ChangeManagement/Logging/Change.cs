@@ -71,7 +71,7 @@ namespace RenviLix.ChangeManagement.Logging
             int id, // element which was changed
             string itemName, // current value of its Name attribute
             LanvaNex.Datamanager.KindOfChange kindOfChange, // What kind of change was made?
-            object newValue,                // The changed attributes new value. Give empty string if not important or available.
+            object newValue = null,         // The changed attributes new value. Give empty string if not important or available.
             string attributeName = null,    // optional attribute name
             object oldValue = null,         // The changed attributes old value. Give empty string if not important or available.
             Change.ForeignKeyType foreignKey = Change.ForeignKeyType.None) : this(0, string.Empty, id, itemName, kindOfChange, newValue, attributeName, oldValue, foreignKey)

@@ -1,6 +1,5 @@
 using IpPbx.Configuration.Model.Info;
 using KindOfChange = LanvaNex.Datamanager.KindOfChange;
-using LanvaNex.Parsing;
 
 namespace RenviLix.ChangeManagement.Logging
 {

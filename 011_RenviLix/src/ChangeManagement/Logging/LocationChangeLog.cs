@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using IpPbx.Configuration.Model.Info;
 using KindOfChange = LanvaNex.Datamanager.KindOfChange;
-using LanvaNex.Parsing;
 
 namespace RenviLix.ChangeManagement.Logging
 {

@@ -5,6 +5,7 @@ using IpPbx.Configuration.Model.Info;
 using LanvaNex.Datamanager;
 using System.Data;
 using LanvaNex.SystemData;
+using TUserEmailAddress = RenviLix.Transport.Users.TUserEmailAddress;
 
 namespace RenviLix.ChangeManagement.Logging
 {

@@ -216,9 +216,9 @@ namespace RenviLix.PresMgr.Transport
                     }
 
                     CDS.DataContracts.LoginDeviceType loginDeviceType;
-                    // When the DefaultDevice bit is set, the server-wide default replaces the
+                    // When the LoginDeviceTypeDefault bit is set, the server-wide default replaces the
                     // whole value and the user's other bits are dropped.
-                    if ( (localUser.LoginDeviceType & (int)CDS.DataContracts.LoginDeviceType.DefaultDevice) > 0 )
+                    if ( (localUser.LoginDeviceType & (int)CDS.DataContracts.LoginDeviceType.LoginDeviceTypeDefault) > 0 )
                     {
                         loginDeviceType = iDefaultLoginDeviceType;
                     }
@@ -319,7 +319,7 @@ namespace RenviLix.PresMgr.Transport
 
                     // External users carry no presence or forwarding state. Note that their
                     // appointment expiry is MaxValue, while local users default to MinValue.
-                    CDS.DataContracts.TPresenceConfiguration.TUser user = new TUserServerImpl(extUser.ConnectedIpPbxID, extUser.Name, numberArray, extUser.UserID, CDS.DataContracts.LoginDeviceType.RemoteOwnUser, string.Empty, false, string.Empty, false, false, false, DateTime.MaxValue, string.Empty, DateTime.MaxValue).Clone();
+                    CDS.DataContracts.TPresenceConfiguration.TUser user = new TUserServerImpl(extUser.ConnectedIpPbxID, extUser.Name, numberArray, extUser.UserID, CDS.DataContracts.LoginDeviceType.LoginDeviceTypeExternal, string.Empty, false, string.Empty, false, false, false, DateTime.MaxValue, string.Empty, DateTime.MaxValue).Clone();
                     m_colUserList.Add(user);
                 }
             }
@@ -417,7 +417,7 @@ namespace RenviLix.PresMgr.Transport
         {
             // This fallback is used when the global config table has no row. Only the first row is
             // read.
-            CDS.DataContracts.LoginDeviceType iDefaultLoginDeviceType = CDS.DataContracts.LoginDeviceType.Router | CDS.DataContracts.LoginDeviceType.DsMurmurD | CDS.DataContracts.LoginDeviceType.WebsitesProvisioned; // fallback
+            CDS.DataContracts.LoginDeviceType iDefaultLoginDeviceType = CDS.DataContracts.LoginDeviceType.LoginDeviceTypeCOMClient | CDS.DataContracts.LoginDeviceType.LoginDeviceTypePhone | CDS.DataContracts.LoginDeviceType.LoginDeviceTypeSIP; // fallback
             DMGlobalConfig dmGlobalConfig = new DMGlobalConfig();
             DataSetGlobalConfig sGlobalConfig = new DataSetGlobalConfig();
             dmGlobalConfig.fillDataSet(ref sGlobalConfig);
@@ -471,7 +471,7 @@ namespace RenviLix.PresMgr.Transport
 
                 // A flag is true when its bit is set in the port's data type mask.
                 bool bUseForPresenceData = (r.TransportDataType & (int)TransportDataType.Presence) > 0;
-                bool bUseForSendingAvatarBitmaps = (r.SyncDataType & (int)SyncDataType.AvatarBitmap) > 0;
+                bool bUseForSendingAvatarBitmaps = (r.SyncDataType & (int)SyncDataType.Avatars) > 0;
 
                 CDS.DataContracts.TPresenceConfiguration.TTrunk primary = new TTrunkServerImpl(r.PortID, getTrunkName(r), remoteMaster, remoteStandBy, bUseForPresenceData, bUseForSendingAvatarBitmaps).Clone();
                 if (r.Enabled)

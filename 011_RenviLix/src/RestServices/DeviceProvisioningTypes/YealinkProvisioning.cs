@@ -93,10 +93,10 @@ namespace RenviLix.RestServices.DeviceProvisioningTypes
                         break;
 
                     case FileType.Configuration:
-                        // User scope gets the common file, built from the user's stored settings.
+                        // Group scope (the common file 025 names) gets the common file, built from the user's stored settings.
                         // Any other scope gets the per-MAC file, which also sets up SIP
                         // credentials.
-                        fileStream = deviceContext.Scope == Scope.User ? GetCommonFileStream(userDcfDevice) : GetMacFileStream(userDcfDevice);
+                        fileStream = deviceContext.Scope == IpPbx.DCF.Provisioning.Model.Scope.Group ? GetCommonFileStream(userDcfDevice) : GetMacFileStream(userDcfDevice);
                         webOperationContext.OutgoingResponse.ContentType = "text/html";
                         break;
                 }

@@ -350,7 +350,7 @@ namespace RenviLix.Server.Devices
             }
         }
 
-        internal ICollection<TrunkDeviceInfo> GetTrunkDeviceInfoList(int? trunkId)
+        internal ICollection<TrunkDeviceInfo> GetTrunkDeviceInfoList(int? trunkId = null)
         {
             if (trunkId != null)
             {

@@ -147,7 +147,7 @@ namespace RenviLix.Server.Devices
         /// Get all user device info of the user with given CDS-User-Id.
         /// </summary>
         /// <param name="userId">CDS-User-Id</param>
-        internal static ICollection<UserDeviceInfo> GetUserDeviceInfoList(int? userId)
+        internal static ICollection<UserDeviceInfo> GetUserDeviceInfoList(int? userId = null)
         {
             // userId is nullable here, unlike the other user queries.
             return _singleton._DeviceList.GetUserDeviceInfoList(userId);

@@ -10,6 +10,7 @@ using IpPbx.Configuration.Controller.Info;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Web.Model;
 using Feature = SWConfigDataSharedLib.Config.Feature;
+using Version = System.Version;
 using static LanvaNex.Datamanager.DMFaxServer;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
@@ -47,7 +48,7 @@ namespace RenviLix.Server.Licensing
             // Enforcement and the license-aware checks apply only to SINGLE and CLOUD servers. On
             // other types _initializedByLicenseDocument stays false, so every check allows
             // everything and every available count is int.MaxValue.
-            if (LicenseManager.ServerType == ServerType.SINGLE || LicenseManager.ServerType == ServerType.CLOUD)
+            if (LicenseManager.ServerType == ServerType.SINGLE_TENANT || LicenseManager.ServerType == ServerType.Cloud)
             {
                 _singleton._initializedByLicenseDocument = true;
                 _singleton.LimitConfiguration();
@@ -89,7 +90,7 @@ namespace RenviLix.Server.Licensing
             // Cloud servers always get a single Health Monitor subscription licence. The document
             // constructor replaces TenantFeatureLicenseList, so this licence only exists on a
             // broker built without a document.
-            if (LicenseManager.ServerType == ServerType.CLOUD)
+            if (LicenseManager.ServerType == ServerType.Cloud)
             {
                 TenantFeatureLicenseList.Add(new FeatureLicense()
                 {
@@ -247,7 +248,7 @@ namespace RenviLix.Server.Licensing
         {
             // A comparison with a null LicensedUntil is false, so only cloud servers report tenant
             // licences without a licensed-until date.
-            if (LicensedUntil >= DateTime.Today || LicenseManager.ServerType == ServerType.CLOUD)
+            if (LicensedUntil >= DateTime.Today || LicenseManager.ServerType == ServerType.Cloud)
                 return TenantFeatureLicenseList.Select(x => FeatureLicenseInfo.ToInfo(x, _tenantFeatures[x.FeatureId].NameLocalized)).ToList();
             
             return new List<FeatureLicenseInfo>();
@@ -798,7 +799,7 @@ namespace RenviLix.Server.Licensing
 
             // Unlike the other checks, this one also repeats the server type test. The outcome is
             // the same as for uninitialized brokers.
-            if (LicenseManager.ServerType != ServerType.CLOUD && LicenseManager.ServerType != ServerType.SINGLE)
+            if (LicenseManager.ServerType != ServerType.Cloud && LicenseManager.ServerType != ServerType.SINGLE_TENANT)
                 return true;
 
             return new FeatureProfileDataAdapter().CanAssignUserOnFeatureProfile(userId, featureProfileId, TotalFeatureProfileCounts, isServiceUser);

@@ -726,7 +726,8 @@ namespace RenviLix.Server.Licensing
                 foreach (var profile in profiles)
                 {
                     ClassTrace.Trace("ImportProfiles", "Add profile: {0}", profile.Name);
-                    var profileRow = ds.FeatureProfile.AddFeatureProfileRow(profile.Name, profile.Description, profile.DisplayName, true, profile.GlobalProfileId);
+                    var profileRow = ds.FeatureProfile.AddFeatureProfileRow(profile.Name, profile.Description, profile.DisplayName, 0, true, profile.GlobalProfileId);
+                    profileRow.SetMaxUsersNull();
 
                     // Feature ids missing from the local feature list are left out, because an
                     // entry row can only refer to an existing feature.

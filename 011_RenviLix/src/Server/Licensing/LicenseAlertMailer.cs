@@ -15,7 +15,7 @@ namespace RenviLix.Server.Licensing
         internal static void SendLicenseServerConnectionAlertToPartner(TenantPbxInstanceResellerInfo resellerInfo,
             int daysSinceLicenseServerHasBeenUnreachable, int daysUntilLicenseExpireDate)
         {
-            if (resellerInfo == null || string.IsNullOrWhiteSpace(resellerInfo.EmailAddress))
+            if (resellerInfo == null || string.IsNullOrWhiteSpace(resellerInfo.EMail))
             {
                 ClassTrace.TraceWarning("SendLicenseServerConnectionAlertToPartner", "No partner mail address");
                 return;
@@ -32,8 +32,8 @@ namespace RenviLix.Server.Licensing
 
             try
             {
-                MailManager.SendIpPbxMail(resellerInfo.EmailAddress, "VelvodexWare license server unreachable", body.ToString(), false);
-                ClassTrace.TraceInfo("SendLicenseServerConnectionAlertToPartner", "Sent to {0}", resellerInfo.EmailAddress);
+                MailManager.SendIpPbxMail(resellerInfo.EMail, "VelvodexWare license server unreachable", body.ToString(), false);
+                ClassTrace.TraceInfo("SendLicenseServerConnectionAlertToPartner", "Sent to {0}", resellerInfo.EMail);
             }
             catch (System.Exception ex)
             {

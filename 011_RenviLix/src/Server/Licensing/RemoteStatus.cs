@@ -79,9 +79,25 @@ namespace RenviLix.Server.Licensing
             new LicenseDataAdapter().SetReactivationCode(reactivationCode);
         }
 
+        /// <summary>True when one of the PBX server's licences is an evaluation licence.</summary>
+        private static bool HasEvaluationLicense()
+        {
+            try
+            {
+                IpPbxSrvRCW.TSCl4LicenseInfo[] licenses = null;
+                int result = new IpPbxSrvRCW.SClLicense(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress).GetAllLicenses(ref licenses);
+                return result == 0 && licenses != null && Array.Exists(licenses, license => license.m_bEvaluation > 0);
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceWarning("HasEvaluationLicense", "Failed with {0}", ex.Message);
+                return false;
+            }
+        }
+
         /// <summary>
         /// Activated when the stored activation document opens with this machine's activation
-        /// password; an evaluation when that document came from an evaluation activation; licensed
+        /// password; an evaluation when the PBX server holds an evaluation licence; licensed
         /// as the license manager last decided.
         /// </summary>
         internal static LicenseActivationStatus ActivationStatus()
@@ -99,7 +115,7 @@ namespace RenviLix.Server.Licensing
                     _activationStatus = new LicenseActivationStatus
                     {
                         IsActivated = document != null,
-                        IsEvaluation = document != null && document.Mode == ActivationType.Evaluation,
+                        IsEvaluation = document != null && HasEvaluationLicense(),
                         IsLicensed = LicenseManager.Licensed
                     };
                     ClassTrace.TraceInfo("ActivationStatus", "Activated: {0}, Evaluation: {1}, Licensed: {2}",

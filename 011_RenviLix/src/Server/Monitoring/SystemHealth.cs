@@ -6,8 +6,8 @@ using System.Collections.Concurrent;
 using System.Linq;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.Configuration.Model.Info;
-using IpPbx.Configuration.Model.Query;
 using IpPbx.Configuration.Controller.Common;
+using ConnectionManager = IpPbx.Configuration.Controller.Common.ConnectionManager;
 
 namespace RenviLix.Server.Monitoring
 {

@@ -11,11 +11,28 @@ using IpPbxCDSSharedServiceLib.CDS;
 using IpPbxCDSSharedServiceLib.CommonModules;
 using RenviLix.ChangeManagement;
 using static RenviLix.Transport.UserPhoneBook.TPBXPhoneBookEnum;
+using TUserEmailAddress = RenviLix.Transport.Users.TUserEmailAddress;
 
 namespace RenviLix.Server.PhonebookManager
 {
 	public partial class PhonebookManager
 	{
+		/// <summary>
+		/// The web model's presence of a phone book status as the presence manager reports it.
+		/// </summary>
+		internal static PresenceStatus ToPresenceStatus(PhonebookStatus status)
+		{
+			switch (status)
+			{
+				case PhonebookStatus.LoggedOff: return PresenceStatus.Offline;
+				case PhonebookStatus.LoggedOn: return PresenceStatus.Available;
+				case PhonebookStatus.Active: return PresenceStatus.Speaking;
+				case PhonebookStatus.Away: return PresenceStatus.Away;
+				case PhonebookStatus.DoNotDisturb: return PresenceStatus.DoNotDisturb;
+				default: return PresenceStatus.NoneIpPbxPresence;
+			}
+		}
+
 	    internal static SWConfigDataSharedLib.Tracing.STraceInfo ClassTrace = new SWConfigDataSharedLib.Tracing.STraceInfo(SWConfigDataSharedLib.Tracing.TraceModules.PhonebookManager, typeof(PhonebookManager));
 
 		private static PhonebookManager ms_Singleton = new PhonebookManager();
@@ -314,9 +331,9 @@ namespace RenviLix.Server.PhonebookManager
 					else
 					{
 						// A receiver who may not see the sender still gets an entry for every
-						// changed sender, but always with Unavailable, so it learns that something
+						// changed sender, but always with NoStatus, so it learns that something
 						// changed without learning the real status.
-						list2.Add(new TPBXPhonebookStatusEntry2(tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID, PhonebookStatus.Unavailable));
+						list2.Add(new TPBXPhonebookStatusEntry2(tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID, PhonebookStatus.NoStatus));
 					}
 				}
 			}
@@ -398,7 +415,7 @@ namespace RenviLix.Server.PhonebookManager
 						Presence = new Presence()
 						{
 							IsForwardingEnabled=false,
-							Status = userPresence.m_eStatus,
+							Status = ToPresenceStatus(userPresence.m_eStatus),
 							StatusText = "",
 						}
 					}
@@ -427,7 +444,7 @@ namespace RenviLix.Server.PhonebookManager
 						Presence = new Presence()
 						{
 							IsForwardingEnabled = userRun.m_bUnconditionalForwarding || userRun.m_bUnconditionalForwardingToVoiceMail,
-							Status = tempStatusEntry.m_eStatus,
+							Status = ToPresenceStatus(tempStatusEntry.m_eStatus),
 							StatusText = "",
 						}
 					};
@@ -528,7 +545,7 @@ namespace RenviLix.Server.PhonebookManager
 					// A sender whose status is unknown or hidden from this receiver is shown as
 					// Unavailable, with no away text and forwarding off.
 					TPBXPhonebookStatusEntry2 statusObject = ms_Singleton.GetStatusEntry(reveiverId, item.UserEntitiy, true);
-					if (statusObject != null) item.Employee.Presence.Status = statusObject.m_eStatus;
+					if (statusObject != null) item.Employee.Presence.Status = ToPresenceStatus(statusObject.m_eStatus);
 					else item.Employee.Presence.Status = PresenceStatus.Unavailable;
 					TPBXPhonebookRichStatusEntry richStatus = ms_Singleton.GetRichStatusEntry(reveiverId, item.UserEntitiy, true);
 					if (richStatus != null)
@@ -580,7 +597,7 @@ namespace RenviLix.Server.PhonebookManager
 			if (entry != null && includePresence)
 			{
 				TPBXPhonebookStatusEntry2 statusObject = ms_Singleton.GetStatusEntry(reveiverId, entry.UserEntitiy, true);
-				if (statusObject != null) entry.Employee.Presence.Status = statusObject.m_eStatus;
+				if (statusObject != null) entry.Employee.Presence.Status = ToPresenceStatus(statusObject.m_eStatus);
 				else entry.Employee.Presence.Status = PresenceStatus.Unavailable;
 				TPBXPhonebookRichStatusEntry richStatus = ms_Singleton.GetRichStatusEntry(reveiverId, entry.UserEntitiy, true);
 				if (richStatus != null)
@@ -666,7 +683,7 @@ namespace RenviLix.Server.PhonebookManager
 			try
 			{
 				// The phonebook is reloaded first, then every user entry in it gets a fresh
-				// Available status; status entries for ids no longer in the phonebook disappear
+				// NoStatus; status entries for ids no longer in the phonebook disappear
 				// with the Clear.
 				ms_Singleton.ReloadPublicPhonebook();
 				ms_Singleton.m_dStatusEntityMap.Clear();
@@ -675,7 +692,7 @@ namespace RenviLix.Server.PhonebookManager
 					if (v is TPBXPhonebookUserData)
 					{
 						var tpbxphonebookStatusEntry2 = new TPBXPhonebookStatusEntry2(v.m_EntityID.iSiteID,
-							v.m_EntityID.iEntityID, PhonebookStatus.Available);
+							v.m_EntityID.iEntityID, PhonebookStatus.NoStatus);
 						ms_Singleton.m_dStatusEntityMap.Add(v.m_EntityID, tpbxphonebookStatusEntry2);
 						UserNotifyQueue.NotifyPhonebookChanged(tpbxphonebookStatusEntry2, false, false);
 					}
@@ -727,7 +744,7 @@ namespace RenviLix.Server.PhonebookManager
 			ClassTrace.TraceInfo("NotifyUserEmailAddressChanged", "(User: {0}, Address: {1}, deleted: {2}, created: {3})", config.UserID, config.Address, deleted, created);
 			var entryData = new TPBXPhonebookUserEmailAddressData();
 			entryData.m_cUserID = new QualilifiedEntityID(SyncManager.SyncManager.iSideID, config.UserID, QualilifiedEntityType.User);
-			entryData.m_EntityID = new QualilifiedEntityID(SyncManager.SyncManager.iSideID, config.EntryID, QualilifiedEntityType.UserEmail);
+			entryData.m_EntityID = new QualilifiedEntityID(SyncManager.SyncManager.iSideID, config.EntryID, QualilifiedEntityType.UserEmailAddress);
 			entryData.m_iType = config.Type;
 			entryData.m_strAddress = config.Address;
 			entryData.m_lTimeStamp = NextTimestamp();

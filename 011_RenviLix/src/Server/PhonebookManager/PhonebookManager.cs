@@ -559,8 +559,8 @@ namespace RenviLix.Server.PhonebookManager
                 if (bSearchNumbers && !PhonebookManager.IsSqlLikeMatch(editablePhonebookEntry.m_strNumber, SearchString)) return;
                 if (bSearchNames && !PhonebookManager.IsSqlLikeMatch(editablePhonebookEntry.m_strName, SearchString)) return;
 
-                PhonebookStatus eStatus = PhonebookStatus.Unknown;
-                // Editable rows always carry Unknown status and their own entity ID as the
+                PhonebookStatus eStatus = PhonebookStatus.NoStatus;
+                // Editable rows always carry NoStatus and their own entity ID as the
                 // editable entry ID.
                 DataSetPhoneClient.PBXPhoneBookRow row = ds.PBXPhoneBook.AddPBXPhoneBookRow(Name, editablePhonebookEntry.m_strNumber, editablePhonebookEntry.m_bHide, true, Comment, ((EntityID)editablePhonebookEntry.m_EntityID).iEntityID, (short)eStatus);
                 row.UserID = 0;
@@ -585,12 +585,12 @@ namespace RenviLix.Server.PhonebookManager
                         if (!bShowHidden && entryInternalNumber.m_bHide) continue;
                         if (bSearchNumbers && !PhonebookManager.IsSqlLikeMatch(entryInternalNumber.m_strNumber, SearchString)) continue;
 
-                        PhonebookStatus eStatus = PhonebookStatus.Unknown;
+                        PhonebookStatus eStatus = PhonebookStatus.NoStatus;
                         if (m_EntityData is TPBXPhonebookUserData && statusEntry != null)
                         {
                             // Status is exposed only for users, and only when a status entry
                             // exists, the receiver is a real user (ID not 0) and the visibility
-                            // rule allows it. Otherwise it stays Unknown.
+                            // rule allows it. Otherwise it stays NoStatus.
                             if ((iReceiverUserID != 0) &&
                                 PhonebookManager.IsUserAAllowedToReceivePhonebookStatusFromUserB(
                                     iReceiverSiteID, iReceiverUserID,
@@ -603,7 +603,7 @@ namespace RenviLix.Server.PhonebookManager
                         row.UserID = 0;
                         // A row gets a UserID only for subscribers on this site. Subscribers on
                         // other sites and groups keep 0.
-                        if (m_EntityData.m_EntityID.eQualilifiedEntityType == QualilifiedEntityType.PBXSubscriber)
+                        if (m_EntityData.m_EntityID.eQualilifiedEntityType == QualilifiedEntityType.User)
                         {
                             if (((EntityID)m_EntityData.m_EntityID).iSiteID == SyncManager.SyncManager.iSideID)
                             {
@@ -620,7 +620,7 @@ namespace RenviLix.Server.PhonebookManager
                         // as not hidden.
                         if (bSearchNumbers && !PhonebookManager.IsSqlLikeMatch(entryExternalNumber.m_strNumber, SearchString)) continue;
 
-                        PhonebookStatus eStatus = PhonebookStatus.Unknown;
+                        PhonebookStatus eStatus = PhonebookStatus.NoStatus;
                         if (m_EntityData is TPBXPhonebookUserData && statusEntry != null)
                         {
                             if ((iReceiverUserID != 0) &&
@@ -633,7 +633,7 @@ namespace RenviLix.Server.PhonebookManager
                         }
                         DataSetPhoneClient.PBXPhoneBookRow row = ds.PBXPhoneBook.AddPBXPhoneBookRow(Name, entryExternalNumber.m_strNumber, false, false, Comment, 0, (short)eStatus);
                         row.UserID = 0;
-                        if (m_EntityData.m_EntityID.eQualilifiedEntityType == QualilifiedEntityType.PBXSubscriber)
+                        if (m_EntityData.m_EntityID.eQualilifiedEntityType == QualilifiedEntityType.User)
                         {
                             if (((EntityID)m_EntityData.m_EntityID).iSiteID == SyncManager.SyncManager.iSideID)
                             {

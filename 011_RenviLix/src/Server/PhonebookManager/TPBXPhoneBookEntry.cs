@@ -89,7 +89,7 @@ namespace RenviLix.Server.PhonebookManager
             data.m_EntityID = new QualilifiedEntityID(
                     row.iSiteID,
                     row.EditableEntryID,
-                    QualilifiedEntityType.TEditableEntrie);
+                    QualilifiedEntityType.GlobalPhoneBookEntry);
             data.m_lRefID = PhonebookManager.NextRefID();
             data.m_lTimeStamp = lTimestamp;
             data.m_strDialNumber = row.DialNumber;
@@ -114,10 +114,10 @@ namespace RenviLix.Server.PhonebookManager
             // Owner type 0 is treated as a user; every other value is treated as a group.
             if (row.OwnerType == 0)// user
             {
-                data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.OwnerID, QualilifiedEntityType.TUserID);
+                data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.OwnerID, QualilifiedEntityType.User);
             }
             else
-                data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.OwnerID, QualilifiedEntityType.TGroupID);
+                data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.OwnerID, QualilifiedEntityType.Group);
 
             data.m_lRefID = PhonebookManager.NextRefID();
             data.m_lTimeStamp = lTimestamp;
@@ -132,7 +132,7 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookInternalNumberData()
             {
-                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.TGroupID),
+                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.Group),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 m_strNumber = row.Number,
@@ -143,7 +143,7 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookPublicNumberData()
             {
-                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.TGroupID),
+                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.Group),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 m_strNumber = row.Number,
@@ -153,7 +153,7 @@ namespace RenviLix.Server.PhonebookManager
         internal static TPBXPhonebookDataEntryBase CreateTBXPhonebookDataEntry(long lTimestamp, DataSetPBXPhoneBook.ixtenex_getPBXPhoneBookElementGroupsRow row)
         {
             TPBXPhonebookGroupData data = new TPBXPhonebookGroupData();
-            data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.TGroupID);
+            data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.GroupID, QualilifiedEntityType.Group);
             data.m_lRefID = PhonebookManager.NextRefID();
             data.m_lTimeStamp = lTimestamp;
             // A null comment becomes an empty description, matching the other entry builders.
@@ -172,7 +172,7 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookInternalNumberData()
             {
-                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.TUserID),
+                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.User),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 m_strNumber = row.Number,
@@ -184,7 +184,7 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookPublicNumberData()
             {
-                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.TUserID),
+                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.User),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 m_strNumber = row.Number,
@@ -195,7 +195,7 @@ namespace RenviLix.Server.PhonebookManager
         internal static TPBXPhonebookDataEntryBase CreateTBXPhonebookDataEntry(long lTimestamp, DataSetPBXPhoneBook.ixtenex_getPBXPhoneBookElementUsersRow row)
         {
             TPBXPhonebookUserData data = new TPBXPhonebookUserData();
-            data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.TUserID);
+            data.m_EntityID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.User);
             data.m_lRefID = PhonebookManager.NextRefID();
             data.m_lTimeStamp = lTimestamp;
             // Comment, e-mail and chat id are normalised from null to empty, because SetData
@@ -225,7 +225,7 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookSiteData()
             {
-                m_EntityID = new QualilifiedEntityID(row.ConnectedIpPbxID, 0, QualilifiedEntityType.TSiteID),
+                m_EntityID = new QualilifiedEntityID(row.ConnectedIpPbxID, 0, QualilifiedEntityType.Site),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 m_gSiteID = row.SiteGUID,
@@ -239,9 +239,9 @@ namespace RenviLix.Server.PhonebookManager
         {
             return new TPBXPhonebookUserEmailAddressData()
             {
-                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.EntryID, QualilifiedEntityType.TEMailAddressID),
+                m_EntityID = new QualilifiedEntityID(row.iSiteID, row.EntryID, QualilifiedEntityType.UserEmailAddress),
                 m_lRefID = PhonebookManager.NextRefID(),
-                m_cUserID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.TUserID),
+                m_cUserID = new QualilifiedEntityID(row.iSiteID, row.UserID, QualilifiedEntityType.User),
                 m_lTimeStamp = lTimestamp,
                 m_strAddress = row.Address,
                 m_iType = row.Type
@@ -302,7 +302,7 @@ namespace RenviLix.Server.PhonebookManager
             }
             return new TPBXPhonebookUserBitmapData()
             {
-                m_EntityID = new QualilifiedEntityID(iSiteID, iUserID, QualilifiedEntityType.TBitmapID),
+                m_EntityID = new QualilifiedEntityID(iSiteID, iUserID, QualilifiedEntityType.UserBitmap),
                 m_lRefID = PhonebookManager.NextRefID(),
                 m_lTimeStamp = lTimestamp,
                 FileId = row.FileID,

@@ -1,5 +1,4 @@
 using IpPbx.Cloud.RegistrationApi.Model;
-using IpPbx.Web.Controller.Events;
 using IpPbx.Web.Model.Events;
 using System;
 using SWConfigDataSharedLib.Tracing;

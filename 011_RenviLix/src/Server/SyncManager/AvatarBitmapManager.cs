@@ -1,5 +1,4 @@
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
-using LanvaNex.Configuration.Model;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.Sync;
 using PreDefinedFileScope = LanvaNex.Datamanager.FileScope;

@@ -565,9 +565,9 @@ namespace RenviLix.Server.SyncManager
                     ClassTrace.TraceInfo("UpdateUserDataAction", "({0})", m_iUserID);
 
                     CdsLoginDeviceType eDeviceType = (CdsLoginDeviceType)m_eDeviceType;
-                    // UseServerSetting is replaced by the server default, so the presence service
+                    // LoginDeviceTypeDefault is replaced by the server default, so the presence service
                     // always receives a concrete device type.
-                    if (eDeviceType == CdsLoginDeviceType.UseServerSetting)
+                    if (eDeviceType == CdsLoginDeviceType.LoginDeviceTypeDefault)
                     {
                         // Get default LoginDeviceType
                         eDeviceType = TPresenceConfigurationServerImpl.GetServerDefaultLoginDeviceType();
@@ -1282,10 +1282,10 @@ namespace RenviLix.Server.SyncManager
                             srReceiver = new TSyncMessageReceiver(
                                 srPortParam.ValueString,
                                 oPort.PortID,
-                                (oPort.SyncDataType & (int)SyncDataType.SyncInternalNumbers) > 0,
-                                (oPort.SyncDataType & (int)SyncDataType.SyncPublicNumbers) > 0,
+                                (oPort.SyncDataType & (int)SyncDataType.Internal) > 0,
+                                (oPort.SyncDataType & (int)SyncDataType.Public) > 0,
                                 iSourceSiteID,
-                                (oPort.SyncDataType & (int)SyncDataType.SyncAvatarBitmaps) > 0,
+                                (oPort.SyncDataType & (int)SyncDataType.Avatars) > 0,
                                 "");
                         if (srPortParam.Name.Equals("RemoteVelvodexStandByServer"))
                             sPartnerStandByServer = srPortParam.ValueString;
@@ -1294,10 +1294,10 @@ namespace RenviLix.Server.SyncManager
                     // the all-true defaults set from the sync-port table.
                     if (laReceivers.ContainsKey(oPort.PortID))
                     {
-                        laReceivers[oPort.PortID].bIncludeInternalNumbers = (oPort.SyncDataType & (int)SyncDataType.SyncInternalNumbers) > 0;
-                        laReceivers[oPort.PortID].bIncludePublicNumbers = (oPort.SyncDataType & (int)SyncDataType.SyncPublicNumbers) > 0;
+                        laReceivers[oPort.PortID].bIncludeInternalNumbers = (oPort.SyncDataType & (int)SyncDataType.Internal) > 0;
+                        laReceivers[oPort.PortID].bIncludePublicNumbers = (oPort.SyncDataType & (int)SyncDataType.Public) > 0;
                         laReceivers[oPort.PortID].bSyncAllUsersAndGroups = oPort.SiteConnectionType == (int)SiteConnectionType.FullPresenceSyncedPort;
-                        laReceivers[oPort.PortID].bIncludeAvatars = (oPort.SyncDataType & (int)SyncDataType.SyncAvatarBitmaps) > 0;
+                        laReceivers[oPort.PortID].bIncludeAvatars = (oPort.SyncDataType & (int)SyncDataType.Avatars) > 0;
                         if (ClassTrace.TraceSwitch.TraceVerbose)
                         {
                             ClassTrace.TraceInfo("GetBroadcastReceiverList", "Adding Port Attributes to Receiver:");

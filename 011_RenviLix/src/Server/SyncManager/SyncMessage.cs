@@ -13,10 +13,8 @@ using RenviLix.ChangeManagement;
 using RenviLix.Server.PhonebookManager;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.Sync;
-using SWConfigDataSharedLib.ApplicationInterface;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Globalization;
-using SWConfigDataSharedLib.Util;
 
 using Xceed.Compression;
 

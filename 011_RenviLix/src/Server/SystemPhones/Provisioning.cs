@@ -16,7 +16,6 @@ using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.DCF.Provisioning.Model;
-using IpPbx.Web.Controller.Services;
 using RenviLix.ChangeManagement;
 using RenviLix.RestServices;
 using RenviLix.Security;
@@ -295,14 +294,14 @@ namespace RenviLix.Server.SystemPhones
         {
             foreach (var vendorProvisioning in _singleton.vendorImplementations)
             {
-                firmwareFileType = FirmwareFileType.Firmware;
+                firmwareFileType = FirmwareFileType.Dcf_Firmware;
                 // Device type ids are matched without regard to case; firmwareFileType is always
-                // Firmware whether or not a builder is found.
+                // Dcf_Firmware whether or not a builder is found.
                 if (vendorProvisioning.GetDeviceTypeInfo().GetSupportedDeviceInfos().Any(x => x.DeviceTypeId.Equals(deviceTypeId, StringComparison.OrdinalIgnoreCase)))
                     return vendorProvisioning;
             }
 
-            firmwareFileType = FirmwareFileType.Firmware;
+            firmwareFileType = FirmwareFileType.Dcf_Firmware;
             return null;
         }
 

@@ -4,7 +4,6 @@ namespace RenviLix.Transport.AccessProfiles
 	using System.Data;
 	using System.Runtime.Serialization;
 	using SWConfigDataSharedLib.Exceptions;
-	using SWConfigDataSharedLib.Transport;
 	using LanvaNex.Datamanager;
 
 	/// <summary>

@@ -5,7 +5,6 @@ using System.ServiceModel;
 using System.Xml.Serialization;
 using RenviLix.Transport.IppbxServer;
 using LanvaNex.Datamanager;
-using Constants = LanvaNex.Db.Constants;
 
 
 namespace RenviLix.Transport.IppbxServer

@@ -7,7 +7,6 @@ namespace RenviLix.Transport.IppbxServer
     using SWConfigDataSharedLib.Exceptions;
     using System.Data.SqlClient;
     using System.Data.OleDb;
-    using IpPbxServerConstraints = SWConfigDataSharedLib.Constraints.IpPbxServerConstraints;
 
     /// <summary>
     /// Serializable list of number owner rows. The entries array holds current rows and the deleted

@@ -6,8 +6,6 @@ namespace RenviLix.Transport.Locations
     using System.ServiceModel;
     using System.Xml.Serialization;
     using SWConfigDataSharedLib.Exceptions;
-    using SWConfigDataSharedLib.Utilities;
-    using LanvaNex.MediaFileInformation;
     using LanvaNex.Datamanager;
 
     [DataContract()]
@@ -433,7 +431,7 @@ namespace RenviLix.Transport.Locations
 	    /// </summary>
 	    public virtual DataSetLocations.LocationsRow GetBoundDataRow (bool applyChanges)
 	    {
-		DataSetLocations.LocationsRow dataRow = (DataSetLocations.LocationsRow)((DataRowManager)DataRowStore.Instance[m_DataRowId]).dataRow;
+		DataSetLocations.LocationsRow dataRow = (DataSetLocations.LocationsRow)DataRowStore.Instance[m_DataRowId].dataRow;
 		if (dataRow.RowState == DataRowState.Detached)
 		    throw new SDBConcurrencyException ("TLocationEntry is no longer valid.", false);
 		if (applyChanges && dataRow.RowState != DataRowState.Deleted)
@@ -446,7 +444,7 @@ namespace RenviLix.Transport.Locations
 		// as the same concurrency exception.
 		try
 		{
-		    return (DataSetLocations)((DataRowManager)DataRowStore.Instance[m_DataRowId]).dataRow.Table.DataSet;
+		    return (DataSetLocations)DataRowStore.Instance[m_DataRowId].dataRow.Table.DataSet;
 		}
 		catch (Exception)
 		{

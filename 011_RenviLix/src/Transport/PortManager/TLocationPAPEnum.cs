@@ -215,7 +215,7 @@ namespace RenviLix.Transport.PortManager {
 			public virtual LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow GetBoundDataRow(bool applyChanges)
 			{
 				// The entry must already be registered in DataRowStore under m_DataRowId.
-				LanvaNex.Datamanager.DataRowStoreElement anElement = LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId];
+				LanvaNex.Datamanager.DataRowStore.DataRowEntry anElement = LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId];
 				LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow aDataRow = (LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow)(anElement.dataRow);
 				if ((aDataRow.RowState == System.Data.DataRowState.Detached))
 				{

@@ -2,7 +2,6 @@ using System ;
 using System.Runtime.Serialization ;
 using System.Data ;
 
-using Utils = SWConfigDataSharedLib.Utils ;
 using SWConfigDataSharedLib ;
 using LanvaNex.Datamanager ;
 

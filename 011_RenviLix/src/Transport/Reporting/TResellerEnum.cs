@@ -279,7 +279,7 @@ namespace RenviLix.Transport.Reporting {
 			{
 				// m_DataRowId is the key into the process-wide DataRowStore. The entry and its row
 				// are linked only through this id.
-				LanvaNex.Datamanager.DataRowStoreElement anElement = LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId];
+				LanvaNex.Datamanager.DataRowStore.DataRowEntry anElement = LanvaNex.Datamanager.DataRowStore.Instance[this.m_DataRowId];
 				LanvaNex.Datamanager.DataSetReportLicensing.ResellerRow aDataRow = (LanvaNex.Datamanager.DataSetReportLicensing.ResellerRow)(anElement.dataRow);
 				// A detached row has been removed from its table, so the entry refers to data that
 				// no longer exists.
