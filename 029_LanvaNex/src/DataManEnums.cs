@@ -583,11 +583,11 @@ namespace LanvaNex.Datamanager
             Other = 2,
         }
 
-        /// <summary>State of an accounting snapshot (Accounting.Status).</summary>
+        /// <summary>State of an accounting snapshot (Accounting.Status); the report counts a snapshot of status 1 only.</summary>
         public enum AccountingStatus
         {
-            OK = 0,
-            FAILED = 1,
+            FAILED = 0,
+            OK = 1,
         }
 
         /// <summary>Files kept per device.</summary>

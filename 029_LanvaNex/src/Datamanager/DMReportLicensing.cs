@@ -151,10 +151,10 @@ namespace LanvaNex.Datamanager
         {
             DMSqlHelper.Execute(ConnectionString,
                 "UPDATE Client SET LastClientAccess = GETUTCDATE() WHERE ClientID = @ClientID;" +
-                " INSERT INTO Accounting (AccountingID, ClientID, AccountingTime, AccountingDay, Status) VALUES (@AccountingID, @ClientID, COALESCE(@Day, GETUTCDATE()), CAST(COALESCE(@Day, GETUTCDATE()) AS date), 0);" +
+                " INSERT INTO Accounting (AccountingID, ClientID, AccountingTime, AccountingDay, Status) VALUES (@AccountingID, @ClientID, COALESCE(@Day, GETUTCDATE()), CAST(COALESCE(@Day, GETUTCDATE()) AS date), @Status);" +
                 " INSERT INTO AccountingPosition (AccountingID, AccountingItemType, Amount) VALUES (@AccountingID, @Type, 1)",
                 DMSqlHelper.P("@ClientID", clientID), DMSqlHelper.P("@AccountingID", Guid.NewGuid()), DMSqlHelper.P("@Type", ClientAccessItemType),
-                DMSqlHelper.P("@Day", day));
+                DMSqlHelper.P("@Day", day), DMSqlHelper.P("@Status", (short)AccountingStatus.OK));
         }
 
         public void DeleteAccountings()
