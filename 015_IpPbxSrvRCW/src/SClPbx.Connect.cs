@@ -45,6 +45,7 @@ namespace IpPbxSrvRCW
                 m_pPbx11 = (ICl11PBX*)QueryInterface(pUnknown, iids, "ICl11PBX");
                 m_pPbx12 = (ICl12PBX*)QueryInterface(pUnknown, iids, "ICl12PBX");
                 m_pFirmwareUpdConfig7 = (ICl7FirmwareUpdConfig*)QueryInterface(pUnknown, iids, "ICl7FirmwareUpdConfig");
+                m_pKeepAlive = (ISnapinIfKeepAlive*)QueryInterface(pUnknown, iids, "ISnapinIfKeepAlive");
             }
             catch
             {
@@ -63,6 +64,7 @@ namespace IpPbxSrvRCW
         /// </summary>
         public void Disconnect()
         {
+            Release(m_pKeepAlive); m_pKeepAlive = null;
             Release(m_pFirmwareUpdConfig7); m_pFirmwareUpdConfig7 = null;
             Release(m_pPbx12); m_pPbx12 = null;
             Release(m_pPbx11); m_pPbx11 = null;

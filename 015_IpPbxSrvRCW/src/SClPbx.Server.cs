@@ -183,6 +183,61 @@ namespace IpPbxSrvRCW
             }
         }
 
+        /// <summary>
+        /// The standby keep-alive state of the server with its connected clients (hot standby).
+        /// </summary>
+        public int GetStandByStates(ref TSClKeepAliveStates states)
+        {
+            if (m_pKeepAlive == null)
+            {
+                return E_NOINTERFACE;
+            }
+            __MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003* pStates = null;
+            int result = m_pKeepAlive->GetKeepAliveStates(&pStates);
+            if (result < 0 || pStates == null)
+            {
+                return result;
+            }
+            try
+            {
+                states = new TSClKeepAliveStates();
+                states.SetSClKeepAliveStates(pStates);
+                return result;
+            }
+            finally
+            {
+                TSClKeepAliveStates.FreeMembers(pStates);
+                Marshal.FreeCoTaskMem((IntPtr)pStates);
+            }
+        }
+
+        public int GetServerStateAndType(ref bool bIsActive, ref ushort eType, ref bool bConnected)
+        {
+            if (m_pKeepAlive == null)
+            {
+                return E_NOINTERFACE;
+            }
+            int active = 0, connected = 0;
+            ushort type = 0;
+            int result = m_pKeepAlive->GetServerStateAndType(&active, &type, &connected);
+            if (result >= 0)
+            {
+                bIsActive = active != 0;
+                eType = type;
+                bConnected = connected != 0;
+            }
+            return result;
+        }
+
+        public int SetServerState(bool bActive)
+        {
+            if (m_pKeepAlive == null)
+            {
+                return E_NOINTERFACE;
+            }
+            return m_pKeepAlive->SetServerState(bActive ? 1 : 0);
+        }
+
         public int SendTestEMail(string host, string senderAndRecipient, string username, string password, int port, bool useSsl)
         {
             if (m_pPbx12 == null)

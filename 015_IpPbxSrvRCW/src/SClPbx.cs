@@ -46,6 +46,7 @@ namespace IpPbxSrvRCW
         protected ICl7PBX* m_pPbx7;
         protected ICl6PBX* m_pPbx6;
         protected ICl7FirmwareUpdConfig* m_pFirmwareUpdConfig7;
+        protected ISnapinIfKeepAlive* m_pKeepAlive;
     }
 
     unsafe public class SClActiveCalls : SClPbx

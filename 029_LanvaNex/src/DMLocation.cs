@@ -494,6 +494,37 @@ namespace Datamanager
 		////
 		* ======================================= */
 		
+		/// <summary>
+		/// Writes the part of a location a reseller may change: its public access prefixes become
+		/// those of the entry (null leaves them). removedPrefixIDs: the IDs of the prefixes deleted.
+		/// An unknown location is left alone.
+		/// </summary>
+		public void SetResellerLocationEntry (LanvaNex.Datamanager.Location.ResellerLocationEntry entry, out List<int> removedPrefixIDs)
+		{
+			removedPrefixIDs = new List<int>();
+			DataSetLocations ds = new DataSetLocations();
+			fillDataSetByID(ref ds, entry.LocationID, SubtableNames.PublicAccessPrefixes);
+			if (ds.Locations.Count == 0 || entry.PublicAccessPrefixes == null)
+				return;
+			DataSetLocations.LocationsRow location = ds.Locations[0];
+			List<string> wanted = new List<string>(entry.PublicAccessPrefixes);
+			foreach (DataSetLocations.PublicAccessPrefixRow prefix in location.GetPublicAccessPrefixRows())
+			{
+				if (!prefix.IsPrefixNull() && wanted.Remove(prefix.Prefix))
+					continue;
+				removedPrefixIDs.Add(prefix.PublicAccessPrefixID);
+				prefix.Delete();
+			}
+			foreach (string prefix in wanted)
+			{
+				DataSetLocations.PublicAccessPrefixRow row = ds.PublicAccessPrefix.NewPublicAccessPrefixRow();
+				row.Prefix = prefix;
+				row.LocationID = location.LocationID;
+				ds.PublicAccessPrefix.AddPublicAccessPrefixRow(row);
+			}
+			updateDataSet(ds);
+		}
+
 		/// <summary>Loads single from database
 		/// </summary>
 		/// <param name="LocationID">record identifier</param>

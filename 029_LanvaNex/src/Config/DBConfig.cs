@@ -16,7 +16,7 @@ namespace LanvaNex.Config
         private static string s_DBConnectionString;
         private static string s_ReportDBConnectionString;
         private static IPAddress s_IPAddress;
-        private static int s_TCPPort;
+        private static ushort s_TCPPort;
         private static int s_HTTPPort;
         private static int s_ReportingTCPPort;
 
@@ -123,8 +123,8 @@ namespace LanvaNex.Config
 
         public static IPAddress getIPAddress() { return s_IPAddress; }
         public static void setIPAddress(IPAddress address) { s_IPAddress = address; }
-        public static int getTCPPort() { return s_TCPPort; }
-        public static void setTCPPort(int port) { s_TCPPort = port; }
+        public static ushort getTCPPort() { return s_TCPPort; }
+        public static void setTCPPort(ushort port) { s_TCPPort = port; }
         public static int getHTTPPort() { return s_HTTPPort; }
         public static void setHTTPPort(int port) { s_HTTPPort = port; }
         public static int getReportingTCPPort() { return s_ReportingTCPPort; }

@@ -15,7 +15,9 @@ namespace LanvaNex.Config
         public enum CounterName
         {
             DataRowCacheCount,
-            DataRowCacheDelta
+            DataRowCacheDelta,
+            CDSWSLocalRequests,
+            CDSWSRemoteRequests
         }
 
         /// <summary>Registers the category with its counters; true on success.</summary>
@@ -28,6 +30,8 @@ namespace LanvaNex.Config
                 var counters = new CounterCreationDataCollection();
                 counters.Add(new CounterCreationData(CounterName.DataRowCacheCount.ToString(), "Rows in the row cache", PerformanceCounterType.NumberOfItems32));
                 counters.Add(new CounterCreationData(CounterName.DataRowCacheDelta.ToString(), "Rows added to the row cache per second", PerformanceCounterType.RateOfCountsPerSecond32));
+                counters.Add(new CounterCreationData(CounterName.CDSWSLocalRequests.ToString(), "Web service requests from this machine per second", PerformanceCounterType.RateOfCountsPerSecond32));
+                counters.Add(new CounterCreationData(CounterName.CDSWSRemoteRequests.ToString(), "Web service requests from other machines per second", PerformanceCounterType.RateOfCountsPerSecond32));
                 PerformanceCounterCategory.Create(CategoryName, "Data managers of the configuration store", PerformanceCounterCategoryType.SingleInstance, counters);
                 return true;
             }

@@ -114,6 +114,22 @@ namespace LanvaNex.Datamanager
             return result;
         }
 
+        /// <summary>Assigns the users to the profile (Users.FeatureProfileID); returns how many users were changed.</summary>
+        public int AssignUsers(int featureProfileID, List<int> userIDs)
+        {
+            if (userIDs == null || userIDs.Count == 0)
+                return 0;
+            var parameters = new List<System.Data.SqlClient.SqlParameter> { DMSqlHelper.P("@FeatureProfileID", featureProfileID) };
+            var names = new List<string>();
+            for (int i = 0; i < userIDs.Count; i++)
+            {
+                names.Add("@UserID" + i);
+                parameters.Add(DMSqlHelper.P("@UserID" + i, userIDs[i]));
+            }
+            return DMSqlHelper.Execute(ConnectionString,
+                "UPDATE Users SET FeatureProfileID = @FeatureProfileID WHERE UserID IN (" + string.Join(", ", names) + ")", parameters.ToArray());
+        }
+
         /// <summary>
         /// Adds the profile of that name, or changes it if the DataSet holds it, and makes its
         /// features exactly the given ones. Nothing is written until updateDataSet.

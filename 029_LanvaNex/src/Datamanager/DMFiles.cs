@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using LanvaNex.Config;
 using LanvaNex.File;
 using SWConfigDataSharedLib.Config;
@@ -472,12 +473,14 @@ namespace LanvaNex.Datamanager
             DeleteRows(ds);
         }
 
-        /// <summary>Deletes every file of the user (entries and data).</summary>
-        public void DeleteFilesByUser(int userID)
+        /// <summary>Deletes every file of the user (entries and data); returns the IDs of the deleted files.</summary>
+        public List<Guid> DeleteFilesByUser(int userID)
         {
             var ds = new DataSetFiles();
             FillFiles(ds.Files, " WHERE UserID = @UserID", IsolationLevel.ReadCommitted, DMSqlHelper.P("@UserID", userID));
+            List<Guid> fileIDs = ds.Files.Select(file => file.FileID).ToList();
             DeleteRows(ds);
+            return fileIDs;
         }
 
         private void DeleteRows(DataSetFiles ds)
@@ -502,17 +505,21 @@ namespace LanvaNex.Datamanager
             }
         }
 
-        /// <summary>Writes the file entries (Files, FileList), not the data.</summary>
+        /// <summary>Writes the file entries (Files, FileList, the scripts' FileIncludes), not the data.</summary>
         public void updateDataSetWithoutFileData(DataSetFiles ds)
         {
+            List<Guid> deleted = DeletedFileIDs(ds);
             DMSqlHelper.Update(ConnectionString, m_CommandTimeout, new DMSqlHelper.TableMap(ds.Files), new DMSqlHelper.TableMap(ds.FileList, "Files"));
+            WriteIncludes(ds, deleted);
         }
 
         /// <summary>Writes the data (FileData) and then the file entries.</summary>
         public void updateDataSetWithFileData(DataSetFiles ds)
         {
+            List<Guid> deleted = DeletedFileIDs(ds);
             DMSqlHelper.Update(ConnectionString, m_CommandTimeout, new DMSqlHelper.TableMap(ds.FileData),
                 new DMSqlHelper.TableMap(ds.Files), new DMSqlHelper.TableMap(ds.FileList, "Files"));
+            WriteIncludes(ds, deleted);
         }
 
         #endregion

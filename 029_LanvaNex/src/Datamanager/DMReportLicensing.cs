@@ -153,6 +153,51 @@ namespace LanvaNex.Datamanager
             DMSqlHelper.Execute(ConnectionString, "DELETE FROM ReportAccountings; DELETE FROM AccountingPosition; DELETE FROM Accounting");
         }
 
+        /// <summary>One accounting position a client's successful snapshot recorded.</summary>
+        public class AccountingSnapshotPosition
+        {
+            public Guid ClientID;
+            public short ItemType;
+            /// <summary>Guid.Empty: the item is no feature.</summary>
+            public Guid FeatureID;
+            /// <summary>null: the item is not part of a feature profile.</summary>
+            public string FeatureProfile;
+            public decimal Amount;
+        }
+
+        /// <summary>
+        /// The accounting positions of the day's successful snapshots (Accounting.Status 1), by
+        /// client.
+        /// </summary>
+        public System.Collections.Generic.List<AccountingSnapshotPosition> GetAccountingSnapshot(DateTime day)
+        {
+            var positions = new System.Collections.Generic.List<AccountingSnapshotPosition>();
+            using (var connection = new System.Data.SqlClient.SqlConnection(ConnectionString))
+            using (var cmd = new System.Data.SqlClient.SqlCommand(
+                "SELECT a.ClientID, p.AccountingItemType, p.FeatureID, p.FeatureProfile, p.Amount FROM Accounting a" +
+                " INNER JOIN AccountingPosition p ON p.AccountingID = a.AccountingID" +
+                " WHERE a.AccountingDay = @Day AND a.Status = 1 ORDER BY a.ClientID", connection))
+            {
+                cmd.Parameters.Add(DMSqlHelper.P("@Day", day.Date));
+                connection.Open();
+                using (var reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        positions.Add(new AccountingSnapshotPosition
+                        {
+                            ClientID = reader.GetGuid(0),
+                            ItemType = reader.GetInt16(1),
+                            FeatureID = reader.IsDBNull(2) ? Guid.Empty : reader.GetGuid(2),
+                            FeatureProfile = reader.IsDBNull(3) ? null : reader.GetString(3),
+                            Amount = reader.IsDBNull(4) ? 0 : reader.GetDecimal(4)
+                        });
+                    }
+                }
+            }
+            return positions;
+        }
+
         #endregion
 
         #region Reports

@@ -1,4 +1,7 @@
+using System;
 using System.Text;
+using Microsoft.Win32;
+using LanvaNex.Config;
 
 namespace LanvaNex.File
 {
@@ -19,6 +22,38 @@ namespace LanvaNex.File
                 if (c >= ' ' && InvalidChars.IndexOf(c) < 0)
                     sb.Append(c);
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The PBX server's data folder (value "DataDirectory" of its registry key) as a UNC path
+        /// of this machine; empty when none is registered.
+        /// </summary>
+        public static string getServerDataDirectoryUNC()
+        {
+            return ToUNC(ReadServerDirectory("DataDirectory"));
+        }
+
+        /// <summary>
+        /// The root folder of the users' folders (value "UserRootDirectory" of the PBX server's
+        /// registry key) as a UNC path of this machine; empty when none is registered.
+        /// </summary>
+        public static string getUserRootDirectoryUNC()
+        {
+            return ToUNC(ReadServerDirectory("UserRootDirectory"));
+        }
+
+        private static string ReadServerDirectory(string valueName)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(DBConfig.IpPbxSrvAppRegKey, false))
+                return key == null ? string.Empty : (key.GetValue(valueName) as string ?? string.Empty);
+        }
+
+        /// <summary>A local path (C:\x) as the administrative share of this machine (\\MACHINE\C$\x); a UNC path stays.</summary>
+        private static string ToUNC(string path)
+        {
+            if (path.Length < 2 || path[1] != ':')
+                return path;
+            return @"\\" + Environment.MachineName + @"\" + path[0] + "$" + path.Substring(2);
         }
     }
 }

@@ -10,6 +10,6 @@ namespace IpPbx.Configuration.Model.Entities
         public string VendorName { get; set; }
 
         /// <summary>Id of the stored package file.</summary>
-        public int? FileID { get; set; }
+        public System.Guid FileID { get; set; }
     }
 }

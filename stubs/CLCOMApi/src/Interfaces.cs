@@ -1,4 +1,4 @@
-// Stands in for the PBX server's COM interfaces (type libraries CLCOMApi, CLCOMApi4, CLCOMApi8) as the
+// Stands in for the PBX server's COM interfaces (type libraries CLCOMApi, CLCOMApi4, CLCOMApi8, SnapinIfKeepAlive) as the
 // wrapper 015_IpPbxSrvRCW holds them: native interface pointers. Each is a pointer to a vtable whose first
 // seven slots are IUnknown's QueryInterface, AddRef and Release and IDispatch's four methods. The methods the
 // wrapper calls follow in the order declared here; the server's type libraries are not in the code, so the
@@ -97,6 +97,18 @@ public unsafe struct ICl7EnumActiveCalls
     public void** lpVtbl;
 
     public int Next(__MIDL___MIDL_itf_CLCOMApi7_ActiveCall* call) { fixed (ICl7EnumActiveCalls* self = &this) return ((delegate* unmanaged[Stdcall]<ICl7EnumActiveCalls*, __MIDL___MIDL_itf_CLCOMApi7_ActiveCall*, int>)lpVtbl[7])(self, call); }
+}
+
+/// <summary>The standby keep-alive interface (type library SnapinIfKeepAlive): the server's keep-alive state
+/// (one server record followed by its clients' records, COM task memory freed by the caller), its standby state
+/// and type, and the switch between active and standby.</summary>
+public unsafe struct ISnapinIfKeepAlive
+{
+    public void** lpVtbl;
+
+    public int GetKeepAliveStates(__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003** states) { fixed (ISnapinIfKeepAlive* self = &this) return ((delegate* unmanaged[Stdcall]<ISnapinIfKeepAlive*, __MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003**, int>)lpVtbl[7])(self, states); }
+    public int GetServerStateAndType(int* active, ushort* type, int* connected) { fixed (ISnapinIfKeepAlive* self = &this) return ((delegate* unmanaged[Stdcall]<ISnapinIfKeepAlive*, int*, ushort*, int*, int>)lpVtbl[8])(self, active, type, connected); }
+    public int SetServerState(int active) { fixed (ISnapinIfKeepAlive* self = &this) return ((delegate* unmanaged[Stdcall]<ISnapinIfKeepAlive*, int, int>)lpVtbl[9])(self, active); }
 }
 
 /// <summary>A date and time as the server passes it (Win32 SYSTEMTIME, 16 bytes).</summary>

@@ -8,5 +8,8 @@ namespace LanvaNex.Datamanager.Location
     {
         /// <summary>ID of the location to change.</summary>
         public int LocationID { get; set; }
+
+        /// <summary>The public access prefixes the location is to have; null leaves them as they are.</summary>
+        public string[] PublicAccessPrefixes { get; set; }
     }
 }
