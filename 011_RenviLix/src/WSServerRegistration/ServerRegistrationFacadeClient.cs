@@ -29,7 +29,7 @@ namespace RenviLix.WSServerRegistration {
             return base.Channel.RegisterClient(out ResellerID, out accessGranted, out ServerSerialNumber, KnwonClientID, KnwonResellerClientID, name, server, cryptedConnectionString);
         }
         
-        public RenviLix.WSServerRegistration.TReportingPeriod[] GetReportingPeriods(System.Guid ClientID) {
+        public RenviLix.Transport.TReportingPeriod[] GetReportingPeriods(System.Guid ClientID) {
             return base.Channel.GetReportingPeriods(ClientID);
         }
     }

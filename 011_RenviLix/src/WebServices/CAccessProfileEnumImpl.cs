@@ -9,7 +9,6 @@ using RenviLix.WebServices.Interfaces;
 using System.Data;
 using RenviLix.ChangeManagement.Detection.WebServices;
 using RenviLix.Security;
-using LanvaNex.Sessions;
 using SWConfigDataSharedLib.Tracing;
 using System.ServiceModel;
 

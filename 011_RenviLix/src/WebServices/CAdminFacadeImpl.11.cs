@@ -13,11 +13,6 @@ using SWConfigDataSharedLib;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Utilities;
-using SWConfigDataSharedLib.Communication;
-using LanvaNex.Datamanager.Data;
-using LanvaNex.Datamanager.Validation;
-using LanvaNex.Datamanager.Jobs;
 
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
@@ -28,11 +23,7 @@ using RenviLix.Server;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.Server.Licensing;
 using RenviLix.Security;
-using LanvaNex.Components;
-using LanvaNex.Chaching;
-using LanvaNex.Common;
 
-using IpPbx.Configuration.Service;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.Configuration.Model.Info;
@@ -130,7 +121,7 @@ namespace RenviLix.WebServices
       // fails or returns false.
       if(type == ActivationType.Evaluation || type == ActivationType.Standard)
 			{ 
-				new DMGlobalConfig().WriteGlobalConfigItem("Server", "Licensing", "ServerType", (Int32)ServerType.StandAlone);
+				new DMGlobalConfig().WriteGlobalConfigItem("Server", "Licensing", "ServerType", (Int32)ServerType.Standalone);
 		  }
       #endregion
 
@@ -352,7 +343,7 @@ namespace RenviLix.WebServices
         // by trusted relation first; a stand alone server is left out
 				if (!activationStatus.IsActivated && type != ServerType.CloudActivation)
 				{
-					if (type == ServerType.StandAlone)
+					if (type == ServerType.Standalone)
 						return null;
 
 					// The result of the trusted relation activation is ignored. The config is sent

@@ -16,8 +16,6 @@ using System.Linq;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.Configuration.Controller;
 using RenviLix.Server.Devices;
-using SWConfigDataSharedLib.Logging;
-using SWConfigDataSharedLib.Logging.Protocol;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
@@ -755,6 +753,88 @@ namespace RenviLix.WebServices
 			catch(Exception ioEx)
 			{
 				ClassTrace.TraceError("EnableCallsLogins", "Failed with {0}", ioEx.Message);
+				throw new FaultException<TException>(SSoapException.CreateTException(ioEx));
+			}
+		}
+
+		/// <summary>
+		/// Gets the standby (keep-alive) states of the PBX server and its clients.
+		/// </summary>
+		public int GetStandByStates(out TSClKeepAliveStates states)
+		{
+			try
+			{
+				SDiagnostics.OnCallReceived(ClassTrace, "GetStandByStates", false);
+				CalleNex.AssertCallingPrincipalRole(BuildInRoles.ViewServer);
+				ClassTrace.TraceInfo("GetStandByStates", "(...)");
+				states = null;
+				int iError;
+				using (SClPbx oSClPbx = new SClPbx(Config.IpPbxServerAddress))
+				{
+					iError = oSClPbx.GetStandByStates(ref states);
+				}
+				ClassTrace.TraceInfo("GetStandByStates", "done");
+
+				return iError;
+			}
+			catch(Exception ioEx)
+			{
+				ClassTrace.TraceError("GetStandByStates", "Failed with {0}", ioEx.Message);
+				throw new FaultException<TException>(SSoapException.CreateTException(ioEx));
+			}
+		}
+
+		/// <summary>
+		/// Gets the standby state (active or not), type and peer connection of the PBX server.
+		/// </summary>
+		public int GetServerStateAndType(out bool bIsActive, out UInt16 eType, out bool bConnected)
+		{
+			try
+			{
+				SDiagnostics.OnCallReceived(ClassTrace, "GetServerStateAndType", false);
+				CalleNex.AssertCallingPrincipalRole(BuildInRoles.ViewServer);
+				ClassTrace.TraceInfo("GetServerStateAndType", "(...)");
+				bIsActive = false;
+				eType = 0;
+				bConnected = false;
+				int iError;
+				using (SClPbx oSClPbx = new SClPbx(Config.IpPbxServerAddress))
+				{
+					iError = oSClPbx.GetServerStateAndType(ref bIsActive, ref eType, ref bConnected);
+				}
+				ClassTrace.TraceInfo("GetServerStateAndType", "done (active: {0}, type: {1}, connected: {2})", bIsActive, eType, bConnected);
+
+				return iError;
+			}
+			catch(Exception ioEx)
+			{
+				ClassTrace.TraceError("GetServerStateAndType", "Failed with {0}", ioEx.Message);
+				throw new FaultException<TException>(SSoapException.CreateTException(ioEx));
+			}
+		}
+
+		/// <summary>
+		/// Switches the PBX server of a standby pair to active or standby.
+		/// </summary>
+		public int SetServerState(bool bActive)
+		{
+			try
+			{
+				SDiagnostics.OnCallReceived(ClassTrace, "SetServerState", false);
+				CalleNex.AssertCallingPrincipalRole(BuildInRoles.ServerAdmin);
+				ClassTrace.TraceInfo("SetServerState", "(bActive: {0})", bActive);
+				int iError;
+				using (SClPbx oSClPbx = new SClPbx(Config.IpPbxServerAddress))
+				{
+					iError = oSClPbx.SetServerState(bActive);
+				}
+				ClassTrace.TraceInfo("SetServerState", "done");
+
+				return iError;
+			}
+			catch(Exception ioEx)
+			{
+				ClassTrace.TraceError("SetServerState", "Failed with {0}", ioEx.Message);
 				throw new FaultException<TException>(SSoapException.CreateTException(ioEx));
 			}
 		}

@@ -1,6 +1,5 @@
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
-using IpPbx.Web.Model.Simple;
 using IpPbxSrvRCW;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;

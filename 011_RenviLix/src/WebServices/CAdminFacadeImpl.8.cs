@@ -16,6 +16,7 @@ using RenviLix.WebServices.WCFUtils;
 using RenviLix.WebServices.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.Text;
@@ -562,6 +563,151 @@ namespace RenviLix.WebServices
       catch (Exception ex)
       {
         CAdminFacadeImpl.ClassTrace.TraceError(nameof (IsRootCertificateAvailable), "Failed with {0}", (object) ex.Message);
+        throw new FaultException<TException>(SSoapException.CreateTException(ex));
+      }
+    }
+
+    public bool IsServerCertificateAvailable()
+    {
+      try
+      {
+        SDiagnostics.OnCallReceived(CAdminFacadeImpl.ClassTrace, nameof (IsServerCertificateAvailable));
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.GetCertificates
+        });
+        return new RemoteConnectorDataAdapter().IsServerCertificateAvailable();
+      }
+      catch (Exception ex)
+      {
+        CAdminFacadeImpl.ClassTrace.TraceError(nameof (IsServerCertificateAvailable), "Failed with {0}", (object) ex.Message);
+        throw new FaultException<TException>(SSoapException.CreateTException(ex));
+      }
+    }
+
+    public bool IsClientCertificateAvailable()
+    {
+      try
+      {
+        SDiagnostics.OnCallReceived(CAdminFacadeImpl.ClassTrace, nameof (IsClientCertificateAvailable));
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.GetCertificates
+        });
+        return new RemoteConnectorDataAdapter().IsClientCertificateAvailable();
+      }
+      catch (Exception ex)
+      {
+        CAdminFacadeImpl.ClassTrace.TraceError(nameof (IsClientCertificateAvailable), "Failed with {0}", (object) ex.Message);
+        throw new FaultException<TException>(SSoapException.CreateTException(ex));
+      }
+    }
+
+    /// <summary>The user's client certificate (PFX, Base64); false when the user has none.</summary>
+    public bool GetClientCertificate(int UserID, out string Certificate)
+    {
+      try
+      {
+        SDiagnostics.OnCallReceived(CAdminFacadeImpl.ClassTrace, nameof (GetClientCertificate));
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.GetCertificates
+        });
+        bool certificate = new RemoteConnectorDataAdapter().GetClientCertificate(UserID, out Certificate);
+        if (!certificate)
+          CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (GetClientCertificate), "No client certificate for UID: {0}", (object) UserID);
+        return certificate;
+      }
+      catch (Exception ex)
+      {
+        CAdminFacadeImpl.ClassTrace.TraceError(nameof (GetClientCertificate), "Failed with {0}", (object) ex.Message);
+        throw new FaultException<TException>(SSoapException.CreateTException(ex));
+      }
+    }
+
+    public Transport.TSslCertificateInfo GetSslCertificateInfoForPort9100()
+    {
+      return this.GetSslCertificateInfo(nameof (GetSslCertificateInfoForPort9100), 9100);
+    }
+
+    public Transport.TSslCertificateInfo GetSslCertificateInfoForPort9101()
+    {
+      return this.GetSslCertificateInfo(nameof (GetSslCertificateInfoForPort9101), 9101);
+    }
+
+    /// <summary>The certificate bound to the port (HTTP.sys binding, machine store); null when none is bound.</summary>
+    private Transport.TSslCertificateInfo GetSslCertificateInfo(string method, int port)
+    {
+      try
+      {
+        SDiagnostics.OnCallReceived(CAdminFacadeImpl.ClassTrace, method);
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.GetCertificates
+        });
+        Guid applicationId;
+        string answer;
+        X509Certificate2 certificate = SWConfigDataSharedLib.Config.HttpConfig.GetSslCertificate(port, out applicationId, out answer);
+        if (certificate == null)
+        {
+          CAdminFacadeImpl.ClassTrace.TraceInfo(method, "No certificate bound to port {0}: {1}", (object) port, (object) answer);
+          return (Transport.TSslCertificateInfo) null;
+        }
+        return new Transport.TSslCertificateInfo()
+        {
+          Expires = certificate.NotAfter,
+          IssuerName = certificate.Issuer,
+          SubjectName = certificate.Subject,
+          Thumbprint = certificate.Thumbprint,
+          PublicKeyStrength = certificate.PublicKey.Key.KeySize,
+          Port = port
+        };
+      }
+      catch (Exception ex)
+      {
+        CAdminFacadeImpl.ClassTrace.TraceError(method, "Failed with {0}", (object) ex.Message);
+        throw new FaultException<TException>(SSoapException.CreateTException(ex));
+      }
+    }
+
+    public RemoteConnectorCertificateInfo GetRemoteConnectorCertificateInfo()
+    {
+      try
+      {
+        SDiagnostics.OnCallReceived(CAdminFacadeImpl.ClassTrace, nameof (GetRemoteConnectorCertificateInfo));
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.GetCertificates
+        });
+        RemoteConnectorDataAdapter connectorDataAdapter = new RemoteConnectorDataAdapter();
+        RemoteConnectorCertificateInfo info = new RemoteConnectorCertificateInfo()
+        {
+          RootCertificateThumbprint = connectorDataAdapter.GetRootTumbprint(),
+          ServerCertificateThumbprint = connectorDataAdapter.GetServerTumbprint(),
+          ClientCertificateThumbprint = connectorDataAdapter.GetClientTumbprint(),
+          UserCertificateCount = connectorDataAdapter.GetUserCertificateCount()
+        };
+        string certificates;
+        if (connectorDataAdapter.GetRootAndServerCertificate(out certificates))
+        {
+          X509Certificate2Collection collection = new X509Certificate2Collection();
+          collection.Import(Convert.FromBase64String(certificates));
+          foreach (X509Certificate2 certificate in collection)
+          {
+            if (string.Equals(certificate.Thumbprint, info.RootCertificateThumbprint, StringComparison.OrdinalIgnoreCase))
+              info.RootCertificateExpires = certificate.NotAfter;
+            if (string.Equals(certificate.Thumbprint, info.ServerCertificateThumbprint, StringComparison.OrdinalIgnoreCase))
+              info.ServerCertificateExpires = certificate.NotAfter;
+          }
+        }
+        X509Certificate2 client = connectorDataAdapter.GetClientCertificate();
+        if (client != null)
+          info.ClientCertificateExpires = client.NotAfter;
+        return info;
+      }
+      catch (Exception ex)
+      {
+        CAdminFacadeImpl.ClassTrace.TraceError(nameof (GetRemoteConnectorCertificateInfo), "Failed with {0}", (object) ex.Message);
         throw new FaultException<TException>(SSoapException.CreateTException(ex));
       }
     }

@@ -8,16 +8,10 @@ namespace RenviLix.WebServices
     using IpPbx.Web.Model;
     using LanvaNex.Datamanager;
     using LanvaNex.Datamanager.ClientUserData;
-    using LanvaNex.Encryption;
-    using LanvaNex.Help;
-    using LanvaNex.Installer;
-    using LanvaNex.UMConfigHelp;
     using SWConfigDataSharedLib.Enums;
     using SWConfigDataSharedLib.Exceptions;
     using SWConfigDataSharedLib.Globalization;
-    using SWConfigDataSharedLib.Soap.Interfaces;
     using SWConfigDataSharedLib.Tracing;
-    using SWConfigDataSharedLib.Utils;
     using RenviLix.ChangeManagement;
     using RenviLix.ChangeManagement.Detection;
     using RenviLix.Security;
@@ -527,6 +521,106 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("GetClientSettings", "Failed with: {0}", ex.Message);
+                throw new FaultException<TException>(SSoapException.CreateTException(ex));
+            }
+        }
+
+        ///<inheritdoc/>
+        /// <remarks>
+        /// The mail is the template file WelcomeMailTemplate.html: its title is the subject and the
+        /// macros {UserId}, {Username}, {Upn}, {UserPassword}, {EmailAddress}, {ProductVersion},
+        /// {AuthenticationEndpoint} and {ConnectorEndpoint} (the remote access addresses, empty
+        /// while remote access is off) are filled for each user. Users without an e-mail address are
+        /// skipped.
+        /// </remarks>
+        public void SendWelcomeMail(int[] userIds)
+        {
+            ClassTrace.TraceInfo("SendWelcomeMail", "()");
+
+            try
+            {
+                SDiagnostics.OnCallReceived(ClassTrace, "SendWelcomeMail");
+                CalleNex.AssertCallingPrincipalRole(this.accessRoles);
+                if (userIds == null || userIds.Length == 0)
+                {
+                    throw new SArgumentException("No user given for the welcome mail.");
+                }
+
+                string mailTemplateData = new DMFiles().GetTemplateFileData("WelcomeMailTemplate.html");
+                if (mailTemplateData == null)
+                {
+                    throw new SArgumentException("The welcome mail template (WelcomeMailTemplate.html) is missing.");
+                }
+                var titleRegexMatch = System.Text.RegularExpressions.Regex.Match(mailTemplateData, @"<title>\s*(.+?)\s*</title>");
+                if (!titleRegexMatch.Success)
+                {
+                    throw new SArgumentException("Welcome email template does not contain the required title tag.");
+                }
+                string mailSubject = titleRegexMatch.Groups[1].Value;
+
+                IpPbxSrvRCW.TIpPbxProductInformation3 productInformation = null;
+                using (IpPbxSrvRCW.SClPbx oSClPbx = new IpPbxSrvRCW.SClPbx(SWConfigDataSharedLib.Config.Config.IpPbxServerAddress))
+                {
+                    if (oSClPbx.GetProductInformation(ref productInformation) != 0 || productInformation == null)
+                    {
+                        throw new SArgumentException("Could not determine product version.");
+                    }
+                }
+                string productVersion = ConstructFullVersionString(productInformation.m_sVersionMajor, productInformation.m_sVersionMinor);
+
+                var globalConfig = new DataSetGlobalConfig();
+                new DMGlobalConfig().fillDataSet(ref globalConfig);
+                string tenantDomain = (globalConfig.GlobalConfig.Count == 0 || globalConfig.GlobalConfig[0].IsTenantDomainNull())
+                    ? string.Empty : globalConfig.GlobalConfig[0].TenantDomain;
+
+                RemoteConnectorConfig remoteAccess = GetRemoteAccessConfig();
+                string authenticationEndpoint = string.Empty;
+                string connectorEndpoint = string.Empty;
+                if (remoteAccess != null && remoteAccess.Enabled)
+                {
+                    if (remoteAccess.AuthenticationEndpoint != null)
+                        authenticationEndpoint = remoteAccess.AuthenticationEndpoint.Host + ":" + remoteAccess.AuthenticationEndpoint.Port;
+                    if (remoteAccess.ConnectorEndpoint != null)
+                        connectorEndpoint = remoteAccess.ConnectorEndpoint.Host + ":" + remoteAccess.ConnectorEndpoint.Port;
+                }
+
+                var encryptor = new SWConfigDataSharedLib.Security.SCrypt();
+                foreach (int userId in userIds)
+                {
+                    var dataset = new DataSetUser();
+                    new DMUser().fillDataSet(ref dataset, new LanvaNex.Factories.OrderBy[0], true, false,
+                        DMUser.SubtableNames.None, userId, string.Empty, string.Empty, string.Empty,
+                        LanvaNex.Factories.SBoolean.NullBoolean, LanvaNex.Factories.SBoolean.NullBoolean,
+                        string.Empty, string.Empty);
+                    if (dataset.Users.Count == 0 || dataset.Users[0].IsEMailAddrNull() || string.IsNullOrWhiteSpace(dataset.Users[0].EMailAddr))
+                    {
+                        ClassTrace.TraceWarning("SendWelcomeMail", "User {0} is unknown or has no e-mail address", userId);
+                        continue;
+                    }
+                    DataSetUser.UsersRow user = dataset.Users[0];
+                    var macroDictionary = new Dictionary<string, string>
+                    {
+                        {"{UserId}", user.UserID.ToString()},
+                        {"{Username}", user.Name},
+                        {"{Upn}", ConstructUserPrincipalName(user.Name, tenantDomain)},
+                        {"{UserPassword}", (!user.IsIpPbxPasswordNull()) ? encryptor.DecryptDES(user.IpPbxPassword) : String.Empty},
+                        {"{EmailAddress}", user.EMailAddr},
+                        {"{ProductVersion}", productVersion},
+                        {"{AuthenticationEndpoint}", authenticationEndpoint},
+                        {"{ConnectorEndpoint}", connectorEndpoint},
+                    };
+                    string mailBody = mailTemplateData;
+                    foreach (var pair in macroDictionary)
+                    {
+                        mailBody = mailBody.Replace(pair.Key, pair.Value);
+                    }
+                    MailManager.SendIpPbxMail(user.EMailAddr, mailSubject, mailBody, true);
+                    ClassTrace.TraceInfo("SendWelcomeMail", "Mail sent to user '{0}' ({1})", user.Name, userId);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceError("SendWelcomeMail", "Failed with: {0}", ex.Message);
                 throw new FaultException<TException>(SSoapException.CreateTException(ex));
             }
         }

@@ -5,35 +5,20 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using IpPbx.Configuration.Controller;
-using IpPbx.Configuration.Controller.User;
 using IpPbx.Configuration.Model.Info;
-using IpPbxCDSSharedServiceLib.Platform.Devices;
 using LanvaNex.Datamanager;
-using LanvaNex.DCF;
 using LanvaNex.SystemData;
 using RenviLix.ChangeManagement.Interfaces;
 using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Server.Devices;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.IWI;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 using IpPbxCDSSharedServiceLib.PresMgr.DataContracts;
-using IpPbx.WWW;
-using IpPbx.Configuration.Model.TransferObjects;
-using IpPbx.Configuration.Model.User;
-using IpPbx.DCF.Provisioning.Model.Device;
-using IpPbx.Web.Controller.Version;
-using IpPbx.Configuration.Controller.Rollout;
 using IpPbx.Configuration.Model;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
-using SWConfigDataSharedLib.GenericUtils;
-using IpPbx.License;
-using IpPbx.Configuration.Controller.UcConfig;
-using IpPbx.Configuration.Controller.AdHandling;
-using IpPbx.Configuration.Model.AdHandling;
 namespace RenviLix.WebServices
 {
     [ServiceBehavior(
@@ -114,7 +99,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                Dictionary<string, Version> supportedVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
+                var supportedVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
                 if (!supportedVersions.ContainsKey(SServerContext.Current.ClientVersion))
                     throw new SConfigDataException(
                         SMessageResources.UnsupportedClientVersion,

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Dispatcher;
-using IpPbxCDSSharedServiceLib.Common.Utils;
 using IpPbxCDSSharedServiceLib.Services;
 using IpPbx.Cloud.RegistrationApi;
 using IpPbx.Configuration.Controller;
@@ -401,15 +400,15 @@ namespace RenviLix.WebServices
             {
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.RoleDcfManager);
 
-                FirmwareFileType fileType = FirmwareFileType.FirmwareLogo;
+                FirmwareFileType fileType = FirmwareFileType.Dcf_Logo;
                 IpPbx.DCF.Provisioning.Model.IProvisioningFileBuilder vendorImpl = Provisioning.GetVendorImpl(phoneTypeId, out fileType);
                 if (vendorImpl == null)
                 {
                     throw new SArgumentException(string.Format("No vendor found supporting deviceTypId: {0}", phoneTypeId));
                 }
-                if (fileType == FirmwareFileType.FirmwareCode)
+                if (fileType == FirmwareFileType.Dcf_Firmware)
                 {
-                    fileType = FirmwareFileType.FirmwareLogo;
+                    fileType = FirmwareFileType.Dcf_Logo;
                 }
                 else
                 {
@@ -697,7 +696,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.RoleDcfClient);
 
                 ServerType serverType = (ServerType)new DMGlobalConfig().ReadGlobalConfigItem("Server", "Licensing", "ServerType", (int)ServerType.Base, false);
-                return serverType == ServerType.PowerCloud || serverType == ServerType.Enterprize;
+                return serverType == ServerType.PowerCloud || serverType == ServerType.Enterprise;
             }
             catch (Exception ex)
             {
@@ -830,6 +829,106 @@ namespace RenviLix.WebServices
             }
         }
 
+        /// <summary>
+        /// Registers the vendor package of an uploaded package file (scope
+        /// FileDataFileDCFVendorPackage) as a draft under the package id and version its content.xml
+        /// names; an installed package of the same id and version is replaced.
+        /// </summary>
+        public bool ImportVendorPackageFile(Guid fileId)
+        {
+            WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, "ImportVendorPackageFile", false);
+            ClassTrace.TraceVerbose("ImportVendorPackageFile", "(fileId: '{0}')", fileId);
+            try
+            {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
+                Content content = PackageHandler.GetContent(fileId);
+                if (content == null)
+                    return false;
+                new PlatformDataAdatper().PutVendorPackage(new VendorPackage
+                {
+                    PackageId = content.PackageId,
+                    Version = content.Version,
+                    VendorName = content.VendorName,
+                    State = VendorPackageState.Draft,
+                    FileID = fileId
+                });
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceError("ImportVendorPackageFile", "Failed with {0}", ex.Message);
+                ClassTrace.TraceException(ex, true);
+                throw new FaultException<TException>(SSoapException.CreateTException(ex));
+            }
+        }
+
+        /// <summary>
+        /// Enables an imported vendor package (its builder is loaded, its images, templates and
+        /// language files are stored) or disables it again; false for an unknown package.
+        /// </summary>
+        public bool ActivateVendorPackage(string packageId, string version, bool enabled)
+        {
+            WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, "ActivateVendorPackage", false);
+            ClassTrace.TraceVerbose("ActivateVendorPackage", "(packageId: '{0}', version: '{1}', enabled: {2})", packageId, version, enabled);
+            try
+            {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
+                PlatformDataAdatper platformDataAdapter = new PlatformDataAdatper();
+                VendorPackage package = platformDataAdapter.GetVendorPackage(packageId, version);
+                if (package == null)
+                    return false;
+                if (enabled)
+                {
+                    if (PackageHandler.Activate(package.FileID, true) == null)
+                        return false;
+                    package.State = VendorPackageState.Enabled;
+                }
+                else
+                {
+                    PackageHandler.Deactivate(package.FileID, true);
+                    package.State = VendorPackageState.Draft;
+                }
+                platformDataAdapter.PutVendorPackage(package);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceError("ActivateVendorPackage", "Failed with {0}", ex.Message);
+                ClassTrace.TraceException(ex, true);
+                throw new FaultException<TException>(SSoapException.CreateTException(ex));
+            }
+        }
+
+        /// <summary>
+        /// Removes a vendor package and its package file; an enabled one is disabled first. False
+        /// for an unknown package.
+        /// </summary>
+        public bool DeleteVendorPackage(string packageId, string version)
+        {
+            WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, "DeleteVendorPackage", false);
+            ClassTrace.TraceVerbose("DeleteVendorPackage", "(packageId: '{0}', version: '{1}')", packageId, version);
+            try
+            {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
+                PlatformDataAdatper platformDataAdapter = new PlatformDataAdatper();
+                VendorPackage package = platformDataAdapter.GetVendorPackage(packageId, version);
+                if (package == null)
+                    return false;
+                if (package.State != VendorPackageState.Draft)
+                    PackageHandler.Deactivate(package.FileID, true);
+                if (!platformDataAdapter.DeleteVendorPackage(package))
+                    return false;
+                DMFiles.DeleteFile(package.FileID);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ClassTrace.TraceError("DeleteVendorPackage", "Failed with {0}", ex.Message);
+                ClassTrace.TraceException(ex, true);
+                throw new FaultException<TException>(SSoapException.CreateTException(ex));
+            }
+        }
+
         /// <summary> Get all generic vendor devicee Infos </summary>
         public List<VendorDeviceInfo> GetAllGenericVendorDeviceInfos()
         {
@@ -846,6 +945,23 @@ namespace RenviLix.WebServices
             }
         }
 
+        /// <summary>
+        /// The configuration model's key function of a device key function: the one of the same
+        /// name (DoNotDisturb: DND, CallTransfer: Transfer); None where the model has none.
+        /// </summary>
+        private static PhoneKeyFunction ToPhoneKeyFunction(DeviceKeyFunction function)
+        {
+            switch (function)
+            {
+                case DeviceKeyFunction.DoNotDisturb:
+                    return PhoneKeyFunction.DND;
+                case DeviceKeyFunction.CallTransfer:
+                    return PhoneKeyFunction.Transfer;
+            }
+            PhoneKeyFunction phoneKeyFunction;
+            return Enum.TryParse(function.ToString(), out phoneKeyFunction) ? phoneKeyFunction : PhoneKeyFunction.None;
+        }
+
         /// <summary>Gets the localized values entries. The Library returns just the resource ids</summary>
         /// <param name="deviceKeyFunctions">Key functions whose resourceIds should be localized</param>
         /// <returns>Dictionary containing the deviceKeyFunction as key and the localized resource as value</returns>
@@ -858,7 +974,7 @@ namespace RenviLix.WebServices
                 Dictionary<DeviceKeyFunction, string> dictionary = new Dictionary<DeviceKeyFunction, string>();
                 foreach (var keyFunction in deviceKeyFunctions)
                 {
-                    dictionary.Add(keyFunction, SResourceManager.Localize(Provisioning.KeyFunctionToStringResource(keyFunction)));
+                    dictionary.Add(keyFunction, SResourceManager.Localize(Provisioning.KeyFunctionToStringResource(ToPhoneKeyFunction(keyFunction))));
                 }
                 return dictionary;
             }
@@ -1259,7 +1375,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.RoleDcfDevice, BuildInRoles.RoleUser);
                 DcfDataAdapter dcfDataAdapter = new DcfDataAdapter();
 
-                if (fileType == FirmwareFileType.FirmwareLogo)
+                if (fileType == FirmwareFileType.Dcf_Logo)
                 {
                     List<Firmware> firmwares = dcfDataAdapter.GetLogoFileInfo(phoneId).ToList();
                     // add all devices which supports logo file, but there is no entry in the DB
@@ -1272,13 +1388,13 @@ namespace RenviLix.WebServices
                 }
                 else
                 {
-                    List<Firmware> firmwares = dcfDataAdapter.GetFirmwareInfo(phoneId, FirmwareFileType.FirmwareCode).ToList();
-                    if (fileType == FirmwareFileType.FirmwareCode)
+                    List<Firmware> firmwares = dcfDataAdapter.GetFirmwareInfo(phoneId, FirmwareFileType.Dcf_Firmware).ToList();
+                    if (fileType == FirmwareFileType.Dcf_Firmware)
                     {
                         // add all devices with not installed firmware
                         var unkownFw = Provisioning.GetAllGenericVendorDeviceInfos().Where(x => x.DeviceClass == DeviceClass.OpenStage
                             && !firmwares.Exists(y => y.PhoneID == x.DeviceTypeId)).ToList();
-                        firmwares.AddRange(unkownFw.Select(x => new Firmware { PhoneID = x.DeviceTypeId, Enabled = false, FileType = FirmwareFileType.FirmwareCode, Version = "0" }));
+                        firmwares.AddRange(unkownFw.Select(x => new Firmware { PhoneID = x.DeviceTypeId, Enabled = false, FileType = FirmwareFileType.Dcf_Firmware, Version = "0" }));
                     }
                     return firmwares;
                 }
@@ -1370,7 +1486,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(writeRoles);
                 DcfDataAdapter dcfDataAdapter = new DcfDataAdapter();
                 List<FirmwareDcf> changedRows = dcfDataAdapter.AddFirmwareDcf(firmwareDcf).ToList();
-                changedRows.ForEach(x => ChangeManager.NotifyDcfFirmwareChanged(x, false, otherServicesOnly: false));
+                changedRows.ForEach(x => ChangeManager.NotifyDcfFirmwareChanged(x, false, created: false));
 
                 // Get info of the phones who have successfully been provisioned
                 if (changedRows.Count == 0)

@@ -9,7 +9,6 @@ using SWConfigDataSharedLib.Tracing;
 
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 
-using LanvaNex.Common.Extensions;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 
@@ -101,7 +100,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                System.Collections.Generic.Dictionary<string, Version> dic = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
+                var dic = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
                 if (!dic.ContainsKey(SServerContext.Current.ClientVersion))
                 {
                     throw new SConfigDataException(SMessageResources.NMP_ConfigDataAdminClientNotSupported,
@@ -290,7 +289,7 @@ namespace RenviLix.WebServices
                     //and get a fresh dataset
                     DataSetEditablePhoneBook newDataset = manager.selectSingleEntry(entry.m_EntryID);
                     //and return the row as stored in database (not including changes made by the user)
-                    entry.Init(newDataset);
+                    entry.Init(newDataset.EditablePhonebook[0]);
                 }
             }
             catch (Exception ex)

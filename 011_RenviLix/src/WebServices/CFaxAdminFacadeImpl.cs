@@ -89,7 +89,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                Dictionary<string, Version> dic = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.PhoneClient);
+                var dic = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.PhoneClient);
                 if (!dic.ContainsKey(SServerContext.Current.ClientVersion))
                 {
                     throw new SConfigDataException(SMessageResources.NMP_ConfigDataAdminClientNotSupported,

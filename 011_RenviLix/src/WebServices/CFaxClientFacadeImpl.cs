@@ -4,7 +4,6 @@ using System.Linq;
 using System.ServiceModel;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using RenviLix.WebServices.Interfaces;
-using SWConfigDataSharedLib.Serialization;
 using RenviLix.WebServices.WCFUtils;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
@@ -98,7 +97,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                Dictionary<string, string> clients = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.PhoneClient);
+                var clients = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.PhoneClient);
                 if (false == clients.ContainsKey(SServerContext.Current.ClientVersion))
                     throw new SConfigDataException(SMessageResources.ClientVersionNotSupported, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient), SServerContext.Current.ClientVersion);
             }

@@ -90,7 +90,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                Dictionary<string, string> clients = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient);
+                var clients = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient);
                 if (false == clients.ContainsKey(SServerContext.Current.ClientVersion))
                     throw new SConfigDataException(SMessageResources.ClientVersionNotSupported, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.ServerClient), SServerContext.Current.ClientVersion);
             }

@@ -654,7 +654,7 @@ namespace RenviLix.WebServices
                 BuildInRoles.PrivilegeFaxServerViewOnly,
                 BuildInRoles.PrivilegeFaxServerTerminal);
             
-            if (serverType == ServerType.CLOUD_LICENSED || serverType == ServerType.SINGLE_TENANT)
+            if (serverType == ServerType.CloudLicensed || serverType == ServerType.SINGLE_TENANT)
             {
                 return GetAvailableLicensesCloudLicensed();
             }

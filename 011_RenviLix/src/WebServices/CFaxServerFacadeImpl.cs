@@ -20,9 +20,7 @@ using SWConfigDataSharedLib.Tracing;
 using TraceModules = SWConfigDataSharedLib.Tracing.TraceModules;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using LanvaNex;
-using LanvaNex.Common;
 using LanvaNex.Datamanager;
-using LanvaNex.Datamanager.DBViews;
 using LanvaNex.Factories;
 
 namespace RenviLix.WebServices
@@ -375,7 +373,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMUserView userManager = new DMUserView();
                 DataSetUserView ds = new DataSetUserView();
-                userManager.fillDataSet(ds, UserViewQuery.Name, userName, false);
+                userManager.fillDataSet(ds, UserViewQuery.UserName, userName, false);
                 if (ds.Users.Rows.Count == 1)
                     return ds.Users[0].UserID;
                 return 0;

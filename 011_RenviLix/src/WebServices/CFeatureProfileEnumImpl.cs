@@ -108,7 +108,7 @@ namespace RenviLix.WebServices
 
             try
             {
-                Dictionary<int, Version> supportedClientVersions =
+                var supportedClientVersions =
                     WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
                 // The caller's version must be a key among the supported admin-client versions,
                 // otherwise the call ends in a version-mismatch fault.
@@ -570,6 +570,46 @@ namespace RenviLix.WebServices
             catch (Exception e)
             {
                 ClassTrace.TraceError(nameof(GetUsersWithFeatureProfile), "Failed with {0}", e.Message);
+                throw new FaultException<TException>(SSoapException.CreateTException(e));
+            }
+        }
+
+        /// <summary>
+        /// Assigns the users to the feature profile, one after the other, each only as far as the
+        /// licences allow (the licence broker's check, as CanAssignFeatureProfile): false at the
+        /// first user who can't be assigned, the users before stay assigned.
+        /// </summary>
+        public bool AssignUsersToFeatureProfile(int featureProfileId, List<int> userIds)
+        {
+            ClassTrace.TraceInfo(nameof(AssignUsersToFeatureProfile), "invoked");
+            try
+            {
+                WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, nameof(AssignUsersToFeatureProfile));
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
+                DMFeatureProfiles dm = new DMFeatureProfiles();
+                var assigned = new List<Tuple<int, int>>();
+                bool all = true;
+                foreach (int userId in userIds ?? new List<int>())
+                {
+                    if (!CloudLicenseBroker.Get().CanAssignUserOnFeatureProfile(userId, featureProfileId))
+                    {
+                        ClassTrace.TraceWarning(nameof(AssignUsersToFeatureProfile), "User {0} can't be assigned to profile {1}", userId, featureProfileId);
+                        all = false;
+                        break;
+                    }
+                    if (dm.AssignUsers(featureProfileId, new List<int> { userId }) > 0)
+                        assigned.Add(new Tuple<int, int>(userId, featureProfileId));
+                }
+                if (assigned.Count > 0)
+                {
+                    ChangeManager.NotifyUserFeatureProfileIds(assigned, false);
+                    ChangeManager.NotifyChanged(SubscriptionType.LicenseAndFeatures, 0, false, false);
+                }
+                return all;
+            }
+            catch (Exception e)
+            {
+                ClassTrace.TraceError(nameof(AssignUsersToFeatureProfile), "Failed with {0}", e.Message);
                 throw new FaultException<TException>(SSoapException.CreateTException(e));
             }
         }

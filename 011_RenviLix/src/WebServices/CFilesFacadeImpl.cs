@@ -11,7 +11,6 @@ using SWSFilesFacadeLib = RenviLix.WebServices.Interfaces.IFilesFacade;
 
 using SWConfigDataSharedLib.Tracing;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.SharedTools.CleanUp;
 
 using LanvaNex.Datamanager;
 using LanvaNex.File;

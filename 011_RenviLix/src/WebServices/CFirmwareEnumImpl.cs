@@ -123,7 +123,7 @@ namespace RenviLix.WebServices
 			ClassTrace.TraceInfo( "CheckVersion",  "()" );
 			try
 			{
-				Hashtable ht = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
+				var ht = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
 				string clientVersion = SServerContext.Current.ClientVersion;
 				// The client version must match a key of the supported-version table exactly. Any
 				// other value, including one that differs only in formatting, fails with the

@@ -15,13 +15,9 @@ using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.Configuration.Model.Info;
-using IpPbx.Configuration.Model.MediaAnnouncement;
-using IpPbx.Cloud.RegistrationApi.Model.Interfaces;
 using IpPbx.Web.Model;
 using IpPbxCDSSharedServiceLib.Security;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
-using LanvaNex.ApplicationVariables;
-using LanvaNex.SystemTime;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Detection;
 using RenviLix.RestServices;
@@ -34,19 +30,18 @@ using RenviLix.Server.SystemPhones;
 using RenviLix.Transport;
 using RenviLix.Transport.DBChange;
 using RenviLix.Transport.GlobalConfig;
-using RenviLix.Transport.PowerCloud;
 using RenviLix.WebServices.WCFUtils;
 using static LanvaNex.Config.DBConfig;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
 using LanvaNex.Datamanager.GlobalConfig;
+using Version = System.Version;
 using LanvaNex.Factories;
 using LanvaNex.File;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
 using SWConfigDataSharedLib.Tracing;
 using IpPbx.Configuration.Controller.Adapter;
-using IpPbx.Configuration.Controller.Infrastructure;
 using RenviLix.ModelExtensions;
 using RenviLix.Server.Licensing;
 using RenviLix.Properties;
@@ -301,7 +296,7 @@ namespace RenviLix.WebServices
                 SDiagnostics.OnCallReceived(ClassTrace, "CheckProfileFiles", false);
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
-                ProviderProfileManager.importFiles();
+                LanvaNex.Config.DBConfig.ProviderProfileManager.ImportFiles();
             }
             catch(Exception ex)
             {
@@ -440,7 +435,7 @@ namespace RenviLix.WebServices
 
                 DMSecurity dm = new DMSecurity();
                 DataSetSecurity ds = new DataSetSecurity();
-                RoleMembershipType rmtype = RoleMembershipType.WINDOWS_MEMBER;
+                RoleMembershipType rmtype = RoleMembershipType.RoleMembersUser;
 
                 dm.fillDataSetAll(ref ds, new OrderBy[] { }, DMSecurity.SubtableNames.Roles);
 
@@ -568,7 +563,7 @@ namespace RenviLix.WebServices
                     // tenant domain, the change detector snapshot, the detection baseline) are
                     // read before the entry's values are applied. Binding again below writes the
                     // client's values into the row.
-                    globalConfigRow = entry.GetBoundDataRow(validate: false);
+                    globalConfigRow = entry.GetBoundDataRow(applyChanges: false);
                     var oldLoginDeviceType = globalConfigRow.LoginDeviceType;
                     oldTenantDomain = globalConfigRow.TenantDomain;
                     GlobalConfigEnumChangeDetector configDetector = new GlobalConfigEnumChangeDetector(globalConfigRow);

@@ -129,7 +129,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                Dictionary<WSConfig.Version, String> mapSupportedClientVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
+                var mapSupportedClientVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient);
                 // The client version comes from the current server context and must be a key in
                 // the admin client's supported version map; otherwise the caller gets a fault
                 // listing the supported versions.

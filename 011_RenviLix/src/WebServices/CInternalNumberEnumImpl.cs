@@ -563,7 +563,7 @@ namespace RenviLix.WebServices {
 				return IpPbx.Configuration.Controller.Adapter.InternalNumberDataAdapter.GetCollidingInternalNumbers(
 				new IpPbx.Configuration.Controller.Adapter.InternalNumberDataAdapter().GetInternalNumberMap(),
 				internalNumber,
-				IpPbx.Configuration.Controller.Adapter.InternalNumberDataAdapter.UniqueInternalSourceTable.InternalNumbers,
+				IpPbx.Configuration.Controller.Adapter.InternalNumberDataAdapter.UniqueInternalSourceTable.Internals,
 				0)
 				.Select(x => new IpPbx.Configuration.Model.Info.InternalCollisionInfo()
 				{

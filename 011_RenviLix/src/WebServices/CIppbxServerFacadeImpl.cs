@@ -9,13 +9,11 @@ using System.Text;
 using System.Threading;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Controller.Adapter;
-using IpPbx.Configuration.Controller.Exceptions;
 using IpPbx.Configuration.Controller.Model;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Entities;
-using IpPbx.Configuration.Model.Extensions;
 using IpPbx.Configuration.Model.Info;
-using IpPbx.Configuration.Model.Parameter;
+using IpPbx.Configuration.Model.Parameters;
 using IpPbx.DCF.Provisioning.Model.DataAnnotations;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Controller.Entities;
@@ -46,6 +44,11 @@ using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
 using RenviLix.Security;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
+using Feature = SWConfigDataSharedLib.Config.Feature;
+using LoadSettingsSync = RenviLix.Server.LoadSettingsSync;
+using LoginDeviceType = LanvaNex.Datamanager.LoginDeviceType;
+using MacAddress = IpPbx.Configuration.Controller.Model.MacAddress;
+using TSignalRelation = RenviLix.Transport.TSignalRelation;
 
 namespace RenviLix.WebServices
 {
@@ -1444,20 +1447,20 @@ namespace RenviLix.WebServices
 
                 switch ((UserViewQuery)QueryType)
                 {
-                    case UserViewQuery.ByLoginID:
+                    case UserViewQuery.LoginID:
 
                         int UserID = LoginIDManager.GetUserIDAndInvalidateLoginID((System.Guid)value, IpPbx.Model.Info.LoginIdType.UnitLoginId);
                         if (UserID > 0)
                         {
-                            iDM.fillDataSet(ds, UserViewQuery.ByUserID, UserID, CheckPermission);
+                            iDM.fillDataSet(ds, UserViewQuery.UserID, UserID, CheckPermission);
                         }
                         break;
 
-                    case UserViewQuery.ByName:
+                    case UserViewQuery.UserName:
                         if (LoadSettingsSync.GetWSLibSettings().PreloadAllUsers)
                         {
                             // Starting the CDS 12.6 it makes no sense to read the users from database.
-                            iDM.fillDataSet(ds, UserViewQuery.All, value, CheckPermission);
+                            iDM.fillDataSet(ds, UserViewQuery.ALL, value, CheckPermission);
                         }
                         else
                         {
@@ -1465,7 +1468,7 @@ namespace RenviLix.WebServices
                         }
                         break;
 
-                    case UserViewQuery.All:
+                    case UserViewQuery.ALL:
                         iDM.fillDataSet(ds);
                         break;
 
@@ -2873,7 +2876,7 @@ namespace RenviLix.WebServices
             {
                 throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                     SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                    RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userId));
+                    RenviLix.ChangeManagement.ObjectNames.GetUserName(userId));
             }
             if (parameter == null)
             {
@@ -2951,7 +2954,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                         SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                            RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                            RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 ForwardingChangeDetection detect = new ForwardingChangeDetection(userID);
@@ -2997,7 +3000,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                         SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                        RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                        RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
 
@@ -3045,7 +3048,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                         SMessageResources.SWsServerUserDoesntHaveValidUserContext, 
-                        RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                        RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 ForwardingChangeDetection detect = new ForwardingChangeDetection(userID);
@@ -3083,7 +3086,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                         SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                            RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                            RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 CalleNex.AssertCallingPrincipalRole(adminRoles);
@@ -3127,7 +3130,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                          SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                            RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                            RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 ForwardingChangeDetection detect = new ForwardingChangeDetection(userID);
@@ -3167,7 +3170,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                          SMessageResources.SWsServerUserDoesntHaveValidUserContext, 
-                            RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                            RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 ForwardingChangeDetection detect = new ForwardingChangeDetection(userID);
@@ -3208,7 +3211,7 @@ namespace RenviLix.WebServices
                 {
                     throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UnknownUser,
                         SMessageResources.SWsServerUserDoesntHaveValidUserContext,
-                            RenviLix.ChangeManagement.Logging.ObjectNames.GetUserName(userID));
+                            RenviLix.ChangeManagement.ObjectNames.GetUserName(userID));
                 }
 
                 ForwardingChangeDetection detect = new ForwardingChangeDetection(userID);

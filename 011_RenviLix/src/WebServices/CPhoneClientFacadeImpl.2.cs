@@ -21,6 +21,7 @@ using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
 using RenviLix.Security;
 using Timer = System.Timers.Timer;
+using LoginDeviceType = LanvaNex.Datamanager.LoginDeviceType;
 
 namespace RenviLix.WebServices
 {

@@ -1,13 +1,11 @@
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Model;
-using IpPbx.DCF.DataContracts.Provisioning.Model;
 using IpPbx.DCF.Provisioning.Model;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Exceptions.Details;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Detection;
@@ -21,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.ServiceModel;
+using ClientUserData = LanvaNex.Datamanager.ClientUserData;
 
 namespace RenviLix.WebServices
 {

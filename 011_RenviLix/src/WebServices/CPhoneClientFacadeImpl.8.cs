@@ -707,7 +707,7 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("GetFederationConfig", "Failure on sending federation config");
-                ClassTrace.TraceException(ex, traceIfDebug: true);
+                ClassTrace.TraceException(ex, stackTrace: true);
                 throw new FaultException<TException>(SSoapException.CreateTException(ex));
             }
         }
@@ -756,7 +756,7 @@ namespace RenviLix.WebServices
             catch (Exception ex)
             {
                 ClassTrace.TraceError("PutChatConfiguration", "Failure on saving chat configuration");
-                ClassTrace.TraceException(ex, traceIfDebug: true);
+                ClassTrace.TraceException(ex, stackTrace: true);
                 throw new FaultException<TException>(SSoapException.CreateTException(ex));
             }
         }

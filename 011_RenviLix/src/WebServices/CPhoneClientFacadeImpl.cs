@@ -12,7 +12,6 @@ using System.Text;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.General;
 using SWConfigDataSharedLib.Security;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.Security;
@@ -147,7 +146,7 @@ namespace RenviLix.WebServices
             CalleNex.AssertCallingPrincipalRole(accessRolesServerAdmin);
             var _user = new DMUserView();
             var _ds = new DataSetUserView();
-            _user.fillDataSet(_ds, UserViewQuery.ByUsername, ipPbxUserName);
+            _user.fillDataSet(_ds, UserViewQuery.UserName, ipPbxUserName);
             if (_ds.Users.Rows.Count != 1)
             {
                 throw new SSystemException("Unknown User: '" + ipPbxUserName + "'");
@@ -184,7 +183,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRolesServerAdmin);
                 var _user = new DMUserView();
                 var _ds = new DataSetUserView();
-                _user.fillDataSet(_ds, UserViewQuery.ByUsername, ipPbxUserName);
+                _user.fillDataSet(_ds, UserViewQuery.UserName, ipPbxUserName);
                 if (_ds.Users.Rows.Count != 1)
                 {
                     return false;
@@ -350,7 +349,7 @@ namespace RenviLix.WebServices
 
                 var _user = new DMUserView();
                 var _ds = new DataSetUserView();
-                _user.fillDataSet(_ds, UserViewQuery.ByUsername, userName);
+                _user.fillDataSet(_ds, UserViewQuery.UserName, userName);
                 if (_ds.Users.Rows.Count != 1)
                 {
                     throw new SSystemException("User not found.");

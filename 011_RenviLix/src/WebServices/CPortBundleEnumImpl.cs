@@ -11,8 +11,6 @@ using System.ServiceModel;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Interfaces;
-using SWConfigDataSharedLib.Logging;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
 using RenviLix.ChangeManagement.Detection;
@@ -287,7 +285,7 @@ namespace RenviLix.WebServices
 					else
 					{
 						var deleteOperationOccured = dm.ContainsDeleteOperation(ds);
-						affectedRows = dm.updateDataSet(ds);
+						affectedRows = dm.updateDataSet(ds, false);
 						entry.Init(row);
 						if (deleteOperationOccured || affectedRows > 0)
 							SyncManager.AddAction(new SyncManager.RemoveDisconnectedSitesAction());
@@ -854,7 +852,7 @@ namespace RenviLix.WebServices
 				var ds = new DataSetPortBundle();
 				dm.FillDataSetWithPSK(ds, PortID, PSKType.StaticPSK);
 
-				StringHide.RevertSecureRelevantValues(PortID, ref PSK, isPSK: true);
+				StringHide.RevertSecureRelevantValues(PortID, ref PSK, isPortPSK: true);
 
 				bool changed = false;
 				if (ds.PortPSK.Rows.Count == 0)

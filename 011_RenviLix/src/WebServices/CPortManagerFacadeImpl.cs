@@ -100,7 +100,7 @@ namespace RenviLix.WebServices
 
             try
             {
-                Dictionary<string, string> WSVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient);
+                var WSVersions = WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient);
 
                 if (!WSVersions.ContainsKey(IpPbxCDSSharedServiceLib.Services.WCFUtils.SServerContext.Current.ClientVersion))
                 {

@@ -4,9 +4,6 @@ using System.Data.SqlTypes;
 using System.Diagnostics.CodeAnalysis;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using IpPbx.Configuration.Controller.CfgCntrl;
-using IpPbx.Web.Controller.Cntrl;
-using IpPbx.Web.Model.Xml;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using LanvaNex.Datamanager;
 using LanvaNex.Datamanager.ChangeLog;
@@ -14,17 +11,13 @@ using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Extensions;
 using SWConfigDataSharedLib.Tracing;
-using SWConfigDataSharedLib.Translation;
 using RenviLix.Security;
 using RenviLix.Server;
 using RenviLix.Transport.Reporting;
 using RenviLix.WebServices.Interfaces;
 using RenviLix.WebServices.WCFUtils;
-using IpPbxCDSSharedServiceLib.Exceptions;
 using IpPbxCDSSharedServiceLib.Services;
-using IpPbxCDSSharedServiceLib.Tracing;
 using IpPbxCDSSharedServiceLib.Security;
-using IpPbx.Cloud.RegistrationApi.Controller;
 using IpPbx.Configuration.Model.Info;
 using IpPbx.DCF.Provisioning.Model;
 using Status = RenviLix.Server.HSWClient.StatusValue;
@@ -447,7 +440,7 @@ namespace RenviLix.WebServices
                 // Any type other than Manual, including values that match no defined type, takes
                 // the automatic path and needs the Administrator role. Manual reports need only
                 // Reporter. PeriodBegin and PeriodEnd are not passed on in either branch.
-                if (ReportType != (short)LanvaNex.Datamanager.ReportType.Manual)
+                if (ReportType != (short)LanvaNex.Datamanager.ReportType.ForwardingManual)
                 {
                     // Auto, OfficeCopy
                     CalleNex.AssertCallingPrincipalRole(BuildInRoles.Administrator);

@@ -10,7 +10,6 @@ using RenviLix.WebServices.Interfaces;
 using LanvaNex;
 using LanvaNex.Datamanager;
 using LanvaNex.Factories;
-using LanvaNex.Misc;
 using RenviLix.Server.PhonebookManager;
 using RenviLix.Server.SyncManager;
 using SWConfigDataSharedLib.Exceptions;

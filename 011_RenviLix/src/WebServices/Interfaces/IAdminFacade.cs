@@ -13,6 +13,7 @@ using RenviLix.Server;
 using RenviLix.Transport;
 using RenviLix.Transport.Admin;
 using SWConfigDataSharedLib.Exceptions;
+using LanvaNex.Datamanager;
 
 namespace RenviLix.WebServices.Interfaces
 {

@@ -7,17 +7,14 @@ using System.ServiceModel;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using LanvaNex.Datamanager;
-using LanvaNex.Strings;
 using LanvaNex.Config;
 using SWConfigDataSharedLib.Exceptions;
 using RenviLix.Transport.InternalNumbers;
-using LanvaNex.Interface.Datamanager.InternalNumbers;
 using RenviLix.Server;
 using RenviLix.Transport;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Model;
 using IpPbx.Configuration.Model.Info;
-using IpPbx.Configuration.Model.Helpers;
 
 namespace RenviLix.WebServices.Interfaces
 {

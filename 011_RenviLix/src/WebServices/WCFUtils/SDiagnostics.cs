@@ -18,6 +18,7 @@ using System.Text;
 using System.IdentityModel;
 using IpPbxCDSSharedServiceLib.Services.WCFUtils;
 using System.IdentityModel.Tokens;
+using Version = System.Version;
 
 namespace RenviLix.WebServices.WCFUtils
 {
