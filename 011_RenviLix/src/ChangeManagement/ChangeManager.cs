@@ -367,7 +367,7 @@ namespace RenviLix.ChangeManagement
             ms_Singleton.AddAction(new GlobalFrimwareChangedNotifyAction(config, modifiedProperties));
         }
 
-        public static void NotifyForwardingChanged(int iUserID, TForwardingConfig Config, bool Deleted, bool Created)
+        public static void NotifyForwardingChanged(int iUserID, TForwardingConfig Config, bool Deleted, bool Created = false)
         {
             ClassTraceNotify.TraceInfo("NotifyForwardingChanged", "({0},{1},{2})", iUserID, Deleted, Created);
             ms_Singleton.AddAction(new ForwardingNotifyAction(iUserID, Config, Deleted, Created));
@@ -429,7 +429,7 @@ namespace RenviLix.ChangeManagement
             ms_Singleton.AddAction(new DcfFirmwareNotifyAction(config, deleted, created));
         }
 
-        public static void NotifyUserRemoteInquiryChanged(int iUserID, TRemoteInquiry Config, bool Deleted, bool Created)
+        public static void NotifyUserRemoteInquiryChanged(int iUserID, TRemoteInquiry Config, bool Deleted = false, bool Created = false)
         {
             ClassTraceNotify.TraceInfo("NotifyUserRemoteInquiryChanged", "({0},{1},{2})", iUserID, Deleted, Created);
             ms_Singleton.AddAction(new RemoteInquiryNotifyAction(iUserID, Config, Deleted, Created));

@@ -130,7 +130,7 @@ namespace RenviLix.Security
 			}
 		}
 
-		public static void AssertCallingPrincipalRole(LanvaNex.Datamanager.BuildInRoles[] roles)
+		public static void AssertCallingPrincipalRole(params LanvaNex.Datamanager.BuildInRoles[] roles)
 		{
 			string[] roleNames = new string[roles.Length];
 			int index = 0;
