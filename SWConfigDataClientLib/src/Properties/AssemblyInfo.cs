@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests check the addresses LibManager builds.
+[assembly: InternalsVisibleTo("SWConfigDataClientLib.Tests")]
