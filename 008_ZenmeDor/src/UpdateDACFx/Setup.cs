@@ -42,9 +42,7 @@ namespace ZenmeDor.UpdateDACFx
         private SDBConnection				m_CDSDBConnection;
         private SDBConnection m_CDSDBConnectionAdmin;
 
-#if SWCONFIGDATACLIENTLIB
         private SWConfigDataClientLib.LibManager m_LibManager;
-#endif
         private WindowsIdentity m_CurrentUser;
         private ZenmeDor.CDSManager.CDSManager m_CDSManager;
 		private string m_CDSServer;
@@ -101,7 +99,6 @@ namespace ZenmeDor.UpdateDACFx
         /// </summary>
         public static string IpPbxSrvProfile = "IpPbxServer";
 		
-#if SWCONFIGDATACLIENTLIB
 		/// <summary>
 		/// Initialize Setup-Object "localhost" is used as computername
 		/// </summary>
@@ -112,16 +109,13 @@ namespace ZenmeDor.UpdateDACFx
         public Setup(string CDSServer, SDBConnection productionConnection, SDBConnection adminConnection) : this(CDSServer, (ushort) SWConfigDataClientLib.LibManager.DefaultTCPPort, productionConnection, adminConnection)
         {
         }
-#endif
 
         public Setup(string CDSServer, ushort TCPPort, SDBConnection productionConnection, SDBConnection adminConnection)
         {
             m_CDSServer = CDSServer;
             m_TCPPort = TCPPort;
             m_CDSManager = new ZenmeDor.CDSManager.CDSManager();
-#if SWCONFIGDATACLIENTLIB
             m_LibManager = new SWConfigDataClientLib.LibManager();
-#endif
             m_report = new UpdateReport();
             m_CDSDBConnection = productionConnection;
             m_CDSDBConnectionAdmin = adminConnection;
@@ -142,7 +136,6 @@ namespace ZenmeDor.UpdateDACFx
             InitMembers();
         }
 
-#if SWCONFIGDATACLIENTLIB
 		/// <summary>
         /// Initialize Setup-Object
 		/// </summary>
@@ -150,7 +143,6 @@ namespace ZenmeDor.UpdateDACFx
 		public Setup(string CDSServer) : this(CDSServer, (ushort)SWConfigDataClientLib.LibManager.DefaultTCPPort)
 		{
 		}
-#endif
 
         /// <summary>
         /// Initialize Setup-Object
@@ -164,9 +156,7 @@ namespace ZenmeDor.UpdateDACFx
             m_CDSServer = CDSServer;
             m_TCPPort = TCPPort;
             m_CDSManager = new ZenmeDor.CDSManager.CDSManager();
-#if SWCONFIGDATACLIENTLIB
             m_LibManager = new SWConfigDataClientLib.LibManager();
-#endif
             m_report = new UpdateReport();
 
             m_CDSDBConnection = GetCurrentDatabaseConfigurationFromRegistry(SDBConnection.ConnectionType.IpPbx);
@@ -192,14 +182,12 @@ namespace ZenmeDor.UpdateDACFx
                 m_CurrentUser = WindowsIdentity.GetCurrent();
             else throw new SSystemException("Cannot retrieve the current user context");
 
-#if SWCONFIGDATACLIENTLIB
             // Only the machine name is set as base URL, so the client library always talks to the
             // local server over TCP without authentication, whatever CDSServer holds.
             m_LibManager.WSBaseUrl = Environment.MachineName;
 
             m_LibManager.AuthenticationMode = SWConfigDataClientLib.SProxyObject.AuthenticationMode.Anonymous;
             m_LibManager.BaseProtocol = SWConfigDataClientLib.SProxyObject.BaseProtocol.Tcp;
-#endif
 
         }
 
@@ -297,7 +285,6 @@ namespace ZenmeDor.UpdateDACFx
         };
         #endregion
 
-#if SWCONFIGDATACLIENTLIB
         #region public void UploadVendorPackages(SWConfigDataClientLib.LibManager libManager)
 
         public void UploadVendorPackages(SWConfigDataClientLib.LibManager libManager)
@@ -434,7 +421,6 @@ namespace ZenmeDor.UpdateDACFx
         }
 
         #endregion
-#endif
 
         #region public void GetDatabaseSchema(out bool databaseExists, out bool databaseIdUpToDate)
         /// <summary>
@@ -2068,7 +2054,6 @@ namespace ZenmeDor.UpdateDACFx
         }
         #endregion
 
-#if SWCONFIGDATACLIENTLIB
         #region public static bool IsCDSSetupModusEnabled(string Host)
 
         /// <summary>
@@ -2079,7 +2064,6 @@ namespace ZenmeDor.UpdateDACFx
             return IsCDSSetupModusEnabled(Host, (ushort)SWConfigDataClientLib.LibManager.DefaultTCPPort);
         }
         #endregion
-#endif
 
         #region public static bool IsCDSSetupModusEnabled(string Host, ushort TCPPort)
 
