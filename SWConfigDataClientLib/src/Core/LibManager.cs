@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using SWConfigDataClientLib.Proxies.AccessProfiles;
 using SWConfigDataClientLib.Proxies.Dcf;
 using SWConfigDataClientLib.Proxies.FaxClient;
 using SWConfigDataClientLib.Proxies.FeatureProfiles;
@@ -13,6 +14,7 @@ using SWConfigDataClientLib.Proxies.Files;
 using SWConfigDataClientLib.Proxies.Firmware;
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies.Groups;
+using SWConfigDataClientLib.Proxies.Locations;
 using SWConfigDataClientLib.Proxies.PhoneClient;
 using SWConfigDataClientLib.Proxies.PublicNumbers;
 using SWConfigDataClientLib.Proxies.Users;
@@ -104,6 +106,8 @@ namespace SWConfigDataClientLib
         public GroupEnum GetGroupEnum() { return new GroupEnum(this); }
         public GlobalConfigEnum GetGlobalConfigEnum() { return new GlobalConfigEnum(this); }
         public GlobalConfigItems GetGlobalConfigItems() { return new GlobalConfigItems(this); }
+        public LocationEnum GetLocationEnum() { return new LocationEnum(this); }
+        public AccessProfileEnum GetAccessProfileEnum() { return new AccessProfileEnum(this); }
         public FeatureProfileEnum GetFeatureProfileEnum() { return new FeatureProfileEnum(this); }
         public FirmwareEnum GetFirmwareEnum() { return new FirmwareEnum(this); }
         public PublicNumberEnum GetPublicNumberEnum() { return new PublicNumberEnum(this); }
