@@ -526,7 +526,7 @@ namespace IpPbxConfigUtility
         /// </summary>
         /// <param name="sc">This ServiceController</param>
         /// <param name="arguments">The list of arguments</param>
-        public static void StartAndWait(this ServiceController sc, string[] arguments)
+        public static void StartAndWait(this ServiceController sc, params string[] arguments)
         {
             if (null == sc) throw new ArgumentNullException(new System.Diagnostics.StackTrace().GetFrame(0).GetMethod().ToString());
 
