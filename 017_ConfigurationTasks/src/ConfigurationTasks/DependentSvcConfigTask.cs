@@ -6,8 +6,6 @@ using IpPbxConfigurationEngine;
 using SWCDSExceptions = SWConfigDataSharedLib.Exceptions;
 using System.Collections.Generic;
 using System.Management;
-using SWConfigDataClientLib.Proxies.GlobalConfig;
-using SWConfigDataClientLib.Proxies.Users;
 
 namespace ConfigurationTasks
 {

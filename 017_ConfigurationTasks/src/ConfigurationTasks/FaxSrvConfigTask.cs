@@ -15,7 +15,6 @@ using SWConfigDataClientLib.Proxies.FaxServerConfig;
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies.Users;
 using SWConfigDataSharedLib.Exceptions;
-using IpPbxConfigurationEngine.Exceptions;
 
 namespace ConfigurationTasks
 {

@@ -10,14 +10,19 @@ using System.Xml.XPath;
 using IpPbxConfigurationEngine;
 using IpPbxConfigUtility;
 using SWConfigDataClientLib;
+#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.Admin;
 using SWConfigDataClientLib.WSAdminFacade;
+#endif
 using SWConfigDataSharedLib.Exceptions;
 using System.Xml;
 using IpPbx.Configuration.Model.Info;
 using System.ServiceProcess;
+#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies;
+using IpPbx.Cloud.RegistrationApi.Model.Licensing;
+#endif
 using System.Xml.Linq;
 
 namespace ConfigurationTasks
@@ -54,6 +59,7 @@ namespace ConfigurationTasks
 
     #endregion // Class IpPbxConfigTaskException
 
+#if SWCONFIGDATACLIENTLIB
 
     /// <summary>
     /// Applies licensing in one of six modes once the phone service is confirmed running.
@@ -482,7 +488,7 @@ namespace ConfigurationTasks
                     // A false return from the facade is turned into an exception. That is a plain
                     // Exception, not an SBaseException, so it passes through the catch block
                     // unlogged.
-                    if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_EVALUATION))
+                    if (!adminFacade.SendActivationRequest(ActivationType.Evaluation))
                     {
                         throw new Exception("Failed to send evaluation activation request");
                     }
@@ -497,7 +503,7 @@ namespace ConfigurationTasks
                     {
                         adminFacade.PutActivationKey(activationKey);
 
-                        if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_STANDARD))
+                        if (!adminFacade.SendActivationRequest(ActivationType.Standard))
                         {
                             throw new Exception("Failed to send standard activation request");
                         }
@@ -538,7 +544,7 @@ namespace ConfigurationTasks
             {
                 var adminFacade = libManager.GetAdminFacade();
                 adminFacade.Timeout = (int)TimeSpan.FromMinutes(2).TotalMilliseconds;
-                if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_TRUSTWORTHYCONNECTION))
+                if (!adminFacade.SendActivationRequest(ActivationType.TrustedRelation))
                 {
                     throw new Exception("Failed to send trustworthy activation request");
                 }
@@ -653,4 +659,5 @@ namespace ConfigurationTasks
             }
         }
     }
+#endif
 }

@@ -443,9 +443,9 @@ namespace ConfigurationTasks
                 return;
             }
 
-            bool hasErrors = !string.IsNullOrEmpty(databaseSetup.Report.Report(ReportEntryType.Critical));
+            bool hasErrors = !string.IsNullOrEmpty(databaseSetup.Report.Report(ReportEntryType.Error));
             bool hasWarnings = !string.IsNullOrEmpty(databaseSetup.Report.Report(ReportEntryType.Warning));
-            string userReport = databaseSetup.Report.Report(ReportEntryType.User);
+            string userReport = databaseSetup.Report.Report(ReportEntryType.All);
 
             if (!string.IsNullOrEmpty(userReport))
             {

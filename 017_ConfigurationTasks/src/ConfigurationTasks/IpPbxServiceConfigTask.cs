@@ -192,7 +192,7 @@ namespace ConfigurationTasks
                 }
                 else
                 {
-                    this.acceptDomainAccountOnly = UtilityMethods.GetServerType(string.Empty) != UtilityMethods.ServerType.PBXSRV;
+                    this.acceptDomainAccountOnly = UtilityMethods.GetServerType(string.Empty) != UtilityMethodsTask.ServerType.Standalone;
                 }
             }
 
@@ -334,9 +334,8 @@ namespace ConfigurationTasks
 
             // Stop all rest relevant ippbx services, because we will manipulate the ippbx database in next step
             IpPbxServices ippbxServices = new IpPbxServices();
-            // Does not wait for the stop to finish. CDS is started right after, so any service
-            // still shutting down may overlap with CDS starting.
-            ippbxServices.Stop(waitForStop: false);
+            // Waits for each stop; the stopped services are not remembered for a restart.
+            ippbxServices.Stop(rememberStoppedServices: false);
 
             // Start ippbxcds
             var ippbxCdsStartService = new ServiceController("IpPbxCDS");
@@ -432,7 +431,7 @@ namespace ConfigurationTasks
             // Stop all rest relevant ippbx services, because we will manipulate the ippbx database in next step
             this.LogMessage(TraceEventType.Information, "Stopping IpPbx Services...");
             IpPbxServices ippbxServices = new IpPbxServices();
-            ippbxServices.Stop(waitForStop: false);
+            ippbxServices.Stop(rememberStoppedServices: false);
 
             // Start ippbxcds
             this.LogMessage(TraceEventType.Information, "Starting ConfigDataStore...");
@@ -1109,7 +1108,7 @@ namespace ConfigurationTasks
             var ippbxServices = new IpPbxServices();
 
             // configure service logon account
-            var availableServices = ippbxServices.GetInstalledServices(includeAllTypes: true);
+            var availableServices = ippbxServices.GetInstalledServices(includeDisabled: true);
             foreach (string serviceName in availableServices)
             {
                 if (ignoreServiceList.Contains(serviceName, StringComparer.InvariantCultureIgnoreCase))
@@ -1166,7 +1165,7 @@ namespace ConfigurationTasks
                 }
             }
 
-            availableServices = ippbxServices.GetInstalledServices(includeAllTypes: false);
+            availableServices = ippbxServices.GetInstalledServices(includeDisabled: false);
             foreach (string serviceName in availableServices)
             {
                 this.LogMessage(TraceEventType.Verbose, "Configure service '{0}': start mode = 'Auto'", serviceName);

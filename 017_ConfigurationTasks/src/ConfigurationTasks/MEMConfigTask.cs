@@ -56,9 +56,9 @@ namespace ConfigurationTasks
 
             // Without the service there is no account to record, so the task ends before
             // connecting to the data store.
-            if (!IpPbxServices.IsInstalled(IpPbxServices.MEMServiceName))
+            if (!IpPbxServices.IsInstalled(IpPbxServices.ServiceMEMName))
             {
-                LogMessage(TraceEventType.Information, "{0} not installed, nothing to do.", IpPbxServices.MEMServiceName);
+                LogMessage(TraceEventType.Information, "{0} not installed, nothing to do.", IpPbxServices.ServiceMEMName);
                 return;
             }
 
@@ -143,7 +143,7 @@ namespace ConfigurationTasks
                 }
                 else
                 {
-                    using (var ipPbxMEMService = new ServiceController(IpPbxServices.MEMServiceName))
+                    using (var ipPbxMEMService = new ServiceController(IpPbxServices.ServiceMEMName))
                     {
                         // Stores the account as a SID string, so a later rename of the account
                         // does not break the mapping.
@@ -170,7 +170,7 @@ namespace ConfigurationTasks
 
             // The registry value is written only when the options key can be opened; otherwise it
             // is silently skipped.
-            RegistryKey ipPbxMEMServiceProperties = UtilityMethods.OpenOemServiceOptionsKey(IpPbxServices.MEMServiceName, true);
+            RegistryKey ipPbxMEMServiceProperties = UtilityMethods.OpenOemServiceOptionsKey(IpPbxServices.ServiceMEMName, true);
             if (ipPbxMEMServiceProperties != null)
             {
                 ipPbxMEMServiceProperties.SetValue("MemUser", ue.Name);

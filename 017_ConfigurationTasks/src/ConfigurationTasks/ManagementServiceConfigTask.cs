@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using IpPbxConfigurationEngine;
 using SWConfigDataSharedLib.Config;
 using ZenmeDor.UpdateDACFx;
 using static SWConfigDataSharedLib.Config.HttpConfig;
@@ -66,7 +67,7 @@ namespace ConfigurationTasks
                 return;
             }
 
-            Setup.AddUrlAndSslCertificate(HttpConfiguration.Ip, null, newPort);
+            Setup.AddUrlAndSslCertificate(HttpConfiguration.IpPbxMgmt, null, newPort);
         }
         protected override void DoWork()
         {

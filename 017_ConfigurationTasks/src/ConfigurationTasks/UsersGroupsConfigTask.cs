@@ -18,10 +18,8 @@ namespace ConfigurationTasks
     using SWConfigDataSharedLib;
 
     using SWConfigDataSharedLib.Exceptions;
-    using SWConfigDataSharedLib.ConfigurationTask;
 
     using IpPbxConfigurationEngine;
-    using IpPbxConfigurationEngine.ConfigurationTask;
     using System.ComponentModel.DataAnnotations;
     using SWConfigDataSharedLib.Globalization;
     using ZenmeDor.UpdateDACFx;

@@ -11,7 +11,9 @@ using IpPbxConfigUtility;
 using IpPbxConfigurationEngine;
 using Microsoft.Win32;
 using SWConfigDataClientLib;
+#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.Admin;
+#endif
 using SWConfigDataSharedLib.Exceptions;
 using ZenmeDor.UpdateDACFx;
 using WindowsInstaller;
@@ -128,6 +130,7 @@ namespace ConfigurationTasks
         #endregion
 
 
+#if SWCONFIGDATACLIENTLIB
         #region GetDefaultLibManager
         /// <summary>
         /// Fills and returns a default CDS LibManager for the given server
@@ -217,6 +220,7 @@ namespace ConfigurationTasks
             }
         }
         #endregion
+#endif
 
         #region StartCdsServiceSetupMode
         public void StartCdsServiceSetupMode()
@@ -316,6 +320,7 @@ namespace ConfigurationTasks
                     LogMessage(TraceEventType.Information, "Type of local IpPbx server: Stand alone");
                     return ServerType.Standalone;
                 }
+#if SWCONFIGDATACLIENTLIB
                 else
                 {
                     LogMessage(TraceEventType.Information, "Retrieving type of IpPbx Server '{0}'", serverName);
@@ -349,6 +354,7 @@ namespace ConfigurationTasks
                             return ServerType.Standby;
                     }
                 }
+#endif
             }
             catch (SSecurityAccessException ex)
             {
