@@ -17,15 +17,19 @@ using IpPbxConfigurationEngine;
 using IpPbxConfigUtility;
 using RJH.CommandLineHelper;
 using SWConfigDataClientLib;
+#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Data;
+#endif
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.UpdateDACFx;
+using SetupDACFx = ZenmeDor.UpdateDACFx.Setup;
+#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies.Users;
-using SWTracing;
+#endif
 using IpPbxConfig.Properties;
 
 #endregion
@@ -166,6 +170,7 @@ namespace IpPbxConfig
                     RestoreDatabase(cmdLine);
                 }
 
+#if SWCONFIGDATACLIENTLIB
                 // These steps go through the configuration data service on the local host over
                 // NetTCP with the current credentials, so CDS must be started first.
                 if (cmdLine.ResetLicenseID || cmdLine.ConfigureSecurity)
@@ -191,6 +196,7 @@ namespace IpPbxConfig
                         ResetClientAndResellerID(libManager);
                     }
                 }
+#endif
 
                 if (cmdLine.ServiceStart)
                 {
@@ -445,9 +451,9 @@ namespace IpPbxConfig
 
             // The trace file is printed only when the first listener is the rolling file listener,
             // while GetCurrentLogFile searches all listeners.
-            if (Trace.Listeners.Count > 0 && Trace.Listeners[0] is RollingFileTraceListener)
+            if (Trace.Listeners.Count > 0 && Trace.Listeners[0] is STraceListener)
             {
-                Console.WriteLine("\r\nTrace file: {0}", ((RollingFileTraceListener)Trace.Listeners[0]).CurrentFile);
+                Console.WriteLine("\r\nTrace file: {0}", ((STraceListener)Trace.Listeners[0]).CurrentFile);
             }
 
             // Failure is logged to the event log together with the current trace file, which may
@@ -471,10 +477,10 @@ namespace IpPbxConfig
             {
                 foreach (var listener in Trace.Listeners)
                 {
-                    var rollingFileListener = listener as RollingFileTraceListener;
+                    var rollingFileListener = listener as STraceListener;
                     if (rollingFileListener != null)
                     {
-                        return rollingFileListener.CurrentFile.FullName;
+                        return rollingFileListener.CurrentFile;
                     }
                 }
             }
@@ -666,6 +672,7 @@ namespace IpPbxConfig
                 }
             }
 
+#if SWCONFIGDATACLIENTLIB
             // If /security option selected, adding account for reported user
             if (cmdLine.ConfigureSecurity)
             {
@@ -695,6 +702,7 @@ namespace IpPbxConfig
                 setup.GrantAdminAccessToWindowsUser(identity, SetupDACFx.IpPbxSrvProfile);
                 Console.WriteLine("Account '{0}' add to the IpPbx Server profile.", identity.Name);
             }
+#endif
         }
 
         static void ViewAndTestConfiguration(CommandLineParameters cmdLine)
@@ -738,7 +746,7 @@ namespace IpPbxConfig
             // stop all services when needed
             if (!cmdLine.AssumeYes)
             {
-                if (!AskYesNo("Stop the services " + ippbxServices.ServicesToStop()))
+                if (!AskYesNo("Stop the services " + ippbxServices.WillStop()))
                 {
                     Console.WriteLine("Operation canceled by user");
                     // A refusal exits the process immediately with UserCancel, so nothing after
@@ -1179,6 +1187,7 @@ namespace IpPbxConfig
                 }
             }
 
+#if SWCONFIGDATACLIENTLIB
             // OEMAdmin (DBO of current database) account
             databaseAdminConnection = new SDBConnection(databaseConnection.ConnectionString(false, false));
             databaseAdminConnection.IntegratedSecurity = true;
@@ -1199,6 +1208,7 @@ namespace IpPbxConfig
                 Console.WriteLine("Deactivating database maintenance mode.");
                 setup.RemoveMaintenanceAccess();
             }
+#endif
         }
         #endregion
 
@@ -1280,6 +1290,7 @@ namespace IpPbxConfig
             }
         }
 
+#if SWCONFIGDATACLIENTLIB
         /// <summary>
         /// Adds the specified account to each relevant user of the database.
         /// </summary>
@@ -1371,6 +1382,7 @@ namespace IpPbxConfig
             items.FreeForReuse();
             return bRet;
         }
+#endif
 
         /*****************************************
          * Enable COM Security                    
