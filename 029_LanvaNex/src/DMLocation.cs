@@ -56,7 +56,12 @@ namespace Datamanager
 			/// later.
 			/// </summary>
 			ALL = System.UInt32.MaxValue, 	// loads alls subtables
-			All = ALL
+
+			// the names the server's callers use for the same sets
+			All = ALL,
+			NoSubtables = None,
+			/// <summary>The Locations table alone.</summary>
+			Location = None
 		}
 		
 		/// <summary>

@@ -66,14 +66,19 @@ namespace IpPbx.Web.Client.Tests
             Assert.Throws<RestProxyException>(() => proxy.Resource);
         }
 
+        /// <summary>Reached as localhost, the self-signed certificate is taken only by the thumbprint LogIn is given.</summary>
         [Fact]
-        public void LogIn_ToAServerWhoseCertificateDoesNotMatch_ThrowsCertificateValidationException()
+        public void LogIn_ToASelfSignedServer_IsTakenByItsThumbprintOnly()
         {
             var proxy = new RestProxy(new Version(1, 0), Platform.IpPbx, ApiType.Client);
 
-            // The certificate names 127.0.0.1, so reaching the same server as localhost fails the TLS check.
-            Assert.Throws<RestProxyCertificateValidationException>(() => proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), "", false));
+            var refused = Assert.Throws<RestProxyCertificateValidationException>(() => proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), "0123", false));
+            Assert.Equal(server.Certificate.Thumbprint, refused.Certificate.Thumbprint);
             Assert.Empty(server.Requests);
+
+            Assert.True(proxy.LogIn("localhost", "bob", Secure(RestResponder.Password), server.Certificate.Thumbprint, false));
+            Assert.Equal("Bob", proxy.Resource.GetUser().Name);
+            proxy.LogOut();
         }
 
         [Theory]
@@ -240,7 +245,7 @@ namespace IpPbx.Web.Client.Tests
         {
             var resource = LoggedIn().Resource;
 
-            Assert.Equal("psk", resource.GetSipRegisterToken().PresharedKey);
+            Assert.Equal("psk", System.Text.Encoding.ASCII.GetString(resource.GetSipRegisterToken().PresharedKey));
             resource.PostPresencePublication(new PresencePublication { DeviceUuid = "dev-1", Type = PresencePublicationType.LoggedIn, PeriodInSeconds = 300 });
 
             Assert.Equal(new[] { "POST user/5/sipregistertoken", "POST user/5/presencepublication {\"DeviceUuid\":\"dev-1\",\"Type\":1,\"PeriodInSeconds\":300}" },

@@ -1,23 +1,16 @@
-using IpPbx.Cloud.RegistrationApi.Model.Models;
 using IpPbx.Configuration.Controller;
 using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Web.Controller;
-using IpPbx.Web.Model.Jobs;
-using IpPbx.Web.Model.Models;
-using IpPbxCDSSharedLib;
-using IpPbxCDSSharedLib.RestService;
 using Newtonsoft.Json;
 using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 using LanvaNex;
 using LanvaNex.Datamanager;
-using SWConfigDataSharedLib.Core;
 using SWConfigDataSharedLib.Tracing;
-using SWConfigDataSharedServiceLib;
-using SWConfigDataSharedServiceLib.Net;
 using RenviLix.Security;
 using RenviLix.WebServices.WCFUtils;
+using WCFUtils = RenviLix.WebServices.WCFUtils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -32,7 +25,6 @@ using System.ServiceModel;
 using System.ServiceModel.Security;
 using System.ServiceModel.Web;
 using System.Web;
-using static RenviLix.RestServices.ServicesRequester;
 
 namespace RenviLix.RestServices
 {
@@ -57,11 +49,12 @@ namespace RenviLix.RestServices
         /// </summary>
         public static Stream GetHttpsRootCertificate(string filename, string ext, SDcfPrincipal principal, Dictionary<string, string> parameters)
         {
+            string salt;
             if (!filename.Equals("trustedrootcertificates") || !ext.Equals("p12"))
             {
                 return null;
             }
-            else if (!parameters.TryGetValue("salt", out string salt))
+            else if (!parameters.TryGetValue("salt", out salt))
             {
                 salt = String.Empty;
             }

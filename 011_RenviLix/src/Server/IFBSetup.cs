@@ -2,7 +2,6 @@ using LanvaNex.Config;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
-using SWConfigDataSharedLib.Server.DataContracts;
 using SWConfigDataSharedLib.Tracing;
 
 namespace RenviLix.Server
@@ -10,7 +9,7 @@ namespace RenviLix.Server
     /// <summary>
     /// Responsible for initialising the IFB/Standby settings
     /// </summary>
-    public class IFBSetup
+    public partial class IFBSetup
     {
         #region constructor
 

@@ -11,7 +11,6 @@ using LanvaNex.Factories;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using RenviLix.ChangeManagement;
-using RenviLix.Server.AlertingManager;
 using RenviLix.Server.FisRestClient;
 using RenviLix.Server.PhonebookManager;
 using RenviLix.Server.SyncManager;
@@ -20,7 +19,6 @@ using RenviLix.Transport.PhoneClient;
 using RenviLix.Transport.PublicNumbers;
 using IpPbx.Web.Controller;
 using IpPbx.Web.Model;
-using RenviLix.Cloud.Registration.Manager;
 using RenviLix.Security;
 using Timer = System.Timers.Timer;
 
@@ -74,7 +72,7 @@ namespace RenviLix.WebServices
                 ClassTrace.TraceVerbose("Try to get meta information for version " + instanceId + " from Firmware Information Service");
                 FisResult result = client.GetFirmwareAsync(instanceId).Result;
 
-                if (result.Result != FisResultType.Ok) // call failed
+                if (result.Result != RenviLix.Server.FisRestClient.Result.Succeeded) // call failed
                 {
                     ClassTrace.TraceWarning("Could not get version information from Firmware Information Service: " + result.Message);
                     return new[] { firmwareDCF.FwVersion, firmwareDCF.FwUrl };

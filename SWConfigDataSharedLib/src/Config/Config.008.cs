@@ -15,18 +15,16 @@ namespace SWConfigDataSharedLib.Config
         }
 
         /// <summary>Base name and service of the store's setup facade endpoint.</summary>
-        public const string SetupFacadePath = "ConfigDatastore/CSetupFacadeImpl.wnd";
+        public const string SetupFacadePath = "ConfigDatastore/CSetupFacadeImpl";
 
         /// <summary>
         /// Asks the configuration store at <paramref name="ipAddress"/>:<paramref name="tcpPort"/>
-        /// whether it runs in setup mode, over its net.tcp setup facade with Windows
-        /// authentication. Throws when no store answers there.
+        /// whether it runs in setup mode, over its net.tcp setup facade, which the store hosts
+        /// without authentication of its own. Throws when no store answers there.
         /// </summary>
         public static bool GetSetupModusEnabled(string ipAddress, int tcpPort)
         {
-            var binding = new NetTcpBinding(SecurityMode.Message);
-            binding.Security.Transport.ProtectionLevel = ProtectionLevel.None;
-            binding.Security.Message.ClientCredentialType = MessageCredentialType.Windows;
+            var binding = new NetTcpBinding(SecurityMode.None);
             binding.OpenTimeout = TimeSpan.FromSeconds(10);
             binding.SendTimeout = TimeSpan.FromSeconds(20);
             var address = new EndpointAddress(string.Format("net.tcp://{0}:{1}/{2}", ipAddress, tcpPort, SetupFacadePath));

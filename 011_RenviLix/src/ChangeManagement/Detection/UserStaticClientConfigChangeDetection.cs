@@ -1,6 +1,5 @@
 using RenviLix.Transport.Users;
 using RenviLix.ChangeManagement.Logging;
-using RenviLix.Configuration;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -81,7 +80,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// </summary>
         internal bool changedUserStaticClientConfig(RenviLix.Transport.Users.TUserStaticClient config, LanvaNex.Datamanager.DataSetPhoneClient.UsersRow userRow)
         {
-            var changeTracker = new Logging.ChangeTracker(false);
+            var changeTracker = new ChangeTracker(false);
             
             // The name is cleared so a value left from an earlier entry is not logged against this
             // user.

@@ -3,14 +3,11 @@ namespace RenviLix.Transport.Users
 	using System;
 	using System.Security;
 	using System.Xml.Serialization;
-	using SWConfigServiceBaseLib;
 	using System.Runtime.Serialization;
 	using System.Xml.Xsl;
 	using System.Data;
 	using System.Collections;
-	using SWConfigServicesLib;
 	using LanvaNex.Datamanager;
-    using IpPbxCDSLib;
 	
 	
 	/// <summary>
@@ -18,7 +15,7 @@ namespace RenviLix.Transport.Users
 	/// current entries, client-deleted entries, and UpdateDataSet to write both into a DataSetUser.
 	/// </summary>
 	[System.Runtime.Serialization.DataContractAttribute()]
-	public class TInternalNumberEnum : RenviLix.Transport.Users.TEnum
+	public class TInternalNumberEnum : RenviLix.Transport.TEnum
 	{
 		[System.Runtime.Serialization.DataMemberAttribute]
 		public TInternalNumberEnum.TInternalNumberEntry[] InternalNumbersEntries;
