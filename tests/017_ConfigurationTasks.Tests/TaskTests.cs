@@ -17,6 +17,8 @@ namespace ConfigurationTasks.Tests
         readonly string oem = "Oem" + Guid.NewGuid().ToString("N");
         readonly string file = Path.GetTempFileName();
         readonly List<string> log = new List<string>();
+        // A task holds its engine by a weak reference: the caller keeps the engine, as the program does.
+        ConfigurationEngine engine;
 
         public void Dispose()
         {
@@ -38,7 +40,7 @@ namespace ConfigurationTasks.Tests
         {
             File.WriteAllText(file, "<IpPbxConfiguration xmlns=\"http://www.oblero.de/schemas/2008/IpPbxConfiguration\">"
                 + Task("UtilityMethodsTask") + tasks + "</IpPbxConfiguration>");
-            var engine = new ConfigurationEngine();
+            engine = new ConfigurationEngine();
             engine.MessageLogged += (sender, e) => log.Add(e.Message);
             engine.Parameters.Add("OEM", oem);
             engine.Parameters.Add("Culture", "en-US");
