@@ -163,6 +163,11 @@ namespace DirectoryHelper.Tests
                 return null;
             });
             On("IUserEnum.SetSipCredentials", a => Record("SetSipCredentials", a));
+            On("IFaxClientFacade.SetLocalSettings", a =>
+            {
+                var fax = (RenviLix.Transport.FaxClient.TFaxClientLocalConfigEnum.TFaxClientLocalConfigEntry)a[1];
+                return Record("SetLocalSettings", a[0], fax.m_StationID, fax.m_Company, fax.m_Email, fax.m_Phone, fax.m_Fax);
+            });
             On("IPhoneClientFacade.SetUserMINs", a => Record("SetUserMINs", a[0], string.Join(",", (string[])a[1])));
             On("IInternalNumberEnum.getEnumByID", a => new TNumbers
             {
