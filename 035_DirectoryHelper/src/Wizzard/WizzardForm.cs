@@ -48,14 +48,10 @@ namespace DirectoryHelper.Wizzard
             report.Dock = DockStyle.Fill;
             progress.Dock = DockStyle.Top;
 
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            int left = 556 - 4 * 81;
-            foreach (Button button in new[] { buttonPrevious, buttonNext, buttonFinish, buttonClose })
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4, 8, 4, 0) };
+            foreach (Button button in new[] { buttonClose, buttonFinish, buttonNext, buttonPrevious })
             {
                 button.Size = new Size(75, 24);
-                button.Location = new Point(left, 8);
-                button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-                left += 81;
                 buttons.Controls.Add(button);
             }
             buttonPrevious.Text = "< Back";
