@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.DirectoryServices;
 using System.Linq;
+using DirectoryHelper.Dialogs;
 using DirectoryHelper.ImportManager;
 using DirectoryHelper.Models;
 using Xunit;
@@ -38,9 +39,14 @@ namespace DirectoryHelper.Tests
             {
                 UserImportManager manager = Manager(store);
                 manager.ImportOnlyUsersWithPhoneNumber = true;
+                // the directory is taken from the stored profiles (the user's settings)
+                UserDirectoryImportTemplate profiles = new UserDirectoryImportTemplate();
+                profiles.LDAPProfiles[slapd.People] = new LDAPProfile { RootDN = slapd.People };
+                profiles.saveLdapProfiles();
+                LDAPProfile profile = (LDAPProfile)new UserDirectoryImportTemplate().LDAPProfiles[slapd.People];
                 UserDirectoryImportTemplate template = new UserDirectoryImportTemplate
                 {
-                    RootEntry = new DirectoryEntry(slapd.People),
+                    RootEntry = new DirectoryEntry(profile.RootDN),
                     importPublicNumber = true,
                     importFaxNumber = true,
                     importMobileNumber = true,
