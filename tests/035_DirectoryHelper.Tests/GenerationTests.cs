@@ -38,11 +38,14 @@ namespace DirectoryHelper.Tests
         }
 
         [Fact]
-        public void NumberedTestUsersAreImportedWithTheirNumbersFaxClientAndSipLogin()
+        public void NumberedTestUsersAreImportedWithTheirNumbersAvatarFaxClientAndSipLogin()
         {
             using (Store store = new Store())
             {
                 UserImportManager manager = Manager(store);
+                manager.GenerateRandomAvatar = true;
+                manager.AvatarBitmapMinWidth = manager.AvatarBitmapMinHeight = 16;
+                manager.AvatarBitmapMaxWidth = manager.AvatarBitmapMaxHeight = 48;
                 GenerateAndImport(manager, 3);
 
                 Assert.Equal(new[] { "Test001", "Test002", "Test003" }, store.Users.Values.Select(u => u.m_Name).OrderBy(n => n));
@@ -52,6 +55,12 @@ namespace DirectoryHelper.Tests
                 Assert.Equal(new[] { "+49301234101" }, store.PublicNumbersOf("2101"));
                 Assert.Equal(new[] { "+49305678101" }, store.PublicNumbersOf("7101"));
                 Assert.Contains("SetSipCredentials: " + user.m_UserID + ", Test002, Test002, Test002", store.Calls);
+                Assert.Contains("AddFileEx: Avatar.png, Avatar, " + user.m_UserID, store.Calls);
+                using (var avatar = new System.Drawing.Bitmap(new System.IO.MemoryStream(store.Files["Avatar.png of " + user.m_UserID])))
+                {
+                    Assert.InRange(avatar.Width, 16, 48);
+                    Assert.InRange(avatar.Height, 16, 48);
+                }
                 Assert.Contains("SetLocalSettings: " + user.m_UserID + ", 2101, FaxConfigCompany2101, Test002FaxConfigEmail, +49301234101, +49305678101", store.Calls);
             }
         }

@@ -39,6 +39,8 @@ namespace DirectoryHelper.Tests
         public readonly Dictionary<int, TUserEnum.TUserEntry> Users = new Dictionary<int, TUserEnum.TUserEntry>();
         /// <summary>The internal numbers by id (with their public numbers), as the users' updates add them.</summary>
         public readonly Dictionary<int, TNumbers.TInternalNumberEntry> Numbers = new Dictionary<int, TNumbers.TInternalNumberEntry>();
+        /// <summary>The files added, by "name of userID".</summary>
+        public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
         /// <summary>Every call that writes, as "operation: arguments".</summary>
         public readonly List<string> Calls = new List<string>();
         public readonly TGlobalConfigEnum.TGlobalConfigEntry GlobalConfig = new TGlobalConfigEnum.TGlobalConfigEntry();
@@ -168,6 +170,14 @@ namespace DirectoryHelper.Tests
                 var fax = (RenviLix.Transport.FaxClient.TFaxClientLocalConfigEnum.TFaxClientLocalConfigEntry)a[1];
                 return Record("SetLocalSettings", a[0], fax.m_StationID, fax.m_Company, fax.m_Email, fax.m_Phone, fax.m_Fax);
             });
+            On("IFilesFacade.AddFileEx", a =>
+            {
+                a[14] = Guid.NewGuid();
+                a[15] = DateTime.Now;
+                Files[(string)a[0] + " of " + a[3]] = (byte[])a[11];
+                return Record("AddFileEx", a[0], a[2], a[3]);
+            });
+            On("IFilesFacade.GetFileListByFileID", a => new RenviLix.Transport.Files.TFileListEnum.TFileListEntry { m_FileID = (Guid)a[0] });
             On("IPhoneClientFacade.SetUserMINs", a => Record("SetUserMINs", a[0], string.Join(",", (string[])a[1])));
             On("IInternalNumberEnum.getEnumByID", a => new TNumbers
             {
