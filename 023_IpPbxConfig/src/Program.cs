@@ -17,19 +17,15 @@ using IpPbxConfigurationEngine;
 using IpPbxConfigUtility;
 using RJH.CommandLineHelper;
 using SWConfigDataClientLib;
-#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Data;
-#endif
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.UpdateDACFx;
 using SetupDACFx = ZenmeDor.UpdateDACFx.Setup;
-#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies.Users;
-#endif
 using IpPbxConfig.Properties;
 
 #endregion
@@ -170,7 +166,6 @@ namespace IpPbxConfig
                     RestoreDatabase(cmdLine);
                 }
 
-#if SWCONFIGDATACLIENTLIB
                 // These steps go through the configuration data service on the local host over
                 // NetTCP with the current credentials, so CDS must be started first.
                 if (cmdLine.ResetLicenseID || cmdLine.ConfigureSecurity)
@@ -196,7 +191,6 @@ namespace IpPbxConfig
                         ResetClientAndResellerID(libManager);
                     }
                 }
-#endif
 
                 if (cmdLine.ServiceStart)
                 {
@@ -672,7 +666,6 @@ namespace IpPbxConfig
                 }
             }
 
-#if SWCONFIGDATACLIENTLIB
             // If /security option selected, adding account for reported user
             if (cmdLine.ConfigureSecurity)
             {
@@ -702,7 +695,6 @@ namespace IpPbxConfig
                 setup.GrantAdminAccessToWindowsUser(identity, SetupDACFx.IpPbxSrvProfile);
                 Console.WriteLine("Account '{0}' add to the IpPbx Server profile.", identity.Name);
             }
-#endif
         }
 
         static void ViewAndTestConfiguration(CommandLineParameters cmdLine)
@@ -1187,7 +1179,6 @@ namespace IpPbxConfig
                 }
             }
 
-#if SWCONFIGDATACLIENTLIB
             // OEMAdmin (DBO of current database) account
             databaseAdminConnection = new SDBConnection(databaseConnection.ConnectionString(false, false));
             databaseAdminConnection.IntegratedSecurity = true;
@@ -1208,7 +1199,6 @@ namespace IpPbxConfig
                 Console.WriteLine("Deactivating database maintenance mode.");
                 setup.RemoveMaintenanceAccess();
             }
-#endif
         }
         #endregion
 
@@ -1290,7 +1280,6 @@ namespace IpPbxConfig
             }
         }
 
-#if SWCONFIGDATACLIENTLIB
         /// <summary>
         /// Adds the specified account to each relevant user of the database.
         /// </summary>
@@ -1382,7 +1371,6 @@ namespace IpPbxConfig
             items.FreeForReuse();
             return bRet;
         }
-#endif
 
         /*****************************************
          * Enable COM Security                    

@@ -61,6 +61,11 @@ namespace ConfigurationTasks.Tests
         [InlineData("RestartServicesTask", "Service2", "Service1")]
         [InlineData("TraceToolConfigTask", "UploadPartnerUrl", "CustomTraceLevelFile")]
         [InlineData("DependentSvcConfigTask", "ServerName", "IpPbxServerName")]
+        [InlineData("DcfConfigTask", "Service1", "IpPbxServerName")]
+        [InlineData("MEMConfigTask", "Service1", "IpPbxServerName")]
+        [InlineData("UsersGroupsConfigTask", "AdministratorAccountLogin", "IpPbxServerName")]
+        [InlineData("IMConfigurationTask", "IpPbxServerName", "UseNewIMService")]
+        [InlineData("ManagementServiceConfigTask", "IpPbx.Mgmt.Port", "UpgradeCode")]
         public void Validation_NamesTheMissingParameter(string task, string given, string missing)
         {
             var engine = Load(Task(task, Parameter(given, "x")));

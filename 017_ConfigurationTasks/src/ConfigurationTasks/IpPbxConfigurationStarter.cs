@@ -10,19 +10,15 @@ using System.Xml.XPath;
 using IpPbxConfigurationEngine;
 using IpPbxConfigUtility;
 using SWConfigDataClientLib;
-#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.Admin;
 using SWConfigDataClientLib.WSAdminFacade;
-#endif
 using SWConfigDataSharedLib.Exceptions;
 using System.Xml;
 using IpPbx.Configuration.Model.Info;
 using System.ServiceProcess;
-#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies;
 using IpPbx.Cloud.RegistrationApi.Model.Licensing;
-#endif
 using System.Xml.Linq;
 
 namespace ConfigurationTasks
@@ -59,7 +55,6 @@ namespace ConfigurationTasks
 
     #endregion // Class IpPbxConfigTaskException
 
-#if SWCONFIGDATACLIENTLIB
 
     /// <summary>
     /// Applies licensing in one of six modes once the phone service is confirmed running.
@@ -659,5 +654,4 @@ namespace ConfigurationTasks
             }
         }
     }
-#endif
 }

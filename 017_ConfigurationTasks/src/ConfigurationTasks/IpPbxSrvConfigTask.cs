@@ -20,6 +20,7 @@ using SWConfigDataClientLib.Data;
 using SWConfigDataClientLib.Proxies.AccessProfiles;
 using SWConfigDataClientLib.Proxies.Dcf;
 using SWConfigDataClientLib.Proxies.GlobalConfig;
+using SWConfigDataClientLib.Proxies.Users;
 using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Globalization;
 using ZenmeDor.UpdateDACFx;

@@ -2,8 +2,6 @@ using IpPbxConfigurationEngine;
 using IpPbxConfigUtility;
 using SWConfigDataClientLib;
 using SWConfigDataClientLib.Proxies.Locations;
-using SWConfigDataClientLib.WCF;
-using SWConfigDataClientLib.WSLocation;
 using SWConfigDataSharedLib.Exceptions;
 using System;
 using System.Diagnostics;

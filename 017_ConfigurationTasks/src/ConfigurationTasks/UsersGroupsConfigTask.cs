@@ -23,7 +23,6 @@ namespace ConfigurationTasks
     using System.ComponentModel.DataAnnotations;
     using SWConfigDataSharedLib.Globalization;
     using ZenmeDor.UpdateDACFx;
-    using SWConfigDataClientLib.Common;
     using SWConfigDataSharedLib.Security;
     using SWConfigDataClientLib.Data;
 

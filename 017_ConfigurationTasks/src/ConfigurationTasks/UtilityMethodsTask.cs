@@ -11,9 +11,7 @@ using IpPbxConfigUtility;
 using IpPbxConfigurationEngine;
 using Microsoft.Win32;
 using SWConfigDataClientLib;
-#if SWCONFIGDATACLIENTLIB
 using SWConfigDataClientLib.Proxies.Admin;
-#endif
 using SWConfigDataSharedLib.Exceptions;
 using ZenmeDor.UpdateDACFx;
 using WindowsInstaller;
@@ -130,7 +128,6 @@ namespace ConfigurationTasks
         #endregion
 
 
-#if SWCONFIGDATACLIENTLIB
         #region GetDefaultLibManager
         /// <summary>
         /// Fills and returns a default CDS LibManager for the given server
@@ -220,7 +217,6 @@ namespace ConfigurationTasks
             }
         }
         #endregion
-#endif
 
         #region StartCdsServiceSetupMode
         public void StartCdsServiceSetupMode()
@@ -320,7 +316,6 @@ namespace ConfigurationTasks
                     LogMessage(TraceEventType.Information, "Type of local IpPbx server: Stand alone");
                     return ServerType.Standalone;
                 }
-#if SWCONFIGDATACLIENTLIB
                 else
                 {
                     LogMessage(TraceEventType.Information, "Retrieving type of IpPbx Server '{0}'", serverName);
@@ -354,7 +349,6 @@ namespace ConfigurationTasks
                             return ServerType.Standby;
                     }
                 }
-#endif
             }
             catch (SSecurityAccessException ex)
             {

@@ -44,11 +44,14 @@ namespace SWConfigDataSharedLib.Config
             return Netsh("delete urlacl url=" + Url(ssl, baseUrl, port), out answer);
         }
 
-        /// <summary>True when HTTP.sys holds a reservation of exactly that URL.</summary>
-        public static bool IsUrlRegistered(bool ssl, string baseUrl, int port, out string answer)
+        /// <summary>
+        /// True when HTTP.sys holds a reservation of exactly that URL (for the account, when one is given).
+        /// </summary>
+        public static bool IsUrlRegistered(bool ssl, string baseUrl, int port, out string answer, NTAccount account = null)
         {
             string url = Url(ssl, baseUrl, port);
-            return Netsh("show urlacl url=" + url, out answer) && answer.IndexOf(url, StringComparison.OrdinalIgnoreCase) >= 0;
+            return Netsh("show urlacl url=" + url, out answer) && answer.IndexOf(url, StringComparison.OrdinalIgnoreCase) >= 0
+                && (account == null || answer.IndexOf(account.Value, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         /// <summary>

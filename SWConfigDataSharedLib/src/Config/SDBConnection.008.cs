@@ -312,16 +312,27 @@ namespace SWConfigDataSharedLib.Config
             return result.ToArray();
         }
 
-        /// <summary>Creates the SQL login with that password, or gives an existing login that password.</summary>
-        public void CreateLogin(string login, string password)
+        /// <summary>
+        /// Creates the SQL login with that password, or gives an existing login that password; false when the
+        /// server refuses it.
+        /// </summary>
+        public bool CreateLogin(string login, string password)
         {
-            Execute(true,
-                "DECLARE @sql nvarchar(max);" +
-                " IF NOT EXISTS (SELECT * FROM sys.server_principals WHERE name = @Login)" +
-                "  SET @sql = N'CREATE LOGIN ' + QUOTENAME(@Login) + N' WITH PASSWORD = ' + QUOTENAME(@Password, '''') + N', CHECK_POLICY = OFF, DEFAULT_DATABASE = ' + QUOTENAME(@Database)" +
-                " ELSE SET @sql = N'ALTER LOGIN ' + QUOTENAME(@Login) + N' WITH PASSWORD = ' + QUOTENAME(@Password, '''');" +
-                " EXEC (@sql)",
-                new SqlParameter("@Login", login), new SqlParameter("@Password", password), DatabaseName);
+            try
+            {
+                Execute(true,
+                    "DECLARE @sql nvarchar(max);" +
+                    " IF NOT EXISTS (SELECT * FROM sys.server_principals WHERE name = @Login)" +
+                    "  SET @sql = N'CREATE LOGIN ' + QUOTENAME(@Login) + N' WITH PASSWORD = ' + QUOTENAME(@Password, '''') + N', CHECK_POLICY = OFF, DEFAULT_DATABASE = ' + QUOTENAME(@Database)" +
+                    " ELSE SET @sql = N'ALTER LOGIN ' + QUOTENAME(@Login) + N' WITH PASSWORD = ' + QUOTENAME(@Password, '''');" +
+                    " EXEC (@sql)",
+                    new SqlParameter("@Login", login), new SqlParameter("@Password", password), DatabaseName);
+                return true;
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
         }
 
         private const string MapUserSql =
