@@ -141,8 +141,11 @@ namespace RenviLix.Server.LdapPhonebookSync
                             // The container is created directly below the base DN, and it is
                             // created only when the search returns nothing.
                             var ldapNewGlobalPhonebookDirectoryEntry = ldapDirectoryEntry.Children.Add(LdapGlobalPhonebookContainerName, "container");
+                            // ADSI sets the class from Children.Add; Mono's DirectoryEntry sends only the properties.
+                            ldapNewGlobalPhonebookDirectoryEntry.Properties["objectClass"].Value = "container";
                             ldapNewGlobalPhonebookDirectoryEntry.CommitChanges();
-                            return ldapNewGlobalPhonebookDirectoryEntry;
+                            // A new entry of its own: under Mono a child shares the connection the root closes.
+                            return new DirectoryEntry(ldapNewGlobalPhonebookDirectoryEntry.Path, ldapAdministratorDn, ldapAdminPassword, AuthenticationTypes.Signing);
                         }
                         return ldapGlobalPhonebookDirectoryEntry;
                     }
@@ -240,8 +243,12 @@ namespace RenviLix.Server.LdapPhonebookSync
             string ldapUserName)
         {
             ClassTrace.TraceVerbose("CreateLdapGlobalPhonebookEntry", "Create {0}", ldapUserName);
-            using (var ldapDirectoryEntry = globalPhonebookDirectoryEntry.Children.Add(ldapUserName, "user"))
+            // The entry is added through a parent of its own: under Mono a child shares its parent's connection
+            // and closes it when disposed, which would end the caller's entry too.
+            using (var parentDirectoryEntry = new DirectoryEntry(globalPhonebookDirectoryEntry.Path, ldapAdministratorDn, ldapAdminPassword, AuthenticationTypes.Signing))
+            using (var ldapDirectoryEntry = parentDirectoryEntry.Children.Add(ldapUserName, "user"))
             {
+                ldapDirectoryEntry.Properties["objectClass"].Value = "user";
                 // displayName keeps the name unescaped, while the RDN passed in ldapUserName is
                 // the escaped form.
                 ldapDirectoryEntry.Properties["displayName"].Add(entryToAdd.Name);
@@ -466,7 +473,9 @@ namespace RenviLix.Server.LdapPhonebookSync
                         allEntrys.Count);
                     // The returned DirectoryEntry is independent of the result collection disposed
                     // here, and the caller must dispose it.
-                    return allEntrys[0].GetDirectoryEntry();
+                    // Bound with the synchronizer's credentials, as ADSI's GetDirectoryEntry binds it; Mono's binds
+                    // anonymously over the searcher's connection.
+                    return new DirectoryEntry(allEntrys[0].Path, ldapAdministratorDn, ldapAdminPassword, AuthenticationTypes.Signing);
                 }
             }
         }

@@ -78,6 +78,15 @@ namespace RenviLix.Server.SystemPhones
                 // reports as not yet initialized rather than throwing.
                 Console.WriteLine(compositionException.ToString());
             }
+            catch (ReflectionTypeLoadException typeLoadException)
+            {
+                // Mono lacks ServiceAuthenticationManager, the base of this assembly's authentication managers, so
+                // its types do not all load. The assembly exports no builder: the vendor folders are composed alone.
+                ClassTrace.TraceWarning("Provisioning", "Own assembly left out of the catalog: {0}", typeLoadException.Message);
+                _catalog = new AggregateCatalog();
+                _compositionContainer = new CompositionContainer(_catalog);
+                AttributedModelServices.ComposeParts(_compositionContainer, this);
+            }
         }
 
         private void TraceExports()
