@@ -67,7 +67,7 @@ namespace RenviLix.Server.SystemPhones
                 // The catalog starts with this assembly only; vendor folders are added later
                 // through AddFolderCompositionContainer.
                 _catalog = new AggregateCatalog();
-                _catalog.Catalogs.Add(new AssemblyCatalog(typeof(Provisioning).Assembly));
+                _catalog.Catalogs.Add(AssemblyPartsCatalog(typeof(Provisioning).Assembly));
                 _compositionContainer = new CompositionContainer(_catalog);
 
                 AttributedModelServices.ComposeParts(_compositionContainer, this);
@@ -77,6 +77,23 @@ namespace RenviLix.Server.SystemPhones
                 // A composition failure leaves vendorImplementations null, which TraceExports
                 // reports as not yet initialized rather than throwing.
                 Console.WriteLine(compositionException.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The parts of an assembly. Where not all of its types load (under Mono the base type of
+        /// this assembly's WCF authentication managers is missing), the types that load.
+        /// </summary>
+        private static ComposablePartCatalog AssemblyPartsCatalog(Assembly assembly)
+        {
+            try
+            {
+                assembly.GetTypes();
+                return new AssemblyCatalog(assembly);
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return new TypeCatalog(e.Types.Where(t => t != null));
             }
         }
 
