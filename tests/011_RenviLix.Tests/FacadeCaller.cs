@@ -148,6 +148,8 @@ namespace RenviLix.Tests
         {
             Assert.True(fault.ExceptionType == typeof(SSecurityAccessException).FullName, fault.ToString());
             Assert.Equal(SSecurityAccessException.AccessErr.Forbidden.ToString(), fault.ErrorCode);
+            // The web interface role has a message of its own; every other role the general one.
+            Assert.Contains(fault.MessageResource, new[] { SMessageResources.AccessDenied.ToString(), SMessageResources.SvcPermissionDeniedByAdminRestriction.ToString() });
         }
 
         /// <summary>

@@ -2,12 +2,15 @@ namespace SWConfigDataSharedLib.Exceptions
 {
     /// <summary>
     /// Ids of the product's error messages. No text is shipped for them: the text of a message is
-    /// its id's name, followed by the call's arguments (see <see cref="SBaseException"/>).
+    /// its id's name, followed by the call's arguments (see <see cref="SBaseException"/>). 011's
+    /// CalleNex names six of them by number (12 role refused, 13 security level, 14 no user context, 17
+    /// ambiguous Windows user, 40 the role with its own message, 71 a first-factor token): those stand at
+    /// these places.
     /// </summary>
     public enum SMessageResources
     {
         ACCESS_DENIED,
-        AccessDenied,
+        ESC_PORTBUNDLE_IX_PORTS_VIOLATION,
         AccessToUnallowedColumns,
         CHANGE_FAXJOB_NOT_POSSIBLE,
         ClientUpdate,
@@ -18,12 +21,12 @@ namespace SWConfigDataSharedLib.Exceptions
         CreateInternalNumberFailed,
         Datamanager_FileDataManagerAccess_FileNotFound,
         Datamanager_FileDataManagerAccess_ImpersonationUserNotFound,
-        ESC_PORTBUNDLE_IX_PORTS_VIOLATION,
-        ESC_VOIP_DUPLICATE_TRUNK_USER,
-        E_CLIENTSERVERINCOMPATIBLE,
+        AccessDenied,
+        NoPrivilegedCaller,
+        NoValidUserContext,
         E_NOT_ENOUGH_CHANNELS_LIC,
         E_PSKDOESNOTEXIST,
-        EntireEnumWillBeRejected,
+        eUserNameAppearIncorrect,
         ErrMessageNTPasswordOldPasswordMatch,
         Err_CLIENT_WS_VERSION_NOT_SUPPORTED,
         ErrorExchangePasswordUser,
@@ -39,14 +42,14 @@ namespace SWConfigDataSharedLib.Exceptions
         IDS_ADMIN_TOO_OLD_ERROR,
         IPPBX_S_CLIENTVERSION_INCOMPATIBLE,
         InvalidJobID,
-        Invalid_login_credentials,
+        SupportedClientVersions,
         ItemDoesNotExist,
         LoginInvalidChar,
         MINAlreadyExists,
         MSG00814,
         MSG00871,
         MSG01834,
-        MSG02027,
+        SvcPermissionDeniedByAdminRestriction,
         MSG02637,
         MSG_OVERALL_LIMIT_EXCEEDED,
         MSG_WSCFG_CLIENT_VERSION_INCOMPATIBLE,
@@ -61,9 +64,9 @@ namespace SWConfigDataSharedLib.Exceptions
         NoDowngradePossible,
         NoFaxClientSettings,
         NoPermToDowngradeYouself,
-        NoPrivilegedCaller,
+        ESC_VOIP_DUPLICATE_TRUNK_USER,
         NoSuchEntry,
-        NoValidUserContext,
+        E_CLIENTSERVERINCOMPATIBLE,
         ReachedCurrentLicLimit,
         RedialItemIdNotExist,
         SDatabaseException,
@@ -77,10 +80,10 @@ namespace SWConfigDataSharedLib.Exceptions
         SoapExceptionNoCurrentUserId,
         SpeedDialsAreOutOfValidRange,
         StaticPSKNotConfigured,
-        SupportedClientVersions,
+        Invalid_login_credentials,
         SvcIncorectPass,
         SvcInvalidUserContext,
-        SvcPermissionDeniedByAdminRestriction,
+        MSG02027,
         SvcPermissionDeniedForChange,
         SvcWrongClientVers,
         TheEntryYouTryToDeleteDoesNotExist,
@@ -96,7 +99,7 @@ namespace SWConfigDataSharedLib.Exceptions
         eCannotModifyRestraja,
         eUserIsLocked,
         eUserLocked,
-        eUserNameAppearIncorrect,
+        EntireEnumWillBeRejected,
         eUserNotConfigured,
         eUserWithoutPassword,
         errNotSupportedClientVersion,
