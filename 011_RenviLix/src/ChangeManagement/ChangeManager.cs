@@ -280,9 +280,10 @@ namespace RenviLix.ChangeManagement
         /// <returns></returns>
         public static bool RemoveSubscription(Guid SubscriberID)
         {
-            // Decrements the counters once per subscription held by this subscriber, then drops
-            // the subscriber's whole entry. Returns true whenever the subscriber was known, even
-            // if it held zero subscriptions. Returns false for an unknown subscriber.
+            // Removes each subscription of this subscriber from its type's map and decrements the
+            // counters once for it, then drops the subscriber's whole entry. Returns true whenever
+            // the subscriber was known, even if it held zero subscriptions. Returns false for an
+            // unknown subscriber.
             lock (ms_Lock)
             {
                 bool bReturn = false;
@@ -291,6 +292,8 @@ namespace RenviLix.ChangeManagement
                 {
                     foreach (Subscription s in ms_cSubscriberMap[SubscriberID].Values)
                     {
+                        if (ms_cSubscriptionMap.ContainsKey(s.SubsType))
+                            ms_cSubscriptionMap[s.SubsType].Remove(s.ID);
                         if (s.SubsType == SubscriptionType.PhoneBook)
                         {
                             if (ms_Singleton.userSubscriptionCount != null)

@@ -95,7 +95,8 @@ namespace RenviLix.WebSockets
 
             // The pending counter is reset after the workers start, so actions queued before this
             // point are no longer counted.
-            pendingNotifiesCount.RawValue = 0;
+            if (pendingNotifiesCount != null)
+                pendingNotifiesCount.RawValue = 0;
             ClassTrace.Trace("Start", "Started with {0} threads. (ProcessorCount {1}, Configured UserNotificationThreads: {2})", threadsCount, Environment.ProcessorCount, Properties.Settings.Default.UserNotificationThreads);
         }
 
@@ -236,7 +237,7 @@ namespace RenviLix.WebSockets
             {
                 if (singleton.subscriptionList.TryAdd(subscription.Id, subscription))
                 {
-                    singleton.subscriptionCount.Increment();
+                    singleton.subscriptionCount?.Increment();
                 }
             }
         }
@@ -250,7 +251,7 @@ namespace RenviLix.WebSockets
             {
                 PushNotificationSubscription s;
                 if (singleton.subscriptionList.TryRemove(subscription.Id, out s))
-                    singleton.subscriptionCount.Decrement();
+                    singleton.subscriptionCount?.Decrement();
 
                 subscription.CloseConnection("Unsubscribe");
             }

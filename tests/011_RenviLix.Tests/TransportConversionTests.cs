@@ -1,0 +1,81 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using LanvaNex.Datamanager;
+using RenviLix.Transport.Locations;
+using Xunit;
+
+namespace RenviLix.Tests
+{
+    /// <summary>
+    /// Issue 17: a Transport enum made from the rows a data manager filled, sent to the client and back
+    /// (as the WCF contracts serialize it), and written into the rows again, parent and child rows of
+    /// the relation Locations - PublicAccessPrefix alike.
+    /// </summary>
+    public class TransportConversionTests
+    {
+        static T OverTheWire<T>(T value)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
+        }
+
+        [Fact]
+        public void LocationsWithTheirPrefixesGoToTheClientAndBack()
+        {
+            var ds = new DataSetLocations();
+            Rows.Location(ds, 7, "Berlin", "30");
+            DataSetLocations.PublicAccessPrefixRow kept = Rows.Prefix(ds, 71, "0", 7);
+            DataSetLocations.PublicAccessPrefixRow removed = Rows.Prefix(ds, 72, "9", 7);
+            ds.AcceptChanges();
+
+            TLocationEnum sent = OverTheWire(new TLocationEnum(ds));
+            TLocationEnum.TLocationEntry berlin = Assert.Single(sent.LocationsEntries);
+            Assert.Equal("Berlin", berlin.m_Name);
+            Assert.Equal(new[] { "0", "9" }, berlin.m_TPublicAccessPrefixEnum.PublicAccessPrefixEntries.Select(p => p.m_Prefix));
+
+            // The client renames the location, changes one prefix, removes the other and adds a
+            // location with a prefix of its own.
+            berlin.m_Name = "Berlin Mitte";
+            TPublicAccessPrefixEnum prefixes = berlin.m_TPublicAccessPrefixEnum;
+            prefixes.PublicAccessPrefixEntries[0].m_Prefix = "8";
+            prefixes.PublicAccessPrefixDeletedEntries = new[] { prefixes.PublicAccessPrefixEntries[1] };
+            prefixes.PublicAccessPrefixEntries = new[] { prefixes.PublicAccessPrefixEntries[0] };
+            var potsdam = new TLocationEnum.TLocationEntry
+            {
+                m_Name = "Potsdam", m_CountryCode = "49", m_AreaCode = "331", m_LongDistCallPrefix = "0",
+                m_InternationalCallPrefix = "00", m_DefaultPublicAccessPrefix = "0", m_SystemTimeZoneID = "W. Europe Standard Time",
+                m_BeginDayLightSavingTime_Is_Null = true, m_EndDayLightSavingTime_Is_Null = true, m_DayLightSavingTimeDelta_Is_Null = true,
+                m_InternalNumberIDForUndeliverableCalls_Is_Null = true, m_Description_Is_Null = true, m_MaxInterlocationCalls_Is_Null = true,
+                m_ExternalNumberIDForUndeliverableCalls_Is_Null = true,
+                m_TPublicAccessPrefixEnum = new TPublicAccessPrefixEnum
+                {
+                    PublicAccessPrefixEntries = new[] { new TPublicAccessPrefixEnum.TPublicAccessPrefixEntry { m_Prefix = "5" } },
+                    PublicAccessPrefixDeletedEntries = new TPublicAccessPrefixEnum.TPublicAccessPrefixEntry[0]
+                }
+            };
+            sent.LocationsEntries = new[] { berlin, potsdam };
+
+            TLocationEnum received = OverTheWire(sent);
+            received.UpdateDataSet(ref ds);
+
+            DataSetLocations.LocationsRow berlinRow = ds.Locations.FindByLocationID(7);
+            Assert.Equal("Berlin Mitte", berlinRow.Name);
+            Assert.Equal(DataRowState.Modified, berlinRow.RowState);
+            Assert.Equal("8", kept.Prefix);
+            Assert.Equal(DataRowState.Deleted, removed.RowState);
+            Assert.Equal(new[] { "8" }, berlinRow.GetPublicAccessPrefixRows().Select(p => p.Prefix));
+
+            DataSetLocations.LocationsRow potsdamRow = ds.Locations.Single(l => l.RowState == DataRowState.Added);
+            Assert.Equal("Potsdam", potsdamRow.Name);
+            Assert.Equal(new[] { "5" }, potsdamRow.GetPublicAccessPrefixRows().Select(p => p.Prefix));
+        }
+    }
+}
