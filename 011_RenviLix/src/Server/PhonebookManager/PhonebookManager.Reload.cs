@@ -23,6 +23,14 @@ namespace RenviLix.Server.PhonebookManager
             ClassTrace.TraceInfo("ReloadPublicPhonebook", "()");
             var ds = new DataSetPBXPhoneBook();
             new DMPBXPhonebook().FillDatasetWithPublicEx(ClassTrace, ds, SyncManager.SyncManager.iSideID);
+            MergePublicPhonebook(ds);
+        }
+
+        /// <summary>
+        /// The merge of a reload: the phone book as read from the store goes into the cache.
+        /// </summary>
+        internal void MergePublicPhonebook(DataSetPBXPhoneBook ds)
+        {
             long lTimestamp = NextTimestamp();
 
             var loaded = new List<TPBXPhonebookDataEntryBase>();

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.IdentityModel.Tokens.Jwt;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Security.Claims;
+using System.Text;
+using IpPbx.DCF.Provisioning.Model;
+using IpPbxCDSSharedServiceLib.CommonModules;
+using LanvaNex.Datamanager;
+using Microsoft.IdentityModel.Tokens;
+using Newtonsoft.Json.Linq;
+using RenviLix.Security;
+using RenviLix.Server.PhonebookManager;
+using RenviLix.Server.SystemPhones;
+using Xunit;
+
+namespace RenviLix.Tests
+{
+    /// <summary>
+    /// 011's REST services over plain HTTP on loopback, hosted as 007 hosts them (see RestServiceHost.cs). Under
+    /// Mono most operations can't run at all: Mono's System.ServiceModel.Web has no WebFaultException&lt;T&gt;, so
+    /// a method that throws one fails to compile (TypeLoadException) before its first line. The tests drive the
+    /// operations that have none over HTTP, and the rest of the jobs through the classes the operations call.
+    /// </summary>
+    [Collection("REST")]
+    public class RestServiceTests
+    {
+        private const string Yealink = "Yealink SIP-T46S 66.85.0.35 28:16:2E:1B:89:D5";
+        private readonly RestHost m_Host;
+
+        public RestServiceTests(RestHost host)
+        {
+            m_Host = host;
+        }
+
+        private static HttpResponseMessage Get(string service, string path, string token = null, string userAgent = null)
+        {
+            using (var client = RestCallers.Client(token))
+            {
+                if (userAgent != null)
+                {
+                    client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", userAgent);
+                }
+                return client.GetAsync(RestHost.Url(service, path)).Result;
+            }
+        }
+
+        /// <summary>The response, and whether the request came down to the store.</summary>
+        private (HttpResponseMessage Response, bool Store) Call(Func<HttpResponseMessage> request)
+        {
+            int before = m_Host.Store.Connections;
+            var response = request();
+            return (response, m_Host.Store.Connections > before);
+        }
+
+        [Fact]
+        public void Login_AnswersItsApiVersion_AndChecksCredentialsInTheStore()
+        {
+            var version = JObject.Parse(Get("login", "apiversion").Content.ReadAsStringAsync().Result);
+            Assert.Equal((1, 0, 0, 6), ((int)version["Major"], (int)version["Minor"], (int)version["Build"], (int)version["Revision"]));
+
+            // AcquireToken's first step: the user and password are looked up in the store.
+            int before = m_Host.Store.Connections;
+            Assert.ThrowsAny<Exception>(() => new SIpPbxPrincipal("anna", "secret"));
+            Assert.True(m_Host.Store.Connections > before);
+        }
+
+        [Fact]
+        public void Phonebook_RefusesRequestsWithoutThisServersToken_AndReadsTheStoreForAUser()
+        {
+            string token = RestCallers.SignIn(7, "anna", BuildInRoles.User);
+            string foreign = new JwtSecurityTokenHandler().WriteToken(new JwtSecurityToken("IpPbxCDS", "http://www.example.com",
+                new JwtSecurityToken(token).Claims.Where(c => c.Type != "aud" && c.Type != "exp" && c.Type != "nbf" && c.Type != "iat"), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(30),
+                new SigningCredentials(new SymmetricSecurityKey(new byte[64]), SecurityAlgorithms.HmacSha256)));
+            PhonebookManager.SetDirty();
+
+            foreach (var refused in new[] { null, foreign })
+            {
+                var call = Call(() => Get("phonebook", "?clientTimestamp=0", refused));
+                Assert.Equal(HttpStatusCode.Forbidden, call.Response.StatusCode);
+                Assert.False(call.Store);
+            }
+
+            // The signed-in user's request runs into the phone book, which reads the store: the data manager's
+            // error is traced and the operation answers null.
+            var read = Call(() => Get("phonebook", "?clientTimestamp=0", token));
+            Assert.True(read.Store);
+            Assert.StartsWith("GeneralError", read.Response.ReasonPhrase);
+            Assert.Equal("null", read.Response.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void User_RefusesAnotherUsersFavorite_AndReadsTheCallersFromTheStore()
+        {
+            string token = RestCallers.SignIn(7, "anna", BuildInRoles.USER);
+
+            var other = Call(() => Get("user", "8/favorites/3", token));
+            Assert.Equal(HttpStatusCode.Forbidden, other.Response.StatusCode);
+            Assert.False(other.Store);
+
+            var own = Call(() => Get("user", "7/favorites/3", token));
+            Assert.True(own.Store);
+            Assert.StartsWith("GeneralError", own.Response.ReasonPhrase);
+        }
+
+        [Fact]
+        public void Instance_TakesEventsFromTheCloudAgentOnly()
+        {
+            // The instance endpoint streams its responses (as 007 hosts it): only the status is read.
+            Func<string, HttpResponseMessage> push = token =>
+            {
+                using (var client = RestCallers.Client(token))
+                using (var request = new HttpRequestMessage(HttpMethod.Post, RestHost.Url("instance", "event")))
+                {
+                    request.Content = new StringContent("{\"Type\":\"Action\",\"Event\":\"ResetRemoteStatus\"}", Encoding.UTF8, "application/json");
+                    return client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead).Result;
+                }
+            };
+
+            var agent = Call(() => push(RestCallers.SignIn(9, "cloud", BuildInRoles.CloudAgent)));
+            Assert.True(agent.Response.IsSuccessStatusCode);
+            Assert.False(agent.Store);
+
+            // A missing role is read again from the store before the caller is refused.
+            var user = Call(() => push(RestCallers.SignIn(7, "anna", BuildInRoles.USER)));
+            Assert.True(user.Store);
+            Assert.Equal(HttpStatusCode.InternalServerError, user.Response.StatusCode);
+        }
+
+        [Fact]
+        public void Provisioning_PhoneRequestIsAuthenticatedAfterReadingTheStoresDcfSetting()
+        {
+            // DcfProvisioningAuthenticationManager reads DCF/Provisioning/Auth_Enabled first; with no store
+            // answering, the phone is refused.
+            var call = Call(() => Get("deviceprovisioning", "y000000000028.cfg", userAgent: Yealink));
+            Assert.True(call.Store);
+            Assert.Equal(HttpStatusCode.Forbidden, call.Response.StatusCode);
+        }
+
+        /// <summary>
+        /// A phone's request for its common configuration file, as ProvisioningService hands it on: the Yealink
+        /// plug-in (025) maps the user agent and file name to the device context, and YealinkProvisioning builds the
+        /// common file from the user of the device, whom it reads from the store. (011's Provisioning, which asks
+        /// the loaded plug-ins in the service, can't initialise under Mono: see the README.)
+        /// </summary>
+        [Fact]
+        public void Provisioning_CommonFileRequestReadsTheDevicesUserFromTheStore()
+        {
+            var logger = new VendorLogger(new SWConfigDataSharedLib.Tracing.STraceInfo(SWConfigDataSharedLib.Tracing.TraceModules.DCFREST, GetType()));
+            var common = new IpPbx.DCF.Provisioning.Yealink.YeaLinkVendor().GetDeviceContext(logger, Yealink, "common", "cfg");
+            Assert.Equal(Scope.Group, common.Scope);
+
+            var device = RestCallers.Uninitialized<SDcfPrincipalMacAddress>(("m_RoleNames", new System.Collections.Specialized.StringCollection()), ("lockThis", new object()));
+            var builder = new RenviLix.RestServices.DeviceProvisioningTypes.YealinkProvisioning(common, device);
+            var getCommonFile = builder.GetType().GetMethod("GetCommonFileStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            int before = m_Host.Store.Connections;
+            var failure = Assert.ThrowsAny<Exception>(() => getCommonFile.Invoke(builder, new object[] { new IpPbx.Configuration.Model.Entities.UserDcfDevice { UserID = 7, MacAddress = common.MacAddress } }));
+            while (!(failure is System.Data.SqlClient.SqlException) && failure.InnerException != null)
+            {
+                failure = failure.InnerException;
+            }
+            Assert.IsType<System.Data.SqlClient.SqlException>(failure);
+            Assert.True(m_Host.Store.Connections > before);
+        }
+
+        /// <summary>
+        /// The employee search of EmployeeService and the favourites: the phone book of this site as the store's
+        /// rows give it (users with their visible numbers), searched and paged from the caller's point of view.
+        /// </summary>
+        [Fact]
+        public void EmployeeSearch_FindsUsersByNameOrNumber_PagedAndWithPresenceTheCallerMaySee()
+        {
+            var rows = new DataSetPBXPhoneBook();
+            int site = RenviLix.Server.SyncManager.SyncManager.iSideID;
+            rows.ixtenex_getPBXPhoneBookElementUsers.Rows.Add(site, 7, "Anna Berger", null, "anna@example.test", null);
+            rows.ixtenex_getPBXPhoneBookElementUsers.Rows.Add(site, 8, "Bob Annaberg", null, null, null);
+            rows.ixtenex_getPBXPhoneBookElementUsers.Rows.Add(site, 9, "Carl Hidden", null, null, null);
+            rows.ixtenex_getPBXPhoneBookElementUserInternalNumbers.Rows.Add(site, 7, "201", false, 1);
+            rows.ixtenex_getPBXPhoneBookElementUserInternalNumbers.Rows.Add(site, 8, "202", false, 2);
+            rows.ixtenex_getPBXPhoneBookElementUserInternalNumbers.Rows.Add(site, 9, "203", true, 3);
+            var manager = typeof(PhonebookManager).GetField("ms_Singleton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            ((PhonebookManager)manager).MergePublicPhonebook(rows);
+            typeof(PhonebookManager).GetField("m_bDirty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(manager, false);
+            var caller = new QualilifiedEntityID { m_eQualifiedEntityType = QualilifiedEntityType.User, m_iEntityID = 7, m_iSiteID = site };
+
+            Func<int, int, string, string[]> search = (index, count, text) =>
+                PhonebookManager.GetWebPhonebook(caller, index, count, text, true).Select(e => e.Employee.Name + " " + e.Employee.Number).ToArray();
+            // A user whose only number is hidden is no employee; the list is ordered by name.
+            Assert.Equal(new[] { "Anna Berger 201", "Bob Annaberg 202" }, search(0, 0, ""));
+            Assert.Equal(new[] { "Anna Berger 201", "Bob Annaberg 202" }, search(0, 50, "*anna*"));
+            Assert.Equal(new[] { "Bob Annaberg 202" }, search(1, 50, "anna"));
+            Assert.Equal(new[] { "Bob Annaberg 202" }, search(0, 50, "202"));
+            Assert.Empty(search(0, 50, "an"));
+            Assert.Equal(new[] { "Anna Berger 201" }, search(0, 1, ""));
+
+            // Bob's presence is known to nobody here, so the caller sees him unavailable.
+            var bob = PhonebookManager.GetWebPhonebookEntry(caller, new QualilifiedEntityID { m_eQualifiedEntityType = QualilifiedEntityType.User, m_iEntityID = 8, m_iSiteID = site }, true);
+            Assert.Equal(IpPbx.Web.Model.PresenceStatus.Unavailable, bob.Employee.Presence.Status);
+        }
+
+        /// <summary>
+        /// The token LoginService issues and the REST endpoints accept (CalleNex): this server's signature, its
+        /// issuer and audience, a lifetime; the user id is taken from the name identifier with or without the
+        /// instance prefix.
+        /// </summary>
+        [Fact]
+        public void Token_IsValidOnlyAsThisServerSignedIt_WithinItsLifetime()
+        {
+            string token = RestCallers.SignIn(7, "anna", BuildInRoles.USER);
+            var principal = CalleNex.GetClaimsPrincipal("anna", token);
+            Assert.Equal((7, "anna"), (CalleNex.GetUserID(principal), CalleNex.GetUserName(principal)));
+            Assert.Equal(42, CalleNex.GetUserID(new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, "instance-1#42") }))));
+
+            var handler = new JwtSecurityTokenHandler();
+            var claims = new JwtSecurityToken(token).Claims.Where(c => c.Type != "aud" && c.Type != "exp" && c.Type != "nbf" && c.Type != "iat");
+            var signature = new X509SigningCredentials(RestCallers.StsCertificate);
+            Func<string, DateTime, DateTime, string> write = (issuer, from, to) =>
+                handler.WriteToken(new JwtSecurityToken(issuer, "http://www.example.com", claims, from, to, signature));
+
+            Assert.NotNull(CalleNex.GetClaimsPrincipal("anna", write("IpPbxCDS", DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(5))));
+            Assert.ThrowsAny<SecurityTokenExpiredException>(() => CalleNex.GetClaimsPrincipal("anna", write("IpPbxCDS", DateTime.UtcNow.AddHours(-2), DateTime.UtcNow.AddHours(-1))));
+            Assert.ThrowsAny<Exception>(() => CalleNex.GetClaimsPrincipal("anna", write("Elsewhere", DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(5))));
+            string[] parts = token.Split('.');
+            string tampered = parts[0] + "." + Base64UrlEncoder.Encode(Base64UrlEncoder.Decode(parts[1]).Replace("\"anna\"", "\"bert\"")) + "." + parts[2];
+            Assert.ThrowsAny<SecurityTokenInvalidSignatureException>(() => CalleNex.GetClaimsPrincipal("bert", tampered));
+        }
+    }
+}
