@@ -288,7 +288,7 @@ namespace ConfigDataStoreService
                     // to it.
                     WSConfig.CheckDBTime(ClassTrace);
 
-                    DBConfig.ProviderProfileManager.importFiles();
+                    DBConfig.ProviderProfileManager.ImportFiles();
 
                     Server.DBMaintenanceManager.Init(WSConfig.GetMaintenanceConnection());
                     Server.DBMaintenanceManager.TraceDBInfo(new STraceInfo(TraceModules.CDSDatabaseModuleID, typeof(ConfigDataStore)), false);
@@ -400,11 +400,7 @@ namespace ConfigDataStoreService
                         if (m_cWCFHosting == null) {
                             WCFHosting.UserNameValidator = new SWCFUserNameValidator();
                             WCFHosting.JasonWebTokenValidator = new JasonWebTokenValidator();
-                            WCFHosting.ServiceAuthenticationManager = new WebServiceAuthenticationManager();
-
-                            WCFHosting.DcfAddressWithPinAuthenticationManager = new DcfProvisioningAuthenticationManager();
-                            WCFHosting.DcfInternalWithUserPinAuthenticationManager = new DcfDeviceAuthenticationManager();
-                            WCFHosting.NamedPipesAuthenticationManager = new NamedPipesAuthenticationManager();
+                            SetAuthenticationManagers(true);
 
                             // The capacity of 20 is only a starting size. AddWCFServices alone
                             // adds 130 entries in normal mode: 27 TCP services at 4 endpoints
@@ -490,8 +486,7 @@ namespace ConfigDataStoreService
                         {
                             WCFHosting.UserNameValidator = new SWCFUserNameValidator();
                             WCFHosting.JasonWebTokenValidator = new JasonWebTokenValidator();
-                            WCFHosting.ServiceAuthenticationManager = new WebServiceAuthenticationManager();
-                            WCFHosting.NamedPipesAuthenticationManager = new NamedPipesAuthenticationManager();
+                            SetAuthenticationManagers(false);
 
                             var services = new System.Collections.Generic.List<WCFHosting.ServiceBindConfig>(20);
 
@@ -521,8 +516,7 @@ namespace ConfigDataStoreService
                         {
                             WCFHosting.UserNameValidator = new SWCFUserNameValidator();
                             WCFHosting.JasonWebTokenValidator = new JasonWebTokenValidator();
-                            WCFHosting.ServiceAuthenticationManager = new WebServiceAuthenticationManager();
-                            WCFHosting.NamedPipesAuthenticationManager = new NamedPipesAuthenticationManager();
+                            SetAuthenticationManagers(false);
 
                             var services = new System.Collections.Generic.List<WCFHosting.ServiceBindConfig>(20);
 
@@ -631,6 +625,38 @@ namespace ConfigDataStoreService
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The authentication managers derive from ServiceAuthenticationManager, which Mono's WCF lacks, and
+        /// Mono fails a whole method that names such a type: they are created in methods of their own, and
+        /// where their type can't load the endpoints that need them stay closed (WCFHosting adds no REST or
+        /// named-pipe JWT endpoint and no DCF endpoint without its manager).
+        /// </summary>
+        internal static void SetAuthenticationManagers(bool dcf)
+        {
+            try
+            {
+                SetServiceAuthenticationManagers();
+                if (dcf)
+                    SetDcfAuthenticationManagers();
+            }
+            catch (TypeLoadException ex)
+            {
+                ClassTrace.TraceError("SetAuthenticationManagers", "Authentication managers not available on this platform: {0}", ex.Message);
+            }
+        }
+
+        private static void SetServiceAuthenticationManagers()
+        {
+            WCFHosting.ServiceAuthenticationManager = new WebServiceAuthenticationManager();
+            WCFHosting.NamedPipesAuthenticationManager = new NamedPipesAuthenticationManager();
+        }
+
+        private static void SetDcfAuthenticationManagers()
+        {
+            WCFHosting.DcfAddressWithPinAuthenticationManager = new DcfProvisioningAuthenticationManager();
+            WCFHosting.DcfInternalWithUserPinAuthenticationManager = new DcfDeviceAuthenticationManager();
         }
 
         internal static void AddWCFServices(System.Collections.Generic.List<WCFHosting.ServiceBindConfig> services, Type cServiceInterfaceType, Type cServiceImpType, System.TimeSpan receiveTimeout)
@@ -963,7 +989,14 @@ namespace ConfigDataStoreService
         /// </summary>
         public new void RequestAdditionalTime(int milliseconds)
         {
-            base.RequestAdditionalTime(milliseconds);
+            try
+            {
+                base.RequestAdditionalTime(milliseconds);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's ServiceBase has no service control manager that times the start.
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -33,6 +33,7 @@ using RenviLix.WebServices.Interfaces;
 using RenviLix.WebSockets;
 using static IpPbxCDSSharedServiceLib.Services.WCFHosting;
 using TransportProtocol = ConfigDataStoreService.TransportProtocol;
+using ConnectionManager = IpPbx.Configuration.Controller.Common.ConnectionManager;
 
 namespace ConfigDataStoreService
 {
@@ -74,12 +75,7 @@ namespace ConfigDataStoreService
             WCFHosting.ServiceCertificate = serviceCertificate;
             WCFHosting.UserNameValidator = new SWCFUserNameValidator();
             WCFHosting.JasonWebTokenValidator = new JasonWebTokenValidator();
-            WCFHosting.ServiceAuthenticationManager = new WebServiceAuthenticationManager();
-            WCFHosting.DcfAddressWithPinAuthenticationManager =
-                new DcfProvisioningAuthenticationManager();
-            WCFHosting.DcfInternalWithUserPinAuthenticationManager =
-                new DcfDeviceAuthenticationManager();
-            WCFHosting.NamedPipesAuthenticationManager = new NamedPipesAuthenticationManager();
+            ConfigDataStore.SetAuthenticationManagers(true);
 
             WCFHosting.tTcpAdminReceiveTimeout = TimeSpan.FromMinutes( 30 );
             WCFHosting.tTcpReceiveTimeout = TimeSpan.FromMinutes( 30 );
@@ -218,7 +214,7 @@ namespace ConfigDataStoreService
 
             ChangeManager.Start();
             FileUploadManager.Start();
-            BlobManager.Start();
+            BlobManager.Start(LoadSettingsSync.GetSettings().UseMigratedBlob);
             BlobHandler.ResetStatic();
             CallEntryManager.Start();
             Provisioning.OnServiceStart();
