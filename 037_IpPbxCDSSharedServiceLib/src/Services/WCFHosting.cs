@@ -368,6 +368,14 @@ namespace IpPbxCDSSharedServiceLib.Services
                 if (m_bSsl)
                     binding = new System.ServiceModel.Channels.CustomBinding("webSocketSsl");
 
+                if (binding.Elements.Count == 0)
+                {
+                    // Mono's WCF reads no named binding from the configuration (the binding stays empty):
+                    // the WebSocket endpoint stays closed as on an unsupported platform.
+                    ClassTrace.TraceError("CreateWebSocketService", "{0} Failed: binding {1} not available on this platform", m_ServiceName, binding.Name);
+                    return m_ServiceHost;
+                }
+
                 var epNotifyResult = m_ServiceHost.AddServiceEndpoint(m_InterfaceType, binding, "callbacks");
 
                 ClassTrace.TraceInfo("init", "WebSocket: Uri: {0}", epNotifyResult.ListenUri.AbsoluteUri);
@@ -396,8 +404,14 @@ namespace IpPbxCDSSharedServiceLib.Services
                 var _host = new WebServiceHost(m_ServiceType, new Uri(extBaseUri));
                 m_ServiceHost = _host;
 
-                if ((m_AuthenticationType == AuthentificationType.DigestDeviceInternalNumberWithPin) ||
-                    (m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin))
+                object dcfAuthenticationManager = m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin
+                                                      ? ms_DcfMacAddressWithDevicePinAuthenticationManager
+                                                      : ms_DcfInternalWithUserPinAuthenticationManager;
+
+                // Like a JWT endpoint, a DCF endpoint needs its authentication manager (a host that runs
+                // without the managers' type, as under Mono, hosts no DCF endpoint).
+                if (((m_AuthenticationType == AuthentificationType.DigestDeviceInternalNumberWithPin) ||
+                    (m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin)) && (dcfAuthenticationManager != null))
                 {
                     var dcfAddressWithDevicePinBinding = new WebHttpBinding(securityMode);
                     dcfAddressWithDevicePinBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.None;
@@ -407,9 +421,7 @@ namespace IpPbxCDSSharedServiceLib.Services
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
                     _host.AddServiceEndpoint(m_InterfaceType, dcfAddressWithDevicePinBinding, m_ServiceName);
-                    SetServiceAuthenticationManager(_host, m_AuthenticationType == AuthentificationType.BasicDeviceMacAddressPin
-                                                                            ? ms_DcfMacAddressWithDevicePinAuthenticationManager
-                                                                            : ms_DcfInternalWithUserPinAuthenticationManager);
+                    SetServiceAuthenticationManager(_host, dcfAuthenticationManager);
 
                     _host.Authorization.PrincipalPermissionMode = System.ServiceModel.Description.PrincipalPermissionMode.Custom;
 
@@ -493,6 +505,18 @@ namespace IpPbxCDSSharedServiceLib.Services
             }
 
             private static void SetPolicy15(ServiceMetadataBehavior smb)
+            {
+                try
+                {
+                    SetPolicyVersion15(smb);
+                }
+                catch (MissingMemberException)
+                {
+                    // Mono's metadata exporter has no policy version to set: it exports with its own.
+                }
+            }
+
+            private static void SetPolicyVersion15(ServiceMetadataBehavior smb)
             {
                 smb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
             }
@@ -791,6 +815,13 @@ namespace IpPbxCDSSharedServiceLib.Services
             public void Start()
             {
                 m_bShouldInOpenedState = true;
+                if (m_ServiceHost.Description.Endpoints.Count == 0)
+                {
+                    // Every endpoint of the host needs what this platform lacks (a JWT or DCF endpoint
+                    // without its authentication manager, a WebSocket binding Mono can't read): it stays closed.
+                    ClassTrace.TraceError("Start", "{0} Failed: no endpoint available on this platform", m_ServiceName);
+                    return;
+                }
                 try
                 {
                     ClassTrace.Trace("Start", string.Format("{0} State: {1} Auth: {2} NamedPipes: {3} Description {4}",
@@ -814,6 +845,13 @@ namespace IpPbxCDSSharedServiceLib.Services
                     // Mono's net.tcp does not share a port between the service hosts of one process (.NET does,
                     // and reports a real conflict as AddressAlreadyInUseException): the first host keeps the port.
                     ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, sexc.Message);
+                }
+                catch (System.Net.HttpListenerException hexc)
+                {
+                    // Mono's WebServiceHost also listens on its base address, which the REST services of a port
+                    // share ("Prefix already in use"; .NET's WCF reports its own HTTP errors otherwise): the
+                    // first host keeps it.
+                    ClassTrace.TraceError("Start", "{0} Failed: {1}", m_ServiceName, hexc.Message);
                 }
             }
 
