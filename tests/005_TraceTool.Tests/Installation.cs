@@ -24,7 +24,7 @@ namespace TraceTool.Tests
             TraceFolder = Directory.CreateDirectory(Path.Combine(Root, "traces")).FullName;
             DumpFolder = Directory.CreateDirectory(Path.Combine(Root, "dumps")).FullName;
             File.WriteAllText(Path.Combine(InstallFolder, "IpPbxSrv.exe"), "exe");
-            ConfigFile = Path.Combine(InstallFolder, "ConfigDataStoreService.exe.config");
+            ConfigFile = Path.Combine(InstallFolder, "IpPbxCDSService.exe.config");
             File.WriteAllText(ConfigFile,
                 "<configuration><system.diagnostics><switches><add name=\"CDSServiceModuleID\" value=\"4\" /><add name=\"CDSWebServices\" value=\"1\" /></switches>" +
                 "<trace><listeners><add name=\"l\" initializeData=\"ConfigDataStoreService, " + TraceFolder + "\" /></listeners></trace></system.diagnostics></configuration>");
