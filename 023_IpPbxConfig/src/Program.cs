@@ -23,9 +23,9 @@ using SWConfigDataSharedLib.Exceptions;
 using SWConfigDataSharedLib.Tracing;
 using ZenmeDor.DatabaseManager;
 using ZenmeDor.UpdateDACFx;
+using SetupDACFx = ZenmeDor.UpdateDACFx.Setup;
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies.Users;
-using SWTracing;
 using IpPbxConfig.Properties;
 
 #endregion
@@ -445,9 +445,9 @@ namespace IpPbxConfig
 
             // The trace file is printed only when the first listener is the rolling file listener,
             // while GetCurrentLogFile searches all listeners.
-            if (Trace.Listeners.Count > 0 && Trace.Listeners[0] is RollingFileTraceListener)
+            if (Trace.Listeners.Count > 0 && Trace.Listeners[0] is STraceListener)
             {
-                Console.WriteLine("\r\nTrace file: {0}", ((RollingFileTraceListener)Trace.Listeners[0]).CurrentFile);
+                Console.WriteLine("\r\nTrace file: {0}", ((STraceListener)Trace.Listeners[0]).CurrentFile);
             }
 
             // Failure is logged to the event log together with the current trace file, which may
@@ -471,10 +471,10 @@ namespace IpPbxConfig
             {
                 foreach (var listener in Trace.Listeners)
                 {
-                    var rollingFileListener = listener as RollingFileTraceListener;
+                    var rollingFileListener = listener as STraceListener;
                     if (rollingFileListener != null)
                     {
-                        return rollingFileListener.CurrentFile.FullName;
+                        return rollingFileListener.CurrentFile;
                     }
                 }
             }
@@ -738,7 +738,7 @@ namespace IpPbxConfig
             // stop all services when needed
             if (!cmdLine.AssumeYes)
             {
-                if (!AskYesNo("Stop the services " + ippbxServices.ServicesToStop()))
+                if (!AskYesNo("Stop the services " + ippbxServices.WillStop()))
                 {
                     Console.WriteLine("Operation canceled by user");
                     // A refusal exits the process immediately with UserCancel, so nothing after

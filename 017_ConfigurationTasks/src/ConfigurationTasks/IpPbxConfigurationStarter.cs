@@ -18,6 +18,7 @@ using IpPbx.Configuration.Model.Info;
 using System.ServiceProcess;
 using SWConfigDataClientLib.Proxies.GlobalConfig;
 using SWConfigDataClientLib.Proxies;
+using IpPbx.Cloud.RegistrationApi.Model.Licensing;
 using System.Xml.Linq;
 
 namespace ConfigurationTasks
@@ -482,7 +483,7 @@ namespace ConfigurationTasks
                     // A false return from the facade is turned into an exception. That is a plain
                     // Exception, not an SBaseException, so it passes through the catch block
                     // unlogged.
-                    if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_EVALUATION))
+                    if (!adminFacade.SendActivationRequest(ActivationType.Evaluation))
                     {
                         throw new Exception("Failed to send evaluation activation request");
                     }
@@ -497,7 +498,7 @@ namespace ConfigurationTasks
                     {
                         adminFacade.PutActivationKey(activationKey);
 
-                        if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_STANDARD))
+                        if (!adminFacade.SendActivationRequest(ActivationType.Standard))
                         {
                             throw new Exception("Failed to send standard activation request");
                         }
@@ -538,7 +539,7 @@ namespace ConfigurationTasks
             {
                 var adminFacade = libManager.GetAdminFacade();
                 adminFacade.Timeout = (int)TimeSpan.FromMinutes(2).TotalMilliseconds;
-                if (!adminFacade.SendActivationRequest(ActivationType.ACTIVATIONTYPE_TRUSTWORTHYCONNECTION))
+                if (!adminFacade.SendActivationRequest(ActivationType.TrustedRelation))
                 {
                     throw new Exception("Failed to send trustworthy activation request");
                 }

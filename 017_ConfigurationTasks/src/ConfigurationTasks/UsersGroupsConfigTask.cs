@@ -18,14 +18,11 @@ namespace ConfigurationTasks
     using SWConfigDataSharedLib;
 
     using SWConfigDataSharedLib.Exceptions;
-    using SWConfigDataSharedLib.ConfigurationTask;
 
     using IpPbxConfigurationEngine;
-    using IpPbxConfigurationEngine.ConfigurationTask;
     using System.ComponentModel.DataAnnotations;
     using SWConfigDataSharedLib.Globalization;
     using ZenmeDor.UpdateDACFx;
-    using SWConfigDataClientLib.Common;
     using SWConfigDataSharedLib.Security;
     using SWConfigDataClientLib.Data;
 
