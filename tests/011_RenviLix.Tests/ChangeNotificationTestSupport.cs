@@ -31,9 +31,9 @@ namespace RenviLix.Tests
     /// </summary>
     public sealed class ChangeNotificationFixture : IDisposable
     {
-        public const int CallbackPort = 19501;
-        const int MexPort = 19502;
-        const int NoDatabasePort = 19599;
+        public static readonly int CallbackPort = TestPorts.Free();
+        static readonly int MexPort = TestPorts.Free();
+        static readonly int NoDatabasePort = TestPorts.Free();
 
         public string Address { get; } = "net.tcp://127.0.0.1:" + CallbackPort + "/ConfigDatastore/CCallbackFacadeImpl";
         public Exception StartFailure { get; }

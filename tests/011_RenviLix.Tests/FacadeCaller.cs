@@ -38,11 +38,10 @@ namespace RenviLix.Tests
         public const string ClientVersion = "12.7.0.1";
 
         /// <summary>Where the store would be: a loopback port nothing listens on.</summary>
-        public const string StoreConnectionString = "Data Source=127.0.0.1,19799;Initial Catalog=IpPbx;User ID=cds;Password=cds;Connect Timeout=1";
+        public static readonly int StorePort = TestPorts.Free();
+        public static readonly string StoreConnectionString = "Data Source=127.0.0.1," + StorePort + ";Initial Catalog=IpPbx;User ID=cds;Password=cds;Connect Timeout=1";
 
         private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static int s_LastPort = 19699;
 
         private static readonly Lazy<string> s_StoreFailure = new Lazy<string>(() =>
         {
@@ -123,12 +122,10 @@ namespace RenviLix.Tests
                 && i.GetCustomAttributes(typeof(ServiceContractAttribute), false).Length > 0);
         }
 
-        /// <summary>The next port of this helper's range (19700-19798).</summary>
+        /// <summary>A free loopback port.</summary>
         public static int NextPort()
         {
-            int port = System.Threading.Interlocked.Increment(ref s_LastPort);
-            Assert.True(port < 19799, "out of ports");
-            return port;
+            return TestPorts.Free();
         }
 
         /// <summary>Hosts <paramref name="facade"/> on the next port.</summary>

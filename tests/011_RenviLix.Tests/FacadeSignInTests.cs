@@ -25,7 +25,7 @@ namespace RenviLix.Tests
         public void SetupHandsTheStoreToTheDataManagers()
         {
             FacadeCaller.UseStore();
-            string store = "Data Source=127.0.0.1,19799;Initial Catalog=IpPbxSetup;User ID=cds;Password=cds;Connect Timeout=1";
+            string store = "Data Source=127.0.0.1," + FacadeCaller.StorePort + ";Initial Catalog=IpPbxSetup;User ID=cds;Password=cds;Connect Timeout=1";
             using (var setup = new HostedFacade<ISetupFacade>(typeof(CSetupFacadeImpl), FacadeCaller.NextPort()))
             {
                 setup.Call(s => s.SetCryptedCDSDBConnectionString(new SDBConnection(store).ToCryptedString(DBConfig.CryptedConnectionKey)));
@@ -78,7 +78,7 @@ namespace RenviLix.Tests
                 Guid reseller = Guid.NewGuid();
                 bool granted = true;
                 string serial = "unset";
-                string client = new SDBConnection("Data Source=127.0.0.1,19799;Initial Catalog=Tenant7;User ID=cds;Password=cds").ToCryptedString("client key");
+                string client = new SDBConnection("Data Source=127.0.0.1," + FacadeCaller.StorePort + ";Initial Catalog=Tenant7;User ID=cds;Password=cds").ToCryptedString("client key");
                 Assert.Equal(Guid.Empty, registration.Call(r => r.RegisterClient(Guid.NewGuid(), Guid.Empty, "tenant7", "pbx7", client, out reseller, out granted, out serial)));
                 Assert.False(granted);
 

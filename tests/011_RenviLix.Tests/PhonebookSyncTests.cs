@@ -19,7 +19,7 @@ namespace RenviLix.Tests
     sealed class PhonebookDirectory : IDisposable
     {
         const string Oid = "2.25.15515185539383684629361054753862553370";
-        public const int Port = 19603;
+        public static readonly int Port = TestPorts.Free();
         public const string BaseDn = "O=velvodex", AdminDn = "CN=Administrator,O=velvodex", AdminPassword = "secret";
         readonly string dir = Path.Combine(Path.GetTempPath(), "phonebook-" + Guid.NewGuid().ToString("N"));
         readonly Process server;
@@ -40,7 +40,8 @@ namespace RenviLix.Tests
             File.WriteAllText(F("data.ldif"), $"dn: {BaseDn}\nobjectClass: organization\no: velvodex\n\n");
             Exec("/usr/sbin/slapadd", $"-f {F("slapd.conf")} -l {F("data.ldif")}");
             server = Process.Start(new ProcessStartInfo("/usr/sbin/slapd", $"-d 0 -f {F("slapd.conf")} -h ldap://127.0.0.1:{Port}/") { UseShellExecute = false });
-            for (int i = 0; !Listening() && i < 100; i++) Thread.Sleep(50);
+            for (int i = 0; !Listening() && !server.HasExited && i < 100; i++) Thread.Sleep(50);
+            Assert.False(server.HasExited, "slapd ended");
         }
 
         string F(string name) => Path.Combine(dir, name);
@@ -97,7 +98,7 @@ namespace RenviLix.Tests
 
         public void Dispose()
         {
-            server.Kill();
+            if (!server.HasExited) server.Kill();
             server.WaitForExit();
             server.Dispose();
             try { Directory.Delete(dir, true); } catch (IOException) { }

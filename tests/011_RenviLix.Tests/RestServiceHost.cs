@@ -50,8 +50,8 @@ namespace RenviLix.Tests
     /// </summary>
     public sealed class RestStore : IDisposable
     {
-        public const int Port = 19899;
-        public const string ConnectionString = "Data Source=127.0.0.1,19899;Initial Catalog=IpPbx;User ID=cds;Password=cds;Pooling=false;Connect Timeout=5";
+        public static readonly int Port = TestPorts.Free();
+        public static readonly string ConnectionString = "Data Source=127.0.0.1," + Port + ";Initial Catalog=IpPbx;User ID=cds;Password=cds;Pooling=false;Connect Timeout=5";
 
         private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, Port);
         private int m_Connections;
@@ -103,7 +103,8 @@ namespace RenviLix.Tests
 
         public static readonly Dictionary<string, int> Ports = new Dictionary<string, int>
         {
-            { "login", 19800 }, { "user", 19801 }, { "phonebook", 19802 }, { "instance", 19803 }, { "deviceprovisioning", 19804 },
+            { "login", TestPorts.Free() }, { "user", TestPorts.Free() }, { "phonebook", TestPorts.Free() }, { "instance", TestPorts.Free() },
+            { "deviceprovisioning", TestPorts.Free() },
         };
 
         public RestHost()

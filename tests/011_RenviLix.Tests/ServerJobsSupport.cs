@@ -58,7 +58,7 @@ namespace RenviLix.Tests
     /// </summary>
     static class StoreDatabase
     {
-        public const string ConnectionString = "Data Source=tcp:127.0.0.1,19699;Initial Catalog=IpPbx;User ID=sa;Password=none;Connect Timeout=2";
+        public static readonly string ConnectionString = "Data Source=tcp:127.0.0.1," + TestPorts.Free() + ";Initial Catalog=IpPbx;User ID=sa;Password=none;Connect Timeout=2";
 
         public static void AtThisMachine()
         {
@@ -122,7 +122,7 @@ namespace RenviLix.Tests
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     sealed class PresenceManagerFacade : IWCFCDSFacade, IDisposable
     {
-        public const string Address = "net.tcp://127.0.0.1:19602/IpPbxSrv/WCFCDSFacadeImpl";
+        public static readonly string Address = "net.tcp://127.0.0.1:" + TestPorts.Free() + "/IpPbxSrv/WCFCDSFacadeImpl";
         public readonly BlockingCollection<string> Calls = new BlockingCollection<string>();
         public readonly BlockingCollection<string> SyncMessages = new BlockingCollection<string>();
         readonly ServiceHost host;

@@ -25,7 +25,7 @@ namespace RenviLix.Tests
     [Collection(ServerJobs.Collection)]
     public class SetupLoginTests
     {
-        const int SetupPort = 19601, LoginPort = 19604;
+        static readonly int SetupPort = TestPorts.Free(), LoginPort = TestPorts.Free(), MexPort = TestPorts.Free();
 
         /// <summary>The certificate the store signs its tokens with once it is activated (StsCertCredentials).</summary>
         static readonly X509Certificate2 StsCertificate = Certificate("sts");
@@ -50,7 +50,7 @@ namespace RenviLix.Tests
         {
             var config = new WCFHosting.ServiceBindConfig(service, contract, false, true, false, WCFHosting.tTcpReceiveTimeout)
                 { AuthentificationType = WCFHosting.AuthentificationType.None, MachineName = "localhost" };
-            var hosting = new WCFHosting(new[] { config }, "ConfigDatastore", port, 19600);
+            var hosting = new WCFHosting(new[] { config }, "ConfigDatastore", port, MexPort);
             hosting.Start(false);
             return hosting;
         }
@@ -80,7 +80,7 @@ namespace RenviLix.Tests
                 var setup = Client<ISetupFacade>(SetupPort, "CSetupFacadeImpl");
                 Assert.True(setup.IsSetupModusEnabled());
                 setup.SetIPAddress("127.0.0.1");
-                setup.SetTCPPort(SetupPort);
+                setup.SetTCPPort((ushort)SetupPort);
                 string crypted = new SDBConnection(StoreDatabase.ConnectionString).ToCryptedString(DBConfig.CryptedConnectionKey);
                 setup.SetCryptedCDSDBConnectionString(crypted);
                 Assert.Equal(("127.0.0.1", (ushort)SetupPort), (setup.GetIPAddress(), setup.GetTCPPort()));
