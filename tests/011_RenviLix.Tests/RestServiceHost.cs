@@ -195,9 +195,36 @@ namespace RenviLix.Tests
             m_Manager.Authenticate(policies, OperationContext.Current.IncomingMessageHeaders.To, ref message);
             object principal;
             OperationContext.Current.IncomingMessageProperties.TryGetValue("Principal", out principal);
-            var context = new ServiceSecurityContext(policies);
-            s_PrimaryIdentity.SetValue(context, (principal as IPrincipal)?.Identity ?? new GenericIdentity(string.Empty));
+            SetCaller((principal as IPrincipal)?.Identity ?? new GenericIdentity(string.Empty));
+        }
+
+        private static void SetCaller(IIdentity caller)
+        {
+            var context = new ServiceSecurityContext(new ReadOnlyCollection<IAuthorizationPolicy>(new IAuthorizationPolicy[0]));
+            s_PrimaryIdentity.SetValue(context, caller);
             s_Current.SetValue(null, context);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="call"/> as an operation runs on a request this behaviour let through: in an operation
+        /// context (one of a channel to the login endpoint, which the call doesn't use) with the caller's identity.
+        /// </summary>
+        public static void As(IIdentity caller, Action call)
+        {
+            var channel = (IClientChannel)new ChannelFactory<ILoginService>(new WebHttpBinding(), RestHost.Url("login")).CreateChannel();
+            using (new OperationContextScope(channel))
+            {
+                SetCaller(caller);
+                try
+                {
+                    call();
+                }
+                finally
+                {
+                    s_Current.SetValue(null, null);
+                    channel.Abort();
+                }
+            }
         }
 
         private sealed class Invoker : IOperationInvoker

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Security.Principal;
 using System.Security.Claims;
 using System.Text;
 using IpPbx.DCF.Provisioning.Model;
@@ -23,7 +24,8 @@ namespace RenviLix.Tests
     /// 011's REST services over plain HTTP on loopback, hosted as 007 hosts them (see RestServiceHost.cs). Under
     /// Mono most operations can't run at all: Mono's System.ServiceModel.Web has no WebFaultException&lt;T&gt;, so
     /// a method that throws one fails to compile (TypeLoadException) before its first line. The tests drive the
-    /// operations that have none over HTTP, and the rest of the jobs through the classes the operations call.
+    /// operations that have none over HTTP, and the rest of the jobs through the classes the operations call, as
+    /// the operation calls them on a request the endpoint let through (<see cref="MonoAuthentication.As"/>).
     /// </summary>
     [Collection("REST")]
     public class RestServiceTests
@@ -199,6 +201,110 @@ namespace RenviLix.Tests
             // Bob's presence is known to nobody here, so the caller sees him unavailable.
             var bob = PhonebookManager.GetWebPhonebookEntry(caller, new QualilifiedEntityID { m_eQualifiedEntityType = QualilifiedEntityType.User, m_iEntityID = 8, m_iSiteID = site }, true);
             Assert.Equal(IpPbx.Web.Model.PresenceStatus.Unavailable, bob.Employee.Presence.Status);
+        }
+
+        /// <summary>The call throws once it reached the store's address (a data manager's SQL connection).</summary>
+        private void StopsAtTheStore(Action call)
+        {
+            int before = m_Host.Store.Connections;
+            Assert.ThrowsAny<Exception>(call);
+            Assert.True(m_Host.Store.Connections > before);
+        }
+
+        /// <summary>
+        /// Versions and health (LoginService): the API version answers over HTTP (above); serviceversion, buildversion
+        /// and systemhealth throw WebFaultException&lt;T&gt;. The health report SystemHealth builds for systemhealth
+        /// begins with the schema version the store holds.
+        /// </summary>
+        [Fact]
+        public void SystemHealth_BeginsWithTheSchemaVersionOfTheStore()
+        {
+            StopsAtTheStore(() => RenviLix.Server.Monitoring.SystemHealth.GetInfo());
+        }
+
+        /// <summary>
+        /// FileService: a user's file list and an upload go to the store (the upload's data as it arrives, before
+        /// AddFileInformation names it); reading or writing a file is decided on its row: its scope, owner, privacy
+        /// and category against the caller's roles.
+        /// </summary>
+        [Fact]
+        public void Files_ListAndUploadGoToTheStore_AndTheFilesRowDecidesWhoMayReadOrWriteIt()
+        {
+            RestCallers.SignIn(7, "anna", BuildInRoles.USER, BuildInRoles.Standard, BuildInRoles.ManageHisOwnUserFile);
+            MonoAuthentication.As(new GenericIdentity("anna"), () =>
+            {
+                var files = new DataSetFiles();
+                StopsAtTheStore(() => new DMFiles().fillDataSetWithFileList(ref files, "memo%", int.MaxValue, "Picture", 7, true, "", System.Data.IsolationLevel.ReadUncommitted));
+                var upload = Guid.NewGuid();
+                RenviLix.Server.FileUploadManager.CreateJob(upload, "Picture");
+                StopsAtTheStore(() => RenviLix.Server.FileUploadManager.GetJob(upload).AddChunk(0, new byte[] { 1, 2, 3 }, true));
+
+                Action<int, bool, string> read = (owner, isPrivate, category) => RenviLix.WebServices.CFilesFacadeImpl.checkFileAccess(7, FileScope.User, owner, RenviLix.WebServices.CFilesFacadeImpl.FileAcccess.Read, isPrivate, false, false, category);
+                Action<int> write = owner => RenviLix.WebServices.CFilesFacadeImpl.checkFileAccess(7, FileScope.User, owner, RenviLix.WebServices.CFilesFacadeImpl.FileAcccess.Write, false, false, false, "Document");
+                read(7, true, "Document");
+                read(8, true, "Picture");
+                write(7);
+                // Another user's private document, or writing another user's file, needs an administrator's role.
+                Assert.ThrowsAny<Exception>(() => read(8, true, "Document"));
+                Assert.ThrowsAny<Exception>(() => write(8));
+            });
+        }
+
+        /// <summary>
+        /// ConnectorService: the connector certificate of the caller's own user only, read from the store with the
+        /// certificate's thumbprint; the administrator's connector certificate needs its role.
+        /// </summary>
+        [Fact]
+        public void Connector_GivesTheCallersOwnCertificateFromTheStore_TheAdministratorsOnlyWithItsRole()
+        {
+            RestCallers.SignIn(7, "anna", BuildInRoles.USER);
+            MonoAuthentication.As(new GenericIdentity("anna"), () =>
+            {
+                int userId;
+                Assert.ThrowsAny<UnauthorizedAccessException>(() => RenviLix.RestServices.UserService.CheckAccessRights("8", out userId));
+                RenviLix.RestServices.UserService.CheckAccessRights("7", out userId);
+                StopsAtTheStore(() => new IpPbx.Configuration.Controller.Adapter.RemoteConnectorDataAdapter().GetClientCertificate(userId));
+                StopsAtTheStore(() => new DMUser().GetThumbprint(userId, out string thumbprint, out bool exists));
+                Assert.ThrowsAny<Exception>(() => CalleNex.AssertCallingPrincipalRole(BuildInRoles.AdministratorCert));
+            });
+        }
+
+        /// <summary>
+        /// DeviceLoginService.Logon: the device id becomes the MAC address the store keys devices by; the device
+        /// is read from the store and moved there to the calling user.
+        /// </summary>
+        [Fact]
+        public void DeviceLogon_TakesTheMacAddressFromTheDeviceId_AndMovesTheDeviceInTheStore()
+        {
+            string mac;
+            Assert.False(IpPbx.Configuration.Controller.Model.MacAddress.TryParseFromHexString("0015-65ab", out mac));
+            Assert.True(IpPbx.Configuration.Controller.Model.MacAddress.TryParseFromHexString("001565ab-cdEF", out mac));
+            Assert.Equal("00:15:65:ab:cd:EF", mac);
+            var devices = new IpPbx.Configuration.Controller.Adapter.DcfDataAdapter();
+            StopsAtTheStore(() => devices.GetUserPhoneDevice(mac));
+            StopsAtTheStore(() => Provisioning.MoveDevice(devices, mac, 8, 7));
+        }
+
+        /// <summary>
+        /// DeviceLogoffService.Logoff: the device goes back to the store's pool user (short name dcfPool), found
+        /// in the store, and only from a user with a PIN, which the store holds too.
+        /// </summary>
+        [Fact]
+        public void DeviceLogoff_FindsThePoolUserAndTheOwnersPinInTheStore()
+        {
+            var users = new IpPbx.Configuration.Controller.UserDataAdapter();
+            StopsAtTheStore(() => users.GetUserIdByShortname("dcfPool"));
+            StopsAtTheStore(() => users.UserHasObleRoPin(7));
+        }
+
+        /// <summary>
+        /// WindowsLoginService: the caller's Windows account (007 binds the endpoint with Windows authentication)
+        /// becomes the Windows principal whose PBX users and roles are looked up in the store by the account's SID.
+        /// </summary>
+        [Fact]
+        public void WindowsLogin_LooksUpTheWindowsAccountsUsersInTheStore()
+        {
+            MonoAuthentication.As(System.Security.Principal.WindowsIdentity.GetCurrent(), () => StopsAtTheStore(() => CalleNex.GetCurrentPrincipal()));
         }
 
         /// <summary>
