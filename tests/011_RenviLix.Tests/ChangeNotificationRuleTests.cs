@@ -27,7 +27,7 @@ namespace RenviLix.Tests
         [Fact]
         public void UnSubscribeAllEndsEverySubscriptionOfTheSubscriber()
         {
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 Guid locations = client.Subscribe(SubscriptionType.LocationEntry, 0);
                 Guid numbers = client.Subscribe(SubscriptionType.InternalNumbers, 0);
@@ -42,8 +42,8 @@ namespace RenviLix.Tests
         [Fact]
         public void SubscriptionForOneEntityGetsOnlyItsNotices()
         {
-            using (var one = new ChangeClient(fixture.Address))
-            using (var all = new ChangeClient(fixture.Address))
+            using (var one = fixture.Connect())
+            using (var all = fixture.Connect())
             {
                 one.Subscribe(SubscriptionType.LocationEntry, 17);
                 all.Subscribe(SubscriptionType.LocationEntry, 0);
@@ -60,7 +60,7 @@ namespace RenviLix.Tests
         [Fact]
         public void GuardedSubscriptionWithoutCallingPrincipalIsRefused()
         {
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 int before = ChangeManager.GetSubscriptionList(SubscriptionType.UserStaticConfig).Count;
 
@@ -182,7 +182,7 @@ namespace RenviLix.Tests
         [Fact]
         public void NoticesKeepTheirOrderPastAFailingNotice()
         {
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 client.Facade.UserSubscribe(6, client.SubscriberID, SubscriptionType.UserStaticConfig, 6);
                 client.Subscribe(SubscriptionType.LocationEntry, 26);

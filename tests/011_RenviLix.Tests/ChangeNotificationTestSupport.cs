@@ -31,11 +31,11 @@ namespace RenviLix.Tests
     /// </summary>
     public sealed class ChangeNotificationFixture : IDisposable
     {
-        public static readonly int CallbackPort = TestPorts.Free();
         static readonly int MexPort = TestPorts.Free();
         static readonly int NoDatabasePort = TestPorts.Free();
 
-        public string Address { get; } = "net.tcp://127.0.0.1:" + CallbackPort + "/ConfigDatastore/CCallbackFacadeImpl";
+        int callbackPort;
+        public string Address => "net.tcp://127.0.0.1:" + callbackPort + "/ConfigDatastore/CCallbackFacadeImpl";
         public Exception StartFailure { get; }
         public TraceRecorder Trace { get; }
         WCFHosting hosting;
@@ -64,13 +64,34 @@ namespace RenviLix.Tests
                 AuthentificationType = WCFHosting.AuthentificationType.None,
                 MachineName = "127.0.0.1"
             };
-            hosting = new WCFHosting(new[] { callbacks }, "ConfigDatastore", CallbackPort, MexPort);
+            callbackPort = TestPorts.Free();
+            hosting = new WCFHosting(new[] { callbacks }, "ConfigDatastore", callbackPort, MexPort);
             hosting.Start(false);
         }
 
         /// <summary>
-        /// Opens the facade anew: after a client cut its duplex connection, Mono's listener may answer no
-        /// further client (a new client's open waits for ever).
+        /// A client connected to the facade. Now and then (seen in the whole test run only) Mono's listener
+        /// accepts a connection and never reads it, so the client's open waits for ever: the facade is then
+        /// opened anew for a second try.
+        /// </summary>
+        public ChangeClient Connect()
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                var client = new ChangeClient(Address);
+                if (client.Open(TimeSpan.FromSeconds(10)))
+                {
+                    return client;
+                }
+                client.Drop();
+                Assert.True(attempt == 0, "the callback facade answers no client");
+                RestartHost();
+            }
+        }
+
+        /// <summary>
+        /// Opens the facade anew (at another port): after a client cut its duplex connection, Mono's listener
+        /// may answer no further client (a new client's open waits for ever).
         /// </summary>
         public void RestartHost()
         {
@@ -183,6 +204,12 @@ namespace RenviLix.Tests
         static TimeSpan Max(TimeSpan t)
         {
             return t < TimeSpan.Zero ? TimeSpan.Zero : t;
+        }
+
+        /// <summary>Opens the connection to the facade; false if it isn't open after the wait.</summary>
+        public bool Open(TimeSpan wait)
+        {
+            return System.Threading.Tasks.Task.Run(() => ((IClientChannel)Facade).Open()).Wait(wait);
         }
 
         /// <summary>The client goes away without unsubscribing (its connection is cut).</summary>

@@ -33,7 +33,7 @@ namespace RenviLix.Tests
             Assert.IsType<SqlException>(fixture.StartFailure);
             Assert.Contains("SetMissingOrigin", fixture.StartFailure.StackTrace);
 
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 Guid subscription = client.Subscribe(SubscriptionType.LocationEntry, 7);
 
@@ -61,7 +61,7 @@ namespace RenviLix.Tests
         [Fact]
         public void UserChangeReachesTheUsersSubscriber()
         {
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 // A client subscribing for one user's events (no role needed).
                 Guid subscription = client.Facade.UserSubscribe(5, client.SubscriberID, SubscriptionType.UserStaticConfig, 5);
@@ -87,7 +87,7 @@ namespace RenviLix.Tests
         [Fact]
         public void NumberChangeReachesTheSubscriber()
         {
-            using (var client = new ChangeClient(fixture.Address))
+            using (var client = fixture.Connect())
             {
                 client.Subscribe(SubscriptionType.InternalNumbers, 0);
 
@@ -114,9 +114,9 @@ namespace RenviLix.Tests
         [Fact]
         public void DroppedSubscriberIsRemoved()
         {
-            using (var staying = new ChangeClient(fixture.Address))
+            using (var staying = fixture.Connect())
             {
-                var leaving = new ChangeClient(fixture.Address);
+                var leaving = fixture.Connect();
                 Guid stayingID = staying.Subscribe(SubscriptionType.LocationEntry, 9);
                 Guid leavingID = leaving.Subscribe(SubscriptionType.LocationEntry, 9);
                 leaving.Drop();

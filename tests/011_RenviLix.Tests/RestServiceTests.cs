@@ -58,6 +58,22 @@ namespace RenviLix.Tests
             return (response, m_Host.Store.Connections > before);
         }
 
+        /// <summary>
+        /// The response of a request that must not come down to the store. Managers that earlier tests started
+        /// (such as the licence manager's re-initialisation timer) read the store now and then on their own, at the
+        /// same address: a request during which the store was reached is sent once more (it must once not reach it).
+        /// </summary>
+        private HttpResponseMessage WithoutStore(Func<HttpResponseMessage> request)
+        {
+            var call = Call(request);
+            if (call.Store)
+            {
+                call = Call(request);
+            }
+            Assert.False(call.Store);
+            return call.Response;
+        }
+
         [Fact]
         public void Login_AnswersItsApiVersion_AndChecksCredentialsInTheStore()
         {
@@ -81,9 +97,7 @@ namespace RenviLix.Tests
 
             foreach (var refused in new[] { null, foreign })
             {
-                var call = Call(() => Get("phonebook", "?clientTimestamp=0", refused));
-                Assert.Equal(HttpStatusCode.Forbidden, call.Response.StatusCode);
-                Assert.False(call.Store);
+                Assert.Equal(HttpStatusCode.Forbidden, WithoutStore(() => Get("phonebook", "?clientTimestamp=0", refused)).StatusCode);
             }
 
             // The signed-in user's request runs into the phone book, which reads the store: the data manager's
@@ -99,9 +113,7 @@ namespace RenviLix.Tests
         {
             string token = RestCallers.SignIn(7, "anna", BuildInRoles.USER);
 
-            var other = Call(() => Get("user", "8/favorites/3", token));
-            Assert.Equal(HttpStatusCode.Forbidden, other.Response.StatusCode);
-            Assert.False(other.Store);
+            Assert.Equal(HttpStatusCode.Forbidden, WithoutStore(() => Get("user", "8/favorites/3", token)).StatusCode);
 
             var own = Call(() => Get("user", "7/favorites/3", token));
             Assert.True(own.Store);
@@ -122,9 +134,8 @@ namespace RenviLix.Tests
                 }
             };
 
-            var agent = Call(() => push(RestCallers.SignIn(9, "cloud", BuildInRoles.CloudAgent)));
-            Assert.True(agent.Response.IsSuccessStatusCode);
-            Assert.False(agent.Store);
+            string agent = RestCallers.SignIn(9, "cloud", BuildInRoles.CloudAgent);
+            Assert.True(WithoutStore(() => push(agent)).IsSuccessStatusCode);
 
             // A missing role is read again from the store before the caller is refused.
             var user = Call(() => push(RestCallers.SignIn(7, "anna", BuildInRoles.USER)));
