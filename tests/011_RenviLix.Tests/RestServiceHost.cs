@@ -50,8 +50,8 @@ namespace RenviLix.Tests
     /// </summary>
     public sealed class RestStore : IDisposable
     {
-        public const int Port = 19899;
-        public const string ConnectionString = "Data Source=127.0.0.1,19899;Initial Catalog=IpPbx;User ID=cds;Password=cds;Pooling=false;Connect Timeout=5";
+        public static readonly int Port = TestPorts.Free();
+        public static readonly string ConnectionString = "Data Source=127.0.0.1," + Port + ";Initial Catalog=IpPbx;User ID=cds;Password=cds;Pooling=false;Connect Timeout=5";
 
         private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, Port);
         private int m_Connections;
@@ -103,7 +103,8 @@ namespace RenviLix.Tests
 
         public static readonly Dictionary<string, int> Ports = new Dictionary<string, int>
         {
-            { "login", 19800 }, { "user", 19801 }, { "phonebook", 19802 }, { "instance", 19803 }, { "deviceprovisioning", 19804 },
+            { "login", TestPorts.Free() }, { "user", TestPorts.Free() }, { "phonebook", TestPorts.Free() }, { "instance", TestPorts.Free() },
+            { "deviceprovisioning", TestPorts.Free() },
         };
 
         public RestHost()
@@ -194,9 +195,36 @@ namespace RenviLix.Tests
             m_Manager.Authenticate(policies, OperationContext.Current.IncomingMessageHeaders.To, ref message);
             object principal;
             OperationContext.Current.IncomingMessageProperties.TryGetValue("Principal", out principal);
-            var context = new ServiceSecurityContext(policies);
-            s_PrimaryIdentity.SetValue(context, (principal as IPrincipal)?.Identity ?? new GenericIdentity(string.Empty));
+            SetCaller((principal as IPrincipal)?.Identity ?? new GenericIdentity(string.Empty));
+        }
+
+        private static void SetCaller(IIdentity caller)
+        {
+            var context = new ServiceSecurityContext(new ReadOnlyCollection<IAuthorizationPolicy>(new IAuthorizationPolicy[0]));
+            s_PrimaryIdentity.SetValue(context, caller);
             s_Current.SetValue(null, context);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="call"/> as an operation runs on a request this behaviour let through: in an operation
+        /// context (one of a channel to the login endpoint, which the call doesn't use) with the caller's identity.
+        /// </summary>
+        public static void As(IIdentity caller, Action call)
+        {
+            var channel = (IClientChannel)new ChannelFactory<ILoginService>(new WebHttpBinding(), RestHost.Url("login")).CreateChannel();
+            using (new OperationContextScope(channel))
+            {
+                SetCaller(caller);
+                try
+                {
+                    call();
+                }
+                finally
+                {
+                    s_Current.SetValue(null, null);
+                    channel.Abort();
+                }
+            }
         }
 
         private sealed class Invoker : IOperationInvoker
