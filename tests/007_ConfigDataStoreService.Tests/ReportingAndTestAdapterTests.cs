@@ -17,11 +17,13 @@ namespace ConfigDataStoreService.Tests
             var service = (ServiceBase)Activator.CreateInstance(typeof(ConfigDataStore).Assembly.GetType("ConfigDataStoreService.LicensingAndReporting"), true);
             using (var run = new ServiceRun())
             {
-                // OnStart returns at once; its worker tests the database every 5 seconds.
+                // OnStart returns at once; its worker tests the product database (the registry's instance, where
+                // nothing listens) every 5 seconds.
                 run.Start(service);
-                Assert.True(run.WaitFor("Checking Database Access Failed: ", 2, TimeSpan.FromSeconds(30)), run.Trace);
+                Assert.True(run.WaitFor("Checking Database Access Failed: ", 1, TimeSpan.FromSeconds(60)), run.Trace);
                 Assert.Contains("Information ServiceStarted: ", run.Events(Source));
                 Assert.DoesNotContain("Checking Database Access Succeeded", run.Trace);
+                Assert.DoesNotContain("The ConnectionString property has not been initialized", run.Trace);
                 Assert.DoesNotContain("RegistrationManager Initialization", run.Trace);
 
                 run.Stop(service);

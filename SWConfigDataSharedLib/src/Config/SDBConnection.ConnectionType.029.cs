@@ -5,8 +5,8 @@ namespace SWConfigDataSharedLib.Config
         /// <summary>
         /// Which database, or which kind of connection, a caller means. Names that callers spell
         /// differently for the same database share one value: the product (configuration)
-        /// database is Default/DefaultConnection/IpPbx, the reporting database is
-        /// Report/ReportConnection/Reporting.
+        /// database is Default/DefaultConnection/IpPbx (and CallDataStore, LicensingConnection and
+        /// NetClient, whose callers read its tables), the reporting database is Report/ReportConnection/Reporting.
         /// </summary>
         public enum ConnectionType
         {
@@ -20,11 +20,11 @@ namespace SWConfigDataSharedLib.Config
             Reporting = Report,
             /// <summary>A connection string the caller supplies itself.</summary>
             ConnectionTypeUser = 3,
-            CallDataStore = 4,
-            LicensingConnection = 5,
+            CallDataStore = Default,
+            LicensingConnection = Default,
             AdminCDS = 6,
             SqlAdmin = 7,
-            NetClient = 8,
+            NetClient = Default,
             ADONET = 9
         }
     }

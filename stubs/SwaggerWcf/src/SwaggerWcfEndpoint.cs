@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Text;
@@ -25,7 +26,7 @@ namespace SwaggerWcf
         public Stream GetSwaggerFile()
         {
             var services = AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
+                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException partly) { return partly.Types.Where(t => t != null).ToArray(); } catch { return new Type[0]; } })
                 .Select(t => new { Type = t, Path = (SwaggerWcfAttribute)Attribute.GetCustomAttribute(t, typeof(SwaggerWcfAttribute)) })
                 .Where(s => s.Path != null)
                 .OrderBy(s => s.Path.ServicePath);
