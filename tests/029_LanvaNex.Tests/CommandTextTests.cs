@@ -17,6 +17,7 @@ namespace LanvaNexTests
     /// <summary>
     /// The data managers' command texts (no SQL Server here: the command objects are checked).
     /// </summary>
+    [Collection("DBConfig")]
     public class CommandTextTests
     {
         private const string ConnectionString = "Data Source=localhost;Initial Catalog=IpPbx;Integrated Security=True";

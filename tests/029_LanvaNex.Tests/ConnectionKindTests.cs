@@ -6,6 +6,8 @@ using Xunit;
 
 namespace LanvaNexTests
 {
+    // DBConfig's connection string is process-wide: the tests that set it run one at a time.
+    [Collection("DBConfig")]
     public class ConnectionKindTests
     {
         [Fact]
