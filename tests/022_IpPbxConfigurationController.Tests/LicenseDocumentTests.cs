@@ -35,7 +35,11 @@ namespace IpPbx.Configuration.Controller.Tests
             var db = new MemoryDatabase();
             var generator = new X509CertGenerator();
             generator.SetDistinguishedNames("instance", "", "", "", "test", "");
-            var instanceCert = generator.CreateRootCert(X509KeyStorageFlags.Exportable);
+            // Mono's PKCS#12 import drops an RSA key whose private exponent is a byte shorter than the
+            // modulus (a few generated keys in a hundred): such a key is generated again.
+            X509Certificate2 instanceCert;
+            do instanceCert = generator.CreateRootCert(X509KeyStorageFlags.Exportable);
+            while (!new X509Certificate2(instanceCert.Export(X509ContentType.Pfx, "x"), "x").HasPrivateKey);
             string json = JsonConvert.SerializeObject(new ActivationDocument
             {
                 Mode = ActivationMode.Cloud,
