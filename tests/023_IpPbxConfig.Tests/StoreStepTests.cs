@@ -88,18 +88,29 @@ namespace IpPbxConfig.Tests
             store.Add(2, "Fax", "S-1-5-21-7");
             store.Add(3, "MEMU", "s-1-5-20");
             store.Add(4, "operator");
+            var account = new NTAccount(@"NT AUTHORITY\NETWORK SERVICE");
             ServiceHost host;
             LibManager libManager = Host<IUserStore>(store, "CUserEnumImpl", out host);
             try
             {
-                var account = new NTAccount(@"NT AUTHORITY\NETWORK SERVICE");
                 Assert.True(Step("AddAccountToIpPbxUsers", account, libManager));
                 Assert.Equal(new[] { "Conf", "Fax", "MEMU", "3pcc" }, store.Filters);
                 // the account is added as its SID, to the one system user that lacked it (case ignored)
                 TUserEnum.TUserEntry fax = store.Written.Single();
                 Assert.Equal("Fax", fax.m_ShortName);
                 Assert.Equal(new[] { "S-1-5-21-7", "S-1-5-20" }, fax.m_TUserNTAccountEnum.UserNTAccountsEntries.Select(a => a.m_NTAccount));
+            }
+            finally
+            {
+                libManager.ClearPool();
+                host.Close();
+            }
 
+            // A second run, against the store hosted anew: Mono's net.tcp listener now and then never accepts a
+            // connection that follows several closed ones to the same host.
+            libManager = Host<IUserStore>(store, "CUserEnumImpl", out host);
+            try
+            {
                 Assert.False(Step("AddAccountToIpPbxUsers", account, libManager));
                 Assert.Single(store.Written);
             }
