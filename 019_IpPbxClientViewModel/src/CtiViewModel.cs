@@ -554,8 +554,8 @@ namespace IpPbx.Client.ViewModel
             DeliverCallsInClosedState = ctiSettings.EnableDeliveryTo3Pcc;
 
             // Assigns the field directly so lastSelectedDeviceId is not overwritten by the
-            // default; throws if the device list is empty.
-            selectedDevice = Devices[0];
+            // default; stays null if the device list is empty.
+            selectedDevice = Devices.FirstOrDefault();
 
             var externalNumberSettings = !string.IsNullOrEmpty(ctiSettings.ControlledNumber);
             var deviceSettings = !string.IsNullOrEmpty(ctiSettings.PhoneDeviceName);
@@ -572,9 +572,13 @@ namespace IpPbx.Client.ViewModel
             {
                 IsRadioButtonDeviceSelected = true;
                 cstaPairing = ctiMgr.GetCstaPairing();
-                var savedDevice = Devices.FirstOrDefault(d => d.DeviceID.Equals(cstaPairing));
-                // Falls back to the first device when the saved pairing ID is no longer listed.
-                SelectedDevice = savedDevice ?? Devices[0];
+                var savedDevice = Devices.FirstOrDefault(d => d.DeviceID.Equals(cstaPairing)) ?? Devices.FirstOrDefault();
+                // Falls back to the first device when the saved pairing ID is no longer listed, and
+                // keeps none when the list is empty.
+                if (savedDevice != null)
+                {
+                    SelectedDevice = savedDevice;
+                }
             }
 
             if (neitherenabled)
@@ -635,15 +639,23 @@ namespace IpPbx.Client.ViewModel
             Trace.Info("OnCtiDeviceListChanged");
             Devices = new ObservableCollection<Device>(ctiMgr.DeviceList);
             // The user's last choice wins over the saved pairing when they differ; with no match
-            // the first device is taken, which throws on an empty list.
+            // the first device is taken, or none on an empty list.
             var deviceId = cstaPairing;
             if (lastSelectedDeviceId != deviceId)
             {
                 deviceId = lastSelectedDeviceId;
             }
 
-            var savedDevice = Devices.FirstOrDefault(d => d.DeviceID.Equals(deviceId));
-            SelectedDevice = savedDevice ?? Devices[0];
+            var savedDevice = Devices.FirstOrDefault(d => d.DeviceID.Equals(deviceId)) ?? Devices.FirstOrDefault();
+            if (savedDevice != null)
+            {
+                SelectedDevice = savedDevice;
+            }
+            else
+            {
+                selectedDevice = null;
+                OnPropertyChanged("SelectedDevice");
+            }
         }
 
         private void OnLoginStateChanged(object sender, LoginStateArgs e)

@@ -101,6 +101,26 @@ namespace IpPbx.Client.ViewModel.Tests
         }
 
         [Fact]
+        public void EmptyDeviceList_SelectsNoDevice_UntilAListArrives()
+        {
+            var managers = WithDevices();
+            managers.DeviceList = new List<Device>();
+
+            var cti = new CtiViewModel(managers, managers, managers);
+
+            Assert.True(cti.IsCtiUsable && cti.IsRadioButtonDeviceSelected);
+            Assert.Null(cti.SelectedDevice);
+
+            managers.DeviceList = WithDevices().DeviceList;
+            managers.RaiseCtiDeviceListChanged();
+            Assert.NotNull(cti.SelectedDevice);
+
+            managers.DeviceList = new List<Device>();
+            managers.RaiseCtiDeviceListChanged();
+            Assert.Null(cti.SelectedDevice);
+        }
+
+        [Fact]
         public void Closing_AfterAFailedPairing_SwitchesCtiOffAndEndsTheSession()
         {
             var managers = WithDevices();

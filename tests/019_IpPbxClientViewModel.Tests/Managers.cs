@@ -62,6 +62,7 @@ namespace IpPbx.Client.ViewModel.Tests
         public void SaveCstaPairing(string deviceId) { CstaPairing = deviceId; Log.Add("SaveCstaPairing " + deviceId); }
         public string GetCstaPairing() => CstaPairing;
         public void RaiseCtiPairingStateChanged(CtiGatheredState state) => CtiPairingStateChanged?.Invoke(this, new CtiPairingStateChangedFromMgrEventArgs(state));
+        public void RaiseCtiDeviceListChanged() => CtiDeviceListChanged?.Invoke(this, new CtiDeviceListChangedFromMgrEventArgs());
 
         // ILoginMgr
         public event EventHandler<LoginStateArgs> LoginStateChanged;
