@@ -351,10 +351,10 @@ namespace IpPbxPresMgr
                                 ClassTrace.TraceVerbose("AddTrigger", strbuild.ToString());
                             }
                         }
-                    }
 
-                    // start the timer again which now should be set to the next in line trigger
-                    StartNotifyTimer();
+                        // start the timer again which now should be set to the next in line trigger
+                        StartNotifyTimer();
+                    }
                 }
                 else
                 {
