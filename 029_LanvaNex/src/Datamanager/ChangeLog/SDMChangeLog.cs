@@ -233,10 +233,10 @@ namespace LanvaNex.Datamanager.ChangeLog
 				AddLogEntry(true, KindOfChange.ConferenceRoom_Modified, sName, null, iNewInternaNumberCount.ToString());
 			}
 
-			// All unchanged records any way are conference users
+			// Unchanged and modified users, filtered below on both versions of the conference flag
 			dataView = new DataView(
 				m_cSourceDS.Users,
-				"ConferenceUser=1",
+				"",
 				"",
 				DataViewRowState.Unchanged|DataViewRowState.ModifiedOriginal);
 			bool bOldConf;
@@ -245,6 +245,8 @@ namespace LanvaNex.Datamanager.ChangeLog
 			{
 				bOldConf = (bool)row.Row["ConferenceUser", DataRowVersion.Original];
 				bNewConf = (bool)row.Row["ConferenceUser", DataRowVersion.Current];
+				if (!bOldConf && !bNewConf)
+					continue;
 				sName = (string)row.Row["Name",DataRowVersion.Current];
 				ClassTrace.TraceVerbose("DetectModifiedUsers", "Conference user {0} changed. Old {1} new {2}", sName, bOldConf, bNewConf);
 
@@ -335,10 +337,10 @@ namespace LanvaNex.Datamanager.ChangeLog
 
 			}
 
-			// All unchanged records any way are conference users
+			// The user's row whether or not it is or was a conference user
 			dataView = new DataView(
 				m_cSourceRow.Table,
-				"ConferenceUser = 1 AND UserID="+m_cSourceRow.UserID,
+				"UserID="+m_cSourceRow.UserID,
 				"",
 				DataViewRowState.Unchanged | DataViewRowState.ModifiedOriginal);
 
