@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (017).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (ConfigurationTasks).
 namespace IpPbx.Configuration.Model
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (019, 002).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Client.ViewModel, IpPbx.Client.View).
 namespace IpPbx.Web.Model
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (019).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Client.ViewModel).
 namespace IpPbx.Web.Model
 {
     public enum EmployeeNumberType

@@ -1,4 +1,4 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (011's REST services).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (RenviLix's REST services).
 using System.Collections.Generic;
 
 namespace IpPbx.Web.Model

@@ -1,9 +1,9 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
-// REST contracts of 011 (RestServices/Interfaces).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Web.Client, IpPbx.Web.Controller) and the
+// REST contracts of RenviLix (RestServices/Interfaces).
 namespace IpPbx.Web.Model
 {
     /// <summary>
-    /// Base of 018's FaxConfigurationEntity.
+    /// Base of IpPbx.Web.Controller's FaxConfigurationEntity.
     /// </summary>
     public class FaxConfiguration
     {

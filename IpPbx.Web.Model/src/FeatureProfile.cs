@@ -1,12 +1,12 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
-// REST contracts of 011 (RestServices/Interfaces).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Web.Client, IpPbx.Web.Controller) and the
+// REST contracts of RenviLix (RestServices/Interfaces).
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace IpPbx.Web.Model
 {
     /// <summary>
-    /// The feature profile of a user (also the FeatureProfile entity of 018), with the features it
+    /// The feature profile of a user (also the FeatureProfile entity of IpPbx.Web.Controller), with the features it
     /// enables.
     /// </summary>
     public class FeatureProfile

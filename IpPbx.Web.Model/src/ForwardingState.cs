@@ -1,5 +1,5 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
-// REST contracts of 011 (RestServices/Interfaces).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Web.Client, IpPbx.Web.Controller) and the
+// REST contracts of RenviLix (RestServices/Interfaces).
 namespace IpPbx.Web.Model
 {
     public enum ForwardingState
@@ -12,10 +12,10 @@ namespace IpPbx.Web.Model
         /// <summary>Forwarded to the voicemail.</summary>
         ToVoiceMail,
 
-        /// <summary>Forwarded to the forwarding's number (011's name for Enabled).</summary>
+        /// <summary>Forwarded to the forwarding's number (RenviLix's name for Enabled).</summary>
         Number = Enabled,
 
-        /// <summary>Forwarded to the voicemail (011's name for ToVoiceMail).</summary>
+        /// <summary>Forwarded to the voicemail (RenviLix's name for ToVoiceMail).</summary>
         VoiceMail = ToVoiceMail
     }
 }

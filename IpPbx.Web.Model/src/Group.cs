@@ -1,9 +1,9 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
-// REST contracts of 011 (RestServices/Interfaces).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Web.Client, IpPbx.Web.Controller) and the
+// REST contracts of RenviLix (RestServices/Interfaces).
 namespace IpPbx.Web.Model
 {
     /// <summary>
-    /// A group the user is member of (also the Groups entity of 018).
+    /// A group the user is member of (also the Groups entity of IpPbx.Web.Controller).
     /// </summary>
     public class Group
     {

@@ -1,4 +1,4 @@
-// Added for 022_IpPbxConfigurationController (LineKeysConfigurator), which asks of each line key
+// Added for IpPbx.Configuration.Controller (LineKeysConfigurator), which asks of each line key
 // whether it is configured.
 namespace IpPbx.Web.Model
 {

@@ -1,4 +1,4 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (002, 014).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Client.View, IpPbx.Client.ClMgr).
 namespace IpPbx.Web.Model
 {
     public enum PresenceStatus

@@ -1,11 +1,11 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (028, 018) and the
-// REST contracts of 011 (RestServices/Interfaces).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (IpPbx.Web.Client, IpPbx.Web.Controller) and the
+// REST contracts of RenviLix (RestServices/Interfaces).
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace IpPbx.Web.Model
 {
     /// <summary>
-    /// The tenant of a user (also the ClientTenantView entity of 018).
+    /// The tenant of a user (also the ClientTenantView entity of IpPbx.Web.Controller).
     /// </summary>
     public class Tenant
     {

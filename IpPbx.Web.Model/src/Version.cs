@@ -1,5 +1,5 @@
-// The per-user REST API model (IpPbx.Web.Model), written from its callers (011's REST services, the
-// licence documents of 036).
+// The per-user REST API model (IpPbx.Web.Model), written from its callers (RenviLix's REST services, the
+// licence documents of IpPbx.Cloud.RegistrationApi).
 namespace IpPbx.Web.Model
 {
     /// <summary>

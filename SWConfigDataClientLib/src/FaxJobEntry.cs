@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: written from
-// 001_ConfigWiz's callers (Module1.GetEmptyFaxJob), only the members they use.
+// ConfigWiz's callers (Module1.GetEmptyFaxJob), only the members they use.
 using SWConfigDataClientLib.Proxies.ComplexDataTypes;
 
 namespace SWConfigDataClientLib.Proxies.FaxJobs

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: written from
-// 001_ConfigWiz's callers. The callers only cast numeric values to these enums and name no member.
+// ConfigWiz's callers. The callers only cast numeric values to these enums and name no member.
 namespace SWConfigDataClientLib.Proxies.FaxJobs
 {
     public enum EFaxJobStatus

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: written from
-// 001_ConfigWiz's callers (Module1.GetDateTime, Module1.GetEmptyFaxJob), only the members they use.
+// ConfigWiz's callers (Module1.GetDateTime, Module1.GetEmptyFaxJob), only the members they use.
 using System;
 
 namespace SWConfigDataClientLib.Proxies.ComplexDataTypes

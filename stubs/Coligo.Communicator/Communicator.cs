@@ -1,5 +1,5 @@
 // Stands in for Coligo.Communicator, the meeting service's websocket login client (not served).
-// A small working client written from its caller (009_NorvoLor's CollaborationSession): it opens a
+// A small working client written from its caller (NorvoLor's CollaborationSession): it opens a
 // websocket to the configured login URL, sends the user's credentials and device id as one JSON text
 // message and hands the answer (token and meeting id, or the refusal) to the callback.
 // Request:  {"action":"login","username":..,"password":..,"deviceId":..}

@@ -1,6 +1,6 @@
 // Stands in for the phone client's COM plug-in contract for collaboration (web-meeting) tools,
 // the interface library CollaborationToolPluginInterface, which is not served. Declarations only,
-// as the plug-in (009_NorvoLor) implements and raises them; the host that calls them is not here.
+// as the plug-in (NorvoLor) implements and raises them; the host that calls them is not here.
 using System.Runtime.InteropServices;
 
 namespace CollaborationToolPluginInterface

@@ -1,11 +1,11 @@
 // Stands in for the line manager's interop assembly (IpPbx.CLMgrLib, a native COM server of the desktop client):
-// the line interface, line details and line states that 032 (ContactStoreHttpServer) calls.
+// the line interface, line details and line states that IpPbx.Client.PlugIns.ContactStore.HttpServer (ContactStoreHttpServer) calls.
 using System.Runtime.InteropServices;
 
 namespace IpPbx.CLMgrLib
 {
     /// <summary>
-    /// Line states of the line manager. Empty is an idle line; the others are the states 032 asks for.
+    /// Line states of the line manager. Empty is an idle line; the others are the states IpPbx.Client.PlugIns.ContactStore.HttpServer asks for.
     /// </summary>
     public enum CLMgrLineStates
     {

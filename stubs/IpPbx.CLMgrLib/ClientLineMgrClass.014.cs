@@ -1,5 +1,5 @@
 // Stands in for the desktop client's line manager (the IpPbx.CLMgrLib ClientLineMgr COM server) as the client's
-// line-manager wrapper (014) uses it. Every ClientLineMgrClass is a proxy to one in-memory line manager
+// line-manager wrapper (IpPbx.Client.ClMgr) uses it. Every ClientLineMgrClass is a proxy to one in-memory line manager
 // (StandInLineMgrServer.Current), as every new COM object reaches the one running server. The line manager holds
 // users, a login, lines with states, a client configuration, audio devices, CTI/CSTA pairing and name-key states,
 // and sends the same notifications (message code, parameter) to the subscribers of DispOnLineMgrNotification.

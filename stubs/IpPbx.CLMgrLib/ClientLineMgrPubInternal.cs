@@ -1,5 +1,5 @@
 // Stands in for the line manager's interop assembly (IpPbx.CLMgrLib, a native COM server of the desktop client):
-// these declarations were embedded in 038 (src/IpPbx/CLMgrLib/ClientLineMgrPubInternal.cs) and are built from here for all callers.
+// these declarations were embedded in IpPbxOutlookAccess (src/IpPbx/CLMgrLib/ClientLineMgrPubInternal.cs) and are built from here for all callers.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

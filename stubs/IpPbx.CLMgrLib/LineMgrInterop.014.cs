@@ -1,5 +1,5 @@
 // Stands in for the line manager's interop assembly (IpPbx.CLMgrLib, a native COM server of the desktop client):
-// the declarations the client's line-manager wrapper (014, IpPbx.Client.ClMgr) calls besides ClientLineMgrClass:
+// the declarations the client's line-manager wrapper (IpPbx.Client.ClMgr) calls besides ClientLineMgrClass:
 // the line, the client configuration, name-key states, the extended line details and the notification event.
 using System;
 

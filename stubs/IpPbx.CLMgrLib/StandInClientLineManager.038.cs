@@ -1,5 +1,5 @@
 // Stands in for the desktop client's line manager (the IpPbx.CLMgrLib ClientLineMgr COM server) and the phone
-// client's search result collection, as the e-mail client link (038) uses them: lines with a state and call
+// client's search result collection, as the e-mail client link (IpPbxOutlookAccess) uses them: lines with a state and call
 // details, number conversion (plain, canonical), line events to the sinks advised at its connection point, and a
 // collection that a full-text search fills.
 using System;

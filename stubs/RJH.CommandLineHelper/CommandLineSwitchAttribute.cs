@@ -1,5 +1,5 @@
 // Stands in for the switch attribute of the command-line helper library RJH.CommandLineHelper (not served):
-// written from 023_IpPbxConfig's CommandLineParameters, which marks each switch property with it.
+// written from IpPbxConfig's CommandLineParameters, which marks each switch property with it.
 using System;
 
 namespace RJH.CommandLineHelper

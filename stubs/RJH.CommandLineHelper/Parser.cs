@@ -1,5 +1,5 @@
 // Stands in for the parser of the command-line helper library RJH.CommandLineHelper (not served): written from
-// 023_IpPbxConfig's calls. It finds the switches by their CommandLineSwitchAttribute on the properties of the
+// IpPbxConfig's calls. It finds the switches by their CommandLineSwitchAttribute on the properties of the
 // given object and sets those properties from the command line.
 using System;
 using System.Collections.Generic;

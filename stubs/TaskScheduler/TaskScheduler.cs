@@ -1,6 +1,6 @@
 // Stands in for the Task Scheduler 2.0 COM interop (taskschd.h / the type library of taskschd.dll, Windows SDK):
 // the scheduler object (ProgID Schedule.Service), its folders, task definitions, settings, triggers and actions.
-// Dispatch declarations with the SDK's IIDs and DISPIDs, only the members the product calls. 017_ConfigurationTasks
+// Dispatch declarations with the SDK's IIDs and DISPIDs, only the members the product calls. ConfigurationTasks
 // holds its own copies of IExecAction, IDailyTrigger and IActionCollection; IActionCollection is declared here
 // as well because ITaskDefinition.Actions hands it out.
 using System.Runtime.InteropServices;

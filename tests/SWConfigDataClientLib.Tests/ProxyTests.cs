@@ -172,7 +172,7 @@ namespace SWConfigDataClientLib.Tests
         }
 
         /// <summary>
-        /// A store double hosted as 007 hosts its facades (037's WCFHosting, base name "ConfigDatastore",
+        /// A store double hosted as ConfigDataStoreService hosts its facades (IpPbxCDSSharedServiceLib's WCFHosting, base name "ConfigDatastore",
         /// net.tcp without sign-in) on this machine, and a LibManager pointed at it.
         /// </summary>
         private sealed class Hosted<TImpl, TContract> : IDisposable

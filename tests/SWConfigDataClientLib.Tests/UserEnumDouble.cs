@@ -16,9 +16,9 @@ using Feature = SWConfigDataSharedLib.Config.Feature;
 namespace SWConfigDataClientLib.Tests
 {
     /// <summary>
-    /// Stands in for the store's user enumeration (011's CUserEnumImpl needs SQL Server): users kept in
+    /// Stands in for the store's user enumeration (RenviLix's CUserEnumImpl needs SQL Server): users kept in
     /// memory, the filter and the writes the client library calls, each recorded. Named as the
-    /// implementation 007 hosts, so that its address is the one 007 gives.
+    /// implementation ConfigDataStoreService hosts, so that its address is the one ConfigDataStoreService gives.
     /// </summary>
     public class CUserEnumImpl : IUserEnum
     {

@@ -50,7 +50,7 @@ namespace SWConfigDataSharedLib.Tests
         [Fact]
         public void CertificateNamesAndIssuerAreRead()
         {
-            // the service's own certificates, as 031 makes them (addresses written as DNS names)
+            // the service's own certificates, as IpPbx.Certificate makes them (addresses written as DNS names)
             var generator = new X509CertGenerator();
             generator.SetDistinguishedNames("cds", "", "", "", "Test", "", new[] { "cds.example.local", "192.0.2.10" });
             X509Certificate2 selfSigned = generator.CreateSelfSignedCert();

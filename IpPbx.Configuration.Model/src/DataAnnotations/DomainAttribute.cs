@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (008).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (ZenmeDor).
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;

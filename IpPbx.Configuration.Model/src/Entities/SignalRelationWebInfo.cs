@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (022, 011, 008).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (IpPbx.Configuration.Controller, RenviLix, ZenmeDor).
 namespace IpPbx.Configuration.Model.Entities
 {
     /// <summary>A signal relation (who is signalled calls of whom) as the web administration lists it.</summary>

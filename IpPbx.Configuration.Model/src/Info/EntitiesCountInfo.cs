@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 namespace IpPbx.Configuration.Model.Info
 {
     /// <summary>How many users and groups are configured and how many users are logged on.</summary>

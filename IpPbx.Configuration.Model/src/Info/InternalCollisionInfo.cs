@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 namespace IpPbx.Configuration.Model.Info
 {
     /// <summary>A configured number that collides with an internal number, and the kind of number it is (its source table).</summary>

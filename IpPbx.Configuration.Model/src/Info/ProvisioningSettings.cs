@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 namespace IpPbx.Configuration.Model.Info
 {
     /// <summary>The provisioning settings whose change subscribers are told of: the URL devices are provisioned from.</summary>

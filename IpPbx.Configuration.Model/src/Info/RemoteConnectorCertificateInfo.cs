@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 using System;
 
 namespace IpPbx.Configuration.Model.Info

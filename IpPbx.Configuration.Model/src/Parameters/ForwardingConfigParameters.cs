@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 namespace IpPbx.Configuration.Model.Parameters
 {
     /// <summary>A user's forwardings as IIppbxServerFacade.SetForwardingConfig sets them: each on or off with its number.</summary>

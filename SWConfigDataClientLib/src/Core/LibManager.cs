@@ -1,6 +1,6 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: written from the
-// callers in 008, 017, 023 and 035. The addresses are those 007 hosts the store's contracts at
-// (037's WCFHosting with the base name "ConfigDatastore").
+// callers in ZenmeDor, ConfigurationTasks, IpPbxConfig and DirectoryHelper. The addresses are those ConfigDataStoreService hosts the store's contracts at
+// (IpPbxCDSSharedServiceLib's WCFHosting with the base name "ConfigDatastore").
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -27,13 +27,13 @@ namespace SWConfigDataClientLib
     /// </summary>
     public partial class LibManager
     {
-        /// <summary>The store's net.tcp port (007 hosts its contracts there).</summary>
+        /// <summary>The store's net.tcp port (ConfigDataStoreService hosts its contracts there).</summary>
         public const int DefaultTCPPort = 9094;
 
-        /// <summary>The store's https port (037's WCFHosting default).</summary>
+        /// <summary>The store's https port (IpPbxCDSSharedServiceLib's WCFHosting default).</summary>
         internal const int DefaultHttpsPort = 9060;
 
-        /// <summary>The base name 007 hosts its contracts under.</summary>
+        /// <summary>The base name ConfigDataStoreService hosts its contracts under.</summary>
         internal const string BaseName = "ConfigDatastore";
 
         private readonly Dictionary<Type, ChannelFactory> m_Pool = new Dictionary<Type, ChannelFactory>();
@@ -123,7 +123,7 @@ namespace SWConfigDataClientLib
         }
 
         /// <summary>
-        /// The address of a contract as 007 hosts it: net.tcp://host:9094/ConfigDatastore/CXxxImpl with
+        /// The address of a contract as ConfigDataStoreService hosts it: net.tcp://host:9094/ConfigDatastore/CXxxImpl with
         /// the suffix of the authentication endpoint, or https://host:9060/ConfigDatastore/CXxxImpl.
         /// </summary>
         internal Uri GetAddress(Type contract)
@@ -163,7 +163,7 @@ namespace SWConfigDataClientLib
             return new Uri(string.Format("net.tcp://{0}:{1}/{2}/{3}{4}", host, port, BaseName, service, suffix));
         }
 
-        /// <summary>The binding of the endpoint <see cref="GetAddress"/> names, as 037 hosts it.</summary>
+        /// <summary>The binding of the endpoint <see cref="GetAddress"/> names, as IpPbxCDSSharedServiceLib hosts it.</summary>
         internal Binding CreateBinding()
         {
             TimeSpan timeout = TimeSpan.FromMilliseconds(m_RequestTimeout);

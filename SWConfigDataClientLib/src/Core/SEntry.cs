@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the entries and
-// collections of the proxies, over 011's transport types (RenviLix.Transport.*).
+// collections of the proxies, over RenviLix's transport types (RenviLix.Transport.*).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -119,7 +119,7 @@ namespace SWConfigDataClientLib
     }
 
     /// <summary>
-    /// The fields every transport type of 011 has in common: an entry's m_DataRowId and its
+    /// The fields every transport type of RenviLix has in common: an entry's m_DataRowId and its
     /// m_X_Is_Null flags, an enumeration's array of entries and array of deleted entries.
     /// </summary>
     internal static class TransportFields

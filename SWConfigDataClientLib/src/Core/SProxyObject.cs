@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: written from the
-// callers in 008, 017, 023 and 035. A proxy calls one of the store's contracts (011's
+// callers in ZenmeDor, ConfigurationTasks, IpPbxConfig and DirectoryHelper. A proxy calls one of the store's contracts (RenviLix's
 // RenviLix.WebServices.Interfaces) at the address its LibManager builds.
 using System;
 using System.ServiceModel;

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the sort order
-// a caller hands to a filter, sent as 011's TOrderBy.
+// a caller hands to a filter, sent as RenviLix's TOrderBy.
 using System.Collections.Generic;
 using System.Linq;
 using RenviLix.Transport;

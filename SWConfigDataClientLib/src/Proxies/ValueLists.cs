@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the value lists
-// (id, text) an enumeration's getValueLists returns, over 011's TValueList.
+// (id, text) an enumeration's getValueLists returns, over RenviLix's TValueList.
 using System.Collections.Generic;
 using System.Linq;
 using RenviLix.Transport;
@@ -56,7 +56,7 @@ namespace SWConfigDataClientLib.Proxies
     public static class AccessProfile
     {
         /// <summary>
-        /// Ids of the profiles a new store holds: 017's IpPbxSrvConfigTask creates "no calls" first.
+        /// Ids of the profiles a new store holds: ConfigurationTasks's IpPbxSrvConfigTask creates "no calls" first.
         /// </summary>
         public enum DefaultProfileIDs
         {

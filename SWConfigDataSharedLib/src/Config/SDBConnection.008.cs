@@ -10,7 +10,7 @@ using SWConfigDataSharedLib.Exceptions;
 namespace SWConfigDataSharedLib.Config
 {
     /// <summary>
-    /// The database work the setup (008) and the server core (011) do through a connection: the
+    /// The database work the setup (ZenmeDor) and the server core (RenviLix) do through a connection: the
     /// database's existence, kind, schema version and options; logins, users and roles; the
     /// connection kept encrypted in the registry. Values always go to SQL Server as parameters;
     /// names that SQL takes only as identifiers are quoted (QUOTENAME).

@@ -1,5 +1,5 @@
 // Stands in for the PBX server's COM interfaces (type libraries CLCOMApi, CLCOMApi4, CLCOMApi8, SnapinIfKeepAlive) as the
-// wrapper 015_IpPbxSrvRCW holds them: native interface pointers. Each is a pointer to a vtable whose first
+// wrapper IpPbxSrvRCW holds them: native interface pointers. Each is a pointer to a vtable whose first
 // seven slots are IUnknown's QueryInterface, AddRef and Release and IDispatch's four methods. The methods the
 // wrapper calls follow in the order declared here; the server's type libraries are not in the code, so the
 // slot order is this stand-in's own. Strings are BSTRs, held as 32-bit values as the wrapper's records hold

@@ -1,4 +1,4 @@
-// Stands in for the record of the PBX server's product-version type library that 015_IpPbxSrvRCW copies
+// Stands in for the record of the PBX server's product-version type library that IpPbxSrvRCW copies
 // in and out (TIpPbxProductInformation3): eighteen BSTR slots of 4 bytes (72 bytes).
 using System.Runtime.InteropServices;
 

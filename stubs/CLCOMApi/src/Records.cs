@@ -1,5 +1,5 @@
 // Stands in for the records of the PBX server's COM type libraries (CLCOMApi, CLCOMApi4, CLCOMApi8,
-// ClCOMApiCommon) that 015_IpPbxSrvRCW copies in and out. The wrapper reads most of them by byte offset
+// ClCOMApiCommon) that IpPbxSrvRCW copies in and out. The wrapper reads most of them by byte offset
 // (4-byte slots, strings as 32-bit BSTR pointers); those are declared with their size only. Where it reads
 // fields by name, those fields are declared in its order.
 using System.Runtime.InteropServices;

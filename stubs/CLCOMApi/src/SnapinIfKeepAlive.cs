@@ -1,5 +1,5 @@
 // Stands in for the records of the PBX server's standby keep-alive type library (SnapinIfKeepAlive) that
-// 015_IpPbxSrvRCW reads: a client's state (52 bytes) and the server's state (68 bytes, followed by one
+// IpPbxSrvRCW reads: a client's state (52 bytes) and the server's state (68 bytes, followed by one
 // client record per connected client). The offsets are those the wrapper walks by hand.
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,6 @@
 // Stands in for the interop assembly of the telephony server's type library (IpPbxPresMgrSubs):
 // the telephony server's inter-site subscription manager handed to IPresenceManager.Init. The
-// presence manager writes its trace lines through it. Written from the callers in 027_IpPbxPresMgr.
+// presence manager writes its trace lines through it. Written from the callers in IpPbxPresMgr.
 using System.Runtime.InteropServices;
 
 namespace IpPbxPresMgrSubs

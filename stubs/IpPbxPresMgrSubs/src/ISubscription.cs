@@ -1,7 +1,7 @@
 // Stands in for the interop assembly of the telephony server's type library (IpPbxPresMgrSubs):
 // the subscription object the telephony server hands to the presence manager. The presence manager
 // calls it back with state changes and when it ends the subscription. Written from the callers in
-// 027_IpPbxPresMgr.
+// IpPbxPresMgr.
 using System.Runtime.InteropServices;
 
 namespace IpPbxPresMgrSubs

@@ -1,5 +1,5 @@
 // Stands in for the e-mail client's object model interop (Microsoft.Office.Interop.Outlook): the interfaces
-// and members the phone client link (038) and the add-in (030) call, declared as plain interfaces so that the
+// and members the phone client link (IpPbxOutlookAccess) and the add-in (IpPbxOutlookAddin) call, declared as plain interfaces so that the
 // in-memory stand-in application (StandIn/*.cs) can serve them. Members the object model types as VARIANT
 // (object) and that the callers use as typed values are dynamic, as the compiler sees them with embedded
 // interop types.

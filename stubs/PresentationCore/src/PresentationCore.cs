@@ -1,4 +1,4 @@
-// Stands in for WPF's PresentationCore (not in Mono): the members the desktop client's view models (019)
+// Stands in for WPF's PresentationCore (not in Mono): the members the desktop client's view models (IpPbx.Client.ViewModel)
 // use at run time, so they can be run and tested under Mono.
 using System.Reflection;
 

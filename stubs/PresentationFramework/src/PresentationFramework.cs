@@ -1,5 +1,5 @@
 // Stands in for WPF's PresentationFramework (not in Mono): the members the desktop client's view models
-// (019) and the plain-code converters of the views (002) use at run time, so they can be run and tested under Mono.
+// (IpPbx.Client.ViewModel) and the plain-code converters of the views (IpPbx.Client.View) use at run time, so they can be run and tested under Mono.
 using System.Reflection;
 using System.Windows.Media;
 

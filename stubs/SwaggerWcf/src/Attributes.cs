@@ -1,4 +1,4 @@
-// Stands in for the SwaggerWcf library (not served): the attributes 011's REST services carry to describe
+// Stands in for the SwaggerWcf library (not served): the attributes RenviLix's REST services carry to describe
 // themselves in a swagger document. Declarations only: here they carry no behaviour. Written from the callers.
 using System;
 

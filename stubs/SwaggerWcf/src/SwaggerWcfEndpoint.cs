@@ -1,4 +1,4 @@
-// Stands in for the SwaggerWcf library (not served): the endpoint 007 hosts at /swagger when its SwaggerEnabled
+// Stands in for the SwaggerWcf library (not served): the endpoint ConfigDataStoreService hosts at /swagger when its SwaggerEnabled
 // setting is on. It answers with a plain document that lists the REST services of the loaded assemblies by the
 // base path and tags their SwaggerWcf attributes give; it describes no operations.
 using System;

@@ -1,5 +1,5 @@
 // Stands in for the TSWizards wizard library (not served): one page of a wizard. Written from the
-// callers in 034_IfbSetup (StepTitle, StepDescription, NextStep, PreviousStep, Description,
+// callers in IfbSetup (StepTitle, StepDescription, NextStep, PreviousStep, Description,
 // Wizard, ShowStep, ValidateStep).
 using System;
 using System.ComponentModel;

@@ -1,5 +1,5 @@
 // Stands in for the TSWizards wizard library (not served): the wizard form that holds named
-// steps and moves between them with Back/Next/Cancel. Written from the callers in 034_IfbSetup
+// steps and moves between them with Back/Next/Cancel. Written from the callers in IfbSetup
 // (AddStep, GetStep, MoveTo, FirstStepName, LoadSteps, AllowClose, SideBarImage, wizardTop,
 // panelStep, BackEnabled, NextEnabled, ShowCancelButton).
 using System;

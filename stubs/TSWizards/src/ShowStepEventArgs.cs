@@ -1,5 +1,5 @@
 // Stands in for the TSWizards wizard library (not served): the event raised when a wizard step
-// is shown. Written from the callers in 034_IfbSetup.
+// is shown. Written from the callers in IfbSetup.
 using System;
 
 namespace TSWizards

@@ -1,4 +1,4 @@
-// The configuration store model (IpPbx.Configuration.Model), written from its callers (011).
+// The configuration store model (IpPbx.Configuration.Model), written from its callers (RenviLix).
 namespace IpPbx.Model.Info
 {
     /// <summary>What a login id a user is given is for (LoginIDManager keeps one per user and kind).</summary>

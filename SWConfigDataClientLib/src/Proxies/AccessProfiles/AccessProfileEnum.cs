@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the access (call
-// permission) profiles of the store over 011's IAccessProfileEnum, written from the callers in 017.
+// permission) profiles of the store over RenviLix's IAccessProfileEnum, written from the callers in ConfigurationTasks.
 using RenviLix.Transport.AccessProfiles;
 using RenviLix.WebServices.Interfaces;
 using SWConfigDataClientLib.Data;

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the admin facade
-// of the store over 011's IAdminFacade, written from the callers in 017 and 035.
+// of the store over RenviLix's IAdminFacade, written from the callers in ConfigurationTasks and DirectoryHelper.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -225,7 +225,7 @@ namespace SWConfigDataClientLib.Proxies.Admin
     {
     }
 
-    /// <summary>The standby role of an IpPbx server (the store's numbering, as 029's StandbyServerType).</summary>
+    /// <summary>The standby role of an IpPbx server (the store's numbering, as LanvaNex's StandbyServerType).</summary>
     public enum StandbyServerType
     {
         STB_SERVER_TYPE_STAND_ALONE = 0,

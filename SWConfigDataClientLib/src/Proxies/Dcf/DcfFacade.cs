@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the phone
-// provisioning (DCF) facade of the store over 011's IDcfFacade, written from the callers in 008 and 017.
+// provisioning (DCF) facade of the store over RenviLix's IDcfFacade, written from the callers in ZenmeDor and ConfigurationTasks.
 using System;
 using RenviLix.WebServices.Interfaces;
 

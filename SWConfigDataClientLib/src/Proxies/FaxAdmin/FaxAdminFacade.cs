@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the fax server
-// administration, written from the callers in 017, over 011's IFaxServerConfigEnum (settings and
+// administration, written from the callers in ConfigurationTasks, over RenviLix's IFaxServerConfigEnum (settings and
 // channels), IFaxAdminFacade (telling the fax server) and IAdminFacade (its licences).
 using System.Collections.Generic;
 using System.Linq;

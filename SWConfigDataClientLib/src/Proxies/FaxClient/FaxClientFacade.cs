@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the fax client
-// facade of the store over 011's IFaxClientFacade, written from the callers in 035.
+// facade of the store over RenviLix's IFaxClientFacade, written from the callers in DirectoryHelper.
 using RenviLix.Transport.FaxClient;
 using RenviLix.WebServices.Interfaces;
 

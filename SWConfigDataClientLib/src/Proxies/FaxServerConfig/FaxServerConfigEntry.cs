@@ -1,6 +1,6 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the fax server's
-// configuration and channels over 011's transport types (TFaxServerConfigEnum, TFaxChannelEnum), with
-// the fields 017 sets (its FaxSrvConfigTask sets most of them by name through reflection).
+// configuration and channels over RenviLix's transport types (TFaxServerConfigEnum, TFaxChannelEnum), with
+// the fields ConfigurationTasks sets (its FaxSrvConfigTask sets most of them by name through reflection).
 using RenviLix.Transport.FaxServerConfig;
 
 namespace SWConfigDataClientLib.Proxies.FaxServerConfig
@@ -137,31 +137,31 @@ namespace SWConfigDataClientLib.Proxies.FaxServerConfig
         public string DefaultNumbers { get { return m_Data.m_DefaultNumbers; } set { m_Data.m_DefaultNumbers = value; m_Data.m_DefaultNumbers_Is_Null = false; } }
     }
 
-    /// <summary>The state of a fax channel (the store's numbering, as 029's EFaxChannelStatus).</summary>
+    /// <summary>The state of a fax channel (the store's numbering, as LanvaNex's EFaxChannelStatus).</summary>
     public enum EFaxChannelStatus
     {
         Idle = 0,
     }
 
-    /// <summary>Whether a fax channel is kept for some numbers (the store's numbering, as 029's).</summary>
+    /// <summary>Whether a fax channel is kept for some numbers (the store's numbering, as LanvaNex's).</summary>
     public enum EFaxChannelReservationMode
     {
         NoReservation = 0,
     }
 
-    /// <summary>Which faxes send confirmations (the store's numbering, as 029's).</summary>
+    /// <summary>Which faxes send confirmations (the store's numbering, as LanvaNex's).</summary>
     public enum EFaxServerConfigConfirmationMode
     {
         ReceiveReportsOnly = 0,
     }
 
-    /// <summary>The format of a confirmation mail's attachment (the store's numbering, as 029's).</summary>
+    /// <summary>The format of a confirmation mail's attachment (the store's numbering, as LanvaNex's).</summary>
     public enum EFaxServerConfigConfirmationToEmailAttachmentFormat
     {
         Html = 0,
     }
 
-    /// <summary>Where the fax server logs its activity (the store's numbering, as 029's).</summary>
+    /// <summary>Where the fax server logs its activity (the store's numbering, as LanvaNex's).</summary>
     public enum EActivityLogType
     {
         File = 0,

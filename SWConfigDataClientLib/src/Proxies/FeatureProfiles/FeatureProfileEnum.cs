@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the feature
-// profiles of the store over 011's IFeatureProfileEnum, written from the callers in 017.
+// profiles of the store over RenviLix's IFeatureProfileEnum, written from the callers in ConfigurationTasks.
 using RenviLix.WebServices.Interfaces;
 
 namespace SWConfigDataClientLib.Proxies.FeatureProfiles

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the file store of
-// the store over 011's IFilesFacade, written from the callers in 008 and 035.
+// the store over RenviLix's IFilesFacade, written from the callers in ZenmeDor and DirectoryHelper.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -109,7 +109,7 @@ namespace SWConfigDataClientLib.Proxies.Files
     {
     }
 
-    /// <summary>Whose a file is (the store's numbering, as 029's FileScope).</summary>
+    /// <summary>Whose a file is (the store's numbering, as LanvaNex's FileScope).</summary>
     public enum FileScope
     {
         FileDataFileDCFVendorPackage = 0,

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the phone
-// firmware list of the store over 011's IFirmwareEnum, written from the callers in 017.
+// firmware list of the store over RenviLix's IFirmwareEnum, written from the callers in ConfigurationTasks.
 using RenviLix.Transport.Firmware;
 using RenviLix.WebServices.Interfaces;
 using SWConfigDataClientLib.Data;

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the store's
-// global configuration over 011's IGlobalConfigEnum, written from the callers in 017, 023 and 035.
+// global configuration over RenviLix's IGlobalConfigEnum, written from the callers in ConfigurationTasks, IpPbxConfig and DirectoryHelper.
 using System;
 using RenviLix.Transport.GlobalConfig;
 using RenviLix.WebServices.Interfaces;
@@ -66,7 +66,7 @@ namespace SWConfigDataClientLib.Proxies.GlobalConfig
         }
     }
 
-    /// <summary>The store's global configuration, over 011's TGlobalConfigEntry.</summary>
+    /// <summary>The store's global configuration, over RenviLix's TGlobalConfigEntry.</summary>
     public class GlobalConfigEntry : SEnumEntry<TGlobalConfigEnum.TGlobalConfigEntry>
     {
         public GlobalConfigEntry()

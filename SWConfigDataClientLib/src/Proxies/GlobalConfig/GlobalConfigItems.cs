@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the store's
-// global configuration items (section, subsection, key) over 011's IGlobalConfigEnum.
+// global configuration items (section, subsection, key) over RenviLix's IGlobalConfigEnum.
 using System;
 using RenviLix.WebServices.Interfaces;
 
@@ -60,7 +60,7 @@ namespace SWConfigDataClientLib.Proxies.GlobalConfig
             get { return ReadGlobalConfigIntItem("CDS", "GlobalConfig", "DefaultLocation"); }
         }
 
-        /// <summary>The server type, stored as the number of 029's ServerType of the same name.</summary>
+        /// <summary>The server type, stored as the number of LanvaNex's ServerType of the same name.</summary>
         public ServerType ServerType
         {
             set { WriteGlobalConfigItem("Server", "Licensing", "ServerType", (int)Enum.Parse(typeof(LanvaNex.Datamanager.ServerType), value.ToString())); }
@@ -73,7 +73,7 @@ namespace SWConfigDataClientLib.Proxies.GlobalConfig
         }
     }
 
-    /// <summary>The store's kinds of installation (029's ServerType: the values go by name).</summary>
+    /// <summary>The store's kinds of installation (LanvaNex's ServerType: the values go by name).</summary>
     public enum ServerType
     {
         Standalone,
@@ -90,7 +90,7 @@ namespace SWConfigDataClientLib.Proxies.GlobalConfig
         OnlyStrongAuth = 3,
     }
 
-    /// <summary>The codec of recordings (the store's numbering, as 029's RecordingCodec).</summary>
+    /// <summary>The codec of recordings (the store's numbering, as LanvaNex's RecordingCodec).</summary>
     public enum RecordingCodec : byte
     {
         MP3 = 0,
@@ -115,13 +115,13 @@ namespace SWConfigDataClientLib.Proxies.GlobalConfig
         LogNatIntExt = 1,
     }
 
-    /// <summary>Whether new users get the password policy (the store's numbering, as 029's).</summary>
+    /// <summary>Whether new users get the password policy (the store's numbering, as LanvaNex's).</summary>
     public enum DefaultPasswordPolicyEnabled : byte
     {
         Enabled = 0,
     }
 
-    /// <summary>The instant messaging system (the store's numbering, as 029's MessagingSystem).</summary>
+    /// <summary>The instant messaging system (the store's numbering, as LanvaNex's MessagingSystem).</summary>
     public enum MessagingSystem
     {
         CPaaS = 0,

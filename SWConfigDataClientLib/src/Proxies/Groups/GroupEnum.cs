@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the groups of
-// the store over 011's IGroupEnum, written from the callers in 017 and 035.
+// the store over RenviLix's IGroupEnum, written from the callers in ConfigurationTasks and DirectoryHelper.
 using System;
 using System.Linq;
 using RenviLix.Transport.Groups;
@@ -67,7 +67,7 @@ namespace SWConfigDataClientLib.Proxies.Groups
         }
     }
 
-    /// <summary>A group, over 011's TGroupEntry; its members are written with it.</summary>
+    /// <summary>A group, over RenviLix's TGroupEntry; its members are written with it.</summary>
     public class GroupEntry : SEnumEntry<TGroupEnum.TGroupEntry>
     {
         private SEntryCollection<MembershipEntry> m_Memberships;

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the internal
-// numbers of the store over 011's IInternalNumberEnum, written from the callers in 035.
+// numbers of the store over RenviLix's IInternalNumberEnum, written from the callers in DirectoryHelper.
 using RenviLix.Transport.InternalNumbers;
 using RenviLix.WebServices.Interfaces;
 

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the locations of
-// the store over 011's ILocationEnum, written from the callers in 017 and 035.
+// the store over RenviLix's ILocationEnum, written from the callers in ConfigurationTasks and DirectoryHelper.
 using System;
 using System.Linq;
 using RenviLix.Transport.Locations;
@@ -71,7 +71,7 @@ namespace SWConfigDataClientLib.Proxies.Locations
     {
     }
 
-    /// <summary>A location, over 011's TLocationEntry; its public access prefixes are written with it.</summary>
+    /// <summary>A location, over RenviLix's TLocationEntry; its public access prefixes are written with it.</summary>
     public class LocationEntry : SEnumEntry<TLocationEnum.TLocationEntry>
     {
         private SEntryCollection<PublicAccessPrefixEntry> m_Prefixes;

@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the phone client
-// facade of the store over 011's IPhoneClientFacade, written from the callers in 035.
+// facade of the store over RenviLix's IPhoneClientFacade, written from the callers in DirectoryHelper.
 using System.Linq;
 using RenviLix.WebServices.Interfaces;
 

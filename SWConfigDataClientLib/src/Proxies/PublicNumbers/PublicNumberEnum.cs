@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the public
-// numbers of the store over 011's IPublicNumberEnum. 035 hands the proxy on and calls none of it.
+// numbers of the store over RenviLix's IPublicNumberEnum. DirectoryHelper hands the proxy on and calls none of it.
 using RenviLix.WebServices.Interfaces;
 
 namespace SWConfigDataClientLib.Proxies.PublicNumbers

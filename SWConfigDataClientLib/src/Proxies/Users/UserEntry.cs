@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: a user of the
-// store over 011's TUserEnum.TUserEntry, with the fields 017, 023 and 035 use.
+// store over RenviLix's TUserEnum.TUserEntry, with the fields ConfigurationTasks, IpPbxConfig and DirectoryHelper use.
 using System;
 using System.IO;
 using System.Runtime.Serialization;

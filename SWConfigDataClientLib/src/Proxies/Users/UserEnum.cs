@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the users of the
-// store over 011's IUserEnum, written from the callers in 017, 023 and 035.
+// store over RenviLix's IUserEnum, written from the callers in ConfigurationTasks, IpPbxConfig and DirectoryHelper.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,7 +146,7 @@ namespace SWConfigDataClientLib.Proxies.Users
         FeatureProfilId = 16,
     }
 
-    /// <summary>A user's fax type (the store's numbering, as 029's FaxType).</summary>
+    /// <summary>A user's fax type (the store's numbering, as LanvaNex's FaxType).</summary>
     public enum FaxType : byte
     {
         Disabled = 3,
@@ -156,7 +156,7 @@ namespace SWConfigDataClientLib.Proxies.Users
         IpPbx = 7,
     }
 
-    /// <summary>The kind of device a user signs in with (the store's numbering, as 029's LoginDeviceType).</summary>
+    /// <summary>The kind of device a user signs in with (the store's numbering, as LanvaNex's LoginDeviceType).</summary>
     public enum LoginDeviceType : byte
     {
         LoginAll = 3,
@@ -174,7 +174,7 @@ namespace SWConfigDataClientLib.Proxies.Users
         AES_SRTPphonesAlways = 2,
     }
 
-    /// <summary>Whether the password policy applies to a user (the store's numbering, as 029's PasswordPolicyEnabled).</summary>
+    /// <summary>Whether the password policy applies to a user (the store's numbering, as LanvaNex's PasswordPolicyEnabled).</summary>
     public enum PasswordPolicyEnabled : byte
     {
         Enabled = 0,

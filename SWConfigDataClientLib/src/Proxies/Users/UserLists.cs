@@ -1,5 +1,5 @@
 // The product's client library (SWConfigDataClientLib), missing from the repository: the lists a
-// user entry carries (011's transport entries in TUserEnum.TUserEntry), with the fields callers use.
+// user entry carries (RenviLix's transport entries in TUserEnum.TUserEntry), with the fields callers use.
 using System;
 using RenviLix.Transport.Users;
 

@@ -1,4 +1,0 @@
-using System.Runtime.CompilerServices;
-
-// The tests point Properties.Settings.EwsUrl at the loopback stand-in of the mail server's web service.
-[assembly: InternalsVisibleTo("026_EWSAccess.Tests")]

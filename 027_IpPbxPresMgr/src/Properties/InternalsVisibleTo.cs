@@ -1,2 +1,0 @@
-// The tests start the sync queue directly: under Mono, Init stops at its WCF start (see README).
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("027_IpPbxPresMgr.Tests")]

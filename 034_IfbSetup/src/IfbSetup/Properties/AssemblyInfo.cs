@@ -1,4 +1,0 @@
-using System.Runtime.CompilerServices;
-
-// The tests reach the internal configuration helpers (CDatabaseConfig, DBConfigSQL).
-[assembly: InternalsVisibleTo("034_IfbSetup.Tests")]
