@@ -6,8 +6,8 @@ using LanvaNex.Datamanager.PhoneClient;
 
 namespace LanvaNex.Datamanager
 {
-    // The members of DMPhoneClient that the server's login and phone client services call beyond
-    // the first commit's: user look-ups by login name, e-mail and ID, the password policy flags
+    // The members of DMPhoneClient that the server's login and phone client services call, written
+    // from those calls: user look-ups by login name, e-mail and ID, the password policy flags
     // and the PIN list (table Users), and the presence data without the federation flags.
     public partial class DMPhoneClient
     {

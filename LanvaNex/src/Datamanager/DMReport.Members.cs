@@ -6,7 +6,7 @@ using LanvaNex.linq;
 
 namespace LanvaNex.Datamanager
 {
-    // The member of DMReport that the report builder calls beyond the first commit's.
+    // The member of DMReport that the report builder calls, written from that call.
     public partial class DMReport
     {
         /// <summary>

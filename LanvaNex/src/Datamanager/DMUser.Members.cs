@@ -6,7 +6,7 @@ using SWConfigDataSharedLib.Exceptions;
 
 namespace LanvaNex.Datamanager
 {
-    // The members of DMUser that the server calls beyond the first commit's: writing the redial
+    // The members of DMUser that the server calls, written from those calls: writing the redial
     // items and reading the users' client certificate thumbprints (Users.CertificateThumbprint).
     public partial class DMUser
     {
