@@ -23,7 +23,8 @@ namespace ConfigDataStoreService.Tests
         static readonly MethodInfo OnStopMethod = typeof(ServiceBase).GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic);
 
         readonly Collector collector = new Collector();
-        readonly DateTime begin = DateTime.Now.AddSeconds(-1);
+        // the event log's entries written before the run; a run reads only those after them
+        readonly int before = new EventLog("Application").Entries.Count;
 
         public ServiceRun()
         {
@@ -72,7 +73,7 @@ namespace ConfigDataStoreService.Tests
         {
             var log = new EventLog("Application");
             return log.Entries.Cast<EventLogEntry>()
-                .Where(e => e.Source == source && e.TimeGenerated >= begin)
+                .Skip(before).Where(e => e.Source == source)
                 .Select(e => e.EntryType + " " + e.Message).ToList();
         }
 
