@@ -193,7 +193,8 @@ public class STrace
     }
 
     // rebuild TraceSwitches List
-    switches = new Hashtable();
+    if (switches == null)
+      switches = Hashtable.Synchronized(new Hashtable());
     for (TraceModules module = TraceModules.QueueMgr; module < TraceModules.End; module++)
     {
       int level = 2;
@@ -252,8 +253,8 @@ public class STrace
       traceSwitch.Level = TraceLevel.Verbose;
     }
 
-    // Names come from the enum, so Hashtable.Add never sees a duplicate key here.
-    switches.Add(name, traceSwitch);
+    // Names come from the enum, so each reload replaces the existing entry for the same module.
+    switches[name] = traceSwitch;
   }
 
   /// <summary>
