@@ -497,7 +497,10 @@ namespace TraceTool.Classes
         public IEnumerable<string> GetProvisioningFiles(DateTime dateBegin, DateTime dateEnd)
         {
             // Unlike the other getters, this checks the directory for existence and not
-            // ValidTraceFolder. An empty TraceFolder gives DirectoryInfo an empty path.
+            // ValidTraceFolder. An empty TraceFolder gives an empty list.
+            if (string.IsNullOrEmpty(TraceFolder))
+                return new List<string>();
+
             DirectoryInfo diLogFile = new DirectoryInfo(TraceFolder);
 
             if (!diLogFile.Exists)
