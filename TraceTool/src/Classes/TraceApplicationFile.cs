@@ -71,9 +71,12 @@ namespace TraceTool.Classes
 
             if (deleteBeforeSave)
             {
-                // SelectNodes returns a snapshot list, so removing children while iterating it
+                // The matching nodes are copied into a list first, so removing children
                 // does not skip entries.
+                List<XmlNode> addNodes = new List<XmlNode>();
                 foreach (XmlNode nodeAdd in nodeSwitches.SelectNodes("add"))
+                    addNodes.Add(nodeAdd);
+                foreach (XmlNode nodeAdd in addNodes)
                     nodeSwitches.RemoveChild(nodeAdd);
             }
             
