@@ -72,6 +72,7 @@ namespace TraceTool.Classes
 
         public void Save()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(xmlFilename));
             xmlDoc.Save(xmlFilename);
         }
 
