@@ -202,7 +202,7 @@ namespace TraceTool.Classes
                     AddAttribute(nodeFile, "Language", fileVersionInfo.Language);
                 }
 
-                using (FileStream fileStream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read))
+                using (FileStream fileStream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     byte[] fileMd5 = md5Provider.ComputeHash(fileStream);
 
