@@ -139,11 +139,14 @@ namespace TraceTool.Forms.FormMainControls {
 		private void backgroundWorkerCreateFiles_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
 			Cursor = Cursors.Default;
 			buttonBack.Enabled = true;
-			buttonNext.Enabled = true;
+			buttonNext.Enabled = (e.Error == null);
 			buttonCancel.Enabled = true;
 			// scroll to bottom
 			buttonNext.Focus();
 			CheckDbUpdate.RtfLineWriter.ScrollToBottom(userControlCreateFileList.richTextBoxOutput.Handle);
+			if (e.Error != null) {
+				MessageBox.Show(this, e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void StartBackgroundWorkerCreateFiles() {
