@@ -290,6 +290,10 @@ public partial class UserControlUpload : TraceTool.Forms.FormMainControls.UserCo
         public void Display(ListView listView)
         {
             listView.Items.Clear();
+            foreach (string missingKey in this.Where(pair => !File.Exists(pair.Value)).Select(pair => pair.Key).ToList())
+            {
+                Remove(missingKey);
+            }
             long filesSize = 0;
             foreach (string fileName in this.Values)
             {
