@@ -26,7 +26,7 @@ namespace TraceTool.Forms.FormWizardAddFilesControls
         {
             //if this is the first showing of this page then run a backgroundworker to 
             //check for if there is access to teh database
-            if (initDone)
+            if (initDone || backgroundWorkerCheckDatabase.IsBusy)
             {
                 return;
             }
