@@ -256,8 +256,8 @@ namespace ConfigDataStoreService
             bool bDBAccessOK = false;
             string strReason = "";
             // Repeats the call-data-store connection test every 5 seconds until it succeeds.
-            // Nothing else ends this loop.
-            while (!bDBAccessOK)
+            // A cancellation request from OnStop also ends this loop.
+            while (!bDBAccessOK && !this.backgroundWorkerStart.CancellationPending)
             {
                 bool bAuthError;
 
@@ -267,6 +267,11 @@ namespace ConfigDataStoreService
                     ClassTrace.TraceWarning("Checking Database Access Failed: " + strReason);
                     System.Threading.Thread.Sleep(5000);
                 }
+            }
+            if (this.backgroundWorkerStart.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
             }
             ClassTrace.TraceInfo("Checking Database Access Succeeded");
 

@@ -1,5 +1,8 @@
 using System;
+using System.ComponentModel;
+using System.Reflection;
 using System.ServiceProcess;
+using System.Threading;
 using SWConfigDataSharedLib.Config;
 using SWConfigDataSharedLib.Exceptions;
 using Xunit;
@@ -29,6 +32,24 @@ namespace ConfigDataStoreService.Tests
                 run.Stop(service);
                 Assert.Contains("Stopping IpPbxCDSReport", run.Trace);
                 Assert.Contains("Information ServiceStopped: ", run.Events(Source));
+            }
+        }
+
+        [Fact]
+        public void IpPbxReportStoppedWhileWaitingForItsDatabaseEndsItsWait()
+        {
+            ServiceRun.ConfigureDatabase(true);
+            var service = (ServiceBase)Activator.CreateInstance(typeof(ConfigDataStore).Assembly.GetType("ConfigDataStoreService.LicensingAndReporting"), true);
+            var worker = (BackgroundWorker)service.GetType().GetField("backgroundWorkerStart", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service);
+            using (var run = new ServiceRun())
+            {
+                run.Start(service);
+                Assert.True(run.WaitFor("Checking Database Access Failed: ", 1, TimeSpan.FromSeconds(60)), run.Trace);
+                run.Stop(service);
+
+                // The start worker ends instead of polling on and hosting after the stop.
+                Assert.True(SpinWait.SpinUntil(() => !worker.IsBusy, TimeSpan.FromSeconds(30)), run.Trace);
+                Assert.DoesNotContain("RegistrationManager Initialization", run.Trace);
             }
         }
 
