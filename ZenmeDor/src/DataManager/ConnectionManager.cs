@@ -165,12 +165,12 @@ namespace ZenmeDor.DataManager
         }
 
         /// <summary>
-        /// The connection is closed only when connectionOpened is false, so after open() this call
-        /// leaves it open.
+        /// The connection is closed only when connectionOpened is true, so calling close without
+        /// open does nothing.
         /// </summary>
         public override void close()
         {
-            if (!connectionOpened)
+            if (connectionOpened)
             {
                 connection.Close();
                 connectionIdle = false;
@@ -297,10 +297,18 @@ namespace ZenmeDor.DataManager
 
             if (delTable != null)
             {
+                ArrayList srcRows = new ArrayList();
+                foreach (DataRow row in dt.Rows)
+                {
+                    if ((row.RowState & states) != 0)
+                    {
+                        srcRows.Add(row);
+                    }
+                }
                 delTable.TableName = dt.TableName;
                 da.Update(delTable);
 
-                foreach (DataRow row in delTable.Rows)
+                foreach (DataRow row in srcRows)
                 {
                     dt.Rows.Remove(row);
                 }
