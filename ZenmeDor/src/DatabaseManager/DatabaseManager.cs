@@ -464,9 +464,9 @@ namespace ZenmeDor.DatabaseManager
 
         private void grantAccess(SqlCommand cmd)
         {
-            if (cmd.CommandText.Contains("CREATE PROCEDURE "))
+            if (cmd.CommandText.ToUpper().Contains("CREATE PROCEDURE "))
             {
-                int index = cmd.CommandText.IndexOf("CREATE PROCEDURE ") + "CREATE PROCEDURE ".Length;
+                int index = cmd.CommandText.ToUpper().IndexOf("CREATE PROCEDURE ") + "CREATE PROCEDURE ".Length;
                 // Extra spaces between the keyword and the name are skipped. The name must be
                 // followed by whitespace or '@'; otherwise IndexOfAny returns -1 and Substring
                 // throws.
@@ -487,13 +487,13 @@ namespace ZenmeDor.DatabaseManager
                                                      cmd.Connection);
                 cmdGrant.ExecuteNonQuery();
             }
-            if (cmd.CommandText.Contains("CREATE FUNCTION "))
+            if (cmd.CommandText.ToUpper().Contains("CREATE FUNCTION "))
             {
-                int index = cmd.CommandText.IndexOf("CREATE FUNCTION ") + "CREATE FUNCTION ".Length;
+                int index = cmd.CommandText.ToUpper().IndexOf("CREATE FUNCTION ") + "CREATE FUNCTION ".Length;
                 for (; cmd.CommandText[index] == ' '; index++) ;
                 string name =
                     cmd.CommandText.Substring(index,
-                                              cmd.CommandText.IndexOfAny(new[] { '\r', '\t', '\n', ' ', '@' }, index) - index);
+                                              cmd.CommandText.IndexOfAny(new[] { '\r', '\t', '\n', ' ', '@', '(' }, index) - index);
 
                 name = name.Replace("[", "");
                 name = name.Replace("]", "");
@@ -503,7 +503,7 @@ namespace ZenmeDor.DatabaseManager
                 }
 
                 SqlCommand cmdGrant;
-                if (cmd.CommandText.Contains("RETURNS TABLE"))
+                if (cmd.CommandText.ToUpper().Contains("RETURNS TABLE"))
                 {
                     cmdGrant = new SqlCommand("GRANT  SELECT ON [dbo].[" + name + "] TO [IpPbxUser]", cmd.Connection);
                 }
