@@ -654,7 +654,7 @@ namespace ZenmeDor.Update600
                 {
                     AccessProfileEntry noRestrictionProfile = new AccessProfileEntry();
                     noRestrictionProfile.Name = SResourceManager.Localize(SStringResources.NoRestriction);
-                    this.addItemEntry(noRestrictionProfile, "", true);
+                    this.addItemEntry(noRestrictionProfile, "", false);
                     apEnum.PrimaryCollection.Add(noRestrictionProfile);
                 }
 
