@@ -125,7 +125,8 @@ namespace ZenmeDor.Update600
                 // Start Parsing
                 foreach (GroupEntry grp in groupEnum.PrimaryCollection)
                 {
-                    // This throws unless exactly one source row has this name. Since all groups
+                    // This throws if no source row has this name; for a duplicated name the first
+                    // matching row is used. Since all groups
                     // were removed above, the collection holds only the groups added from the
                     // source.
                     DataSet501.GroupsRow grdr = GetGroupRowByName(grp.Name);
@@ -361,7 +362,7 @@ namespace ZenmeDor.Update600
             // The name is escaped because it is placed inside quotes in a DataTable filter
             // expression.
             DataRow[] rows = ds.Groups.Select("Name='" + DatabaseManager.DatabaseManager.EscapeDataSet(name) + "'");
-            if (rows.Length != 1)
+            if (rows.Length == 0)
             {
                 throw new SSystemException("Cannont find group by name.");
             }
