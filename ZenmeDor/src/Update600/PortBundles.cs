@@ -960,6 +960,7 @@ namespace ZenmeDor.Update600
         private void addGateWayLineUsers(DataSet501.GatewayLinesRow gatewayLineRow, DataSet501.GlobalConfigRow globalConfigRow)
         {
             ClassTrace.TraceInfo("addGateWayLineUsers", "(...)");
+            string gatewayName = !gatewayLineRow.GatewaysRow.IsH323AliasNull() ? gatewayLineRow.GatewaysRow.H323Alias : (!gatewayLineRow.GatewaysRow.IsDescriptionNull() ? gatewayLineRow.GatewaysRow.Description : SResourceManager.Localize(SStringResources.IDS_PORTBUNDLEENTRY_DEFAULT_NAME_14));
           
             foreach (DataSet501.LineOutNumReplsRow outNumRow in gatewayLineRow.GetLineOutNumReplsRows())
             {
@@ -975,7 +976,7 @@ namespace ZenmeDor.Update600
                     
                     ClassTrace.TraceInfo(String.Format("Do not assign port repl num to special user, because internal number always is owned by an user. InternalNumber:{0}", outNumRow.Number));
 
-                    m_report.AddMessage(ReportEntryType.Warning, String.Format("The trunk {0} from {1} is not assigned to special user, because the internal number is already owned by an user. InternalNumber:{2}", gatewayLineRow.CAPIController, gatewayLineRow.GatewaysRow.H323Alias, outNumRow.Number));
+                    m_report.AddMessage(ReportEntryType.Warning, String.Format("The trunk {0} from {1} is not assigned to special user, because the internal number is already owned by an user. InternalNumber:{2}", gatewayLineRow.CAPIController, gatewayName, outNumRow.Number));
 
                 }
                 else
@@ -1075,7 +1076,7 @@ namespace ZenmeDor.Update600
                     throw new SConfigException("Unknown Linetype found");
                 }
 
-                m_report.AddMessage(ReportEntryType.Info, String.Format("The trunk {0} from {1} is assigned to special user {2}.", gatewayLineRow.CAPIController, gatewayLineRow.GatewaysRow.H323Alias, userEntry.Name));
+                m_report.AddMessage(ReportEntryType.Info, String.Format("The trunk {0} from {1} is assigned to special user {2}.", gatewayLineRow.CAPIController, gatewayName, userEntry.Name));
                //add Internal number
                m_InternalNumbersEnum.Clear();
                m_InternalNumbersEnum.ExecuteNumberFilter(outNumRow.Number,  new OrderByList());
@@ -1117,13 +1118,13 @@ namespace ZenmeDor.Update600
                    {
                        m_InternalNumbersEnum.Update();
 
-                       m_report.AddMessage(ReportEntryType.Info, String.Format("Assigning trunk {0} from {1} to user {2} by internal number {3}.", gatewayLineRow.CAPIController, gatewayLineRow.GatewaysRow.H323Alias, userEntry.Name, internalNumberEntry.Number));
+                       m_report.AddMessage(ReportEntryType.Info, String.Format("Assigning trunk {0} from {1} to user {2} by internal number {3}.", gatewayLineRow.CAPIController, gatewayName, userEntry.Name, internalNumberEntry.Number));
                    }
                    catch (Exception EX)
                    {
                        ClassTrace.TraceWarning(String.Format("Adding Number to PortUser failed: {0}", EX.Message));
 
-                       m_report.AddMessage(ReportEntryType.Error, String.Format("Failed assigning trunk {0} from {1} to user {2} by internal number {3}. Message: {4}", gatewayLineRow.CAPIController, gatewayLineRow.GatewaysRow.H323Alias, userEntry.Name, internalNumberEntry.Number, EX.Message));
+                       m_report.AddMessage(ReportEntryType.Error, String.Format("Failed assigning trunk {0} from {1} to user {2} by internal number {3}. Message: {4}", gatewayLineRow.CAPIController, gatewayName, userEntry.Name, internalNumberEntry.Number, EX.Message));
                    }
                }
 
