@@ -25,10 +25,9 @@ namespace ZenmeDor.Update600
         {
             try
             {
-                // Single quotes are doubled because both names are placed inside quoted
+                // Single quotes in the profile name are doubled because it is placed inside quoted
                 // DataTable.Select filter text, where a bare quote would end the string.
                 AdminProfileName = AdminProfileName.Replace("'", "''");
-                AdminWindowsUserName = AdminWindowsUserName.Replace("'", "''");
                 DMSecurity m_Security = new DMSecurity(m_dbConnection);
                 DataSetSecurity ds = new DataSetSecurity();
                 // This fill is scoped to the given user, so AdminUsers holds at most that user's
@@ -366,6 +365,11 @@ namespace ZenmeDor.Update600
                     dbcmd.Parameters.Clear();
                     dbcmd.Parameters.Add(new SqlParameter("@Login", "IpPbxLogin"));
                     dbcmd.ExecuteNonQuery();
+
+                    if (NetworkServiceAccount.Length > 0)
+                    {
+                        grantDBAccess(dbcmd, NetworkServiceAccount);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -381,6 +385,22 @@ namespace ZenmeDor.Update600
                 Trace.WriteLine("Initializing Security Failed");
                 Trace.WriteLine(ex.Message);
                 throw ex;
+            }
+        }
+        private void grantDBAccess(SqlCommand cmd, string name)
+        {
+            string[] statements = {
+                "if exists (select * from dbo.sysusers where name = @Login) EXEC sp_revokedbaccess @Login",
+                "EXEC sp_grantdbaccess @Login",
+                "exec sp_addrolemember N'IpPbxUser', @Login",
+                "exec sp_addrolemember N'db_datareader', @Login",
+                "exec sp_addrolemember N'db_datawriter', @Login" };
+            foreach (string statement in statements)
+            {
+                cmd.CommandText = statement;
+                cmd.Parameters.Clear();
+                cmd.Parameters.Add(new SqlParameter("@Login", name));
+                cmd.ExecuteNonQuery();
             }
         }
         private void addLoginAccount(SqlCommand cmd, string name)

@@ -398,6 +398,23 @@ namespace ZenmeDor.UpdateDACFx
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@Login", "IpPbxLogin"));
                         cmd.ExecuteNonQuery();
+
+                        // The Network Service login gets the same database user and roles.
+                        if (NetworkServiceLogin.Length > 0)
+                        {
+                            foreach (string statement in new[] {
+                                "if exists (select * from dbo.sysusers where name = @Login) EXEC sp_revokedbaccess @Login",
+                                "EXEC sp_grantdbaccess @Login",
+                                "exec sp_addrolemember N'IpPbxUser', @Login",
+                                "exec sp_addrolemember N'db_datareader', @Login",
+                                "exec sp_addrolemember N'db_datawriter', @Login" })
+                            {
+                                cmd.CommandText = statement;
+                                cmd.Parameters.Clear();
+                                cmd.Parameters.Add(new SqlParameter("@Login", NetworkServiceLogin));
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
                     }
                     catch(Exception ex)
                     {
