@@ -1017,6 +1017,7 @@ namespace ZenmeDor.Update600
 			// security and schema checks, and that name is what gets written to the registry at
 			// the end.
 			this.m_CDSDBConnection.DBName = strDatabaseName;
+			this.m_CDSDBConnectionAdmin.DBName = strDatabaseName;
 			ZenmeDor.DatabaseManager.DatabaseManager databaseManager = new ZenmeDor.DatabaseManager.DatabaseManager();
 			databaseManager.restoreDataBase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), strDatabaseName, strFilename);
 			// Security is rebuilt after a restore with revokeBefore set, since a restored database
