@@ -221,7 +221,7 @@ namespace ZenmeDor.Update600
                     // The source password is stored as hex-encrypted text and is decrypted before
                     // it is assigned. The target entity handles its own storage.
                     if (usersRow.IsSIPPasswordNull()) newUser.SetSIPPasswordNull(); else newUser.SIPPasswordDecrypted = SCrypt.DecryptFromHex(usersRow.SIPPassword);
-                    if (usersRow.IsSIPUserIDNull()) newUser.SetSIPPasswordNull(); else newUser.SIPUserID = usersRow.SIPUserID;
+                    if (usersRow.IsSIPUserIDNull()) newUser.SetSIPUserIDNull(); else newUser.SIPUserID = usersRow.SIPUserID;
                     if (usersRow.IsSIPUserNameNull()) newUser.SetSIPUserNameNull(); else newUser.SIPUserName = usersRow.SIPUserName;
                     if (usersRow.IsSuppressOwnNumberNull()) newUser.SetSuppressOwnNumberNull(); else newUser.SuppressOwnNumber = usersRow.SuppressOwnNumber;
                     if (usersRow.IsVoiceMailFileNull()) newUser.SetVoiceMailFileNull(); else newUser.VoiceMailFile = usersRow.VoiceMailFile;
