@@ -27,14 +27,14 @@ namespace ZenmeDor.Update600
             {
                 // Single quotes in the profile name are doubled because it is placed inside quoted
                 // DataTable.Select filter text, where a bare quote would end the string.
-                AdminProfileName = AdminProfileName.Replace("'", "''");
+                string profileNameFilter = AdminProfileName.Replace("'", "''");
                 DMSecurity m_Security = new DMSecurity(m_dbConnection);
                 DataSetSecurity ds = new DataSetSecurity();
                 // This fill is scoped to the given user, so AdminUsers holds at most that user's
                 // row and Rows[0] below is taken to be that user.
                 m_Security.fillDataSetWithAdminProfiles(ref ds,AdminWindowsUserName);
                 DataSetSecurity.AdminProfilesRow profile;
-                DataRow[] foundrows = ds.AdminProfiles.Select("Name='" + AdminProfileName + "'");
+                DataRow[] foundrows = ds.AdminProfiles.Select("Name='" + profileNameFilter + "'");
                 // A profile is reused only when exactly one row has that name; with none or
                 // several, a new local profile is created.
                 if (foundrows.Length == 1)

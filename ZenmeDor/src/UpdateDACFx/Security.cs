@@ -26,10 +26,9 @@ namespace ZenmeDor.UpdateDACFx
         {
             try
             {
-                // Quotes are doubled because both names end up inside a quoted literal in a
+                // Quotes in the profile name are doubled because it ends up inside a quoted literal in a
                 // DataTable.Select filter; "O'Neil" becomes "O''Neil".
-                AdminProfileName = AdminProfileName.Replace("'", "''");
-                AdminWindowsUserName = AdminWindowsUserName.Replace("'", "''");
+                string profileNameFilter = AdminProfileName.Replace("'", "''");
 
                 DMSecurity dm = new DMSecurity(m_dbConnection);
                 DataSetSecurity ds = new DataSetSecurity();
@@ -38,7 +37,7 @@ namespace ZenmeDor.UpdateDACFx
 
                 // Profile names are matched exactly as stored. Exactly one hit reuses that
                 // profile. Zero hits, or more than one, falls through to creating a new profile.
-                DataRow[] rows = ds.AdminProfiles.Select("Name='" + AdminProfileName + "'");
+                DataRow[] rows = ds.AdminProfiles.Select("Name='" + profileNameFilter + "'");
                 DataSetSecurity.AdminProfilesRow adminProfileRow;
                 
                 if (rows.Length == 1)
