@@ -717,7 +717,11 @@ namespace ZenmeDor.UpdateDACFx
                     }
                     
                     //repair of DB
-                    RepairDbCollationConsistency(out log);
+                    if (!RepairDbCollationConsistency(out log))
+                    {
+                        ClassTrace.TraceError("UpdateFromOlderVersion", log);
+                        throw new SConfigException("Repair of database collation failed: " + log);
+                    }
                     ClassTrace.TraceWarning("UpdateFromOlderVersion", log);
                     ClassTrace.TraceInfo("UpdateFromOlderVersion", "Dacpac deployment completed. Now restoring user mapping for \"IpPbxUser\".");
                     // The legacy dacpac deployment can drop the mapping of the production login.
@@ -1086,9 +1090,10 @@ namespace ZenmeDor.UpdateDACFx
             // while it is being replaced.
             m_CDSManager.StopService();
 
-            // From here on the production connection names the restored database, and
+            // From here on both connections name the restored database, and
             // WriteConnectionString at the end stores that name.
             m_CDSDBConnection.DBName = strDatabaseName;
+            m_CDSDBConnectionAdmin.DBName = strDatabaseName;
 
             ZenmeDor.DatabaseManager.DatabaseManager dbmgr = new ZenmeDor.DatabaseManager.DatabaseManager();
             dbmgr.restoreDataBase(m_CDSDBConnectionAdmin.ConnectionString(false, true), strDatabaseName, strFilename);
