@@ -258,6 +258,7 @@ namespace NorvoLor
             // The tuple order is (token, meeting id).
             this.Token = tuple.Item1;
             this.MeetingId = tuple.Item2;
+            this.State = SessionStates.Open;
 
             // Raised before the browser start, so a failing Process.Start still leaves the session
             // reported as open.

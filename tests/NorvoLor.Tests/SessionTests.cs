@@ -39,6 +39,7 @@ namespace NorvoLor.Tests
                 var session = StartLogin(sink, server.Url);
                 Assert.True(sink.Raised.WaitOne(10000));
                 Assert.Equal(new[] { "OnOpen" }, sink.Calls);
+                Assert.Equal(SessionStates.Open, session.State);
                 Assert.Contains("\"username\":\"alice\"", server.Received);
                 Assert.Contains("\"deviceId\":\"device-1\"", server.Received);
                 Assert.Equal("http://127.0.0.1:1/meeting/M42", session.InvitationString);
