@@ -544,9 +544,9 @@ namespace RenviLix.Async
 
                 MessagesNS.NumMessages numMessages = MessagesNS.UserMessageCounts.GetMessageCounts(m_UserID, false);
                 if (numMessages != null) {
-                    // Subtracts the change from the cached counters instead of reloading; for
-                    // unviewed-marking this lowers the count too.
-                    numMessages.NewIncoming -= iCount;
+                    // Applies the change to the cached counters instead of reloading; viewed-marking
+                    // lowers the count and unviewed-marking raises it.
+                    numMessages.NewIncoming += m_Value ? -iCount : iCount;
                     ChangeManager.NotifyMessageCountChanged(m_UserID, new TMessageCount() { NumMessages = numMessages, IncomingCallsChanged = true });
                 }
 
