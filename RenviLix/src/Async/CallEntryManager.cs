@@ -248,16 +248,16 @@ namespace RenviLix.Async
                         if (ceaAction is CallEntryAddAction)
                         {
                             // pending actions = pending actions minus actions processed
-                            if (m_sSingleton.pendingActionCount != null) m_sSingleton.pendingActionCount.IncrementBy((-1) * ((CallEntryAddAction)ceaAction).DoneCount);
+                            if (pendingActionCount != null) pendingActionCount.IncrementBy((-1) * ((CallEntryAddAction)ceaAction).DoneCount);
                             // actions per second = actions processed
-                            if (m_sSingleton.actionPerSecondCount != null) m_sSingleton.actionPerSecondCount.IncrementBy(((CallEntryAddAction)ceaAction).DoneCount);
+                            if (actionPerSecondCount != null) actionPerSecondCount.IncrementBy(((CallEntryAddAction)ceaAction).DoneCount);
                         }
                         else
                         {
                             // pending actions = pending actions minus 1
-                            if (m_sSingleton.pendingActionCount != null) m_sSingleton.pendingActionCount.Decrement();
+                            if (pendingActionCount != null) pendingActionCount.Decrement();
                             // actions per second = actions processed
-                            if (m_sSingleton.actionPerSecondCount != null) m_sSingleton.actionPerSecondCount.Increment();
+                            if (actionPerSecondCount != null) actionPerSecondCount.Increment();
                         }
 
                         // Drops the reference so a processed action is not kept alive during the
