@@ -237,6 +237,9 @@ namespace RenviLix.ChangeManagement.Detection
             config.PropertyChanged += changeTracker.PropertyChangedEventHandler;
             applyPortConfig(config, portRow);
             config.PropertyChanged -= changeTracker.PropertyChangedEventHandler;
+            config.SetMaxCallInfo(
+                (portRow.CodecG711 || portRow.CodecG711_A_law || portRow.CodecG722 || portRow.CodecG729) ? portRow.MaxCalls : 0,
+                (portRow.CodecT38) ? portRow.MaxCalls : 0);
             return changeTracker.HasBeenChanged;
         }
    
