@@ -59,7 +59,7 @@ namespace RenviLix.ChangeManagement.Detection
         /// </summary>
         public void PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            string propertyName = e.PropertyName;
+            string propertyName = e.PropertyName ?? string.Empty;
             // A leading "*" forces the change to count and is stripped from the recorded name;
             // byte array properties are ignored otherwise.
             if (propertyName.StartsWith("*"))
