@@ -175,6 +175,42 @@ namespace RenviLix.Tests
             Assert.Equal(KindOfChange.GroupChanged_InternalNumberChanged, log.Changes.Single(c => c.ItemID == 42).KindOfChange);
         }
 
+        [Fact]
+        public void ParallelCallsOfAKeptUserAreNotReportedRemoved()
+        {
+            var ds = new DataSetUser();
+            Rows.User(ds, 22, "Dan Lee", 7);
+            DataSetUser.ParallelCallsRow call = ds.ParallelCalls.NewParallelCallsRow();
+            call.EntryID = 51;
+            call.UserID = 22;
+            call.Number = "0301234";
+            ds.ParallelCalls.AddParallelCallsRow(call);
+            ds.AcceptChanges();
+            var log = new CollectedUserChangeLog();
+            var detection = new ParallelCallChangeDetection(ds, new Transport.Users.TUserEnum(ds), log);
+
+            detection.DetectChanges(ds);
+
+            Assert.Empty(log.Changes);
+        }
+
+        [Fact]
+        public void PhoneClientRowWithoutSecondCallSettingIsCompared()
+        {
+            var ds = new DataSetPhoneClient();
+            DataSetPhoneClient.UsersRow row = ds.Users.NewUsersRow();
+            row.UserID = 23;
+            Rows.SetUnsetColumns(row);
+            row.SetbSecondaryCallEnabledNull();
+            ds.Users.AddUsersRow(row);
+            ds.AcceptChanges();
+            var log = new CollectedUserChangeLog();
+            log.AddUserName(23, "Eve Brown");
+            var detection = new ForwardingChangeDetection(row, log);
+
+            Assert.False(detection.changedForwarding(ForwardingChangeDetection.getForwardingConfig(row), row));
+        }
+
         #endregion
 
         #region Queues

@@ -360,7 +360,7 @@ namespace RenviLix.ChangeManagement.Detection
                 usersWithChangedLoginDeviceType.Add(config.UserID);
             }
 
-            if (userRow.SecondCallEnabled != config.SecondCallEnabled)
+            if ((userRow.IsSecondCallEnabledNull() ? null : (short?)userRow.SecondCallEnabled) != config.SecondCallEnabled)
             {
                 usersWithChangedCallConfiguration.Add(config.UserID);
             }
@@ -411,7 +411,7 @@ namespace RenviLix.ChangeManagement.Detection
                 usersWithChangedLoginDeviceType.Add(config.UserID);
             }
 
-            if (userRow.bSecondaryCallEnabled != config.SecondCallEnabled)
+            if (!userRow.IsbSecondaryCallEnabledNull() && userRow.bSecondaryCallEnabled != config.SecondCallEnabled)
             {
                 usersWithChangedCallConfiguration.Add(config.UserID);
             }
@@ -439,6 +439,10 @@ namespace RenviLix.ChangeManagement.Detection
             TForwardingConfig config,
             LanvaNex.Datamanager.IpPbxServer.ForwardingConfig dbConfig)
         {
+            if (config == null || dbConfig == null)
+            {
+                return false;
+            }
             changeLog.ClearCurrent();
             changeLog.CurrentID = config.UserID;
             changeLog.CurrentName = RenviLix.ChangeManagement.ObjectNames.GetUserName(config.UserID);
