@@ -82,6 +82,8 @@ namespace RenviLix.ChangeManagement.Detection
                 UsersAffected.Add(numberRow.UserID);
             }
 
+            config.Log = ChangeLog;
+
             // The tracked copy overwrites the original in OriginalsMap, so later comparisons and
             // notifications carry the new values.
             config.PropertyChanged += changes.PropertyChangedEventHandler;
