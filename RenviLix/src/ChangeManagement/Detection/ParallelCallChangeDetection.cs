@@ -67,11 +67,10 @@ namespace RenviLix.ChangeManagement.Detection
                     }
                 }
             }
-            // Existing entries of a kept user are also queued as removed; if the edited rows still
-            // hold them, DetectChanges reports them as changed or unchanged as well.
+            // For a kept user, only the entries listed as deleted are queued as removed.
             foreach (TUserEnum.TUserEntry userEntry in tUserEnum.UsersEntries)
             {
-                foreach (TParallelCallEnum.TParallelCallEntry tPCEntry in userEntry.m_TParallelCallEnum.ParallelCallsEntries)
+                foreach (TParallelCallEnum.TParallelCallEntry tPCEntry in userEntry.m_TParallelCallEnum.ParallelCallsDeletedEntries)
                 {
                     if (this.OriginalsMap.ContainsKey(tPCEntry.m_EntryID))
                     {
@@ -116,8 +115,8 @@ namespace RenviLix.ChangeManagement.Detection
 
             RemovedList = new List<TParallelCall>();
        
-            // Only entries explicitly listed as deleted are queued here; unlike the whole-set
-            // constructor, the user's remaining entries are not queued.
+            // Only entries explicitly listed as deleted are queued here, as for a kept user in the
+            // whole-set constructor.
             foreach (TParallelCallEnum.TParallelCallEntry tPCEntry in entry.m_TParallelCallEnum.ParallelCallsDeletedEntries)
             {
                 if (this.OriginalsMap.ContainsKey(tPCEntry.m_EntryID))
