@@ -357,9 +357,9 @@ namespace RenviLix.ChangeManagement.Detection
                     {
                         if (!modifiedProps.ContainsKey(portRow.PortID))
                         {
-                            // The list object is stored directly, not copied, so any later
-                            // AddRange for this port also changes bundlePropertyNames.
-                            modifiedProps.Add(portRow.PortID, bundlePropertyNames);
+                            // Each port gets its own copy of the list, so later additions for
+                            // one port do not appear in the other ports' lists.
+                            modifiedProps.Add(portRow.PortID, new List<string>(bundlePropertyNames));
                         }
                         else
                         {
@@ -395,7 +395,7 @@ namespace RenviLix.ChangeManagement.Detection
                         {
                             if (!modifiedProps.ContainsKey(portRow.PortID))
                             {
-                                modifiedProps.Add(portRow.PortID, modifiedPropNames);
+                                modifiedProps.Add(portRow.PortID, new List<string>(modifiedPropNames));
                             }
                             else
                             {
@@ -543,7 +543,7 @@ namespace RenviLix.ChangeManagement.Detection
                         {
                             if (!modifiedProps.ContainsKey(portRow.PortID))
                             {
-                                modifiedProps.Add(portRow.PortID, modifiedPropNames);
+                                modifiedProps.Add(portRow.PortID, new List<string>(modifiedPropNames));
                             }
                             else
                             {
