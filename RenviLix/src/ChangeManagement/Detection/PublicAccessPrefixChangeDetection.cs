@@ -96,7 +96,9 @@ namespace RenviLix.ChangeManagement.Detection
             {         
                 if (!OriginalsMap.ContainsKey(papRow.PublicAccessPrefixID))
                 {
-                    NewList.Add(getConfig(papRow));
+                    TPublicAccessPrefix newConfig = getConfig(papRow);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(papRow.PublicAccessPrefixID, newConfig);
                 }
                 else
                 {
@@ -132,7 +134,9 @@ namespace RenviLix.ChangeManagement.Detection
                 {
                     if (!OriginalsMap.ContainsKey(papRow.PublicAccessPrefixID))
                     {
-                        NewList.Add(getConfig(papRow));
+                        TPublicAccessPrefix newConfig = getConfig(papRow);
+                        NewList.Add(newConfig);
+                        OriginalsMap.Add(papRow.PublicAccessPrefixID, newConfig);
                     }
                     else
                     {
