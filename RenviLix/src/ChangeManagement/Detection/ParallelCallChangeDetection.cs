@@ -182,7 +182,9 @@ namespace RenviLix.ChangeManagement.Detection
                 {
                     if (!this.OriginalsMap.ContainsKey(callRow.EntryID))
                     {
-                        NewList.Add(getConfig(callRow));
+                        TParallelCall newCall = getConfig(callRow);
+                        NewList.Add(newCall);
+                        this.OriginalsMap.Add(callRow.EntryID, newCall);
                     }
                     else if (changedParallelCallConfig(this.OriginalsMap[callRow.EntryID], callRow))
                     {
@@ -233,7 +235,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!this.OriginalsMap.ContainsKey(callRow.EntryID))
                 {
-                    NewList.Add(getConfig(callRow));
+                    TParallelCall newCall = getConfig(callRow);
+                    NewList.Add(newCall);
+                    this.OriginalsMap.Add(callRow.EntryID, newCall);
                 }
                 else if (changedParallelCallConfig(this.OriginalsMap[callRow.EntryID], callRow))
                 {

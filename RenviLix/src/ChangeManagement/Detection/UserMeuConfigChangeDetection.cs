@@ -70,7 +70,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!OriginalsMap.ContainsKey(userRow.UserID))
                 {
-                    NewList.Add(getConfig(userRow));
+                    TUserMeuConfig newConfig = getConfig(userRow);
+                    OriginalsMap.Add(userRow.UserID, newConfig);
+                    NewList.Add(newConfig);
                 }
                 else
                 {
