@@ -104,7 +104,9 @@ namespace RenviLix.ChangeManagement.Detection
                 if (!OriginalsMap.ContainsKey(profileRow.ProfileID))
                 {
                     changeLog.AddCallProfile(profileRow.ProfileID, profileRow.Name);
-                    this.NewList.Add(getConfig(profileRow));
+                    TProfile newConfig = getConfig(profileRow);
+                    this.NewList.Add(newConfig);
+                    this.OriginalsMap.Add(profileRow.ProfileID, newConfig);
                 }
                 else
                 {
@@ -128,8 +130,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 this.changeLog.LogCallProfileAdded(changedCallProfileConfig);
             }
-            // NewList is not cleared here, so a second call logs the same additions again.
-            this.RemovedList.Clear();
+            this.NewList.Clear();
         }
 
 

@@ -161,7 +161,9 @@ namespace RenviLix.ChangeManagement.Detection
                     // A PortID missing from the snapshot means the port was created by the update.
                     if (!OriginalsMap.ContainsKey(row.PortID))
                     {
-                        NewList.Add(getConfig(row));
+                        var newConfig = getConfig(row);
+                        NewList.Add(newConfig);
+                        OriginalsMap.Add(row.PortID, newConfig);
                     }
                     else if (changedPort(OriginalsMap[row.PortID], row))
                     {
@@ -194,7 +196,7 @@ namespace RenviLix.ChangeManagement.Detection
                 ChangeManager.NotifyPortChanged(con.PortID, con, false, true);
                 changeLog.LogPortAdded(con);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
 
@@ -369,7 +371,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!OriginalsMap.ContainsKey(u.UserID))
                 {
-                    NewList.Add(getConfig(u));
+                    var newConfig = getConfig(u);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(u.UserID, newConfig);
                 }
                 else if (changedMediaConfig(OriginalsMap[u.UserID], u))
                 {
@@ -396,7 +400,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 ChangeManager.NotifyUserRemoteInquiryChanged(con.UserID, con, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         internal static TRemoteInquiry getConfig(DataSetUser.UsersRow userRow)
@@ -533,7 +537,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!OriginalsMap.ContainsKey(u.UserID))
                 {
-                    NewList.Add(getConfig(u));
+                    var newConfig = getConfig(u);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(u.UserID, newConfig);
                 }
                 else if (changedUserStatic(OriginalsMap[u.UserID], u))
                 {
@@ -560,7 +566,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 ChangeManager.NotifyChanged(SubscriptionType.UserAndInternal, con.UserID, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         public void DetectChanges(DataSetUser.UsersRow userRow)
@@ -774,7 +780,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!OriginalsMap.ContainsKey(u.UserID))
                 {
-                    NewList.Add(getConfig(u));
+                    var newConfig = getConfig(u);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(u.UserID, newConfig);
                 }
                 else if (changedMediaConfig(OriginalsMap[u.UserID], u))
                 {
@@ -801,7 +809,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 ChangeManager.NotifyUserMediaChanged(con.UserID, con, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         internal static TUserMediaConfig getConfig(DataSetUser.UsersRow userRow)

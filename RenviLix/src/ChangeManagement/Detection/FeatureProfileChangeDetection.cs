@@ -71,7 +71,9 @@ namespace RenviLix.ChangeManagement.Detection
                 if (!OriginalsMap.ContainsKey(profileRow.FeatureProfileID))
                 {
                     changeLog.AddFeatureProfile(profileRow.FeatureProfileID, profileRow.DisplayName);
-                    NewList.Add(getConfig(profileRow));
+                    var newConfig = getConfig(profileRow);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(profileRow.FeatureProfileID, newConfig);
                 }
                 else if (changedProfileConfig(OriginalsMap[profileRow.FeatureProfileID], profileRow))
                 {
@@ -91,8 +93,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 changeLog.LogFeatureProfileAdded(profile);
             }
-            /* Clear RemovedList (yes, RemovedList is correct) */
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         /// <summary>

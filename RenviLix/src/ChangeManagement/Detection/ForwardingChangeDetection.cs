@@ -200,8 +200,9 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 if (!OriginalsMap.ContainsKey(userRow.UserID))
                 {
-                    NewList.Add(
-                        getForwardingConfig(userRow));
+                    TForwardingConfig newConfig = getForwardingConfig(userRow);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(userRow.UserID, newConfig);
                 }
                 else
                 {
@@ -244,7 +245,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 ChangeManager.NotifyForwardingChanged(forwardingConfig.UserID, forwardingConfig, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         /// <summary>

@@ -98,7 +98,9 @@ namespace RenviLix.ChangeManagement.Detection
                 // Users not present in the snapshot are treated as added.
                 if (!OriginalsMap.ContainsKey(userRow.UserID))
                 {
-                    NewList.Add(getConfig(userRow));
+                    Transport.Users.TPhoneUser newUser = getConfig(userRow);
+                    NewList.Add(newUser);
+                    OriginalsMap.Add(userRow.UserID, newUser);
                 }
                 else if (changedPhoneUserConfig(OriginalsMap[userRow.UserID], userRow))
                 {
@@ -122,7 +124,7 @@ namespace RenviLix.ChangeManagement.Detection
             {
                 ChangeManager.NotifyUserPhoneChanged(user.UserID, user, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         internal static Transport.Users.TPhoneUser getConfig(LanvaNex.Datamanager.DataSetUser.UsersRow userRow)

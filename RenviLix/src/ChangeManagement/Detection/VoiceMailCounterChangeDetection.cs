@@ -144,7 +144,9 @@ namespace RenviLix.ChangeManagement.Detection
             foreach (var user in ds.Users) {
                 if (!OriginalsMap.ContainsKey(user.UserID)) {
                     //ah - it's a new id
-                    NewList.Add(getConfig(user));
+                    var newConfig = getConfig(user);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(user.UserID, newConfig);
                 } else {
                     // This call overwrites the stored original with the row values, so the
                     // notification below carries the new counter.
@@ -171,7 +173,7 @@ namespace RenviLix.ChangeManagement.Detection
             foreach (var config in NewList) {
                 ChangeManager.NotifyVoiceMailCounterChanged(config.UserID, config, false, true);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
         #region Tools
         #region Config Comparison with change tracking
