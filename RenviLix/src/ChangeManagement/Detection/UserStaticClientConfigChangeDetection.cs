@@ -91,7 +91,7 @@ namespace RenviLix.ChangeManagement.Detection
 
             // Compared before applyConfig overwrites the baseline; doing it afterwards would
             // always find the values equal.
-            if (userRow.bRedialImmediately != (int?) config.RedialImmediately)
+            if (!userRow.IsbRedialImmediatelyNull() && userRow.bRedialImmediately != (int?) config.RedialImmediately)
             {
                 this.usersWithChangedCallConfiguration.Add(config.UserID);
             }

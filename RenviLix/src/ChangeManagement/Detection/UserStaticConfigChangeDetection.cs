@@ -215,7 +215,7 @@ namespace RenviLix.ChangeManagement.Detection
             if(config.FeatureProfileID != userRow.FeatureProfileID) {
                 usersWithChangedFeatureProfile.Add(config.UserID);
             }
-            if(userRow.RedialImmediately != config.RedialImmediately) {
+            if((userRow.IsRedialImmediatelyNull() ? null : (short?)userRow.RedialImmediately) != config.RedialImmediately) {
                 usersWithChangedCallConfiguration.Add(config.UserID);
             }
 
