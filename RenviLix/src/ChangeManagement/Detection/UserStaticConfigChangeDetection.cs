@@ -120,11 +120,13 @@ namespace RenviLix.ChangeManagement.Detection
 
             //detect changes, removed and new ids
             foreach (var user in ds.Users) {
-                // Any ID unknown at construction counts as new. Its name is registered so later
+                // Any ID not yet in the map counts as new. Its name is registered so later
                 // log entries can resolve it.
                 if (!OriginalsMap.ContainsKey(user.UserID)) {
                     //ah - it's a new id
-                    NewList.Add(getConfig(user));
+                    var newConfig = getConfig(user);
+                    NewList.Add(newConfig);
+                    OriginalsMap.Add(user.UserID, newConfig);
                     changeLog.AddUserName(user.UserID, user.Name);
                 } else {
                     // This call overwrites the stored original with the row values. The list
@@ -160,7 +162,7 @@ namespace RenviLix.ChangeManagement.Detection
                 changeLog.LogUserAdded(config);
                 ChangeManager.NotifyUserStaticChanged(config.UserID, config, false, true, false);
             }
-            RemovedList.Clear();
+            NewList.Clear();
         }
 
         #region Tools
