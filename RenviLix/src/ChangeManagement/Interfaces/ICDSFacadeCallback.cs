@@ -82,9 +82,10 @@ namespace RenviLix.ChangeManagement.Interfaces
         [OperationContract(IsOneWay = true)]
         void OnNotifyParallelCallChanged(TChangeInfo info, TParallelCall config);
         /// <summary>
-        /// The key is sent as raw bytes, while this contract's default protection is None.
+        /// The key is sent as raw bytes, so this operation raises the contract's default
+        /// protection None to EncryptAndSign.
         /// </summary>
-        [OperationContract(IsOneWay = true)]
+        [OperationContract(IsOneWay = true, ProtectionLevel = ProtectionLevel.EncryptAndSign)]
         void OnNotifyUserStaticPSKChanged(TChangeInfo info, Byte[] config);
         [OperationContract(IsOneWay = true)]
         void OnNotifyCtiChanged(TChangeInfo info, TCtiSetting config);
