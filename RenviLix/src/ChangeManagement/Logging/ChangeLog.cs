@@ -136,6 +136,7 @@ namespace RenviLix.ChangeManagement.Logging
                 case KindOfChange.UserAdd:
                 case KindOfChange.UserRemove:
                 case KindOfChange.GroupAdd:
+                case KindOfChange.PickUpGroupRemoved:
                 case KindOfChange.GroupModify:
                 case KindOfChange.InternalAdd:
                 case KindOfChange.InternalRemove:
