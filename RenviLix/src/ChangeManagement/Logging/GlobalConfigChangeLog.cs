@@ -63,12 +63,11 @@ namespace RenviLix.ChangeManagement.Logging
                     
                     // It is assumed that the NewValue and the OldValue are the identifiers that need mapping into
                     // human reable forms
-                    if (callProfiles.TryGetValue((int)change.NewValue, out name))
+                    if (change.NewValue is int && callProfiles.TryGetValue((int)change.NewValue, out name))
                         change.NewValue = name;
-                    // The casts here assume both values are boxed ints; a null or another type
-                    // throws instead of being skipped. An id that is not in the cache is left as
-                    // the number.
-                    if (callProfiles.TryGetValue((int)change.OldValue, out name))
+                    // A null or non-int value is left as it is. An id that is not in the cache is
+                    // left as the number.
+                    if (change.OldValue is int && callProfiles.TryGetValue((int)change.OldValue, out name))
                         change.OldValue = name;
                     break;
                 }

@@ -116,11 +116,10 @@ namespace RenviLix.ChangeManagement.Logging
                 }
                 case Change.ForeignKeyType.PAP:
                 {
-                    // Unlike the InternalNumber case, these casts throw if a value is null or not
-                    // an int.
-                    if (paps.TryGetValue((int)change.NewValue, out name))
+                    // A null or non-int value is left as it is.
+                    if (change.NewValue is int && paps.TryGetValue((int)change.NewValue, out name))
                         change.NewValue = name;
-                    if (paps.TryGetValue((int)change.OldValue, out name))
+                    if (change.OldValue is int && paps.TryGetValue((int)change.OldValue, out name))
                         change.OldValue = name;
                     break;
                 }

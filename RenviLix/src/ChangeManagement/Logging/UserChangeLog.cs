@@ -227,35 +227,35 @@ namespace RenviLix.ChangeManagement.Logging
                     break;
                 case Change.ForeignKeyType.Location:
                     LoadAllLocationNames();
-                    // The value is cast to int without a type or null check, so a null or non-int
-                    // old or new value throws here; an unknown ID keeps the number.
-                    if (locations.TryGetValue((int)change.NewValue, out objectName))
+                    // A null or non-int old or new value is left as it is; an unknown ID keeps
+                    // the number.
+                    if (change.NewValue is int && locations.TryGetValue((int)change.NewValue, out objectName))
                     {
                         change.NewValue = objectName;
                     }
-                    if (locations.TryGetValue((int)change.OldValue, out objectName))
+                    if (change.OldValue is int && locations.TryGetValue((int)change.OldValue, out objectName))
                     {
                         change.OldValue = objectName;
                     }
                     break;
                 case Change.ForeignKeyType.CallProfile:
                     LoadAllCallProfileNames();
-                    if (callProfiles.TryGetValue((int)change.NewValue, out objectName))
+                    if (change.NewValue is int && callProfiles.TryGetValue((int)change.NewValue, out objectName))
                     {
                         change.NewValue = objectName;
                     }
-                    if (callProfiles.TryGetValue((int)change.OldValue, out objectName))
+                    if (change.OldValue is int && callProfiles.TryGetValue((int)change.OldValue, out objectName))
                     {
                         change.OldValue = objectName;
                     }
                     break;
                 case Change.ForeignKeyType.AdminProfile:
                     LoadAllAdminProfilesNames();
-                    if (adminProfiles.TryGetValue((int)change.NewValue, out objectName))
+                    if (change.NewValue is int && adminProfiles.TryGetValue((int)change.NewValue, out objectName))
                     {
                         change.NewValue = objectName;
                     }
-                    if (adminProfiles.TryGetValue((int)change.OldValue, out objectName))
+                    if (change.OldValue is int && adminProfiles.TryGetValue((int)change.OldValue, out objectName))
                     {
                         change.OldValue = objectName;
                     }
