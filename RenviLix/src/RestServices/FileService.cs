@@ -215,9 +215,9 @@ namespace RenviLix.RestServices
                     fileData.Close();
                     fileInMemory.Position = 0;
                     fileSize = fileInMemory.Length;
-                    // GetBuffer returns the whole internal buffer, which can be longer than
-                    // Length; the stored size is taken from the job, not from this array.
-                    FileUploadManager.GetJob(result).AddChunk(0, fileInMemory.GetBuffer(), true);
+                    // ToArray copies exactly Length bytes, so the chunk holds only the uploaded
+                    // data.
+                    FileUploadManager.GetJob(result).AddChunk(0, fileInMemory.ToArray(), true);
                 }
                 ClassTrace.TraceInfo("UploadFileData", "UploadJob: {0} Length: {1}", result, fileSize);
                 return result;
@@ -398,6 +398,8 @@ namespace RenviLix.RestServices
                 // Points the row at the new upload's data; the file id stays the same, so clients
                 // keep using the old id.
                 row.FileDataID = fileUploadId;
+                row.FileSize = upload.FileSize;
+                row.FileDataLocation = (byte)upload.FileDataLocation;
                 dmFiles.updateDataSetWithoutFileData(dataSet);
                 changeDetection.DetectChanges(dataSet.Files[0]);
                 FileUploadManager.GetJob(fileUploadId).Commit();

@@ -73,8 +73,8 @@ namespace RenviLix.Server.SyncManager
             myXmlWriter.Close();
             CompressionStream.Close();
 
-            // GetBuffer returns the stream's internal array without copying it.
-            this.aCompressedPart = CompressedStream.GetBuffer();
+            // ToArray copies only the compressed bytes, not the stream's unused buffer.
+            this.aCompressedPart = CompressedStream.ToArray();
 
             STrace.Trace(ClassTrace.TraceSwitch.TraceInfo, ClassTrace.Category, "Compress", "SyncMessage payload compressed size is {0} kb", this.aCompressedPart.Length / 1024);
         }
