@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using IpPbx.Configuration.Model.Entities;
 using IpPbx.DCF.Provisioning.Model;
+using RenviLix.RestServices;
 using RenviLix.RestServices.DeviceProvisioningTypes;
 using RenviLix.Server.SystemPhones;
 using SWConfigDataSharedLib.Tracing;
@@ -71,6 +72,27 @@ namespace RenviLix.Tests
                 Directory.Delete(Path.GetDirectoryName(folder), true);
             }
             Assert.Null(Provisioning.GetVendorDeviceContext(new VendorLogger(new STraceInfo(TraceModules.Phones, typeof(ProvisioningTests))), UserAgent));
+        }
+
+        [Fact]
+        public void ProvisioningFilesAreStillWrittenAfterOneThatCannotBe()
+        {
+            // VendorLogger hands each file built to ProvisioningFileLogger, which writes them in the background
+            string folder = Path.Combine(Path.GetTempPath(), "provisioning-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "taken"), "");
+            try
+            {
+                ProvisioningFileLogger.Instance.Enqueue(new LoggerItem { m_filePath = Path.Combine(folder, "taken") + Path.DirectorySeparatorChar, m_fileName = "a.cfg", m_memoryStream = new MemoryStream(new byte[] { 1 }) });
+                ProvisioningFileLogger.Instance.Enqueue(new LoggerItem { m_filePath = folder + Path.DirectorySeparatorChar, m_fileName = "b.cfg", m_memoryStream = new MemoryStream(new byte[] { 1 }) });
+                for (int i = 0; i < 100 && !File.Exists(Path.Combine(folder, "b.cfg")); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.True(File.Exists(Path.Combine(folder, "b.cfg")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

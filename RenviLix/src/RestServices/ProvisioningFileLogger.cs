@@ -51,8 +51,8 @@ namespace RenviLix.RestServices
                     queue = new BlockingCollection<LoggerItem>();
                     System.Threading.Tasks.Task.Run(() => WriteItemsToFile());
                 }
+                queue.TryAdd(loggerItem);
             }
-            queue.TryAdd(loggerItem);
 
         }
 
@@ -66,19 +66,26 @@ namespace RenviLix.RestServices
                 string filePath = loggerItem.m_filePath;
                 MemoryStream memoryStream = loggerItem.m_memoryStream;
                 ClassTrace.TraceVerbose("WriteItemsToFile", "Write provisioning file {0}{1}", filePath, fileName);
-                if (!Directory.Exists(filePath))
+                try
                 {
-                    Directory.CreateDirectory(filePath);
+                    if (!Directory.Exists(filePath))
+                    {
+                        Directory.CreateDirectory(filePath);
+                    }
+                    // FileMode.Create overwrites an existing file of the same name; the path and name
+                    // are joined without a separator, so the path must end with one.
+                    using (FileStream file = new FileStream(filePath + fileName, FileMode.Create))
+                    {
+                        // Rewinds the stream because the producer may have left its position at the
+                        // end.
+                        memoryStream.Position = 0;
+                        memoryStream.CopyTo(file);
+                        memoryStream.Close();
+                    }
                 }
-                // FileMode.Create overwrites an existing file of the same name; the path and name
-                // are joined without a separator, so the path must end with one.
-                using (FileStream file = new FileStream(filePath + fileName, FileMode.Create))
+                catch (Exception ex)
                 {
-                    // Rewinds the stream because the producer may have left its position at the
-                    // end.
-                    memoryStream.Position = 0;
-                    memoryStream.CopyTo(file);
-                    memoryStream.Close();
+                    ClassTrace.TraceError("WriteItemsToFile", "Could not write provisioning file {0}{1}: {2}", filePath, fileName, ex.Message);
                 }
                 if (queue.Count == 0)
                 {
@@ -94,9 +101,12 @@ namespace RenviLix.RestServices
         {
             // Closes the queue only if nothing arrived during the idle interval; otherwise the
             // consumer keeps running.
-            if (queue.Count == 0)
+            lock (mutex)
             {
-                queue.CompleteAdding();
+                if (queue.Count == 0)
+                {
+                    queue.CompleteAdding();
+                }
             }
             markAsComplete.Stop();
 
