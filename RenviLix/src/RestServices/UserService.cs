@@ -537,7 +537,7 @@ namespace RenviLix.RestServices
                     FileUploadManager.CreateJob(jpegGuid, PreDefinedFileCategory.UserAvatar.ToString());
                     // The whole image is sent as one chunk at offset 0 and flagged as the last
                     // chunk.
-                    FileUploadManager.GetJob(jpegGuid).AddChunk(0, jpegMemoryStream.GetBuffer(), true);
+                    FileUploadManager.GetJob(jpegGuid).AddChunk(0, jpegMemoryStream.ToArray(), true);
 
                     jpegSize = (int)jpegMemoryStream.Length;
 
