@@ -344,5 +344,24 @@ namespace RenviLix.Tests
             string tampered = parts[0] + "." + Base64UrlEncoder.Encode(Base64UrlEncoder.Decode(parts[1]).Replace("\"anna\"", "\"bert\"")) + "." + parts[2];
             Assert.ThrowsAny<SecurityTokenInvalidSignatureException>(() => CalleNex.GetClaimsPrincipal("bert", tampered));
         }
+
+        /// <summary>A first-factor lifetime of zero or less (CDS/STS/FirstFactorAccessTokenExpMinutes) means no limit.</summary>
+        [Fact]
+        public void Token_FirstFactorTokenWithoutLimitIsIssued()
+        {
+            RestCallers.SignIn(7, "anna", BuildInRoles.USER);
+            Private.Set(typeof(CalleNex), "_accessTokenExpiration", TimeSpan.FromMinutes(60));
+            Private.Set(typeof(CalleNex), "_firstFactorAccessTokenExpiration", TimeSpan.MaxValue);
+            try
+            {
+                string token = CalleNex.GetSecurityToken(SLoginManager.GetCachedPrincipal("anna"), AccessTokenType.FirstFactor);
+                Assert.True(new JwtSecurityToken(token).ValidTo > DateTime.UtcNow.AddYears(100));
+            }
+            finally
+            {
+                Private.Set(typeof(CalleNex), "_accessTokenExpiration", null);
+                Private.Set(typeof(CalleNex), "_firstFactorAccessTokenExpiration", null);
+            }
+        }
     }
 }

@@ -507,11 +507,11 @@ namespace RenviLix.Security
 				DateTime dateTime = DateTime.UtcNow.Add(AccessTokenExpiration);
 				if (tokenType == AccessTokenType.FirstFactor)
 				{
-					dateTime = DateTime.UtcNow.Add(FirstFactorAccessTokenExpiration);
+					dateTime = (FirstFactorAccessTokenExpiration == TimeSpan.MaxValue) ? SqlDateTime.MaxValue.Value : DateTime.UtcNow.Add(FirstFactorAccessTokenExpiration);
 				}
 				if (tokenType == AccessTokenType.FirstTimeFirstFactor)
 				{
-					dateTime = DateTime.UtcNow.Add(FirstTimeFirstFactorAccessTokenExpiration);
+					dateTime = (FirstTimeFirstFactorAccessTokenExpiration == TimeSpan.MaxValue) ? SqlDateTime.MaxValue.Value : DateTime.UtcNow.Add(FirstTimeFirstFactorAccessTokenExpiration);
 				}
 				SecurityTokenDescriptor tokenDescriptor = new SecurityTokenDescriptor
 				{
