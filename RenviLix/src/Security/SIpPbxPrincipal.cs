@@ -139,7 +139,7 @@ namespace RenviLix.Security
                         ClassTrace.TraceWarning("Refresh", "User {0} with UserID {1} has reached maximum number of failed login attempts. The user will not be locked.", UserName, row.UserID);
                     }
                 }
-                throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UserOrPasswordError, SWConfigDataSharedLib.Exceptions.SMessageResources.eUserIsLocked, UserName);
+                throw new SSecurityAccessException(SSecurityAccessException.AccessErr.UserOrPasswordError, SWConfigDataSharedLib.Exceptions.SMessageResources.eUserNameAppearIncorrect, UserName);
 #pragma warning restore S3877 // Exceptions should not be thrown from unexpected methods
             }
 
