@@ -85,15 +85,18 @@ namespace RenviLix.Security
                 // different password; otherwise it is refreshed in place with the supplied
                 // credentials, so every caller holding the same cached object sees the refreshed
                 // state.
-                if (ipPbxPrincipal.IsExpired)
+                lock (ipPbxPrincipal.lockThis)
                 {
-                    ClassTrace.TraceInfo((object)"Principal Expired");
-                    ipPbxPrincipal.Refresh(Username, PlainPassword);
-                }
-                else if (!ipPbxPrincipal.CheckPassword(PlainPassword))
-                {
-                    ClassTrace.TraceInfo((object)"Password mismatch");
-                    ipPbxPrincipal.Refresh(Username, PlainPassword);
+                    if (ipPbxPrincipal.IsExpired)
+                    {
+                        ClassTrace.TraceInfo((object)"Principal Expired");
+                        ipPbxPrincipal.Refresh(Username, PlainPassword);
+                    }
+                    else if (!ipPbxPrincipal.CheckPassword(PlainPassword))
+                    {
+                        ClassTrace.TraceInfo((object)"Password mismatch");
+                        ipPbxPrincipal.Refresh(Username, PlainPassword);
+                    }
                 }
             }
             if (ipPbxPrincipal == null)
