@@ -80,6 +80,7 @@ namespace RenviLix.Security
         public static void Reset()
         {
             singleton._signingCredentials = null;
+            singleton._certificateThumbprint = null;
             Init();
         }
 
