@@ -237,8 +237,8 @@ namespace RenviLix.Security
                         m_IpPbxIdentity = new SIpPbxIndentity(urow.UserID);
                         m_WindowsUserIsAmbiguous = false;
 
-                        // Lock and password state come only from this path; the selected and
-                        // ambiguous paths leave the previous values untouched.
+                        // Lock and password state come from this path and the selected path;
+                        // the ambiguous path leaves the previous values untouched.
                         m_bLocked = urow.Locked;
                         m_bPasswordExpired = urow.PasswordExpired;
 
@@ -261,6 +261,12 @@ namespace RenviLix.Security
                                 // Reloads the roles of the chosen user into ds, so the merge loop
                                 // below picks up that user's roles rather than the SID query's.
                                 dm.fillDataSetWithUserAndRoles(ref ds, m_IpPbxIdentity.IpPbxUserName, true, false);
+                                if (ds.IppbxUserWithRoles.Rows.Count > 0)
+                                {
+                                    IppbxUserWithRolesRow srow = (IppbxUserWithRolesRow)ds.IppbxUserWithRoles.Rows[0];
+                                    m_bLocked = srow.Locked;
+                                    m_bPasswordExpired = srow.PasswordExpired;
+                                }
 
 
                                 ClassTrace.TraceInfo("Refresh", "User {0} is an IpPbxUser ({1}).", gc.Name, m_IpPbxIdentity.Name);
