@@ -643,8 +643,7 @@ namespace RenviLix.Security
                 ClassTrace.TraceWarning("HideSecureRelevantValues", "Invalid PortBundle.TPortEnum.TPortEntry data");
                 return;
             }
-            // Only the SIPPassword parameter is restored in the revert path. So other binary
-            // parameters masked here cannot get their stored values back.
+            // The revert path gives every parameter that comes back as the mask its stored value.
             for (int i = 0; i < tPortEntry.m_TPortParameterEnum.PortParametersEntries.Length; i++)
                 HideStringDES(ref tPortEntry.m_TPortParameterEnum.PortParametersEntries[i].m_ValueBinary);
         }
@@ -695,47 +694,48 @@ namespace RenviLix.Security
                 ClassTrace.TraceInfo("RevertSecureRelevantValues", "PortID is 0. Can not revert values of a new port.");
                 return;
             }
-            Byte[] sipProxyPassword = null;
             Datamanager.DMPortManager dmPortManager = new Datamanager.DMPortManager();
-            Datamanager.DataSetPortManager dsPortManager = new Datamanager.DataSetPortManager();
             try
             {
-                // Exactly one SIPPassword row is expected for the port. With zero or several rows
-                // nothing is restored, and only a verbose trace is written.
-                dmPortManager.fillDataSetWithPortParameters(dsPortManager, tPortEntry.m_PortID, "SIPPassword");
-                if (dsPortManager.PortParameters.Rows.Count != 1)
-                {
-                    ClassTrace.TraceVerbose("RevertSecureRelevantValues", "No SIPPassword PortParametersEntry");
-                    return;
-                }
                 ClassTrace.TraceInfo("RevertSecureRelevantValues", "Revert strings of PortEntry (PortID: {0})", tPortEntry.m_PortID);
-                foreach (Datamanager.DataSetPortManager.PortParametersRow dmRow in dsPortManager.PortParameters)
+                foreach (TPortBundle.TPortParameterEnum.TPortParameterEntry paramEntry in tPortEntry.m_TPortParameterEnum.PortParametersEntries)
                 {
-                    // The loop checks the port ID and name again even after filtering, and it
-                    // skips a null binary value. Then sipProxyPassword stays null, and the mask
-                    // would be replaced by null.
-                    if (dmRow.PortID == tPortEntry.m_PortID && dmRow.Name == "SIPPassword" && !dmRow.IsValueBinaryNull())
+                    // Parameters flagged as null and values other than the mask are skipped.
+                    // paramEntry is the array element, so assigning through ref updates the entry
+                    // itself.
+                    if (paramEntry.m_ValueBinary_Is_Null || !IsHiddenStringDES(paramEntry.m_ValueBinary))
+                        continue;
+                    Byte[] storedValue = null;
+                    using (Datamanager.DataSetPortManager dsPortManager = new Datamanager.DataSetPortManager())
                     {
-                        sipProxyPassword = dmRow.ValueBinary;
-                        break;
+                        // Exactly one row of the parameter's name is expected for the port. With
+                        // zero or several rows nothing is restored, and only a verbose trace is
+                        // written.
+                        dmPortManager.fillDataSetWithPortParameters(dsPortManager, tPortEntry.m_PortID, paramEntry.m_Name);
+                        if (dsPortManager.PortParameters.Rows.Count != 1)
+                        {
+                            ClassTrace.TraceVerbose("RevertSecureRelevantValues", "No {0} PortParametersEntry", paramEntry.m_Name);
+                            continue;
+                        }
+                        foreach (Datamanager.DataSetPortManager.PortParametersRow dmRow in dsPortManager.PortParameters)
+                        {
+                            // The loop checks the port ID and name again even after filtering, and
+                            // it skips a null binary value. Then storedValue stays null, and the
+                            // mask would be replaced by null.
+                            if (dmRow.PortID == tPortEntry.m_PortID && dmRow.Name == paramEntry.m_Name && !dmRow.IsValueBinaryNull())
+                            {
+                                storedValue = dmRow.ValueBinary;
+                                break;
+                            }
+                        }
                     }
+                    RevertHiddenStringDES(ref paramEntry.m_ValueBinary, storedValue);
                 }
             }
             finally
             {
-                if (dsPortManager != null)
-                    dsPortManager.Dispose();
                 if (dmPortManager != null)
                     dmPortManager.Dispose();
-            }
-            foreach (TPortBundle.TPortParameterEnum.TPortParameterEntry paramEntry in tPortEntry.m_TPortParameterEnum.PortParametersEntries)
-            {
-                // Parameters flagged as null are skipped. paramEntry is the array element, so
-                // assigning through ref updates the entry itself.
-                if (paramEntry.m_Name == "SIPPassword" && !paramEntry.m_ValueBinary_Is_Null)
-                {
-                    RevertHiddenStringDES(ref paramEntry.m_ValueBinary, sipProxyPassword);
-                }
             }
         }
     }
