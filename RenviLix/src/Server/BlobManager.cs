@@ -420,8 +420,8 @@ namespace RenviLix.Server
         }
 
         /// <summary>
-        /// Runs on the worker thread. An exception inside the lock is only traced and not rethrown,
-        /// so the worker's retry path never sees failures raised here. A user who is not in the
+        /// Runs on the worker thread. An exception inside the lock is traced and rethrown, so the
+        /// worker's retry path sees failures raised here. A user who is not in the
         /// cache is skipped without a save.
         /// </summary>
         private void SaveBlob(int userID, byte[] blobData, TUserProfileElement[] elements = null)
@@ -460,7 +460,7 @@ namespace RenviLix.Server
             catch (Exception e)
             {
                 ClassTrace.TraceError("SaveBlob", e.Message);
-
+                throw;
             }
             finally
             {
@@ -524,18 +524,19 @@ namespace RenviLix.Server
             {
                 ClassTrace.TraceVerbose("_GetBlob", "({0}) Searching for handler in list (WriteLock)", UserID );
                 // If another thread added a handler in the gap between the two locks, it is
-                // replaced by this newly created one rather than reused.
-                BlobHandler handler = new BlobHandler(UserID);
+                // reused rather than replaced.
+                BlobHandler handler;
                 if (m_BlobList.ContainsKey(UserID))
                 {
-                    ClassTrace.TraceWarning("_GetBlob", "({0}) Overwriting existing handler in list", UserID);
+                    ClassTrace.TraceWarning("_GetBlob", "({0}) Using existing handler in list", UserID);
 
-                    m_BlobList[UserID] = handler;
+                    handler = m_BlobList[UserID];
                 }
                 else
                 {
                     ClassTrace.TraceVerbose("_GetBlob", "({0}) Adding new handler to list", UserID);
                     // Not found, add to Cache
+                    handler = new BlobHandler(UserID);
                     m_BlobList.Add(UserID, handler);
                 }
 
@@ -580,19 +581,19 @@ namespace RenviLix.Server
                 m_rwLock.EnterWriteLock();
                 try
                 {
-                    // A handler added by another thread between the two locks is replaced, not
-                    // reused.
-                    handler = new BlobHandler(UserID);
+                    // A handler added by another thread between the two locks is reused, not
+                    // replaced.
                     ClassTrace.TraceVerbose("_GetUserProfileElements", "({0}) Searching for handler in list (WriteLock)", UserID);
                     if (m_BlobList.ContainsKey(UserID))
                     {
-                        ClassTrace.TraceWarning("_GetUserProfileElements", "({0}) Overwriting existing handler in list", UserID);
-                        m_BlobList[UserID] = handler;
+                        ClassTrace.TraceWarning("_GetUserProfileElements", "({0}) Using existing handler in list", UserID);
+                        handler = m_BlobList[UserID];
                     }
                     else
                     {
                         ClassTrace.TraceVerbose("_GetUserProfileElements", "({0}) Adding new handler to list", UserID);
                         // Not found, add to Cache
+                        handler = new BlobHandler(UserID);
                         m_BlobList.Add(UserID, handler);
                     }
 
@@ -703,12 +704,27 @@ namespace RenviLix.Server
         {
             ClassTrace.TraceVerbose("_OnDBError", "start");
 
-            foreach (BlobHandler handler in m_BlobList.Values)
+            bool lockTaken = !m_rwLock.IsWriteLockHeld;
+            if (lockTaken)
             {
-                handler.Clear(false);
+                m_rwLock.EnterWriteLock();
             }
+            try
+            {
+                foreach (BlobHandler handler in m_BlobList.Values)
+                {
+                    handler.Clear(false);
+                }
 
-            BlobHandler.ResetStatic();
+                BlobHandler.ResetStatic();
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    m_rwLock.ExitWriteLock();
+                }
+            }
 
             ClassTrace.TraceVerbose("_OnDBError", "done");
         }
