@@ -106,9 +106,8 @@ namespace RenviLix.Server
         private SDBConnection m_Connection;
 
         /// <summary>
-        /// Once set, later refreshes and statistics updates are skipped until a new instance is
-        /// created, because the guard in UpdateInformations returns before the line that clears it
-        /// can run.
+        /// Set by a failed refresh; statistics updates are skipped until a later refresh reads the
+        /// database again and clears it.
         /// </summary>
         private Exception m_LastException;
 
@@ -201,9 +200,9 @@ namespace RenviLix.Server
             autoshrink = false;
             autoclose = false;
 
-            // Skipped without a connection, after an earlier failure, or when a PowerCloud
-            // instance id is configured; the file system check below is skipped as well.
-            if (m_Connection == null || m_LastException != null || !string.IsNullOrEmpty(LoadSettingsSync.GetWSLibSettings().PowerCloud_InstanceId))
+            // Skipped without a connection, or when a PowerCloud instance id is configured; the
+            // file system check below is skipped as well.
+            if (m_Connection == null || !string.IsNullOrEmpty(LoadSettingsSync.GetWSLibSettings().PowerCloud_InstanceId))
             {
                 ClassTrace.TraceWarning("UpdateInformations", "() Connection null");
                 return;
@@ -216,8 +215,7 @@ namespace RenviLix.Server
                     out sqlFileSizeKB, out sqlUsedSizeKB, out isThrottled, out sqlServerMajorVersion, out sqlMaxFileSizeKB);
                 autoshrink = m_Connection.IsDatabaseOptionSet("IsAutoShrink");
                 autoclose = m_Connection.IsDatabaseOptionSet("IsAutoClose");
-                // Cannot take effect in practice, because the guard above returns whenever
-                // m_LastException is set.
+                // Clears a failure recorded by an earlier refresh.
                 m_LastException = null; // Clear information if database connection can be read again
                 // Performance Counter
                 if (m_PerfCounter != null)
@@ -265,8 +263,8 @@ namespace RenviLix.Server
                 ClassTrace.TraceError("Update FS Information", "Failed : {0}", exc.Message);
                 if (ClassTrace.TraceSwitch.TraceVerbose)
                     ClassTrace.TraceException(exc);
-                // A file system failure also blocks later database refreshes, because the guard
-                // above checks m_LastException.
+                // A file system failure also skips the following statistics update, because its
+                // guard checks m_LastException.
                 m_LastException = exc;
             }
 
@@ -275,8 +273,8 @@ namespace RenviLix.Server
         #endregion
         private void UpdateStatistics()
         {
-            // The same guard as in UpdateInformations, so statistics only run after a refresh
-            // without errors.
+            // The guard of UpdateInformations plus the last refresh's error, so statistics only
+            // run after a refresh without errors.
             if (m_Connection == null || m_LastException != null 
                 || !string.IsNullOrEmpty(LoadSettingsSync.GetWSLibSettings().PowerCloud_InstanceId))
             {
