@@ -32,11 +32,12 @@ namespace RenviLix.Server
         }
 
         /// <summary>
-        /// Holds only the user lock while it also clears the trunk map.
+        /// Holds the user lock and then the trunk lock while it clears both maps.
         /// </summary>
         public static void ResetDeviceLists()
         {
             lock (ms_Singleton.m_UserDeviceListLock)
+            lock (ms_Singleton.m_TrunkDeviceListLock)
             {
                 foreach (var val in ms_Singleton.m_UserDeviceMap.Values)
                 {
