@@ -62,8 +62,8 @@ namespace RenviLix.Server
                 "Server", "FaxServer", "LastFaxServerVersion", "8.30.0.0", false), out lastRegFaxServerVersion))
             {
                 faxServerInfo.MajorVersion = (uint)lastRegFaxServerVersion.Major;
-                faxServerInfo.MinorVersion = (uint)lastRegFaxServerVersion.MajorRevision;
-                faxServerInfo.BuildNumber = (uint)lastRegFaxServerVersion.MinorRevision;
+                faxServerInfo.MinorVersion = (uint)lastRegFaxServerVersion.Minor;
+                faxServerInfo.BuildNumber = (uint)lastRegFaxServerVersion.Revision;
             }
 
             m_NotifyQueue = new Queue<FaxServerNotify>();
@@ -522,7 +522,8 @@ namespace RenviLix.Server
         /// <param name="notify">The notification to add.</param>
         private void addFaxServerNotify(FaxServerNotify notify)
         {
-            m_NotifyQueue.Enqueue(notify);
+            lock (m_NotifyQueue)
+                m_NotifyQueue.Enqueue(notify);
             // If the worker has ended, for example after Stop, queuing a notice starts it again.
             // Otherwise the event wakes the waiting worker.
             if (m_WorkerThread == null || !m_WorkerThread.IsAlive)
@@ -553,7 +554,8 @@ namespace RenviLix.Server
                 // Only setting-change notices reach the fax server. All other notice types in the
                 // list are skipped, but the worker is still woken.
                 if (notify.eNotifyType == DMFaxServer.FaxServerNotify.NotifyTypeID.SettingChange)
-                    m_NotifyQueue.Enqueue(new ChangeNotificationAction(this, notify.ItemID, (uint)notify.eActionType));
+                    lock (m_NotifyQueue)
+                        m_NotifyQueue.Enqueue(new ChangeNotificationAction(this, notify.ItemID, (uint)notify.eActionType));
             }
             if (m_WorkerThread == null || !m_WorkerThread.IsAlive)
                 _Start();
@@ -632,7 +634,9 @@ namespace RenviLix.Server
                     // as the stop flag is set.
                     while (m_NotifyQueue.Count > 0 && !m_Stop)
                     {
-                        FaxServerNotify notify = this.m_NotifyQueue.Dequeue();
+                        FaxServerNotify notify;
+                        lock (m_NotifyQueue)
+                            notify = this.m_NotifyQueue.Dequeue();
                         try
                         {
                             // A failing notice is logged and dropped, so one bad notice does not
