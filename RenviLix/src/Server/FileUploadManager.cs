@@ -382,9 +382,13 @@ namespace RenviLix.Server
                 }
                 foreach (Guid id in aIds)
                 {
-                    // Job lookup, the later ContainsKey checks and the cleanup steps happen
-                    // outside the lock, while CreateJob may be changing the dictionary.
-                    UploadJob job = m_JobList[id];
+                    // Job lookup and the later ContainsKey checks take the lock, as CreateJob may
+                    // be changing the dictionary; the cleanup steps run outside it.
+                    UploadJob job;
+                    lock (this)
+                    {
+                        job = m_JobList[id];
+                    }
                     job.CheckTimeout();
                     if (job.CanBeRemoved())
                     {
@@ -401,7 +405,7 @@ namespace RenviLix.Server
                 {
                     foreach (Guid gDataId in aAbandonedIds)
                     {
-                        if (!m_JobList.ContainsKey(gDataId))
+                        if (!IsJobListed(gDataId))
                         {
                             ClassTrace.TraceInfo("timerControl_Elapsed", "Abandoned FileData {0} will be removed", gDataId);
                             // Only rows older than twelve minutes are deleted, which leaves
@@ -417,7 +421,7 @@ namespace RenviLix.Server
                         {
                             // A file on disk is deleted when neither the database nor a running
                             // job refers to its id.
-                            if (!dAllDatabaseIds.ContainsKey(gDataId) && !m_JobList.ContainsKey(gDataId))
+                            if (!dAllDatabaseIds.ContainsKey(gDataId) && !IsJobListed(gDataId))
                             {
                                 ClassTrace.TraceInfo("timerControl_Elapsed", "Abandoned FileData {0} will be removed from FS", gDataId);
                                 FileDataManager copy = new FileDataManager(gDataId);
@@ -438,6 +442,14 @@ namespace RenviLix.Server
             // Restarted even after a failure, so cleanup keeps running every minute until Stop.
             this.timerControl.Start();
             ClassTrace.TraceInfo("timerControl_Elapsed", "done");
+        }
+
+        private bool IsJobListed(Guid id)
+        {
+            lock (this)
+            {
+                return m_JobList.ContainsKey(id);
+            }
         }
         #endregion
 
@@ -470,12 +482,13 @@ namespace RenviLix.Server
             lock (ms_Singleton)
             {
                 ClassTrace.TraceInfo("CreateJob", "({0},{1})", JobID, Category);
-                // The active count is not incremented here, although the jobs decrement it when
-                // they end.
+                // The active count is incremented once the job is in the list; the jobs decrement
+                // it when they end.
                 if (FileDataManager.IsResponsibleForCategory(Category))
                     FileUploadManager.ms_Singleton.m_JobList.Add(JobID, new FileSystemUploadJob(JobID));
                 else
                     FileUploadManager.ms_Singleton.m_JobList.Add(JobID, new DatabaseUploadJob(JobID));
+                Interlocked.Increment(ref FileUploadManager.ms_Singleton.m_NumActiveTransactions);
             }
         }
         /// <summary>
