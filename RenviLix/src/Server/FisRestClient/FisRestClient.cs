@@ -55,9 +55,9 @@ namespace RenviLix.Server.FisRestClient
                 _baseAddress = value;
                 if (!string.IsNullOrEmpty(_baseAddress))
                 {
-                    // Trailing slashes and backslashes are removed so that the controller path can
-                    // be appended after a single "/".
-                    _baseAddress = BaseAddress.TrimEnd('/', '\\');
+                    // Trailing slashes and backslashes are replaced by a single "/" so that the
+                    // relative controller path resolves below the last base segment.
+                    _baseAddress = BaseAddress.TrimEnd('/', '\\') + "/";
                 }
             }
         }
