@@ -85,12 +85,11 @@ namespace RenviLix.Server
             {
                 return false;
             }
-            // Only the section name is compared ignoring case; the subsection must match exactly,
-            // while later lookups ignore case.
+            // Section and subsection names are compared ignoring case, like the later lookups.
             return
-                string.Equals(subsection, _authentication) ||
-                string.Equals(subsection, _remoteconnector) ||
-                string.Equals(subsection, _certificates);
+                string.Equals(subsection, _authentication, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(subsection, _remoteconnector, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(subsection, _certificates, StringComparison.OrdinalIgnoreCase);
         }
         #endregion
         #region Helpers
