@@ -154,5 +154,27 @@ namespace RenviLix.Tests
                 Assert.Equal("displayName: Ann Smith|ipPhone: 201|objectClass: user|otherIpPhone: 203|telephoneNumber: +49301234299", book["cn=Ann Smith"]);
             }
         }
+
+        [Fact]
+        public void ExternalEntriesStayInTheDirectoryWhenTheStoreCannotBeReadOnReload()
+        {
+            StoreDatabase.AtThisMachine();
+            using (var directory = new PhonebookDirectory())
+            {
+                var synchronizer = PhonebookDirectory.Synchronizer();
+                var carl = Entry("Carl Jones", "", "+4940333");
+                synchronizer.PerformPhonebookSync(new[] { carl });
+                var cache = (LdapGlobalPhonebookCache)FormatterServices.GetUninitializedObject(typeof(LdapGlobalPhonebookCache));
+                Private.Set(cache, "_ldapSynchronizer", synchronizer);
+                var externals = new System.Collections.Concurrent.ConcurrentDictionary<ExternalUserKey, LdapPhonebookEntry>();
+                externals[new ExternalUserKey { ConnectedSite = 1, OwnerId = 11, OwnerType = 1 }] = carl;
+                Private.Set(cache, "_ldapExternalPhonebookEntryDict", externals);
+
+                // the external phone book is read from SQL, where it stops here
+                cache.ReloadExternalPhoneBookEntries();
+
+                Assert.Equal("cn=Carl Jones", Assert.Single(directory.PhoneBook()).Key);
+            }
+        }
     }
 }

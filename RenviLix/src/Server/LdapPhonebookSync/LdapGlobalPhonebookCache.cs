@@ -37,6 +37,7 @@ namespace RenviLix.Server.LdapPhonebookSync
         /// diffs it against the previous one.
         /// </summary>
         private ConcurrentDictionary<ExternalUserKey, LdapPhonebookEntry> _ldapExternalPhonebookEntryDict = new ConcurrentDictionary<ExternalUserKey, LdapPhonebookEntry>();
+        private bool _externalLoadFailed;
 
         private static readonly STraceInfo ClassTrace = new STraceInfo(TraceModules.LdapGlobalPhonebook, typeof(LdapGlobalPhonebookCache));
 
@@ -121,6 +122,11 @@ namespace RenviLix.Server.LdapPhonebookSync
             var oldExternals = _ldapExternalPhonebookEntryDict;
             _ldapExternalPhonebookEntryDict = new ConcurrentDictionary<ExternalUserKey, LdapPhonebookEntry>();
             LoadExternalPhoneBookEntries();
+            if (_externalLoadFailed)
+            {
+                _ldapExternalPhonebookEntryDict = oldExternals;
+                return;
+            }
             CleanupDeletedExternalPhonebookEntries(oldExternals);
             // Requires _ldapSynchronizer to be set; if it runs before initialisation this throws.
             _ldapSynchronizer.PerformPhonebookSync(_ldapExternalPhonebookEntryDict.Values);
@@ -130,6 +136,7 @@ namespace RenviLix.Server.LdapPhonebookSync
         private void LoadExternalPhoneBookEntries()
         {
             ClassTrace.TraceVerbose("Loading external phonebook entries...");
+            _externalLoadFailed = false;
             try
             {
                 // The order matters. Rows for one owner come together, with the highest
@@ -142,6 +149,7 @@ namespace RenviLix.Server.LdapPhonebookSync
             }
             catch (Exception ex)
             {
+                _externalLoadFailed = true;
                 ClassTrace.TraceException(ex, true);
             }
             ClassTrace.TraceVerbose("Loading external phonebook entries done!");
