@@ -364,6 +364,7 @@ namespace RenviLix.Server
                 byte[] PSK = m_crypt.EncryptDES( SWConfigDataSharedLib.Security.SRandomPassword.Generate(ms_PSKLength));
                 m_PortIDPSKMappings.Add(PortID, PSK);
                 ClassTrace.TraceVerbose("_GetPostPSK", "() New PSK");
+                _AddPSKAction(new SetPortPSKAction(PortID, PSK));
                 return PSK;
             }
         }
@@ -378,6 +379,9 @@ namespace RenviLix.Server
                     m_PortIDPSKMappings[PortID] = PSK;
                 else
                     m_PortIDPSKMappings.Add(PortID, PSK);
+
+                _AddPSKAction(new SetPortPSKAction(PortID, PSK));
+
                 return PSK;
             }
         }
