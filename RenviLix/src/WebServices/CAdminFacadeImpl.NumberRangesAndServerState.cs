@@ -313,7 +313,7 @@ namespace RenviLix.WebServices
 					  .Replace("\\]", "]")
 					  .Replace("\\^", "^");
 
-			return Regex.IsMatch(input, pattern, RegexOptions.IgnoreCase);
+			return Regex.IsMatch(input, "\\A(?:" + pattern + ")\\z", RegexOptions.IgnoreCase);
 		}
 		#endregion
 

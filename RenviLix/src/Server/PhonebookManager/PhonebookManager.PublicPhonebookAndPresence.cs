@@ -274,7 +274,18 @@ namespace RenviLix.Server.PhonebookManager
 			// may not see it, so callers cannot tell the two cases apart.
 			TPBXPhonebookStatusEntry2 statusEntry2 = null;
 
-			if (m_dStatusEntityMap.TryGetValue(senderId, out statusEntry2))
+			bool bFound;
+			rwLock.EnterReadLock();
+			try
+			{
+				bFound = m_dStatusEntityMap.TryGetValue(senderId, out statusEntry2);
+			}
+			finally
+			{
+				rwLock.ExitReadLock();
+			}
+
+			if (bFound)
 			{
 				if (bOnlyAuthorizedStatusInformation && !IsUserAAllowedToReceivePhonebookStatusFromUserB(receiverId, senderId))
 				{
@@ -290,7 +301,18 @@ namespace RenviLix.Server.PhonebookManager
 		{
 			TPBXPhonebookRichStatusEntry richStatusEntry = null;
 
-			if (m_dRichStatusEntityMap.TryGetValue(senderId, out richStatusEntry))
+			bool bFound;
+			rwLock.EnterReadLock();
+			try
+			{
+				bFound = m_dRichStatusEntityMap.TryGetValue(senderId, out richStatusEntry);
+			}
+			finally
+			{
+				rwLock.ExitReadLock();
+			}
+
+			if (bFound)
 			{
 				if (bOnlyAuthorizedStatusInformation && !IsUserAAllowedToReceivePhonebookStatusFromUserB(receiverId, senderId))
 				{
@@ -433,7 +455,17 @@ namespace RenviLix.Server.PhonebookManager
 					// The rich status changed but the plain status lies outside the client's
 					// window, so the current plain status is read from the map; an entity with no
 					// plain status at all is skipped.
-					if (!ms_Singleton.m_dStatusEntityMap.TryGetValue(userRun.m_EntityID, out tempStatusEntry))
+					bool bFound;
+					ms_Singleton.rwLock.EnterReadLock();
+					try
+					{
+						bFound = ms_Singleton.m_dStatusEntityMap.TryGetValue(userRun.m_EntityID, out tempStatusEntry);
+					}
+					finally
+					{
+						ms_Singleton.rwLock.ExitReadLock();
+					}
+					if (!bFound)
 					{
 						continue;
 					}
@@ -481,7 +513,7 @@ namespace RenviLix.Server.PhonebookManager
 			ClassTrace.TraceVerbose("IsSqlLikeMatch", "intput: {0}, pattern: {1}", input, pattern);
 
 			// pattern matching should be case insensitive.
-			return Regex.IsMatch(input, pattern, RegexOptions.IgnoreCase);
+			return Regex.IsMatch(input, "\\A(?:" + pattern + ")\\z", RegexOptions.IgnoreCase);
 		}
 		internal static List<WebPhonebookEntry> GetWebPhonebook(
 			QualilifiedEntityID reveiverId, 
@@ -623,7 +655,8 @@ namespace RenviLix.Server.PhonebookManager
 			var key = new QualilifiedEntityID(iSiteID, iUserID, QualilifiedEntityType.User);
 			// An unchanged status returns early without a notification or a new timestamp. A newly
 			// added entry keeps the timestamp set by its constructor.
-			lock (ms_Singleton)
+			ms_Singleton.rwLock.EnterWriteLock();
+			try
 			{
 				if (ms_Singleton.m_dStatusEntityMap.ContainsKey(key))
 				{
@@ -640,6 +673,10 @@ namespace RenviLix.Server.PhonebookManager
 					ms_Singleton.m_dStatusEntityMap.Add(key, new TPBXPhonebookStatusEntry2(iSiteID, iUserID, eStatus));
 					UserNotifyQueue.NotifyPhonebookChanged(ms_Singleton.m_dStatusEntityMap[key], false, true);
 				}
+			}
+			finally
+			{
+				ms_Singleton.rwLock.ExitWriteLock();
 			}
 			ClassTrace.TraceInfo("SetPhonebookStatus", "done");
 		}
