@@ -281,14 +281,14 @@ namespace RenviLix.Server.PhonebookManager
         }
         
         /// <summary>
-        /// The other side's address is trimmed, and this side was already trimmed when it was
-        /// stored. " a@b" therefore matches "a@b" of the same type.
+        /// The addresses on both sides are trimmed before they are compared.
+        /// " a@b" therefore matches "a@b" of the same type.
         /// </summary>
         public override bool Equals(object obj)
         {
             if (obj is TPBXPhonebookUserEmailAddressData)
             {
-                return m_strAddress.Equals(((TPBXPhonebookUserEmailAddressData)obj).m_strAddress.Trim()) &&
+                return m_strAddress.Trim().Equals(((TPBXPhonebookUserEmailAddressData)obj).m_strAddress.Trim()) &&
                        m_iType.Equals(((TPBXPhonebookUserEmailAddressData)obj).m_iType);
             }
             return base.Equals(obj);
@@ -296,7 +296,7 @@ namespace RenviLix.Server.PhonebookManager
 
         public override int GetHashCode()
         {
-            return m_strAddress.GetHashCode();
+            return m_strAddress.Trim().GetHashCode();
         }
     }
 
