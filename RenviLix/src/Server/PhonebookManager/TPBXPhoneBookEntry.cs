@@ -462,8 +462,8 @@ namespace RenviLix.Server.PhonebookManager
     }
 
     /// <summary>
-    /// Equality uses the number and the entity, but the hash also mixes in the hide flag. Changing
-    /// m_bHide through SetData therefore changes the hash of an entry held in a hash set.
+    /// Equality and hash both use only the number and the entity, so changing m_bHide through
+    /// SetData keeps the hash of an entry held in a hash set.
     /// </summary>
     [DataContract]
     public class TPBXPhonebookInternalNumberData : TPBXPhonebookDataEntryBase
@@ -486,7 +486,7 @@ namespace RenviLix.Server.PhonebookManager
         }
         public override int GetHashCode()
         {
-            return m_EntityID.GetHashCode() ^ m_strNumber.GetHashCode() ^ m_bHide.GetHashCode();
+            return m_EntityID.GetHashCode() ^ m_strNumber.GetHashCode();
         }
         /// <summary>
         /// Hide flag and internal number id are merged. The timestamp follows the incoming entry
