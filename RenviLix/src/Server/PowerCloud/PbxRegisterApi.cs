@@ -794,8 +794,9 @@ namespace RenviLix.Server.PowerCloud
                     // errors for chain or certifiate are fatal
                     bool chainOrCertificateErrorFatal = (errors & SslPolicyErrors.RemoteCertificateChainErrors) != 0 || (errors & SslPolicyErrors.RemoteCertificateNotAvailable) != 0;
                     // the cloud certificates use wildcard subject names, so name mismatches for these names are not fatal
-                    bool namingFatal = (errors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0 && !certificate.Subject.Contains("*.velvodex.example") &&
-                                       !certificate.Subject.Contains("*.velvodex-engineering.example");
+                    string commonName = certificate != null ? new X509Certificate2(certificate).GetNameInfo(X509NameType.SimpleName, false) : null;
+                    bool namingFatal = (errors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0 && !string.Equals(commonName, "*.velvodex.example", StringComparison.OrdinalIgnoreCase) &&
+                                       !string.Equals(commonName, "*.velvodex-engineering.example", StringComparison.OrdinalIgnoreCase);
                     return !(chainOrCertificateErrorFatal || namingFatal);
                 };
             }
