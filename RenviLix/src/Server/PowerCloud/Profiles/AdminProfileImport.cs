@@ -45,8 +45,8 @@ namespace RenviLix.Server.PowerCloud.Profiles
 
                 // This query is deferred and is only evaluated in the loop further down, after the
                 // additions. Rows added here carry incoming names, so they never appear in it. The
-                // name test is case-sensitive, unlike the lookup below.
-                var deleteRows = from x in dsSec.AdminProfiles where !incommingNames.Contains(x.Name) select x;
+                // name test ignores case, like the lookup below.
+                var deleteRows = from x in dsSec.AdminProfiles where !incommingNames.Contains(x.Name, StringComparer.OrdinalIgnoreCase) select x;
 
                 foreach (AdminProfileInfo profile in list.AdminProfiles)
                 {
