@@ -609,10 +609,10 @@ namespace RenviLix.Server.Licensing
                     {
                         ClassTrace.TraceWarning("ImportProfiles", "Replacement failed: {0}", ex.Message);
                         allOK = false;
+                        continue;
                     }
 
-                    // A source is deleted even if moving its users failed. The later update then
-                    // fails if users still refer to it, and that failure ends the whole step.
+                    // A source is deleted only once its users were moved.
                     if (!removeList.ContainsKey(sourceProfile.FeatureProfileID))
                     {
                         removeList.Add(sourceProfile.FeatureProfileID, sourceProfile);

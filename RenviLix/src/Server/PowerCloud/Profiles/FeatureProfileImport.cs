@@ -63,7 +63,7 @@ namespace RenviLix.Server.PowerCloud.Profiles
                 // once their users have been moved away.
                 CreateNewProfiles(list, existingProfileNames, existingFeatureIds, dm);
                 UpdateProfiles(changedProfiles, dm, existingFeatureIds);
-                ReplaceProfiles(dm, remplacedProfiles);
+                result &= ReplaceProfiles(dm, remplacedProfiles);
                 // Gets the names of every cloud profile that is not itself being replaced.
                 Bridano1Migration.MoveMilaBexUsers(list.FeatureProfiles.Where(x => !x.ReplacementProfileId.HasValue).Select(x => x.Name).ToList());
 
@@ -73,9 +73,11 @@ namespace RenviLix.Server.PowerCloud.Profiles
                 result &= RemoveObsoleteProfiles(dm, removedProfileNames);
 
                 var defaultFeatureProfileName = list.FeatureProfiles.Where(x => x.DefaultProfile).Select(x => x.Name).FirstOrDefault();
-                // fp is the snapshot loaded at the start, before CreateNewProfiles ran. Only a
-                // profile that existed then can match here. If the cloud marks no profile as
-                // default, the name is null, nothing matches, and the id stays 0.
+                // fp is reloaded here, so profiles created during this import can match. If the
+                // cloud marks no profile as default, the name is null, nothing matches, and the
+                // id stays 0.
+                fp = new DataSetFeatureProfile();
+                dm.fillDataSetAll(ref fp, (DMFeatureProfiles.SubtableNames)(-1));
                 var defaultFeatureProfileId = fp.FeatureProfile.Where(x => string.Compare(defaultFeatureProfileName, x.Name, StringComparison.OrdinalIgnoreCase) == 0).Select(x => x.FeatureProfileID).FirstOrDefault();
                 // FeatureProfileID defaults to 0 when there is no match, so 0 means "not found".
                 if(defaultFeatureProfileId > 0)
@@ -349,6 +351,7 @@ namespace RenviLix.Server.PowerCloud.Profiles
                                 {
                                     ClassTrace.TraceWarning("ImportListFromPowerCloud", "Replacement failed: {0}", ex.Message);
                                     result = false;
+                                    continue;
                                 }
                                 // The dictionary keeps one entry per profile id, so a profile
                                 // listed twice is deleted only once. Deletion waits until the loop
