@@ -208,18 +208,28 @@ namespace RenviLix.Server.SyncManager
                         // "%" is used as a wildcard on the name, so the lookup finds an existing
                         // avatar for this site and user whatever its extension. It also matches
                         // longer user IDs with the same leading digits, e.g. user 4 matches
-                        // "AS3E42.png".
+                        // "AS3E42.png", so the rows found are checked against the exact base name.
                         string sFilePrefix = string.Format("AS{0}E{1}%", iSiteID, requestedBitmap.m_iUserID);
+                        string sBaseName = string.Format("AS{0}E{1}", iSiteID, requestedBitmap.m_iUserID);
                         // The same DataSet is reused for each bitmap. It is cleared so that
-                        // Files[0] is the row for this user and not one left over from the
+                        // only rows for this user are considered and not one left over from the
                         // previous bitmap.
                         dsFiles.Clear();
                         dmFiles.fillDataSetWithFileByCategoryAndName(ref dsFiles, PreDefinedFileCategory.AvatarBitmap.ToString(), sFilePrefix, System.Data.IsolationLevel.ReadCommitted);
-                        if (dsFiles.Files.Count > 0)
+                        DataSetFiles.FilesRow existingRow = null;
+                        foreach (DataSetFiles.FilesRow row in dsFiles.Files)
+                        {
+                            if (row.Name == sBaseName || row.Name.StartsWith(sBaseName + "."))
+                            {
+                                existingRow = row;
+                                break;
+                            }
+                        }
+                        if (existingRow != null)
                         {
                             // Only the first match is overwritten and its name is kept, so a new
                             // extension is not reflected in the file name here.
-                            dmFiles.SetFile(dsFiles, dsFiles.Files[0], true, false, requestedBitmap.m_dLastModification, "Updated by BitmapMessage", false, "", true, requestedBitmap.m_aBitmap, requestedBitmap.m_aBitmap.Length, true);
+                            dmFiles.SetFile(dsFiles, existingRow, true, false, requestedBitmap.m_dLastModification, "Updated by BitmapMessage", false, "", true, requestedBitmap.m_aBitmap, requestedBitmap.m_aBitmap.Length, true);
                             ClassTrace.Trace("UpdateAvatarBitmaps", "Avatar replaced for user {0}/{1}", iSiteID, requestedBitmap.m_iUserID);
                         }
                         else
