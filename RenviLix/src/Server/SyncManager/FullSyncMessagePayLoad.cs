@@ -133,8 +133,8 @@ namespace RenviLix.Server.SyncManager
         }
         if (item is DeletedSyncUserItem)
         {
-          UpdateSyncGroupItem delUGItem = (UpdateSyncGroupItem)item;
-          groupList.Add(delUGItem);
+          DeletedSyncUserItem delUSItem = (DeletedSyncUserItem)item;
+          userList.Add(delUSItem);
         }
       }
 
