@@ -1585,7 +1585,7 @@ namespace RenviLix.Server.SyncManager
                     ClassTrace.TraceVerbose("Init", "Reading last Timestamp...");
                     // The stored timestamp defaults to 1 when the item is absent. The first value
                     // handed out after a fresh start is then 2.
-                    m_VTimestamp = (long)dmGlobalConfig.ReadGlobalConfigItem("CDS", "GlobalConfig", "Timestamp", (long)(int)1, false);
+                    m_VTimestamp = Math.Max(m_VTimestamp, (long)dmGlobalConfig.ReadGlobalConfigItem("CDS", "GlobalConfig", "Timestamp", (long)(int)1, false));
 
 
                     m_bValid = true;
@@ -1844,6 +1844,7 @@ namespace RenviLix.Server.SyncManager
                                 sspRow.Hops = iHops;
                                 sspRow.RoutingIpPbxID = iRoutingSiteID;
                                 sspRow.CallbackIpAddress = callbackAddr;
+                                sspRow.Timestamp = lTS;
                                 bChangesMade = true;
                                 ClassTrace.TraceInfo("CheckSyncPortTable", "Updating Entry");
                             }
