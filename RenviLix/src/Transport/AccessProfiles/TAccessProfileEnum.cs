@@ -346,7 +346,7 @@ namespace RenviLix.Transport.AccessProfiles
 			/// </summary>
 			public virtual void Delete()
 			{
-				DataSetRightsProfile.ProfilesRow profilesRow = this.GetBoundDataRow();
+				DataSetRightsProfile.ProfilesRow profilesRow = this.GetBoundDataRow(false);
 				if (this.m_TAccessProfileItemEnum != null)
 				{
 					this.m_TAccessProfileItemEnum.Delete();

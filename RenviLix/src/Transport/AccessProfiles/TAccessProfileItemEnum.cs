@@ -110,7 +110,11 @@ namespace RenviLix.Transport.AccessProfiles
 			int i;
 			for (i = 0; i < this.AccessProfileItemEntries.Length; i++)
 			{
-				this.AccessProfileItemEntries[i].Delete();
+				// An item that was never bound to a stored row has no row to remove.
+				if (!this.AccessProfileItemEntries[i].m_DataRowId.Equals(Guid.Empty))
+				{
+					this.AccessProfileItemEntries[i].Delete();
+				}
 			}
 			for (i = 0; i < this.AccessProfileItemDeletedEntries.Length; i++)
 			{

@@ -460,12 +460,13 @@ namespace RenviLix.Transport.Groups
 			}
 			/// <summary>
 			/// Children are removed before the group row so their rows are deleted while the parent
-			/// still exists.
+			/// still exists. Pending changes are not applied, so children the client added or
+			/// removed are not written first.
 			/// </summary>
 			public virtual void Delete()
 			{
 				DataSetGroups.GroupsRow dataRow;
-				dataRow = GetBoundDataRow();
+				dataRow = GetBoundDataRow(false);
 				if (m_TMembershipEnum != null)
 				{
 					m_TMembershipEnum.Delete();

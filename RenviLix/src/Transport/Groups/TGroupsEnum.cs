@@ -546,16 +546,21 @@ namespace RenviLix.Transport.Groups
         /// </summary>
         public virtual void Delete()
         {
-            // This does not check for empty ids, so every entry in both arrays must be bound to a
-            // row in DataRowStore.
+            // Entries with an empty id have no row in DataRowStore and are skipped.
             for (int i = 0; i < this.MembershipEntries.Length; i++)
             {
-                this.MembershipEntries[i].Delete();
+                if (!this.MembershipEntries[i].m_DataRowId.Equals(Guid.Empty))
+                {
+                    this.MembershipEntries[i].Delete();
+                }
             }
 
             for (int i = 0; i < this.MembershipDeletedEntries.Length; i++)
             {
-                this.MembershipDeletedEntries[i].Delete();
+                if (!this.MembershipDeletedEntries[i].m_DataRowId.Equals(Guid.Empty))
+                {
+                    this.MembershipDeletedEntries[i].Delete();
+                }
             }
         }
 

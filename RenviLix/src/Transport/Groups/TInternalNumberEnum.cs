@@ -102,11 +102,17 @@ namespace RenviLix.Transport.Groups
 			int tempRow;
 			for (tempRow=0; tempRow<InternalNumbersEntries.Length; tempRow++)
 			{
+			if (!InternalNumbersEntries[tempRow].m_DataRowId.Equals(Guid.Empty))
+			{
 			InternalNumbersEntries[tempRow].Delete();
+			}
 			}
 			for (tempRow=0; tempRow<InternalNumbersDeletedEntries.Length; tempRow++)
 			{
+			if (!InternalNumbersDeletedEntries[tempRow].m_DataRowId.Equals(Guid.Empty))
+			{
 			InternalNumbersDeletedEntries[tempRow].Delete();
+			}
 			}
 		}
 		/// <summary>

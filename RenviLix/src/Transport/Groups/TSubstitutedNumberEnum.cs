@@ -161,12 +161,18 @@ namespace RenviLix.Transport.Groups
 		{
 			for( int i = 0; i < this.SubstitutedNumbersEntries.Length; i++ )
 			{
-				// Every entry must be bound to a row. An unbound entry fails in GetBoundDataRow.
-				this.SubstitutedNumbersEntries[i].Delete( );
+				// An unbound entry has no row to delete and is skipped.
+				if( !this.SubstitutedNumbersEntries[i].m_DataRowId.Equals( System.Guid.Empty ) )
+				{
+					this.SubstitutedNumbersEntries[i].Delete( );
+				}
 			}
 			for( int i = 0; i < this.SubstitutedNumbersDeletedEntries.Length; i++ )
 			{
-				this.SubstitutedNumbersDeletedEntries[i].Delete( );
+				if( !this.SubstitutedNumbersDeletedEntries[i].m_DataRowId.Equals( System.Guid.Empty ) )
+				{
+					this.SubstitutedNumbersDeletedEntries[i].Delete( );
+				}
 			}
 		}
 

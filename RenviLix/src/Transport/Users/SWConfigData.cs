@@ -123,10 +123,14 @@ namespace RenviLix.Transport.Users {
         public virtual void Delete() {
             int i = 0;
             for (i = 0; (i < this.MembershipEntries.Length); i = (i + 1)) {
-                this.MembershipEntries[i].Delete();
+                if ((this.MembershipEntries[i].m_DataRowId.Equals(System.Guid.Empty) != true)) {
+                    this.MembershipEntries[i].Delete();
+                }
             }
             for (i = 0; (i < this.MembershipDeletedEntries.Length); i = (i + 1)) {
-                this.MembershipDeletedEntries[i].Delete();
+                if ((this.MembershipDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty) != true)) {
+                    this.MembershipDeletedEntries[i].Delete();
+                }
             }
         }
         
@@ -445,10 +449,14 @@ namespace RenviLix.Transport.Users {
         public virtual void Delete() {
             int i = 0;
             for (i = 0; (i < this.ParallelCallsEntries.Length); i = (i + 1)) {
-                this.ParallelCallsEntries[i].Delete();
+                if ((this.ParallelCallsEntries[i].m_DataRowId.Equals(System.Guid.Empty) != true)) {
+                    this.ParallelCallsEntries[i].Delete();
+                }
             }
             for (i = 0; (i < this.ParallelCallsDeletedEntries.Length); i = (i + 1)) {
-                this.ParallelCallsDeletedEntries[i].Delete();
+                if ((this.ParallelCallsDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty) != true)) {
+                    this.ParallelCallsDeletedEntries[i].Delete();
+                }
             }
         }
         

@@ -93,18 +93,23 @@ namespace RenviLix.Transport.Users
 			}
 		}
 		/// <summary>
-		/// Unlike UpdateDataSet, this deletes entries with empty keys too, which fails if any entry
-		/// is unbound.
+		/// As in UpdateDataSet, entries with empty keys are unbound and skipped.
 		/// </summary>
 		public virtual  void Delete()
 		{
 			for (int i = 0; i < CurrentUserDevicesEntries.Length; i++)
 			{
-				CurrentUserDevicesEntries[i].Delete();
+				if (!CurrentUserDevicesEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					CurrentUserDevicesEntries[i].Delete();
+				}
 			}
 			for (int i = 0; i < CurrentUserDevicesDeletedEntries.Length; i++)
 			{
-				CurrentUserDevicesDeletedEntries[i].Delete();
+				if (!CurrentUserDevicesDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					CurrentUserDevicesDeletedEntries[i].Delete();
+				}
 			}
 		}
 		/// <summary>

@@ -94,18 +94,24 @@ namespace RenviLix.Transport.Users
 			}
 		}
 		/// <summary>
-		/// Deletes every entry through its bound row; an entry with an empty key cannot be resolved
-		/// and fails.
+		/// Deletes every entry through its bound row; an entry with an empty key has no row and is
+		/// skipped.
 		/// </summary>
 		public virtual  void Delete()
 		{
 			for (int i = 0; i < FaxForwardingEntries.Length; i++)
 			{
-				FaxForwardingEntries[i].Delete();
+				if (!FaxForwardingEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					FaxForwardingEntries[i].Delete();
+				}
 			}
 			for (int i = 0; i < FaxForwardingDeletedEntries.Length; i++)
 			{
-				FaxForwardingDeletedEntries[i].Delete();
+				if (!FaxForwardingDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					FaxForwardingDeletedEntries[i].Delete();
+				}
 			}
 		}
 		public virtual  void SetForeignKey(Int32 valueUserID)

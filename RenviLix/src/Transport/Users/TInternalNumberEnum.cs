@@ -127,17 +127,23 @@ namespace RenviLix.Transport.Users
 		}
 		
 		/// <summary>
-		/// Each entry is looked up through its bound row, so an unbound entry makes this throw.
+		/// Each entry is looked up through its bound row; an unbound entry has none and is skipped.
 		/// </summary>
 		public virtual void Delete()
 		{
 			for(int i=0; i < InternalNumbersEntries.Length; i=(i + 1))
 			{
-				InternalNumbersEntries[i].Delete();
+				if (!InternalNumbersEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					InternalNumbersEntries[i].Delete();
+				}
 			}
 			for(int i=0; i < InternalNumbersDeletedEntries.Length; i=(i + 1))
 			{
-				InternalNumbersDeletedEntries[i].Delete();
+				if (!InternalNumbersDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+				{
+					InternalNumbersDeletedEntries[i].Delete();
+				}
 			}
 		}
 		

@@ -119,18 +119,24 @@ namespace RenviLix.Transport.Users
 		}
 
 		/// <summary>
-		/// Every entry here must have a row id still held in DataRowStore, because Delete on an
-		/// entry goes through GetBoundDataRow.
+		/// Delete on an entry goes through GetBoundDataRow, so entries with an empty row id are
+		/// skipped.
 		/// </summary>
 		public virtual void Delete()
 		{
 			for(int count = 0; count < this.SubstitutedNumbersEntries.Length; count++)
 			{
-				SubstitutedNumbersEntries[count].Delete();
+				if (!SubstitutedNumbersEntries[count].m_DataRowId.Equals(Guid.Empty))
+				{
+					SubstitutedNumbersEntries[count].Delete();
+				}
 			}
 			for(int count = 0; count < this.SubstitutedNumbersDeletedEntries.Length; count++)
 			{
-				SubstitutedNumbersDeletedEntries[count].Delete();
+				if (!SubstitutedNumbersDeletedEntries[count].m_DataRowId.Equals(Guid.Empty))
+				{
+					SubstitutedNumbersDeletedEntries[count].Delete();
+				}
 			}
 		}
 

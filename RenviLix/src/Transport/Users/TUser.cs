@@ -361,10 +361,14 @@ namespace RenviLix.Transport.Users {
 			int i;
 			
 			for(i = 0; i < UserIntrusionNumbersEntries.Length; i++) {
-				this.UserIntrusionNumbersEntries[i].Delete();
+				if(this.UserIntrusionNumbersEntries[i].m_DataRowId != System.Guid.Empty) {
+					this.UserIntrusionNumbersEntries[i].Delete();
+				}
 			}
 			for(i = 0; i < UserIntrusionNumbersDeletedEntries.Length; i++) {
-				this.UserIntrusionNumbersDeletedEntries[i].Delete();
+				if(this.UserIntrusionNumbersDeletedEntries[i].m_DataRowId != System.Guid.Empty) {
+					this.UserIntrusionNumbersDeletedEntries[i].Delete();
+				}
 			}
 		}
 		
@@ -596,10 +600,14 @@ namespace RenviLix.Transport.Users {
 			int i;
 			
 			for(i = 0; i < UserNTAccountsEntries.Length; i++) {
-				this.UserNTAccountsEntries[i].Delete();
+				if(this.UserNTAccountsEntries[i].m_DataRowId != System.Guid.Empty) {
+					this.UserNTAccountsEntries[i].Delete();
+				}
 			}
 			for(i = 0; i < UserNTAccountsDeletedEntries.Length; i++) {
-				this.UserNTAccountsDeletedEntries[i].Delete();
+				if(this.UserNTAccountsDeletedEntries[i].m_DataRowId != System.Guid.Empty) {
+					this.UserNTAccountsDeletedEntries[i].Delete();
+				}
 			}
 		}
 		

@@ -112,17 +112,23 @@ namespace RenviLix.Transport.Users
 		}
 
 		/// <summary>
-		/// Every entry must still resolve in DataRowStore, or GetBoundDataRow throws.
+		/// Entries with an empty id have no row in DataRowStore and are skipped.
 		/// </summary>
 		public virtual void Delete()
 		{
 			for(int count = 0; count < this.UserEmailAddressesEntries.Length; count++)
 			{
-				UserEmailAddressesEntries[count].Delete();
+				if (!UserEmailAddressesEntries[count].m_DataRowId.Equals(Guid.Empty))
+				{
+					UserEmailAddressesEntries[count].Delete();
+				}
 			}
 			for(int count = 0; count < this.UserEmailAddressesDeletedEntries.Length; count++)
 			{
-				UserEmailAddressesDeletedEntries[count].Delete();
+				if (!UserEmailAddressesDeletedEntries[count].m_DataRowId.Equals(Guid.Empty))
+				{
+					UserEmailAddressesDeletedEntries[count].Delete();
+				}
 			}
 		}
 

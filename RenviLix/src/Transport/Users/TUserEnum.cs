@@ -2626,9 +2626,10 @@ DataSetUser.UsersRow dataRow = this.CreateDataRow(dataSet.Users);
 			/// </summary>
 	public virtual void Delete() 
 			{
-				// Fetching the bound row also applies pending edits, and it throws if the row is
-				// detached. A stale entry therefore fails before any child row is deleted.
-				DataSetUser.UsersRow dataRow = this.GetBoundDataRow();
+				// Pending edits are not applied, so children the client added or removed are not
+				// written first. Fetching the bound row throws if the row is detached, so a stale
+				// entry fails before any child row is deleted.
+				DataSetUser.UsersRow dataRow = this.GetBoundDataRow(false);
 				// Child rows are deleted before the user row, so that no child is left pointing at
 				// a user row already marked Deleted. A null child list is skipped.
 				if (m_TUserNTAccountEnum != null) { 
