@@ -77,5 +77,46 @@ namespace RenviLix.Tests
             Assert.Equal("Potsdam", potsdamRow.Name);
             Assert.Equal(new[] { "5" }, potsdamRow.GetPublicAccessPrefixRows().Select(p => p.Prefix));
         }
+
+        [Fact]
+        public void APublicNumberWithoutAnInternalNumberGoesToTheClient()
+        {
+            // The view's left joins leave every internal number and owner column null for a
+            // public number that no internal number uses.
+            var ds = new DataSetUser();
+            DataSetUser.PublicNumbersWithOwnersViewRow row = ds.PublicNumbersWithOwnersView.NewPublicNumbersWithOwnersViewRow();
+            row.PublicNumber = "+49301234";
+            row.PublicNumberID = 3;
+            row.PublicHide = false;
+            row.IsGroup = false;
+            ds.PublicNumbersWithOwnersView.AddPublicNumbersWithOwnersViewRow(row);
+            ds.AcceptChanges();
+
+            TPublicNumbersWithOwnersViewEnum.TPublicNumbersWithOwnersViewEntry free =
+                Assert.Single(OverTheWire(new TPublicNumbersWithOwnersViewEnum(ds)).PublicNumbersWithOwnersViewEntries);
+            Assert.Equal("+49301234", free.m_PublicNumber);
+            Assert.True(free.m_InternalNumber_Is_Null);
+            Assert.True(free.m_OwnerName_Is_Null);
+            Assert.Equal("+49301234", Assert.Single(new RenviLix.Transport.Users.TPublicNumbersWithOwnersViewEnum(ds).PublicNumbersWithOwnersViewEntries).m_PublicNumber);
+        }
+
+        [Fact]
+        public void AConnectedSiteWithoutRealmOrStandbyServerGoesToTheClient()
+        {
+            var ds = new DataSetSyncManager();
+            DataSetSyncManager.ConnectedSitesRow site = ds.ConnectedSites.NewConnectedSitesRow();
+            site.SiteGUID = Guid.NewGuid();
+            site.MasterServer = "pbx.example.org";
+            site.LastConfirmation = new DateTime(2026, 1, 1);
+            site.IsLocalSite = false;
+            ds.ConnectedSites.AddConnectedSitesRow(site);
+            ds.AcceptChanges();
+
+            RenviLix.Transport.Admin.TConnectedSiteEnum.TConnectedSiteEntry sent =
+                Assert.Single(OverTheWire(new RenviLix.Transport.Admin.TConnectedSiteEnum(ds)).ConnectedSitesEntries);
+            Assert.Equal("pbx.example.org", sent.m_MasterServer);
+            Assert.True(sent.m_StandbyServer_Is_Null);
+            Assert.Null(Assert.Single(new RenviLix.Transport.IppbxServer.TConnectedSiteEnum(ds).ConnectedSitesEntries).m_SIPRealm);
+        }
     }
 }

@@ -211,12 +211,15 @@ namespace RenviLix.Transport.Admin
                 m_DataRowId = Guid.Empty;
 
                 m_ConnectedIpPbxID = dataRow.ConnectedIpPbxID;
-                this.m_SIPRealm = dataRow.SIPRealm;
+                m_SIPRealm_Is_Null = dataRow.IsNull("SIPRealm");
+                this.m_SIPRealm = m_SIPRealm_Is_Null ? null : dataRow.SIPRealm;
                 m_LastConfirmation = dataRow.LastConfirmation;
                 m_SiteGUID = dataRow.SiteGUID;
                 m_IsLocalSite = dataRow.IsLocalSite;
-                this.m_MasterServer = dataRow.MasterServer;
-                this.m_StandbyServer = dataRow.StandbyServer;
+                m_MasterServer_Is_Null = dataRow.IsNull("MasterServer");
+                this.m_MasterServer = m_MasterServer_Is_Null ? null : dataRow.MasterServer;
+                m_StandbyServer_Is_Null = dataRow.IsNull("StandbyServer");
+                this.m_StandbyServer = m_StandbyServer_Is_Null ? null : dataRow.StandbyServer;
             }
 
             public virtual DataSetSyncManager.ConnectedSitesRow CreateDataRow(DataSetSyncManager.ConnectedSitesDataTable dataTable)

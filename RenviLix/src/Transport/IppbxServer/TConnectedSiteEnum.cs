@@ -215,14 +215,14 @@ namespace RenviLix.Transport.IppbxServer
 				m_DataRowId = Guid.Empty;
 				
 				m_ConnectedIpPbxID = dataRow.ConnectedIpPbxID;
-				m_SIPRealm = dataRow.SIPRealm;
-				// Typed-row getters throw when the column holds DBNull, so every copied column
-				// must have a value.
+				// Typed-row getters throw when the column holds DBNull, so the nullable realm and
+				// server columns are read only when set; every other copied column must have a value.
+				m_SIPRealm = dataRow.IsSIPRealmNull() ? null : dataRow.SIPRealm;
 				m_LastConfirmation = dataRow.LastConfirmation;
 				m_SiteGUID = dataRow.SiteGUID;
 				m_IsLocalSite = dataRow.IsLocalSite;
-				m_MasterServer = dataRow.MasterServer;
-				m_StandbyServer = dataRow.StandbyServer;
+				m_MasterServer = dataRow.IsMasterServerNull() ? null : dataRow.MasterServer;
+				m_StandbyServer = dataRow.IsStandbyServerNull() ? null : dataRow.StandbyServer;
 			}
 			
 			/// <summary>
