@@ -128,11 +128,17 @@ namespace RenviLix.Transport.FaxJobs
             {
             for (int i = 0; i < FaxAttachmentsEntries.Length; i++)
                 {
-                this.FaxAttachmentsEntries[i].Delete();
+                if (!FaxAttachmentsEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+                    {
+                    this.FaxAttachmentsEntries[i].Delete();
+                    }
                 }
             for (int i = 0; i < FaxAttachmentsDeletedEntries.Length; i++)
                 {
-                this.FaxAttachmentsDeletedEntries[i].Delete();
+                if (!FaxAttachmentsDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty))
+                    {
+                    this.FaxAttachmentsDeletedEntries[i].Delete();
+                    }
                 }
             }
 

@@ -1715,12 +1715,12 @@ namespace RenviLix.Transport.FaxJobs
             }
 
             /// <summary>
-            /// Resolving the row through GetBoundDataRow first writes any pending entry values into
-            /// it; an entry with an empty id cannot be deleted.
+            /// The row is resolved without applying the entry's pending values, so attachments the
+            /// client added or removed are not written first; an entry with an empty id cannot be deleted.
             /// </summary>
             public virtual void Delete()
             {
-                LanvaNex.Datamanager.DataSetFaxServer.FaxJobsRow dataRow = (LanvaNex.Datamanager.DataSetFaxServer.FaxJobsRow)this.GetBoundDataRow();
+                LanvaNex.Datamanager.DataSetFaxServer.FaxJobsRow dataRow = (LanvaNex.Datamanager.DataSetFaxServer.FaxJobsRow)this.GetBoundDataRow(false);
 				// Attachments are deleted before the job row that they belong to.
 				if (this.m_TFaxAttachmentEnum != null) m_TFaxAttachmentEnum.Delete();
                 dataRow.Delete();
