@@ -302,7 +302,7 @@ namespace RenviLix.Transport.FaxJobs
     }
 
     /// <summary>
-    /// Wraps every row in the table, in table order, including rows in Deleted state. objectList
+    /// Wraps every row in the table, in table order, skipping rows in Deleted state. objectList
     /// comes from TEnum and is not cleared here.
     /// </summary>
     public TFaxPrinterGatewayViewEnum(LanvaNex.Datamanager.DataSetFaxServer dataSet, bool forUpdate)
@@ -310,6 +310,7 @@ namespace RenviLix.Transport.FaxJobs
       Int32 i = 0;
       for (i = 0; i < dataSet.FaxPrinterGatewayView.Rows.Count; i++)
       {
+        if (dataSet.FaxPrinterGatewayView.Rows[i].RowState == DataRowState.Deleted) continue;
         objectList.Add(new TFaxPrinterGatewayViewEntry((LanvaNex.Datamanager.DataSetFaxServer.FaxPrinterGatewayViewRow)dataSet.FaxPrinterGatewayView.Rows[i], forUpdate));
       }
       FaxPrinterGatewayViewEntries = new TFaxPrinterGatewayViewEntry[objectList.Count];
