@@ -285,7 +285,7 @@ namespace RenviLix.Transport.FaxJobs
     }
 
     /// <summary>
-    /// Takes all rows of the table in order, including rows in Deleted state. Entries are appended
+    /// Takes all rows of the table in order, skipping rows in Deleted state. Entries are appended
     /// to the inherited objectList, which is not cleared first.
     /// </summary>
     public TFaxServerQueueViewEnum(LanvaNex.Datamanager.DataSetFaxServer dataSet, bool forUpdate)
@@ -293,6 +293,7 @@ namespace RenviLix.Transport.FaxJobs
       Int32 i = 0;
       for (i = 0; i < dataSet.FaxServerQueueView.Rows.Count; i++)
       {
+        if (dataSet.FaxServerQueueView.Rows[i].RowState == DataRowState.Deleted) continue;
         objectList.Add(new TFaxServerQueueViewEntry((LanvaNex.Datamanager.DataSetFaxServer.FaxServerQueueViewRow)dataSet.FaxServerQueueView.Rows[i], forUpdate));
       }
       FaxServerQueueViewEntries = new TFaxServerQueueViewEntry[objectList.Count];
