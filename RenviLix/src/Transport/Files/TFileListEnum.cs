@@ -326,6 +326,14 @@ namespace RenviLix.Transport.Files
                     dataRow.Description = this.m_Description;
                 }
                 dataRow.ReadOnly = this.m_ReadOnly;
+                if (this.m_FileSize_Is_Null)
+                {
+                    dataRow.SetFileSizeNull();
+                }
+                else
+                {
+                    dataRow.FileSize = this.m_FileSize;
+                }
                 dataRow.OriginalFileSize = this.m_OriginalFileSize;
                 dataRow.Compressed = this.m_Compressed;
                 return dataRow;
@@ -419,6 +427,21 @@ namespace RenviLix.Transport.Files
                     if (!this.m_ReadOnly.Equals(dataRow.ReadOnly))
                     {
                         dataRow.ReadOnly = this.m_ReadOnly;
+                    }
+                    if (!this.m_FileSize_Is_Null)
+                    {
+                        if (((dataRow.IsFileSizeNull() 
+                                    || !this.m_FileSize.Equals(dataRow.FileSize))))
+                        {
+                            dataRow.FileSize = this.m_FileSize;
+                        }
+                    }
+                    else if (!dataRow.IsFileSizeNull())
+                    {
+                        if (SetNull)
+                        {
+                            dataRow.SetFileSizeNull();
+                        }
                     }
                     if (!this.m_OriginalFileSize.Equals(dataRow.OriginalFileSize))
                     {
