@@ -114,19 +114,21 @@ namespace RenviLix.Transport.Firmware
         }
 
         /// <summary>
-        /// Deletes the bound row of every entry in both lists. Each entry must still resolve
-        /// through the store, so entries with an empty id are not skipped here.
+        /// Deletes the bound row of every entry in both lists. Entries with an empty id have no
+        /// stored row and are skipped.
         /// </summary>
         public virtual void Delete()
         {
             int j=0;
             for (j = 0; j < this.FirmwareEntries.Length; j++)
             {
-                this.FirmwareEntries[j].Delete();
+                if (!this.FirmwareEntries[j].m_DataRowId.Equals(Guid.Empty))
+                    this.FirmwareEntries[j].Delete();
             }
             for (j = 0; j < this.FirmwareDeletedEntries.Length; j++)
             {
-                this.FirmwareDeletedEntries[j].Delete();
+                if (!this.FirmwareDeletedEntries[j].m_DataRowId.Equals(Guid.Empty))
+                    this.FirmwareDeletedEntries[j].Delete();
             }
         }
 
