@@ -28,14 +28,15 @@ namespace RenviLix.Transport.GlobalConfig
 		{}
 
 		/// <summary>
-		/// Wraps every row of the table, whatever its state, and starts with an empty deleted list,
+		/// Wraps every row of the table not marked deleted, and starts with an empty deleted list,
 		/// so UpdateDataSet never sees a null array from a server-built instance.
 		/// </summary>
 		public TServerPropertiesRecordingEnum( DataSetGlobalConfig dataSet, bool forUpdate )
 		{
 			
 			for (int i = 0; i < dataSet.ServerPropertiesRecording.Rows.Count; i++)
-				this.objectList.Add( new TServerPropertiesRecordingEntry((DataSetGlobalConfig.ServerPropertiesRecordingRow)(dataSet.ServerPropertiesRecording.Rows[i]), forUpdate) );
+				if (dataSet.ServerPropertiesRecording.Rows[i].RowState != DataRowState.Deleted)
+					this.objectList.Add( new TServerPropertiesRecordingEntry((DataSetGlobalConfig.ServerPropertiesRecordingRow)(dataSet.ServerPropertiesRecording.Rows[i]), forUpdate) );
 
 			// objectList is filled first and then copied into the typed array, because only the
 			// array is a DataMember and travels over the wire.
