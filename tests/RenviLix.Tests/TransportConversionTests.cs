@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
+using RenviLix.Transport.Groups;
 using RenviLix.Transport.Locations;
 using Xunit;
 

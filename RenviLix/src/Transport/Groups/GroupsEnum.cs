@@ -352,21 +352,40 @@ namespace RenviLix.Transport.Groups
 
 			this.m_PublicHide = dataRow.PublicHide;
 
+			this.m_InternalNumber_Is_Null = dataRow.IsInternalNumberNull();
+
+                     if(!dataRow.IsInternalNumberNull())
+
 			this.m_InternalNumber = dataRow.InternalNumber;
+
+			this.m_InternalNumberID_Is_Null = dataRow.IsInternalNumberIDNull();
+
+                     if(!dataRow.IsInternalNumberIDNull())
 
 			this.m_InternalNumberID = dataRow.InternalNumberID;
 
+			this.m_InternalHide_Is_Null = dataRow.IsInternalHideNull();
+
+                     if(!dataRow.IsInternalHideNull())
+
 			this.m_InternalHide = dataRow.InternalHide;
+
+			this.m_OwnerID_Is_Null = dataRow.IsOwnerIDNull();
+
+                     if(!dataRow.IsOwnerIDNull())
 
 			this.m_OwnerID = dataRow.OwnerID;
 
 			// The null flag is recorded first, and the value is read only when the column is not
-			// null, because reading a null typed column throws. When it is null, m_UserId keeps
-			// its default of 0.
+			// null, because reading a null typed column throws. When it is null, m_OwnerName keeps
+			// its default of null.
+			this.m_OwnerName_Is_Null = dataRow.IsOwnerNameNull();
+
+                     if(!dataRow.IsOwnerNameNull())
+
 			this.m_OwnerName = dataRow.OwnerName;
 
-			// IsGroup is the only column here whose null state is captured. The other nullable
-			// columns are copied straight from their typed properties.
+			// IsGroup's null state is captured in the same way.
 			this.m_IsGroup_Is_Null = dataRow.IsIsGroupNull();
 
                      if(!dataRow.IsIsGroupNull())

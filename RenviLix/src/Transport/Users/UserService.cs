@@ -554,13 +554,33 @@ namespace RenviLix.Transport.Users
                 m_PublicNumber = dataRow.PublicNumber;
                 m_PublicNumberID = dataRow.PublicNumberID;
                 m_PublicHide = dataRow.PublicHide;
-                m_InternalNumber = dataRow.InternalNumber;
-                m_InternalNumberID = dataRow.InternalNumberID;
-                m_InternalHide = dataRow.InternalHide;
-                m_OwnerID = dataRow.OwnerID;
-                m_OwnerName = dataRow.OwnerName;
-                // Only IsGroup is checked for null. All other columns must hold values when the
-                // entry is built.
+                // A public number with no internal number has nulls in every internal number
+                // and owner column, so those are read only when set, like IsGroup.
+                m_InternalNumber_Is_Null = ((dataRow.IsInternalNumberNull()));
+                if(! dataRow.IsInternalNumberNull())
+                {
+            m_InternalNumber = dataRow.InternalNumber;
+                }
+                m_InternalNumberID_Is_Null = ((dataRow.IsInternalNumberIDNull()));
+                if(! dataRow.IsInternalNumberIDNull())
+                {
+            m_InternalNumberID = dataRow.InternalNumberID;
+                }
+                m_InternalHide_Is_Null = ((dataRow.IsInternalHideNull()));
+                if(! dataRow.IsInternalHideNull())
+                {
+            m_InternalHide = dataRow.InternalHide;
+                }
+                m_OwnerID_Is_Null = ((dataRow.IsOwnerIDNull()));
+                if(! dataRow.IsOwnerIDNull())
+                {
+            m_OwnerID = dataRow.OwnerID;
+                }
+                m_OwnerName_Is_Null = ((dataRow.IsOwnerNameNull()));
+                if(! dataRow.IsOwnerNameNull())
+                {
+            m_OwnerName = dataRow.OwnerName;
+                }
                 m_IsGroup_Is_Null = ((dataRow.IsIsGroupNull()));
                 if(! dataRow.IsIsGroupNull())
                 {
