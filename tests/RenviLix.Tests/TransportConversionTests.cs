@@ -119,5 +119,29 @@ namespace RenviLix.Tests
             Assert.True(sent.m_StandbyServer_Is_Null);
             Assert.Null(Assert.Single(new RenviLix.Transport.IppbxServer.TConnectedSiteEnum(ds).ConnectedSitesEntries).m_SIPRealm);
         }
+
+        [Fact]
+        public void ANewGroupKeepsTheInternalNumbersTheClientGaveIt()
+        {
+            // The client has no group id yet, so its number entry says the group is null.
+            var group = new TGroupEnum.TGroupEntry
+            {
+                m_Name = "Support", m_Comment_Is_Null = true, m_InternalName_Is_Null = true, m_IsEveryoneGroup_Is_Null = true,
+                m_TInternalNumberEnum = new TInternalNumberEnum
+                {
+                    InternalNumbersEntries = new[] { new TInternalNumberEnum.TInternalNumberEntry { m_Number = "200", m_GroupID_Is_Null = true } },
+                    InternalNumbersDeletedEntries = new TInternalNumberEnum.TInternalNumberEntry[0]
+                }
+            };
+            TGroupEnum received = OverTheWire(new TGroupEnum { GroupsEntries = new[] { group }, GroupsDeletedEntries = new TGroupEnum.TGroupEntry[0] });
+
+            var ds = new DataSetGroups();
+            received.UpdateDataSet(ref ds);
+
+            DataSetGroups.InternalNumbersRow number = Assert.Single(ds.InternalNumbers);
+            Assert.Equal("200", number.Number);
+            Assert.False(number.IsGroupIDNull());
+            Assert.Equal(Assert.Single(ds.Groups).GroupID, number.GroupID);
+        }
     }
 }

@@ -305,12 +305,12 @@ namespace RenviLix.Transport.Groups
 				dataRow.Delete();
 			}
 			/// <summary>
-			/// Sets only the field; m_GroupID_Is_Null is untouched, so if it is true CreateDataRow
-			/// still writes a null GroupID.
+			/// Sets the field and clears m_GroupID_Is_Null, so CreateDataRow writes the given GroupID.
 			/// </summary>
 			public virtual void SetForeignKey(int valueGroupID)
 			{
 				this.m_GroupID = valueGroupID;
+				this.m_GroupID_Is_Null = false;
 			}
 		}
 	}
