@@ -468,8 +468,9 @@ namespace RenviLix.Transport.Groups
 			///<param name="valueGroupID">The value to be set into the foreign key.</param>
 			public virtual void SetForeignKey( int valueGroupID )
 			{
-				// Only the value is set. The GroupID null flag is left as it is.
+				// The value is set and the GroupID null flag is cleared.
 				this.m_GroupID = valueGroupID;
+				this.m_GroupID_Is_Null = false;
 			}
 		}
 	}
