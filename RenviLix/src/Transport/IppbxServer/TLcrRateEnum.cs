@@ -38,8 +38,11 @@ namespace RenviLix.Transport.IppbxServer
             // constructor
             for (int i = 0; i < dataSet.LcrRates.Rows.Count; i++)
             {
-                // Every row is copied regardless of RowState, and a row marked Deleted throws when
-                // read.
+                // Rows marked Deleted are skipped, because reading them throws.
+                if (dataSet.LcrRates.Rows[i].RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
                 objectList.Add(new TLcrRateEntry((DataSetIppbxServer.LcrRatesRow)dataSet.LcrRates.Rows[i]));
             }
             LcrRatesEntries = new TLcrRateEntry[objectList.Count];
