@@ -128,8 +128,8 @@ namespace RenviLix.Transport.IppbxServer
 			}
 			public virtual DataSetIppbxServer.MatchingRoutedNumbersRow CreateDataRow(DataSetIppbxServer.MatchingRoutedNumbersDataTable dataTable)
 			{
-				// Copies only the non-nullable columns; PublicAccessPrefix, PortAccessPrefix,
-				// MatchType and NumberAccessGranted stay at the table defaults.
+				// Copies all columns; PublicAccessPrefix, PortAccessPrefix, MatchType and
+				// NumberAccessGranted are set to null when flagged as null.
 				DataSetIppbxServer.MatchingRoutedNumbersRow newRow = dataTable.NewMatchingRoutedNumbersRow();
 				newRow.RoutingAccessGranted = m_RoutingAccessGranted;
 				newRow.Priority = m_Priority;
@@ -139,6 +139,22 @@ namespace RenviLix.Transport.IppbxServer
 				newRow.NumberFilter = m_NumberFilter;
 				newRow.Retries = m_Retries;
 				newRow.Description = m_Description;
+				if (m_PublicAccessPrefix_Is_Null)
+					newRow.SetPublicAccessPrefixNull();
+				else
+					newRow.PublicAccessPrefix = m_PublicAccessPrefix;
+				if (m_PortAccessPrefix_Is_Null)
+					newRow.SetPortAccessPrefixNull();
+				else
+					newRow.PortAccessPrefix = m_PortAccessPrefix;
+				if (m_MatchType_Is_Null)
+					newRow.SetMatchTypeNull();
+				else
+					newRow.MatchType = m_MatchType;
+				if (m_NumberAccessGranted_Is_Null)
+					newRow.SetNumberAccessGrantedNull();
+				else
+					newRow.NumberAccessGranted = m_NumberAccessGranted;
 				return newRow;
 			}
 			internal virtual void ExecuteChanges(ref DataSetIppbxServer.MatchingRoutedNumbersRow dataRow)
@@ -147,7 +163,7 @@ namespace RenviLix.Transport.IppbxServer
 			}
 			/// <summary>
 			/// Writes only fields that differ, so unchanged columns keep their original version and
-			/// do not raise change events. SetNull is not read.
+			/// do not raise change events. SetNull lets a column flagged as null be cleared.
 			/// </summary>
 			internal virtual void ExecuteChanges(ref DataSetIppbxServer.MatchingRoutedNumbersRow dataRow, bool SetNull)
 			{
@@ -172,6 +188,34 @@ namespace RenviLix.Transport.IppbxServer
 						dataRow.Retries = m_Retries;
 					if(!m_Description.Equals(dataRow.Description))
 						dataRow.Description = m_Description;
+					if(m_PublicAccessPrefix_Is_Null)
+					{
+						if(SetNull && !dataRow.IsPublicAccessPrefixNull())
+							dataRow.SetPublicAccessPrefixNull();
+					}
+					else if(dataRow.IsPublicAccessPrefixNull() || !string.Equals(m_PublicAccessPrefix, dataRow.PublicAccessPrefix))
+						dataRow.PublicAccessPrefix = m_PublicAccessPrefix;
+					if(m_PortAccessPrefix_Is_Null)
+					{
+						if(SetNull && !dataRow.IsPortAccessPrefixNull())
+							dataRow.SetPortAccessPrefixNull();
+					}
+					else if(dataRow.IsPortAccessPrefixNull() || !string.Equals(m_PortAccessPrefix, dataRow.PortAccessPrefix))
+						dataRow.PortAccessPrefix = m_PortAccessPrefix;
+					if(m_MatchType_Is_Null)
+					{
+						if(SetNull && !dataRow.IsMatchTypeNull())
+							dataRow.SetMatchTypeNull();
+					}
+					else if(dataRow.IsMatchTypeNull() || m_MatchType != dataRow.MatchType)
+						dataRow.MatchType = m_MatchType;
+					if(m_NumberAccessGranted_Is_Null)
+					{
+						if(SetNull && !dataRow.IsNumberAccessGrantedNull())
+							dataRow.SetNumberAccessGrantedNull();
+					}
+					else if(dataRow.IsNumberAccessGrantedNull() || m_NumberAccessGranted != dataRow.NumberAccessGranted)
+						dataRow.NumberAccessGranted = m_NumberAccessGranted;
 				}
 				catch(Exception)
 				{
