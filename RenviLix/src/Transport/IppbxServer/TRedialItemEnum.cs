@@ -132,11 +132,15 @@ namespace RenviLix.Transport.IppbxServer
 
 
 			for (i = 0; (i < RedialItemsEntries.Length); i = (i + 1)) {
-				RedialItemsEntries[i].Delete();
+				if ((RedialItemsEntries[i].m_DataRowId.Equals(System.Guid.Empty) == false)) {
+					RedialItemsEntries[i].Delete();
+				}
 			}
 
 			for (i = 0; (i < RedialItemsDeletedEntries.Length); i = (i + 1)) {
-				RedialItemsDeletedEntries[i].Delete();
+				if ((RedialItemsDeletedEntries[i].m_DataRowId.Equals(System.Guid.Empty) == false)) {
+					RedialItemsDeletedEntries[i].Delete();
+				}
 			}
 		}
 
