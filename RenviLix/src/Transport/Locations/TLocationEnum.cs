@@ -479,12 +479,13 @@ namespace RenviLix.Transport.Locations
 		return dataRow;
 	    }
 	    /// <summary>
-	    /// GetBoundDataRow applies any pending field changes first and fails if the entry is
-	    /// detached. The child prefixes are deleted before the parent row.
+	    /// The row is resolved without applying pending changes, so prefixes the client added or
+	    /// removed are not written first; it fails if the entry is detached. The child prefixes
+	    /// are deleted before the parent row.
 	    /// </summary>
 	    public virtual void Delete ()
 	    {
-		DataSetLocations.LocationsRow dataRow = GetBoundDataRow();
+		DataSetLocations.LocationsRow dataRow = GetBoundDataRow(false);
 		if (m_TPublicAccessPrefixEnum != null)
 		    m_TPublicAccessPrefixEnum.Delete();
 		dataRow.Delete();

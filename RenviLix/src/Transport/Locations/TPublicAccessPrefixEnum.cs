@@ -129,18 +129,24 @@ namespace RenviLix.Transport.Locations
 
 		/// <summary>
 		/// Deletes every bound row, current and removed alike; an entry with Guid.Empty has no
-		/// stored row, so the lookup is not expected to succeed.
+		/// stored row and is skipped.
 		/// </summary>
 		public virtual void Delete()
 		{
 			for (int i = 0; i < PublicAccessPrefixEntries.Length; i++)
 			{
-				PublicAccessPrefixEntries[i].Delete();
+				if(!PublicAccessPrefixEntries[i].m_DataRowId.Equals(Guid.Empty))
+				{
+					PublicAccessPrefixEntries[i].Delete();
+				}
 			}
 
 			for (int i = 0; i < PublicAccessPrefixDeletedEntries.Length; i++)
 			{
-				PublicAccessPrefixDeletedEntries[i].Delete();
+				if(!PublicAccessPrefixDeletedEntries[i].m_DataRowId.Equals(Guid.Empty))
+				{
+					PublicAccessPrefixDeletedEntries[i].Delete();
+				}
 			}
 		}
 
