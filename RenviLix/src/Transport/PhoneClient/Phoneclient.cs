@@ -26,7 +26,7 @@ namespace RenviLix.Transport.PhoneClient
 		public TUserObleRoPINMACListEnum(DataSetPhoneClient dataSet) : this(dataSet, true) { }
 		
 		/// <summary>
-		/// Wraps every row of the table, including rows whose RowState is Deleted, in order.
+		/// Wraps every row of the table, except rows whose RowState is Deleted, in order.
 		/// Deleted entries always start empty; a client fills them to request removals.
 		/// </summary>
 		public TUserObleRoPINMACListEnum(DataSetPhoneClient dataSet, bool forUpdate)
@@ -36,6 +36,8 @@ namespace RenviLix.Transport.PhoneClient
 			#region  Initialize entries
 			for (i = 0; i < dataSet.UserObleRoPINMACList.Rows.Count; ++i)
 			{
+				if (dataSet.UserObleRoPINMACList.Rows[i].RowState == DataRowState.Deleted)
+					continue;
 				objectList.Add(new TUserObleRoPINMACListEntry((DataSetPhoneClient.UserObleRoPINMACListRow)dataSet.UserObleRoPINMACList.Rows[i], forUpdate));
 			}
 		
@@ -416,7 +418,7 @@ namespace RenviLix.Transport.PhoneClient
 		public TUserPhoneCallbackRequestEnum(DataSetPhoneCalls dataSet) : this(dataSet, true) { }
 		
 		/// <summary>
-		/// Converts each table row in order. Deleted entries are always empty when created here.
+		/// Converts each table row in order, except rows whose RowState is Deleted. Deleted entries are always empty when created here.
 		/// </summary>
 		public TUserPhoneCallbackRequestEnum(DataSetPhoneCalls dataSet, bool forUpdate)
 		{
@@ -425,6 +427,8 @@ namespace RenviLix.Transport.PhoneClient
 			#region  Initialize entries
 			for (i = 0; i < dataSet.UserPhoneCallbackRequests.Rows.Count; ++i)
 			{
+				if (dataSet.UserPhoneCallbackRequests.Rows[i].RowState == DataRowState.Deleted)
+					continue;
 				objectList.Add(new TUserPhoneCallbackRequestEntry((DataSetPhoneCalls.UserPhoneCallbackRequestsRow)dataSet.UserPhoneCallbackRequests.Rows[i], forUpdate));
 			}
 		
