@@ -294,6 +294,12 @@ namespace RenviLix.Transport.PhoneClient {
                 dataRow.State = this.m_State;
                 dataRow.DateTime = this.m_DateTime;
                 dataRow.Viewed = this.m_Viewed;
+                if ((this.m_CallbackState_Is_Null == true)) {
+                    dataRow.SetCallbackStateNull();
+                }
+                else {
+                    dataRow.CallbackState = this.m_CallbackState;
+                }
                 if ((this.m_CalledNumber_Is_Null == true)) {
                     dataRow.SetCalledNumberNull();
                 }
@@ -391,6 +397,19 @@ namespace RenviLix.Transport.PhoneClient {
                     }
                     if ((this.m_Viewed.Equals(dataRow.Viewed) != true)) {
                         dataRow.Viewed = this.m_Viewed;
+                    }
+                    if ((this.m_CallbackState_Is_Null == true)) {
+                        if ((dataRow.IsCallbackStateNull() != true)) {
+                            if ((SetNull == true)) {
+                                dataRow.SetCallbackStateNull();
+                            }
+                        }
+                    }
+                    else {
+                        if (((dataRow.IsCallbackStateNull() == true) 
+                                    || (this.m_CallbackState.Equals(dataRow.CallbackState) != true))) {
+                            dataRow.CallbackState = this.m_CallbackState;
+                        }
                     }
                     if ((this.m_CalledNumber_Is_Null == true)) {
                         if ((dataRow.IsCalledNumberNull() != true)) {
