@@ -49,10 +49,11 @@ namespace RenviLix.Transport.PortBundle {
 			// the serializable array afterwards; objectList is never cleared here, so whatever it
 			// already holds ends up in the array as well.
 			int i = 0;
-			// Every row in the table is read whatever its RowState, so rows that are already
-			// deleted or detached are passed on to the entry constructor too.
+			// Rows in the table that are marked deleted are skipped, because their fields can no
+			// longer be read; every other row is passed on to the entry constructor.
 			for (i = 0; i < dataSet.PortBundleLineOutNumRepls.Rows.Count; i = i+1)
 			{
+				if (dataSet.PortBundleLineOutNumRepls.Rows[i].RowState == DataRowState.Deleted) { continue; }
 				objectList.Add(new TPortBundleLineOutNumReplEnum.TPortBundleLineOutNumReplEntry( (DataSetPortBundle.PortBundleLineOutNumReplsRow )(dataSet.PortBundleLineOutNumRepls.Rows[i]), forUpdate ));
 			}
 			// This array, not objectList, is the data member that crosses the service boundary, so
