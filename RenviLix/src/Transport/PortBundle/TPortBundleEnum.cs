@@ -933,10 +933,10 @@ namespace RenviLix.Transport.PortBundle
 			/// </summary>
 			public virtual void Delete()
 			{
-				// GetBoundDataRow also applies any pending field changes before the delete, and
-				// throws if the row is detached. The children are deleted before the parent row
-				// itself.
-				DataSetPortBundle.PortBundleRow dataRow = GetBoundDataRow();
+				// Pending changes are not applied, so children the client added or removed are
+				// not written first; GetBoundDataRow throws if the row is detached. The children
+				// are deleted before the parent row itself.
+				DataSetPortBundle.PortBundleRow dataRow = GetBoundDataRow(false);
 
 				if (m_TRoutedNumberEnum != null) 
 				{

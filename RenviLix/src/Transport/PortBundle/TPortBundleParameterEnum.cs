@@ -48,10 +48,11 @@ namespace RenviLix.Transport.PortBundle {
 			// The parameter entries are collected in objectList from TEnum, and that list is not
 			// cleared first, so anything already in it is carried over into the array.
 			int i = 0;
-			// Rows are read whatever their RowState, and each one is cast to
+			// Rows marked deleted are skipped, and each other one is cast to
 			// PortBundleParametersRow.
 			for (i = 0; i < dataSet.PortBundleParameters.Rows.Count; i = i+1)
 			{
+				if (dataSet.PortBundleParameters.Rows[i].RowState == DataRowState.Deleted) continue;
 				objectList.Add(new TPortBundleParameterEnum.TPortBundleParameterEntry( (DataSetPortBundle.PortBundleParametersRow )(dataSet.PortBundleParameters.Rows[i]), forUpdate ));
 			}
 			this.PortBundleParametersEntries = new TPortBundleParameterEnum.TPortBundleParameterEntry[objectList.Count];
@@ -145,15 +146,20 @@ namespace RenviLix.Transport.PortBundle {
 		public virtual void Delete() 
 		{
 			int i = 0;
-			// Every entry is deleted without checking for an empty id, so an unbound entry throws
-			// when its row is looked up.
+			// Entries that were never bound are skipped because they have no stored row.
 			for (i = 0; i < this.PortBundleParametersEntries.Length; i++)
 			{
-				PortBundleParametersEntries[i].Delete();
+				if ( !this.PortBundleParametersEntries[i].m_DataRowId.Equals( Guid.Empty ) )
+				{
+					PortBundleParametersEntries[i].Delete();
+				}
 			}
 			for (i = 0; i < this.PortBundleParametersDeletedEntries.Length; i++)
 			{
-				this.PortBundleParametersDeletedEntries[i].Delete();
+				if ( !this.PortBundleParametersDeletedEntries[i].m_DataRowId.Equals( Guid.Empty ) )
+				{
+					this.PortBundleParametersDeletedEntries[i].Delete();
+				}
 			}
 		}
 	
