@@ -167,12 +167,12 @@ namespace RenviLix.Transport.PortManager {
 			}
 			public virtual LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow CreateDataRow(LanvaNex.Datamanager.DataSetPortManager.LocationPAPDataTable dataTable)
 			{
-				// Only Prefix and LocationID are copied. PublicAccessPrefixID and PortBundleID
-				// keep whatever defaults NewLocationPAPRow gives the row, so a PortBundleID set
-				// through SetForeignKey does not reach a row built here.
+				// Prefix, LocationID and PortBundleID are copied. PublicAccessPrefixID keeps
+				// whatever default NewLocationPAPRow gives the row.
 				LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow aDataRow = dataTable.NewLocationPAPRow();
 				aDataRow.Prefix = this.m_Prefix;
 				aDataRow.LocationID = this.m_LocationID;
+				aDataRow.PortBundleID = this.m_PortBundleID;
 				return aDataRow;
 			
 			}
