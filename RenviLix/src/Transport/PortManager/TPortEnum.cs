@@ -547,6 +547,11 @@ namespace RenviLix.Transport.PortManager
 
                 dataRow.CodecG722 = m_CodecG722;
 
+                if(m_PSK_S_Is_Null)
+                    dataRow.SetPSK_SNull();
+                else
+                    dataRow.PSK_S = m_PSK_S;
+
                 if(m_PSK_D_Is_Null)
                     dataRow.SetPSK_DNull();
                 else
@@ -728,6 +733,14 @@ namespace RenviLix.Transport.PortManager
 
                     if(!m_CodecG722.Equals(dataRow.CodecG722))
                         dataRow.CodecG722 = m_CodecG722;
+
+                    if(m_PSK_S_Is_Null)
+                    {
+                        if(SetNull && !dataRow.IsPSK_SNull())
+                            dataRow.SetPSK_SNull();
+                    }
+                    else if(dataRow.IsPSK_SNull() || !m_PSK_S.Equals(dataRow.PSK_S))
+                        dataRow.PSK_S = m_PSK_S;
 
                     if(m_PSK_D_Is_Null)
                     {
