@@ -323,9 +323,9 @@ namespace RenviLix.Transport.InternalNumbers
 		        }
 	        	if (!this.m_Pin_Is_Null)
 	        	{
-	          		// Equals on byte arrays compares references, so a PIN received from the client
-	          		// counts as different and is written again even when its bytes match.
-	          		if (dataRow.IsPinNull() || !this.m_Pin.Equals(dataRow.Pin))
+	          		// The bytes are compared, so a PIN received from the client with the same
+	          		// content as the row is not written again.
+	          		if (dataRow.IsPinNull() || !System.Linq.Enumerable.SequenceEqual(this.m_Pin, dataRow.Pin))
 	         		{
 		        	    dataRow.Pin = this.m_Pin;
 		            }

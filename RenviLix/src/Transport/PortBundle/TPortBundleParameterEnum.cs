@@ -538,10 +538,9 @@ namespace RenviLix.Transport.PortBundle {
 					}
 					if (this.m_ValueBinary_Is_Null == false) 
 					{
-						// Equals on a byte array compares references, so an array that has come
-						// back across the service is never the same instance and is always
-						// written, even when the content matches.
-						if (dataRow.IsValueBinaryNull() ||  !this.m_ValueBinary.Equals(dataRow.ValueBinary))
+						// The contents are compared, because an array that has come back across the
+						// service is never the same instance; unchanged content is not written.
+						if (dataRow.IsValueBinaryNull() ||  !System.Linq.Enumerable.SequenceEqual(this.m_ValueBinary, dataRow.ValueBinary))
 						{
 							dataRow.ValueBinary = this.m_ValueBinary;
 						}

@@ -739,7 +739,7 @@ namespace RenviLix.Transport.PortManager
                         if(SetNull && !dataRow.IsPSK_SNull())
                             dataRow.SetPSK_SNull();
                     }
-                    else if(dataRow.IsPSK_SNull() || !m_PSK_S.Equals(dataRow.PSK_S))
+                    else if(dataRow.IsPSK_SNull() || !System.Linq.Enumerable.SequenceEqual(m_PSK_S, dataRow.PSK_S))
                         dataRow.PSK_S = m_PSK_S;
 
                     if(m_PSK_D_Is_Null)
@@ -747,7 +747,7 @@ namespace RenviLix.Transport.PortManager
                         if(SetNull && !dataRow.IsPSK_DNull())
                             dataRow.SetPSK_DNull();
                     }
-                    else if(dataRow.IsPSK_DNull() || !m_PSK_D.Equals(dataRow.PSK_D))
+                    else if(dataRow.IsPSK_DNull() || !System.Linq.Enumerable.SequenceEqual(m_PSK_D, dataRow.PSK_D))
                         dataRow.PSK_D = m_PSK_D;
 
                     if(!m_SiteConnectionType.Equals(dataRow.SiteConnectionType))

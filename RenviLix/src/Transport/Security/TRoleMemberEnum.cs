@@ -322,7 +322,7 @@ namespace RenviLix.Transport.Security
 
 					if (!this.m_MemberBytes_Is_Null)
 					{
-						if (dataRow.IsMemberBytesNull() || !(this.m_MemberBytes.Equals(dataRow.MemberBytes)))
+						if (dataRow.IsMemberBytesNull() || !BytesEqual(this.m_MemberBytes, dataRow.MemberBytes))
 						{
 							dataRow.MemberBytes = this.m_MemberBytes;
 						}
@@ -419,6 +419,16 @@ namespace RenviLix.Transport.Security
 			public virtual void SetForeignKey(System.Int32 valueRoleID)
 			{
 				this.m_RoleID = valueRoleID;
+			}
+			private static bool BytesEqual(System.Byte[] a, System.Byte[] b)
+			{
+				if (a == null || b == null) return a == b;
+				if (a.Length != b.Length) return false;
+				for (int i = 0; i < a.Length; i++)
+				{
+					if (a[i] != b[i]) return false;
+				}
+				return true;
 			}
 
 		}
