@@ -259,6 +259,30 @@ namespace RenviLix.Transport.UserPhoneBook
 				dataRow.UserID = this.m_UserID;
 				dataRow.Name = this.m_Name;
 				dataRow.Hide = this.m_Hide;
+				if (this.m_Number_Is_Null)
+				{
+					dataRow.SetNumberNull();
+				}
+				else
+				{
+					dataRow.Number = this.m_Number;
+				}
+				if (this.m_Editable_Is_Null)
+				{
+					dataRow.SetEditableNull();
+				}
+				else
+				{
+					dataRow.Editable = this.m_Editable;
+				}
+				if (this.m_Description_Is_Null)
+				{
+					dataRow.SetDescriptionNull();
+				}
+				else
+				{
+					dataRow.Description = this.m_Description;
+				}
 				if (this.m_EditableEntryID_Is_Null)
 				{
 					dataRow.SetEditableEntryIDNull();
@@ -303,6 +327,48 @@ namespace RenviLix.Transport.UserPhoneBook
 					if ((!this.m_Hide.Equals(dataRow.Hide)))
 					{
 						dataRow.Hide = this.m_Hide;
+					}
+					if ((this.m_Number_Is_Null == false))
+					{
+						if ((dataRow.IsNumberNull() || (this.m_Number.Equals(dataRow.Number) == false)))
+						{
+							dataRow.Number = this.m_Number;
+						}
+					}
+					else if ((dataRow.IsNumberNull() == false))
+					{
+						if (SetNull)
+						{
+							dataRow.SetNumberNull();
+						}
+					}
+					if ((this.m_Editable_Is_Null == false))
+					{
+						if ((dataRow.IsEditableNull() || (this.m_Editable.Equals(dataRow.Editable) == false)))
+						{
+							dataRow.Editable = this.m_Editable;
+						}
+					}
+					else if ((dataRow.IsEditableNull() == false))
+					{
+						if (SetNull)
+						{
+							dataRow.SetEditableNull();
+						}
+					}
+					if ((this.m_Description_Is_Null == false))
+					{
+						if ((dataRow.IsDescriptionNull() || (this.m_Description.Equals(dataRow.Description) == false)))
+						{
+							dataRow.Description = this.m_Description;
+						}
+					}
+					else if ((dataRow.IsDescriptionNull() == false))
+					{
+						if (SetNull)
+						{
+							dataRow.SetDescriptionNull();
+						}
 					}
 					if ((this.m_EditableEntryID_Is_Null == false))
 					{
