@@ -461,9 +461,9 @@ namespace RenviLix.Transport.IppbxServer
 
             public virtual void SetForeignKey(int valueUserID)
             {
-                // m_UserID_Is_Null is not cleared, so the new id is used only when the flag is
-                // already false.
+                // m_UserID_Is_Null is cleared, so the new id is written.
                 this.m_UserID=valueUserID;
+                this.m_UserID_Is_Null = false;
             }
         }
     }

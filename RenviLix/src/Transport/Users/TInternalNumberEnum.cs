@@ -395,9 +395,10 @@ namespace RenviLix.Transport.Users
 			
 			public virtual void SetForeignKey(int valueUserID)
 			{
-				// Sets only the UserID field. m_UserID_Is_Null is left as it was, so if it is
-				// true, CreateDataRow and ExecuteChanges still treat UserID as NULL.
+				// Sets the UserID field and clears m_UserID_Is_Null, so CreateDataRow and
+				// ExecuteChanges write the new UserID.
 				this.m_UserID = valueUserID;
+				this.m_UserID_Is_Null = false;
 			}
 		}
 	}

@@ -356,12 +356,12 @@ namespace RenviLix.Transport.Users
 			}
 
 			/// <summary>
-			/// This does not clear m_UserID_Is_Null, so an entry flagged as null still writes a
-			/// null UserID.
+			/// Sets UserID and clears m_UserID_Is_Null, so the new UserID is written.
 			/// </summary>
 			public virtual void SetForeignKey(int valueUserID)
 			{
 				this.m_UserID = valueUserID;
+				this.m_UserID_Is_Null = false;
 			}
 
 			#endregion
