@@ -399,7 +399,14 @@ namespace RenviLix.Transport.Users
 				
 				dataRow.Viewed = this.m_Viewed;
 				
-				// CallbackState is not written here, so a new row keeps the column default for it.
+				if ((this.m_CallbackState_Is_Null == true))
+				{
+					dataRow.SetCallbackStateNull();
+				}
+				else
+				{
+					dataRow.CallbackState = this.m_CallbackState;
+				}
 				if ((this.m_CalledNumber_Is_Null == true))
 				{
 					dataRow.SetCalledNumberNull();
@@ -535,8 +542,24 @@ namespace RenviLix.Transport.Users
 					{
 						dataRow.Viewed = this.m_Viewed;
 					}
-					// CallbackState is not compared or written here, so client changes to it are
-					// not applied to a bound row.
+					if ((this.m_CallbackState_Is_Null == false))
+					{
+						if (((dataRow.IsCallbackStateNull() == true) 
+									|| (this.m_CallbackState.Equals(dataRow.CallbackState) == false)))
+						{
+							dataRow.CallbackState = this.m_CallbackState;
+						}
+					}
+					else
+					{
+						if ((dataRow.IsCallbackStateNull() == false))
+						{
+							if ((SetNull == true))
+							{
+								dataRow.SetCallbackStateNull();
+							}
+						}
+					}
 					if ((this.m_CalledNumber_Is_Null == false))
 					{
 						if (((dataRow.IsCalledNumberNull() == true) 
