@@ -25,8 +25,8 @@ namespace RenviLix
     public class WSConfig
     {
         /// <summary>
-        /// Guards only the write path of the lazy version cache; reads of the dictionary are done
-        /// without taking the lock.
+        /// Guards the lazy version cache; reads of the dictionary take the read lock and
+        /// initialisation takes the write lock.
         /// </summary>
         private static ReaderWriterLockSlim initVersionLock = new ReaderWriterLockSlim();
         /// <summary>
@@ -37,6 +37,19 @@ namespace RenviLix
             new Dictionary<ClientType, SortedList<string, Version>>();
         public enum ClientType { PhoneClient, AdminClient, ServerClient };
 
+        private static bool TryGetCachedVersions(ClientType type, out SortedList<string, Version> list)
+        {
+            initVersionLock.EnterReadLock();
+            try
+            {
+                return versions.TryGetValue(type, out list);
+            }
+            finally
+            {
+                initVersionLock.ExitReadLock();
+            }
+        }
+
         /// <summary>
         /// Returns the cached list of accepted versions for the given client type, building it
         /// under the write lock on first use. The returned list is the shared cached instance, so
@@ -44,8 +57,9 @@ namespace RenviLix
         /// </summary>
         public static SortedList<string, Version> GetSupportedClientVersions(ClientType type)
         {
-            // Unlocked fast path: once a type is present its list is only read from then on.
-            if (!versions.ContainsKey(type))
+            // Read-locked fast path: once a type is present its list is only read from then on.
+            SortedList<string, Version> cached;
+            if (!TryGetCachedVersions(type, out cached))
             {
                 initVersionLock.EnterWriteLock();
                 try
@@ -196,17 +210,18 @@ namespace RenviLix
                             l.Add(currentVersion.ToString(), currentVersion);
                         }
 
-                        // Published only after the list is complete, so an unlocked reader never
+                        // Published only after the list is complete, so a reader never
                         // sees a half-filled list.
                         versions.Add(type, l);
                     }
+                    // Read under the write lock once the list is known to be present.
+                    cached = versions[type];
                 } finally
                 {
                     initVersionLock.ExitWriteLock();
                 }
             }
-            // Throws KeyNotFoundException only if initialisation threw before the Add above ran.
-            return versions[type];
+            return cached;
         }
 
         /// <summary>
