@@ -401,6 +401,7 @@ namespace RenviLix.WebServices
             try
             {
                 WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, "DeleteFromFreeNumbersList", false);
+                CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]);
 
                 return new TrunkDataAdapter().DeleteFromFreeNumbers(publicNumber);
             }
