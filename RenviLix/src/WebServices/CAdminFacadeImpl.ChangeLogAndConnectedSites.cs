@@ -526,6 +526,7 @@ namespace RenviLix.WebServices
 			SDiagnostics.OnCallReceived(ClassTrace, nameof(GetFirstAdminUserWebViewEntry));
 			try
 			{
+				CalleNex.AssertCallingPrincipalRole(accessRoles);
 				var userAdapter = new IpPbx.Configuration.Controller.UserDataAdapter();
 				var data = userAdapter.GetFirstAdminUserWebViewEntry();
 
