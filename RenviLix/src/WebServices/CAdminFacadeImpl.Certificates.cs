@@ -510,6 +510,10 @@ namespace RenviLix.WebServices
     {
       try
       {
+        CalleNex.AssertCallingPrincipalRole(new BuildInRoles[1]
+        {
+          BuildInRoles.OverallAdministrator
+        });
         CertificateChangeInfo changeInfo = ((IRemoteConnectorCertProvider) new RemoteConnectorDataAdapter()).DeleteCertificates(false, false, true);
         if (changeInfo != null)
         {
