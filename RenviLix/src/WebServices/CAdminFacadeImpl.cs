@@ -199,6 +199,7 @@ namespace RenviLix.WebServices
         {
             try
             {
+                CalleNex.AssertCallingPrincipalRole(this.accessRoles);
                 var userDataAdapter = new UserDataAdapter();
                 var username = userDataAdapter.GetUserName(userId);
                 var profile = userDataAdapter.GetUserProfileInfo(userId);
