@@ -84,7 +84,7 @@ namespace RenviLix.Tests
         [Fact]
         public void DcfProvisioningUrlIsCheckedBeforeItIsStored()
         {
-            FacadeCaller.UseStore();
+            FacadeCaller.SignIn(FacadeCaller.User("alice", 7, BuildInRoles.RoleDcfManager));
             using (var dcf = new HostedFacade<IDcfFacade>(typeof(CDcfFacadeImpl), FacadeCaller.NextPort()))
             {
                 Assert.Empty(dcf.Call(d => d.GetAllGenericVendorDeviceInfos()));

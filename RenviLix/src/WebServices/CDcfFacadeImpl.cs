@@ -133,9 +133,9 @@ namespace RenviLix.WebServices
             ClassTrace.TraceInfo("CheckVersion", "()");
             try
             {
-                if (!WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient).ContainsKey(SServerContext.Current.ClientVersion))
+                if (!WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient).ContainsKey(SServerContext.Current.ClientVersion))
                 {
-                    throw new SConfigDataException(SMessageResources.IDS_ADMIN_TOO_OLD_ERROR, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient), SServerContext.Current.ClientVersion);
+                    throw new SConfigDataException(SMessageResources.IDS_ADMIN_TOO_OLD_ERROR, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.AdminClient), SServerContext.Current.ClientVersion);
                 }
             }
             catch (Exception ex)
@@ -238,6 +238,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceVerbose("SetProvisioningUrl", "()", string.Empty);
             try
             {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
                 if (string.IsNullOrWhiteSpace(provisioningUrl))
                 {
                     throw new System.ComponentModel.DataAnnotations.ValidationException("Provisioning Url must not be null or empty.");
@@ -275,6 +276,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceVerbose("SetProvisioningUrlByAutoDetection", "()", string.Empty);
             try
             {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
                 string autoProvUrl = Provisioning.GetAutoDetectedProvisioningUrl();
                 DMGlobalConfig configManager = new DMGlobalConfig();
                 configManager.WriteGlobalConfigItem("DCF", "Provisioning", "ProvisioningUri", autoProvUrl);
@@ -294,6 +296,7 @@ namespace RenviLix.WebServices
             ClassTrace.TraceVerbose("SetAutoDetectUrlFlag", "()", string.Empty);
             try
             {
+                CalleNex.AssertCallingPrincipalRole(writeRoles);
                 DMGlobalConfig configManager = new DMGlobalConfig();
                 configManager.WriteGlobalConfigItem("DCF", "Provisioning", "AutoDetectUrl", Convert.ToInt32(autoDetect));
             }
@@ -524,10 +527,9 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.RoleDcfClient);
                 DeleteDcfDeviceResult deleteResult = new DcfDataAdapter().DeleteDeviceByMacAddress(macAddress);
                 ClassTrace.TraceVerbose(String.Format("MacAddress={0} Result={1}", macAddress, deleteResult.SuccessDelete));
-                SLoginManager.RemovePrincipalFromCache(deleteResult.RemovedUserDcfDevice.MacAddress);
-
                 if (deleteResult.RemovedUserDcfDevice != null)
                 {
+                    SLoginManager.RemovePrincipalFromCache(deleteResult.RemovedUserDcfDevice.MacAddress);
                     var removedDcfDevice = new DcfDeviceInfo
                     {
                         UserId = deleteResult.RemovedUserDcfDevice.UserID,
@@ -541,7 +543,7 @@ namespace RenviLix.WebServices
                     ChangeManager.NotifyUserSipCredentialsChanged(deleteResult.RemovedSipCredentials.EntryID, deleteResult.RemovedSipCredentials, DataModification.Deleted);
                 }
 
-                string sipUserCallId = DeviceListManager.GetSipUserSessionIdByMacAddress(deleteResult.RemovedUserDcfDevice.UserID, deleteResult.RemovedUserDcfDevice.MacAddress);
+                string sipUserCallId = deleteResult.RemovedUserDcfDevice != null ? DeviceListManager.GetSipUserSessionIdByMacAddress(deleteResult.RemovedUserDcfDevice.UserID, deleteResult.RemovedUserDcfDevice.MacAddress) : null;
                 if (CAdminFacadeImpl.ServerControlCallback != null)
                     try
                     {

@@ -99,7 +99,7 @@ namespace RenviLix.WebServices
                 if (WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient).ContainsKey(SServerContext.Current.ClientVersion))
                     return;
                 throw new SConfigDataException(SMessageResources.ServerVersionNotSupported,
-                    WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient),
+                    WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.ServerClient),
                     SServerContext.Current.ClientVersion);
             }
             catch (Exception ex)

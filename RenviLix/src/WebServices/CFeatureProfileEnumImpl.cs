@@ -115,7 +115,7 @@ namespace RenviLix.WebServices
                 if (!supportedClientVersions.ContainsKey(SServerContext.Current.ClientVersion))
                 {
                     throw new SConfigDataException(SMessageResources.WSVersionMismatch,
-                        WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient),
+                        WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.AdminClient),
                         SServerContext.Current.ClientVersion);
                 }
             }

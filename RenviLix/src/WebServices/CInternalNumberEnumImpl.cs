@@ -249,7 +249,7 @@ namespace RenviLix.WebServices {
 				// The version the client sent in the server context must be a key of the supported
 				// AdminClient versions; anything else ends in a WrongClientVersion fault.
 				if (!WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient).ContainsKey(IpPbxCDSSharedServiceLib.Services.WCFUtils.SServerContext.Current.ClientVersion))
-					throw new SConfigDataException(SMessageResources.WrongClientVersion, new object[] { WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient), IpPbxCDSSharedServiceLib.Services.WCFUtils.SServerContext.Current.ClientVersion });
+					throw new SConfigDataException(SMessageResources.WrongClientVersion, new object[] { WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.AdminClient), IpPbxCDSSharedServiceLib.Services.WCFUtils.SServerContext.Current.ClientVersion });
 			}
 			catch (Exception ex) {
 				ClassTrace.TraceError("CheckVersion", "Failed with {0}", ex.Message);

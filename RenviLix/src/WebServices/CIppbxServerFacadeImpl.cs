@@ -162,7 +162,7 @@ namespace RenviLix.WebServices
                 string clientVersion = serverContext.ClientVersion;
                 if (!WSConfig.GetSupportedClientVersions(WSConfig.ClientType.ServerClient).ContainsKey(clientVersion))
                 {
-                    throw new SConfigDataException(SMessageResources.SMax20Adm0211ClientVersionMismatch, new object[] { WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient), clientVersion });
+                    throw new SConfigDataException(SMessageResources.SMax20Adm0211ClientVersionMismatch, new object[] { WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.ServerClient), clientVersion });
                 }
 
             }

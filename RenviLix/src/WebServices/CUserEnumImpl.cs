@@ -131,7 +131,7 @@ namespace RenviLix.WebServices
             {
                 if (!WSConfig.GetSupportedClientVersions(WSConfig.ClientType.AdminClient).ContainsKey(SServerContext.Current.ClientVersion))
                 {
-                    throw new SConfigDataException(SMessageResources.VersionMissMatch, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.PhoneClient), SServerContext.Current.ClientVersion);
+                    throw new SConfigDataException(SMessageResources.VersionMissMatch, WSConfig.GetSupportedClientVersionsString(WSConfig.ClientType.AdminClient), SServerContext.Current.ClientVersion);
                 }
             }
             catch (Exception e)
