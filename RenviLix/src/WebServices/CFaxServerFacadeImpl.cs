@@ -257,6 +257,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, "UnregisterFaxServer", false);
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 return FaxServerManager.UnregisterFaxServer(szHost);
             }
             catch (Exception ex)
@@ -324,6 +325,7 @@ namespace RenviLix.WebServices
             {
                 SDiagnostics.OnCallReceived(ClassTrace, "GetFaxForwardingsForNumber", false);
                 ClassTrace.TraceInfo("GetFaxForwardingsForNumber", "({0})", numberOrName);
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 UserID = 0;
                 UserName = string.Empty;
                 EMail = string.Empty;
