@@ -96,10 +96,24 @@ namespace RenviLix.Tests
         [Theory]
         [InlineData(BuildInRoles.SystemService, "GetCompleteFileList")]
         [InlineData(BuildInRoles.SystemService, "DeleteFile", "6f1c1c8e-3d1a-4c55-9a43-0b7a4f3e2d11")]
-        [InlineData(BuildInRoles.ManageHisOwnUserFile, "DeleteFileOfUser", 8)]
+        [InlineData(BuildInRoles.ManageHisOwnUserFile, "DeleteFileOfUser", 7)]
         public void Files(BuildInRoles role, string operation, params object[] arguments)
         {
             FacadeCaller.RefusedThenReachesStore(typeof(CFilesFacadeImpl), role, operation, arguments);
+        }
+
+        /// <summary>The role for one's own files does not suffice to delete another user's files.</summary>
+        [Fact]
+        public void FilesOfAnotherUserNeedMoreThanTheOwnFileRole()
+        {
+            using (IHostedFacade files = FacadeCaller.Host(typeof(CFilesFacadeImpl)))
+            {
+                var user = FacadeCaller.User("alice", 7, BuildInRoles.ManageHisOwnUserFile);
+                FacadeCaller.SignIn(user);
+                FacadeCaller.Fault(() => files.Invoke("DeleteFileOfUser", FacadeCaller.ClientVersion, 8));
+                // A missing role expires the principal to read its roles again.
+                Assert.True(user.IsExpired, "DeleteFileOfUser of user 8 asked for no more than ManageHisOwnUserFile");
+            }
         }
 
         [Theory]

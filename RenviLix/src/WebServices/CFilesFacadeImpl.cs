@@ -1241,6 +1241,11 @@ namespace RenviLix.WebServices
             {
                 SDiagnostics.OnCallReceived(ClassTrace, "DeleteFileOfUser", false);
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.ManageHisOwnUserFile);
+                if (CalleNex.GetCurrentIpPbxUserID() != UserID)
+                {
+                    // Access rights assertion for files of another user
+                    CalleNex.AssertCallingPrincipalRole(BuildInRoles.ManageOtherUser, BuildInRoles.AdministrateOtherUserFile, BuildInRoles.DataManagerService);
+                }
 
                 DMFiles dm  = new DMFiles();
                 List<Guid> dGuid = dm.DeleteFilesByUser(UserID);
