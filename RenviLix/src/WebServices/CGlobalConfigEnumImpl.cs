@@ -936,17 +936,22 @@ namespace RenviLix.WebServices
                             $"CDRRetentionDays cannot be greater than CDRRetentionMaxDays. " +
                             $"CDRRetentionDays: {firstEntry.m_CDRRetentionDays}, CDRRetentionMaxDays: {maxRetentionDays}");
 
-                    dm.updateDataSet(ds);
-                    tEnum = new TGlobalConfigEnum(ds);
-
                     bool resetSipCredentials = false;
                     bool tenantDomainChanged = false;
                     if (configDetector != null)
                     {
-                        configDetector.DetectChanges(ds.GlobalConfig[0]);
-                        // In this path, change detection and the special role checks run after
-                        // updateDataSet has already stored the values.
+                        // The special role checks run before updateDataSet. If an assert throws,
+                        // nothing is saved.
                         HandleSpecialPropertyChanges(ds.GlobalConfig[0], currentConfiguration, out resetSipCredentials, out tenantDomainChanged);
+                    }
+
+                    dm.updateDataSet(ds);
+                    tEnum = new TGlobalConfigEnum(ds);
+
+                    if (configDetector != null)
+                    {
+                        // Change detection runs after updateDataSet has stored the values.
+                        configDetector.DetectChanges(ds.GlobalConfig[0]);
                     }
 
                     if (resetSipCredentials)
