@@ -542,9 +542,9 @@ namespace RenviLix.WebServices
 
                 foreach (DataSetPhoneClient.MobileIdentificationNumbersRow row in pcdsOtherUsers.MobileIdentificationNumbers.Rows)
                 {
-                    // Dictionary.Add throws if the same MIN appears twice across all users, which
-                    // fails the whole call with a fault.
-                    dMINUsers.Add(row.MIN, row.UserID);
+                    // If the same MIN appears twice across all users, the first row is kept.
+                    if (!dMINUsers.ContainsKey(row.MIN))
+                        dMINUsers.Add(row.MIN, row.UserID);
                 }
 
                 foreach (DataSetPhoneClient.MobileIdentificationNumbersRow row in pcds.MobileIdentificationNumbers.Rows)
