@@ -336,6 +336,8 @@ namespace RenviLix.WebServices
             var presMgrFacade = ConnectionFactory.GetPresencePresMgrFacadeFromCDS();
             try
             {
+                CheckUserAndAccessRoles(ref userId);
+
                 presMgrFacade.UnregisterAllMobileDevices(userId);
             }
             catch (Exception e)
