@@ -661,6 +661,7 @@ namespace RenviLix.WebServices
                 // every target. The calling user gets no relaxed rule here, unlike the key list
                 // calls.
                 this.CheckPermissions(userId, writeAccessRolesServer);
+                userId = userId == 0 ? CalleNex.GetCurrentIpPbxUserID() : userId;
 
                 ClassTrace.TraceInfo(nameof(GetMaxLineKeyCount), "UserID: {0}, Name: {1}", userId, name);
 
@@ -685,6 +686,7 @@ namespace RenviLix.WebServices
             {
                 WebServices.WCFUtils.SDiagnostics.OnCallReceived(ClassTrace, nameof(SetMaxLineKeyCount), false);
                 this.CheckPermissions(userId, writeAccessRolesServer);
+                userId = userId == 0 ? CalleNex.GetCurrentIpPbxUserID() : userId;
 
                 ClassTrace.TraceInfo(nameof(GetMaxLineKeyCount), "UserID: {0}, Name: {1}, MaxLineKeyCount: {2}", userId, name, maxLineKeyCount);
 

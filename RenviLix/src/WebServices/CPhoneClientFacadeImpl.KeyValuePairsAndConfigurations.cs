@@ -438,6 +438,7 @@ namespace RenviLix.WebServices
             try
             {
                 CheckPermissions(userId, accessRolesServer);
+                userId = userId == 0 ? CalleNex.GetCurrentIpPbxUserID() : userId;
 
                 return new MobileClientDataAdapter().GetRemoteInquiryCredentials(userId);
             }
@@ -461,6 +462,7 @@ namespace RenviLix.WebServices
             try
             {
                 CheckPermissions(userId, writeAccessRolesServer);
+                userId = userId == 0 ? CalleNex.GetCurrentIpPbxUserID() : userId;
 
                 var conf = new UserDataAdapter().GetRemoteInquiryConfiguration(userId);
 
@@ -680,7 +682,7 @@ namespace RenviLix.WebServices
                 
                 if (CalleNex.GetCurrentIpPbxUserID() != userId)
                 {
-                    CalleNex.AssertCallingPrincipalRole(accessRoles);
+                    CalleNex.AssertCallingPrincipalRole(writeAccessRolesServer);
                 }
                 #endregion
                 new UserDataAdapter().PutDefaultMediaEncryptionType(userId, defaultMediaEncryptionType);
