@@ -506,7 +506,7 @@ namespace RenviLix.WebServices
 			try
 			{
                 SDiagnostics.OnCallReceived(ClassTrace, "AddRoutedNumbers");
-				CalleNex.AssertCallingPrincipalRole(accessRoles);
+				CalleNex.AssertCallingPrincipalRole(writeRoles);
 				DMPortBundle dm = new DMPortBundle();
 				DataSetPortBundle ds = new DataSetPortBundle();
 				dm.fillDataSetAll(ref ds, new OrderBy[] { }, DMPortBundle.SubtableNames.None);
@@ -535,7 +535,7 @@ namespace RenviLix.WebServices
 			try
 			{
                 SDiagnostics.OnCallReceived(ClassTrace, "DeleteRoutedNumbers");
-				CalleNex.AssertCallingPrincipalRole(accessRoles);
+				CalleNex.AssertCallingPrincipalRole(writeRoles);
 
 				DMPortBundle dm = new DMPortBundle();
 				dm.DeleteRoutedNumbers(RoutedNumberIDs);
