@@ -295,6 +295,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, nameof(PortParameterDelete));
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMPortManager manPort = new DMPortManager();
                 DataSetPortManager dsPort = new DataSetPortManager();
                 manPort.fillDataSetWithPortParameters(dsPort, iPortID, strParameterName);
@@ -334,6 +335,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, nameof(GetPortParameterStringValue));
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMPortManager manPort = new DMPortManager();
                 DataSetPortManager dsPort = new DataSetPortManager();
                 manPort.fillDataSetWithPortParameters(dsPort, iPortID, strParameterName);
@@ -402,6 +404,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, nameof(SetPortParameterIntValue));
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMPortManager manPort = new DMPortManager();
                 DataSetPortManager dsPort = new DataSetPortManager();
                 //Set value
@@ -458,6 +461,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, nameof(SetPortParameterStringValue));
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMPortManager manPort = new DMPortManager();
                 DataSetPortManager dsPort = new DataSetPortManager();
                 //Set value
@@ -513,6 +517,7 @@ namespace RenviLix.WebServices
             try
             {
                 SDiagnostics.OnCallReceived(ClassTrace, nameof(WriteBoardConfiguation));
+                CalleNex.AssertCallingPrincipalRole(accessRoles);
                 StringBuilder XmlBuilder = new StringBuilder(300);
                 XmlWriter writer = XmlWriter.Create(XmlBuilder);
                 ms_Serializer.Serialize(writer, BoardConfig);
