@@ -691,9 +691,13 @@ namespace RenviLix.WebServices
 
                     foreach (var resetLogin in resetLogins)
                     {
-                        // Only the "ippbx:"-prefixed key is tried here, and nothing happens when
-                        // no principal is found.
+                        // Cached principals may be keyed with or without the "ippbx:" prefix, so
+                        // both keys are tried.
                         SPrincipal user = SLoginManager.GetCachedPrincipal(new GenericIdentity("ippbx:" + resetLogin));
+                        if (user == null)
+                        {
+                            user = SLoginManager.GetCachedPrincipal(new GenericIdentity(resetLogin));
+                        }
 
                         ClassTrace.TraceInfo("updateEnum","User principal of {0} has to be reseted", resetLogin);
 
@@ -704,6 +708,11 @@ namespace RenviLix.WebServices
                         }
                         else
                         {
+                            TUserEnum.TUserEntry resetEntry = tEnum.UsersEntries.FirstOrDefault(x => !x.m_Name_Is_Null && x.m_Name == resetLogin);
+                            if (resetEntry != null)
+                            {
+                                new SecurityDataAdapter().DeleteUserTokenReference(resetEntry.m_UserID);
+                            }
                             ClassTrace.TraceInfo("updateEnum","Principal not found");
                         }
                     }
@@ -917,6 +926,7 @@ namespace RenviLix.WebServices
                     }
                     tEnum = new TUserEnum(subDataRows);
                 }
+                StringHide.HideSecureRelevantValues(tEnum.UsersEntries);
                 return tEnum;
             }
             catch (Exception e)
@@ -1987,10 +1997,11 @@ namespace RenviLix.WebServices
                 DMUser dmUser = new DMUser();
                 DataSetUser.SignalRelationsRow signalRow = tSignalRelationEntry.GetBoundDataRow();
                 dataSet = tSignalRelationEntry.GetBoundDataSet();
+                // The UserId is read before Delete, while the row's fields can still be read.
+                Int32 signalUserId = signalRow.UserId;
                 signalRow.Delete();
 
-                // The UserId of a deleted row is read here, after Delete.
-                dmUser.updateSubtableDataTable(dataSet.SignalRelations, DMUser.SubtableNames.SignalRelations, signalRow.UserId);
+                dmUser.updateSubtableDataTable(dataSet.SignalRelations, DMUser.SubtableNames.SignalRelations, signalUserId);
             }
             catch (Exception e)
             {
