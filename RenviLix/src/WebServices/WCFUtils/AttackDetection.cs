@@ -15,10 +15,9 @@ namespace RenviLix.WebServices.WCFUtils
         private SWConfigDataSharedLib.Tracing.STraceInfo trace;
 
         /// <summary>
-        /// The lock belongs to each instance while the two dictionaries are static, so two
-        /// instances can touch the same dictionaries under different locks.
+        /// The lock is static like the two dictionaries, so all instances share one lock.
         /// </summary>
-        private ReaderWriterLockSlim lockObj = new ReaderWriterLockSlim();
+        private static ReaderWriterLockSlim lockObj = new ReaderWriterLockSlim();
 
         /// <summary>
         /// Failed logins are kept for five minutes, successful ones for one minute; both are keyed
