@@ -187,7 +187,7 @@ namespace RenviLix.WebServices.WCFUtils
                  req.IncomingRequest.Method, 
                  req.IncomingRequest.UserAgent,
                  req.IncomingRequest.UriTemplateMatch.RequestUri.LocalPath,
-                 req.IncomingRequest.UriTemplateMatch.RequestUri.OriginalString);
+                 req.IncomingRequest.UriTemplateMatch.RequestUri.GetLeftPart(UriPartial.Path));
             if (req.IncomingRequest.UriTemplateMatch.QueryParameters != null && req.IncomingRequest.UriTemplateMatch.QueryParameters.HasKeys())
             {
                 StringBuilder s = new StringBuilder();
