@@ -60,9 +60,13 @@ namespace IPPbxAdExtConfig {
 
     private static bool ContainsGuid(string s, System.Guid g) {
       string[] entries = s.Split(new char[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
-      // Values have the form "index,{guid}"; a value without a second token never matches. A
-      // second token that is not a GUID makes the Guid constructor throw.
-      return (entries.Length > 1) && (new System.Guid(entries[1]) == g);
+      // Values have the form "index,{guid}"; a value without a second token never matches, nor
+      // does one whose second token is not a GUID.
+      try {
+        return (entries.Length > 1) && (new System.Guid(entries[1]) == g);
+      } catch (System.FormatException) {
+        return false;
+      }
     }
 
     /// <summary>
@@ -130,9 +134,11 @@ namespace IPPbxAdExtConfig {
 
     private bool WorkOnObject(System.DirectoryServices.DirectoryEntry d, string childname, string attributeName, System.Guid guid, ProcessAction action) {
 
-      // GetChild returns null when the child is missing or the lookup fails, and the next line
-      // then throws a NullReferenceException.
+      // GetChild returns null when the child is missing or the lookup fails; that object is then
+      // treated as not processed.
       System.DirectoryServices.DirectoryEntry child = GetChild(d, childname);
+      if (child == null)
+        return false;
 
       ts.TraceEvent(TraceEventType.Information, 0, "Object:" + child.Path);
       System.Collections.Generic.List<string> propvals = GetPropertyStrings(child, attributeName);

@@ -62,6 +62,18 @@ public class AdExtConfigTests : IDisposable
 	}
 
 	[Fact]
+	public void Register_KeepsMenuEntriesThatNameACommand()
+	{
+		using (var menus = new Slapd("409/container-Display/adminContextMenu: 1,&Members...,members.exe"))
+		{
+			Assert.Contains("IpPbxAdExt display specifiers  registered", menus.Run("/r"));
+			string values = menus.Values();
+			Assert.Contains("adminContextMenu: 1,&Members...,members.exe", values);
+			Assert.Contains("adminContextMenu: 2,{f8e555a8-4c00-11d3-80bc-00105a653379}", values);
+		}
+	}
+
+	[Fact]
 	public void Unregister_RemovesOwnValuesOnly()
 	{
 		ldap.Run("/r");
