@@ -286,7 +286,7 @@ namespace IpPbx.Client.ClMgr.Audio
             try
             {
                 // Errors from the line manager are logged and rethrown to the caller.
-                clientLineManager.DispAudioMode = audioMode;
+                clientLineManager.DispAudioMode = (int)audioMode;
             }
             catch (Exception)
             {
