@@ -315,9 +315,8 @@ namespace IpPbx.Client.ClMgr.Cti
 
                 lock (ctiLock)
                 {
-                    // The lock guards only the read of the field. Callers get the live list, which
-                    // a later fill clears and refills.
-                    return CtiDeviceList;
+                    // Callers get a copy taken under the lock, which a later fill does not change.
+                    return new List<Device>(CtiDeviceList);
                 }
             }
         }
