@@ -3,9 +3,9 @@ namespace IpPbx.Client.ClMgr.Properties {
     
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.7.0.0")]
     internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
-        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
-
         private static readonly global::NLog.Logger Trace = global::NLog.LogManager.GetCurrentClassLogger();
+
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
         private global::System.Configuration.SettingElementCollection settings;
 		
@@ -93,6 +93,10 @@ namespace IpPbx.Client.ClMgr.Properties {
             catch (global::System.ArgumentNullException exc1)
             {
                 Trace.Error(exc1.Message);
+            }
+            catch (global::System.Configuration.ConfigurationErrorsException exc2)
+            {
+                Trace.Error(exc2.Message);
             }
         }
 
