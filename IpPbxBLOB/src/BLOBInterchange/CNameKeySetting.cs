@@ -15,7 +15,9 @@ namespace IpPbxBLOB
     public CNameKeySetting(CNameKeySetting objNameKeySetting)
     {
       m_pHotKeyStruct = new HotKeyStruct();
+      HotKeyStruct ownHotKeyStruct = m_pHotKeyStruct;
       op_Assign(objNameKeySetting);
+      m_pHotKeyStruct = ownHotKeyStruct;
     }
 
     public CNameKeySetting()
