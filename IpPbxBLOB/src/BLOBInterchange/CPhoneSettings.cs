@@ -34,7 +34,7 @@ namespace IpPbxBLOB
     }
 
       /// <summary>
-      /// The contrast values are not copied. The array assignment leaves the two objects sharing
+      /// The contrast values are copied as well. The array assignment leaves the two objects sharing
       /// one array, so resizing or changing elements through one of them affects the other.
       /// </summary>
       public bool op_Assign(CPhoneSettings objother)
@@ -52,6 +52,12 @@ namespace IpPbxBLOB
           VolumeOfRingingToneExternal = objother.VolumeOfRingingToneExternal;
           PhoneType = objother.PhoneType;
           SelfLabelingFlags = objother.SelfLabelingFlags;
+          LcdContrastValue = objother.LcdContrastValue;
+          LabelContrastValue = objother.LabelContrastValue;
+          OptionLabelContrastValue1 = objother.OptionLabelContrastValue1;
+          OptionLabelContrastValue2 = objother.OptionLabelContrastValue2;
+          OptionLabelContrastValue3 = objother.OptionLabelContrastValue3;
+          OptionLabelContrastValue4 = objother.OptionLabelContrastValue4;
           try
           {
             // A null source array throws here, and the catch then logs the error and still returns
