@@ -74,6 +74,21 @@ namespace BLOBInterchange.Tests
                 Assert.True(Math.Abs((DateTime.Now - loaded).TotalMinutes) < 1);
         }
 
+        [Fact]
+        public void CopyKeepsTheTimestamps()
+        {
+            var us = new UserSettings();
+            us.m_LatestCallerTimeStamp = new DateTime(2024, 3, 1, 9, 30, 0);
+            us.m_LatestCallbackRequestTimeStamp = new DateTime(2024, 3, 2, 10, 0, 0);
+
+            var copy = new UserSettings();
+            copy.op_Assign(us);
+            UserSettings back = RoundTrip(copy);
+
+            Assert.Equal(us.m_LatestCallerTimeStamp, back.m_LatestCallerTimeStamp);
+            Assert.Equal(us.m_LatestCallbackRequestTimeStamp, back.m_LatestCallbackRequestTimeStamp);
+        }
+
         [Theory]
         [InlineData("size")]
         [InlineData("short")]

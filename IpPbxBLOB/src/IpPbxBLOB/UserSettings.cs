@@ -231,6 +231,8 @@ namespace IpPbxBLOB
 			m_bChangeLineNumbersAllowed = objother.m_bChangeLineNumbersAllowed;
 			m_CtiMasterLastIP = objother.m_CtiMasterLastIP;
 			m_CtiSlaveLastIP = objother.m_CtiSlaveLastIP;
+			m_LatestCallerTimeStamp = objother.m_LatestCallerTimeStamp;
+			m_LatestCallbackRequestTimeStamp = objother.m_LatestCallbackRequestTimeStamp;
 			m_bAlwaysAutoredial = objother.m_bAlwaysAutoredial;
 			m_iAutoredialTimeout = objother.m_iAutoredialTimeout;
 			m_bEnableEditGlobalPhonebook = objother.m_bEnableEditGlobalPhonebook;
