@@ -56,9 +56,14 @@ namespace ConfigurationTasks
             foreach (string svcName in depSvcs)
             {
                 LogMessage(TraceEventType.Information, "Set IpPbxServername of service '{0}' to '{1}'", svcName, ipPbxServerName);
-                // This code does not check for null; a service with no options key makes SetValue
-                // throw, and the remaining services are left unchanged.
+                // The helper creates a missing options key; a key that still cannot be opened is
+                // skipped, and the remaining services are still updated.
                 Microsoft.Win32.RegistryKey opt = UtilityMethods.OpenOemServiceOptionsKey(svcName, true);
+                if (opt == null)
+                {
+                    LogMessage(TraceEventType.Warning, "No options key for service '{0}', skipped", svcName);
+                    continue;
+                }
                 opt.SetValue("IpPbxServer", (object)ipPbxServerName, Microsoft.Win32.RegistryValueKind.String);
                 opt.Close();
             }
