@@ -631,7 +631,7 @@ namespace ConfigurationTasks
 
             this.LogMessage(TraceEventType.Information, "Test database connection");
             string errorMessage;
-            if (!this.sqlAdminConnection.TestConnection(false, out errorMessage))
+            if (!this.sqlIpPbxConnection.TestConnection(false, out errorMessage))
             {
                 string msg = string.Format(
                     CultureInfo.InvariantCulture,
