@@ -308,10 +308,10 @@ namespace ConfigurationTasks
 				}
 				else
 				{
-					// Only an existing path whose root ends in "/" is kept; a rooted Windows path
-					// such as "D:\rec" has root "D:\", which fails this test, so it is replaced
-					// with the client's recording folder.
-					if (!Path.GetPathRoot(globalConfig.RecFolder).EndsWith("/", StringComparison.OrdinalIgnoreCase))
+					// Only an existing path whose root ends in "\" is kept; a rooted Windows path
+					// such as "D:\rec" has root "D:\", which passes this test. Any other path is
+					// replaced with the client's recording folder.
+					if (!Path.GetPathRoot(globalConfig.RecFolder).EndsWith("\\", StringComparison.OrdinalIgnoreCase))
 					{
 						globalConfig.RecFolder = recordingFolder;
 					}
