@@ -119,9 +119,13 @@ namespace ConfigurationTasks
             }
             LocationEntry locationEntry = null;
             // Lookup failures are logged, not thrown, so they are treated like a missing default
-            // location and a new one is created.
+            // location and a new one is created if the location enum was obtained.
             if (!flag)
             {
+                if (locationEnum == null)
+                {
+                    throw new IpPbxConfigTaskException("Location enum not present");
+                }
                 LogMessage(TraceEventType.Information, "Default location not found. A new one will be created");
                 locationEntry = new LocationEntry();
                 locationEntry.Name = Properties.Resources.DefaultLocationName;
