@@ -78,7 +78,12 @@ namespace ConfigurationTasks
                 // the remote server using the container admin credentials.
                 if (IsContainerInstallation && !UtilityMethods.IsFeatureInstalled("IpPbxSrv"))
                 {
-                    libManager = UtilityMethods.GetDefaultLibManager(Parameters[ParameterName.IpPbxServerName] as string, Parameters[ParameterName.ContainerAdminUserName] as string, Parameters[ParameterName.ContainerAdminUserPassword] as string);
+                    // Omitted or blank credentials take the defaults the container admin was created with.
+                    Parameters.TryGetValue(ParameterName.ContainerAdminUserName, out object userName);
+                    Parameters.TryGetValue(ParameterName.ContainerAdminUserPassword, out object userPassword);
+                    libManager = UtilityMethods.GetDefaultLibManager(Parameters[ParameterName.IpPbxServerName] as string,
+                        string.IsNullOrWhiteSpace(userName as string) ? UsersGroupsConfigTask.ContainerAdminDefaultName : (string)userName,
+                        string.IsNullOrWhiteSpace(userPassword as string) ? UsersGroupsConfigTask.ContainerAdminDefaultPassword : (string)userPassword);
                 }
                 else
                 {

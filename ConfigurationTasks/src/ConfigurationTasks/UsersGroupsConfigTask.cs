@@ -37,8 +37,8 @@ namespace ConfigurationTasks
         private const string GroupSupportInternalName = "support";
 
         private const string ContainerAdminInternalName = "cadmin";
-        private const string ContainerAdminDefaultName = "Admin";
-        private const string ContainerAdminDefaultPassword = "123456";
+        internal const string ContainerAdminDefaultName = "Admin";
+        internal const string ContainerAdminDefaultPassword = "123456";
 
         #region Pramater
 
@@ -161,8 +161,8 @@ namespace ConfigurationTasks
                 if (IsContainerInstallation == true && !UtilityMethods.IsFeatureInstalled("IpPbxSrv"))
                 {
                     libManager = UtilityMethods.GetDefaultLibManager((string)Parameters["IpPbxServerName"],
-                                                                            (string)Parameters["ContainerAdminUserName"],
-                                                                            (string)Parameters["ContainerAdminUserPassword"]);
+                                                                            ContainerAdminUserName,
+                                                                            ContainerAdminUserPassword);
                 }
                 else
                 {
