@@ -69,7 +69,7 @@ namespace IpPbx.Web.Controller.Common
 
         /// <summary>
         /// Validation errors are thrown as a UserDbException here and not returned. For other
-        /// errors the innermost SqlException in the chain is wrapped and returned; with none, the
+        /// errors the first SqlException in the inner chain is wrapped and returned; with none, the
         /// original exception is returned for the caller to throw.
         /// </summary>
         protected Exception HandleException(Exception ex)
@@ -86,12 +86,13 @@ namespace IpPbx.Web.Controller.Common
             }
             // Walks the inner exceptions because Entity Framework wraps the SqlException in update
             // exceptions.
-            while (ex.InnerException != null)
+            Exception inner = ex;
+            while (inner.InnerException != null)
             {
-                ex = ex.InnerException;
-                if (ex is SqlException)
+                inner = inner.InnerException;
+                if (inner is SqlException)
                 {
-                    return new UserDbException((SqlException) ex);
+                    return new UserDbException((SqlException) inner);
                 }
             }
             return ex;
