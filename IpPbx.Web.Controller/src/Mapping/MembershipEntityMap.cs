@@ -17,12 +17,11 @@ namespace IpPbx.Web.Controller.Mapping
 
             // Properties
             this.Property(t => t.UserId)
-                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
 
-            // Both key parts are marked as store-generated, so values set in code for them are not
-            // sent on insert.
+            // Both key parts are supplied in code, so the values set for them are sent on insert.
             this.Property(t => t.GroupId)
-                        .HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+                        .HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
 
             // Table & Column Mappings
             this.ToTable("Membership");
