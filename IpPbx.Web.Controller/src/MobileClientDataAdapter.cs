@@ -144,6 +144,11 @@ namespace IpPbx.Web.Controller
 						return null;
 					}
 
+					if (userEntity == null)
+					{
+						return null;
+					}
+
 					User user = new User()
 					{
 						Name = userEntity.Name,
@@ -1005,7 +1010,10 @@ namespace IpPbx.Web.Controller
 
 					try
 					{
-						context.UserEntities.Find(userId);
+						if (context.UserEntities.Find(userId) == null)
+						{
+							return null;
+						}
 					}
 					catch (InvalidOperationException)
 					{
@@ -1047,6 +1055,11 @@ namespace IpPbx.Web.Controller
 						userEntity = context.UserEntities.Find(userId);
 					}
 					catch (InvalidOperationException)
+					{
+						return null;
+					}
+
+					if (userEntity == null)
 					{
 						return null;
 					}
@@ -1107,6 +1120,11 @@ namespace IpPbx.Web.Controller
 						userEntity = context.UserEntities.Find(userId);
 					}
 					catch (InvalidOperationException)
+					{
+						return null;
+					}
+
+					if (userEntity == null)
 					{
 						return null;
 					}
@@ -1666,6 +1684,11 @@ namespace IpPbx.Web.Controller
 					catch (InvalidOperationException ex)
 					{
 						classTrace.TraceException(ex, true);
+						return null;
+					}
+
+					if (userEntity == null)
+					{
 						return null;
 					}
 

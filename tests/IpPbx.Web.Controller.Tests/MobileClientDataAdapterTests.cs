@@ -40,6 +40,17 @@ namespace IpPbx.Web.Controller.Tests
         }
 
         [Fact]
+        public void UnknownUserGivesNull()
+        {
+            var adapter = new MobileClientDataAdapter(InMemoryDatabase.New(User()));
+
+            Assert.Null(adapter.GetUser(1, 8, new List<Guid>(), new List<Permission>()));
+            Assert.Null(adapter.GetTenant(1, 8));
+            Assert.Null(adapter.GetFeatureProfile(8));
+            Assert.Null(adapter.GetPresenceConfiguration(8));
+        }
+
+        [Fact]
         public void FeatureProfilesAndLists()
         {
             Rows rows = User().Add("FeatureList", new { FeatureID = FeatureListBase.SClFeatureVelvodexFax, Name = "Fax", Description = "Fax client" });
