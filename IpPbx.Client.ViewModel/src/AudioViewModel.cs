@@ -61,6 +61,7 @@ namespace IpPbx.Client.ViewModel
                 this.audioMode = value;
                 this.SetAudioMode(value);
                 this.OnPropertyChanged("AudioMode");
+                this.OnPropertyChanged("IsSelectedModeEnabled");
             }
         }
 
@@ -295,6 +296,7 @@ namespace IpPbx.Client.ViewModel
 
             this.audioMode = e.AudioModeWithVolume.AudioMode;
             this.OnPropertyChanged("AudioMode");
+            this.OnPropertyChanged("IsSelectedModeEnabled");
         }
 
         private void SetAudioMode(AudioMode value)
@@ -344,6 +346,7 @@ namespace IpPbx.Client.ViewModel
             this.audioMode = audioModeWithVolume.AudioMode;
             this.volumeInPercent = audioModeWithVolume.VolumeInPercent;
             this.OnPropertyChanged("AudioMode");
+            this.OnPropertyChanged("IsSelectedModeEnabled");
             this.OnPropertyChanged("VolumeInPercent");
         }
 
