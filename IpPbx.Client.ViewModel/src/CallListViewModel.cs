@@ -231,6 +231,11 @@ namespace IpPbx.Client.ViewModel
             foreach (Call call in newCalls.ToList())
             {
                 EmployeeViewModel employeeViewModel = await FindOrAddEmployeeViewModel(call);
+                if (CallList.Any(x => x.Call.CallId == call.CallId))
+                {
+                    continue;
+                }
+
                 if (employeeViewModel == null)
                 {
                     Trace.Error(nameof(OnCallListChanged) + "() Employee view model is missing");
