@@ -276,7 +276,7 @@ namespace IpPbx.Client.ViewModel
 
         /// <summary>
         /// Only calls with an empty ViewedBy are sent. A failure for one call is logged and the
-        /// loop goes on. Local ViewedBy is not changed here.
+        /// loop goes on. A call the server took is marked viewed locally as well.
         /// </summary>
         private void SetAllCallsAsViewed()
         {
@@ -286,6 +286,7 @@ namespace IpPbx.Client.ViewModel
                 try
                 {
                     RestProxy.Resource.SetCallAsViewed(callViewModel.Call.CallId);
+                    callViewModel.IsViewed = true;
                 }
                 catch (Exception e)
                 {

@@ -115,6 +115,7 @@ namespace IpPbx.Client.ViewModel
             try
             {
                 RestProxy.Resource.SetCallAsViewed(Call.CallId);
+                IsViewed = true;
             }
             catch (Exception e)
             {

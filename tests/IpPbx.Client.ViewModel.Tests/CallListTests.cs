@@ -52,6 +52,29 @@ namespace IpPbx.Client.ViewModel.Tests
             Assert.Equal(new[] { "1", "3" }, server.Requests.Select(r => Regex.Match(r, @"^PUT user/5/calls/(\d+)/viewed")).Where(m => m.Success).Select(m => m.Groups[1].Value));
         }
 
+        [Fact]
+        public void LeavingASelectedCall_MarksItViewedOnce()
+        {
+            var proxy = host.Proxy;
+            var server = host.Server;
+            server.Calls.Clear();
+            server.Calls.Add(NewCall(1, CallDirection.Incoming, CallState.NotAnswered, "0301", "Ann", 10));
+            server.Calls.Add(NewCall(2, CallDirection.Incoming, CallState.Connected, "0302", "Tom", 11));
+            var managers = new Managers();
+            var list = new CallList(managers, proxy, managers);
+            list.Initialize();
+            Host.WaitFor(() => list.CallList.Count == 2);
+            CallViewModel missed = list.CallList.Single(c => c.Call.CallId == 1), other = list.CallList.Single(c => c.Call.CallId == 2);
+
+            list.SelectedCall = missed;
+            list.SelectedCall = other;
+            list.SelectedCall = missed;
+            list.SelectedCall = other;
+
+            Assert.True(missed.IsViewed);
+            Assert.Single(server.Requests, r => r.StartsWith("PUT user/5/calls/1/viewed"));
+        }
+
         /// <summary>The filter offers each category once; "All calls" is AllCalls (None matches no call).</summary>
         [Fact]
         public void CallCategories_OfferEachFilterOnce()
