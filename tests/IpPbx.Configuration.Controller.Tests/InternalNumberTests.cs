@@ -1,3 +1,4 @@
+using IpPbx.Configuration.Controller.Adapter;
 using IpPbx.Configuration.Controller.Model;
 using Xunit;
 
@@ -25,6 +26,26 @@ namespace IpPbx.Configuration.Controller.Tests
             }
 
             Assert.Equal(expected, new MemInternalNumberDataAdapter(db).GetFreeInternalNumber());
+        }
+
+        [Fact]
+        public void NumbersCollideWithPrefixesAndLongerNumbersAtEveryLength()
+        {
+            var db = new MemoryDatabase();
+            using (var ctx = db.Main())
+            {
+                ctx.InternalNumbers.Add(new InternalNumber { InternalNumberID = 1, Number = "200" });
+                ctx.InternalNumbers.Add(new InternalNumber { InternalNumberID = 2, Number = "9" });
+                ctx.InternalNumbers.Add(new InternalNumber { InternalNumberID = 3, Number = "20" });
+                ctx.PortBundles.Add(new PortBundle { LocationID = 1, Name = "SIP", ProviderID = "p", ProviderSettingsName = "s", AccessPrefix = "9" });
+                ctx.SaveChanges();
+            }
+            var adapter = new MemInternalNumberDataAdapter(db);
+
+            var map = adapter.GetInternalNumberMap();
+
+            Assert.False(adapter.IsInternalNumberUnqiue(map, "200", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 1));
+            Assert.False(adapter.IsInternalNumberUnqiue(map, "2", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 0));
         }
     }
 }

@@ -138,14 +138,14 @@ namespace IpPbx.Configuration.Controller.Adapter
                         // is not a collision.
                         if (entry.SourceTable == table && sourceId == entry.SourceId)
                         {
-                            return true;
+                            continue;
                         }
 
                         //Two overlapping PAP entries are allowed
                         if (table == UniqueInternalSourceTable.PAP
                             && entry.SourceTable == UniqueInternalSourceTable.PAP)
                         {
-                            return true;
+                            continue;
                         }
 
                         return false;
@@ -154,11 +154,10 @@ namespace IpPbx.Configuration.Controller.Adapter
                 else
                 {
                     // Entries longer than the number collide when they start with it. An entry is
-                    // ignored when its source id or its table matches the caller's, so same-table
-                    // rows with other ids are not counted here.
+                    // ignored when it is the caller's own row, or when both are PAPs.
                     if (uniqueInternalMap[lengthKey].Values.Count(x => x.Number.Substring(0, number.Length).Equals(number)
-                        && sourceId != x.SourceId
-                        && x.SourceTable != table) != 0)
+                        && (sourceId != x.SourceId || x.SourceTable != table)
+                        && !(table == UniqueInternalSourceTable.PAP && x.SourceTable == UniqueInternalSourceTable.PAP)) != 0)
                     {
                         return false;
                     }
@@ -268,8 +267,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                             || existingUniqueInternalEntry.SourceTable != UniqueInternalSourceTable.PAP
                             || uniqueInternalEntry.SourceTable != UniqueInternalSourceTable.PAP)
                         {
-                            result[uniqueInternalEntry.Number.Length]
-                                .Add(uniqueInternalEntry.Number, uniqueInternalEntry);
+                            result[uniqueInternalEntry.Number.Length][uniqueInternalEntry.Number] = uniqueInternalEntry;
                         }
                     }
 
