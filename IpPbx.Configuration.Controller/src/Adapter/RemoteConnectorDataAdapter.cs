@@ -668,10 +668,9 @@ namespace IpPbx.Configuration.Controller.Adapter
           context.Certificates.Remove(certificate);
         }
 
-        // The server thumbprint is written into OldRootThumbprint, and there is no separate old
-        // server field. When a root is recreated, this call overwrites the old root thumbprint set
-        // just before it.
-        certificateChangeInfo.OldRootThumbprint = config.ServerCertificateThumbprint;
+        // The server thumbprint is written into OldServerThumbprint, so the old root thumbprint
+        // set just before it is kept when a root is recreated.
+        certificateChangeInfo.OldServerThumbprint = config.ServerCertificateThumbprint;
         config.ServerCertificateThumbprint = string.Empty;
       }
     } // DeleteServerCertificate
