@@ -26,6 +26,23 @@ namespace IpPbx.Configuration.Controller.Tests
             Assert.Equal(new object[] { port.PortID, "Provider", port.PortBundleID, 2 }, new object[] { info.TrunkId, info.Name, info.TrunkGroupId, info.LocationId });
         }
 
+        [Fact]
+        public void TrunkIdByNameIsThePortsOwnId()
+        {
+            var db = new MemoryDatabase();
+            Port port;
+            using (var ctx = db.Main())
+            {
+                ctx.PortBundles.Add(new PortBundle { LocationID = 2, Name = "ISDN", ProviderID = "p", ProviderSettingsName = "s", PortBundleType = (short)PortBundleType.SIP });
+                ctx.SaveChanges();
+                var bundle = ctx.PortBundles.Add(new PortBundle { LocationID = 2, Name = "SIP", ProviderID = "p", ProviderSettingsName = "s", PortBundleType = (short)PortBundleType.SIP });
+                port = ctx.Ports.Add(new Port { PortBundle = bundle, Name = "Provider", Host = "127.0.0.1", MaxCalls = 4, Enabled = true });
+                ctx.SaveChanges();
+            }
+
+            Assert.Equal(port.PortID, new MemTrunkDataAdapter(db).GetTrunkIdByName("Provider"));
+        }
+
         [Theory]
         [InlineData("+4930123450", true)]
         [InlineData("+49301234", false)]

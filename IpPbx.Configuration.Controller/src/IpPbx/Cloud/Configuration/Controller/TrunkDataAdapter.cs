@@ -69,10 +69,10 @@ namespace IpPbx.Cloud.Configuration.Controller
                     db.Configuration.LazyLoadingEnabled = true;
                     db.Configuration.AutoDetectChangesEnabled = false;
 
-                    // This returns the trunk group id of the matching port, not its PortID. An
+                    // This returns the PortID of the matching port. An
                     // unknown name yields 0, because FirstOrDefault on an int projection returns
                     // 0.
-                    return (from x in db.Ports where x.Name == name select x.PortBundleID).FirstOrDefault();
+                    return (from x in db.Ports where x.Name == name select x.PortID).FirstOrDefault();
                 }
             }
             catch (Exception ex)
