@@ -60,5 +60,14 @@ namespace IpPbx.Configuration.Controller.Tests
 
             Assert.Equal(inRange, new MemTrunkDataAdapter(new MemoryDatabase()).CheckPublicNumberForMatchingRange(ranges, number));
         }
+
+        [Fact]
+        public void ARangeOfOneNumberMapsOnlyThatNumber()
+        {
+            var range = new PortNumberRange { NumberType = 0, CountryCode = "49", AreaCode = "30", HeadNumber = "1234", TailNumberStart = "50", TailNumberEnd = "50" };
+
+            Assert.Equal("+4930123450", range.GetPossibleMappingFromRange(0));
+            Assert.Null(range.GetPossibleMappingFromRange(1));
+        }
     }
 }

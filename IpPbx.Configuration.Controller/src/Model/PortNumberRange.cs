@@ -70,6 +70,11 @@ namespace IpPbx.Configuration.Controller.Model
                 // actual number checked to range without heading part
                 string actualNumberTail = number.Substring(headingPart.Length);
 
+                if (TailNumberStart == null)
+                {
+                    return false;
+                }
+
                 // A short tail is padded with zeros up to the start length: tail "12" with
                 // TailNumberStart "1000" becomes "1200".
                 int zerosToPad = TailNumberStart.Length - (number.Length - headingPart.Length);
@@ -194,10 +199,10 @@ namespace IpPbx.Configuration.Controller.Model
                     i++;
                 }
 
-                // Ranges are same, just return first
+                // Ranges are same: the one number is returned for skip 0, past it the range is used up
                 if (i == l)
                 {
-                    return rangeEnd;
+                    return skip == 0 ? string.Format("+{0}", rangeEnd) : null;
                 }
 
                 string sameConsPartOfNumber = rangeStart.Substring(0, i);
