@@ -68,7 +68,10 @@ namespace IpPbxConfig
         /// </summary>
         /// <param name="info">Serialization information.</param>
         /// <param name="context">Stream context.</param>
-        protected IpPbxConfigException(SerializationInfo info, StreamingContext context) : base(info, context) {}
+        protected IpPbxConfigException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            this.exitCode = (ExitCode)info.GetValue("ExitCode", typeof(ExitCode));
+        }
         #endregion
 
         #region Properties
