@@ -1619,9 +1619,13 @@ namespace IpPbxConfig
                 Console.Write("{0} [Yes/No] ? ", question);
 
                 // ReadLine returns null at end of input, for example with redirected stdin. That
-                // is treated like an empty line, so the prompt repeats; use /y in unattended runs.
+                // is treated as No; use /y in unattended runs.
                 var sLine = Console.ReadLine();
-                if (!string.IsNullOrEmpty(sLine))
+                if (sLine == null)
+                {
+                    answer = 'N';
+                }
+                else if (sLine.Length > 0)
                 {
                     answer = sLine[0];
                 }

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace IpPbxConfig.Tests
@@ -127,6 +129,24 @@ namespace IpPbxConfig.Tests
             Assert.Equal((int)ExitCode.InvalidParameter, Run("/backup /restore", out output));
             Assert.Contains("/backup only allows /file, /ex and /verbose", output);
             Assert.Contains("/restore requires /file", output);
+        }
+
+        [Fact]
+        public void AskYesNo_EndOfInputAnswersNo()
+        {
+            MethodInfo ask = typeof(ExitCode).Assembly.GetType("IpPbxConfig.Program").GetMethod("AskYesNo", BindingFlags.NonPublic | BindingFlags.Static);
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader(string.Empty));
+            try
+            {
+                Task<bool> answer = Task.Run(() => (bool)ask.Invoke(null, new object[] { "Restart the services" }));
+                Assert.True(answer.Wait(10000));
+                Assert.False(answer.Result);
+            }
+            finally
+            {
+                Console.SetIn(input);
+            }
         }
     }
 }
