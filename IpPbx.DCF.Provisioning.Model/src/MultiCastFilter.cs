@@ -41,14 +41,14 @@ namespace IpPbx.DCF.Provisioning.Model
         }
 
         /// <summary>
-        /// The hash concatenates Vendor and Model as they are, so ones differing only in case hash
-        /// differently though Equals calls them equal.
+        /// The hash concatenates Vendor and Model and hashes them ignoring case, so it agrees
+        /// with Equals.
         /// </summary>
         public override int GetHashCode()
         {
             if (Vendor != null && Model != null)
             {
-                return (Vendor + Model).GetHashCode();
+                return System.StringComparer.OrdinalIgnoreCase.GetHashCode(Vendor + Model);
             }
             return base.GetHashCode();
         }
