@@ -402,7 +402,7 @@ namespace IpPbx.DCF.Provisioning.Yealink
             SetFeatureParam(configLines, "send_pound_key", "1");
 
             // Play hold tone for call on hold
-            SetFeatureParam(configLines, "play_held_tone.enable", "0");
+            SetFeatureParam(configLines, "play_hold_tone.enable", "0");
 
             // Busy tone instead error code
             SetFeatureParam(configLines, "normal_refuse_code", "603");
@@ -544,7 +544,7 @@ namespace IpPbx.DCF.Provisioning.Yealink
                 return config.DeviceFirmwareDownloadUrl;
             }
 
-            if (actualVersion < bridgeFirmwareCfg.version && bridgeFirmwareCfg.version < targetVersion && targetVersion <= secondBridgeFirmwareCfg.version)
+            if (actualVersion < bridgeFirmwareCfg.version && bridgeFirmwareCfg.version < targetVersion)
             {
                 return ReplaceFilenameInUrl(config.DeviceFirmwareDownloadUrl, bridgeFirmwareCfg.fileName);
             }

@@ -127,6 +127,8 @@ namespace IpPbx.DCF.Provisioning.Model.Tests {
             Assert.Contains("local_time.end_time = 10/25/15", lines);
             Assert.Contains("features.local_network_history.delete_entry_url = http://127.0.0.1/jd/$callLogId", lines);
             Assert.Contains("static.security.user_password = admin:webpw", lines);
+            // The transfer workaround keeps the held tone on; only the hold tone is off.
+            Assert.Contains("features.play_held_tone.enable = 1", lines);
             // The host's log copy has the secrets masked.
             Assert.Contains("static.auto_provision.server.password = ******", _log.File);
             Assert.DoesNotContain("webpw", _log.File);
@@ -147,6 +149,7 @@ namespace IpPbx.DCF.Provisioning.Model.Tests {
         // Phones below a bridge firmware are sent the bridge image first.
         [Theory]
         [InlineData("66.80.0.1", "66.84.133.5", "T46S(T48S,T42S,T41S)-66.84.133.1.rom")]
+        [InlineData("66.80.0.1", "66.86.0.15", "T46S(T48S,T42S,T41S)-66.84.133.1.rom")]
         [InlineData("66.84.133.5", "66.86.0.15", "T46S(T48S,T42S,T41S)-66.84.133.11.rom")]
         [InlineData("66.85.0.35", "66.86.0.15", "T46S-66.86.0.15.rom")]
         public void FirmwareUrl_BridgesOldFirmware(string firmware, string target, string file) {
