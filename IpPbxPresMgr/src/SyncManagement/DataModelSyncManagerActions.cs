@@ -215,8 +215,7 @@ namespace IpPbxPresMgr.SyncManagement
 						strStandby);
 
 					// The flag makes the batch timer postpone the next flush while this send is
-					// running. It is not reset if the send throws, because the catch below leaves
-					// it set.
+					// running. If the send throws, the catch below resets it.
 					ms_bSendingInProgress = true;
 
 					Exception lastException;
@@ -268,6 +267,7 @@ namespace IpPbxPresMgr.SyncManagement
 			//what if the CDS is not available?
 			catch (Exception e)
 			{
+				ms_bSendingInProgress = false;
 				SyncMessageManager.ClassTrace.TraceWarning("SendIntersiteStatusAction", "Cannot send message to CDS: {0}", e.Message);
 				if (SyncMessageManager.ClassTrace.TraceSwitch.TraceVerbose)
 				{
