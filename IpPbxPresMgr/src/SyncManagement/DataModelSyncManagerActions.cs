@@ -559,7 +559,8 @@ namespace IpPbxPresMgr.SyncManagement
 				var cPresenceManager = PresenceManager.GetPresentitiyManager();
 				// Bitmaps are stored locally through the CDS facade before they are forwarded. If
 				// storing throws, they are not forwarded.
-				ConnectionFactory.GetPresencePresMgrFacadeFromCDS().ReceiveAvatarBitmapsMessage(m_iPortID, bitmaps);
+				using (var cWCF = ConnectionFactory.GetPresencePresMgrFacadeFromCDS())
+					cWCF.ReceiveAvatarBitmapsMessage(m_iPortID, bitmaps);
 				//forward received avatar bitmaps
 				SyncMessageManager.AddAction(new SendIntersiteBitmapActionWCF(m_aHistory, m_iPortID, bitmaps));
 			}

@@ -205,8 +205,8 @@ namespace IpPbxPresMgr.SyncManagement
                 SyncMessageManager.ClassTrace.TraceInfo("ReceiveSyncMessageAction", 
                     "(msglen={0})", m_sMessage.Length);
                 // A null callback address is passed as null.
-                ConnectionFactory.GetPresencePresMgrFacadeFromCDS()
-                    .ReceiveSyncMessage(m_iPortID, m_sMessage, _callbackAddress?.ToString());
+                using (WCFPresenceManagerFacadeClient cWCF = ConnectionFactory.GetPresencePresMgrFacadeFromCDS())
+                    cWCF.ReceiveSyncMessage(m_iPortID, m_sMessage, _callbackAddress?.ToString());
                 SyncMessageManager.ClassTrace.TraceInfo("ReceiveSyncMessageAction", "() done");
             }
             catch (Exception ex)
