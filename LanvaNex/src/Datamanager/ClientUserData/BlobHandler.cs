@@ -160,6 +160,11 @@ namespace LanvaNex.Datamanager.ClientUserData
                 this.TabList.Tabs.Clear();
                 this.TabList = null;
             }
+            if (this.SpecialRelationList != null)
+            {
+                this.SpecialRelationList.SpecialRelations.Clear();
+                this.SpecialRelationList = null;
+            }
             // Reset so the next save loads the lists again before applying the blob.
             hasBeenLoadedFromDB = false;
             if (includeBlob)
@@ -214,6 +219,15 @@ namespace LanvaNex.Datamanager.ClientUserData
             newEntry = false;
             if (GenericMainList == null)
                 GenericMainList = DMBlob.GetGenericMainList(UserID);
+            if (GenericMainList == null)
+            {
+                GenericMainList = new ClientUserDataList();
+                GenericMainList.UserID = UserID;
+                GenericMainList.Name = "Main";
+                GenericMainList.Created = DateTime.UtcNow;
+                GenericMainList.Updated = DateTime.UtcNow;
+                DMBlob.InsertGenericList(GenericMainList);
+            }
             ClientUserDataListEntry result = null;
             int keyId = ClientDataKeyList.AddKey(keyText);
             foreach (ClientUserDataListEntry entry in GenericMainList.ClientUserDataListEntries.ToList())
