@@ -347,7 +347,9 @@ namespace LanvaNex.Datamanager
             {
                 changedTable.TableName = dt.TableName;
                 da.Update(changedTable);
-                foreach (DataRow row in changedTable.Rows)
+                // The written rows are removed from dt itself, as the copy's rows do not belong
+                // to it; DataViewRowState has the same values for Added, Deleted and Modified.
+                foreach (DataRow row in dt.Select("", "", (DataViewRowState)states))
                     dt.Rows.Remove(row);
             }
         }
