@@ -560,9 +560,9 @@ namespace LanvaNex.Datamanager {
             // 200 is only the starting capacity; the dictionary grows as needed.
             Dictionary<string,Tuple<Int32,Int32>> retDict = new Dictionary<string,Tuple<Int32,Int32>>(200);
 
-            // Unlike NumberList, the sync manager is built without this component's connection
+            // As in NumberList, the sync manager is built with this component's connection
             // string.
-            DMSyncManager syncManager = new DMSyncManager();
+            DMSyncManager syncManager = new DMSyncManager(connectionManager.Connection.ConnectionString);
             int localSiteID = syncManager.GetLocalSiteID();
             using (ClientUserDataContext dc = new ClientUserDataContext(connectionManager.Connection))
             {
