@@ -220,14 +220,7 @@ namespace LanvaNex.Datamanager.ClientUserData
             if (GenericMainList == null)
                 GenericMainList = DMBlob.GetGenericMainList(UserID);
             if (GenericMainList == null)
-            {
-                GenericMainList = new ClientUserDataList();
-                GenericMainList.UserID = UserID;
-                GenericMainList.Name = "Main";
-                GenericMainList.Created = DateTime.UtcNow;
-                GenericMainList.Updated = DateTime.UtcNow;
-                DMBlob.InsertGenericList(GenericMainList);
-            }
+                InsertGenericMainList();
             ClientUserDataListEntry result = null;
             int keyId = ClientDataKeyList.AddKey(keyText);
             foreach (ClientUserDataListEntry entry in GenericMainList.ClientUserDataListEntries.ToList())
@@ -1517,18 +1510,23 @@ namespace LanvaNex.Datamanager.ClientUserData
                 GenericMainListEntryMap[entry.UserDataKey] = entry;
         }
 
+        private void InsertGenericMainList()
+        {
+            GenericMainList = new ClientUserDataList();
+            GenericMainList.UserID = UserID;
+            GenericMainList.Name = "Main";
+            GenericMainList.Created = DateTime.UtcNow;
+            GenericMainList.Updated = DateTime.UtcNow;
+            DMBlob.InsertGenericList(GenericMainList);
+        }
+
         private void LoadGenericMainList(IpPbxBLOB.UserSettings userSettings)
         {
             if (GenericMainList == null)
                 GenericMainList = DMBlob.GetGenericMainList(UserID);
             if (GenericMainList == null)
             {
-                GenericMainList = new ClientUserDataList();
-                GenericMainList.UserID = UserID;
-                GenericMainList.Name = "Main";
-                GenericMainList.Created = DateTime.UtcNow;
-                GenericMainList.Updated = DateTime.UtcNow;
-                DMBlob.InsertGenericList(GenericMainList);
+                InsertGenericMainList();
                 // A freshly inserted list has no entries, so all generic options stay at their
                 // UserSettings defaults.
                 return;
