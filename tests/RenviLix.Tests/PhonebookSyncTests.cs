@@ -19,7 +19,7 @@ namespace RenviLix.Tests
     sealed class PhonebookDirectory : IDisposable
     {
         const string Oid = "2.25.15515185539383684629361054753862553370";
-        public static readonly int Port = TestPorts.Free();
+        public readonly int Port = TestPorts.Free();
         public const string BaseDn = "O=velvodex", AdminDn = "CN=Administrator,O=velvodex", AdminPassword = "secret";
         readonly string dir = Path.Combine(Path.GetTempPath(), "phonebook-" + Guid.NewGuid().ToString("N"));
         readonly Process server;
@@ -46,7 +46,7 @@ namespace RenviLix.Tests
 
         string F(string name) => Path.Combine(dir, name);
 
-        static bool Listening()
+        bool Listening()
         {
             try { using (new TcpClient("127.0.0.1", Port)) return true; } catch (SocketException) { return false; }
         }
@@ -55,7 +55,7 @@ namespace RenviLix.Tests
         /// The synchronizer with what its constructor reads from the global configuration (Server/Ldap: LdapPort,
         /// LdapDn, LdapAdminDn, LdapAdminPassword) for the host LdapGlobalPhonebookCache gives it ("localhost").
         /// </summary>
-        public static LdapSynchronizer Synchronizer()
+        public LdapSynchronizer Synchronizer()
         {
             var synchronizer = (LdapSynchronizer)FormatterServices.GetUninitializedObject(typeof(LdapSynchronizer));
             Private.Set(synchronizer, "ldapHost", "localhost");
@@ -98,7 +98,7 @@ namespace RenviLix.Tests
 
         public void Dispose()
         {
-            if (!server.HasExited) server.Kill();
+            try { server.Kill(); } catch (InvalidOperationException) { }
             server.WaitForExit();
             server.Dispose();
             try { Directory.Delete(dir, true); } catch (IOException) { }
@@ -122,7 +122,7 @@ namespace RenviLix.Tests
 
             using (var directory = new PhonebookDirectory())
             {
-                PhonebookDirectory.Synchronizer().PerformPhonebookSync(new[]
+                directory.Synchronizer().PerformPhonebookSync(new[]
                 {
                     Entry("Ann Smith", "201", "+49301234201", "202"),
                     Entry("Smith, John", "", "+4940111222"),
@@ -140,7 +140,7 @@ namespace RenviLix.Tests
         {
             using (var directory = new PhonebookDirectory())
             {
-                var synchronizer = PhonebookDirectory.Synchronizer();
+                var synchronizer = directory.Synchronizer();
                 synchronizer.PerformPhonebookSync(new[] { Entry("Ann Smith", "201", "+49301234201", "202"), Entry("Carl Jones", "", "+4940333") });
 
                 // Ann's second internal number and her public number changed
@@ -161,7 +161,7 @@ namespace RenviLix.Tests
             StoreDatabase.AtThisMachine();
             using (var directory = new PhonebookDirectory())
             {
-                var synchronizer = PhonebookDirectory.Synchronizer();
+                var synchronizer = directory.Synchronizer();
                 var carl = Entry("Carl Jones", "", "+4940333");
                 synchronizer.PerformPhonebookSync(new[] { carl });
                 var cache = (LdapGlobalPhonebookCache)FormatterServices.GetUninitializedObject(typeof(LdapGlobalPhonebookCache));
