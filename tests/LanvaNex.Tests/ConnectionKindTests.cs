@@ -2,6 +2,7 @@ using System.Data.SqlClient;
 using LanvaNex.Config;
 using LanvaNex.Datamanager;
 using SWConfigDataSharedLib.Config;
+using SWConfigDataSharedLib.Exceptions;
 using Xunit;
 
 namespace LanvaNexTests
@@ -21,8 +22,22 @@ namespace LanvaNexTests
                 // IpPbxReport's wait (ConfigDataStoreService), RegistrationManager and MailManager (RenviLix).
                 Assert.False(ConnectionManager.TestConnection(out string message, out bool sqlError, SDBConnection.ConnectionType.CallDataStore));
                 Assert.True(sqlError, message);
-                Assert.Throws<SqlException>(() => new DMGlobalConfig(SDBConnection.ConnectionType.LicensingConnection).ReadGlobalConfigItem("Server", "Licensing", "ProviderID", null));
-                Assert.Throws<SqlException>(() => new DMGlobalConfig(SDBConnection.ConnectionType.NetClient).ReadGlobalConfigItem("Server", "Mail", "SMTPServer", null));
+                Assert.Throws<UserDbException>(() => new DMGlobalConfig(SDBConnection.ConnectionType.LicensingConnection).ReadGlobalConfigItem("Server", "Licensing", "ProviderID", null));
+                Assert.Throws<UserDbException>(() => new DMGlobalConfig(SDBConnection.ConnectionType.NetClient).ReadGlobalConfigItem("Server", "Mail", "SMTPServer", null));
+            }
+            finally
+            {
+                DBConfig.setDBConnectionString(null);
+            }
+        }
+
+        [Fact]
+        public void ManagerMadeForADesignerContainerConnectsToTheProductDatabase()
+        {
+            DBConfig.setDBConnectionString("Data Source=127.0.0.1,1;Initial Catalog=IpPbx;Connect Timeout=2");
+            try
+            {
+                Assert.Throws<UserDbException>(() => new DMGlobalConfig(new System.ComponentModel.Container()).ReadGlobalConfigItem("Server", "Mail", "SMTPServer", null));
             }
             finally
             {

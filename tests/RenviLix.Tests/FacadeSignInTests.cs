@@ -36,7 +36,7 @@ namespace RenviLix.Tests
                 Assert.Equal("127.0.0.1", setup.Call(s => s.GetIPAddress()));
                 Assert.Equal(19700, setup.Call(s => s.GetTCPPort()));
                 Assert.Contains("Initial Catalog=IpPbxSetup", DBConfig.getDBConnectionString());
-                Assert.Throws<System.Data.SqlClient.SqlException>(() => new DMGlobalConfig().ReadGlobalConfigItem("Server", "LicenseServer", "Host", "", false));
+                Assert.Throws<UserDbException>(() => new DMGlobalConfig().ReadGlobalConfigItem("Server", "LicenseServer", "Host", "", false));
             }
             FacadeCaller.UseStore();
         }

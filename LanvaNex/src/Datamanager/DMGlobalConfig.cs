@@ -124,10 +124,10 @@ namespace LanvaNex.Datamanager
             /// Erforderliche Unterstützung für Windows.Forms-Klassenkompositions-Designer
             ///
             container.Add(this);
-            // In this constructor, ConnectionManager receives sqlConnection1 by reference before
+            // In this constructor, ConnectionManager receives sqlConnection1 by reference after
             // InitializeComponent runs.
-            this.connectionManager = new ConnectionManager(ref sqlConnection1);
             InitializeComponent();
+            this.connectionManager = new ConnectionManager(ref sqlConnection1);
         }
 
         /// <summary>
@@ -215,9 +215,23 @@ namespace LanvaNex.Datamanager
             this.sqlDataAdapterGlobalConfigItems.SelectCommand.Parameters["@Section"].Value = section;
             this.sqlDataAdapterGlobalConfigItems.SelectCommand.Parameters["@SubSection"].Value = subsection;
             this.sqlDataAdapterGlobalConfigItems.SelectCommand.Parameters["@KeyName"].Value = key;
-            this.connectionManager.open(); 
-            this.sqlDataAdapterGlobalConfigItems.Fill(this.dataSetGlobalConfig1);
-            this.connectionManager.close(); 
+            try
+            {
+                this.connectionManager.open(); 
+                this.sqlDataAdapterGlobalConfigItems.Fill(this.dataSetGlobalConfig1);
+            }
+            catch (System.Data.SqlClient.SqlException e)
+            {
+                throw new UserDbException(UserDbException.Err.GENERAL_DB_READ_ERROR, e.Message);
+            }
+            catch (System.Exception e)
+            {
+                throw new SSystemException(e.Message, e);
+            }
+            finally
+            {
+                this.connectionManager.close(); 
+            }
 
             // ggf. Verlassen
             if (dataSetGlobalConfig1.GlobalConfigItems.Rows.Count == 0)
