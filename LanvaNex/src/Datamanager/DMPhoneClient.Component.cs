@@ -704,6 +704,8 @@ namespace LanvaNex.Datamanager
 							ds.UserPresenceData[0].IsAway = bIsAway;
 							ds.UserPresenceData[0].DoNotDisturb = bDoNotDisturb;
 							ds.UserPresenceData[0].AppointmentText = sAppointmentText;
+							ds.UserPresenceData[0].ShowMeAwayFromFederatedAppointments = showMeAwayFromFederatedAppointments;
+							ds.UserPresenceData[0].ShowFederatedAppointmentAsAwayText = showFederatedAppointmentAsAwayText;
 							// Both DateTime.MaxValue and DateTime.MinValue lie outside the SQL
 							// datetime range, so they are taken to mean "never expires" and stored
 							// as SqlDateTime.MaxValue (9999-12-31 23:59:59.997). GetPresenceData
