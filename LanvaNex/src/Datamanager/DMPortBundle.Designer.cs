@@ -697,6 +697,7 @@ namespace LanvaNex.Datamanager
 		{
 			try
 			{
+				connectionManager.open();
 				DataRow[] routedNumbersRows = portBundleRow.GetRoutedNumbersRows();
 				if (routedNumbersRows.Length > 0)
 				{
