@@ -124,8 +124,8 @@ namespace LanvaNex.Datamanager
         }
 
         /// <summary>
-        /// Loads the file entry and every user link to it inside one transaction, then marks them
-        /// deleted.
+        /// Loads the file entry and every user link to it inside one transaction, then deletes them
+        /// from the database.
         /// </summary>
         public void removeFile( int FileID)
         {
@@ -148,9 +148,11 @@ namespace LanvaNex.Datamanager
                 // The link rows are marked deleted before the file entry they point to.
                 foreach (DataSetUser.UserFileFolderRow row in ds.UserFileFolder.Rows)
                     row.Delete();
+                sqlDataAdapterUserFileFolder.Update(ds.UserFileFolder);
 
                 foreach (DataSetUser.FileFolderEntryRow row in ds.FileFolderEntry.Rows)
                     row.Delete();
+                sqlDataAdapterFileFolderEntry.Update(ds.FileFolderEntry);
 
                 connectionManager.commitTransaction();
             }
