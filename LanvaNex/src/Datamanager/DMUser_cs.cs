@@ -82,7 +82,7 @@ namespace LanvaNex.Datamanager
 					sqlDataAdapterUser, orJoined, orderByList, UserID, Name, ShortName, H323Alias, H323LoginAllowed, SipLoginAllowed, ObleRoPin, AutoLoginPhone, LocationID, ProfileID , false);
 
 				// the users table is mandatory
-				fillDataSet( ref ds, da, clear, embeddedSubTables );
+				fillDataSet( ref ds, da, clear, sub );
 
 			} 
 			catch ( SqlException ex )
