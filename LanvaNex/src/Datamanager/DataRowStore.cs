@@ -397,16 +397,29 @@ namespace LanvaNex.Datamanager
                     try
                     {
                         DataSetEntry entry;
-                        if (_dataSetList.TryGetValue(hash, out entry))
+                        bool found;
+                        DateTime dataSetCreatedAt = DateTime.MinValue;
+                        m_sRWLock.EnterReadLock();
+                        try
                         {
-                            DateTime dataSetCreatedAt = DateTime.MinValue;
+                            found = _dataSetList.TryGetValue(hash, out entry);
                             // A group is removed only if even its most recently used row has
                             // expired. For example, with a 20-minute timeout, rows last used 25
                             // and 5 minutes ago keep the group.
-                            foreach (DataRowEntry item in entry.DataRowList.Values)
+                            if (found)
                             {
-                                dataSetCreatedAt = dataSetCreatedAt < item.createdAt ? item.createdAt : dataSetCreatedAt;
+                                foreach (DataRowEntry item in entry.DataRowList.Values)
+                                {
+                                    dataSetCreatedAt = dataSetCreatedAt < item.createdAt ? item.createdAt : dataSetCreatedAt;
+                                }
                             }
+                        }
+                        finally
+                        {
+                            m_sRWLock.ExitReadLock();
+                        }
+                        if (found)
+                        {
 
                             if (now.Subtract(dataSetCreatedAt) >= oldTimeSpan)
                             {
@@ -513,24 +526,24 @@ namespace LanvaNex.Datamanager
                         {                 
                             TraceInfo.Trace("RemoveOldEntries", $"Current Private: ({memSize} KB). Current {entryCount} rows.");
                         }
+                        var now = DateTime.Now;
+                        deleteDataSets.ForEach(x =>
+                        {
+                            // Backdating by timeout plus 10 minutes makes these groups count as
+                            // expired. Rows are backdated from midnight, which is at least as old.
+                            x.CreatedAt = now - agingTimeSpan;
+                            foreach (var row in x.DataRowList.Values)
+                            {
+                                row.createdAt = now.Date - agingTimeSpan;
+                            }
+                            TraceInfo.Trace(nameof(AgingOnMemoryPressure), $"Age {x.Name} with {x.DataRowList.Count} rows");
+                        });
                     }
                     finally
                     {
                         m_sRWLock.ExitReadLock();
                       
                     }
-                    var now = DateTime.Now;
-                    deleteDataSets.ForEach(x =>
-                    {
-                        // Backdating by timeout plus 10 minutes makes these groups count as
-                        // expired. Rows are backdated from midnight, which is at least as old.
-                        x.CreatedAt = now - agingTimeSpan;
-                        foreach (var row in x.DataRowList.Values)
-                        {
-                            row.createdAt = now.Date - agingTimeSpan;
-                        }
-                        TraceInfo.Trace(nameof(AgingOnMemoryPressure), $"Age {x.Name} with {x.DataRowList.Count} rows");
-                    });
                 }
                 else
                 {
