@@ -19,14 +19,18 @@ namespace LanvaNex.Directory
 		/// </summary>
 		public string GetNameByNumber(string number)
 		{
-			DirectorySearcher searcher = new DirectorySearcher(entryBase);
-			// The number is escaped so characters like "*" or "(" are matched literally instead of
-			// changing the filter.
-			searcher.Filter="(telephoneNUmber="+escapeFilterValue(number)+")";
-			SearchResultCollection results=searcher.FindAll();
-			foreach (SearchResult r in results)
+			using (DirectorySearcher searcher = new DirectorySearcher(entryBase))
 			{
-				return r.GetDirectoryEntry().Properties["SN"][0].ToString();
+				// The number is escaped so characters like "*" or "(" are matched literally instead of
+				// changing the filter.
+				searcher.Filter="(telephoneNUmber="+escapeFilterValue(number)+")";
+				using (SearchResultCollection results=searcher.FindAll())
+				{
+					foreach (SearchResult r in results)
+					{
+						return r.GetDirectoryEntry().Properties["SN"][0].ToString();
+					}
+				}
 			}
 			return ""; 
 		}
