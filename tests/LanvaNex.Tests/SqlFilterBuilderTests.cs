@@ -43,5 +43,30 @@ namespace LanvaNexTests
             Assert.Empty(da.SelectCommand.Parameters);
             Assert.Equal("Users", da.TableMappings[0].DataSetTable);
         }
+
+        [Fact]
+        public void TopLimitGoesAfterDistinct()
+        {
+            SqlDataAdapter da = SQLFactory.createDAWithOrder(Master("SELECT DISTINCT NTAccount FROM UserNTAccounts"), 10, new[] { new OrderBy("NTAccount") });
+
+            Assert.Equal("SELECT DISTINCT TOP 10 NTAccount FROM UserNTAccounts ORDER BY NTAccount", da.SelectCommand.CommandText);
+        }
+
+        private class Factory : SQLFactory
+        {
+            public SqlCommand AddTwice(string name)
+            {
+                SqlCommand cmd = new SqlCommand();
+                addParameter(ref cmd, name, SqlDbType.VarChar, 80);
+                addParameter(ref cmd, name, SqlDbType.VarChar, 80);
+                return cmd;
+            }
+        }
+
+        [Fact]
+        public void AParameterAddedTwiceIsAddedOnce()
+        {
+            Assert.Single(new Factory().AddTwice("Name").Parameters);
+        }
     }
 }

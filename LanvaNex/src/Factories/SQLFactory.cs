@@ -16,14 +16,14 @@ namespace LanvaNex.Factories
 		}
 
 		/// <summary>
-		/// Adds "@"+name unless a parameter called name exists; the Contains check uses the bare
-		/// name, so a repeat call with the same name adds a second "@" parameter.
+		/// Adds "@"+name unless a parameter called "@"+name exists, so a repeat call with the same
+		/// name adds nothing.
 		/// </summary>
 		protected void addParameter(ref SqlCommand cmd, string name, string sourceColumn, SqlDbType type, int size)
 		{
 			try
 			{
-				if (!cmd.Parameters.Contains(name))
+				if (!cmd.Parameters.Contains("@"+name))
 				{
 					cmd.Parameters.Add("@"+name,type,size,sourceColumn);
 					
@@ -251,9 +251,17 @@ namespace LanvaNex.Factories
 			if (top>0)
 			{
 				string parsingSelect=SqlDAResult.SelectCommand.CommandText;
-				// Inserts TOP n right after the first "SELECT"; +6 skips that keyword, e.g.
-				// "SELECT * FROM t" with top 10 becomes "SELECT TOP 10 * FROM t".
-				SqlDAResult.SelectCommand.CommandText=String.Format("SELECT TOP {0}{1}",top,parsingSelect.Substring(parsingSelect.IndexOf("SELECT",System.StringComparison.InvariantCultureIgnoreCase)+6));
+				// Inserts TOP n right after the first "SELECT" (or after a following DISTINCT); +6 skips
+				// that keyword, e.g. "SELECT * FROM t" with top 10 becomes "SELECT TOP 10 * FROM t".
+				string afterSelect=parsingSelect.Substring(parsingSelect.IndexOf("SELECT",System.StringComparison.InvariantCultureIgnoreCase)+6);
+				string distinct="";
+				string trimmedSelect=afterSelect.TrimStart();
+				if (trimmedSelect.Length>8 && trimmedSelect.StartsWith("DISTINCT",System.StringComparison.InvariantCultureIgnoreCase) && char.IsWhiteSpace(trimmedSelect[8]))
+				{
+					distinct=" DISTINCT";
+					afterSelect=trimmedSelect.Substring(8);
+				}
+				SqlDAResult.SelectCommand.CommandText=String.Format("SELECT{2} TOP {0}{1}",top,afterSelect,distinct);
 			}
 			// der Order By muss nach dem Whereclause stehen
 			if (orderByList.Length>0)
