@@ -55,8 +55,8 @@ namespace LanvaNex.Factories
 				VanityNumber.table.Add('w','9');
 				VanityNumber.table.Add('x','9');
 				VanityNumber.table.Add('y','9');
-				// 'z' maps to '0' here, unlike the other letters of its key group.
-				VanityNumber.table.Add('z','0');
+				// 'z' maps to '9', like the other letters of its key group.
+				VanityNumber.table.Add('z','9');
 
 			}
 		}
