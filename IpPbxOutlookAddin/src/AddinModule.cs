@@ -703,7 +703,7 @@ namespace IpPbxOutlookAddin
             VoicemailPlayerForm foundForm = null;
             try
             {
-                for (int index = 1; index < adxOlFormsCollectionItem.FormInstanceCount; index++)
+                for (int index = 0; index < adxOlFormsCollectionItem.FormInstanceCount; index++)
                 {
                     VoicemailPlayerForm form = adxOlFormsCollectionItem.FormInstances(index) as VoicemailPlayerForm;
                     if (form != null && fullFileName.Equals(form.VoicemailFileName))

@@ -113,6 +113,62 @@ namespace IpPbxOutlookAddin.Tests
         }
 
         [Fact]
+        public void ThePlayerForm_IsFoundByItsFileName()
+        {
+            Ui.Run(() =>
+            {
+                using (var h = new Host().Load())
+                {
+                    StandInMailItem voicemail = h.Voicemail();
+                    h.Explorer.StandInSelection.List.Add(voicemail);
+                    h.Component<ADXOutlookAppEvents>().RaiseExplorerSelectionChange(h.Explorer);
+                    Assert.Same(h.Module.ActiveExplorerForm, h.Module.GetVoicemailPlayerFormByFileName(voicemail.StandInAttachments.List[0].FileName));
+                }
+            });
+        }
+
+        [Fact]
+        public void AnotherVoicemailWithTheSameFileName_ReplacesTheSavedFile()
+        {
+            Ui.Run(() =>
+            {
+                using (var h = new Host().Load())
+                {
+                    string name = "vm-" + Guid.NewGuid().ToString("N") + ".wav";
+                    StandInMailItem first = h.Voicemail(fileName: name), second = h.Voicemail(fileName: name);
+                    second.StandInAttachments.List[0].Content = Host.Wav(3);
+                    foreach (StandInMailItem mail in new[] { first, second })
+                    {
+                        h.Explorer.StandInSelection.List.Clear();
+                        h.Explorer.StandInSelection.List.Add(mail);
+                        h.Component<ADXOutlookAppEvents>().RaiseExplorerSelectionChange(h.Explorer);
+                    }
+                    Assert.Equal(Host.Wav(3), File.ReadAllBytes(h.Module.ActiveExplorerForm.VoicemailFileName));
+                }
+            });
+        }
+
+        [Fact]
+        public void Player_ThatCannotReadItsFile_KeepsTheChosenDevice()
+        {
+            Ui.Run(() =>
+            {
+                using (var h = new Host().Load())
+                {
+                    var devices = new List<AudioOutputDevice> { new AudioOutputDevice("{11111111-1111-1111-1111-111111111111}", "Speakers"), new AudioOutputDevice("{22222222-2222-2222-2222-222222222222}", "Headset") };
+                    CommonPlayerController.CurrentInstance.SetOutputDevices(devices);
+                    CommonPlayerController.CurrentInstance.AudioDeviceIndex = 1;
+                    StandInMailItem voicemail = h.Voicemail();
+                    voicemail.StandInAttachments.List[0].Content = new byte[10];
+                    h.Explorer.StandInSelection.List.Add(voicemail);
+                    h.Component<ADXOutlookAppEvents>().RaiseExplorerSelectionChange(h.Explorer);
+                    Assert.Equal(1, CommonPlayerController.CurrentInstance.AudioDeviceIndex);
+                    CommonPlayerController.CurrentInstance.SetOutputDevices(new List<AudioOutputDevice>());
+                }
+            });
+        }
+
+        [Fact]
         public void Player_WithoutOutputDevice_IsDisabled_AndDeviceVolumesAreKept()
         {
             Ui.Run(() =>
