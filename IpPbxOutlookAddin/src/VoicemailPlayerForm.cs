@@ -176,14 +176,18 @@ namespace IpPbxOutlookAddin
 
             try
             {
-                // An existing file with the same name is reused, not overwritten. Reopening the
-                // same message therefore does not save the attachment again.
-                if (!File.Exists(path))
+                // An existing file with the same name is replaced, so a different message whose
+                // attachment has the same name does not play an older recording. This form's own
+                // player is closed first, as it may still hold that file open; a file that another
+                // open player holds cannot be deleted, and that copy is then reused.
+                if (File.Exists(path))
                 {
-                    attachment.SaveAsFile(path);
+                    audioPlayer?.Dispose();
+                    File.Delete(path);
                 }
+                attachment.SaveAsFile(path);
             }
-            catch (FileLoadException ex)
+            catch (IOException ex)
             {
                 Log.TraceException(ex, true);
             }
@@ -618,11 +622,11 @@ namespace IpPbxOutlookAddin
             // device" entry and locked.
             if (AudioInitializeStatus.WaveInitError != initStatus || deviceListComboBox.Items.Count <= 1)
             {
+                DeviceListComboBoxState(false);
                 deviceListComboBox.Items.Clear();
                 deviceListComboBox.Items.Insert(0,
                     Resources.ResourceManager.GetString("NoDeviceAvailable") ?? "No device available");
                 deviceListComboBox.SelectedIndex = 0;
-                DeviceListComboBoxState(false);
             }
             playTimer.Enabled = false;
         }
