@@ -448,15 +448,17 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 			Tracer.TraceInformation("OnGetRequest: '{0}'", method);
 			response.AddHeader("Cache-Control", "no-store, no-cache, must-revalidate, post-check=0, pre-check=0");
 
-			if (method.Equals("IncomingCall", StringComparison.InvariantCultureIgnoreCase) && IsLdapConnectionValid(response))
+			if (method.Equals("IncomingCall", StringComparison.InvariantCultureIgnoreCase))
 			{
+				if (!IsLdapConnectionValid(response)) return;
 				lock (callEventSyncObject)
 				{
 					OnIncomingCall(request, response);
 				}
 			}
-			else if (method.Equals("LineDetailsChanged", StringComparison.InvariantCultureIgnoreCase) && IsLdapConnectionValid(response))
+			else if (method.Equals("LineDetailsChanged", StringComparison.InvariantCultureIgnoreCase))
 			{
+				if (!IsLdapConnectionValid(response)) return;
 				lock (callEventSyncObject)
 				{
 					OnLineDetailsChanged(request, response);
