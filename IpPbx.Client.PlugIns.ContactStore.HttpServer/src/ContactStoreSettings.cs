@@ -541,8 +541,11 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 				if (GetIntVal(ipPbxKey, ConnectionTestTimeoutKeyName, out connectionTestTimeOut))
 				{
 					// ldapConnectionInfo is still null here if neither hive had LDAP connection
-					// info, so a ConnectionTestTimeout value would throw before the defaults below
-					// are created.
+					// info, so the defaults are created first.
+					if (ldapConnectionInfo == null)
+					{
+						ldapConnectionInfo = new LDAPConnectionInfo { Host = defaultLDAPServer, Port = LDAPDefaultPort, BaseDN = DefaultBaseDN };
+					}
 					ldapConnectionInfo.ConnectionTestTimeout = connectionTestTimeOut;
 				}
 
@@ -575,9 +578,9 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
 				}
 			}
 			
-			// With the remote connector active and no user override flag, any stored host is
+			// With the remote connector active and the user override not enabled, any stored host is
 			// replaced by the default server.
-			if ((isCloudConnectorActive && !userHasLDAPEnabledWhenCloud) || ldapConnectionInfo.Host.Equals(SetupHostDefaultPlaceholder))
+			if ((isCloudConnectorActive && !config.UILDAPEnabledWhenCloudActive) || ldapConnectionInfo.Host.Equals(SetupHostDefaultPlaceholder))
 			{
 				ldapConnectionInfo.Host = defaultLDAPServer;
 			}

@@ -1,4 +1,6 @@
+using System;
 using System.Net;
+using ContactStoreExample;
 using IpPbx.CLMgrLib;
 using IpPbx.Client.PlugIns.ContactStore.HttpServer;
 using Microsoft.Win32;
@@ -84,6 +86,46 @@ namespace ContactStore.Tests
             var s = ContactStoreSettings.ReadSettings("pbx.test", f.Company, cloud);
             Assert.Equal(host, s.ConnectionInfo.Host);
             Assert.Equal(f.Slapd.Port, s.ConnectionInfo.Port);
+        }
+
+        /// <summary>Settings of a company of its own, changed in the registry before they are read.</summary>
+        private ContactStoreSettings ReadChanged(bool cloud, Action<string> change)
+        {
+            var company = "CsRead" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ExampleSettings.Write(company, 8996, "127.0.0.1", f.Slapd.Port, LocalSlapd.BaseDN);
+            try
+            {
+                change(new ContactStoreSettings(company).RegistryRootKey);
+                return ContactStoreSettings.ReadSettings("pbx.test", company, cloud);
+            }
+            finally
+            {
+                ExampleSettings.Delete(company);
+            }
+        }
+
+        [Theory]
+        [InlineData("False", "pbx.test")]
+        [InlineData("True", "127.0.0.1")]
+        public void ReadSettings_RemoteConnector_StoredOverrideFlagDecides(string flag, string host)
+        {
+            var s = ReadChanged(true, root =>
+            {
+                using (var key = Registry.CurrentUser.CreateSubKey(root)) key.SetValue("OverrideRemoteConnectorLDAP", flag);
+            });
+            Assert.Equal(host, s.ConnectionInfo.Host);
+        }
+
+        [Fact]
+        public void ReadSettings_TimeoutWithoutLdapHost_UsesTheDefaultServer()
+        {
+            var s = ReadChanged(false, root =>
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(root + @"\LDAP");
+                using (var key = Registry.LocalMachine.OpenSubKey(root, true)) key.SetValue("ConnectionTestTimeout", "500");
+            });
+            Assert.Equal("pbx.test", s.ConnectionInfo.Host);
+            Assert.Equal(500, s.ConnectionInfo.ConnectionTestTimeout);
         }
 
         [Theory]
