@@ -55,6 +55,7 @@ public class CTree
     public class CIteratorPost
     {
         private CTree m_cNode;
+        private CTree m_cStart;
         private void StepDown()
         {
             // Goes down the first-child links until it reaches a node with no children, which is
@@ -68,6 +69,7 @@ public class CTree
         public CIteratorPost( CTree a_cTree )
         {
             m_cNode = a_cTree;
+            m_cStart = a_cTree;
             StepDown();
         }
 
@@ -75,7 +77,11 @@ public class CTree
         {
             if( m_cNode != null )
             {
-                if( m_cNode.m_cSibling != null )
+                if( m_cNode == m_cStart )
+                {
+                    m_cNode = null;
+                }
+                else if( m_cNode.m_cSibling != null )
                 {
                     m_cNode = m_cNode.m_cSibling;
                     StepDown();
@@ -102,10 +108,12 @@ public class CTree
     public class CIteratorPre
     {
         private CTree m_cNode;
+        private CTree m_cStart;
 
         public CIteratorPre( CTree a_cTree )
         {
             m_cNode = a_cTree;
+            m_cStart = a_cTree;
         }
 
         public void Proceed()
@@ -116,18 +124,22 @@ public class CTree
                 {
                     m_cNode = m_cNode.m_cChild;
                 }
-                else if( m_cNode.m_cSibling != null )
+                else if( m_cNode != m_cStart && m_cNode.m_cSibling != null )
                 {
                     m_cNode = m_cNode.m_cSibling;
                 }
                 else
                 {
                     // Climbs until an ancestor has a next sibling and continues there. It becomes
-                    // null after climbing past the top.
-                    m_cNode = m_cNode.m_cParent;
+                    // null on reaching the starting node.
+                    m_cNode = m_cNode == m_cStart ? null : m_cNode.m_cParent;
                     while( m_cNode != null )
                     {
-                        if( m_cNode.m_cSibling != null )
+                        if( m_cNode == m_cStart )
+                        {
+                            m_cNode = null;
+                        }
+                        else if( m_cNode.m_cSibling != null )
                         {
                             m_cNode = m_cNode.m_cSibling;
                             break;
