@@ -214,7 +214,7 @@ namespace IfbSetup
                         {
                             int retValue = 0;
                             ClassTrace.Trace("AddDistributionPublisher", "Update Working Directory from {0} to {1}", dp.working_directory, a_sDistributionWorkingDir);                            
-                            retValue = dc.ExecuteCommand("exec sp_changedistpublisher   @property='working_directory',  @value={0}", a_sDistributionWorkingDir);
+                            retValue = dc.ExecuteCommand("exec sp_changedistpublisher   @publisher={0},  @property='working_directory',  @value={1}", dp.name, a_sDistributionWorkingDir);
                             if (retValue > 0)
                             {
                                 m_sError = "Working Directory could not be set.";
