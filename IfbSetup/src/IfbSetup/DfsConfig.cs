@@ -121,6 +121,24 @@ namespace IfbSetup
 			System.IntPtr a_sShare,
 			uint a_u32Level, 
 			ref CDfsInfo2	a_cInfo);
+
+		[DllImport("netapi32.dll",
+			 EntryPoint="NetDfsGetInfo",
+			 CharSet=CharSet.Auto,
+			 SetLastError=false
+			 )]
+		private static extern uint NetDfsGetInfoBuffer(
+			string a_sDfsLinkOrRoot,
+			System.IntPtr a_sServer,
+			System.IntPtr a_sShare,
+			uint a_u32Level, 
+			out System.IntPtr	a_pBuffer);
+
+		[DllImport("netapi32.dll",
+			 EntryPoint="NetApiBufferFree",
+			 SetLastError=false
+			 )]
+		private static extern uint NetApiBufferFree(System.IntPtr a_pBuffer);
 		#endregion
 
 		/// <summary>
@@ -129,7 +147,21 @@ namespace IfbSetup
 		/// </summary>
 		public static uint GetDfsInfo(string a_sDfsLinkOrRoot, ref CDfsInfo2 a_cInfo)
 		{
-			return(NetDfsGetInfo(a_sDfsLinkOrRoot, System.IntPtr.Zero, System.IntPtr.Zero , 2, ref a_cInfo));
+			System.IntPtr pBuffer;
+			uint u32Result = NetDfsGetInfoBuffer(a_sDfsLinkOrRoot, System.IntPtr.Zero, System.IntPtr.Zero , 2, out pBuffer);
+			if (pBuffer != System.IntPtr.Zero)
+			{
+				try
+				{
+					if (u32Result == 0)
+						a_cInfo = (CDfsInfo2)Marshal.PtrToStructure(pBuffer, typeof(CDfsInfo2));
+				}
+				finally
+				{
+					NetApiBufferFree(pBuffer);
+				}
+			}
+			return(u32Result);
 		}
 		/// <summary>
 		/// The root share name is passed as both the share and the domain DFS name, so a root
