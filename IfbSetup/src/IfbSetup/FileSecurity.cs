@@ -19,7 +19,7 @@ namespace IfbSetup
             DirectoryInfo cDi = new DirectoryInfo(a_sPath);
             // Exists is read again after Create; the recursion below still runs even if the folder
             // could not be made.
-            if (!cDi.Exists) cDi.Create();
+            if (!cDi.Exists) { cDi.Create(); cDi.Refresh(); }
             if (cDi.Exists)
             {
                 DirectorySecurity ds = cDi.GetAccessControl();
