@@ -87,5 +87,81 @@ namespace DirectoryHelper.Tests
             }
             File.Delete(file);
         }
+
+        [Fact]
+        public void ColumnsAreReadWhereTheirHeadersAre_WhenTheSheetStartsAtColumnBAndHasAColumnWithoutHeader()
+        {
+            string file = Workbook(2,
+                new object[] { "User Name", "EMail", null, "Comment" },
+                new object[] { "Anna Berger", "anna@example.test", "note", "Sales" });
+            using (Store store = new Store())
+            using (WizzardForm wizard = new WizzardForm(new UserImportManager(store.LibManager)))
+            {
+                ChooseSheet(wizard, file);
+                Assert.Contains("Anna Berger: Imported succesfully", ClickNext(wizard, new List<string>()));
+                var anna = store.Users.Values.Single();
+                Assert.Equal("anna@example.test", anna.m_EMailAddr);
+                Assert.Equal("Sales", anna.m_Comment);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void NextAgainAfterAnEmptyUserName_ImportsOnlyTheRowsOfTheLastRead()
+        {
+            string file = Workbook(1,
+                new object[] { "User Name", "Login" },
+                new object[] { "Anna Berger", "anna" },
+                new object[] { null, "bob" });
+            using (Store store = new Store())
+            using (WizzardForm wizard = new WizzardForm(new UserImportManager(store.LibManager)))
+            {
+                ExcelImportForm page = ChooseSheet(wizard, file);
+                var captions = new List<string>();
+                Assert.Equal(string.Empty, ClickNext(wizard, captions));
+                Assert.Equal(new[] { "User Import Error" }, captions);
+                // the user takes the other column for the user names
+                ((DataGridView)page.Controls.Find("excelDataGridView", true)[0]).Rows[0].Cells["GridExcelColumn"].Value = "Login";
+                ClickNext(wizard, captions);
+                Assert.Equal(new[] { "anna", "bob" }, store.Users.Values.Select(u => u.m_Name).OrderBy(n => n));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void NextOnAnEmptySheet_StaysOnThePageWithAMessage()
+        {
+            string file = Workbook(1);
+            using (Store store = new Store())
+            using (WizzardForm wizard = new WizzardForm(new UserImportManager(store.LibManager)))
+            {
+                var captions = new List<string>();
+                ClosingMessageBoxes(captions, () => ChooseSheet(wizard, file));
+                Assert.Equal(string.Empty, ClickNext(wizard, captions));
+                Assert.Equal(new[] { "ExcelFileReadError", "ExcelFileReadError" }, captions);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ExistingUsersAreNotImportedAgain_AfterARowWithADefaultUser()
+        {
+            string file = Workbook(1,
+                new object[] { "User Name", "Default User" },
+                new object[] { "Carl Meyer", "Template" },
+                new object[] { "Anna Berger", null });
+            using (Store store = new Store())
+            using (WizzardForm wizard = new WizzardForm(new UserImportManager(store.LibManager)))
+            {
+                store.AddUser("Template");
+                store.AddUser("Anna Berger");
+                store.On("IUserEnum.getUserData", a => new byte[0]);
+                store.On("IUserEnum.setUserData", a => null);
+                ChooseSheet(wizard, file);
+                Assert.Contains("Carl Meyer: Imported succesfully", ClickNext(wizard, new List<string>()));
+                Assert.Equal(new[] { "Anna Berger", "Carl Meyer", "Template" }, store.Users.Values.Select(u => u.m_Name).OrderBy(n => n));
+            }
+            File.Delete(file);
+        }
     }
 }

@@ -275,13 +275,14 @@ namespace DirectoryHelper.ImportManager
                 m_DefaultUser = null;
                 return;
             }
-            this.existingUsersEnum.ExecuteIDFilter(UserID);  
-            if (this.existingUsersEnum.PrimaryCollection.Count == 1)
+            SWConfigDataClientLib.Proxies.Users.UserEnum defaultUserEnum = libManager.GetUserEnum();
+            defaultUserEnum.ExecuteIDFilter(UserID);  
+            if (defaultUserEnum.PrimaryCollection.Count == 1)
             {
-                m_DefaultUser = this.existingUsersEnum.PrimaryCollection[0].Clone();
-                m_Blob = existingUsersEnum.PrimaryCollection[0].GetUserConfigData();
+                m_DefaultUser = defaultUserEnum.PrimaryCollection[0].Clone();
+                m_Blob = defaultUserEnum.PrimaryCollection[0].GetUserConfigData();
             }
-            this.existingUsersEnum.PrimaryCollection.Clear();
+            defaultUserEnum.PrimaryCollection.Clear();
         }
 
         public SWConfigDataClientLib.Proxies.Users.UserEntry DefaultUser
