@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -25,6 +26,65 @@ namespace DirectoryHelper.Tests
                 if (found != null) return found;
             }
             return null;
+        }
+
+        /// <summary>A workbook with the sheet "Staff" holding the rows (null cells stay empty) from column <paramref name="firstColumn"/> on.</summary>
+        private static string Workbook(int firstColumn, params object[][] rows)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "staff-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            using (ExcelPackage package = new ExcelPackage(new FileInfo(file)))
+            {
+                ExcelWorksheet sheet = package.Workbook.Worksheets.Add("Staff");
+                for (int r = 0; r < rows.Length; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
+                        sheet.Cells[r + 1, c + firstColumn].Value = rows[r][c];
+                package.Save();
+            }
+            return file;
+        }
+
+        /// <summary>What choosing the file and its sheet "Staff" on the page does.</summary>
+        private static ExcelImportForm ChooseSheet(WizzardForm wizard, string file)
+        {
+            wizard.Show();
+            ExcelImportForm page = Find<ExcelImportForm>(wizard, p => true);
+            typeof(ExcelImportForm).GetField("excelPackage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new ExcelPackage(new FileInfo(file)));
+            ComboBox sheets = (ComboBox)page.Controls.Find("comboBoxSelectedSheet", true)[0];
+            sheets.Items.Add("Staff");
+            sheets.SelectedIndex = 0;
+            ((IWizzard)wizard).nextEnabled = true;
+            return page;
+        }
+
+        /// <summary>Runs the action, closing the message boxes it shows, and adds their captions to <paramref name="captions"/>.</summary>
+        private static void ClosingMessageBoxes(List<string> captions, Action action)
+        {
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        captions.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>Clicks Next (see ClosingMessageBoxes) and returns the import's report, empty when the wizard stays on the page.</summary>
+        private static string ClickNext(WizzardForm wizard, List<string> captions)
+        {
+            ClosingMessageBoxes(captions, () => Find<Button>(wizard, b => b.Text == "Next >").PerformClick());
+            TextBox report = Find<TextBox>(wizard, t => t.Multiline);
+            for (int i = 0; report != null && i < 600 && report.Text.Length == 0; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return report == null ? string.Empty : report.Text;
         }
 
         [Fact]

@@ -24,9 +24,11 @@ namespace DirectoryHelper.Wizzard
         protected OfficeOpenXml.ExcelPackage excelPackage;
         /// <summary>
         /// These are the header texts of row 1, in column order, from the start to the end of the
-        /// sheet's used range. onNext uses their positions to find column numbers.
+        /// sheet's used range; EPPlus skips empty cells. sheetColumnNumbers holds each header's
+        /// column number at the same position, and onNext looks it up there.
         /// </summary>
         List<string> sheetColumnNames;
+        List<int> sheetColumnNumbers;
         /// <summary>
         /// ReadExcelFile sets this and onNext reads it. It is reset at the start of every read.
         /// </summary>
@@ -123,8 +125,8 @@ namespace DirectoryHelper.Wizzard
                 wizzard.nextEnabled = true;
 
             // A new template is created each time this page is shown, so the import flags and
-            // users from an earlier visit are discarded. onNext then sets flags and adds users to
-            // this new instance.
+            // users from an earlier visit are discarded. onNext creates another one before it sets
+            // flags and adds users.
             this.userImportManager.UserExcelImportTemplate = new DirectoryHelper.ImportManager.UserExcelImportTemplate(this.userImportManager);
         }
 
@@ -143,6 +145,7 @@ namespace DirectoryHelper.Wizzard
         public bool onNext(out int offset)
         {
             offset = 3;
+            this.userImportManager.UserExcelImportTemplate = new DirectoryHelper.ImportManager.UserExcelImportTemplate(this.userImportManager);
 
             // -1 means "not mapped". ReadExcelFile fills unmapped properties with an empty string.
             // Rows left at "<do not import>" keep -1.
@@ -176,14 +179,15 @@ namespace DirectoryHelper.Wizzard
             {
                 var dayaGridRowSelection = (DataGridViewComboBoxCell)dataGridRow.Cells["GridExcelColumn"];
                 // Optional rows that still show the sentinel are skipped and keep -1 in idxMap.
-                if (dayaGridRowSelection.Value.Equals(doNotImportString))
+                if (object.Equals(dayaGridRowSelection.Value, doNotImportString))
                     continue;
 
                 var currentSelectedColumn = (string)dayaGridRowSelection.Value;
-                // IndexOf gives the header's position in sheetColumnNames, and adding 1 turns it
-                // into EPPlus's 1-based column number: a header at list position 2 is read from
-                // column 3. If two headers have the same text, the first one wins.
-                int currentSelectedColumnIdx = sheetColumnNames.IndexOf(currentSelectedColumn) + 1;
+                // IndexOf gives the header's position in sheetColumnNames, and sheetColumnNumbers
+                // gives EPPlus's column number at that position. If two headers have the same text,
+                // the first one wins.
+                int currentSelectedColumnPos = sheetColumnNames.IndexOf(currentSelectedColumn);
+                int currentSelectedColumnIdx = currentSelectedColumnPos < 0 ? 0 : sheetColumnNumbers[currentSelectedColumnPos];
 
                 // The grid row index picks the property, so this switch, the row list in
                 // initGridDataViewRows and the row indices used for auto-matching in
@@ -367,12 +371,14 @@ namespace DirectoryHelper.Wizzard
                 var excelSheet = this.excelPackage.Workbook.Worksheets[sheetName];
 
                 sheetColumnNames = new List<string>();
+                sheetColumnNumbers = new List<int>();
 
                 // EPPlus throws here when the sheet is empty, because Dimension is null. The catch
                 // below shows the error and leaves the grid in its default state.
                 foreach(var currentSheetColumn in excelSheet.Cells[1, excelSheet.Dimension.Start.Column, 1, excelSheet.Dimension.End.Column])
                 {
                     sheetColumnNames.Add(currentSheetColumn.Text);
+                    sheetColumnNumbers.Add(currentSheetColumn.Start.Column);
 
                     // The matching below does not depend on dataGridRow. It sets the same target
                     // cell once for each grid row, while each row's combo box gets this header as
@@ -486,8 +492,8 @@ namespace DirectoryHelper.Wizzard
 
                 // If no header matched Username, this falls back to the first header. Row 0 has no
                 // "<do not import>" entry, so Items[0] is the first column name. Without a value,
-                // onNext would call Equals on a null Value. If the sheet has no header cells,
-                // Items[0] throws, and the catch below reports it.
+                // onNext finds no Username column and the read fails. If the sheet has no header
+                // cells, Items[0] throws, and the catch below reports it.
                 var firstGridRow = this.excelDataGridView.Rows[0].Cells["GridExcelColumn"] as DataGridViewComboBoxCell;
                 if(string.IsNullOrEmpty((string)firstGridRow.Value))
                 {
