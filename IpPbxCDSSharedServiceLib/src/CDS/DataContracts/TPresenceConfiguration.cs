@@ -564,6 +564,7 @@ namespace IpPbxCDSSharedServiceLib.CDS.DataContracts
             public TSignalRelation Clone()
             {
                 var copy = new TSignalRelation();
+                copy.m_iASigRelID = m_iASigRelID;
                 copy.m_bDestinationIsGroup = bDestinationIsGroup;
                 copy.m_bSourceIsGroup = bSourceIsGroup;
                 copy.m_iSignalType = m_iSignalType;
