@@ -21,8 +21,8 @@ namespace IpPbxCDSSharedServiceLib.Tests
             counter.Increment();
             counter.Increment();
             Assert.Equal(2, counter.RawValue);
-            // a read-only counter cannot be reset to 0, so the manager answers null
-            Assert.Null(SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.SiteCount, true));
+            // a read-only counter is returned without the reset and reads the shared value
+            Assert.Equal(2, SPerformanceCounterManager.CreatePerformanceCounter(SPerformanceCounterManager.CounterName.SiteCount, true).RawValue);
         }
     }
 }

@@ -161,12 +161,13 @@ namespace IpPbxCDSSharedServiceLib.Config
             try
             {
                 // Setting RawValue to 0 resets the shared value on every create. A read-only
-                // counter cannot be written, so with readOnly true that assignment throws and the
-                // method returns null.
-                return new PerformanceCounter("IpPbxPresMgr", name.ToString(), readOnly)
+                // counter cannot be written, so it is returned without that reset.
+                PerformanceCounter counter = new PerformanceCounter("IpPbxPresMgr", name.ToString(), readOnly);
+                if (!readOnly)
                 {
-                    RawValue = 0
-                };
+                    counter.RawValue = 0;
+                }
+                return counter;
             }
             catch (Exception exc)
             {
