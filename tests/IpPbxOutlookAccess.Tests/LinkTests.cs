@@ -35,6 +35,21 @@ namespace OutlookAccessLib.Tests
             }
         }
 
+        class CountingLock : IQuitLock
+        {
+            public int Count;
+            public int Lock() => ++Count;
+            public int Unlock() => --Count;
+        }
+
+        [Fact]
+        public void Loader_ReleasesItsServerLockOnDispose()
+        {
+            var quitLock = new CountingLock();
+            new ClientAddInLoader(quitLock).Dispose();
+            Assert.Equal(0, quitLock.Count);
+        }
+
         [Theory]
         [InlineData("+49 30 1234-56", 0, "Smith, Ann")]
         [InlineData("+49 40 5555", 1, "")]

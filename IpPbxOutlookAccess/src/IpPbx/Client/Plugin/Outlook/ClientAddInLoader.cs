@@ -45,7 +45,7 @@ namespace IpPbx.Client.Plugin.Outlook
 		}
 
 		/// <summary>
-		/// The finalizer is the only path that releases the server lock count.
+		/// The finalizer releases the server lock count unless Dispose() already did.
 		/// </summary>
 		~ClientAddInLoader()
 		{
@@ -327,9 +327,8 @@ namespace IpPbx.Client.Plugin.Outlook
 				impl.Dispose();
 
 			impl = null;
-			// Unlock runs only on the finalizer path, so the count reaches zero only after the
-			// garbage collector finalizes released loaders. At zero, the server's message loop is
-			// told to quit.
+			// Here Unlock runs only on the finalizer path; Dispose() releases the count itself.
+			// At zero, the server's message loop is told to quit.
 			if (!disposing)
 			{
 				int comObjCount = refCounter?.Unlock() ?? -1;
@@ -343,8 +342,10 @@ namespace IpPbx.Client.Plugin.Outlook
 		public void Dispose()
 		{
 			Dispose(true);
-			// After this call the finalizer no longer runs, so this path leaves the server lock
-			// count unchanged.
+			// After this call the finalizer no longer runs, so the server lock count is
+			// released here.
+			int comObjCount = refCounter?.Unlock() ?? -1;
+			log.TraceInfo($"ClientAddInLoader.Dispose > new COM Object count is {comObjCount}");
 			GC.SuppressFinalize(this);
 		}
 		#endregion
