@@ -233,7 +233,8 @@ namespace OutlookAccessLib
                 // Reached on every path, including the early return when no connection point
                 // exists.
                 ReleaseNonNullComObj(icp);
-                ReleaseNonNullComObj(icpc);
+                if (!ReferenceEquals(icpc, clm))
+                    ReleaseNonNullComObj(icpc);
             }
         }
 
