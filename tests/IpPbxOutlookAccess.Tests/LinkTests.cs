@@ -186,6 +186,18 @@ namespace OutlookAccessLib.Tests
             }
         }
 
+        [Fact]
+        public void ShowContact_ShowsTheContactOfAKnownNameWithAnUnknownNumber()
+        {
+            using (var h = new Host().Start())
+            {
+                int contacts = h.Folder(OlDefaultFolders.olFolderContacts).StandInItems.Count;
+                Assert.Equal(0, h.Core.ShowContact("0407777", "Smith, Ann", true, true));
+                Assert.Same(h.Ann, LastShown(h));
+                Assert.Equal(contacts, h.Folder(OlDefaultFolders.olFolderContacts).StandInItems.Count);
+            }
+        }
+
         [Theory]
         [InlineData("smi", "Smith, Ann", "+49 30 1234-56")]
         [InlineData("99920", "Bob Mueller", "+49 30 999-20")]

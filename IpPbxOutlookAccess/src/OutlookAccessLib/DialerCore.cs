@@ -1089,7 +1089,7 @@ namespace OutlookAccessLib
         }
 
         /// <summary>
-        /// Lookup by id or name comes first, then by number. S_FALSE covers "not found" and "cache
+        /// Lookup is by id or name when one is given, else by number. S_FALSE covers "not found" and "cache
         /// not loaded yet". All three inputs empty gives the invalid-argument code.
         /// </summary>
         private int ShowContactEx(string contactId, string name, string number, bool createIfNotExists)
@@ -1130,7 +1130,7 @@ namespace OutlookAccessLib
                 return createContactRes;
             }
 
-            if (bHasNumber && !ResolveRecipientByNumber(number, out resolvedName, out outlookEntryId, out storeId, out isRealUser)) {
+            if (!bHasContactId && !bHasName && bHasNumber && !ResolveRecipientByNumber(number, out resolvedName, out outlookEntryId, out storeId, out isRealUser)) {
                 Log.TraceInfo("ShowContactEx: Number not found in contact cache");
 
                 if (!createIfNotExists)
