@@ -543,6 +543,8 @@ namespace OutlookAccessLib
       {
         Log.TraceVerbose("SaveCacheFile: Open contact cache file for writing");
 
+        Directory.CreateDirectory(Path.GetDirectoryName(cacheFilePath));
+
         // FileMode.Create truncates an existing file; a failure is logged and the old in-memory
         // lists stay as they are.
         using (FileStream fsOut = new FileStream(cacheFilePath, FileMode.Create))
