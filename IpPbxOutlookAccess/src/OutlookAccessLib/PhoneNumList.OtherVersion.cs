@@ -648,135 +648,145 @@ namespace OutlookAccessLib
 
     private void CachingProcess()
     {
-      try
+      while (!cancelCaching.IsCancellationRequested)
       {
-        // Each pass repeats until cancelled. The saved file is read only on a pass that was not
-        // started by a settings change, so a config change re-reads the mail client but does not
-        // reload stale disk data over the live lists.
-        while (!cancelCaching.IsCancellationRequested)
+        try
         {
-          if (!cacheUpdateRequested)
-          {
-            #region Load Cache File
+          // Folder events left hooked by a failed pass are unhooked before the next one.
+          if (!string.IsNullOrEmpty(monitorStoreId))
+            monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
 
-            Log.TraceInfo("Contact Caching Process: Loading Saved contacts");
-
-            LoadCacheFile();
-
-            ListsLoaded = true;
-
-            #endregion
-          }
-
-          // Cleared before the mail client is read, so a ChangeConfig arriving during this pass
-          // sets the flag again and ends the idle wait below, forcing one more pass.
-          cacheUpdateRequested = false;
-
-          #region Wait for Outlook
-
-          Log.TraceInfo("Contact Caching Process: Waiting for Outlook to be ready");
-
+          // Each pass repeats until cancelled. The saved file is read only on a pass that was not
+          // started by a settings change, so a config change re-reads the mail client but does not
+          // reload stale disk data over the live lists.
           while (!cancelCaching.IsCancellationRequested)
           {
-            if (OutlookAccessProvider.IsOutlookReady())
-              break;
+            if (!cacheUpdateRequested)
+            {
+              #region Load Cache File
 
-            // Waiting on the token's handle instead of sleeping lets cancellation end the
-            // one-second poll at once.
-            cancelCaching.Token.WaitHandle.WaitOne(1000);
-          }
+              Log.TraceInfo("Contact Caching Process: Loading Saved contacts");
 
-          // The returned store id marks that folder events are hooked; StopCaching and the end of
-          // each pass call the same method again only when it is non-empty.
-          monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
+              LoadCacheFile();
 
-          #endregion
+              ListsLoaded = true;
 
-          #region Load Global Address List if Enabled
+              #endregion
+            }
 
-          if (!config.UseGlobalAddressBook)
-          {
-            Log.TraceInfo("Contact Caching Process: Skipping Global Address List, as it is disabled in the settings");
-          }
-          else
-          {
-            Log.TraceInfo("Contact Caching Process: Waiting for Outlook Global Address List to be available");
+            // Cleared before the mail client is read, so a ChangeConfig arriving during this pass
+            // sets the flag again and ends the idle wait below, forcing one more pass.
+            cacheUpdateRequested = false;
 
-            IEnumerable<IpPbxGlobalAddressListEntry> globalAddressList = null;
+            #region Wait for Outlook
+
+            Log.TraceInfo("Contact Caching Process: Waiting for Outlook to be ready");
+
             while (!cancelCaching.IsCancellationRequested)
             {
-              // A null result means the address list is not available yet, so this retries every
-              // second until it comes or cancellation is requested.
-              globalAddressList = OutlookAccessProvider.GetGlobalAddressList(cancelCaching, galConfig.GlobalAddressListLimit);
-              if (globalAddressList != null)
+              if (OutlookAccessProvider.IsOutlookReady())
                 break;
 
+              // Waiting on the token's handle instead of sleeping lets cancellation end the
+              // one-second poll at once.
               cancelCaching.Token.WaitHandle.WaitOne(1000);
             }
 
-            // cancelCaching present
-            if (globalAddressList == null)
-              break;
+            // The returned store id marks that folder events are hooked; StopCaching and the end of
+            // each pass call the same method again only when it is non-empty.
+            monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
 
-            foreach (var entry in globalAddressList)
+            #endregion
+
+            #region Load Global Address List if Enabled
+
+            if (!config.UseGlobalAddressBook)
             {
-              if (cancelCaching.IsCancellationRequested)
+              Log.TraceInfo("Contact Caching Process: Skipping Global Address List, as it is disabled in the settings");
+            }
+            else
+            {
+              Log.TraceInfo("Contact Caching Process: Waiting for Outlook Global Address List to be available");
+
+              IEnumerable<IpPbxGlobalAddressListEntry> globalAddressList = null;
+              while (!cancelCaching.IsCancellationRequested)
+              {
+                // A null result means the address list is not available yet, so this retries every
+                // second until it comes or cancellation is requested.
+                globalAddressList = OutlookAccessProvider.GetGlobalAddressList(cancelCaching, galConfig.GlobalAddressListLimit);
+                if (globalAddressList != null)
+                  break;
+
+                cancelCaching.Token.WaitHandle.WaitOne(1000);
+              }
+
+              // cancelCaching present
+              if (globalAddressList == null)
                 break;
 
-              AddOrReplaceGlobalContact(entry);
+              foreach (var entry in globalAddressList)
+              {
+                if (cancelCaching.IsCancellationRequested)
+                  break;
+
+                AddOrReplaceGlobalContact(entry);
+              }
             }
+
+            if (cancelCaching.IsCancellationRequested)
+              break;
+
+            #endregion
+
+            #region Enumerate Contacts Folders
+
+            Log.TraceInfo("Contact Caching Process: Enumerating Outlook Contact folders");
+
+            var outlookFolderIds = config.ContactFolders?.Values.Select(v => new OutlookFolderId(v.EntryId, v.StoreId)).ToList();
+            // ReplacePrivateContact is used as the callback so a contact already loaded from the
+            // cache file is swapped for the fresh one rather than ignored as a duplicate.
+            OutlookAccessProvider.EnumerateContactsInFolders(outlookFolderIds, ReplacePrivateContact, cancelCaching.Token);
+
+            #endregion
+
+            // Prune up non-existing contacts
+            foreach (var pk in privateEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
+            {
+              ContactWrapper removedContactWrapper;
+              if (privateEntryList.TryRemove(pk, out removedContactWrapper)) removedContactWrapper.MakeObsolete();
+            }
+
+            foreach (var gk in globalEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
+            {
+              ContactWrapper removedContactWrapper;
+              if (globalEntryList.TryRemove(gk, out removedContactWrapper)) removedContactWrapper.MakeObsolete();
+            }
+
+            // Saving after pruning keeps removed contacts out of the next start's cache file.
+            SaveCacheFile();
+
+            Log.TraceInfo("Contact Caching Process: Pass finished. Will start another one if Outlook restarts.");
+
+            // Idles until cancellation, the mail client exiting, or a settings change; any of the
+            // last two starts a new pass.
+            while (!cancelCaching.IsCancellationRequested &&
+                   OutlookAccessProvider.IsOutlookRunning() && !cacheUpdateRequested)
+            {
+              cancelCaching.Token.WaitHandle.WaitOne(1000);
+            }
+
+            // Called again to unhook folder events before the next pass hooks them anew.
+            if (!string.IsNullOrEmpty(monitorStoreId))
+              monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
           }
-
-          if (cancelCaching.IsCancellationRequested)
-            break;
-
-          #endregion
-
-          #region Enumerate Contacts Folders
-
-          Log.TraceInfo("Contact Caching Process: Enumerating Outlook Contact folders");
-
-          var outlookFolderIds = config.ContactFolders?.Values.Select(v => new OutlookFolderId(v.EntryId, v.StoreId)).ToList();
-          // ReplacePrivateContact is used as the callback so a contact already loaded from the
-          // cache file is swapped for the fresh one rather than ignored as a duplicate.
-          OutlookAccessProvider.EnumerateContactsInFolders(outlookFolderIds, ReplacePrivateContact, cancelCaching.Token);
-
-          #endregion
-
-          // Prune up non-existing contacts
-          foreach (var pk in privateEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
-          {
-            ContactWrapper removedContactWrapper;
-            if (privateEntryList.TryRemove(pk, out removedContactWrapper)) removedContactWrapper.MakeObsolete();
-          }
-
-          foreach (var gk in globalEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
-          {
-            ContactWrapper removedContactWrapper;
-            if (globalEntryList.TryRemove(gk, out removedContactWrapper)) removedContactWrapper.MakeObsolete();
-          }
-
-          // Saving after pruning keeps removed contacts out of the next start's cache file.
-          SaveCacheFile();
-
-          Log.TraceInfo("Contact Caching Process: Pass finished. Will start another one if Outlook restarts.");
-
-          // Idles until cancellation, the mail client exiting, or a settings change; any of the
-          // last two starts a new pass.
-          while (!cancelCaching.IsCancellationRequested &&
-                 OutlookAccessProvider.IsOutlookRunning() && !cacheUpdateRequested)
-          {
-            cancelCaching.Token.WaitHandle.WaitOne(1000);
-          }
-
-          // Called again to unhook folder events before the next pass hooks them anew.
-          if (!string.IsNullOrEmpty(monitorStoreId))
-            monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
         }
-      }
-      catch (System.Exception ex)
-      {
-        Log.TraceException(ex, true);
+        catch (System.Exception ex)
+        {
+          Log.TraceException(ex, true);
+
+          // A failed pass is retried after a short wait until caching is stopped.
+          cancelCaching.Token.WaitHandle.WaitOne(1000);
+        }
       }
     }
   }

@@ -773,144 +773,155 @@ namespace OutlookAccessLib
         private void CachingProcess()
         {
             // Start, e.g. because of offline mode switch (need to start caching again )
-            try
+            while (!cancelCaching.IsCancellationRequested)
             {
-                while (!cancelCaching.IsCancellationRequested)
+                try
                 {
-                    // The file is read on the first pass and on every pass that follows an Outlook
-                    // restart, but not on a pass started by ChangeConfig. Loading writes over
-                    // entries with the same id in place.
-                    if (!cacheUpdateRequested)
-                    {
-                        // 1. Load cache to access last valid addresses
-                        // As this is called from several threads, we want to avoid a double load
-                        Log.TraceInfo("CachingProcess", "Loading Saved contacts");
-                        LoadCacheFile();
-
-                        // This is set even when the file was missing or failed to load. From here
-                        // on the search cache is consulted and filled.
-                        ListsLoaded = true;
-                    }
-
-                    // The flag is cleared after the check above. A request that arrives during the
-                    // pass below stays set and makes step 6 end at once for another pass.
-                    cacheUpdateRequested = false;
-
-                    Log.TraceInfo("CachingProcess", "Waiting for Outlook to be ready");
-                    while (!cancelCaching.IsCancellationRequested)
-                    {
-                        if (OutlookAccessProvider.IsOutlookReady())
-                        {
-                            break;
-                        }
-                        // WaitOne on the token's handle returns as soon as cancellation is
-                        // requested, so a stop does not wait out the full second.
-                        cancelCaching.Token.WaitHandle.WaitOne(1000);
-                    }
-
-                    // need to start listening as soon as the config is changed
-                    monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
-
-                    // Global entries are refreshed before private contacts. When the global list
-                    // is disabled, they are not refreshed in this pass.
-                    if (!config.UseGlobalAddressBook)
-                    {
-                        Log.TraceInfo("CachingProcess", "Skipping Global Address List, as it is disabled in the settings");
-                    }
-                    else
-                    {
-                        Log.TraceInfo("CachingProcess", "Waiting for Outlook Global Address List to be available");
-                        IEnumerable<IpPbxGlobalAddressListEntry> globalAddressListEntries = null;
-                        while (!cancelCaching.IsCancellationRequested)
-                        {
-                            globalAddressListEntries = OutlookAccessProvider.GetGlobalAddressList(cancelCaching, galConfig.GlobalAddressListLimit);
-                            if ( globalAddressListEntries != null )
-                            {
-                                break;
-                            }
-                            cancelCaching.Token.WaitHandle.WaitOne(1000);
-                        }
-
-                        if (globalAddressListEntries == null)
-                        {
-                            // This is reached only on cancellation. It leaves the outer loop
-                            // without saving, and StopCaching then switches monitoring off.
-                            break;
-                        }
-
-                        foreach ( IpPbxGlobalAddressListEntry globalAddressListEntry in globalAddressListEntries )
-                        {
-                            if (cancelCaching.IsCancellationRequested )
-                            {
-                                break;
-                            }
-
-                            AddOrReplaceGlobalContact(globalAddressListEntry);
-                        }
-                    }
-                    
-                    if (cancelCaching.IsCancellationRequested)
-                    {
-                        break;
-                    }
-
-                    Log.TraceInfo("CachingProcess", "Enumerating Outlook Contact folders");
-
-                    // 3. We need to rebuild the cache from scratch
-                    // So, we suppose all the items are obsolete and may not be worth to keep
-                    OutlookAccessProvider.EnumerateContactsInFolders(
-                        config.ContactFolders?.Values.Select(v => new OutlookFolderId(v.EntryId, v.StoreId)).ToList(), 
-                        (cw, storeId) => ReplacePrivateContact(cw, storeId), 
-                        cancelCaching.Token);
-
-                    // 4. All the entries that are still not worth keeping, must be removed from the list (they have been deleted in the meantime)
-                    foreach (string entryId in privateEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
-                    {
-                        // Private entries that step 3 did not replace count as deleted from
-                        // Outlook and are removed here.
-                        ContactWrapper cw;
-
-                        if (privateEntryList.TryRemove(entryId, out cw))
-                        {
-                            cw.MakeObsolete();
-                        }
-                    }
-
-                    foreach (string entryId in globalEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
-                    {
-                        ContactWrapper cw;
-
-                        if (globalEntryList.TryRemove(entryId, out cw))
-                        {
-                            cw.MakeObsolete();
-                        }
-                    }
-
-                    // 5. Save list as a whole to disk (all worth-keeping flags are reset)
-                    SaveCacheFile();                    
-
-                    Log.TraceInfo("CachingProcess", "Pass finished. Will start another one if Outlook restarts.");
-
-                    // 6. Wait until we need to restart caching
-                    while ( !cancelCaching.IsCancellationRequested && OutlookAccessProvider.IsOutlookRunning() && !cacheUpdateRequested )
-                    {
-                        // This ends when Outlook stops running, a config change is requested or
-                        // caching is stopped. The next pass then waits for Outlook to be ready
-                        // again.
-                        cancelCaching.Token.WaitHandle.WaitOne(1000);
-                    }
-
                     if (!string.IsNullOrWhiteSpace(monitorStoreId))
-                    { // must switch off monitoring (will be done later again if cache update is requested (but with different config)
+                    { // monitoring left on by a failed pass must be switched off before a new pass
                         monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
                     }
 
-                }
+                    while (!cancelCaching.IsCancellationRequested)
+                    {
+                        // The file is read on the first pass and on every pass that follows an Outlook
+                        // restart, but not on a pass started by ChangeConfig. Loading writes over
+                        // entries with the same id in place.
+                        if (!cacheUpdateRequested)
+                        {
+                            // 1. Load cache to access last valid addresses
+                            // As this is called from several threads, we want to avoid a double load
+                            Log.TraceInfo("CachingProcess", "Loading Saved contacts");
+                            LoadCacheFile();
 
-            }
-            catch (Exception ex)
-            {
-                Log.TraceException(ex, true);
+                            // This is set even when the file was missing or failed to load. From here
+                            // on the search cache is consulted and filled.
+                            ListsLoaded = true;
+                        }
+
+                        // The flag is cleared after the check above. A request that arrives during the
+                        // pass below stays set and makes step 6 end at once for another pass.
+                        cacheUpdateRequested = false;
+
+                        Log.TraceInfo("CachingProcess", "Waiting for Outlook to be ready");
+                        while (!cancelCaching.IsCancellationRequested)
+                        {
+                            if (OutlookAccessProvider.IsOutlookReady())
+                            {
+                                break;
+                            }
+                            // WaitOne on the token's handle returns as soon as cancellation is
+                            // requested, so a stop does not wait out the full second.
+                            cancelCaching.Token.WaitHandle.WaitOne(1000);
+                        }
+
+                        // need to start listening as soon as the config is changed
+                        monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
+
+                        // Global entries are refreshed before private contacts. When the global list
+                        // is disabled, they are not refreshed in this pass.
+                        if (!config.UseGlobalAddressBook)
+                        {
+                            Log.TraceInfo("CachingProcess", "Skipping Global Address List, as it is disabled in the settings");
+                        }
+                        else
+                        {
+                            Log.TraceInfo("CachingProcess", "Waiting for Outlook Global Address List to be available");
+                            IEnumerable<IpPbxGlobalAddressListEntry> globalAddressListEntries = null;
+                            while (!cancelCaching.IsCancellationRequested)
+                            {
+                                globalAddressListEntries = OutlookAccessProvider.GetGlobalAddressList(cancelCaching, galConfig.GlobalAddressListLimit);
+                                if ( globalAddressListEntries != null )
+                                {
+                                    break;
+                                }
+                                cancelCaching.Token.WaitHandle.WaitOne(1000);
+                            }
+
+                            if (globalAddressListEntries == null)
+                            {
+                                // This is reached only on cancellation. It leaves the outer loop
+                                // without saving, and StopCaching then switches monitoring off.
+                                break;
+                            }
+
+                            foreach ( IpPbxGlobalAddressListEntry globalAddressListEntry in globalAddressListEntries )
+                            {
+                                if (cancelCaching.IsCancellationRequested )
+                                {
+                                    break;
+                                }
+
+                                AddOrReplaceGlobalContact(globalAddressListEntry);
+                            }
+                        }
+                    
+                        if (cancelCaching.IsCancellationRequested)
+                        {
+                            break;
+                        }
+
+                        Log.TraceInfo("CachingProcess", "Enumerating Outlook Contact folders");
+
+                        // 3. We need to rebuild the cache from scratch
+                        // So, we suppose all the items are obsolete and may not be worth to keep
+                        OutlookAccessProvider.EnumerateContactsInFolders(
+                            config.ContactFolders?.Values.Select(v => new OutlookFolderId(v.EntryId, v.StoreId)).ToList(), 
+                            (cw, storeId) => ReplacePrivateContact(cw, storeId), 
+                            cancelCaching.Token);
+
+                        // 4. All the entries that are still not worth keeping, must be removed from the list (they have been deleted in the meantime)
+                        foreach (string entryId in privateEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
+                        {
+                            // Private entries that step 3 did not replace count as deleted from
+                            // Outlook and are removed here.
+                            ContactWrapper cw;
+
+                            if (privateEntryList.TryRemove(entryId, out cw))
+                            {
+                                cw.MakeObsolete();
+                            }
+                        }
+
+                        foreach (string entryId in globalEntryList.Where(kvp => !kvp.Value.WorthKeeping).Select(kvp => kvp.Key).ToList())
+                        {
+                            ContactWrapper cw;
+
+                            if (globalEntryList.TryRemove(entryId, out cw))
+                            {
+                                cw.MakeObsolete();
+                            }
+                        }
+
+                        // 5. Save list as a whole to disk (all worth-keeping flags are reset)
+                        SaveCacheFile();                    
+
+                        Log.TraceInfo("CachingProcess", "Pass finished. Will start another one if Outlook restarts.");
+
+                        // 6. Wait until we need to restart caching
+                        while ( !cancelCaching.IsCancellationRequested && OutlookAccessProvider.IsOutlookRunning() && !cacheUpdateRequested )
+                        {
+                            // This ends when Outlook stops running, a config change is requested or
+                            // caching is stopped. The next pass then waits for Outlook to be ready
+                            // again.
+                            cancelCaching.Token.WaitHandle.WaitOne(1000);
+                        }
+
+                        if (!string.IsNullOrWhiteSpace(monitorStoreId))
+                        { // must switch off monitoring (will be done later again if cache update is requested (but with different config)
+                            monitorStoreId = OutlookAccessProvider.SwitchFoldersMonitor(this, ref monitoredFolderItems);
+                        }
+
+                    }
+
+                }
+                catch (Exception ex)
+                {
+                    Log.TraceException(ex, true);
+
+                    // A failed pass is retried after a short wait until caching is stopped.
+                    cancelCaching.Token.WaitHandle.WaitOne(1000);
+                }
             }
         }
 
