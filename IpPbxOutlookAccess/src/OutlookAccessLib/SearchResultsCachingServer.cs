@@ -150,7 +150,7 @@ namespace OutlookAccessLib
         {
             // The matching keys are snapshotted with ToList first; TryRemove then tolerates keys
             // already removed by another thread.
-            foreach (var key in Contacts.Keys.Where(k => Contacts[k].IsObsolete).ToList())
+            foreach (var key in Contacts.Where(kvp => kvp.Value.IsObsolete).Select(kvp => kvp.Key).ToList())
             {
                 Contacts.TryRemove(key, out var _);
             }
