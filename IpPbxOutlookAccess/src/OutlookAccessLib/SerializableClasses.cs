@@ -186,7 +186,15 @@ namespace OutlookAccessLib
                 var idn = new IdnMapping();
                 // GetUnicode throws ArgumentException on an invalid or empty domain, such as an
                 // address ending in "@".
-                var unicode = idn.GetUnicode(email.Substring(i + 1));
+                string unicode;
+                try
+                {
+                    unicode = idn.GetUnicode(email.Substring(i + 1));
+                }
+                catch (ArgumentException)
+                {
+                    return email;
+                }
                 if (!string.IsNullOrEmpty(unicode))
                     return email.Substring(0, i + 1) + unicode;
             }
