@@ -90,44 +90,19 @@ namespace DirectoryHelper.Tests
         [Fact]
         public void SheetColumnsAreMappedByTheirHeadersAndTheRowsImportedIntoTheStore()
         {
-            string file = Path.Combine(Path.GetTempPath(), "staff-" + Guid.NewGuid().ToString("N") + ".xlsx");
-            using (ExcelPackage package = new ExcelPackage(new FileInfo(file)))
-            {
-                ExcelWorksheet sheet = package.Workbook.Worksheets.Add("Staff");
-                object[][] rows =
-                {
-                    new object[] { "User Name", "Password", "EMail", "Phone Number", "Internal Number", "Mobile Number", "SIP User ID", "SIP User Name", "SIP Password", "Comment", "Feature Profile" },
-                    new object[] { " Anna Berger ", "pw1", "anna@example.test", "+49 30 1234-567", "", "+49 170 1111", "anna.b", "anna b", "sip1", "Sales", "office" },
-                    new object[] { "Bob Smith", "", "", "030 7654", "42", "", "", "", "", "", "" },
-                };
-                for (int r = 0; r < rows.Length; r++)
-                    for (int c = 0; c < rows[r].Length; c++)
-                        sheet.Cells[r + 1, c + 1].Value = rows[r][c];
-                package.Save();
-            }
+            string file = Workbook(1,
+                new object[] { "User Name", "Password", "EMail", "Phone Number", "Internal Number", "Mobile Number", "SIP User ID", "SIP User Name", "SIP Password", "Comment", "Feature Profile" },
+                new object[] { " Anna Berger ", "pw1", "anna@example.test", "+49 30 1234-567", "", "+49 170 1111", "anna.b", "anna b", "sip1", "Sales", "office" },
+                new object[] { "Bob Smith", "", "", "030 7654", "42", "", "", "", "", "", "" });
 
             using (Store store = new Store())
             using (WizzardForm wizard = new WizzardForm(new UserImportManager(store.LibManager)))
             {
-                wizard.Show();
-                // What choosing the file in the page's file dialog does.
-                ExcelImportForm page = Find<ExcelImportForm>(wizard, p => true);
-                typeof(ExcelImportForm).GetField("excelPackage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new ExcelPackage(new FileInfo(file)));
-                ComboBox sheets = (ComboBox)page.Controls.Find("comboBoxSelectedSheet", true)[0];
-                sheets.Items.Add("Staff");
-                sheets.SelectedIndex = 0;
-                ((IWizzard)wizard).nextEnabled = true;
+                ChooseSheet(wizard, file);
+                string report = ClickNext(wizard, new List<string>());
 
-                Find<Button>(wizard, b => b.Text == "Next >").PerformClick();
-                TextBox report = Find<TextBox>(wizard, t => t.Multiline);
-                for (int i = 0; i < 600 && report.Text.Length == 0; i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(50);
-                }
-
-                Assert.Contains("Anna Berger: Imported succesfully", report.Text);
-                Assert.Contains("Bob Smith: Imported succesfully", report.Text);
+                Assert.Contains("Anna Berger: Imported succesfully", report);
+                Assert.Contains("Bob Smith: Imported succesfully", report);
                 var anna = store.Users.Values.Single(u => u.m_Name == "Anna Berger");
                 var bob = store.Users.Values.Single(u => u.m_Name == "Bob Smith");
                 Assert.Equal("pw1", new SCrypt().DecryptDES(anna.m_IpPbxPassword));
@@ -143,7 +118,7 @@ namespace DirectoryHelper.Tests
                 Assert.Equal(new[] { "0307654" }, store.PublicNumbersOf("42"));
                 Assert.Contains("SetSipCredentials: " + anna.m_UserID + ", anna.b, annab, sip1", store.Calls);
                 Assert.Contains("SetUserMINs: " + anna.m_UserID + ", +49 170 1111", store.Calls);
-                Assert.Contains(report.Text.Split('\n'), l => l.StartsWith("Anna Berger 567      +49301234567"));
+                Assert.Contains(report.Split('\n'), l => l.StartsWith("Anna Berger 567      +49301234567"));
             }
             File.Delete(file);
         }
