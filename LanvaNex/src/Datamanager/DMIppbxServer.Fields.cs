@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 namespace LanvaNex.Datamanager
 {
     // Fields and constructors of DMIppbxServer, derived from its InitializeComponent
-    // (DMIppbxServer.2.Designer.cs) and written the way its sibling data managers have them.
+    // (DMIppbxServer.InitializeComponent.cs) and written the way its sibling data managers have them.
     public partial class DMIppbxServer
     {
         private SqlCommand sqlSelectCommand1;
