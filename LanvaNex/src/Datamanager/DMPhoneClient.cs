@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.ComponentModel;
 
-using PelvoMexData;
 using LanvaNex.LowLevelProvider;
 using SWConfigDataSharedLib.Exceptions;
 
