@@ -120,7 +120,7 @@ namespace LanvaNex.Datamanager
                 connectionManager.open();
                 da.Fill(ds.FaxJobs);
 
-                if ((subtables & SubtableNames.FaxJobAttachements) != (SubtableNames)0)
+                if ((subtables & SubtableNames.FaxJobAttachements) != SubtableNames.None)
                 {                        
                     SqlDataAdapter daGeneratedForForeignSelect = SQLFactory.createDA4ForeignSelect(sqlDataAdapterFaxAttachementsForForeign, "JobID", da,"JobID");
                     daGeneratedForForeignSelect.Fill(ds.FaxAttachments);                    
