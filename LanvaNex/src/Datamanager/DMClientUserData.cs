@@ -243,7 +243,7 @@ namespace LanvaNex.Datamanager {
                                 entry.DeleteForDial, entry.DialImmediately, entry.DirectCall, entry.HotkeyCtrl, entry.HotkeyShift, 
                                 entry.HotkeyAlt, entry.KeyCode, entry.ScanCode, entry.Command, (int)entry.SelectedNumberSource, 
                                 (int)entry.SelectedLabelSource, entry.PluginID, entry.PluginContactID, entry.PluginSelectedNumberID,
-                                entry.IpPbxEntityID, (int)entry.IpPbxEntityType, entry.IpPbxSiteID, entry.IpPbxSelectedNumberID, (int)entry.IpPbxSelectedNumberType);
+                                entry.IpPbxEntityID, (int)entry.IpPbxEntityType, entry.IpPbxSiteID, entry.IpPbxSelectedNumberID, entry.IpPbxSelectedNumberType);
                             changed = true;
                         }
                     }
@@ -1330,7 +1330,7 @@ namespace LanvaNex.Datamanager {
                 // Unlike the Get methods, the first match is used even when several rows share the
                 // user and name.
                 NumberHistoryList currentList =
-                    userListQuery.FirstOrDefault() as NumberHistoryList;
+                    userListQuery.FirstOrDefault();
                 
                 if(currentList != null)
                 {
