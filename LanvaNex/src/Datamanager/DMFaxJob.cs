@@ -675,8 +675,7 @@ namespace LanvaNex.Datamanager
                 if( rows.Length == 0)
                     throw new UserDbException( UserDbException.Err.SELECT_FAILED,"FaxJob not found by JobID: " + JobID.ToString());
                 
-                DataSetFaxServer.FaxJobsRow row = (DataSetFaxServer.FaxJobsRow)rows[0];
-                return row;
+                return (DataSetFaxServer.FaxJobsRow)rows[0];
             }
             catch(System.Data.SqlClient.SqlException e)
             {

@@ -209,8 +209,7 @@ namespace LanvaNex.Datamanager
             if (rows.Length == 0)
                 throw new UserDbException(UserDbException.Err.USER_NOT_FOUND, "User not found by UserID: " + UserID.ToString());
 
-            DataSetUser.UsersRow user = (DataSetUser.UsersRow)rows[0];
-            return user;
+            return (DataSetUser.UsersRow)rows[0];
         }
 
         /// <summary>

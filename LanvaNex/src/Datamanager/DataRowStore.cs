@@ -474,8 +474,7 @@ namespace LanvaNex.Datamanager
             {
                 m_sRWLock.ExitReadLock();
             }
-            string str = sb.ToString();
-            return str;
+            return sb.ToString();
         }
 
         public void Clear()
