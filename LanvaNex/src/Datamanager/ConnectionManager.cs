@@ -497,22 +497,22 @@ namespace LanvaNex.Datamanager
 
             // Deleted children only carry Original values, so they are found through this lookup.
             // Deleted rows come first in the result and live rows come last.
-            DataRow[] row1 = row.GetChildRows(dr, DataRowVersion.Original); //gets child rows based on parent's Original version of data
-            foreach (DataRow cr in row1)
+            DataRow[] originalChildRows = row.GetChildRows(dr, DataRowVersion.Original); //gets child rows based on parent's Original version of data
+            foreach (DataRow cr in originalChildRows)
             {
                 if (cr.RowState == DataRowState.Deleted) ChildRows.Add(cr);
             }
 
-            DataRow[] row2 = row.GetChildRows(dr, DataRowVersion.Current); //gets child rows based on parent's Current version of data
+            DataRow[] currentChildRows = row.GetChildRows(dr, DataRowVersion.Current); //gets child rows based on parent's Current version of data
 
-            for (int r = 0; r < row2.Length; r++)
+            for (int r = 0; r < currentChildRows.Length; r++)
             {
-                if (row2[r].RowState == DataRowState.Deleted) ChildRows.Add(row2[r]);
+                if (currentChildRows[r].RowState == DataRowState.Deleted) ChildRows.Add(currentChildRows[r]);
             }
 
-            for (int r = 0; r < row2.Length; r++)
+            for (int r = 0; r < currentChildRows.Length; r++)
             {
-                if (!(row2[r].RowState == DataRowState.Deleted)) ChildRows.Add(row2[r]);
+                if (!(currentChildRows[r].RowState == DataRowState.Deleted)) ChildRows.Add(currentChildRows[r]);
             }
 
             DataRow[] rows = new DataRow[ChildRows.Count];
