@@ -891,12 +891,12 @@ namespace LanvaNex.Datamanager
                 }
 
                 // Create NTAccount Change Set (2/2) Added NT Accounts
-                DataView userModifiedView2 = new DataView(ds.UserNTAccounts, "UserID=" + userId.ToString(), "",
+                DataView docOwnerAddedView = new DataView(ds.UserNTAccounts, "UserID=" + userId.ToString(), "",
                 DataViewRowState.Added);
-                foreach (DataRowView drv2 in userModifiedView2)
+                foreach (DataRowView docOwnerDrv in docOwnerAddedView)
                 {
                     // Added accounts have no Original version, so the current value is used.
-                    string docOwnerKey = (string)drv2.Row["NTAccount", DataRowVersion.Default];
+                    string docOwnerKey = (string)docOwnerDrv.Row["NTAccount", DataRowVersion.Default];
                     if (!userPasswordChangeSet.ContainsKey(docOwnerKey))
                         userPasswordChangeSet.Add(docOwnerKey, docOwnerKey);
                 }
