@@ -314,19 +314,19 @@ namespace LanvaNex.Datamanager
                 this.connectionManager.open();
                 try
                 {
-                    int out1 = 0;
-                    int out2 = 0;
-                    int out3 = 0;
-                    int out4 = 0;
-                    int out5 = 0;
-                    int out6 = 0;
+                    int newSimpleCallEntries = 0;
+                    int totalSimpleCallEntries = 0;
+                    int newCallbackRequestEntries = 0;
+                    int totalCallbackRequestEntries = 0;
+                    int newVoiceMails = 0;
+                    int redialEntries = 0;
                     this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@UserID"].Value = iUserID;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewSimpleCallEntries"].Value = out1;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@TotalSimpleCallEntries"].Value = out2;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewCallbackRequestEntries"].Value = out3;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@TotalCallbackRequestEntries"].Value = out4;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewVoiceMails"].Value = out5;
-                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@RedialEntries"].Value = out6;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewSimpleCallEntries"].Value = newSimpleCallEntries;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@TotalSimpleCallEntries"].Value = totalSimpleCallEntries;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewCallbackRequestEntries"].Value = newCallbackRequestEntries;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@TotalCallbackRequestEntries"].Value = totalCallbackRequestEntries;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewVoiceMails"].Value = newVoiceMails;
+                    this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@RedialEntries"].Value = redialEntries;
                     this.sqlDataAdapterCallJournalStatistics.SelectCommand.ExecuteNonQuery();
                     iNewSimpleCallEntries = (int)this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@NewSimpleCallEntries"].Value;
                     iTotalSimpleCallEntries = (int)this.sqlDataAdapterCallJournalStatistics.SelectCommand.Parameters["@TotalSimpleCallEntries"].Value;
