@@ -494,8 +494,8 @@ namespace LanvaNex.Datamanager
             try
             {
                 // private memory, where else is the memory of the datarows
-                long m1 = System.Diagnostics.Process.GetCurrentProcess().PrivateMemorySize64;
-                decimal memSize = m1 / 1024; //64bit private (datarow) memory in KB.
+                long privateMemoryBytes = System.Diagnostics.Process.GetCurrentProcess().PrivateMemorySize64;
+                decimal memSize = privateMemoryBytes / 1024; //64bit private (datarow) memory in KB.
                 var deleteDataSets = new List<DataSetEntry>();
                 if (memSize > MemoryThreshold)
                 {
