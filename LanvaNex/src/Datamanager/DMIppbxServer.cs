@@ -300,7 +300,7 @@ namespace LanvaNex.Datamanager
                 sqlDataAdapterUserByNameAndExistingFile.SelectCommand.Parameters["@bShowPrivate"].Value = bShowPrivate;
 
                 DataSet ds = new DataSet();
-                int oo = sqlDataAdapterUserByNameAndExistingFile.Fill(ds, "Users");
+                sqlDataAdapterUserByNameAndExistingFile.Fill(ds, "Users");
 
                 // Only the first column of each row is read, and it must be int. No matches gives
                 // an empty array.
