@@ -11,7 +11,7 @@ using Xunit;
 namespace RenviLix.Tests
 {
     /// <summary>
-    /// Issue 19's jobs: a client subscribes through the callback facade, a change to a location, a user
+    /// Change notification: a client subscribes through the callback facade, a change to a location, a user
     /// or a number is detected in the rows the facade hands the detection (after its SQL write), and the
     /// subscriber gets the notice with the snapshot; a subscriber that drops is removed; the web clients'
     /// push endpoint gets the notify action.

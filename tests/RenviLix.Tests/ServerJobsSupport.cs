@@ -1,4 +1,4 @@
-// Test helpers of the server jobs (issue 20): the trace lines the code prints, the store's database
+// Test helpers of the server jobs: the trace lines the code prints, the store's database
 // pointed at this machine, private members reached as the host's own code reaches them, and a presence
 // manager facade (IpPbxCDSSharedServiceLib's IWCFCDSFacade) on loopback net.tcp that records what the store sends it.
 using System;

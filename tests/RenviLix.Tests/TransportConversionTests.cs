@@ -11,7 +11,7 @@ using Xunit;
 namespace RenviLix.Tests
 {
     /// <summary>
-    /// Issue 17: a Transport enum made from the rows a data manager filled, sent to the client and back
+    /// Transport conversion: a Transport enum made from the rows a data manager filled, sent to the client and back
     /// (as the WCF contracts serialize it), and written into the rows again, parent and child rows of
     /// the relation Locations - PublicAccessPrefix alike.
     /// </summary>
