@@ -163,7 +163,7 @@ namespace RenviLix.Security
 				ClassTrace.TraceVerbose("AssertCallingPrincipalRole", "{0}{1}", new object[2] { principal.Identity.Name, roleName });
 				if (principal is SWindowsPrincipal && ((SWindowsPrincipal)principal).IsWindowsUserAmbiguous)
 				{
-					throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)17, new object[1] { principal.Identity.Name });
+					throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.eUserNameAppearIncorrect, new object[1] { principal.Identity.Name });
 				}
 				bool isInRole = principal.IsInRole(roleName);
 				// A failed check on a cached SPrincipal is retried once after expiring and
@@ -191,11 +191,11 @@ namespace RenviLix.Security
 					}
 					// This one role gets its own message resource. Every other role failure uses
 					// the general one.
-					if (roleName.Equals(((LanvaNex.Datamanager.BuildInRoles)24).ToString()))
+					if (roleName.Equals(LanvaNex.Datamanager.BuildInRoles.WebInterface.ToString()))
 					{
-						throw new SSecurityAccessException((SSecurityAccessException.AccessErr)1, (SMessageResources)40, new object[1] { principal.Identity.Name });
+						throw new SSecurityAccessException(SSecurityAccessException.AccessErr.Forbidden, SMessageResources.SvcPermissionDeniedByAdminRestriction, new object[1] { principal.Identity.Name });
 					}
-					throw new SSecurityAccessException((SSecurityAccessException.AccessErr)1, (SMessageResources)12, new object[1] { principal.Identity.Name });
+					throw new SSecurityAccessException(SSecurityAccessException.AccessErr.Forbidden, SMessageResources.AccessDenied, new object[1] { principal.Identity.Name });
 				}
 			}
 			catch (Exception ex)
@@ -207,9 +207,9 @@ namespace RenviLix.Security
 				}
 				// Only errors for an ambiguous Windows user are written as a failure audit. For a
 				// Windows principal, the principal is also reset before the exception is rethrown.
-				if (ex is SSecurityAccessException && ((SSecurityAccessException)ex).ErrorCode == (SSecurityAccessException.AccessErr)2)
+				if (ex is SSecurityAccessException && ((SSecurityAccessException)ex).ErrorCode == SSecurityAccessException.AccessErr.InvalidCredentials)
 				{
-					SEventLog.Log((SEventLog.IpPbxService)0, EventLogEntryType.FailureAudit, (EventCategoryConfigDataStore.MessageIDs)12288, new string[1] { principal.Identity.Name });
+					SEventLog.Log(SEventLog.IpPbxService.CDSService, EventLogEntryType.FailureAudit, (EventCategoryConfigDataStore.MessageIDs)12288, new string[1] { principal.Identity.Name });
 					if (principal is SWindowsPrincipal)
 					{
 						ClassTrace.TraceWarning("AssertCallingPrincipalRole", "Authentication failed, reset principal", Array.Empty<object>());
@@ -230,7 +230,7 @@ namespace RenviLix.Security
 			{
 				if (principal is SWindowsPrincipal && ((SWindowsPrincipal)principal).IsWindowsUserAmbiguous)
 				{
-					throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)17, new object[1] { principal.Identity.Name });
+					throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.eUserNameAppearIncorrect, new object[1] { principal.Identity.Name });
 				}
 				foreach (string roleName in roleNames)
 				{
@@ -282,12 +282,12 @@ namespace RenviLix.Security
 				// the general one.
 				foreach (string roleName in roleNames)
 				{
-					if (roleName.Equals(((LanvaNex.Datamanager.BuildInRoles)24).ToString()))
+					if (roleName.Equals(LanvaNex.Datamanager.BuildInRoles.WebInterface.ToString()))
 					{
-						throw new SSecurityAccessException((SSecurityAccessException.AccessErr)1, (SMessageResources)40, new object[1] { principal.Identity.Name });
+						throw new SSecurityAccessException(SSecurityAccessException.AccessErr.Forbidden, SMessageResources.SvcPermissionDeniedByAdminRestriction, new object[1] { principal.Identity.Name });
 					}
 				}
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)1, (SMessageResources)12, new object[1] { principal.Identity.Name });
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.Forbidden, SMessageResources.AccessDenied, new object[1] { principal.Identity.Name });
 			}
 			catch (Exception ex)
 			{
@@ -296,9 +296,9 @@ namespace RenviLix.Security
 					ClassTrace.TraceVerbose("AssertCallingPrincipalRole", "Failed:", Array.Empty<object>());
 					ClassTrace.TraceException(ex, true);
 				}
-				if (ex is SSecurityAccessException && ((SSecurityAccessException)ex).ErrorCode == (SSecurityAccessException.AccessErr)2)
+				if (ex is SSecurityAccessException && ((SSecurityAccessException)ex).ErrorCode == SSecurityAccessException.AccessErr.InvalidCredentials)
 				{
-					SEventLog.Log((SEventLog.IpPbxService)0, EventLogEntryType.FailureAudit, (EventCategoryConfigDataStore.MessageIDs)12288, new string[1] { principal.Identity.Name });
+					SEventLog.Log(SEventLog.IpPbxService.CDSService, EventLogEntryType.FailureAudit, (EventCategoryConfigDataStore.MessageIDs)12288, new string[1] { principal.Identity.Name });
 				}
 				throw;
 			}
@@ -345,7 +345,7 @@ namespace RenviLix.Security
 			if (currentPrincipal is SPrincipal)
 			{
 				ClassTrace.TraceInfo("CheckPrincipal", "()", Array.Empty<object>());
-				currentPrincipal.IsInRole(((LanvaNex.Datamanager.BuildInRoles)35).ToString());
+				currentPrincipal.IsInRole(LanvaNex.Datamanager.BuildInRoles.Admin.ToString());
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace RenviLix.Security
 				}
 				ClassTrace.TraceError("CheckForSecurityLevel", "Function call is only allowed from loopback address (Level: {0})", new object[1] { Level });
 			}
-			throw new SSecurityAccessException((SSecurityAccessException.AccessErr)1, (SMessageResources)13, new object[1] { Level });
+			throw new SSecurityAccessException(SSecurityAccessException.AccessErr.Forbidden, SMessageResources.NoPrivilegedCaller, new object[1] { Level });
 		}
 
 		public static bool IsLoopbackRequest
@@ -421,12 +421,12 @@ namespace RenviLix.Security
 			if (ServiceSecurityContext.Current.PrimaryIdentity == null)
 			{
 				ClassTrace.TraceError("GetCurrentPrincipal", "No ServiceSecurityContext.Current.PrimaryIdentity", Array.Empty<object>());
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)14, Array.Empty<object>());
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.NoValidUserContext, Array.Empty<object>());
 			}
 			ClassTrace.TraceVerbose("GetCurrentPrincipal", "WCF {0}", new object[1] { ServiceSecurityContext.Current.PrimaryIdentity.Name });
 			if (ServiceSecurityContext.Current.PrimaryIdentity == null || !ServiceSecurityContext.Current.PrimaryIdentity.IsAuthenticated)
 			{
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)14, Array.Empty<object>());
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.NoValidUserContext, Array.Empty<object>());
 			}
 			SPrincipal sPrincipal = SLoginManager.GetCachedPrincipal(ServiceSecurityContext.Current.PrimaryIdentity);
 			// Only Windows identities may fall back to a trusted principal when nothing is cached.
@@ -436,7 +436,7 @@ namespace RenviLix.Security
 			}
 			if (sPrincipal == null)
 			{
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)14, Array.Empty<object>());
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.NoValidUserContext, Array.Empty<object>());
 			}
 			IPrincipal principal;
 			// A user name selected in the server context switches the checks to that user's
@@ -548,9 +548,9 @@ namespace RenviLix.Security
 			{
 				new Claim("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name", ipPbxUserName),
 				new Claim("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/nameidentifier", string.IsNullOrEmpty(instanceId) ? $"{ipPbxUserID}" : $"{instanceId}#{ipPbxUserID}"),
-				new Claim("IsAdmin", principal.IsInRole(((LanvaNex.Datamanager.BuildInRoles)35).ToString()).ToString()),
-				new Claim("IsProvider", principal.IsInRole(((LanvaNex.Datamanager.BuildInRoles)35).ToString()).ToString()),
-				new Claim("IsService", principal.IsInRole(((LanvaNex.Datamanager.BuildInRoles)34).ToString()).ToString()),
+				new Claim("IsAdmin", principal.IsInRole(LanvaNex.Datamanager.BuildInRoles.Admin.ToString()).ToString()),
+				new Claim("IsProvider", principal.IsInRole(LanvaNex.Datamanager.BuildInRoles.Admin.ToString()).ToString()),
+				new Claim("IsService", principal.IsInRole(LanvaNex.Datamanager.BuildInRoles.Service.ToString()).ToString()),
 				new Claim("AdminProfile", adminProfileName),
 				new Claim("tenant_domain", tenantDomain)
 			});
@@ -681,7 +681,7 @@ namespace RenviLix.Security
 			// class, only GetClaimsPrincipalByFirstFactorAccessToken accepts them.
 			if (claimsPrincipal.Claims.Any((Claim x) => x.Type == "FirstFactor" && x.Value == true.ToString()))
 			{
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)71, Array.Empty<object>());
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.Invalid_login_credentials, Array.Empty<object>());
 			}
 			return claimsPrincipal;
 		}
@@ -711,7 +711,7 @@ namespace RenviLix.Security
 			// This is the reverse of GetClaimsPrincipal: only tokens marked FirstFactor pass.
 			if (!claimsPrincipal.Claims.Any((Claim x) => x.Type == "FirstFactor" && x.Value == true.ToString()))
 			{
-				throw new SSecurityAccessException((SSecurityAccessException.AccessErr)2, (SMessageResources)71, Array.Empty<object>());
+				throw new SSecurityAccessException(SSecurityAccessException.AccessErr.InvalidCredentials, SMessageResources.Invalid_login_credentials, Array.Empty<object>());
 			}
 			return claimsPrincipal;
 		}
