@@ -386,7 +386,7 @@ namespace RenviLix.WebServices
                 DMFaxServer dmFaxServer = new DMFaxServer();
                 DataSetFaxServer dataSetFaxServer = new DataSetFaxServer();
 
-                DMFaxServer.SubtableNames subtables = (DMFaxServer.SubtableNames)0;
+                DMFaxServer.SubtableNames subtables = DMFaxServer.SubtableNames.None;
                 if (IncludeChannels) subtables |= DMFaxServer.SubtableNames.subFaxChannels;
                 if (IncludePrinters) subtables |= DMFaxServer.SubtableNames.subFaxPrinters;
 

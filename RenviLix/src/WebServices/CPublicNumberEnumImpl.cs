@@ -426,7 +426,7 @@ namespace RenviLix.WebServices
                 DataSetPublicNumbers dataset = new DataSetPublicNumbers();
 
                 // Read the dataset row for update purpose
-                manager.fillDataSetByID(ref dataset, PublicNumberID, (LanvaNex.Datamanager.DMPublicNumbers.SubtableNames)0);
+                manager.fillDataSetByID(ref dataset, PublicNumberID, LanvaNex.Datamanager.DMPublicNumbers.SubtableNames.None);
                 // An unknown ID gives an empty dataset, which is reported as an argument error
                 // instead of failing silently on the Delete call below.
                 if (dataset.PublicNumbers.Rows.Count==0)
