@@ -731,15 +731,15 @@ namespace RenviLix.Security
 			}
 			// The handler writes the name claim under its short JWT type, so the raw token read
 			// back carries the reference as "unique_name", not under the long name URI.
-			string text = jwtToken.Claims.Where((Claim x) => x.Type == "unique_name").Select((Claim x) => x.Value).FirstOrDefault();
-			if (string.IsNullOrEmpty(text))
+			string referenceClaim = jwtToken.Claims.Where((Claim x) => x.Type == "unique_name").Select((Claim x) => x.Value).FirstOrDefault();
+			if (string.IsNullOrEmpty(referenceClaim))
 			{
 				throw new SSecurityException("Refresh Token is invalid. Reference missing");
 			}
 			// The reference must parse as a Guid before the store is queried.
-			if (!Guid.TryParse(text, out var reference))
+			if (!Guid.TryParse(referenceClaim, out var reference))
 			{
-				ClassTrace.TraceError("GetClaimsPrincipal", "Invalid reference in refresh token: {0}", new object[1] { text });
+				ClassTrace.TraceError("GetClaimsPrincipal", "Invalid reference in refresh token: {0}", new object[1] { referenceClaim });
 				STrace.WriteBlock(ClassTrace, TraceLevel.Error, VerboseJwtSecurityToken(jwtToken));
 				throw new SSecurityException("Invalid refresh token");
 			}

@@ -171,13 +171,13 @@ namespace RenviLix.Security
         /// </returns>
         internal bool CheckPassword(string authenticatedPassword)
         {
-            bool flag = SecurityHelper.CompareHash(this.m_SHA1, authenticatedPassword);
-            if (flag == true)
+            bool passwordMatches = SecurityHelper.CompareHash(this.m_SHA1, authenticatedPassword);
+            if (passwordMatches == true)
             {
                 // Password is correct. Reset the failed attempts counter for the user.
                 SLoginManager.ResetFailedLoginAttempts(this.GetIpPbxUserID());
             }
-            return flag;
+            return passwordMatches;
         }
 
         /// <summary>

@@ -136,8 +136,8 @@ namespace RenviLix.WebServices
         }
         string escapedName = DistinguishedNameParser.EscapeValue(ObjectNames.GetUserName(UserID), DistinguishedNameParser.EscapeChars.All & ~DistinguishedNameParser.EscapeChars.SeparationChars);
         CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "For UID: {0} UName (escaped): {1}", (object) UserID, (object) escapedName);
-        bool flag = connectorDataAdapter.CreateUserClientCertificate(UserID, escapedName, Password, out Thumbprint2, out Thumbprint1);
-        if (flag && Thumbprint1 != Thumbprint2)
+        bool certificateCreated = connectorDataAdapter.CreateUserClientCertificate(UserID, escapedName, Password, out Thumbprint2, out Thumbprint1);
+        if (certificateCreated && Thumbprint1 != Thumbprint2)
         {
           if (!string.IsNullOrEmpty(Thumbprint1))
           {
@@ -156,7 +156,7 @@ namespace RenviLix.WebServices
         }
         else
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (CreateClientCertificate), "Could not create client certificate for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) Thumbprint2, (object) Thumbprint1);
-        return flag;
+        return certificateCreated;
       }
       catch (Exception ex)
       {
