@@ -410,41 +410,41 @@ namespace RenviLix.Security
         {
             ClassTrace.TraceInfo("GetWindowsPrincipal", "({0})", new object[]{windowsPrincipal.Identity.Name});
 
-            SWindowsPrincipal windowsPrincipal1 = null;
+            SWindowsPrincipal wrappedPrincipal = null;
             {
                 SPrincipal principal = SLoginManager.GetCachedPrincipal(windowsPrincipal.Identity);
                 if ((principal != null) && (principal is SWindowsPrincipal))
                 {
-                    windowsPrincipal1 = (SWindowsPrincipal)principal;
+                    wrappedPrincipal = (SWindowsPrincipal)principal;
                 }
-                if (windowsPrincipal1 != null)
+                if (wrappedPrincipal != null)
                 {
                     ClassTrace.TraceInfo("GetWindowsPrincipal", "Found cached", new object[0]);
                 }
-                if (windowsPrincipal1 == null)
+                if (wrappedPrincipal == null)
                 {
                     lock (StaticLock)
                     {
                         principal = SLoginManager.GetCachedPrincipal(windowsPrincipal.Identity);
                         if ((principal != null) && (principal is SWindowsPrincipal))
                         {
-                            windowsPrincipal1 = (SWindowsPrincipal)principal;
+                            wrappedPrincipal = (SWindowsPrincipal)principal;
                         }
-                        if (windowsPrincipal1 == null)
+                        if (wrappedPrincipal == null)
                         {
-                            windowsPrincipal1 = new SWindowsPrincipal(windowsPrincipal);
-                            SLoginManager.CachePrincipal(windowsPrincipal1);
+                            wrappedPrincipal = new SWindowsPrincipal(windowsPrincipal);
+                            SLoginManager.CachePrincipal(wrappedPrincipal);
                         }
                     }
                 }
             }
-            if ((windowsPrincipal1 != null) && windowsPrincipal1.IsExpired)
+            if ((wrappedPrincipal != null) && wrappedPrincipal.IsExpired)
             {
                 ClassTrace.TraceInfo((object)"Principal Expired");
-                windowsPrincipal1.Refresh();
+                wrappedPrincipal.Refresh();
             }
             ClassTrace.TraceVerbose((object)"done");
-            return (SPrincipal)windowsPrincipal1;
+            return (SPrincipal)wrappedPrincipal;
         }
 
         /// <summary>
