@@ -272,13 +272,13 @@ namespace RenviLix.Server.PhonebookManager
 		{
 			// Null is returned both when no status is known for the sender and when the receiver
 			// may not see it, so callers cannot tell the two cases apart.
-			TPBXPhonebookStatusEntry2 statusEntry2 = null;
+			TPBXPhonebookStatusEntry2 statusEntry = null;
 
 			bool bFound;
 			rwLock.EnterReadLock();
 			try
 			{
-				bFound = m_dStatusEntityMap.TryGetValue(senderId, out statusEntry2);
+				bFound = m_dStatusEntityMap.TryGetValue(senderId, out statusEntry);
 			}
 			finally
 			{
@@ -294,7 +294,7 @@ namespace RenviLix.Server.PhonebookManager
 				}
 			}
 
-			return statusEntry2;
+			return statusEntry;
 		}
 
 		internal TPBXPhonebookRichStatusEntry GetRichStatusEntry(QualilifiedEntityID receiverId, QualilifiedEntityID senderId, bool bOnlyAuthorizedStatusInformation)
@@ -340,7 +340,7 @@ namespace RenviLix.Server.PhonebookManager
 				ms_Singleton.rwLock.ExitReadLock();
 			}
 			ClassTrace.TraceVerbose("GetStatusEntries", "There are currently {0} status entries.", list.Count);
-			List<TPBXPhonebookStatusEntry2> list2 = new List<TPBXPhonebookStatusEntry2>(100);
+			List<TPBXPhonebookStatusEntry2> returnedEntries = new List<TPBXPhonebookStatusEntry2>(100);
 			foreach (TPBXPhonebookStatusEntry2 tpbxphonebookStatusEntry in list)
 			{
 				if (lClientTimeStamp < tpbxphonebookStatusEntry.m_lTimeStamp)
@@ -348,19 +348,19 @@ namespace RenviLix.Server.PhonebookManager
 					if (!bOnlyAuthorizedStatusInformation || IsUserAAllowedToReceivePhonebookStatusFromUserB(iReceiverSiteID, iReceiverUserID, tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID))
 					{
 						ClassTrace.TraceVerbose("GetStatusEntries", "Returning {0},{1},{2},{3}", iReceiverUserID, tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID, tpbxphonebookStatusEntry.m_eStatus);
-						list2.Add(tpbxphonebookStatusEntry);
+						returnedEntries.Add(tpbxphonebookStatusEntry);
 					}
 					else
 					{
 						// A receiver who may not see the sender still gets an entry for every
 						// changed sender, but always with NoStatus, so it learns that something
 						// changed without learning the real status.
-						list2.Add(new TPBXPhonebookStatusEntry2(tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID, PhonebookStatus.NoStatus));
+						returnedEntries.Add(new TPBXPhonebookStatusEntry2(tpbxphonebookStatusEntry.m_EntityID.iSiteID, tpbxphonebookStatusEntry.m_EntityID.iEntityID, PhonebookStatus.NoStatus));
 					}
 				}
 			}
-			ClassTrace.TraceInfo("GetStatusEntries", "Returning {0} entries", list2.Count);
-			return list2;
+			ClassTrace.TraceInfo("GetStatusEntries", "Returning {0} entries", returnedEntries.Count);
+			return returnedEntries;
 		}
 
 		public static List<TPBXPhonebookRichStatusEntry> GetRichStatusEntries(long lClientTimeStamp, int iReceiverSiteID, int iReceiverUserID, bool bOnlyAuthorizedStatusInformation, List<QualilifiedEntityID> entityIdsWithChangedStatus)
@@ -377,7 +377,7 @@ namespace RenviLix.Server.PhonebookManager
 				ms_Singleton.rwLock.ExitReadLock();
 			}
 			ClassTrace.TraceVerbose("GetRichStatusEntries", "There are currently {0} rich status entries.", list.Count);
-			List<TPBXPhonebookRichStatusEntry> list2 = new List<TPBXPhonebookRichStatusEntry>(100);
+			List<TPBXPhonebookRichStatusEntry> returnedEntries = new List<TPBXPhonebookRichStatusEntry>(100);
 			foreach (TPBXPhonebookRichStatusEntry tpbxPhonebookRichStatusEntry in list)
 			{
 				// A rich status is also returned when only the plain status of that entity
@@ -389,12 +389,12 @@ namespace RenviLix.Server.PhonebookManager
 					if (!bOnlyAuthorizedStatusInformation || IsUserAAllowedToReceivePhonebookStatusFromUserB(iReceiverSiteID, iReceiverUserID, tpbxPhonebookRichStatusEntry.m_EntityID.iSiteID, tpbxPhonebookRichStatusEntry.m_EntityID.iEntityID))
 					{
 						ClassTrace.TraceVerbose("GetRichStatusEntries", "Returning {0},{1},{2},...", iReceiverUserID, tpbxPhonebookRichStatusEntry.m_EntityID.iSiteID, tpbxPhonebookRichStatusEntry.m_EntityID.iEntityID);
-						list2.Add(tpbxPhonebookRichStatusEntry);
+						returnedEntries.Add(tpbxPhonebookRichStatusEntry);
 					}
 				}
 			}
-			ClassTrace.TraceInfo("GetRichStatusEntries", "Returning {0} entries", list2.Count);
-			return list2;
+			ClassTrace.TraceInfo("GetRichStatusEntries", "Returning {0} entries", returnedEntries.Count);
+			return returnedEntries;
 		}
 
 		public static ICollection<EmployeePresence> GetEmployeePresenceList(long lClientTimeStamp, int iReceiverSiteId, int iReceiverUserId, bool bOnlyAuthorizedStatusInformation)
@@ -728,10 +728,10 @@ namespace RenviLix.Server.PhonebookManager
 				{
 					if (v is TPBXPhonebookUserData)
 					{
-						var tpbxphonebookStatusEntry2 = new TPBXPhonebookStatusEntry2(v.m_EntityID.iSiteID,
+						var noStatusEntry = new TPBXPhonebookStatusEntry2(v.m_EntityID.iSiteID,
 							v.m_EntityID.iEntityID, PhonebookStatus.NoStatus);
-						ms_Singleton.m_dStatusEntityMap.Add(v.m_EntityID, tpbxphonebookStatusEntry2);
-						UserNotifyQueue.NotifyPhonebookChanged(tpbxphonebookStatusEntry2, false, false);
+						ms_Singleton.m_dStatusEntityMap.Add(v.m_EntityID, noStatusEntry);
+						UserNotifyQueue.NotifyPhonebookChanged(noStatusEntry, false, false);
 					}
 				}
 			}
