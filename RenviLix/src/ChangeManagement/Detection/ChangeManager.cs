@@ -99,12 +99,12 @@ namespace RenviLix.ChangeManagement.Detection
 				WebSockets.PushNotificationEndpoint.NotifyLocationChanged(tLocation);
 			}
 			list.Clear();
-			foreach (TLocation tLocation2 in this.RemovedList)
-				ChangeManager.NotifyLocationEntryChanged(tLocation2.LocationID, tLocation2, true, false);
+			foreach (TLocation removedLocation in this.RemovedList)
+				ChangeManager.NotifyLocationEntryChanged(removedLocation.LocationID, removedLocation, true, false);
 			this.RemovedList.Clear();
-			foreach (TLocation tLocation3 in this.NewList)
+			foreach (TLocation addedLocation in this.NewList)
 			{
-				ChangeManager.NotifyLocationEntryChanged(tLocation3.LocationID, tLocation3, false, true);
+				ChangeManager.NotifyLocationEntryChanged(addedLocation.LocationID, addedLocation, false, true);
 			}
 			this.NewList.Clear();
 		}
@@ -548,10 +548,10 @@ namespace RenviLix.ChangeManagement.Detection
 				this.changeLog.LogGroupRemoved(group);
 			}
 			this.RemovedList.Clear();
-			foreach (TGroup tGroup2 in this.NewList)
+			foreach (TGroup addedGroup in this.NewList)
 			{
-				ChangeManager.NotifyGroupChanged(tGroup2.GroupID, tGroup2, false, true);
-				this.changeLog.LogGroupAdded(tGroup2);
+				ChangeManager.NotifyGroupChanged(addedGroup.GroupID, addedGroup, false, true);
+				this.changeLog.LogGroupAdded(addedGroup);
 			}
 			this.NewList.Clear();
 
@@ -715,17 +715,17 @@ namespace RenviLix.ChangeManagement.Detection
 				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount.EntryID, tUserNtAccount, false, false);
 			}
 			list.Clear();
-			foreach (TUserNTAccount tUserNtAccount2 in this.RemovedList)
+			foreach (TUserNTAccount removedAccount in this.RemovedList)
 			{
 				// Removals are logged without a second argument, and so are additions below.
-				changeLog.LogNTAccountRemoved(tUserNtAccount2, null);
-				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount2.EntryID, tUserNtAccount2, true, false);
+				changeLog.LogNTAccountRemoved(removedAccount, null);
+				ChangeManager.NotifyUserNTAccountChanged(removedAccount.EntryID, removedAccount, true, false);
 			}
 			this.RemovedList.Clear();
-			foreach (TUserNTAccount tUserNtAccount3 in this.NewList)
+			foreach (TUserNTAccount addedAccount in this.NewList)
 			{
-				changeLog.LogNTAccountAdded(tUserNtAccount3, null);
-				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount3.EntryID, tUserNtAccount3, false, true);
+				changeLog.LogNTAccountAdded(addedAccount, null);
+				ChangeManager.NotifyUserNTAccountChanged(addedAccount.EntryID, addedAccount, false, true);
 			}
 			this.NewList.Clear();
 		}
@@ -753,16 +753,16 @@ namespace RenviLix.ChangeManagement.Detection
 				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount.EntryID, tUserNtAccount, false, false);
 			}
 			list.Clear();
-			foreach (TUserNTAccount tUserNtAccount2 in this.RemovedList)
+			foreach (TUserNTAccount removedAccount in this.RemovedList)
 			{
-				changeLog.LogNTAccountRemoved(tUserNtAccount2, null);
-				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount2.EntryID, tUserNtAccount2, true, false);
+				changeLog.LogNTAccountRemoved(removedAccount, null);
+				ChangeManager.NotifyUserNTAccountChanged(removedAccount.EntryID, removedAccount, true, false);
 			}
 			this.RemovedList.Clear();
-			foreach (TUserNTAccount tUserNtAccount3 in this.NewList)
+			foreach (TUserNTAccount addedAccount in this.NewList)
 			{
-				changeLog.LogNTAccountAdded(tUserNtAccount3, null);
-				ChangeManager.NotifyUserNTAccountChanged(tUserNtAccount3.EntryID, tUserNtAccount3, false, true);
+				changeLog.LogNTAccountAdded(addedAccount, null);
+				ChangeManager.NotifyUserNTAccountChanged(addedAccount.EntryID, addedAccount, false, true);
 			}
 			this.NewList.Clear();
 		}
