@@ -238,9 +238,9 @@ namespace RenviLix.ChangeManagement.Detection
 
 			foreach (RenviLix.Transport.Users.TMembershipEnum.TMembershipEntry membershipDeletedEntry in entry.m_TMembershipEnum.MembershipDeletedEntries)
 			{
-				if (OriginalsMap.TryGetValue(new RelationID(membershipDeletedEntry), out var value2))
+				if (OriginalsMap.TryGetValue(new RelationID(membershipDeletedEntry), out var deletedMembership))
 				{
-					RemovedList.Add(value2);
+					RemovedList.Add(deletedMembership);
 				}
 			}
 		}
@@ -260,9 +260,9 @@ namespace RenviLix.ChangeManagement.Detection
 
 			foreach (RenviLix.Transport.Groups.TMembershipEnum.TMembershipEntry membershipDeletedEntry in entry.m_TMembershipEnum.MembershipDeletedEntries)
 			{
-				if (OriginalsMap.TryGetValue(new RelationID(membershipDeletedEntry), out var value2))
+				if (OriginalsMap.TryGetValue(new RelationID(membershipDeletedEntry), out var deletedMembership))
 				{
-					RemovedList.Add(value2);
+					RemovedList.Add(deletedMembership);
 				}
 			}
 		}
@@ -330,11 +330,11 @@ namespace RenviLix.ChangeManagement.Detection
 			}
 
 			RemovedList.Clear();
-			foreach (TMembership new1 in NewList)
+			foreach (TMembership added in NewList)
 			{
-				ChangeLog.LogMembershipAdded(new1);
-				ChangeManager.NotifyUserMembershipChanged(new1.UserID, new1, Deleted: false, Created: true);
-				usersWithChangedMembership.Add(new1.UserID);
+				ChangeLog.LogMembershipAdded(added);
+				ChangeManager.NotifyUserMembershipChanged(added.UserID, added, Deleted: false, Created: true);
+				usersWithChangedMembership.Add(added.UserID);
 			}
 
 			NewList.Clear();
@@ -360,11 +360,11 @@ namespace RenviLix.ChangeManagement.Detection
 			}
 
 			RemovedList.Clear();
-			foreach (TMembership new1 in NewList)
+			foreach (TMembership added in NewList)
 			{
-				ChangeLog.LogMembershipAdded(new1);
-				ChangeManager.NotifyGroupMembershipChanged(new1.GroupID, new1, Deleted: false, Created: true);
-				usersWithChangedMembership.Add(new1.UserID);
+				ChangeLog.LogMembershipAdded(added);
+				ChangeManager.NotifyGroupMembershipChanged(added.GroupID, added, Deleted: false, Created: true);
+				usersWithChangedMembership.Add(added.UserID);
 			}
 
 			NewList.Clear();
