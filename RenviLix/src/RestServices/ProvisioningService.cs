@@ -146,9 +146,9 @@ namespace RenviLix.RestServices
                 var dataset = new DataSetPhoneCalls();
                 dm.fillDataSetPhoneCallsByUserID(dataset, principal.GetIpPbxUserID());
 
-                var dm2 = new DMUser();
-                var dataset2 = new DataSetUser();
-                dm2.fillDataSetWithRedialItems(ref dataset2, principal.GetIpPbxUserID());
+                var redialDm = new DMUser();
+                var redialDataset = new DataSetUser();
+                redialDm.fillDataSetWithRedialItems(ref redialDataset, principal.GetIpPbxUserID());
 
                 ClassTrace.TraceVerbose("GetAllCalls", "loaded");
 
@@ -179,7 +179,7 @@ namespace RenviLix.RestServices
 
                 // Redial entries are appended after received calls; any ordering is left to the
                 // vendor's journal formatter.
-                foreach (var callObject in dataset2.RedialItems)
+                foreach (var callObject in redialDataset.RedialItems)
                 {
                     calls.Add(MapPhoneCallRowToCall(callObject, timeZoneInfo));
                 }

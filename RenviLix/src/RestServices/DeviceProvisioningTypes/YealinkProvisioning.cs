@@ -290,16 +290,16 @@ namespace RenviLix.RestServices.DeviceProvisioningTypes
                 ClassTrace.TraceVerbose($"SipTransportMode determined for user with id {userId}: {sipTransportMode}");
                 return sipTransportMode;
             }
-            string defaultTransportMode2 = new DMGlobalConfig().ReadGlobalConfigItem(
+            string globalTransportMode = new DMGlobalConfig().ReadGlobalConfigItem(
                 "Client",
                 "SIP",
                 "DefaultTransportMode",
                 string.Empty,
                 false).ToString();
-            if (!string.IsNullOrEmpty(defaultTransportMode2))
+            if (!string.IsNullOrEmpty(globalTransportMode))
             {
-                ClassTrace.TraceVerbose("No user specific transport mode set but found global setting: " + defaultTransportMode2);
-                return defaultTransportMode2;
+                ClassTrace.TraceVerbose("No user specific transport mode set but found global setting: " + globalTransportMode);
+                return globalTransportMode;
             }
             
             ClassTrace.TraceVerbose("No setting for transport type in database found -> Use default: " + defaultTransportMode);

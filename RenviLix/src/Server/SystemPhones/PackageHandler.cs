@@ -269,7 +269,7 @@ namespace RenviLix.Server.SystemPhones
         {
             var fileDM = new DMFiles();
             var dataSetFiles = new DataSetFiles();
-            var content2 = File.ReadAllBytes(fileInfo.FullName);
+            var fileBytes = File.ReadAllBytes(fileInfo.FullName);
 
             // A file is looked up only by name, global scope and category, so packages that share
             // a file name overwrite each other's row.
@@ -288,8 +288,8 @@ namespace RenviLix.Server.SystemPhones
                     false,
                     "",
                     false,
-                    content2,
-                    content2.Length,
+                    fileBytes,
+                    fileBytes.Length,
                     false
                     );
             }
@@ -310,8 +310,8 @@ namespace RenviLix.Server.SystemPhones
                         false,
                         "",
                         false,
-                        content2,
-                        content2.Length,
+                        fileBytes,
+                        fileBytes.Length,
                         false
                         );
             }
