@@ -1229,12 +1229,12 @@ namespace RenviLix.Server
 						cXmlElementProfile.Attributes.Append(cXmlAttributeProfName);
 						foreach (ixtenex_GetFeatureProfileHashesResult pHash in cFeatureProfileHashValues)
 						{
-							XmlAttribute cXmlAttribute2 = a_cXml.CreateAttribute("hash");
-							cXmlAttribute2.Value = pHash.Value;
-							XmlElement cXmlElement2 = a_cXml.CreateElement("hashdays");
-							cXmlElement2.Attributes.Append(cXmlAttribute2);
-							cXmlElement2.AppendChild(a_cXml.CreateTextNode(pHash.NumDays.ToString()));
-							cXmlElementProfile.AppendChild(cXmlElement2);
+							XmlAttribute cXmlAttributeHash = a_cXml.CreateAttribute("hash");
+							cXmlAttributeHash.Value = pHash.Value;
+							XmlElement cXmlElementHashDays = a_cXml.CreateElement("hashdays");
+							cXmlElementHashDays.Attributes.Append(cXmlAttributeHash);
+							cXmlElementHashDays.AppendChild(a_cXml.CreateTextNode(pHash.NumDays.ToString()));
+							cXmlElementProfile.AppendChild(cXmlElementHashDays);
 						}
 						cXmlElement.AppendChild(cXmlElementProfile);
 					}

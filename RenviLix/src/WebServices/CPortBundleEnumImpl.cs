@@ -269,8 +269,8 @@ namespace RenviLix.WebServices
 					else if (CalleNex.GetCurrentPrincipal().IsInRole(BuildInRoles.Service.ToString()))
 					{
 						//only the routed numbers are allowed to modified
-						DataSetPortBundle ds2 = (DataSetPortBundle)row.Table.DataSet;
-						entry.m_TRoutedNumberEnum.UpdateDataSet(ref ds2);
+						DataSetPortBundle portBundleDataSet = (DataSetPortBundle)row.Table.DataSet;
+						entry.m_TRoutedNumberEnum.UpdateDataSet(ref portBundleDataSet);
 					}
 
 					ds = entry.GetBoundDataSet();
