@@ -224,8 +224,7 @@ namespace RenviLix.Transport.InternalNumbers
 					m_Pin = dataRow.Pin;
 				}
 				DataRow[] dataRows;
-				DataRow[] tempAr1 = dataRow.GetPublicNumbersRows();
-				dataRows = tempAr1;
+				dataRows = dataRow.GetPublicNumbersRows();
 	    	// The child public numbers are copied with the same forUpdate setting, so they are
 	    	// registered in DataRowStore only when the parent is.
 	    	this.m_TPublicNumberEnum = new TPublicNumberEnum(dataRows, forUpdate);
