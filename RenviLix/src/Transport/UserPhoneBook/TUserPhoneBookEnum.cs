@@ -35,18 +35,18 @@ namespace RenviLix.Transport.UserPhoneBook
         {
             // Every row in the table is copied, whatever its state. A row in the Deleted state
             // would throw when its current values are read.
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < dataSet.PhoneBook.Rows.Count; i1++)
-                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)dataSet.PhoneBook.Rows[i1], forUpdate));
+            for (i = 0; i < dataSet.PhoneBook.Rows.Count; i++)
+                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)dataSet.PhoneBook.Rows[i], forUpdate));
 
             // objectList is filled in row order, so the array index matches the row index in the
             // source.
             UserPhoneBookEntries = new TUserPhoneBookEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                UserPhoneBookEntries[i1] = (TUserPhoneBookEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                UserPhoneBookEntries[i] = (TUserPhoneBookEntry)objectList[i];
 
 
             // Entries built on the server never carry deletions. A client fills this array with
@@ -60,16 +60,16 @@ namespace RenviLix.Transport.UserPhoneBook
         /// </summary>
         public TUserPhoneBookEnum(DataRow[] rows)
         {
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < rows.Length; i1++)
-                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)rows[i1]));
+            for (i = 0; i < rows.Length; i++)
+                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)rows[i]));
 
             UserPhoneBookEntries = new TUserPhoneBookEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                UserPhoneBookEntries[i1] = (TUserPhoneBookEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                UserPhoneBookEntries[i] = (TUserPhoneBookEntry)objectList[i];
 
 
             UserPhoneBookDeletedEntries = new TUserPhoneBookEntry[0];
@@ -77,16 +77,16 @@ namespace RenviLix.Transport.UserPhoneBook
 
         public TUserPhoneBookEnum(DataRow[] rows, bool forUpdate)
         {
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < rows.Length; i1++)
-                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)rows[i1], forUpdate));
+            for (i = 0; i < rows.Length; i++)
+                objectList.Add(new TUserPhoneBookEntry((DataSetPhoneClient.PhoneBookRow)rows[i], forUpdate));
 
             UserPhoneBookEntries = new TUserPhoneBookEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                UserPhoneBookEntries[i1] = (TUserPhoneBookEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                UserPhoneBookEntries[i] = (TUserPhoneBookEntry)objectList[i];
 
 
             UserPhoneBookDeletedEntries = new TUserPhoneBookEntry[0];
@@ -94,37 +94,37 @@ namespace RenviLix.Transport.UserPhoneBook
 
         public virtual void UpdateDataSet(ref DataSetPhoneClient ds)
         {
-            int i1;
+            int i;
 
             //  A. update
-            for (i1 = 0; i1 < UserPhoneBookEntries.Length; i1++)
+            for (i = 0; i < UserPhoneBookEntries.Length; i++)
             {
                 // An empty row id marks an entry the client created, which is not yet in any
                 // dataset, so it is appended as a new row. Any other id names a row held in
                 // DataRowStore, and GetBoundDataRow looks that row up and copies the entry's
                 // values onto it.
-                if (UserPhoneBookEntries[i1].m_DataRowId.Equals(Guid.Empty))
+                if (UserPhoneBookEntries[i].m_DataRowId.Equals(Guid.Empty))
                 {
-                    UserPhoneBookEntries[i1].AddToDataSet(ref ds);
+                    UserPhoneBookEntries[i].AddToDataSet(ref ds);
                 }
                 else
                 {
                     // The returned row is discarded. The call matters for its side effect: with
                     // applyChanges true it writes the transferred values into the bound row, and
                     // it throws SDBConcurrencyException if that row has been detached.
-                    UserPhoneBookEntries[i1].GetBoundDataRow();
+                    UserPhoneBookEntries[i].GetBoundDataRow();
                 }
             }
 
 
             //  B. delete
-            for (i1 = 0; i1 < UserPhoneBookDeletedEntries.Length; i1++)
+            for (i = 0; i < UserPhoneBookDeletedEntries.Length; i++)
             {
                 // A deleted entry with an empty id was never bound to a stored row, so there is
                 // nothing to remove. Looking it up in DataRowStore would not find a row.
-                if (!UserPhoneBookDeletedEntries[i1].m_DataRowId.Equals(Guid.Empty))
+                if (!UserPhoneBookDeletedEntries[i].m_DataRowId.Equals(Guid.Empty))
                 {
-                    UserPhoneBookDeletedEntries[i1].Delete();
+                    UserPhoneBookDeletedEntries[i].Delete();
                 }
             }
         }
@@ -136,15 +136,15 @@ namespace RenviLix.Transport.UserPhoneBook
         /// </summary>
         public virtual void Delete()
         {
-            int i1;
+            int i;
 
             // Removing a row this way only marks it Deleted in the dataset. The delete reaches
             // storage only when the dataset's changes are saved.
-            for (i1 = 0; i1 < UserPhoneBookEntries.Length; i1++)
-                UserPhoneBookEntries[i1].Delete();
+            for (i = 0; i < UserPhoneBookEntries.Length; i++)
+                UserPhoneBookEntries[i].Delete();
 
-            for (i1 = 0; i1 < UserPhoneBookDeletedEntries.Length; i1++)
-                UserPhoneBookDeletedEntries[i1].Delete();
+            for (i = 0; i < UserPhoneBookDeletedEntries.Length; i++)
+                UserPhoneBookDeletedEntries[i].Delete();
         }
 
 
@@ -154,9 +154,9 @@ namespace RenviLix.Transport.UserPhoneBook
         /// </summary>
         public virtual void SetForeignKey()
         {
-            for (int i1 = 0; i1 < UserPhoneBookEntries.Length; i1++)
+            for (int i = 0; i < UserPhoneBookEntries.Length; i++)
             {
-                UserPhoneBookEntries[i1].SetForeignKey();
+                UserPhoneBookEntries[i].SetForeignKey();
             }
 
 
@@ -512,16 +512,16 @@ namespace RenviLix.Transport.Reporting
 
         public TClientEnum(DataSetReportLicensing dataSet, bool forUpdate)
         {
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < dataSet.Client.Rows.Count; i1++)
-                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)dataSet.Client.Rows[i1], forUpdate));
+            for (i = 0; i < dataSet.Client.Rows.Count; i++)
+                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)dataSet.Client.Rows[i], forUpdate));
 
             ClientEntries = new TClientEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                ClientEntries[i1] = (TClientEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                ClientEntries[i] = (TClientEntry)objectList[i];
 
 
             ClientDeletedEntries = new TClientEntry[0];
@@ -529,16 +529,16 @@ namespace RenviLix.Transport.Reporting
 
         public TClientEnum(DataRow[] rows)
         {
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < rows.Length; i1++)
-                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)rows[i1]));
+            for (i = 0; i < rows.Length; i++)
+                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)rows[i]));
 
             ClientEntries = new TClientEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                ClientEntries[i1] = (TClientEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                ClientEntries[i] = (TClientEntry)objectList[i];
 
 
             ClientDeletedEntries = new TClientEntry[0];
@@ -546,16 +546,16 @@ namespace RenviLix.Transport.Reporting
 
         public TClientEnum(DataRow[] rows, bool forUpdate)
         {
-            int i1;
+            int i;
 
             //---------------------------------------------------------------------
             //	list rows
-            for (i1 = 0; i1 < rows.Length; i1++)
-                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)rows[i1], forUpdate));
+            for (i = 0; i < rows.Length; i++)
+                objectList.Add(new TClientEntry((DataSetReportLicensing.ClientRow)rows[i], forUpdate));
 
             ClientEntries = new TClientEntry[objectList.Count];
-            for (i1 = 0; i1 < objectList.Count; i1++)
-                ClientEntries[i1] = (TClientEntry)objectList[i1];
+            for (i = 0; i < objectList.Count; i++)
+                ClientEntries[i] = (TClientEntry)objectList[i];
 
 
             ClientDeletedEntries = new TClientEntry[0];
@@ -563,34 +563,34 @@ namespace RenviLix.Transport.Reporting
 
         public virtual void UpdateDataSet(ref DataSetReportLicensing ds)
         {
-            int i1;
+            int i;
 
             //  A. update
-            for (i1 = 0; i1 < ClientEntries.Length; i1++)
+            for (i = 0; i < ClientEntries.Length; i++)
             {
                 // An empty row id means the entry is added as a new Client row. Otherwise the
                 // stored row it is bound to is looked up and updated.
-                if (ClientEntries[i1].m_DataRowId.Equals(Guid.Empty))
+                if (ClientEntries[i].m_DataRowId.Equals(Guid.Empty))
                 {
-                    ClientEntries[i1].AddToDataSet(ref ds);
+                    ClientEntries[i].AddToDataSet(ref ds);
                 }
                 else
                 {
                     // This is called only for its side effect: it applies the entry's values to
                     // the bound row and checks that the row is still attached.
-                    ClientEntries[i1].GetBoundDataRow();
+                    ClientEntries[i].GetBoundDataRow();
                 }
             }
 
 
             //  B. delete
-            for (i1 = 0; i1 < ClientDeletedEntries.Length; i1++)
+            for (i = 0; i < ClientDeletedEntries.Length; i++)
             {
                 // Deleted entries that are not bound to a stored row are skipped, because there is
                 // no row for them to remove.
-                if (!ClientDeletedEntries[i1].m_DataRowId.Equals(Guid.Empty))
+                if (!ClientDeletedEntries[i].m_DataRowId.Equals(Guid.Empty))
                 {
-                    ClientDeletedEntries[i1].Delete();
+                    ClientDeletedEntries[i].Delete();
                 }
             }
         }
@@ -602,21 +602,21 @@ namespace RenviLix.Transport.Reporting
         /// </summary>
         public virtual void Delete()
         {
-            int i1;
+            int i;
 
-            for (i1 = 0; i1 < ClientEntries.Length; i1++)
-                ClientEntries[i1].Delete();
+            for (i = 0; i < ClientEntries.Length; i++)
+                ClientEntries[i].Delete();
 
-            for (i1 = 0; i1 < ClientDeletedEntries.Length; i1++)
-                ClientDeletedEntries[i1].Delete();
+            for (i = 0; i < ClientDeletedEntries.Length; i++)
+                ClientDeletedEntries[i].Delete();
         }
 
 
         public virtual void SetForeignKey()
         {
-            for (int i1 = 0; i1 < ClientEntries.Length; i1++)
+            for (int i = 0; i < ClientEntries.Length; i++)
             {
-                ClientEntries[i1].SetForeignKey();
+                ClientEntries[i].SetForeignKey();
             }
 
 
