@@ -97,12 +97,12 @@ namespace RenviLix.WebServices
           BuildInRoles.ReadOnlyAdministrator,
           BuildInRoles.Administrator
         });
-        bool thumbprint = ((IUserManager) new DMUser()).GetThumbprint(UserID, out Thumbprint, out CertificateAvailable);
-        if (thumbprint)
+        bool thumbprintFound = ((IUserManager) new DMUser()).GetThumbprint(UserID, out Thumbprint, out CertificateAvailable);
+        if (thumbprintFound)
           CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (GetThumbprint), "UID : {0} Thmprnt: {1} CertAvail: {2}", (object) UserID, (object) Thumbprint, (object) CertificateAvailable);
         else
           CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (GetThumbprint), "No thumbprint for UID:{0} available", (object) UserID);
-        return thumbprint;
+        return thumbprintFound;
       }
       catch (Exception ex)
       {
@@ -190,8 +190,8 @@ namespace RenviLix.WebServices
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Thumbprint: {0} must have length 40!", (object) Thumbprint);
           return false;
         }
-        bool thumbprint = ((IUserManager) new DMUser()).SetThumbprint(UserID, Thumbprint, out Thumbprint1);
-        if (thumbprint && Thumbprint != Thumbprint1)
+        bool thumbprintSet = ((IUserManager) new DMUser()).SetThumbprint(UserID, Thumbprint, out Thumbprint1);
+        if (thumbprintSet && Thumbprint != Thumbprint1)
         {
           if (!string.IsNullOrEmpty(Thumbprint1))
           {
@@ -210,11 +210,11 @@ namespace RenviLix.WebServices
           dmChangeLog.AddLogEntry(change, string.Empty, ObjectNames.GetUserName(UserID), "CertificateThumbprint", Thumbprint1, Thumbprint);
           dmChangeLog.WriteLogEntries();
         }
-        else if (thumbprint && string.Compare(Thumbprint, Thumbprint1, true) == 0)
+        else if (thumbprintSet && string.Compare(Thumbprint, Thumbprint1, true) == 0)
           CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (SetThumbprint), "Thumbprint of UID: {0} does not change!", (object) UserID);
         else
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Failed for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) Thumbprint, (object) Thumbprint1);
-        return thumbprint;
+        return thumbprintSet;
       }
       catch (Exception ex)
       {
@@ -541,10 +541,10 @@ namespace RenviLix.WebServices
         {
           BuildInRoles.GetCertificates
         });
-        bool certificate = ((IRemoteConnectorCertProvider) new RemoteConnectorDataAdapter()).GetRootAndServerCertificate(out certificates);
-        if (!certificate)
+        bool certificatesFound = ((IRemoteConnectorCertProvider) new RemoteConnectorDataAdapter()).GetRootAndServerCertificate(out certificates);
+        if (!certificatesFound)
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (GetRootAndServerCertificate), "Could not get root/server certificate!");
-        return certificate;
+        return certificatesFound;
       }
       catch (Exception ex)
       {
@@ -617,10 +617,10 @@ namespace RenviLix.WebServices
         {
           BuildInRoles.GetCertificates
         });
-        bool certificate = new RemoteConnectorDataAdapter().GetClientCertificate(UserID, out Certificate);
-        if (!certificate)
+        bool certificateFound = new RemoteConnectorDataAdapter().GetClientCertificate(UserID, out Certificate);
+        if (!certificateFound)
           CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (GetClientCertificate), "No client certificate for UID: {0}", (object) UserID);
-        return certificate;
+        return certificateFound;
       }
       catch (Exception ex)
       {
