@@ -1075,9 +1075,7 @@ namespace RenviLix.RestServices
 				CheckAccessRights(userIdString, out userId);
 
 				var mobileClientDataAdapter = new MobileClientDataAdapter();
-				bool item = mobileClientDataAdapter.PutFavorites(userId, favorites, MobileClientDataAdapter.FavoriteListName.Favorites);
-				
-				return item;
+				return mobileClientDataAdapter.PutFavorites(userId, favorites, MobileClientDataAdapter.FavoriteListName.Favorites);
 			}
 			catch (Exception e)
 			{
@@ -1102,9 +1100,7 @@ namespace RenviLix.RestServices
                 var favoriteId = int.Parse(favoriteIdString);
 
                 var mobileClientDataAdapter = new MobileClientDataAdapter();
-                bool item = mobileClientDataAdapter.DeleteFavorite(userId, favoriteId, MobileClientDataAdapter.FavoriteListName.Favorites);
-                
-                return item;
+                return mobileClientDataAdapter.DeleteFavorite(userId, favoriteId, MobileClientDataAdapter.FavoriteListName.Favorites);
 			}
 			catch (Exception e)
 			{
@@ -1129,11 +1125,11 @@ namespace RenviLix.RestServices
                 var favoriteId = int.Parse(favoriteIdString);
                 
 				var mobileClientDataAdapter = new MobileClientDataAdapter();
-                bool item = mobileClientDataAdapter.PutFavorite(userId, favoriteId, favorite, MobileClientDataAdapter.FavoriteListName.Favorites);
+                bool favoriteWritten = mobileClientDataAdapter.PutFavorite(userId, favoriteId, favorite, MobileClientDataAdapter.FavoriteListName.Favorites);
 
 				// A false result from the adapter covers both "not found" and "write failed", and
 				// either case becomes a 400.
-				if (!item)
+				if (!favoriteWritten)
 				{
 					var issue = SDiagnostics.CreateWebApiFault(HttpStatusCode.BadRequest, "Favorite not found or favorite could not be written to database.");
 					throw new WebFaultException<WebApiFault>(issue, issue.HttpStatusCode);
