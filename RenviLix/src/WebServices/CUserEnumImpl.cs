@@ -287,11 +287,11 @@ namespace RenviLix.WebServices
 
                     dataRow = entry.GetBoundDataRow(false);
                     // The flag is captured from the row fetched with false, before the row fetched
-                    // with true is read. Step 297 compares the two values to find a policy change.
+                    // with true is read. The password policy check below compares the two values.
                     Byte ppEnabled = dataRow.PasswordPolicyEnabled;
 
                     // The detector must see the row before this call's changes. It is built before
-                    // GetBoundDataRow(true), and detectChanges (step 339) compares against this
+                    // GetBoundDataRow(true), and detectChanges (further down) compares against this
                     // state after the save.
                     UserEnumChangeDetector cfDetector =
                         new UserEnumChangeDetector(dataRow, entry);
