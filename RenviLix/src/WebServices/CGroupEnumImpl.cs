@@ -791,8 +791,7 @@ namespace RenviLix.WebServices
                 DMUser dmuser = new DMUser();
                 DataSetUser ds = new DataSetUser();
                 dmuser.FillDataSetWithPublicNumberView(ds);
-                TPublicNumbersWithOwnersViewEnum publicNumbersWithOwnersViewEnum = new TPublicNumbersWithOwnersViewEnum(ds);
-                return publicNumbersWithOwnersViewEnum;
+                return new TPublicNumbersWithOwnersViewEnum(ds);
             } catch (Exception e) {
                 ClassTrace.TraceError("GetPublicNumberWithOwnerView", "Failed with {0}", e.Message);
                 throw new FaultException<TException>(SSoapException.CreateTException(e));
@@ -808,8 +807,7 @@ namespace RenviLix.WebServices
                 DMUser dmuser = new DMUser();
                 DataSetUser ds = new DataSetUser();
                 dmuser.FillDataSetWithInternalNumberView(ds);
-                TInternalNumbersWithOwnersViewEnum publicNumbersWithOwnersViewEnum = new TInternalNumbersWithOwnersViewEnum(ds);
-                return publicNumbersWithOwnersViewEnum;
+                return new TInternalNumbersWithOwnersViewEnum(ds);
             } catch (Exception e) {
                 ClassTrace.TraceError("GetInternalNumberWithOwnerView", "Failed with {0}", e.Message);
                 throw new FaultException<TException>(SSoapException.CreateTException(e));
