@@ -318,8 +318,7 @@ namespace RenviLix.Server.SystemPhones
         {
             string normalizedMacAddress;
             // If the MAC cannot be parsed, the raw input is used as the lookup key.
-            bool bRetVal = MacAddress.TryParseFromHexString(macAddress, out normalizedMacAddress);
-            if (bRetVal)
+            if (MacAddress.TryParseFromHexString(macAddress, out normalizedMacAddress))
             {
                 macAddress = normalizedMacAddress;
             }
