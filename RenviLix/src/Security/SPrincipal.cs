@@ -444,7 +444,7 @@ namespace RenviLix.Security
                 wrappedPrincipal.Refresh();
             }
             ClassTrace.TraceVerbose((object)"done");
-            return (SPrincipal)wrappedPrincipal;
+            return wrappedPrincipal;
         }
 
         /// <summary>

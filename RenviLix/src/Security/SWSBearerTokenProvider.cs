@@ -415,7 +415,7 @@ namespace RenviLix.Security
 
         public override SPrincipal SelectedPrincipal(string SelectedIpPbxUserName)
         {
-            return (SPrincipal)this;
+            return this;
         }
 
         public override void Reset()
