@@ -125,8 +125,7 @@ namespace RenviLix.WebServices
             try
             {
                 CalleNex.AssertCallingPrincipalRole(BuildInRoles.PhoneClient);
-                int iResult = CalleNex.GetCurrentIpPbxUserID();
-                return iResult;
+                return CalleNex.GetCurrentIpPbxUserID();
             }
             catch (System.Exception ex) { ClassTrace.TraceError("GetCurrentUserID", "Failed with {0}", ex.Message); ClassTrace.TraceException(ex, true); throw new FaultException<TException>(SSoapException.CreateTException(ex)); }
         }
@@ -1086,8 +1085,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMGlobalConfig iDM = new DMGlobalConfig();
 
-                int result = iDM.GetDBSchema();
-                return result;
+                return iDM.GetDBSchema();
             }
             catch (Exception ex)
             {
@@ -1103,8 +1101,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMGlobalConfig iDM = new DMGlobalConfig();
 
-                DateTime result = iDM.GetDateOfCurrentDBScheme();
-                return result;
+                return iDM.GetDateOfCurrentDBScheme();
             }
             catch (Exception ex)
             {
@@ -2740,8 +2737,7 @@ namespace RenviLix.WebServices
 
                 DMSyncManager iDM = new DMSyncManager();
 
-                int result = iDM.GetLocalSiteID();
-                return result;
+                return iDM.GetLocalSiteID();
             }
             catch (Exception ex)
             {
