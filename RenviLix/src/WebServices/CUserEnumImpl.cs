@@ -2661,8 +2661,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
                 var userDataAdapter = new UserDataAdapter();
-                bool result = userDataAdapter.AddNtAccount(userId, ntAccount);
-                return result;
+                return userDataAdapter.AddNtAccount(userId, ntAccount);
             }
             catch (Exception e)
             {
@@ -2681,8 +2680,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
 
                 var userDataAdapter = new UserDataAdapter();
-                bool result = userDataAdapter.RemoveNtAccounts(userId);
-                return result;
+                return userDataAdapter.RemoveNtAccounts(userId);
             }
             catch (Exception e)
             {
@@ -2706,8 +2704,7 @@ namespace RenviLix.WebServices
 
 
                 var userDataAdapter = new UserDataAdapter();
-                string[] nts = userDataAdapter.GetNtAccounts(userId);
-                return nts;
+                return userDataAdapter.GetNtAccounts(userId);
 
             }
             catch (Exception e)
