@@ -632,8 +632,7 @@ namespace RenviLix.WebServices
                 var dataAdapter = new RemoteConnectorDataAdapter();
                 // Returns null after logging a warning, so callers must handle a missing
                 // configuration.
-                var result = dataAdapter.GetRemoteConnectorConfig(true);
-                return result;
+                return dataAdapter.GetRemoteConnectorConfig(true);
             }
             catch (Exception ex)
             {

@@ -1068,8 +1068,7 @@ namespace RenviLix.WebServices
                 CalleNex.AssertCallingPrincipalRole(accessRoles);
                 DMGlobalConfig dm = new DMGlobalConfig();
                 DMValueLists valuelist = dm.getValueLists((DMGlobalConfig.ValueLists)ValueLists);
-                TValueList[] result = TValueList.GetTransport(valuelist);
-                return result;
+                return TValueList.GetTransport(valuelist);
             }
             catch(Exception ex)
             {

@@ -657,8 +657,7 @@ namespace RenviLix.WebServices
                 }
                 #endregion
 
-                var result = new UserDataAdapter().GetDefaultMediaEncryptionType(userId);
-                return result;
+                return new UserDataAdapter().GetDefaultMediaEncryptionType(userId);
             }
             catch (Exception e)
             {

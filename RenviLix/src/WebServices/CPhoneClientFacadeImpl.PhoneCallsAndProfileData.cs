@@ -716,8 +716,7 @@ namespace RenviLix.WebServices
 
                 // A new adapter is created on each call and never kept in a field.
                 MobileClientDataAdapter clientDataAdapter = new MobileClientDataAdapter(); // Due to the webservices having problems caching - create each time
-                FeatureProfile featureProfile = clientDataAdapter.GetFeatureProfile(userId);
-                return featureProfile;
+                return clientDataAdapter.GetFeatureProfile(userId);
 
             }
             catch (System.Exception exc)
