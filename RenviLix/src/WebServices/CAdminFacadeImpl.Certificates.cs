@@ -124,8 +124,8 @@ namespace RenviLix.WebServices
         if (!string.IsNullOrEmpty(certificateSecurityPassword))
           Password = certificateSecurityPassword;
         UserDataAdapter userDataAdapter = new UserDataAdapter();
-        string Thumbprint1 = string.Empty;
-        string Thumbprint2 = string.Empty;
+        string oldThumbprint = string.Empty;
+        string newThumbprint = string.Empty;
         string userName = ((IUserController) userDataAdapter).GetUserName(UserID);
         CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "For UID: {0} UserName: {1}", (object) UserID, (object) userName);
         RemoteConnectorDataAdapter connectorDataAdapter = new RemoteConnectorDataAdapter();
@@ -136,26 +136,26 @@ namespace RenviLix.WebServices
         }
         string escapedName = DistinguishedNameParser.EscapeValue(ObjectNames.GetUserName(UserID), DistinguishedNameParser.EscapeChars.All & ~DistinguishedNameParser.EscapeChars.SeparationChars);
         CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "For UID: {0} UName (escaped): {1}", (object) UserID, (object) escapedName);
-        bool certificateCreated = connectorDataAdapter.CreateUserClientCertificate(UserID, escapedName, Password, out Thumbprint2, out Thumbprint1);
-        if (certificateCreated && Thumbprint1 != Thumbprint2)
+        bool certificateCreated = connectorDataAdapter.CreateUserClientCertificate(UserID, escapedName, Password, out newThumbprint, out oldThumbprint);
+        if (certificateCreated && oldThumbprint != newThumbprint)
         {
-          if (!string.IsNullOrEmpty(Thumbprint1))
+          if (!string.IsNullOrEmpty(oldThumbprint))
           {
-            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "Remove old thumbprint: {0} for UID: {1}", (object) Thumbprint1, (object) UserID);
-            ChangeManager.NotifyUserCertificateChanged(UserID, Thumbprint1, true, false);
+            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "Remove old thumbprint: {0} for UID: {1}", (object) oldThumbprint, (object) UserID);
+            ChangeManager.NotifyUserCertificateChanged(UserID, oldThumbprint, true, false);
           }
-          if (!string.IsNullOrEmpty(Thumbprint2))
+          if (!string.IsNullOrEmpty(newThumbprint))
           {
-            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "Add new thumbprint: {0} for UID: {1}", (object) Thumbprint2, (object) UserID);
-            ChangeManager.NotifyUserCertificateChanged(UserID, Thumbprint2, false, true);
+            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (CreateClientCertificate), "Add new thumbprint: {0} for UID: {1}", (object) newThumbprint, (object) UserID);
+            ChangeManager.NotifyUserCertificateChanged(UserID, newThumbprint, false, true);
           }
-          KindOfChange change = !string.IsNullOrEmpty(Thumbprint1) ? KindOfChange.Modify : KindOfChange.Create;
+          KindOfChange change = !string.IsNullOrEmpty(oldThumbprint) ? KindOfChange.Modify : KindOfChange.Create;
           DMChangeLog dmChangeLog = new DMChangeLog(CalleNex.GetCurrentPrincipal().Identity.Name);
-          dmChangeLog.AddLogEntry(change, string.Empty, ObjectNames.GetUserName(UserID), "CertificateThumbprint", Thumbprint1, Thumbprint2);
+          dmChangeLog.AddLogEntry(change, string.Empty, ObjectNames.GetUserName(UserID), "CertificateThumbprint", oldThumbprint, newThumbprint);
           dmChangeLog.WriteLogEntries();
         }
         else
-          CAdminFacadeImpl.ClassTrace.TraceError(nameof (CreateClientCertificate), "Could not create client certificate for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) Thumbprint2, (object) Thumbprint1);
+          CAdminFacadeImpl.ClassTrace.TraceError(nameof (CreateClientCertificate), "Could not create client certificate for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) newThumbprint, (object) oldThumbprint);
         return certificateCreated;
       }
       catch (Exception ex)
@@ -179,7 +179,7 @@ namespace RenviLix.WebServices
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Thumbprint is null!", (object) Thumbprint);
           return false;
         }
-        string Thumbprint1 = string.Empty;
+        string oldThumbprint = string.Empty;
         if (!Regex.IsMatch(Thumbprint, "^[A-Fa-f0-9]*$"))
         {
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Thumbprint: {0} contains invalid characters!", (object) Thumbprint);
@@ -190,30 +190,30 @@ namespace RenviLix.WebServices
           CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Thumbprint: {0} must have length 40!", (object) Thumbprint);
           return false;
         }
-        bool thumbprintSet = ((IUserManager) new DMUser()).SetThumbprint(UserID, Thumbprint, out Thumbprint1);
-        if (thumbprintSet && Thumbprint != Thumbprint1)
+        bool thumbprintSet = ((IUserManager) new DMUser()).SetThumbprint(UserID, Thumbprint, out oldThumbprint);
+        if (thumbprintSet && Thumbprint != oldThumbprint)
         {
-          if (!string.IsNullOrEmpty(Thumbprint1))
+          if (!string.IsNullOrEmpty(oldThumbprint))
           {
-            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (SetThumbprint), "Remove old thumbprint: {0} for userID: {1}", (object) Thumbprint1, (object) UserID);
-            ChangeManager.NotifyUserCertificateChanged(UserID, Thumbprint1, true, false);
+            CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (SetThumbprint), "Remove old thumbprint: {0} for userID: {1}", (object) oldThumbprint, (object) UserID);
+            ChangeManager.NotifyUserCertificateChanged(UserID, oldThumbprint, true, false);
           }
           if (!string.IsNullOrEmpty(Thumbprint))
           {
             CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (SetThumbprint), "Add new thumbprint: {0} for userID: {1}", (object) Thumbprint, (object) UserID);
             ChangeManager.NotifyUserCertificateChanged(UserID, Thumbprint, false, true);
           }
-          KindOfChange change = !string.IsNullOrEmpty(Thumbprint1) ? KindOfChange.Modify : KindOfChange.Create;
+          KindOfChange change = !string.IsNullOrEmpty(oldThumbprint) ? KindOfChange.Modify : KindOfChange.Create;
           if (string.IsNullOrEmpty(Thumbprint))
             change = KindOfChange.Delete;
           DMChangeLog dmChangeLog = new DMChangeLog(CalleNex.GetCurrentPrincipal().Identity.Name);
-          dmChangeLog.AddLogEntry(change, string.Empty, ObjectNames.GetUserName(UserID), "CertificateThumbprint", Thumbprint1, Thumbprint);
+          dmChangeLog.AddLogEntry(change, string.Empty, ObjectNames.GetUserName(UserID), "CertificateThumbprint", oldThumbprint, Thumbprint);
           dmChangeLog.WriteLogEntries();
         }
-        else if (thumbprintSet && string.Compare(Thumbprint, Thumbprint1, true) == 0)
+        else if (thumbprintSet && string.Compare(Thumbprint, oldThumbprint, true) == 0)
           CAdminFacadeImpl.ClassTrace.TraceInfo(nameof (SetThumbprint), "Thumbprint of UID: {0} does not change!", (object) UserID);
         else
-          CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Failed for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) Thumbprint, (object) Thumbprint1);
+          CAdminFacadeImpl.ClassTrace.TraceError(nameof (SetThumbprint), "Failed for UID: {0} NewThmprnt: {1} OldThmprnt: {2}", (object) UserID, (object) Thumbprint, (object) oldThumbprint);
         return thumbprintSet;
       }
       catch (Exception ex)
