@@ -318,9 +318,9 @@ namespace LanvaNex.Datamanager
         }
 
         /// <summary>
-        /// Built-in roles; the member name is the role name (ToString()). CalleNex casts numbers to
-        /// roles: 24 is the role with its own access message, 34 the service role and 35 the
-        /// administrator role, so those three keep their numbers.
+        /// Built-in roles; the member name is the role name (ToString()). Three keep fixed
+        /// numbers: 24 is the role with its own access message (CalleNex), 34 the service role and 35
+        /// the administrator role.
         /// </summary>
         public enum BuildInRoles
         {

@@ -2,10 +2,9 @@ namespace SWConfigDataSharedLib.Exceptions
 {
     /// <summary>
     /// Ids of the product's error messages. No text is shipped for them: the text of a message is
-    /// its id's name, followed by the call's arguments (see <see cref="SBaseException"/>). RenviLix's
-    /// CalleNex names six of them by number (12 role refused, 13 security level, 14 no user context, 17
-    /// ambiguous Windows user, 40 the role with its own message, 71 a first-factor token): those stand at
-    /// these places.
+    /// its id's name, followed by the call's arguments (see <see cref="SBaseException"/>). Six that
+    /// RenviLix's CalleNex raises keep fixed numbers (12 role refused, 13 security level, 14 no user
+    /// context, 17 ambiguous Windows user, 40 the role with its own message, 71 a first-factor token).
     /// </summary>
     public enum SMessageResources
     {
