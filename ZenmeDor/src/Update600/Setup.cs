@@ -307,13 +307,11 @@ namespace ZenmeDor.Update600
 			// Both connections must point at the same instance and database, compared without
 			// regard to case; the admin connection does the schema work while the production
 			// connection is what gets written to the registry.
-			bool flag = !productionConnection.DBInstance.ToLower().Equals(adminConnection.DBInstance.ToLower());
-			if (flag)
+			if (!productionConnection.DBInstance.ToLower().Equals(adminConnection.DBInstance.ToLower()))
 			{
 				throw new SArgumentException("ProductionConnection and AdminConnection must have same DBInstance");
 			}
-			bool flag2 = !productionConnection.DBName.ToLower().Equals(adminConnection.DBName.ToLower());
-			if (flag2)
+			if (!productionConnection.DBName.ToLower().Equals(adminConnection.DBName.ToLower()))
 			{
 				throw new SArgumentException("ProductionConnection and AdminConnection must have same DBName");
 			}
@@ -431,8 +429,7 @@ namespace ZenmeDor.Update600
 						obj = sqlCommand2.ExecuteScalar();
 						// Only an int version is accepted; a null or other type leaves the
 						// database out.
-						bool flag = obj is int;
-						if (flag)
+						if (obj is int)
 						{
 							arrayList.Add(new Setup.IpPbxDataBase(current, (int)obj));
 						}
@@ -477,22 +474,19 @@ namespace ZenmeDor.Update600
 				// production login may not exist yet.
 				databaseExists = this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("Done");
-				bool flag = databaseExists;
-				if (flag)
+				if (databaseExists)
 				{
 					Setup.ClassTrace.TraceInfo("Checking for Schema....");
 					databaseType = this.m_CDSDBConnectionAdmin.GetDatabaseType();
 					int databaseSchemaVersion = this.m_CDSDBConnectionAdmin.SchemaVersion;
 					int num = Setup.SchemaVersion;
-					bool flag2 = databaseType == SDBConnection.ConnectionType.Reporting;
-					if (flag2)
+					if (databaseType == SDBConnection.ConnectionType.Reporting)
 					{
 						num = Setup.ReportingSchemaVersion;
 					}
 					// The required version depends on the type: reporting databases are compared
 					// with the reporting version, all others with the main one.
-					bool flag3 = databaseSchemaVersion >= num;
-					if (flag3)
+					if (databaseSchemaVersion >= num)
 					{
 						databaseIsUpToDate = true;
 					}
@@ -557,27 +551,22 @@ namespace ZenmeDor.Update600
 				Setup.ClassTrace.TraceVerbose("done");
 				// An existing database is only reused when overriding is allowed, and schema-only
 				// creation needs a database that already exists.
-				bool flag2 = !flag && !OverrideWhenExits;
-				if (flag2)
+				if (!flag && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
-				bool flag3 = flag;
-				if (flag3)
+				if (flag)
 				{
-					bool flag4 = createSchemaOnly;
-					if (flag4)
+					if (createSchemaOnly)
 					{
 						throw new SConfigException("Database does not exists.");
 					}
 				}
-				bool flag5 = flag;
-				if (flag5)
+				if (flag)
 				{
 					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
-					bool flag6 = !createAndRename;
-					if (flag6)
+					if (!createAndRename)
 					{
 						databaseManager.createNewDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName);
 					}
@@ -661,22 +650,18 @@ namespace ZenmeDor.Update600
 				Setup.ClassTrace.TraceInfo("Checking existing Database....");
 				bool flag = !this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("done");
-				bool flag2 = !flag && !OverrideWhenExits;
-				if (flag2)
+				if (!flag && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
-				bool flag3 = createSchemaOnly;
-				if (flag3)
+				if (createSchemaOnly)
 				{
-					bool flag4 = flag;
-					if (flag4)
+					if (flag)
 					{
 						throw new SConfigException("Database does not exist.");
 					}
 				}
-				bool flag5 = flag;
-				if (flag5)
+				if (flag)
 				{
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
 					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
@@ -734,8 +719,7 @@ namespace ZenmeDor.Update600
 				SDBConnection.ConnectionType connectionType;
 				int num;
 				this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out num);
-				bool flag3 = connectionType != SDBConnection.ConnectionType.IpPbx;
-				if (flag3)
+				if (connectionType != SDBConnection.ConnectionType.IpPbx)
 				{
 					throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 				}
@@ -743,13 +727,11 @@ namespace ZenmeDor.Update600
 				// Only a database that exists, is behind the current schema and reports a version
 				// above 600000 goes straight to the Update600 path; every lower version, including
 				// 0 when the version could not be read, goes through the full 501 import.
-				bool flag5 = databaseExists && !databaseIsUpToDate && num > 600000;
-				if (flag5)
+				if (databaseExists && !databaseIsUpToDate && num > 600000)
 				{
 					flag4 = true;
 				}
-				bool flag6 = databaseIsUpToDate;
-				if (flag6)
+				if (databaseIsUpToDate)
 				{
 					this.m_report = new UpdateReport();
 					this.m_report.AddMessage(ReportEntryType.Info, "Database needs no update.");
@@ -760,8 +742,7 @@ namespace ZenmeDor.Update600
 				}
 				else
 				{
-					bool flag7 = flag4;
-					if (flag7)
+					if (flag4)
 					{
 						this.CheckDBReplicationForUpdate();
 						this.m_report = new UpdateReport();
@@ -782,8 +763,7 @@ namespace ZenmeDor.Update600
 						dMGlobalConfig.Dispose();
 						dMGlobalConfig = null;
 						Setup.ClassTrace.TraceInfo("Reading data done");
-						bool flag8 = flag;
-						if (flag8)
+						if (flag)
 						{
 							// The old database is renamed with the suffix "501" before the new one
 							// is created under the original name, so both exist side by side while
@@ -865,8 +845,7 @@ namespace ZenmeDor.Update600
 							Setup.ClassTrace.TraceVerbose("done");
 							Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion finished");
 							this.m_report.AddMessage(ReportEntryType.Info, "Import finished.");
-							bool flag9 = flag2;
-							if (flag9)
+							if (flag2)
 							{
 								databaseManager.dropDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName + "501");
 							}
@@ -877,8 +856,7 @@ namespace ZenmeDor.Update600
 							// be dropped and the "501" copy renamed back; if any of these steps
 							// fails the original error is rethrown with a note that the old
 							// database was not restored.
-							bool flag10 = flag;
-							if (flag10)
+							if (flag)
 							{
 								try
 								{
@@ -1030,13 +1008,11 @@ namespace ZenmeDor.Update600
 			// The schema is read after the restore; a database of another type is refused, and an
 			// outdated one is upgraded through UpdateFromOlderVersion.
 			this.GetDatabaseSchema(out flag2, out flag, out connectionType, out num);
-			bool flag3 = connectionType != SDBConnection.ConnectionType.IpPbx;
-			if (flag3)
+			if (connectionType != SDBConnection.ConnectionType.IpPbx)
 			{
 				throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 			}
-			bool flag4 = !flag;
-			if (flag4)
+			if (!flag)
 			{
 				this.UpdateFromOlderVersion();
 			}
@@ -1044,8 +1020,7 @@ namespace ZenmeDor.Update600
 			// The current user is added as administrator only when the schema version read right
 			// after the restore was at least 600000; older databases get their administrators
 			// through the import in UpdateFromOlderVersion.
-			bool flag5 = num >= 600000;
-			if (flag5)
+			if (num >= 600000)
 			{
 				security.addAdminWindowsUser(this.m_CurrentUser.Name, false, Setup.DefaultAdminProfile);
 			}
@@ -1090,12 +1065,10 @@ namespace ZenmeDor.Update600
 					// If the first connection test fails the method waits 50 seconds and tries
 					// once more, so a freshly created or restored database has time to come
 					// online; a second failure throws and nothing is written to the registry.
-					bool flag = !connection.TestConnection(false, out text);
-					if (flag)
+					if (!connection.TestConnection(false, out text))
 					{
 						Thread.Sleep(50000);
-						bool flag2 = !connection.TestConnection(false, out text);
-						if (flag2)
+						if (!connection.TestConnection(false, out text))
 						{
 							throw new SConfigException("Cannot open restored database. Error was: " + text);
 						}
@@ -1108,18 +1081,15 @@ namespace ZenmeDor.Update600
 			{
 				// For the IpPbx type the login is checked or created first, so the connection test
 				// below uses a login that exists.
-				bool flag3 = SetDBPassword;
-				if (flag3)
+				if (SetDBPassword)
 				{
 					this.CheckDBSecurity();
 				}
 				string text2;
-				bool flag4 = !connection.TestConnection(false, out text2);
-				if (flag4)
+				if (!connection.TestConnection(false, out text2))
 				{
 					Thread.Sleep(50000);
-					bool flag5 = !connection.TestConnection(false, out text2);
-					if (flag5)
+					if (!connection.TestConnection(false, out text2))
 					{
 						throw new SConfigException("Cannot open restored database. Error was: " + text2);
 					}
@@ -1216,19 +1186,16 @@ namespace ZenmeDor.Update600
 			});
 			// When the production login already has a password and production access, nothing is
 			// created or granted and the SetPassword and revokeBefore arguments have no effect.
-			bool flag = this.m_CDSDBConnection != null && this.m_CDSDBConnection.Password != null && this.m_CDSDBConnection.HasProductionAccess();
-			if (flag)
+			if (this.m_CDSDBConnection != null && this.m_CDSDBConnection.Password != null && this.m_CDSDBConnection.HasProductionAccess())
 			{
 				Setup.ClassTrace.TraceInfo("Check/Set DBSecurity...", "given production connection checked successfully.", new object[0]);
 			}
 			else
 			{
 				Security security = new Security(this.m_CDSDBConnectionAdmin.ConnectionString(false));
-				bool flag2 = SetPassword;
-				if (flag2)
+				if (SetPassword)
 				{
-					bool flag3 = this.m_CDSDBConnection.Password == null;
-					if (flag3)
+					if (this.m_CDSDBConnection.Password == null)
 					{
 						// A missing password is replaced by a random ten-character one; that
 						// password lives only in this connection object until
@@ -1345,8 +1312,7 @@ namespace ZenmeDor.Update600
 			{
 				this.CheckStaticConfigurationCDS(ServerType.Classic);
 			}
-			bool flag = type == SDBConnection.ConnectionType.Reporting;
-			if (flag)
+			if (type == SDBConnection.ConnectionType.Reporting)
 			{
 				this.CheckStaticConfigurationReport();
 			}
@@ -1358,8 +1324,7 @@ namespace ZenmeDor.Update600
 			{
 				this.CheckStaticConfigurationCDS(serverType);
 			}
-			bool flag = type == SDBConnection.ConnectionType.Reporting;
-			if (flag)
+			if (type == SDBConnection.ConnectionType.Reporting)
 			{
 				this.CheckStaticConfigurationReport();
 			}
@@ -1390,13 +1355,11 @@ namespace ZenmeDor.Update600
 				// and then after the last slash, which leaves the assembly's folder with a
 				// trailing separator.
 				string path = Assembly.GetAssembly(base.GetType()).CodeBase;
-				bool flag = path.LastIndexOf('\\') >= 0;
-				if (flag)
+				if (path.LastIndexOf('\\') >= 0)
 				{
 					path = path.Substring(0, path.LastIndexOf('\\') + 1);
 				}
-				bool flag2 = path.LastIndexOf('/') >= 0;
-				if (flag2)
+				if (path.LastIndexOf('/') >= 0)
 				{
 					path = path.Substring(0, path.LastIndexOf('/') + 1);
 				}
@@ -1413,8 +1376,7 @@ namespace ZenmeDor.Update600
 				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
 				DefaultFeatureProfiles defaultFeatureProfiles = new DefaultFeatureProfiles();
 				DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
-				bool flag3 = serverType == ServerType.Classic;
-				if (flag3)
+				if (serverType == ServerType.Classic)
 				{
 					// The default XML files are read from the assembly's folder; the Classic
 					// server type uses the plain files and every other type the Hosted ones.
@@ -1437,8 +1399,7 @@ namespace ZenmeDor.Update600
 					}
 					// Descriptions of 128 characters or more are cut to 128, the longest value the
 					// profile description accepts here.
-					bool flag4 = featureProfileRow.Description.Length >= 128;
-					if (flag4)
+					if (featureProfileRow.Description.Length >= 128)
 					{
 						featureProfileRow.Description = featureProfileRow.Description.Substring(0, 128);
 					}
@@ -1460,8 +1421,7 @@ namespace ZenmeDor.Update600
 				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
 				DefaultAdminProfiles defaultAdminProfiles = new DefaultAdminProfiles();
 				DataSetSecurity dataSetSecurity = new DataSetSecurity();
-				bool flag5 = serverType == ServerType.Classic;
-				if (flag5)
+				if (serverType == ServerType.Classic)
 				{
 					defaultAdminProfiles.ReadXml(path + "\\DefaultAdminProfiles.xml");
 				}
@@ -1523,8 +1483,7 @@ namespace ZenmeDor.Update600
 				// An admin profile ID of 0 falls back to the profile named by
 				// DefaultUserAdminProfile, or to 1 if that profile does not exist, and the choice
 				// is written back.
-				bool flag = DefaultAdminProfileID == 0;
-				if (flag)
+				if (DefaultAdminProfileID == 0)
 				{
 					DMSecurity dMSecurity = new DMSecurity(this.m_CDSDBConnection.ConnectionString(false));
 					DataSetSecurity dataSetSecurity = new DataSetSecurity();
@@ -1532,8 +1491,7 @@ namespace ZenmeDor.Update600
 					// The profile name is put directly into the row filter, so a name containing a
 					// single quote would break the expression.
 					DataRow[] array = dataSetSecurity.AdminProfiles.Select("Name='" + Setup.DefaultUserAdminProfile + "'");
-					bool flag2 = array.Length == 0;
-					if (flag2)
+					if (array.Length == 0)
 					{
 						DefaultAdminProfileID = 1;
 					}
@@ -1545,21 +1503,18 @@ namespace ZenmeDor.Update600
 				}
 				// A stored feature profile ID that no longer matches a row is reset to 0, so the
 				// lookup below picks a replacement.
-				bool flag3 = DefaultFeatureProfileID != 0;
-				if (flag3)
+				if (DefaultFeatureProfileID != 0)
 				{
 					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
 					dMFeatureProfiles.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile, DefaultFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag4 = dataSetFeatureProfile.FeatureProfile.Count == 0;
-					if (flag4)
+					if (dataSetFeatureProfile.FeatureProfile.Count == 0)
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "Current Default Feature Profile does not longer exist", new object[0]);
 						DefaultFeatureProfileID = 0;
 					}
 				}
-				bool flag5 = DefaultFeatureProfileID == 0;
-				if (flag5)
+				if (DefaultFeatureProfileID == 0)
 				{
 					DMFeatureProfiles dMFeatureProfiles2 = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile2 = new DataSetFeatureProfile();
@@ -1572,8 +1527,7 @@ namespace ZenmeDor.Update600
 					{
 						dMFeatureProfiles2.fillDataSetAll(ref dataSetFeatureProfile2, DMFeatureProfiles.SubtableNames.Profile);
 					}
-					bool flag7 = dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0;
-					if (flag7)
+					if (dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0)
 					{
 						Setup.ClassTrace.TraceWarning("GetDefaultProfileIds", "No Feature Profile found", new object[0]);
 						DefaultFeatureProfileID = 1;
@@ -1588,27 +1542,23 @@ namespace ZenmeDor.Update600
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultFeatureProfile", DefaultFeatureProfileID);
 				}
-				bool flag8 = DefaultEmptyFeatureProfileID != 0;
-				if (flag8)
+				if (DefaultEmptyFeatureProfileID != 0)
 				{
 					DMFeatureProfiles dMFeatureProfiles3 = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile3 = new DataSetFeatureProfile();
 					dMFeatureProfiles3.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile3, DefaultEmptyFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag9 = dataSetFeatureProfile3.FeatureProfile.Count == 0;
-					if (flag9)
+					if (dataSetFeatureProfile3.FeatureProfile.Count == 0)
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "Current Empty Feature Profile does not longer exist", new object[0]);
 						DefaultEmptyFeatureProfileID = 0;
 					}
 				}
-				bool flag10 = DefaultEmptyFeatureProfileID == 0;
-				if (flag10)
+				if (DefaultEmptyFeatureProfileID == 0)
 				{
 					DMFeatureProfiles dMFeatureProfiles4 = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile4 = new DataSetFeatureProfile();
 					dMFeatureProfiles4.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile4, Setup.DefaultEmptyFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag11 = dataSetFeatureProfile4.FeatureProfile.Rows.Count == 0;
-					if (flag11)
+					if (dataSetFeatureProfile4.FeatureProfile.Rows.Count == 0)
 					{
 						// Without a profile named Empty, the empty default is set to the default
 						// feature profile ID.
@@ -1681,8 +1631,7 @@ namespace ZenmeDor.Update600
 				// A negative count from the data layer means the user table is missing; any
 				// exception means the database could not be reached, and Count is then always 0.
 				Count = dMUser.GetUserCount();
-				bool flag = Count < 0;
-				if (flag)
+				if (Count < 0)
 				{
 					Count = 0;
 					result = Setup.GetUserCountResult.UserTableNotFound;
@@ -1861,12 +1810,10 @@ namespace ZenmeDor.Update600
 			else
 			{
 				IPAddress iPAddress;
-				bool flag2 = !IPAddress.TryParse(host, out iPAddress);
-				if (flag2)
+				if (!IPAddress.TryParse(host, out iPAddress))
 				{
 					IPAddress[] hostAddresses = Dns.GetHostAddresses(host);
-					bool flag3 = hostAddresses.Length == 0;
-					if (flag3)
+					if (hostAddresses.Length == 0)
 					{
 						throw new SSystemException("DNS resolution of reporting service failed");
 					}
@@ -1891,8 +1838,7 @@ namespace ZenmeDor.Update600
 
 		private void OnCheckDataLocationOffAllFilesProgress(Setup.CheckDataLocationOffAllFilesProgressArgs args)
 		{
-			bool flag = this.checkDataLocationOffAllFilesProgress != null;
-			if (flag)
+			if (this.checkDataLocationOffAllFilesProgress != null)
 			{
 				this.checkDataLocationOffAllFilesProgress(this, args);
 			}
@@ -1918,16 +1864,14 @@ namespace ZenmeDor.Update600
 					// Files in a category the file data manager is responsible for are moved to
 					// the database unless already there; files outside it are moved to files
 					// unless already there; the rest keep their location.
-					bool flag = FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 2;
-					if (flag)
+					if (FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 2)
 					{
 						dMFiles.SetDataLocation(filesRow.FileID, FileDataLocation.Database, bCheckUnchangedFiles);
 						checkDataLocationOffAllFilesProgressArgs.LastAction = SResourceManager.Localize(SStringResources.RString_CheckStaticCDS_DataLocDatabase);
 					}
 					else
 					{
-						bool flag2 = !FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 1;
-						if (flag2)
+						if (!FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 1)
 						{
 							dMFiles.SetDataLocation(filesRow.FileID, FileDataLocation.File, bCheckUnchangedFiles);
 							checkDataLocationOffAllFilesProgressArgs.LastAction = SResourceManager.Localize(SStringResources.RString_CheckStaticCDS_DataLocFile);
@@ -2056,21 +2000,17 @@ namespace ZenmeDor.Update600
 		private static void CleanUp(string baseUrl, int port)
 		{
 			string text;
-			bool flag = HttpConfig.IsUrlRegistered(true, baseUrl, port, out text);
-			if (flag)
+			if (HttpConfig.IsUrlRegistered(true, baseUrl, port, out text))
 			{
-				bool flag2 = !HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out text);
-				if (flag2)
+				if (!HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out text))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
 				}
 			}
-			bool flag3 = HttpConfig.IsUrlRegistered(false, baseUrl, port, out text);
-			if (flag3)
+			if (HttpConfig.IsUrlRegistered(false, baseUrl, port, out text))
 			{
-				bool flag4 = !HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out text);
-				if (flag4)
+				if (!HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out text))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
@@ -2099,8 +2039,7 @@ namespace ZenmeDor.Update600
 			}
 			try
 			{
-				bool flag = !HttpConfig.UrlRegister(true, "ippbx", 9100, out text);
-				if (flag)
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9100, out text))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9100 failed:", new object[0]);
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
@@ -2118,8 +2057,7 @@ namespace ZenmeDor.Update600
 			}
 			try
 			{
-				bool flag2 = !HttpConfig.UrlRegister(true, "ippbx", 9101, out text);
-				if (flag2)
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9101, out text))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9101 failed:", new object[0]);
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
@@ -2148,8 +2086,7 @@ namespace ZenmeDor.Update600
 					Guid value;
 					// An existing binding is kept as it is, whatever its expiry date.
 					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9100, out value, out text);
-					bool flag4 = sslCertificate != null;
-					if (flag4)
+					if (sslCertificate != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9100. Valid until {1}", new object[]
 						{
@@ -2164,8 +2101,7 @@ namespace ZenmeDor.Update600
 						// lookup returned no certificate for the port.
 						HttpConfig.DeleteSslCertificate(9100, out text);
 						text = string.Empty;
-						bool flag5 = cert == null;
-						if (flag5)
+						if (cert == null)
 						{
 							string text2 = string.Empty;
 							try
@@ -2193,11 +2129,9 @@ namespace ZenmeDor.Update600
 							x509Store.Add(cert);
 							x509Store.Close();
 						}
-						bool flag6 = cert != null;
-						if (flag6)
+						if (cert != null)
 						{
-							bool flag7 = !HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out text);
-							if (flag7)
+							if (!HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out text))
 							{
 								X509Store x509Store2 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
 								x509Store2.Open(OpenFlags.MaxAllowed);
@@ -2228,8 +2162,7 @@ namespace ZenmeDor.Update600
 				num = num2 + 1;
 			}
 			while (num2 < 3 && !flag3);
-			bool flag8 = !flag3;
-			if (flag8)
+			if (!flag3)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9100 failed", new object[0]);
 				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
@@ -2243,8 +2176,7 @@ namespace ZenmeDor.Update600
 				{
 					Guid value2;
 					X509Certificate2 sslCertificate2 = HttpConfig.GetSslCertificate(9101, out value2, out text);
-					bool flag10 = sslCertificate2 != null;
-					if (flag10)
+					if (sslCertificate2 != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9101. Valid until {1}", new object[]
 						{
@@ -2259,8 +2191,7 @@ namespace ZenmeDor.Update600
 						text = string.Empty;
 						// The certificate made for 9100 is reused for 9101 when it is still set,
 						// so both ports normally share one certificate.
-						bool flag11 = cert == null;
-						if (flag11)
+						if (cert == null)
 						{
 							string text3 = string.Empty;
 							try
@@ -2284,11 +2215,9 @@ namespace ZenmeDor.Update600
 							x509Store3.Add(cert);
 							x509Store3.Close();
 						}
-						bool flag12 = cert != null;
-						if (flag12)
+						if (cert != null)
 						{
-							bool flag13 = !HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out text);
-							if (flag13)
+							if (!HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out text))
 							{
 								X509Store x509Store4 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
 								x509Store4.Open(OpenFlags.MaxAllowed);
@@ -2317,8 +2246,7 @@ namespace ZenmeDor.Update600
 				num = num2 + 1;
 			}
 			while (num2 < 3 && !flag9);
-			bool flag14 = !flag9;
-			if (flag14)
+			if (!flag9)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9101 failed", new object[0]);
 				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
@@ -2339,8 +2267,7 @@ namespace ZenmeDor.Update600
 			bool flag = replicationInfo == Setup.ReplicationType.None;
 			if (!flag)
 			{
-				bool flag2 = replicationInfo == Setup.ReplicationType.Publication;
-				if (flag2)
+				if (replicationInfo == Setup.ReplicationType.Publication)
 				{
 					string text5 = string.Format("osql -S {0} -E -Q \"EXEC sp_replicationdboption '{1}', 'merge publish', false\"", text, text2);
 					throw new SBaseException(SMessageResources.MString_UpdateFromOlderVersion_PublisherDetected, new object[]
@@ -2348,8 +2275,7 @@ namespace ZenmeDor.Update600
 						text5
 					});
 				}
-				bool flag3 = replicationInfo == Setup.ReplicationType.Subscriber;
-				if (flag3)
+				if (replicationInfo == Setup.ReplicationType.Subscriber)
 				{
 					string text5 = string.Format("osql -S {0} -E -d {1} -Q \"EXEC sp_mergesubscription_cleanup '{2}', '{3}', 'ippbx_merge_publ'\"", new object[]
 					{
@@ -2406,8 +2332,7 @@ namespace ZenmeDor.Update600
 							DistributerDB = this.AdminCDSConnection.DBName;
 							// A local instance written with a leading dot is rewritten with the
 							// machine name, so the generated command also works from another host.
-							bool flag = DistributerInstance.StartsWith(".");
-							if (flag)
+							if (DistributerInstance.StartsWith("."))
 							{
 								DistributerInstance = Environment.MachineName + DistributerInstance.Substring(1);
 							}
@@ -2430,8 +2355,7 @@ namespace ZenmeDor.Update600
 							// the command names just that one.
 							sqlDataReader2.Read();
 							SubscriberInstance = this.AdminCDSConnection.DBInstance;
-							bool flag2 = SubscriberInstance.StartsWith(".");
-							if (flag2)
+							if (SubscriberInstance.StartsWith("."))
 							{
 								SubscriberInstance = Environment.MachineName + SubscriberInstance.Substring(1);
 							}
@@ -2446,8 +2370,7 @@ namespace ZenmeDor.Update600
 					}
 					// After the subscription lookup, the merge subscription details, when found,
 					// override the publisher and subscriber names set above.
-					bool flag3 = ((int)replicationType | 1) > 0;
-					if (flag3)
+					if (((int)replicationType | 1) > 0)
 					{
 						try
 						{
@@ -2527,11 +2450,9 @@ namespace ZenmeDor.Update600
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateGenericList, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array = dictionary[current2];
 				// Users with a null or empty blob are skipped in every pass and not counted.
-				bool flag = array != null && array.Length > 0;
-				if (flag)
+				if (array != null && array.Length > 0)
 				{
-					bool flag2 = dMClientUserData.ImportGenericListFromBlob(current2, array);
-					if (flag2)
+					if (dMClientUserData.ImportGenericListFromBlob(current2, array))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} GenericList", new object[]
 						{
@@ -2546,11 +2467,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateNameKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array2 = dictionary[current3];
-				bool flag3 = array2 != null && array2.Length > 0;
-				if (flag3)
+				if (array2 != null && array2.Length > 0)
 				{
-					bool flag4 = dMClientUserData.ImportNameKeyListFromBlob(current3, array2, userNumberList);
-					if (flag4)
+					if (dMClientUserData.ImportNameKeyListFromBlob(current3, array2, userNumberList))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} NameKeys", new object[]
 						{
@@ -2565,11 +2484,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateLineKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array3 = dictionary[current4];
-				bool flag5 = array3 != null && array3.Length > 0;
-				if (flag5)
+				if (array3 != null && array3.Length > 0)
 				{
-					bool flag6 = dMClientUserData.ImportLineKeyListFromBlob(current4, array3);
-					if (flag6)
+					if (dMClientUserData.ImportLineKeyListFromBlob(current4, array3))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} LineKeys", new object[]
 						{
@@ -2584,11 +2501,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateHotKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array4 = dictionary[current5];
-				bool flag7 = array4 != null && array4.Length > 0;
-				if (flag7)
+				if (array4 != null && array4.Length > 0)
 				{
-					bool flag8 = dMClientUserData.ImportHotKeyListFromBlob(current5, array4);
-					if (flag8)
+					if (dMClientUserData.ImportHotKeyListFromBlob(current5, array4))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} HotKeys", new object[]
 						{
@@ -2603,11 +2518,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_PhoneSettings, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array5 = dictionary[current6];
-				bool flag9 = array5 != null && array5.Length > 0;
-				if (flag9)
+				if (array5 != null && array5.Length > 0)
 				{
-					bool flag10 = dMClientUserData.ImportPhoneSettingsFromBlob(current6, array5);
-					if (flag10)
+					if (dMClientUserData.ImportPhoneSettingsFromBlob(current6, array5))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} PhoneSettings", new object[]
 						{
@@ -2622,11 +2535,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateUrlKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array6 = dictionary[current7];
-				bool flag11 = array6 != null && array6.Length > 0;
-				if (flag11)
+				if (array6 != null && array6.Length > 0)
 				{
-					bool flag12 = dMClientUserData.ImporUrlKeyListFromBlob(current7, array6);
-					if (flag12)
+					if (dMClientUserData.ImporUrlKeyListFromBlob(current7, array6))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} UrlKeys", new object[]
 						{
@@ -2641,11 +2552,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRedirectionHistory, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array7 = dictionary[current8];
-				bool flag13 = array7 != null && array7.Length > 0;
-				if (flag13)
+				if (array7 != null && array7.Length > 0)
 				{
-					bool flag14 = dMClientUserData.ImportRedirectionHistoryFromBlob(current8, array7);
-					if (flag14)
+					if (dMClientUserData.ImportRedirectionHistoryFromBlob(current8, array7))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RedirectionHistory", new object[]
 						{
@@ -2660,11 +2569,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRingtones, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array8 = dictionary[current9];
-				bool flag15 = array8 != null && array8.Length > 0;
-				if (flag15)
+				if (array8 != null && array8.Length > 0)
 				{
-					bool flag16 = dMClientUserData.ImportRingingSettingsFromBlob(current9, array8);
-					if (flag16)
+					if (dMClientUserData.ImportRingingSettingsFromBlob(current9, array8))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RingingSounds", new object[]
 						{
@@ -2679,11 +2586,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateSpecialRelations, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array9 = dictionary[current10];
-				bool flag17 = array9 != null && array9.Length > 0;
-				if (flag17)
+				if (array9 != null && array9.Length > 0)
 				{
-					bool flag18 = dMClientUserData.ImportSpecialRealtionsFromBlob(current10, array9);
-					if (flag18)
+					if (dMClientUserData.ImportSpecialRealtionsFromBlob(current10, array9))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} SpecialRelations", new object[]
 						{
@@ -2698,11 +2603,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateTabs, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array10 = dictionary[current11];
-				bool flag19 = array10 != null && array10.Length > 0;
-				if (flag19)
+				if (array10 != null && array10.Length > 0)
 				{
-					bool flag20 = dMClientUserData.ImportTabsFromBlob(current11, array10);
-					if (flag20)
+					if (dMClientUserData.ImportTabsFromBlob(current11, array10))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Tabs", new object[]
 						{
@@ -2717,11 +2620,9 @@ namespace ZenmeDor.Update600
 			{
 				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateCallbacks, checked(num + 1), allUserIDsForMigratingBlob.Count);
 				byte[] array11 = dictionary[current12];
-				bool flag21 = array11 != null && array11.Length > 0;
-				if (flag21)
+				if (array11 != null && array11.Length > 0)
 				{
-					bool flag22 = dMClientUserData.ImportCallbackOnBusyItemsFromBlob(current12, array11);
-					if (flag22)
+					if (dMClientUserData.ImportCallbackOnBusyItemsFromBlob(current12, array11))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Callbacks", new object[]
 						{
@@ -2740,8 +2641,7 @@ namespace ZenmeDor.Update600
 
 		internal void onProgress(SStringResources maincategory, SStringResources subcategory, int Current, int Estimated)
 		{
-			bool flag = this.OnProgress != null;
-			if (flag)
+			if (this.OnProgress != null)
 			{
 				// The constructor takes Estimated before Current, the reverse of this method's
 				// parameter order, so the arguments are swapped here on purpose.
