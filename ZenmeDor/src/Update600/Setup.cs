@@ -317,8 +317,7 @@ namespace ZenmeDor.Update600
 			}
 			// The production connection must use a SQL login, since CheckDBSecurity creates that
 			// login with a password and WriteConnectionString stores it.
-			bool integratedSecurity = productionConnection.IntegratedSecurity;
-			if (integratedSecurity)
+			if (productionConnection.IntegratedSecurity)
 			{
 				throw new SArgumentException("ProductionConnection cannot use intergrated Security");
 			}
@@ -359,8 +358,7 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		private void InitMembers()
 		{
-			bool isAuthenticated = WindowsIdentity.GetCurrent().IsAuthenticated;
-			if (isAuthenticated)
+			if (WindowsIdentity.GetCurrent().IsAuthenticated)
 			{
 				this.m_CurrentUser = WindowsIdentity.GetCurrent();
 			}
@@ -385,8 +383,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex)
 			{
 				Setup.ClassTrace.TraceWarning(ex.Message);
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -511,8 +508,7 @@ namespace ZenmeDor.Update600
 				databaseType = SDBConnection.ConnectionType.NONE;
 				databaseIsUpToDate = false;
 				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex.Message, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -520,8 +516,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -613,8 +608,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("CreateDatabase", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -623,8 +617,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("CreateDatabase", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -684,8 +677,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -694,8 +686,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -879,8 +870,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex3)
 			{
 				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex3.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex3);
 				}
@@ -889,8 +879,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex4)
 			{
 				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex4.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex4);
 				}
@@ -913,8 +902,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -923,8 +911,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -951,8 +938,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -961,8 +947,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -1050,8 +1035,7 @@ namespace ZenmeDor.Update600
 		public void WriteConnectionString(SDBConnection connection, SDBConnection.ConnectionType connectionType, bool SetDBPassword)
 		{
 			Setup.ClassTrace.TraceInfo("Initialize Database Security....");
-			bool integratedSecurity = connection.IntegratedSecurity;
-			if (integratedSecurity)
+			if (connection.IntegratedSecurity)
 			{
 				throw new SArgumentException("ProductionConnection cannot use intergrated Security");
 			}
@@ -1113,8 +1097,7 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("UpdateReportDB", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
@@ -1123,8 +1106,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex2)
 			{
 				Setup.ClassTrace.TraceError("UpdateReportDB", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex2);
 				}
@@ -1279,8 +1261,7 @@ namespace ZenmeDor.Update600
 				{
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -1736,8 +1717,7 @@ namespace ZenmeDor.Update600
 					ex.GetType().Name,
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -1765,8 +1745,7 @@ namespace ZenmeDor.Update600
 					ex.GetType().Name,
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(TraceLevel.Verbose, ex, true);
 				}
@@ -1985,8 +1964,7 @@ namespace ZenmeDor.Update600
 				{
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -2324,8 +2302,7 @@ namespace ZenmeDor.Update600
 					try
 					{
 						SqlDataReader sqlDataReader = sqlCommand.ExecuteReader(CommandBehavior.Default);
-						bool hasRows = sqlDataReader.HasRows;
-						if (hasRows)
+						if (sqlDataReader.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Publication;
 							DistributerInstance = this.AdminCDSConnection.DBInstance;
@@ -2347,8 +2324,7 @@ namespace ZenmeDor.Update600
 					try
 					{
 						SqlDataReader sqlDataReader2 = sqlCommand2.ExecuteReader(CommandBehavior.Default);
-						bool hasRows2 = sqlDataReader2.HasRows;
-						if (hasRows2)
+						if (sqlDataReader2.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Subscriber;
 							// Only the first subscription row is read; with several subscriptions
@@ -2375,8 +2351,7 @@ namespace ZenmeDor.Update600
 						try
 						{
 							SqlDataReader sqlDataReader3 = sqlCommand3.ExecuteReader(CommandBehavior.Default);
-							bool hasRows3 = sqlDataReader3.HasRows;
-							if (hasRows3)
+							if (sqlDataReader3.HasRows)
 							{
 								sqlDataReader3.Read();
 								DistributerInstance = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("publisher"));
