@@ -411,24 +411,24 @@ namespace ZenmeDor.Update600
 					stringCollection.Add(sqlDataReader.GetValue(0).ToString());
 				}
 				sqlDataReader.Close();
-				foreach (string current in stringCollection)
+				foreach (string databaseName in stringCollection)
 				{
 					try
 					{
 						// Closing brackets are doubled so a name can be used inside square
 						// brackets.
-						string quotedName = current.Replace("]", "]]");
+						string quotedName = databaseName.Replace("]", "]]");
 						string cmdText = string.Format("Select Count(*) from [{0}].dbo.RedialItems", quotedName);
-						SqlCommand sqlCommand2 = new SqlCommand(cmdText, sqlConnection);
-						object obj = sqlCommand2.ExecuteScalar();
+						SqlCommand probeCommand = new SqlCommand(cmdText, sqlConnection);
+						object scalar = probeCommand.ExecuteScalar();
 						cmdText = string.Format("Select Version from [{0}].dbo.SchemaVersion where DateTime = (Select Max(DateTime) from [{0}].dbo.SchemaVersion)", quotedName);
-						sqlCommand2 = new SqlCommand(cmdText, sqlConnection);
-						obj = sqlCommand2.ExecuteScalar();
+						probeCommand = new SqlCommand(cmdText, sqlConnection);
+						scalar = probeCommand.ExecuteScalar();
 						// Only an int version is accepted; a null or other type leaves the
 						// database out.
-						if (obj is int)
+						if (scalar is int)
 						{
-							arrayList.Add(new Setup.IpPbxDataBase(current, (int)obj));
+							arrayList.Add(new Setup.IpPbxDataBase(databaseName, (int)scalar));
 						}
 					}
 					catch
@@ -442,19 +442,19 @@ namespace ZenmeDor.Update600
 				sqlConnection.Dispose();
 				sqlConnection = null;
 			}
-			Setup.IpPbxDataBase[] array = new Setup.IpPbxDataBase[arrayList.Count];
-			int num = 0;
+			Setup.IpPbxDataBase[] databases = new Setup.IpPbxDataBase[arrayList.Count];
+			int index = 0;
 			foreach (Setup.IpPbxDataBase ipPbxDataBase in arrayList)
 			{
-				array[num++] = ipPbxDataBase;
+				databases[index++] = ipPbxDataBase;
 			}
-			return array;
+			return databases;
 		}
 
 		public void GetDatabaseSchema(out bool databaseExists, out bool databaseIdUpToDate, out SDBConnection.ConnectionType databaseType)
 		{
-			int num;
-			this.GetDatabaseSchema(out databaseExists, out databaseIdUpToDate, out databaseType, out num);
+			int foundSchemaVersion;
+			this.GetDatabaseSchema(out databaseExists, out databaseIdUpToDate, out databaseType, out foundSchemaVersion);
 		}
 
 		public void GetDatabaseSchema(out bool databaseExists, out bool databaseIsUpToDate, out SDBConnection.ConnectionType databaseType, out int FoundSchemaVersion)
@@ -476,14 +476,14 @@ namespace ZenmeDor.Update600
 					Setup.ClassTrace.TraceInfo("Checking for Schema....");
 					databaseType = this.m_CDSDBConnectionAdmin.GetDatabaseType();
 					int databaseSchemaVersion = this.m_CDSDBConnectionAdmin.SchemaVersion;
-					int num = Setup.SchemaVersion;
+					int requiredSchemaVersion = Setup.SchemaVersion;
 					if (databaseType == SDBConnection.ConnectionType.Reporting)
 					{
-						num = Setup.ReportingSchemaVersion;
+						requiredSchemaVersion = Setup.ReportingSchemaVersion;
 					}
 					// The required version depends on the type: reporting databases are compared
 					// with the reporting version, all others with the main one.
-					if (databaseSchemaVersion >= num)
+					if (databaseSchemaVersion >= requiredSchemaVersion)
 					{
 						databaseIsUpToDate = true;
 					}
@@ -535,31 +535,31 @@ namespace ZenmeDor.Update600
 			try
 			{
 				int estimated = 8;
-				int num = 0;
+				int step = 0;
 				// Progress runs against a fixed estimate of 8 steps; when the database already
 				// exists the creation step is skipped but still counted, so the count stays in
 				// line with the estimate.
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, step++, estimated);
 				ZenmeDor.DatabaseManager.DatabaseManager databaseManager = new ZenmeDor.DatabaseManager.DatabaseManager();
 				Setup.ClassTrace.TraceInfo("Checking existing Database....");
-				bool flag = !this.m_CDSDBConnectionAdmin.Exist;
+				bool databaseMissing = !this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("done");
 				// An existing database is only reused when overriding is allowed, and schema-only
 				// creation needs a database that already exists.
-				if (!flag && !OverrideWhenExits)
+				if (!databaseMissing && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
-				if (flag)
+				if (databaseMissing)
 				{
 					if (createSchemaOnly)
 					{
 						throw new SConfigException("Database does not exists.");
 					}
 				}
-				if (flag)
+				if (databaseMissing)
 				{
-					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
+					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, step++, estimated);
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
 					if (!createAndRename)
 					{
@@ -574,11 +574,11 @@ namespace ZenmeDor.Update600
 				}
 				else
 				{
-					num++;
+					step++;
 				}
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				this.CheckDBSecurity();
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, step++, estimated);
 				Setup.ClassTrace.TraceInfo("Creating Tables....");
 				// The table script runs before the stored procedure script, and the schema version
 				// is recorded before InitData, so the data setup runs against a complete schema.
@@ -587,7 +587,7 @@ namespace ZenmeDor.Update600
 				databaseManager.insertSchemaInfo(this.m_CDSDBConnectionAdmin.ConnectionString(false), Setup.SchemaVersion);
 				databaseManager.InitData(this.m_CDSDBConnectionAdmin.ConnectionString(false));
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				Security security = new Security(this.m_CDSDBConnectionAdmin.ConnectionString(false));
 				Setup.ClassTrace.TraceInfo("Initialize CDS Security....");
 				Setup.ClassTrace.TraceInfo(string.Format("Assigning User: {0} to role IpPbxAdministrator....", this.m_CurrentUser.Name));
@@ -595,14 +595,14 @@ namespace ZenmeDor.Update600
 				// administrator is always the installing account.
 				security.addAdminWindowsUser(this.m_CurrentUser.Name, false, Setup.DefaultAdminProfile);
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, step++, estimated);
 				this.WriteConnectionString();
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_InitChangeManagement, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_InitChangeManagement, step++, estimated);
 				// Change management triggers are removed after the schema and data are written,
 				// and the same happens again in CheckStaticConfigurationCDS.
 				this.InitChangeManagement(this.m_CDSDBConnectionAdmin);
 				Setup.ClassTrace.TraceInfo("Database was created successfully");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_INVALID, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_INVALID, step++, estimated);
 				this.SetDefaultDBOptions();
 			}
 			catch (SBaseException ex)
@@ -637,38 +637,38 @@ namespace ZenmeDor.Update600
 				// The reporting database uses 5 progress steps; unlike CreateDatabase the creation
 				// step is not counted when the database exists.
 				int estimated = 5;
-				int num = 0;
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, num++, estimated);
+				int step = 0;
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, step++, estimated);
 				ZenmeDor.DatabaseManager.DatabaseManager databaseManager = new ZenmeDor.DatabaseManager.DatabaseManager();
 				Setup.ClassTrace.TraceInfo("Checking existing Database....");
-				bool flag = !this.m_CDSDBConnectionAdmin.Exist;
+				bool databaseMissing = !this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("done");
-				if (!flag && !OverrideWhenExits)
+				if (!databaseMissing && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
 				if (createSchemaOnly)
 				{
-					if (flag)
+					if (databaseMissing)
 					{
 						throw new SConfigException("Database does not exist.");
 					}
 				}
-				if (flag)
+				if (databaseMissing)
 				{
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
-					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
+					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, step++, estimated);
 					databaseManager.createNewDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName);
 					Setup.ClassTrace.TraceVerbose("done");
 				}
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				this.CheckDBSecurity();
 				Setup.ClassTrace.TraceInfo("Creating Tables....");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, step++, estimated);
 				databaseManager.executeSQLScript(this.m_CDSDBConnectionAdmin.ConnectionString(false), "ippbxrepv6.10.sql");
 				databaseManager.insertSchemaInfo(this.m_CDSDBConnectionAdmin.ConnectionString(false), Setup.ReportingSchemaVersion);
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, step++, estimated);
 				// The reporting connection is written to the registry under its own type without
 				// creating a login first.
 				this.WriteConnectionString(this.m_CDSDBConnection, SDBConnection.ConnectionType.Reporting);
@@ -698,8 +698,8 @@ namespace ZenmeDor.Update600
 		{
 			// Both switches are fixed to true here: the first renames the old database aside and
 			// restores it on failure, the second drops the renamed copy after a successful import.
-			bool flag = true;
-			bool flag2 = true;
+			bool keepOldDatabaseCopy = true;
+			bool dropOldDatabaseCopy = true;
 			try
 			{
 				Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion", "()", new object[0]);
@@ -708,19 +708,19 @@ namespace ZenmeDor.Update600
 				bool databaseExists;
 				bool databaseIsUpToDate;
 				SDBConnection.ConnectionType connectionType;
-				int num;
-				this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out num);
+				int foundSchemaVersion;
+				this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out foundSchemaVersion);
 				if (connectionType != SDBConnection.ConnectionType.IpPbx)
 				{
 					throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 				}
-				bool flag4 = false;
+				bool updateFromVersion600 = false;
 				// Only a database that exists, is behind the current schema and reports a version
 				// above 600000 goes straight to the Update600 path; every lower version, including
 				// 0 when the version could not be read, goes through the full 501 import.
-				if (databaseExists && !databaseIsUpToDate && num > 600000)
+				if (databaseExists && !databaseIsUpToDate && foundSchemaVersion > 600000)
 				{
-					flag4 = true;
+					updateFromVersion600 = true;
 				}
 				if (databaseIsUpToDate)
 				{
@@ -733,7 +733,7 @@ namespace ZenmeDor.Update600
 				}
 				else
 				{
-					if (flag4)
+					if (updateFromVersion600)
 					{
 						this.CheckDBReplicationForUpdate();
 						this.m_report = new UpdateReport();
@@ -754,7 +754,7 @@ namespace ZenmeDor.Update600
 						dMGlobalConfig.Dispose();
 						dMGlobalConfig = null;
 						Setup.ClassTrace.TraceInfo("Reading data done");
-						if (flag)
+						if (keepOldDatabaseCopy)
 						{
 							// The old database is renamed with the suffix "501" before the new one
 							// is created under the original name, so both exist side by side while
@@ -836,7 +836,7 @@ namespace ZenmeDor.Update600
 							Setup.ClassTrace.TraceVerbose("done");
 							Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion finished");
 							this.m_report.AddMessage(ReportEntryType.Info, "Import finished.");
-							if (flag2)
+							if (dropOldDatabaseCopy)
 							{
 								databaseManager.dropDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName + "501");
 							}
@@ -847,7 +847,7 @@ namespace ZenmeDor.Update600
 							// be dropped and the "501" copy renamed back; if any of these steps
 							// fails the original error is rethrown with a note that the old
 							// database was not restored.
-							if (flag)
+							if (keepOldDatabaseCopy)
 							{
 								try
 								{
@@ -986,18 +986,18 @@ namespace ZenmeDor.Update600
 			// Security is rebuilt after a restore with revokeBefore set, since a restored database
 			// can carry user mappings from the server it was backed up on.
 			this.CheckDBSecurity(SetDBPassword, true);
-			bool flag2;
-			bool flag;
+			bool databaseExists;
+			bool databaseIsUpToDate;
 			SDBConnection.ConnectionType connectionType;
-			int num;
+			int foundSchemaVersion;
 			// The schema is read after the restore; a database of another type is refused, and an
 			// outdated one is upgraded through UpdateFromOlderVersion.
-			this.GetDatabaseSchema(out flag2, out flag, out connectionType, out num);
+			this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out foundSchemaVersion);
 			if (connectionType != SDBConnection.ConnectionType.IpPbx)
 			{
 				throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 			}
-			if (!flag)
+			if (!databaseIsUpToDate)
 			{
 				this.UpdateFromOlderVersion();
 			}
@@ -1005,7 +1005,7 @@ namespace ZenmeDor.Update600
 			// The current user is added as administrator only when the schema version read right
 			// after the restore was at least 600000; older databases get their administrators
 			// through the import in UpdateFromOlderVersion.
-			if (num >= 600000)
+			if (foundSchemaVersion >= 600000)
 			{
 				security.addAdminWindowsUser(this.m_CurrentUser.Name, false, Setup.DefaultAdminProfile);
 			}
@@ -1045,16 +1045,16 @@ namespace ZenmeDor.Update600
 			{
 				if (connectionType2 == SDBConnection.ConnectionType.Reporting)
 				{
-					string text;
+					string connectionError;
 					// If the first connection test fails the method waits 50 seconds and tries
 					// once more, so a freshly created or restored database has time to come
 					// online; a second failure throws and nothing is written to the registry.
-					if (!connection.TestConnection(false, out text))
+					if (!connection.TestConnection(false, out connectionError))
 					{
 						Thread.Sleep(50000);
-						if (!connection.TestConnection(false, out text))
+						if (!connection.TestConnection(false, out connectionError))
 						{
-							throw new SConfigException("Cannot open restored database. Error was: " + text);
+							throw new SConfigException("Cannot open restored database. Error was: " + connectionError);
 						}
 					}
 					connection.WriteToRegistry(Setup.key, SDBConnection.ConnectionType.Reporting);
@@ -1069,13 +1069,13 @@ namespace ZenmeDor.Update600
 				{
 					this.CheckDBSecurity();
 				}
-				string text2;
-				if (!connection.TestConnection(false, out text2))
+				string connectionError;
+				if (!connection.TestConnection(false, out connectionError))
 				{
 					Thread.Sleep(50000);
-					if (!connection.TestConnection(false, out text2))
+					if (!connection.TestConnection(false, out connectionError))
 					{
-						throw new SConfigException("Cannot open restored database. Error was: " + text2);
+						throw new SConfigException("Cannot open restored database. Error was: " + connectionError);
 					}
 				}
 				connection.WriteToRegistry(Setup.key);
