@@ -1040,10 +1040,9 @@ namespace ZenmeDor.Update600
 				throw new SArgumentException("ProductionConnection cannot use intergrated Security");
 			}
 			// Types other than IpPbx and Reporting are accepted and nothing is written.
-			SDBConnection.ConnectionType connectionType2 = connectionType;
-			if (connectionType2 != SDBConnection.ConnectionType.IpPbx)
+			if (connectionType != SDBConnection.ConnectionType.IpPbx)
 			{
-				if (connectionType2 == SDBConnection.ConnectionType.Reporting)
+				if (connectionType == SDBConnection.ConnectionType.Reporting)
 				{
 					string connectionError;
 					// If the first connection test fails the method waits 50 seconds and tries
