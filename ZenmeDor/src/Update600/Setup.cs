@@ -1245,10 +1245,10 @@ namespace ZenmeDor.Update600
 			Setup.ClassTrace.TraceInfo("RemoveMaintenanceAccess", "()", new object[0]);
 			try
 			{
-				string text = SResourceManager.Localize(SStringResources.RString_ManufacturerAndSWProductName);
+				string productName = SResourceManager.Localize(SStringResources.RString_ManufacturerAndSWProductName);
 				// The registry path is built from a localized product string, so it has to resolve
 				// to the same value that was used when the maintenance value was written.
-				string name = "Software\\" + text + "\\ConfigDataStore\\CurrentVersion\\Options";
+				string name = "Software\\" + productName + "\\ConfigDataStore\\CurrentVersion\\Options";
 				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(name, true);
 				// OpenSubKey returns null for a missing key; that case and a missing value both
 				// end up in the catch below and are only traced.
@@ -1328,9 +1328,9 @@ namespace ZenmeDor.Update600
 			try
 			{
 				Setup.ClassTrace.TraceInfo("CheckStaticConfigurationCDS", "CheckStaticConfigurationCDS", new object[0]);
-				int num = 0;
+				int step = 0;
 				int estimated = 8;
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfiguration, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfiguration, step++, estimated);
 				// CodeBase is a URI with forward slashes; the path is cut after the last backslash
 				// and then after the last slash, which leaves the assembly's folder with a
 				// trailing separator.
@@ -1349,11 +1349,11 @@ namespace ZenmeDor.Update600
 				DMGlobalConfig dMGlobalConfig = new DMGlobalConfig(this.m_CDSDBConnection.ConnectionString(false));
 				dMFeatureProfiles.CheckFeatureListConfiguration(new SDBConnection(this.m_CDSDBConnection.ConnectionString(false)));
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Roles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DMSecurity dMSecurity = new DMSecurity(this.m_CDSDBConnection.ConnectionString(false));
 				dMSecurity.CheckStaticRoleConfiguration(new SDBConnection(this.m_CDSDBConnection.ConnectionString(false)));
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Feature Profiles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DefaultFeatureProfiles defaultFeatureProfiles = new DefaultFeatureProfiles();
 				DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
 				if (serverType == ServerType.Classic)
@@ -1372,10 +1372,10 @@ namespace ZenmeDor.Update600
 				// replacing the table.
 				foreach (DefaultFeatureProfiles.FeatureProfileRow featureProfileRow in defaultFeatureProfiles.FeatureProfile.Rows)
 				{
-					List<Guid> list = new List<Guid>();
+					List<Guid> featureIds = new List<Guid>();
 					foreach (DefaultFeatureProfiles.FeatureProfileEntryRow featureProfileEntryRow in featureProfileRow.GetFeatureProfileEntryRows())
 					{
-						list.Add(featureProfileEntryRow.FeatureID);
+						featureIds.Add(featureProfileEntryRow.FeatureID);
 					}
 					// Descriptions of 128 characters or more are cut to 128, the longest value the
 					// profile description accepts here.
@@ -1383,13 +1383,13 @@ namespace ZenmeDor.Update600
 					{
 						featureProfileRow.Description = featureProfileRow.Description.Substring(0, 128);
 					}
-					dMFeatureProfiles.SetProfile(ref dataSetFeatureProfile, featureProfileRow.Name, featureProfileRow.DisplayName, featureProfileRow.Description, list);
+					dMFeatureProfiles.SetProfile(ref dataSetFeatureProfile, featureProfileRow.Name, featureProfileRow.DisplayName, featureProfileRow.Description, featureIds);
 				}
 				dMFeatureProfiles.updateDataSet(dataSetFeatureProfile);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Trigger", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_InitChangeManagement, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_InitChangeManagement, step++, estimated);
 				this.InitChangeManagement(this.m_CDSDBConnectionAdmin);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_INVALID, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_INVALID, step++, estimated);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "PerformanceCounter CDS", new object[0]);
 				// The performance counters are removed before they are set up again, so a rerun
 				// starts from a fresh registration.
@@ -1398,7 +1398,7 @@ namespace ZenmeDor.Update600
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "PerformanceCounter PresMgr", new object[0]);
 				IpPbxCDSSharedServiceLib.Config.SPerformanceCounterManager.Setup(true);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Adminstrative Profiles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DefaultAdminProfiles defaultAdminProfiles = new DefaultAdminProfiles();
 				DataSetSecurity dataSetSecurity = new DataSetSecurity();
 				if (serverType == ServerType.Classic)
@@ -1412,12 +1412,12 @@ namespace ZenmeDor.Update600
 				dMSecurity.fillDataSetWithAdminProfiles(ref dataSetSecurity);
 				foreach (DefaultAdminProfiles.AdminProfileRow adminProfileRow in defaultAdminProfiles.AdminProfile.Rows)
 				{
-					List<string> list2 = new List<string>();
+					List<string> apiRoleNames = new List<string>();
 					foreach (DefaultAdminProfiles.AdminProfileEntryRow adminProfileEntryRow in adminProfileRow.GetAdminProfileEntryRows())
 					{
-						list2.Add(adminProfileEntryRow.APIRoleName);
+						apiRoleNames.Add(adminProfileEntryRow.APIRoleName);
 					}
-					dMSecurity.SetProfile(ref dataSetSecurity, (AdminProfileClass)adminProfileRow.Type, adminProfileRow.Name, adminProfileRow.DisplayName, adminProfileRow.bHidden, adminProfileRow.bSystem, adminProfileRow.Description, adminProfileRow.RequiredSecurityLevel, list2);
+					dMSecurity.SetProfile(ref dataSetSecurity, (AdminProfileClass)adminProfileRow.Type, adminProfileRow.Name, adminProfileRow.DisplayName, adminProfileRow.bHidden, adminProfileRow.bSystem, adminProfileRow.Description, adminProfileRow.RequiredSecurityLevel, apiRoleNames);
 				}
 				dMSecurity.updateAdminRows(dataSetSecurity);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Location TimeZones", new object[0]);
@@ -1425,17 +1425,17 @@ namespace ZenmeDor.Update600
 				DataSetLocations dataSetLocations = new DataSetLocations();
 				dMLocation.fillDataSet(ref dataSetLocations, new OrderBy[0], DMLocation.SubtableNames.Complete);
 				dMLocation.updateDataSet(dataSetLocations);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				this.CreateMaintenanceAccess(true);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
-				int num2;
-				int num3;
-				int num4;
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
+				int defaultFeatureProfileId;
+				int defaultEmptyFeatureProfileId;
+				int defaultAdminProfileId;
 				// Called so that missing or deleted default profile IDs are repaired and written
 				// back to the global configuration; the returned IDs are not used here.
-				this.GetDefaultProfileIds(out num2, out num3, out num4);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_UrlRegister, num++, estimated);
+				this.GetDefaultProfileIds(out defaultFeatureProfileId, out defaultEmptyFeatureProfileId, out defaultAdminProfileId);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_UrlRegister, step++, estimated);
 				this.AddUrlAndSslCertificate();
 			}
 			catch (Exception e)
@@ -1470,14 +1470,14 @@ namespace ZenmeDor.Update600
 					dMSecurity.fillDataSetWithAdminProfiles(ref dataSetSecurity);
 					// The profile name is put directly into the row filter, so a name containing a
 					// single quote would break the expression.
-					DataRow[] array = dataSetSecurity.AdminProfiles.Select("Name='" + Setup.DefaultUserAdminProfile + "'");
-					if (array.Length == 0)
+					DataRow[] matchingProfiles = dataSetSecurity.AdminProfiles.Select("Name='" + Setup.DefaultUserAdminProfile + "'");
+					if (matchingProfiles.Length == 0)
 					{
 						DefaultAdminProfileID = 1;
 					}
 					else
 					{
-						DefaultAdminProfileID = ((DataSetSecurity.AdminProfilesRow)array[0]).AdminProfileID;
+						DefaultAdminProfileID = ((DataSetSecurity.AdminProfilesRow)matchingProfiles[0]).AdminProfileID;
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultAdminProfile", DefaultAdminProfileID);
 				}
@@ -1496,18 +1496,18 @@ namespace ZenmeDor.Update600
 				}
 				if (DefaultFeatureProfileID == 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles2 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile2 = new DataSetFeatureProfile();
-					dMFeatureProfiles2.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile2, Setup.DefaultFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag6 = dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0;
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile, Setup.DefaultFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
+					bool flag6 = dataSetFeatureProfile.FeatureProfile.Rows.Count == 0;
 					// If no profile has the default name, any feature profile is taken, so the
 					// first row of the whole table becomes the default; with none at all the ID
 					// falls back to 1.
 					if (flag6)
 					{
-						dMFeatureProfiles2.fillDataSetAll(ref dataSetFeatureProfile2, DMFeatureProfiles.SubtableNames.Profile);
+						dMFeatureProfiles.fillDataSetAll(ref dataSetFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
 					}
-					if (dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0)
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
 						Setup.ClassTrace.TraceWarning("GetDefaultProfileIds", "No Feature Profile found", new object[0]);
 						DefaultFeatureProfileID = 1;
@@ -1516,18 +1516,18 @@ namespace ZenmeDor.Update600
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "New Default FeatureProfile: {0}", new object[]
 						{
-							dataSetFeatureProfile2.FeatureProfile[0].Name
+							dataSetFeatureProfile.FeatureProfile[0].Name
 						});
-						DefaultFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile2.FeatureProfile.Rows[0]).FeatureProfileID;
+						DefaultFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile.FeatureProfile.Rows[0]).FeatureProfileID;
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultFeatureProfile", DefaultFeatureProfileID);
 				}
 				if (DefaultEmptyFeatureProfileID != 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles3 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile3 = new DataSetFeatureProfile();
-					dMFeatureProfiles3.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile3, DefaultEmptyFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
-					if (dataSetFeatureProfile3.FeatureProfile.Count == 0)
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile, DefaultEmptyFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
+					if (dataSetFeatureProfile.FeatureProfile.Count == 0)
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "Current Empty Feature Profile does not longer exist", new object[0]);
 						DefaultEmptyFeatureProfileID = 0;
@@ -1535,10 +1535,10 @@ namespace ZenmeDor.Update600
 				}
 				if (DefaultEmptyFeatureProfileID == 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles4 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile4 = new DataSetFeatureProfile();
-					dMFeatureProfiles4.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile4, Setup.DefaultEmptyFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					if (dataSetFeatureProfile4.FeatureProfile.Rows.Count == 0)
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile, Setup.DefaultEmptyFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
 						// Without a profile named Empty, the empty default is set to the default
 						// feature profile ID.
@@ -1547,10 +1547,10 @@ namespace ZenmeDor.Update600
 					}
 					else
 					{
-						DefaultEmptyFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile4.FeatureProfile.Rows[0]).FeatureProfileID;
+						DefaultEmptyFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile.FeatureProfile.Rows[0]).FeatureProfileID;
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "New Empty FeatureProfile: {0}", new object[]
 						{
-							dataSetFeatureProfile4.FeatureProfile[0].Name
+							dataSetFeatureProfile.FeatureProfile[0].Name
 						});
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultEmptyFeatureProfile", DefaultEmptyFeatureProfileID);
