@@ -1499,11 +1499,10 @@ namespace ZenmeDor.Update600
 					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
 					dMFeatureProfiles.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile, Setup.DefaultFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag6 = dataSetFeatureProfile.FeatureProfile.Rows.Count == 0;
 					// If no profile has the default name, any feature profile is taken, so the
 					// first row of the whole table becomes the default; with none at all the ID
 					// falls back to 1.
-					if (flag6)
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
 						dMFeatureProfiles.fillDataSetAll(ref dataSetFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
 					}
