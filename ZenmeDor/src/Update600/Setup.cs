@@ -1949,10 +1949,10 @@ namespace ZenmeDor.Update600
 					{
 						fileDataID
 					});
-					int num = dMFiles.DeleteFileData(fileDataID);
+					int removedCount = dMFiles.DeleteFileData(fileDataID);
 					Setup.ClassTrace.TraceVerbose("RemoveAbandonedFileData", "Abandoned FileData removed={0}", new object[]
 					{
-						num
+						removedCount
 					});
 				}
 			}
@@ -1975,21 +1975,21 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		private static void CleanUp(string baseUrl, int port)
 		{
-			string text;
-			if (HttpConfig.IsUrlRegistered(true, baseUrl, port, out text))
+			string answer;
+			if (HttpConfig.IsUrlRegistered(true, baseUrl, port, out answer))
 			{
-				if (!HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out text))
+				if (!HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			if (HttpConfig.IsUrlRegistered(false, baseUrl, port, out text))
+			if (HttpConfig.IsUrlRegistered(false, baseUrl, port, out answer))
 			{
-				if (!HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out text))
+				if (!HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
 		}
@@ -1997,7 +1997,7 @@ namespace ZenmeDor.Update600
 		public void AddUrlAndSslCertificate()
 		{
 			X509Certificate2 cert = null;
-			string text = string.Empty;
+			string answer = string.Empty;
 			try
 			{
 				// Old reservations for both host names on 9100 and 9101 are removed first, so the
@@ -2015,15 +2015,15 @@ namespace ZenmeDor.Update600
 			}
 			try
 			{
-				if (!HttpConfig.UrlRegister(true, "ippbx", 9100, out text))
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9100, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9100 failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 				else
 				{
 					Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "add urlacl for 9100:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
 			catch (Exception e2)
@@ -2033,15 +2033,15 @@ namespace ZenmeDor.Update600
 			}
 			try
 			{
-				if (!HttpConfig.UrlRegister(true, "ippbx", 9101, out text))
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9101, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9101 failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 				else
 				{
 					Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "add urlacl for 9101:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
 			catch (Exception e3)
@@ -2049,19 +2049,19 @@ namespace ZenmeDor.Update600
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl 9101 failed", new object[0]);
 				Setup.ClassTrace.TraceException(e3, true);
 			}
-			// Up to four attempts are made to bind a certificate to port 9100: num2 holds the
-			// count before it is raised, and the loop continues while it is below 3 and no binding
-			// exists.
-			int num = 0;
-			int num2;
-			bool flag3 = false;
+			// Up to four attempts are made to bind a certificate to port 9100: previousAttempt
+			// holds the count before it is raised, and the loop continues while it is below 3 and
+			// no binding exists.
+			int attempt = 0;
+			int previousAttempt;
+			bool port9100Bound = false;
 			do
 			{
 				try
 				{
-					Guid value;
+					Guid applicationId;
 					// An existing binding is kept as it is, whatever its expiry date.
-					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9100, out value, out text);
+					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9100, out applicationId, out answer);
 					if (sslCertificate != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9100. Valid until {1}", new object[]
@@ -2069,21 +2069,21 @@ namespace ZenmeDor.Update600
 							sslCertificate.Subject,
 							sslCertificate.NotAfter
 						});
-						flag3 = true;
+						port9100Bound = true;
 					}
 					else
 					{
 						// A leftover binding entry is deleted before a new one is set, since the
 						// lookup returned no certificate for the port.
-						HttpConfig.DeleteSslCertificate(9100, out text);
-						text = string.Empty;
+						HttpConfig.DeleteSslCertificate(9100, out answer);
+						answer = string.Empty;
 						if (cert == null)
 						{
-							string text2 = string.Empty;
+							string hostName = string.Empty;
 							try
 							{
 								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
-								text2 = hostEntry.HostName;
+								hostName = hostEntry.HostName;
 							}
 							catch (Exception e4)
 							{
@@ -2093,10 +2093,10 @@ namespace ZenmeDor.Update600
 								});
 								// Without a resolvable FQDN the certificate subject falls back to
 								// a localized string, so the certificate still gets a name.
-								text2 = SResourceManager.Localize(SStringResources.RString_Client);
+								hostName = SResourceManager.Localize(SStringResources.RString_Client);
 							}
 							X509CertGenerator x509CertGenerator = new X509CertGenerator();
-							x509CertGenerator.SetDistinguishedNames(text2, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+							x509CertGenerator.SetDistinguishedNames(hostName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 							// The key is stored in the machine key set and persisted, so the HTTP
 							// server can use it after this process ends.
 							cert = x509CertGenerator.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
@@ -2107,20 +2107,20 @@ namespace ZenmeDor.Update600
 						}
 						if (cert != null)
 						{
-							if (!HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out text))
+							if (!HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out answer))
 							{
-								X509Store x509Store2 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-								x509Store2.Open(OpenFlags.MaxAllowed);
+								X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+								x509Store.Open(OpenFlags.MaxAllowed);
 								// A certificate that could not be bound is removed from the store
 								// and cleared, so the next attempt generates a new one instead of
 								// leaving unused certificates behind.
-								x509Store2.Remove(cert);
-								x509Store2.Close();
+								x509Store.Remove(cert);
+								x509Store.Close();
 								cert = null;
 							}
 							else
 							{
-								flag3 = true;
+								port9100Bound = true;
 								Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} newly bound to 9100. Valid until {1}", new object[]
 								{
 									cert.Subject,
@@ -2134,46 +2134,46 @@ namespace ZenmeDor.Update600
 				{
 					Setup.ClassTrace.TraceException(e5, true);
 				}
-				num2 = num;
-				num = num2 + 1;
+				previousAttempt = attempt;
+				attempt = previousAttempt + 1;
 			}
-			while (num2 < 3 && !flag3);
-			if (!flag3)
+			while (previousAttempt < 3 && !port9100Bound);
+			if (!port9100Bound)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9100 failed", new object[0]);
-				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 			}
 			// The counter is reset, giving port 9101 the same four attempts as 9100.
-			num = 0;
-			bool flag9 = false;
+			attempt = 0;
+			bool port9101Bound = false;
 			do
 			{
 				try
 				{
-					Guid value2;
-					X509Certificate2 sslCertificate2 = HttpConfig.GetSslCertificate(9101, out value2, out text);
-					if (sslCertificate2 != null)
+					Guid applicationId;
+					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9101, out applicationId, out answer);
+					if (sslCertificate != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9101. Valid until {1}", new object[]
 						{
-							sslCertificate2.Subject,
-							sslCertificate2.NotAfter
+							sslCertificate.Subject,
+							sslCertificate.NotAfter
 						});
-						flag9 = true;
+						port9101Bound = true;
 					}
 					else
 					{
-						HttpConfig.DeleteSslCertificate(9101, out text);
-						text = string.Empty;
+						HttpConfig.DeleteSslCertificate(9101, out answer);
+						answer = string.Empty;
 						// The certificate made for 9100 is reused for 9101 when it is still set,
 						// so both ports normally share one certificate.
 						if (cert == null)
 						{
-							string text3 = string.Empty;
+							string hostName = string.Empty;
 							try
 							{
-								IPHostEntry hostEntry2 = Dns.GetHostEntry(Environment.MachineName);
-								text3 = hostEntry2.HostName;
+								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
+								hostName = hostEntry.HostName;
 							}
 							catch (Exception e6)
 							{
@@ -2181,24 +2181,24 @@ namespace ZenmeDor.Update600
 								{
 									e6.Message
 								});
-								text3 = SResourceManager.Localize(SStringResources.RString_Client);
+								hostName = SResourceManager.Localize(SStringResources.RString_Client);
 							}
-							X509CertGenerator x509CertGenerator2 = new X509CertGenerator();
-							x509CertGenerator2.SetDistinguishedNames(text3, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
-							cert = x509CertGenerator2.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
-							X509Store x509Store3 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-							x509Store3.Open(OpenFlags.MaxAllowed);
-							x509Store3.Add(cert);
-							x509Store3.Close();
+							X509CertGenerator x509CertGenerator = new X509CertGenerator();
+							x509CertGenerator.SetDistinguishedNames(hostName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+							cert = x509CertGenerator.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+							X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+							x509Store.Open(OpenFlags.MaxAllowed);
+							x509Store.Add(cert);
+							x509Store.Close();
 						}
 						if (cert != null)
 						{
-							if (!HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out text))
+							if (!HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out answer))
 							{
-								X509Store x509Store4 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-								x509Store4.Open(OpenFlags.MaxAllowed);
-								x509Store4.Remove(cert);
-								x509Store4.Close();
+								X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+								x509Store.Open(OpenFlags.MaxAllowed);
+								x509Store.Remove(cert);
+								x509Store.Close();
 								cert = null;
 							}
 							else
@@ -2208,7 +2208,7 @@ namespace ZenmeDor.Update600
 									cert.Subject,
 									cert.NotAfter
 								});
-								flag9 = true;
+								port9101Bound = true;
 							}
 						}
 					}
@@ -2218,14 +2218,14 @@ namespace ZenmeDor.Update600
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert 9101 failed", new object[0]);
 					Setup.ClassTrace.TraceException(e7, true);
 				}
-				num2 = num;
-				num = num2 + 1;
+				previousAttempt = attempt;
+				attempt = previousAttempt + 1;
 			}
-			while (num2 < 3 && !flag9);
-			if (!flag9)
+			while (previousAttempt < 3 && !port9101Bound);
+			if (!port9101Bound)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9101 failed", new object[0]);
-				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 			}
 		}
 
