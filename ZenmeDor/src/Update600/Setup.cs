@@ -2235,34 +2235,34 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		public void CheckDBReplicationForUpdate()
 		{
-			string text;
-			string text2;
-			string text3;
-			string text4;
-			Setup.ReplicationType replicationInfo = this.GetReplicationInfo(out text, out text2, out text3, out text4);
+			string distributerInstance;
+			string distributerDB;
+			string subscriberInstance;
+			string subscriberDB;
+			Setup.ReplicationType replicationInfo = this.GetReplicationInfo(out distributerInstance, out distributerDB, out subscriberInstance, out subscriberDB);
 			bool flag = replicationInfo == Setup.ReplicationType.None;
 			if (!flag)
 			{
 				if (replicationInfo == Setup.ReplicationType.Publication)
 				{
-					string text5 = string.Format("osql -S {0} -E -Q \"EXEC sp_replicationdboption '{1}', 'merge publish', false\"", text, text2);
+					string removeReplicationCommand = string.Format("osql -S {0} -E -Q \"EXEC sp_replicationdboption '{1}', 'merge publish', false\"", distributerInstance, distributerDB);
 					throw new SBaseException(SMessageResources.MString_UpdateFromOlderVersion_PublisherDetected, new object[]
 					{
-						text5
+						removeReplicationCommand
 					});
 				}
 				if (replicationInfo == Setup.ReplicationType.Subscriber)
 				{
-					string text5 = string.Format("osql -S {0} -E -d {1} -Q \"EXEC sp_mergesubscription_cleanup '{2}', '{3}', 'ippbx_merge_publ'\"", new object[]
+					string removeReplicationCommand = string.Format("osql -S {0} -E -d {1} -Q \"EXEC sp_mergesubscription_cleanup '{2}', '{3}', 'ippbx_merge_publ'\"", new object[]
 					{
-						text3,
-						text4,
-						text,
-						text2
+						subscriberInstance,
+						subscriberDB,
+						distributerInstance,
+						distributerDB
 					});
 					throw new SBaseException(SMessageResources.MString_UpdateFromOlderVersion_SubscriberDetected, new object[]
 					{
-						text5
+						removeReplicationCommand
 					});
 				}
 			}
@@ -2272,18 +2272,18 @@ namespace ZenmeDor.Update600
 		{
 			SqlConnection sqlConnection = new SqlConnection(this.AdminCDSConnection.ConnectionString(false, false));
 			Setup.ReplicationType replicationType = Setup.ReplicationType.None;
-			SqlCommand sqlCommand = new SqlCommand();
-			sqlCommand.Connection = sqlConnection;
-			sqlCommand.CommandType = CommandType.StoredProcedure;
-			sqlCommand.CommandText = "sp_helpmergepublication";
-			SqlCommand sqlCommand2 = new SqlCommand();
-			sqlCommand2.Connection = sqlConnection;
-			sqlCommand2.CommandType = CommandType.StoredProcedure;
-			sqlCommand2.CommandText = "sp_MSenumsubscriptions";
-			SqlCommand sqlCommand3 = new SqlCommand();
-			sqlCommand3.Connection = sqlConnection;
-			sqlCommand3.CommandType = CommandType.StoredProcedure;
-			sqlCommand3.CommandText = "sp_helpmergesubscription";
+			SqlCommand mergePublicationCommand = new SqlCommand();
+			mergePublicationCommand.Connection = sqlConnection;
+			mergePublicationCommand.CommandType = CommandType.StoredProcedure;
+			mergePublicationCommand.CommandText = "sp_helpmergepublication";
+			SqlCommand enumSubscriptionsCommand = new SqlCommand();
+			enumSubscriptionsCommand.Connection = sqlConnection;
+			enumSubscriptionsCommand.CommandType = CommandType.StoredProcedure;
+			enumSubscriptionsCommand.CommandText = "sp_MSenumsubscriptions";
+			SqlCommand mergeSubscriptionCommand = new SqlCommand();
+			mergeSubscriptionCommand.Connection = sqlConnection;
+			mergeSubscriptionCommand.CommandType = CommandType.StoredProcedure;
+			mergeSubscriptionCommand.CommandText = "sp_helpmergesubscription";
 			SubscriberInstance = string.Empty;
 			SubscriberDB = string.Empty;
 			DistributerInstance = string.Empty;
@@ -2299,7 +2299,7 @@ namespace ZenmeDor.Update600
 				{
 					try
 					{
-						SqlDataReader sqlDataReader = sqlCommand.ExecuteReader(CommandBehavior.Default);
+						SqlDataReader sqlDataReader = mergePublicationCommand.ExecuteReader(CommandBehavior.Default);
 						if (sqlDataReader.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Publication;
@@ -2321,23 +2321,23 @@ namespace ZenmeDor.Update600
 					}
 					try
 					{
-						SqlDataReader sqlDataReader2 = sqlCommand2.ExecuteReader(CommandBehavior.Default);
-						if (sqlDataReader2.HasRows)
+						SqlDataReader sqlDataReader = enumSubscriptionsCommand.ExecuteReader(CommandBehavior.Default);
+						if (sqlDataReader.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Subscriber;
 							// Only the first subscription row is read; with several subscriptions
 							// the command names just that one.
-							sqlDataReader2.Read();
+							sqlDataReader.Read();
 							SubscriberInstance = this.AdminCDSConnection.DBInstance;
 							if (SubscriberInstance.StartsWith("."))
 							{
 								SubscriberInstance = Environment.MachineName + SubscriberInstance.Substring(1);
 							}
-							SubscriberDB = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("subscriber_db"));
-							DistributerInstance = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("publisher"));
-							DistributerDB = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("publisher_db"));
+							SubscriberDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber_db"));
+							DistributerInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher"));
+							DistributerDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher_db"));
 						}
-						sqlDataReader2.Close();
+						sqlDataReader.Close();
 					}
 					catch
 					{
@@ -2348,15 +2348,15 @@ namespace ZenmeDor.Update600
 					{
 						try
 						{
-							SqlDataReader sqlDataReader3 = sqlCommand3.ExecuteReader(CommandBehavior.Default);
-							if (sqlDataReader3.HasRows)
+							SqlDataReader sqlDataReader = mergeSubscriptionCommand.ExecuteReader(CommandBehavior.Default);
+							if (sqlDataReader.HasRows)
 							{
-								sqlDataReader3.Read();
-								DistributerInstance = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("publisher"));
-								SubscriberInstance = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("subscriber"));
-								SubscriberDB = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("subscriber_db"));
+								sqlDataReader.Read();
+								DistributerInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher"));
+								SubscriberInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber"));
+								SubscriberDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber_db"));
 							}
-							sqlDataReader3.Close();
+							sqlDataReader.Close();
 						}
 						catch
 						{
@@ -2401,7 +2401,7 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		public int MirgrateAllNameKeyLists()
 		{
-			int num = 0;
+			int usersDone = 0;
 			DMClientUserData dMClientUserData = new DMClientUserData(this.m_CDSDBConnection.ConnectionString(false));
 			DMUser dMUser = new DMUser(this.m_CDSDBConnection.ConnectionString(false));
 			// The user number list is loaded once and shared by every name key import below.
@@ -2409,205 +2409,205 @@ namespace ZenmeDor.Update600
 			// The dictionary is sized to the user count and keyed by user ID; a repeated ID would
 			// just overwrite its own entry.
 			List<int> allUserIDsForMigratingBlob = dMClientUserData.GetAllUserIDsForMigratingBlob();
-			Dictionary<int, byte[]> dictionary = new Dictionary<int, byte[]>(allUserIDsForMigratingBlob.Count);
-			foreach (int current in allUserIDsForMigratingBlob)
+			Dictionary<int, byte[]> blobsByUserID = new Dictionary<int, byte[]>(allUserIDsForMigratingBlob.Count);
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
 				// The checked additions throw on overflow instead of wrapping the progress count.
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_GetBlobUserData, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				dictionary[current] = dMUser.getUserData(current);
-				num = checked(num + 1);
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_GetBlobUserData, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				blobsByUserID[userID] = dMUser.getUserData(userID);
+				usersDone = checked(usersDone + 1);
 			}
-			num = 0;
-			foreach (int current2 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateGenericList, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array = dictionary[current2];
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateGenericList, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
 				// Users with a null or empty blob are skipped in every pass and not counted.
-				if (array != null && array.Length > 0)
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportGenericListFromBlob(current2, array))
+					if (dMClientUserData.ImportGenericListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} GenericList", new object[]
 						{
-							current2
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current3 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateNameKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array2 = dictionary[current3];
-				if (array2 != null && array2.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateNameKey, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportNameKeyListFromBlob(current3, array2, userNumberList))
+					if (dMClientUserData.ImportNameKeyListFromBlob(userID, blob, userNumberList))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} NameKeys", new object[]
 						{
-							current3
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current4 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateLineKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array3 = dictionary[current4];
-				if (array3 != null && array3.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateLineKey, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportLineKeyListFromBlob(current4, array3))
+					if (dMClientUserData.ImportLineKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} LineKeys", new object[]
 						{
-							current4
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current5 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateHotKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array4 = dictionary[current5];
-				if (array4 != null && array4.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateHotKeys, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportHotKeyListFromBlob(current5, array4))
+					if (dMClientUserData.ImportHotKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} HotKeys", new object[]
 						{
-							current5
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current6 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_PhoneSettings, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array5 = dictionary[current6];
-				if (array5 != null && array5.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_PhoneSettings, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportPhoneSettingsFromBlob(current6, array5))
+					if (dMClientUserData.ImportPhoneSettingsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} PhoneSettings", new object[]
 						{
-							current6
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current7 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateUrlKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array6 = dictionary[current7];
-				if (array6 != null && array6.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateUrlKeys, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImporUrlKeyListFromBlob(current7, array6))
+					if (dMClientUserData.ImporUrlKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} UrlKeys", new object[]
 						{
-							current7
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current8 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRedirectionHistory, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array7 = dictionary[current8];
-				if (array7 != null && array7.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRedirectionHistory, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportRedirectionHistoryFromBlob(current8, array7))
+					if (dMClientUserData.ImportRedirectionHistoryFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RedirectionHistory", new object[]
 						{
-							current8
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current9 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRingtones, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array8 = dictionary[current9];
-				if (array8 != null && array8.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRingtones, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportRingingSettingsFromBlob(current9, array8))
+					if (dMClientUserData.ImportRingingSettingsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RingingSounds", new object[]
 						{
-							current9
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current10 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateSpecialRelations, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array9 = dictionary[current10];
-				if (array9 != null && array9.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateSpecialRelations, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportSpecialRealtionsFromBlob(current10, array9))
+					if (dMClientUserData.ImportSpecialRealtionsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} SpecialRelations", new object[]
 						{
-							current10
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current11 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateTabs, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array10 = dictionary[current11];
-				if (array10 != null && array10.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateTabs, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportTabsFromBlob(current11, array10))
+					if (dMClientUserData.ImportTabsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Tabs", new object[]
 						{
-							current11
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current12 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateCallbacks, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array11 = dictionary[current12];
-				if (array11 != null && array11.Length > 0)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateCallbacks, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					if (dMClientUserData.ImportCallbackOnBusyItemsFromBlob(current12, array11))
+					if (dMClientUserData.ImportCallbackOnBusyItemsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Callbacks", new object[]
 						{
-							current12
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
 			// The return value is the number of users with a non-empty blob counted in the last
 			// pass only, not a total over all passes.
-			return num;
+			return usersDone;
 		}
 
 		public event Setup.OnProgressEventHandler OnProgress;
