@@ -1778,9 +1778,8 @@ namespace ZenmeDor.Update600
 
 		private static string GetIpAddress(string host)
 		{
-			bool flag = string.IsNullOrEmpty(host) || host.ToLower().Equals("localhost") || host.ToLower().Equals("local") || host.ToLower().Equals("loopback");
 			string result;
-			if (flag)
+			if (string.IsNullOrEmpty(host) || host.ToLower().Equals("localhost") || host.ToLower().Equals("local") || host.ToLower().Equals("loopback"))
 			{
 				result = "127.0.0.1";
 			}
@@ -1941,10 +1940,9 @@ namespace ZenmeDor.Update600
 				// so it uses whatever default connection that class picks.
 				DMFiles dMFiles = new DMFiles();
 				Guid[] abandonedFileDataIds = dMFiles.GetAbandonedFileDataIds();
-				Guid[] array = abandonedFileDataIds;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < abandonedFileDataIds.Length; i++)
 				{
-					Guid fileDataID = array[i];
+					Guid fileDataID = abandonedFileDataIds[i];
 					Setup.ClassTrace.TraceInfo("RemoveAbandonedFileData", "Abandoned FileData {0} will be removed", new object[]
 					{
 						fileDataID
@@ -2240,8 +2238,7 @@ namespace ZenmeDor.Update600
 			string subscriberInstance;
 			string subscriberDB;
 			Setup.ReplicationType replicationInfo = this.GetReplicationInfo(out distributerInstance, out distributerDB, out subscriberInstance, out subscriberDB);
-			bool flag = replicationInfo == Setup.ReplicationType.None;
-			if (!flag)
+			if (replicationInfo != Setup.ReplicationType.None)
 			{
 				if (replicationInfo == Setup.ReplicationType.Publication)
 				{
