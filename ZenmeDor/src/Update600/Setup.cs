@@ -513,14 +513,14 @@ namespace ZenmeDor.Update600
 					Setup.ClassTrace.TraceException(ex);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -614,14 +614,14 @@ namespace ZenmeDor.Update600
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("CreateDatabase", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("CreateDatabase", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -683,14 +683,14 @@ namespace ZenmeDor.Update600
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -867,23 +867,23 @@ namespace ZenmeDor.Update600
 					}
 				}
 			}
-			catch (SBaseException ex3)
+			catch (SBaseException ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex3.MessageSummary, new object[0]);
+				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex.MessageSummary, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex3);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex3;
+				throw ex;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex4.Message, new object[0]);
+				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex4);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex4;
+				throw ex;
 			}
 		}
 
@@ -908,14 +908,14 @@ namespace ZenmeDor.Update600
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("InitChangeManagement", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -944,14 +944,14 @@ namespace ZenmeDor.Update600
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("InitChangeManagement", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -1102,14 +1102,14 @@ namespace ZenmeDor.Update600
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateReportDB", ex2.Message, new object[0]);
+				Setup.ClassTrace.TraceError("UpdateReportDB", ex.Message, new object[0]);
 				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -2024,10 +2024,10 @@ namespace ZenmeDor.Update600
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl 9100 failed", new object[0]);
-				Setup.ClassTrace.TraceException(e2, true);
+				Setup.ClassTrace.TraceException(e, true);
 			}
 			try
 			{
@@ -2042,10 +2042,10 @@ namespace ZenmeDor.Update600
 					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			catch (Exception e3)
+			catch (Exception e)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl 9101 failed", new object[0]);
-				Setup.ClassTrace.TraceException(e3, true);
+				Setup.ClassTrace.TraceException(e, true);
 			}
 			// Up to four attempts are made to bind a certificate to port 9100: previousAttempt
 			// holds the count before it is raised, and the loop continues while it is below 3 and
@@ -2083,11 +2083,11 @@ namespace ZenmeDor.Update600
 								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
 								hostName = hostEntry.HostName;
 							}
-							catch (Exception e4)
+							catch (Exception e)
 							{
 								Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "Cannot get FQDN of this machine: {0}", new object[]
 								{
-									e4.Message
+									e.Message
 								});
 								// Without a resolvable FQDN the certificate subject falls back to
 								// a localized string, so the certificate still gets a name.
@@ -2128,9 +2128,9 @@ namespace ZenmeDor.Update600
 						}
 					}
 				}
-				catch (Exception e5)
+				catch (Exception e)
 				{
-					Setup.ClassTrace.TraceException(e5, true);
+					Setup.ClassTrace.TraceException(e, true);
 				}
 				previousAttempt = attempt;
 				attempt = previousAttempt + 1;
@@ -2173,11 +2173,11 @@ namespace ZenmeDor.Update600
 								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
 								hostName = hostEntry.HostName;
 							}
-							catch (Exception e6)
+							catch (Exception e)
 							{
 								Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "Cannot get FQDN of this machine: {0}", new object[]
 								{
-									e6.Message
+									e.Message
 								});
 								hostName = SResourceManager.Localize(SStringResources.RString_Client);
 							}
@@ -2211,10 +2211,10 @@ namespace ZenmeDor.Update600
 						}
 					}
 				}
-				catch (Exception e7)
+				catch (Exception e)
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert 9101 failed", new object[0]);
-					Setup.ClassTrace.TraceException(e7, true);
+					Setup.ClassTrace.TraceException(e, true);
 				}
 				previousAttempt = attempt;
 				attempt = previousAttempt + 1;
