@@ -2909,20 +2909,20 @@ namespace ZenmeDor.UpdateDACFx
             SqlConnection dbConnection = new SqlConnection(AdminCDSConnection.ConnectionString(false, false));
             ReplicationType r = ReplicationType.None;
 
-            SqlCommand cP = new SqlCommand();
-            cP.Connection = dbConnection;
-            cP.CommandType = System.Data.CommandType.StoredProcedure;
-            cP.CommandText = "sp_helpmergepublication";
+            SqlCommand mergePublicationCommand = new SqlCommand();
+            mergePublicationCommand.Connection = dbConnection;
+            mergePublicationCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            mergePublicationCommand.CommandText = "sp_helpmergepublication";
 
-            SqlCommand cS = new SqlCommand();
-            cS.Connection = dbConnection;
-            cS.CommandType = System.Data.CommandType.StoredProcedure;
-            cS.CommandText = "sp_MSenumsubscriptions";
+            SqlCommand enumSubscriptionsCommand = new SqlCommand();
+            enumSubscriptionsCommand.Connection = dbConnection;
+            enumSubscriptionsCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            enumSubscriptionsCommand.CommandText = "sp_MSenumsubscriptions";
 
-            SqlCommand cS2 = new SqlCommand();
-            cS2.Connection = dbConnection;
-            cS2.CommandType = System.Data.CommandType.StoredProcedure;
-            cS2.CommandText = "sp_helpmergesubscription";
+            SqlCommand mergeSubscriptionCommand = new SqlCommand();
+            mergeSubscriptionCommand.Connection = dbConnection;
+            mergeSubscriptionCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            mergeSubscriptionCommand.CommandText = "sp_helpmergesubscription";
 
             SubscriberInstance = string.Empty;
             SubscriberDB = string.Empty;
@@ -2940,7 +2940,7 @@ namespace ZenmeDor.UpdateDACFx
                     // probes still run.
                     try
                     {
-                        SqlDataReader dr = cP.ExecuteReader(CommandBehavior.Default);
+                        SqlDataReader dr = mergePublicationCommand.ExecuteReader(CommandBehavior.Default);
                         if (dr.HasRows)
                         {
                             // ReplicationType is combined with |=. If both checks return rows, r
@@ -2967,7 +2967,7 @@ namespace ZenmeDor.UpdateDACFx
                     #region Check for Subscriptions
                     try
                     {
-                        SqlDataReader dr = cS.ExecuteReader(CommandBehavior.Default);
+                        SqlDataReader dr = enumSubscriptionsCommand.ExecuteReader(CommandBehavior.Default);
                         if (dr.HasRows)
                         {
                             r |= ReplicationType.Subscriber;
@@ -2994,7 +2994,7 @@ namespace ZenmeDor.UpdateDACFx
                     {
                         try
                         {
-                            SqlDataReader dr = cS2.ExecuteReader(CommandBehavior.Default);
+                            SqlDataReader dr = mergeSubscriptionCommand.ExecuteReader(CommandBehavior.Default);
                             if (dr.HasRows)
                             {
                                 dr.Read();
