@@ -395,7 +395,7 @@ namespace ZenmeDor.Update600
 		[Obsolete("Use class SDBConnection to enumerate databases.")]
 		public static Setup.IpPbxDataBase[] GetAllIppbxDatabases(SDBConnection connection)
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList foundDatabases = new ArrayList();
 			// The listing reads sysdatabases and keeps only databases in which both the
 			// RedialItems table and a SchemaVersion row can be read; any error for one database
 			// just skips it.
@@ -403,15 +403,15 @@ namespace ZenmeDor.Update600
 			sqlConnection.Open();
 			try
 			{
-				StringCollection stringCollection = new StringCollection();
+				StringCollection databaseNames = new StringCollection();
 				SqlCommand sqlCommand = new SqlCommand("select name from dbo.sysdatabases", sqlConnection);
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				while (sqlDataReader.Read())
 				{
-					stringCollection.Add(sqlDataReader.GetValue(0).ToString());
+					databaseNames.Add(sqlDataReader.GetValue(0).ToString());
 				}
 				sqlDataReader.Close();
-				foreach (string databaseName in stringCollection)
+				foreach (string databaseName in databaseNames)
 				{
 					try
 					{
@@ -428,7 +428,7 @@ namespace ZenmeDor.Update600
 						// database out.
 						if (scalar is int)
 						{
-							arrayList.Add(new Setup.IpPbxDataBase(databaseName, (int)scalar));
+							foundDatabases.Add(new Setup.IpPbxDataBase(databaseName, (int)scalar));
 						}
 					}
 					catch
@@ -442,9 +442,9 @@ namespace ZenmeDor.Update600
 				sqlConnection.Dispose();
 				sqlConnection = null;
 			}
-			Setup.IpPbxDataBase[] databases = new Setup.IpPbxDataBase[arrayList.Count];
+			Setup.IpPbxDataBase[] databases = new Setup.IpPbxDataBase[foundDatabases.Count];
 			int index = 0;
-			foreach (Setup.IpPbxDataBase ipPbxDataBase in arrayList)
+			foreach (Setup.IpPbxDataBase ipPbxDataBase in foundDatabases)
 			{
 				databases[index++] = ipPbxDataBase;
 			}
