@@ -698,8 +698,8 @@ namespace ZenmeDor.Update600
 		{
 			// Both switches are fixed to true here: the first renames the old database aside and
 			// restores it on failure, the second drops the renamed copy after a successful import.
-			bool keepOldDatabaseCopy = true;
-			bool dropOldDatabaseCopy = true;
+			bool renameOldDatabase = true;
+			bool dropRenamedDatabase = true;
 			try
 			{
 				Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion", "()", new object[0]);
@@ -754,7 +754,7 @@ namespace ZenmeDor.Update600
 						dMGlobalConfig.Dispose();
 						dMGlobalConfig = null;
 						Setup.ClassTrace.TraceInfo("Reading data done");
-						if (keepOldDatabaseCopy)
+						if (renameOldDatabase)
 						{
 							// The old database is renamed with the suffix "501" before the new one
 							// is created under the original name, so both exist side by side while
@@ -836,7 +836,7 @@ namespace ZenmeDor.Update600
 							Setup.ClassTrace.TraceVerbose("done");
 							Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion finished");
 							this.m_report.AddMessage(ReportEntryType.Info, "Import finished.");
-							if (dropOldDatabaseCopy)
+							if (dropRenamedDatabase)
 							{
 								databaseManager.dropDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName + "501");
 							}
@@ -847,7 +847,7 @@ namespace ZenmeDor.Update600
 							// be dropped and the "501" copy renamed back; if any of these steps
 							// fails the original error is rethrown with a note that the old
 							// database was not restored.
-							if (keepOldDatabaseCopy)
+							if (renameOldDatabase)
 							{
 								try
 								{
