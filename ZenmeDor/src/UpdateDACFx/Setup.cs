@@ -372,8 +372,7 @@ namespace ZenmeDor.UpdateDACFx
             }
             else
             {
-                var packageContent = IpPbx.DCF.Provisioning.Model.Content.DeserializeFromFile(System.IO.Path.Combine(unzippedDirectory.FullName, "content.xml"));
-                return packageContent;
+                return IpPbx.DCF.Provisioning.Model.Content.DeserializeFromFile(System.IO.Path.Combine(unzippedDirectory.FullName, "content.xml"));
             }
         }
 
