@@ -307,20 +307,17 @@ namespace ZenmeDor.Update600
 			// Both connections must point at the same instance and database, compared without
 			// regard to case; the admin connection does the schema work while the production
 			// connection is what gets written to the registry.
-			bool flag = !productionConnection.DBInstance.ToLower().Equals(adminConnection.DBInstance.ToLower());
-			if (flag)
+			if (!productionConnection.DBInstance.ToLower().Equals(adminConnection.DBInstance.ToLower()))
 			{
 				throw new SArgumentException("ProductionConnection and AdminConnection must have same DBInstance");
 			}
-			bool flag2 = !productionConnection.DBName.ToLower().Equals(adminConnection.DBName.ToLower());
-			if (flag2)
+			if (!productionConnection.DBName.ToLower().Equals(adminConnection.DBName.ToLower()))
 			{
 				throw new SArgumentException("ProductionConnection and AdminConnection must have same DBName");
 			}
 			// The production connection must use a SQL login, since CheckDBSecurity creates that
 			// login with a password and WriteConnectionString stores it.
-			bool integratedSecurity = productionConnection.IntegratedSecurity;
-			if (integratedSecurity)
+			if (productionConnection.IntegratedSecurity)
 			{
 				throw new SArgumentException("ProductionConnection cannot use intergrated Security");
 			}
@@ -361,8 +358,7 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		private void InitMembers()
 		{
-			bool isAuthenticated = WindowsIdentity.GetCurrent().IsAuthenticated;
-			if (isAuthenticated)
+			if (WindowsIdentity.GetCurrent().IsAuthenticated)
 			{
 				this.m_CurrentUser = WindowsIdentity.GetCurrent();
 			}
@@ -387,8 +383,7 @@ namespace ZenmeDor.Update600
 			catch (Exception ex)
 			{
 				Setup.ClassTrace.TraceWarning(ex.Message);
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -400,7 +395,7 @@ namespace ZenmeDor.Update600
 		[Obsolete("Use class SDBConnection to enumerate databases.")]
 		public static Setup.IpPbxDataBase[] GetAllIppbxDatabases(SDBConnection connection)
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList foundDatabases = new ArrayList();
 			// The listing reads sysdatabases and keeps only databases in which both the
 			// RedialItems table and a SchemaVersion row can be read; any error for one database
 			// just skips it.
@@ -408,33 +403,32 @@ namespace ZenmeDor.Update600
 			sqlConnection.Open();
 			try
 			{
-				StringCollection stringCollection = new StringCollection();
+				StringCollection databaseNames = new StringCollection();
 				SqlCommand sqlCommand = new SqlCommand("select name from dbo.sysdatabases", sqlConnection);
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				while (sqlDataReader.Read())
 				{
-					stringCollection.Add(sqlDataReader.GetValue(0).ToString());
+					databaseNames.Add(sqlDataReader.GetValue(0).ToString());
 				}
 				sqlDataReader.Close();
-				foreach (string current in stringCollection)
+				foreach (string databaseName in databaseNames)
 				{
 					try
 					{
 						// Closing brackets are doubled so a name can be used inside square
 						// brackets.
-						string quotedName = current.Replace("]", "]]");
+						string quotedName = databaseName.Replace("]", "]]");
 						string cmdText = string.Format("Select Count(*) from [{0}].dbo.RedialItems", quotedName);
-						SqlCommand sqlCommand2 = new SqlCommand(cmdText, sqlConnection);
-						object obj = sqlCommand2.ExecuteScalar();
+						SqlCommand probeCommand = new SqlCommand(cmdText, sqlConnection);
+						object scalar = probeCommand.ExecuteScalar();
 						cmdText = string.Format("Select Version from [{0}].dbo.SchemaVersion where DateTime = (Select Max(DateTime) from [{0}].dbo.SchemaVersion)", quotedName);
-						sqlCommand2 = new SqlCommand(cmdText, sqlConnection);
-						obj = sqlCommand2.ExecuteScalar();
+						probeCommand = new SqlCommand(cmdText, sqlConnection);
+						scalar = probeCommand.ExecuteScalar();
 						// Only an int version is accepted; a null or other type leaves the
 						// database out.
-						bool flag = obj is int;
-						if (flag)
+						if (scalar is int)
 						{
-							arrayList.Add(new Setup.IpPbxDataBase(current, (int)obj));
+							foundDatabases.Add(new Setup.IpPbxDataBase(databaseName, (int)scalar));
 						}
 					}
 					catch
@@ -448,19 +442,19 @@ namespace ZenmeDor.Update600
 				sqlConnection.Dispose();
 				sqlConnection = null;
 			}
-			Setup.IpPbxDataBase[] array = new Setup.IpPbxDataBase[arrayList.Count];
-			int num = 0;
-			foreach (Setup.IpPbxDataBase ipPbxDataBase in arrayList)
+			Setup.IpPbxDataBase[] databases = new Setup.IpPbxDataBase[foundDatabases.Count];
+			int index = 0;
+			foreach (Setup.IpPbxDataBase ipPbxDataBase in foundDatabases)
 			{
-				array[num++] = ipPbxDataBase;
+				databases[index++] = ipPbxDataBase;
 			}
-			return array;
+			return databases;
 		}
 
 		public void GetDatabaseSchema(out bool databaseExists, out bool databaseIdUpToDate, out SDBConnection.ConnectionType databaseType)
 		{
-			int num;
-			this.GetDatabaseSchema(out databaseExists, out databaseIdUpToDate, out databaseType, out num);
+			int foundSchemaVersion;
+			this.GetDatabaseSchema(out databaseExists, out databaseIdUpToDate, out databaseType, out foundSchemaVersion);
 		}
 
 		public void GetDatabaseSchema(out bool databaseExists, out bool databaseIsUpToDate, out SDBConnection.ConnectionType databaseType, out int FoundSchemaVersion)
@@ -477,22 +471,19 @@ namespace ZenmeDor.Update600
 				// production login may not exist yet.
 				databaseExists = this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("Done");
-				bool flag = databaseExists;
-				if (flag)
+				if (databaseExists)
 				{
 					Setup.ClassTrace.TraceInfo("Checking for Schema....");
 					databaseType = this.m_CDSDBConnectionAdmin.GetDatabaseType();
 					int databaseSchemaVersion = this.m_CDSDBConnectionAdmin.SchemaVersion;
-					int num = Setup.SchemaVersion;
-					bool flag2 = databaseType == SDBConnection.ConnectionType.Reporting;
-					if (flag2)
+					int requiredSchemaVersion = Setup.SchemaVersion;
+					if (databaseType == SDBConnection.ConnectionType.Reporting)
 					{
-						num = Setup.ReportingSchemaVersion;
+						requiredSchemaVersion = Setup.ReportingSchemaVersion;
 					}
 					// The required version depends on the type: reporting databases are compared
 					// with the reporting version, all others with the main one.
-					bool flag3 = databaseSchemaVersion >= num;
-					if (flag3)
+					if (databaseSchemaVersion >= requiredSchemaVersion)
 					{
 						databaseIsUpToDate = true;
 					}
@@ -517,21 +508,19 @@ namespace ZenmeDor.Update600
 				databaseType = SDBConnection.ConnectionType.NONE;
 				databaseIsUpToDate = false;
 				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex.Message, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("GetDatabaseSchema", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -546,38 +535,33 @@ namespace ZenmeDor.Update600
 			try
 			{
 				int estimated = 8;
-				int num = 0;
+				int step = 0;
 				// Progress runs against a fixed estimate of 8 steps; when the database already
 				// exists the creation step is skipped but still counted, so the count stays in
 				// line with the estimate.
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, step++, estimated);
 				ZenmeDor.DatabaseManager.DatabaseManager databaseManager = new ZenmeDor.DatabaseManager.DatabaseManager();
 				Setup.ClassTrace.TraceInfo("Checking existing Database....");
-				bool flag = !this.m_CDSDBConnectionAdmin.Exist;
+				bool databaseMissing = !this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("done");
 				// An existing database is only reused when overriding is allowed, and schema-only
 				// creation needs a database that already exists.
-				bool flag2 = !flag && !OverrideWhenExits;
-				if (flag2)
+				if (!databaseMissing && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
-				bool flag3 = flag;
-				if (flag3)
+				if (databaseMissing)
 				{
-					bool flag4 = createSchemaOnly;
-					if (flag4)
+					if (createSchemaOnly)
 					{
 						throw new SConfigException("Database does not exists.");
 					}
 				}
-				bool flag5 = flag;
-				if (flag5)
+				if (databaseMissing)
 				{
-					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
+					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, step++, estimated);
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
-					bool flag6 = !createAndRename;
-					if (flag6)
+					if (!createAndRename)
 					{
 						databaseManager.createNewDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName);
 					}
@@ -590,11 +574,11 @@ namespace ZenmeDor.Update600
 				}
 				else
 				{
-					num++;
+					step++;
 				}
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				this.CheckDBSecurity();
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, step++, estimated);
 				Setup.ClassTrace.TraceInfo("Creating Tables....");
 				// The table script runs before the stored procedure script, and the schema version
 				// is recorded before InitData, so the data setup runs against a complete schema.
@@ -603,7 +587,7 @@ namespace ZenmeDor.Update600
 				databaseManager.insertSchemaInfo(this.m_CDSDBConnectionAdmin.ConnectionString(false), Setup.SchemaVersion);
 				databaseManager.InitData(this.m_CDSDBConnectionAdmin.ConnectionString(false));
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				Security security = new Security(this.m_CDSDBConnectionAdmin.ConnectionString(false));
 				Setup.ClassTrace.TraceInfo("Initialize CDS Security....");
 				Setup.ClassTrace.TraceInfo(string.Format("Assigning User: {0} to role IpPbxAdministrator....", this.m_CurrentUser.Name));
@@ -611,35 +595,33 @@ namespace ZenmeDor.Update600
 				// administrator is always the installing account.
 				security.addAdminWindowsUser(this.m_CurrentUser.Name, false, Setup.DefaultAdminProfile);
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, step++, estimated);
 				this.WriteConnectionString();
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_InitChangeManagement, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_InitChangeManagement, step++, estimated);
 				// Change management triggers are removed after the schema and data are written,
 				// and the same happens again in CheckStaticConfigurationCDS.
 				this.InitChangeManagement(this.m_CDSDBConnectionAdmin);
 				Setup.ClassTrace.TraceInfo("Database was created successfully");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_INVALID, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_INVALID, step++, estimated);
 				this.SetDefaultDBOptions();
 			}
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("CreateDatabase", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("CreateDatabase", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("CreateDatabase", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -655,42 +637,38 @@ namespace ZenmeDor.Update600
 				// The reporting database uses 5 progress steps; unlike CreateDatabase the creation
 				// step is not counted when the database exists.
 				int estimated = 5;
-				int num = 0;
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, num++, estimated);
+				int step = 0;
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase, step++, estimated);
 				ZenmeDor.DatabaseManager.DatabaseManager databaseManager = new ZenmeDor.DatabaseManager.DatabaseManager();
 				Setup.ClassTrace.TraceInfo("Checking existing Database....");
-				bool flag = !this.m_CDSDBConnectionAdmin.Exist;
+				bool databaseMissing = !this.m_CDSDBConnectionAdmin.Exist;
 				Setup.ClassTrace.TraceVerbose("done");
-				bool flag2 = !flag && !OverrideWhenExits;
-				if (flag2)
+				if (!databaseMissing && !OverrideWhenExits)
 				{
 					throw new SConfigException("Database already exists.");
 				}
-				bool flag3 = createSchemaOnly;
-				if (flag3)
+				if (createSchemaOnly)
 				{
-					bool flag4 = flag;
-					if (flag4)
+					if (databaseMissing)
 					{
 						throw new SConfigException("Database does not exist.");
 					}
 				}
-				bool flag5 = flag;
-				if (flag5)
+				if (databaseMissing)
 				{
 					Setup.ClassTrace.TraceInfo("Creating new Database....");
-					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, num++, estimated);
+					this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateDB, step++, estimated);
 					databaseManager.createNewDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName);
 					Setup.ClassTrace.TraceVerbose("done");
 				}
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_SecurityProgress, step++, estimated);
 				this.CheckDBSecurity();
 				Setup.ClassTrace.TraceInfo("Creating Tables....");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_CreateTables, step++, estimated);
 				databaseManager.executeSQLScript(this.m_CDSDBConnectionAdmin.ConnectionString(false), "ippbxrepv6.10.sql");
 				databaseManager.insertSchemaInfo(this.m_CDSDBConnectionAdmin.ConnectionString(false), Setup.ReportingSchemaVersion);
 				Setup.ClassTrace.TraceVerbose("done");
-				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, num++, estimated);
+				this.onProgress(SStringResources.RString_SWConfigData, SStringResources.RString_CreateDatabase_WriteRegistry, step++, estimated);
 				// The reporting connection is written to the registry under its own type without
 				// creating a login first.
 				this.WriteConnectionString(this.m_CDSDBConnection, SDBConnection.ConnectionType.Reporting);
@@ -699,22 +677,20 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("CreateReportingDatabase", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -722,8 +698,8 @@ namespace ZenmeDor.Update600
 		{
 			// Both switches are fixed to true here: the first renames the old database aside and
 			// restores it on failure, the second drops the renamed copy after a successful import.
-			bool flag = true;
-			bool flag2 = true;
+			bool renameOldDatabase = true;
+			bool dropRenamedDatabase = true;
 			try
 			{
 				Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion", "()", new object[0]);
@@ -732,24 +708,21 @@ namespace ZenmeDor.Update600
 				bool databaseExists;
 				bool databaseIsUpToDate;
 				SDBConnection.ConnectionType connectionType;
-				int num;
-				this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out num);
-				bool flag3 = connectionType != SDBConnection.ConnectionType.IpPbx;
-				if (flag3)
+				int foundSchemaVersion;
+				this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out foundSchemaVersion);
+				if (connectionType != SDBConnection.ConnectionType.IpPbx)
 				{
 					throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 				}
-				bool flag4 = false;
+				bool updateFromVersion600 = false;
 				// Only a database that exists, is behind the current schema and reports a version
 				// above 600000 goes straight to the Update600 path; every lower version, including
 				// 0 when the version could not be read, goes through the full 501 import.
-				bool flag5 = databaseExists && !databaseIsUpToDate && num > 600000;
-				if (flag5)
+				if (databaseExists && !databaseIsUpToDate && foundSchemaVersion > 600000)
 				{
-					flag4 = true;
+					updateFromVersion600 = true;
 				}
-				bool flag6 = databaseIsUpToDate;
-				if (flag6)
+				if (databaseIsUpToDate)
 				{
 					this.m_report = new UpdateReport();
 					this.m_report.AddMessage(ReportEntryType.Info, "Database needs no update.");
@@ -760,8 +733,7 @@ namespace ZenmeDor.Update600
 				}
 				else
 				{
-					bool flag7 = flag4;
-					if (flag7)
+					if (updateFromVersion600)
 					{
 						this.CheckDBReplicationForUpdate();
 						this.m_report = new UpdateReport();
@@ -782,8 +754,7 @@ namespace ZenmeDor.Update600
 						dMGlobalConfig.Dispose();
 						dMGlobalConfig = null;
 						Setup.ClassTrace.TraceInfo("Reading data done");
-						bool flag8 = flag;
-						if (flag8)
+						if (renameOldDatabase)
 						{
 							// The old database is renamed with the suffix "501" before the new one
 							// is created under the original name, so both exist side by side while
@@ -865,8 +836,7 @@ namespace ZenmeDor.Update600
 							Setup.ClassTrace.TraceVerbose("done");
 							Setup.ClassTrace.TraceInfo("UpdateFromOlderVersion finished");
 							this.m_report.AddMessage(ReportEntryType.Info, "Import finished.");
-							bool flag9 = flag2;
-							if (flag9)
+							if (dropRenamedDatabase)
 							{
 								databaseManager.dropDatabase(this.m_CDSDBConnectionAdmin.ConnectionString(false, true), this.m_CDSDBConnection.DBName + "501");
 							}
@@ -877,8 +847,7 @@ namespace ZenmeDor.Update600
 							// be dropped and the "501" copy renamed back; if any of these steps
 							// fails the original error is rethrown with a note that the old
 							// database was not restored.
-							bool flag10 = flag;
-							if (flag10)
+							if (renameOldDatabase)
 							{
 								try
 								{
@@ -898,25 +867,23 @@ namespace ZenmeDor.Update600
 					}
 				}
 			}
-			catch (SBaseException ex3)
+			catch (SBaseException ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex3.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex.MessageSummary, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex3);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex3;
+				throw ex;
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex4.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("UpdateFromOlderVersion", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex4);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex4;
+				throw ex;
 			}
 		}
 
@@ -935,22 +902,20 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("InitChangeManagement", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -973,22 +938,20 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("InitChangeManagement", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("InitChangeManagement", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("InitChangeManagement", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -1023,20 +986,18 @@ namespace ZenmeDor.Update600
 			// Security is rebuilt after a restore with revokeBefore set, since a restored database
 			// can carry user mappings from the server it was backed up on.
 			this.CheckDBSecurity(SetDBPassword, true);
-			bool flag2;
-			bool flag;
+			bool databaseExists;
+			bool databaseIsUpToDate;
 			SDBConnection.ConnectionType connectionType;
-			int num;
+			int foundSchemaVersion;
 			// The schema is read after the restore; a database of another type is refused, and an
 			// outdated one is upgraded through UpdateFromOlderVersion.
-			this.GetDatabaseSchema(out flag2, out flag, out connectionType, out num);
-			bool flag3 = connectionType != SDBConnection.ConnectionType.IpPbx;
-			if (flag3)
+			this.GetDatabaseSchema(out databaseExists, out databaseIsUpToDate, out connectionType, out foundSchemaVersion);
+			if (connectionType != SDBConnection.ConnectionType.IpPbx)
 			{
 				throw new SConfigException("Database is not from type: " + SDBConnection.ConnectionType.IpPbx.ToString());
 			}
-			bool flag4 = !flag;
-			if (flag4)
+			if (!databaseIsUpToDate)
 			{
 				this.UpdateFromOlderVersion();
 			}
@@ -1044,8 +1005,7 @@ namespace ZenmeDor.Update600
 			// The current user is added as administrator only when the schema version read right
 			// after the restore was at least 600000; older databases get their administrators
 			// through the import in UpdateFromOlderVersion.
-			bool flag5 = num >= 600000;
-			if (flag5)
+			if (foundSchemaVersion >= 600000)
 			{
 				security.addAdminWindowsUser(this.m_CurrentUser.Name, false, Setup.DefaultAdminProfile);
 			}
@@ -1075,29 +1035,25 @@ namespace ZenmeDor.Update600
 		public void WriteConnectionString(SDBConnection connection, SDBConnection.ConnectionType connectionType, bool SetDBPassword)
 		{
 			Setup.ClassTrace.TraceInfo("Initialize Database Security....");
-			bool integratedSecurity = connection.IntegratedSecurity;
-			if (integratedSecurity)
+			if (connection.IntegratedSecurity)
 			{
 				throw new SArgumentException("ProductionConnection cannot use intergrated Security");
 			}
 			// Types other than IpPbx and Reporting are accepted and nothing is written.
-			SDBConnection.ConnectionType connectionType2 = connectionType;
-			if (connectionType2 != SDBConnection.ConnectionType.IpPbx)
+			if (connectionType != SDBConnection.ConnectionType.IpPbx)
 			{
-				if (connectionType2 == SDBConnection.ConnectionType.Reporting)
+				if (connectionType == SDBConnection.ConnectionType.Reporting)
 				{
-					string text;
+					string connectionError;
 					// If the first connection test fails the method waits 50 seconds and tries
 					// once more, so a freshly created or restored database has time to come
 					// online; a second failure throws and nothing is written to the registry.
-					bool flag = !connection.TestConnection(false, out text);
-					if (flag)
+					if (!connection.TestConnection(false, out connectionError))
 					{
 						Thread.Sleep(50000);
-						bool flag2 = !connection.TestConnection(false, out text);
-						if (flag2)
+						if (!connection.TestConnection(false, out connectionError))
 						{
-							throw new SConfigException("Cannot open restored database. Error was: " + text);
+							throw new SConfigException("Cannot open restored database. Error was: " + connectionError);
 						}
 					}
 					connection.WriteToRegistry(Setup.key, SDBConnection.ConnectionType.Reporting);
@@ -1108,20 +1064,17 @@ namespace ZenmeDor.Update600
 			{
 				// For the IpPbx type the login is checked or created first, so the connection test
 				// below uses a login that exists.
-				bool flag3 = SetDBPassword;
-				if (flag3)
+				if (SetDBPassword)
 				{
 					this.CheckDBSecurity();
 				}
-				string text2;
-				bool flag4 = !connection.TestConnection(false, out text2);
-				if (flag4)
+				string connectionError;
+				if (!connection.TestConnection(false, out connectionError))
 				{
 					Thread.Sleep(50000);
-					bool flag5 = !connection.TestConnection(false, out text2);
-					if (flag5)
+					if (!connection.TestConnection(false, out connectionError))
 					{
-						throw new SConfigException("Cannot open restored database. Error was: " + text2);
+						throw new SConfigException("Cannot open restored database. Error was: " + connectionError);
 					}
 				}
 				connection.WriteToRegistry(Setup.key);
@@ -1143,22 +1096,20 @@ namespace ZenmeDor.Update600
 			catch (SBaseException ex)
 			{
 				Setup.ClassTrace.TraceError("UpdateReportDB", ex.MessageSummary, new object[0]);
-				bool traceInfo = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo)
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
 					Setup.ClassTrace.TraceException(ex);
 				}
 				throw ex;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Setup.ClassTrace.TraceError("UpdateReportDB", ex2.Message, new object[0]);
-				bool traceInfo2 = Setup.ClassTrace.TraceSwitch.TraceInfo;
-				if (traceInfo2)
+				Setup.ClassTrace.TraceError("UpdateReportDB", ex.Message, new object[0]);
+				if (Setup.ClassTrace.TraceSwitch.TraceInfo)
 				{
-					Setup.ClassTrace.TraceException(ex2);
+					Setup.ClassTrace.TraceException(ex);
 				}
-				throw ex2;
+				throw ex;
 			}
 		}
 
@@ -1216,19 +1167,16 @@ namespace ZenmeDor.Update600
 			});
 			// When the production login already has a password and production access, nothing is
 			// created or granted and the SetPassword and revokeBefore arguments have no effect.
-			bool flag = this.m_CDSDBConnection != null && this.m_CDSDBConnection.Password != null && this.m_CDSDBConnection.HasProductionAccess();
-			if (flag)
+			if (this.m_CDSDBConnection != null && this.m_CDSDBConnection.Password != null && this.m_CDSDBConnection.HasProductionAccess())
 			{
 				Setup.ClassTrace.TraceInfo("Check/Set DBSecurity...", "given production connection checked successfully.", new object[0]);
 			}
 			else
 			{
 				Security security = new Security(this.m_CDSDBConnectionAdmin.ConnectionString(false));
-				bool flag2 = SetPassword;
-				if (flag2)
+				if (SetPassword)
 				{
-					bool flag3 = this.m_CDSDBConnection.Password == null;
-					if (flag3)
+					if (this.m_CDSDBConnection.Password == null)
 					{
 						// A missing password is replaced by a random ten-character one; that
 						// password lives only in this connection object until
@@ -1297,10 +1245,10 @@ namespace ZenmeDor.Update600
 			Setup.ClassTrace.TraceInfo("RemoveMaintenanceAccess", "()", new object[0]);
 			try
 			{
-				string text = SResourceManager.Localize(SStringResources.RString_ManufacturerAndSWProductName);
+				string productName = SResourceManager.Localize(SStringResources.RString_ManufacturerAndSWProductName);
 				// The registry path is built from a localized product string, so it has to resolve
 				// to the same value that was used when the maintenance value was written.
-				string name = "Software\\" + text + "\\ConfigDataStore\\CurrentVersion\\Options";
+				string name = "Software\\" + productName + "\\ConfigDataStore\\CurrentVersion\\Options";
 				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(name, true);
 				// OpenSubKey returns null for a missing key; that case and a missing value both
 				// end up in the catch below and are only traced.
@@ -1312,8 +1260,7 @@ namespace ZenmeDor.Update600
 				{
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -1345,8 +1292,7 @@ namespace ZenmeDor.Update600
 			{
 				this.CheckStaticConfigurationCDS(ServerType.Classic);
 			}
-			bool flag = type == SDBConnection.ConnectionType.Reporting;
-			if (flag)
+			if (type == SDBConnection.ConnectionType.Reporting)
 			{
 				this.CheckStaticConfigurationReport();
 			}
@@ -1358,8 +1304,7 @@ namespace ZenmeDor.Update600
 			{
 				this.CheckStaticConfigurationCDS(serverType);
 			}
-			bool flag = type == SDBConnection.ConnectionType.Reporting;
-			if (flag)
+			if (type == SDBConnection.ConnectionType.Reporting)
 			{
 				this.CheckStaticConfigurationReport();
 			}
@@ -1383,20 +1328,18 @@ namespace ZenmeDor.Update600
 			try
 			{
 				Setup.ClassTrace.TraceInfo("CheckStaticConfigurationCDS", "CheckStaticConfigurationCDS", new object[0]);
-				int num = 0;
+				int step = 0;
 				int estimated = 8;
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfiguration, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfiguration, step++, estimated);
 				// CodeBase is a URI with forward slashes; the path is cut after the last backslash
 				// and then after the last slash, which leaves the assembly's folder with a
 				// trailing separator.
 				string path = Assembly.GetAssembly(base.GetType()).CodeBase;
-				bool flag = path.LastIndexOf('\\') >= 0;
-				if (flag)
+				if (path.LastIndexOf('\\') >= 0)
 				{
 					path = path.Substring(0, path.LastIndexOf('\\') + 1);
 				}
-				bool flag2 = path.LastIndexOf('/') >= 0;
-				if (flag2)
+				if (path.LastIndexOf('/') >= 0)
 				{
 					path = path.Substring(0, path.LastIndexOf('/') + 1);
 				}
@@ -1406,15 +1349,14 @@ namespace ZenmeDor.Update600
 				DMGlobalConfig dMGlobalConfig = new DMGlobalConfig(this.m_CDSDBConnection.ConnectionString(false));
 				dMFeatureProfiles.CheckFeatureListConfiguration(new SDBConnection(this.m_CDSDBConnection.ConnectionString(false)));
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Roles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DMSecurity dMSecurity = new DMSecurity(this.m_CDSDBConnection.ConnectionString(false));
 				dMSecurity.CheckStaticRoleConfiguration(new SDBConnection(this.m_CDSDBConnection.ConnectionString(false)));
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Feature Profiles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DefaultFeatureProfiles defaultFeatureProfiles = new DefaultFeatureProfiles();
 				DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
-				bool flag3 = serverType == ServerType.Classic;
-				if (flag3)
+				if (serverType == ServerType.Classic)
 				{
 					// The default XML files are read from the assembly's folder; the Classic
 					// server type uses the plain files and every other type the Hosted ones.
@@ -1430,25 +1372,24 @@ namespace ZenmeDor.Update600
 				// replacing the table.
 				foreach (DefaultFeatureProfiles.FeatureProfileRow featureProfileRow in defaultFeatureProfiles.FeatureProfile.Rows)
 				{
-					List<Guid> list = new List<Guid>();
+					List<Guid> featureIds = new List<Guid>();
 					foreach (DefaultFeatureProfiles.FeatureProfileEntryRow featureProfileEntryRow in featureProfileRow.GetFeatureProfileEntryRows())
 					{
-						list.Add(featureProfileEntryRow.FeatureID);
+						featureIds.Add(featureProfileEntryRow.FeatureID);
 					}
 					// Descriptions of 128 characters or more are cut to 128, the longest value the
 					// profile description accepts here.
-					bool flag4 = featureProfileRow.Description.Length >= 128;
-					if (flag4)
+					if (featureProfileRow.Description.Length >= 128)
 					{
 						featureProfileRow.Description = featureProfileRow.Description.Substring(0, 128);
 					}
-					dMFeatureProfiles.SetProfile(ref dataSetFeatureProfile, featureProfileRow.Name, featureProfileRow.DisplayName, featureProfileRow.Description, list);
+					dMFeatureProfiles.SetProfile(ref dataSetFeatureProfile, featureProfileRow.Name, featureProfileRow.DisplayName, featureProfileRow.Description, featureIds);
 				}
 				dMFeatureProfiles.updateDataSet(dataSetFeatureProfile);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Trigger", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_InitChangeManagement, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_InitChangeManagement, step++, estimated);
 				this.InitChangeManagement(this.m_CDSDBConnectionAdmin);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_INVALID, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_INVALID, step++, estimated);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "PerformanceCounter CDS", new object[0]);
 				// The performance counters are removed before they are set up again, so a rerun
 				// starts from a fresh registration.
@@ -1457,11 +1398,10 @@ namespace ZenmeDor.Update600
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "PerformanceCounter PresMgr", new object[0]);
 				IpPbxCDSSharedServiceLib.Config.SPerformanceCounterManager.Setup(true);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Adminstrative Profiles", new object[0]);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				DefaultAdminProfiles defaultAdminProfiles = new DefaultAdminProfiles();
 				DataSetSecurity dataSetSecurity = new DataSetSecurity();
-				bool flag5 = serverType == ServerType.Classic;
-				if (flag5)
+				if (serverType == ServerType.Classic)
 				{
 					defaultAdminProfiles.ReadXml(path + "\\DefaultAdminProfiles.xml");
 				}
@@ -1472,12 +1412,12 @@ namespace ZenmeDor.Update600
 				dMSecurity.fillDataSetWithAdminProfiles(ref dataSetSecurity);
 				foreach (DefaultAdminProfiles.AdminProfileRow adminProfileRow in defaultAdminProfiles.AdminProfile.Rows)
 				{
-					List<string> list2 = new List<string>();
+					List<string> apiRoleNames = new List<string>();
 					foreach (DefaultAdminProfiles.AdminProfileEntryRow adminProfileEntryRow in adminProfileRow.GetAdminProfileEntryRows())
 					{
-						list2.Add(adminProfileEntryRow.APIRoleName);
+						apiRoleNames.Add(adminProfileEntryRow.APIRoleName);
 					}
-					dMSecurity.SetProfile(ref dataSetSecurity, (AdminProfileClass)adminProfileRow.Type, adminProfileRow.Name, adminProfileRow.DisplayName, adminProfileRow.bHidden, adminProfileRow.bSystem, adminProfileRow.Description, adminProfileRow.RequiredSecurityLevel, list2);
+					dMSecurity.SetProfile(ref dataSetSecurity, (AdminProfileClass)adminProfileRow.Type, adminProfileRow.Name, adminProfileRow.DisplayName, adminProfileRow.bHidden, adminProfileRow.bSystem, adminProfileRow.Description, adminProfileRow.RequiredSecurityLevel, apiRoleNames);
 				}
 				dMSecurity.updateAdminRows(dataSetSecurity);
 				Setup.ClassTrace.TraceVerbose("CheckStaticConfigurationCDS", "Location TimeZones", new object[0]);
@@ -1485,17 +1425,17 @@ namespace ZenmeDor.Update600
 				DataSetLocations dataSetLocations = new DataSetLocations();
 				dMLocation.fillDataSet(ref dataSetLocations, new OrderBy[0], DMLocation.SubtableNames.Complete);
 				dMLocation.updateDataSet(dataSetLocations);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
 				this.CreateMaintenanceAccess(true);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
-				int num2;
-				int num3;
-				int num4;
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
+				int defaultFeatureProfileId;
+				int defaultEmptyFeatureProfileId;
+				int defaultAdminProfileId;
 				// Called so that missing or deleted default profile IDs are repaired and written
 				// back to the global configuration; the returned IDs are not used here.
-				this.GetDefaultProfileIds(out num2, out num3, out num4);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, num++, estimated);
-				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_UrlRegister, num++, estimated);
+				this.GetDefaultProfileIds(out defaultFeatureProfileId, out defaultEmptyFeatureProfileId, out defaultAdminProfileId);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_Security, step++, estimated);
+				this.onProgress(SStringResources.RString_CheckStaticCDS, SStringResources.RString_CheckStaticConfig_UrlRegister, step++, estimated);
 				this.AddUrlAndSslCertificate();
 			}
 			catch (Exception e)
@@ -1523,57 +1463,50 @@ namespace ZenmeDor.Update600
 				// An admin profile ID of 0 falls back to the profile named by
 				// DefaultUserAdminProfile, or to 1 if that profile does not exist, and the choice
 				// is written back.
-				bool flag = DefaultAdminProfileID == 0;
-				if (flag)
+				if (DefaultAdminProfileID == 0)
 				{
 					DMSecurity dMSecurity = new DMSecurity(this.m_CDSDBConnection.ConnectionString(false));
 					DataSetSecurity dataSetSecurity = new DataSetSecurity();
 					dMSecurity.fillDataSetWithAdminProfiles(ref dataSetSecurity);
 					// The profile name is put directly into the row filter, so a name containing a
 					// single quote would break the expression.
-					DataRow[] array = dataSetSecurity.AdminProfiles.Select("Name='" + Setup.DefaultUserAdminProfile + "'");
-					bool flag2 = array.Length == 0;
-					if (flag2)
+					DataRow[] matchingProfiles = dataSetSecurity.AdminProfiles.Select("Name='" + Setup.DefaultUserAdminProfile + "'");
+					if (matchingProfiles.Length == 0)
 					{
 						DefaultAdminProfileID = 1;
 					}
 					else
 					{
-						DefaultAdminProfileID = ((DataSetSecurity.AdminProfilesRow)array[0]).AdminProfileID;
+						DefaultAdminProfileID = ((DataSetSecurity.AdminProfilesRow)matchingProfiles[0]).AdminProfileID;
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultAdminProfile", DefaultAdminProfileID);
 				}
 				// A stored feature profile ID that no longer matches a row is reset to 0, so the
 				// lookup below picks a replacement.
-				bool flag3 = DefaultFeatureProfileID != 0;
-				if (flag3)
+				if (DefaultFeatureProfileID != 0)
 				{
 					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
 					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
 					dMFeatureProfiles.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile, DefaultFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag4 = dataSetFeatureProfile.FeatureProfile.Count == 0;
-					if (flag4)
+					if (dataSetFeatureProfile.FeatureProfile.Count == 0)
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "Current Default Feature Profile does not longer exist", new object[0]);
 						DefaultFeatureProfileID = 0;
 					}
 				}
-				bool flag5 = DefaultFeatureProfileID == 0;
-				if (flag5)
+				if (DefaultFeatureProfileID == 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles2 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile2 = new DataSetFeatureProfile();
-					dMFeatureProfiles2.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile2, Setup.DefaultFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag6 = dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0;
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile, Setup.DefaultFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
 					// If no profile has the default name, any feature profile is taken, so the
 					// first row of the whole table becomes the default; with none at all the ID
 					// falls back to 1.
-					if (flag6)
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
-						dMFeatureProfiles2.fillDataSetAll(ref dataSetFeatureProfile2, DMFeatureProfiles.SubtableNames.Profile);
+						dMFeatureProfiles.fillDataSetAll(ref dataSetFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
 					}
-					bool flag7 = dataSetFeatureProfile2.FeatureProfile.Rows.Count == 0;
-					if (flag7)
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
 						Setup.ClassTrace.TraceWarning("GetDefaultProfileIds", "No Feature Profile found", new object[0]);
 						DefaultFeatureProfileID = 1;
@@ -1582,33 +1515,29 @@ namespace ZenmeDor.Update600
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "New Default FeatureProfile: {0}", new object[]
 						{
-							dataSetFeatureProfile2.FeatureProfile[0].Name
+							dataSetFeatureProfile.FeatureProfile[0].Name
 						});
-						DefaultFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile2.FeatureProfile.Rows[0]).FeatureProfileID;
+						DefaultFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile.FeatureProfile.Rows[0]).FeatureProfileID;
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultFeatureProfile", DefaultFeatureProfileID);
 				}
-				bool flag8 = DefaultEmptyFeatureProfileID != 0;
-				if (flag8)
+				if (DefaultEmptyFeatureProfileID != 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles3 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile3 = new DataSetFeatureProfile();
-					dMFeatureProfiles3.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile3, DefaultEmptyFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag9 = dataSetFeatureProfile3.FeatureProfile.Count == 0;
-					if (flag9)
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileID(ref dataSetFeatureProfile, DefaultEmptyFeatureProfileID, DMFeatureProfiles.SubtableNames.Profile);
+					if (dataSetFeatureProfile.FeatureProfile.Count == 0)
 					{
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "Current Empty Feature Profile does not longer exist", new object[0]);
 						DefaultEmptyFeatureProfileID = 0;
 					}
 				}
-				bool flag10 = DefaultEmptyFeatureProfileID == 0;
-				if (flag10)
+				if (DefaultEmptyFeatureProfileID == 0)
 				{
-					DMFeatureProfiles dMFeatureProfiles4 = new DMFeatureProfiles(this.m_CDSDBConnection);
-					DataSetFeatureProfile dataSetFeatureProfile4 = new DataSetFeatureProfile();
-					dMFeatureProfiles4.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile4, Setup.DefaultEmptyFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
-					bool flag11 = dataSetFeatureProfile4.FeatureProfile.Rows.Count == 0;
-					if (flag11)
+					DMFeatureProfiles dMFeatureProfiles = new DMFeatureProfiles(this.m_CDSDBConnection);
+					DataSetFeatureProfile dataSetFeatureProfile = new DataSetFeatureProfile();
+					dMFeatureProfiles.fillDataSetByFeatureProfileName(ref dataSetFeatureProfile, Setup.DefaultEmptyFeatureProfile, DMFeatureProfiles.SubtableNames.Profile);
+					if (dataSetFeatureProfile.FeatureProfile.Rows.Count == 0)
 					{
 						// Without a profile named Empty, the empty default is set to the default
 						// feature profile ID.
@@ -1617,10 +1546,10 @@ namespace ZenmeDor.Update600
 					}
 					else
 					{
-						DefaultEmptyFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile4.FeatureProfile.Rows[0]).FeatureProfileID;
+						DefaultEmptyFeatureProfileID = ((DataSetFeatureProfile.FeatureProfileRow)dataSetFeatureProfile.FeatureProfile.Rows[0]).FeatureProfileID;
 						Setup.ClassTrace.Trace("GetDefaultProfileIds", "New Empty FeatureProfile: {0}", new object[]
 						{
-							dataSetFeatureProfile4.FeatureProfile[0].Name
+							dataSetFeatureProfile.FeatureProfile[0].Name
 						});
 					}
 					dMGlobalConfig.WriteGlobalConfigItem("CDS", "GlobalConfig", "DefaultEmptyFeatureProfile", DefaultEmptyFeatureProfileID);
@@ -1681,8 +1610,7 @@ namespace ZenmeDor.Update600
 				// A negative count from the data layer means the user table is missing; any
 				// exception means the database could not be reached, and Count is then always 0.
 				Count = dMUser.GetUserCount();
-				bool flag = Count < 0;
-				if (flag)
+				if (Count < 0)
 				{
 					Count = 0;
 					result = Setup.GetUserCountResult.UserTableNotFound;
@@ -1787,8 +1715,7 @@ namespace ZenmeDor.Update600
 					ex.GetType().Name,
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -1816,8 +1743,7 @@ namespace ZenmeDor.Update600
 					ex.GetType().Name,
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(TraceLevel.Verbose, ex, true);
 				}
@@ -1852,21 +1778,18 @@ namespace ZenmeDor.Update600
 
 		private static string GetIpAddress(string host)
 		{
-			bool flag = string.IsNullOrEmpty(host) || host.ToLower().Equals("localhost") || host.ToLower().Equals("local") || host.ToLower().Equals("loopback");
 			string result;
-			if (flag)
+			if (string.IsNullOrEmpty(host) || host.ToLower().Equals("localhost") || host.ToLower().Equals("local") || host.ToLower().Equals("loopback"))
 			{
 				result = "127.0.0.1";
 			}
 			else
 			{
 				IPAddress iPAddress;
-				bool flag2 = !IPAddress.TryParse(host, out iPAddress);
-				if (flag2)
+				if (!IPAddress.TryParse(host, out iPAddress))
 				{
 					IPAddress[] hostAddresses = Dns.GetHostAddresses(host);
-					bool flag3 = hostAddresses.Length == 0;
-					if (flag3)
+					if (hostAddresses.Length == 0)
 					{
 						throw new SSystemException("DNS resolution of reporting service failed");
 					}
@@ -1891,8 +1814,7 @@ namespace ZenmeDor.Update600
 
 		private void OnCheckDataLocationOffAllFilesProgress(Setup.CheckDataLocationOffAllFilesProgressArgs args)
 		{
-			bool flag = this.checkDataLocationOffAllFilesProgress != null;
-			if (flag)
+			if (this.checkDataLocationOffAllFilesProgress != null)
 			{
 				this.checkDataLocationOffAllFilesProgress(this, args);
 			}
@@ -1918,16 +1840,14 @@ namespace ZenmeDor.Update600
 					// Files in a category the file data manager is responsible for are moved to
 					// the database unless already there; files outside it are moved to files
 					// unless already there; the rest keep their location.
-					bool flag = FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 2;
-					if (flag)
+					if (FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 2)
 					{
 						dMFiles.SetDataLocation(filesRow.FileID, FileDataLocation.Database, bCheckUnchangedFiles);
 						checkDataLocationOffAllFilesProgressArgs.LastAction = SResourceManager.Localize(SStringResources.RString_CheckStaticCDS_DataLocDatabase);
 					}
 					else
 					{
-						bool flag2 = !FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 1;
-						if (flag2)
+						if (!FileDataManager.IsResponsibleForCategory(filesRow.Category) && filesRow.FileDataLocation != 1)
 						{
 							dMFiles.SetDataLocation(filesRow.FileID, FileDataLocation.File, bCheckUnchangedFiles);
 							checkDataLocationOffAllFilesProgressArgs.LastAction = SResourceManager.Localize(SStringResources.RString_CheckStaticCDS_DataLocFile);
@@ -2020,18 +1940,17 @@ namespace ZenmeDor.Update600
 				// so it uses whatever default connection that class picks.
 				DMFiles dMFiles = new DMFiles();
 				Guid[] abandonedFileDataIds = dMFiles.GetAbandonedFileDataIds();
-				Guid[] array = abandonedFileDataIds;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < abandonedFileDataIds.Length; i++)
 				{
-					Guid fileDataID = array[i];
+					Guid fileDataID = abandonedFileDataIds[i];
 					Setup.ClassTrace.TraceInfo("RemoveAbandonedFileData", "Abandoned FileData {0} will be removed", new object[]
 					{
 						fileDataID
 					});
-					int num = dMFiles.DeleteFileData(fileDataID);
+					int removedCount = dMFiles.DeleteFileData(fileDataID);
 					Setup.ClassTrace.TraceVerbose("RemoveAbandonedFileData", "Abandoned FileData removed={0}", new object[]
 					{
-						num
+						removedCount
 					});
 				}
 			}
@@ -2041,8 +1960,7 @@ namespace ZenmeDor.Update600
 				{
 					ex.Message
 				});
-				bool traceVerbose = Setup.ClassTrace.TraceSwitch.TraceVerbose;
-				if (traceVerbose)
+				if (Setup.ClassTrace.TraceSwitch.TraceVerbose)
 				{
 					Setup.ClassTrace.TraceException(ex, true);
 				}
@@ -2055,25 +1973,21 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		private static void CleanUp(string baseUrl, int port)
 		{
-			string text;
-			bool flag = HttpConfig.IsUrlRegistered(true, baseUrl, port, out text);
-			if (flag)
+			string answer;
+			if (HttpConfig.IsUrlRegistered(true, baseUrl, port, out answer))
 			{
-				bool flag2 = !HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out text);
-				if (flag2)
+				if (!HttpConfig.UrlDeleteRegisteration(true, baseUrl, port, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			bool flag3 = HttpConfig.IsUrlRegistered(false, baseUrl, port, out text);
-			if (flag3)
+			if (HttpConfig.IsUrlRegistered(false, baseUrl, port, out answer))
 			{
-				bool flag4 = !HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out text);
-				if (flag4)
+				if (!HttpConfig.UrlDeleteRegisteration(false, baseUrl, port, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "delete urlacl failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
 		}
@@ -2081,7 +1995,7 @@ namespace ZenmeDor.Update600
 		public void AddUrlAndSslCertificate()
 		{
 			X509Certificate2 cert = null;
-			string text = string.Empty;
+			string answer = string.Empty;
 			try
 			{
 				// Old reservations for both host names on 9100 and 9101 are removed first, so the
@@ -2099,92 +2013,88 @@ namespace ZenmeDor.Update600
 			}
 			try
 			{
-				bool flag = !HttpConfig.UrlRegister(true, "ippbx", 9100, out text);
-				if (flag)
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9100, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9100 failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 				else
 				{
 					Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "add urlacl for 9100:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl 9100 failed", new object[0]);
-				Setup.ClassTrace.TraceException(e2, true);
+				Setup.ClassTrace.TraceException(e, true);
 			}
 			try
 			{
-				bool flag2 = !HttpConfig.UrlRegister(true, "ippbx", 9101, out text);
-				if (flag2)
+				if (!HttpConfig.UrlRegister(true, "ippbx", 9101, out answer))
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl for 9101 failed:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 				else
 				{
 					Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "add urlacl for 9101:", new object[0]);
-					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+					STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 				}
 			}
-			catch (Exception e3)
+			catch (Exception e)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add urlacl 9101 failed", new object[0]);
-				Setup.ClassTrace.TraceException(e3, true);
+				Setup.ClassTrace.TraceException(e, true);
 			}
-			// Up to four attempts are made to bind a certificate to port 9100: num2 holds the
-			// count before it is raised, and the loop continues while it is below 3 and no binding
-			// exists.
-			int num = 0;
-			int num2;
-			bool flag3 = false;
+			// Up to four attempts are made to bind a certificate to port 9100: previousAttempt
+			// holds the count before it is raised, and the loop continues while it is below 3 and
+			// no binding exists.
+			int attempt = 0;
+			int previousAttempt;
+			bool port9100Bound = false;
 			do
 			{
 				try
 				{
-					Guid value;
+					Guid applicationId;
 					// An existing binding is kept as it is, whatever its expiry date.
-					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9100, out value, out text);
-					bool flag4 = sslCertificate != null;
-					if (flag4)
+					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9100, out applicationId, out answer);
+					if (sslCertificate != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9100. Valid until {1}", new object[]
 						{
 							sslCertificate.Subject,
 							sslCertificate.NotAfter
 						});
-						flag3 = true;
+						port9100Bound = true;
 					}
 					else
 					{
 						// A leftover binding entry is deleted before a new one is set, since the
 						// lookup returned no certificate for the port.
-						HttpConfig.DeleteSslCertificate(9100, out text);
-						text = string.Empty;
-						bool flag5 = cert == null;
-						if (flag5)
+						HttpConfig.DeleteSslCertificate(9100, out answer);
+						answer = string.Empty;
+						if (cert == null)
 						{
-							string text2 = string.Empty;
+							string hostName = string.Empty;
 							try
 							{
 								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
-								text2 = hostEntry.HostName;
+								hostName = hostEntry.HostName;
 							}
-							catch (Exception e4)
+							catch (Exception e)
 							{
 								Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "Cannot get FQDN of this machine: {0}", new object[]
 								{
-									e4.Message
+									e.Message
 								});
 								// Without a resolvable FQDN the certificate subject falls back to
 								// a localized string, so the certificate still gets a name.
-								text2 = SResourceManager.Localize(SStringResources.RString_Client);
+								hostName = SResourceManager.Localize(SStringResources.RString_Client);
 							}
 							X509CertGenerator x509CertGenerator = new X509CertGenerator();
-							x509CertGenerator.SetDistinguishedNames(text2, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+							x509CertGenerator.SetDistinguishedNames(hostName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 							// The key is stored in the machine key set and persisted, so the HTTP
 							// server can use it after this process ends.
 							cert = x509CertGenerator.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
@@ -2193,24 +2103,22 @@ namespace ZenmeDor.Update600
 							x509Store.Add(cert);
 							x509Store.Close();
 						}
-						bool flag6 = cert != null;
-						if (flag6)
+						if (cert != null)
 						{
-							bool flag7 = !HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out text);
-							if (flag7)
+							if (!HttpConfig.SetSslCertificate(9100, Guid.NewGuid(), cert.Thumbprint, out answer))
 							{
-								X509Store x509Store2 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-								x509Store2.Open(OpenFlags.MaxAllowed);
+								X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+								x509Store.Open(OpenFlags.MaxAllowed);
 								// A certificate that could not be bound is removed from the store
 								// and cleared, so the next attempt generates a new one instead of
 								// leaving unused certificates behind.
-								x509Store2.Remove(cert);
-								x509Store2.Close();
+								x509Store.Remove(cert);
+								x509Store.Close();
 								cert = null;
 							}
 							else
 							{
-								flag3 = true;
+								port9100Bound = true;
 								Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} newly bound to 9100. Valid until {1}", new object[]
 								{
 									cert.Subject,
@@ -2220,80 +2128,75 @@ namespace ZenmeDor.Update600
 						}
 					}
 				}
-				catch (Exception e5)
+				catch (Exception e)
 				{
-					Setup.ClassTrace.TraceException(e5, true);
+					Setup.ClassTrace.TraceException(e, true);
 				}
-				num2 = num;
-				num = num2 + 1;
+				previousAttempt = attempt;
+				attempt = previousAttempt + 1;
 			}
-			while (num2 < 3 && !flag3);
-			bool flag8 = !flag3;
-			if (flag8)
+			while (previousAttempt < 3 && !port9100Bound);
+			if (!port9100Bound)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9100 failed", new object[0]);
-				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 			}
 			// The counter is reset, giving port 9101 the same four attempts as 9100.
-			num = 0;
-			bool flag9 = false;
+			attempt = 0;
+			bool port9101Bound = false;
 			do
 			{
 				try
 				{
-					Guid value2;
-					X509Certificate2 sslCertificate2 = HttpConfig.GetSslCertificate(9101, out value2, out text);
-					bool flag10 = sslCertificate2 != null;
-					if (flag10)
+					Guid applicationId;
+					X509Certificate2 sslCertificate = HttpConfig.GetSslCertificate(9101, out applicationId, out answer);
+					if (sslCertificate != null)
 					{
 						Setup.ClassTrace.Trace("AddUrlAndSslCertificate", "Cert {0} is already bound to 9101. Valid until {1}", new object[]
 						{
-							sslCertificate2.Subject,
-							sslCertificate2.NotAfter
+							sslCertificate.Subject,
+							sslCertificate.NotAfter
 						});
-						flag9 = true;
+						port9101Bound = true;
 					}
 					else
 					{
-						HttpConfig.DeleteSslCertificate(9101, out text);
-						text = string.Empty;
+						HttpConfig.DeleteSslCertificate(9101, out answer);
+						answer = string.Empty;
 						// The certificate made for 9100 is reused for 9101 when it is still set,
 						// so both ports normally share one certificate.
-						bool flag11 = cert == null;
-						if (flag11)
+						if (cert == null)
 						{
-							string text3 = string.Empty;
+							string hostName = string.Empty;
 							try
 							{
-								IPHostEntry hostEntry2 = Dns.GetHostEntry(Environment.MachineName);
-								text3 = hostEntry2.HostName;
+								IPHostEntry hostEntry = Dns.GetHostEntry(Environment.MachineName);
+								hostName = hostEntry.HostName;
 							}
-							catch (Exception e6)
+							catch (Exception e)
 							{
 								Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "Cannot get FQDN of this machine: {0}", new object[]
 								{
-									e6.Message
+									e.Message
 								});
-								text3 = SResourceManager.Localize(SStringResources.RString_Client);
+								hostName = SResourceManager.Localize(SStringResources.RString_Client);
 							}
-							X509CertGenerator x509CertGenerator2 = new X509CertGenerator();
-							x509CertGenerator2.SetDistinguishedNames(text3, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
-							cert = x509CertGenerator2.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
-							X509Store x509Store3 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-							x509Store3.Open(OpenFlags.MaxAllowed);
-							x509Store3.Add(cert);
-							x509Store3.Close();
+							X509CertGenerator x509CertGenerator = new X509CertGenerator();
+							x509CertGenerator.SetDistinguishedNames(hostName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+							cert = x509CertGenerator.CreateRootCert(X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+							X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+							x509Store.Open(OpenFlags.MaxAllowed);
+							x509Store.Add(cert);
+							x509Store.Close();
 						}
-						bool flag12 = cert != null;
-						if (flag12)
+						if (cert != null)
 						{
-							bool flag13 = !HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out text);
-							if (flag13)
+							if (!HttpConfig.SetSslCertificate(9101, Guid.NewGuid(), cert.Thumbprint, out answer))
 							{
-								X509Store x509Store4 = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-								x509Store4.Open(OpenFlags.MaxAllowed);
-								x509Store4.Remove(cert);
-								x509Store4.Close();
+								X509Store x509Store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+								x509Store.Open(OpenFlags.MaxAllowed);
+								x509Store.Remove(cert);
+								x509Store.Close();
 								cert = null;
 							}
 							else
@@ -2303,25 +2206,24 @@ namespace ZenmeDor.Update600
 									cert.Subject,
 									cert.NotAfter
 								});
-								flag9 = true;
+								port9101Bound = true;
 							}
 						}
 					}
 				}
-				catch (Exception e7)
+				catch (Exception e)
 				{
 					Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert 9101 failed", new object[0]);
-					Setup.ClassTrace.TraceException(e7, true);
+					Setup.ClassTrace.TraceException(e, true);
 				}
-				num2 = num;
-				num = num2 + 1;
+				previousAttempt = attempt;
+				attempt = previousAttempt + 1;
 			}
-			while (num2 < 3 && !flag9);
-			bool flag14 = !flag9;
-			if (flag14)
+			while (previousAttempt < 3 && !port9101Bound);
+			if (!port9101Bound)
 			{
 				Setup.ClassTrace.TraceError("AddUrlAndSslCertificate", "add ssl cert for 9101 failed", new object[0]);
-				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, text);
+				STrace.WriteBlock(Setup.ClassTrace, TraceLevel.Error, answer);
 			}
 		}
 
@@ -2331,36 +2233,33 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		public void CheckDBReplicationForUpdate()
 		{
-			string text;
-			string text2;
-			string text3;
-			string text4;
-			Setup.ReplicationType replicationInfo = this.GetReplicationInfo(out text, out text2, out text3, out text4);
-			bool flag = replicationInfo == Setup.ReplicationType.None;
-			if (!flag)
+			string distributerInstance;
+			string distributerDB;
+			string subscriberInstance;
+			string subscriberDB;
+			Setup.ReplicationType replicationInfo = this.GetReplicationInfo(out distributerInstance, out distributerDB, out subscriberInstance, out subscriberDB);
+			if (replicationInfo != Setup.ReplicationType.None)
 			{
-				bool flag2 = replicationInfo == Setup.ReplicationType.Publication;
-				if (flag2)
+				if (replicationInfo == Setup.ReplicationType.Publication)
 				{
-					string text5 = string.Format("osql -S {0} -E -Q \"EXEC sp_replicationdboption '{1}', 'merge publish', false\"", text, text2);
+					string removeReplicationCommand = string.Format("osql -S {0} -E -Q \"EXEC sp_replicationdboption '{1}', 'merge publish', false\"", distributerInstance, distributerDB);
 					throw new SBaseException(SMessageResources.MString_UpdateFromOlderVersion_PublisherDetected, new object[]
 					{
-						text5
+						removeReplicationCommand
 					});
 				}
-				bool flag3 = replicationInfo == Setup.ReplicationType.Subscriber;
-				if (flag3)
+				if (replicationInfo == Setup.ReplicationType.Subscriber)
 				{
-					string text5 = string.Format("osql -S {0} -E -d {1} -Q \"EXEC sp_mergesubscription_cleanup '{2}', '{3}', 'ippbx_merge_publ'\"", new object[]
+					string removeReplicationCommand = string.Format("osql -S {0} -E -d {1} -Q \"EXEC sp_mergesubscription_cleanup '{2}', '{3}', 'ippbx_merge_publ'\"", new object[]
 					{
-						text3,
-						text4,
-						text,
-						text2
+						subscriberInstance,
+						subscriberDB,
+						distributerInstance,
+						distributerDB
 					});
 					throw new SBaseException(SMessageResources.MString_UpdateFromOlderVersion_SubscriberDetected, new object[]
 					{
-						text5
+						removeReplicationCommand
 					});
 				}
 			}
@@ -2370,18 +2269,18 @@ namespace ZenmeDor.Update600
 		{
 			SqlConnection sqlConnection = new SqlConnection(this.AdminCDSConnection.ConnectionString(false, false));
 			Setup.ReplicationType replicationType = Setup.ReplicationType.None;
-			SqlCommand sqlCommand = new SqlCommand();
-			sqlCommand.Connection = sqlConnection;
-			sqlCommand.CommandType = CommandType.StoredProcedure;
-			sqlCommand.CommandText = "sp_helpmergepublication";
-			SqlCommand sqlCommand2 = new SqlCommand();
-			sqlCommand2.Connection = sqlConnection;
-			sqlCommand2.CommandType = CommandType.StoredProcedure;
-			sqlCommand2.CommandText = "sp_MSenumsubscriptions";
-			SqlCommand sqlCommand3 = new SqlCommand();
-			sqlCommand3.Connection = sqlConnection;
-			sqlCommand3.CommandType = CommandType.StoredProcedure;
-			sqlCommand3.CommandText = "sp_helpmergesubscription";
+			SqlCommand mergePublicationCommand = new SqlCommand();
+			mergePublicationCommand.Connection = sqlConnection;
+			mergePublicationCommand.CommandType = CommandType.StoredProcedure;
+			mergePublicationCommand.CommandText = "sp_helpmergepublication";
+			SqlCommand enumSubscriptionsCommand = new SqlCommand();
+			enumSubscriptionsCommand.Connection = sqlConnection;
+			enumSubscriptionsCommand.CommandType = CommandType.StoredProcedure;
+			enumSubscriptionsCommand.CommandText = "sp_MSenumsubscriptions";
+			SqlCommand mergeSubscriptionCommand = new SqlCommand();
+			mergeSubscriptionCommand.Connection = sqlConnection;
+			mergeSubscriptionCommand.CommandType = CommandType.StoredProcedure;
+			mergeSubscriptionCommand.CommandText = "sp_helpmergesubscription";
 			SubscriberInstance = string.Empty;
 			SubscriberDB = string.Empty;
 			DistributerInstance = string.Empty;
@@ -2397,17 +2296,15 @@ namespace ZenmeDor.Update600
 				{
 					try
 					{
-						SqlDataReader sqlDataReader = sqlCommand.ExecuteReader(CommandBehavior.Default);
-						bool hasRows = sqlDataReader.HasRows;
-						if (hasRows)
+						SqlDataReader sqlDataReader = mergePublicationCommand.ExecuteReader(CommandBehavior.Default);
+						if (sqlDataReader.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Publication;
 							DistributerInstance = this.AdminCDSConnection.DBInstance;
 							DistributerDB = this.AdminCDSConnection.DBName;
 							// A local instance written with a leading dot is rewritten with the
 							// machine name, so the generated command also works from another host.
-							bool flag = DistributerInstance.StartsWith(".");
-							if (flag)
+							if (DistributerInstance.StartsWith("."))
 							{
 								DistributerInstance = Environment.MachineName + DistributerInstance.Substring(1);
 							}
@@ -2421,46 +2318,42 @@ namespace ZenmeDor.Update600
 					}
 					try
 					{
-						SqlDataReader sqlDataReader2 = sqlCommand2.ExecuteReader(CommandBehavior.Default);
-						bool hasRows2 = sqlDataReader2.HasRows;
-						if (hasRows2)
+						SqlDataReader sqlDataReader = enumSubscriptionsCommand.ExecuteReader(CommandBehavior.Default);
+						if (sqlDataReader.HasRows)
 						{
 							replicationType |= Setup.ReplicationType.Subscriber;
 							// Only the first subscription row is read; with several subscriptions
 							// the command names just that one.
-							sqlDataReader2.Read();
+							sqlDataReader.Read();
 							SubscriberInstance = this.AdminCDSConnection.DBInstance;
-							bool flag2 = SubscriberInstance.StartsWith(".");
-							if (flag2)
+							if (SubscriberInstance.StartsWith("."))
 							{
 								SubscriberInstance = Environment.MachineName + SubscriberInstance.Substring(1);
 							}
-							SubscriberDB = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("subscriber_db"));
-							DistributerInstance = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("publisher"));
-							DistributerDB = sqlDataReader2.GetString(sqlDataReader2.GetOrdinal("publisher_db"));
+							SubscriberDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber_db"));
+							DistributerInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher"));
+							DistributerDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher_db"));
 						}
-						sqlDataReader2.Close();
+						sqlDataReader.Close();
 					}
 					catch
 					{
 					}
 					// After the subscription lookup, the merge subscription details, when found,
 					// override the publisher and subscriber names set above.
-					bool flag3 = ((int)replicationType | 1) > 0;
-					if (flag3)
+					if (((int)replicationType | 1) > 0)
 					{
 						try
 						{
-							SqlDataReader sqlDataReader3 = sqlCommand3.ExecuteReader(CommandBehavior.Default);
-							bool hasRows3 = sqlDataReader3.HasRows;
-							if (hasRows3)
+							SqlDataReader sqlDataReader = mergeSubscriptionCommand.ExecuteReader(CommandBehavior.Default);
+							if (sqlDataReader.HasRows)
 							{
-								sqlDataReader3.Read();
-								DistributerInstance = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("publisher"));
-								SubscriberInstance = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("subscriber"));
-								SubscriberDB = sqlDataReader3.GetString(sqlDataReader3.GetOrdinal("subscriber_db"));
+								sqlDataReader.Read();
+								DistributerInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("publisher"));
+								SubscriberInstance = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber"));
+								SubscriberDB = sqlDataReader.GetString(sqlDataReader.GetOrdinal("subscriber_db"));
 							}
-							sqlDataReader3.Close();
+							sqlDataReader.Close();
 						}
 						catch
 						{
@@ -2505,7 +2398,7 @@ namespace ZenmeDor.Update600
 		/// </summary>
 		public int MirgrateAllNameKeyLists()
 		{
-			int num = 0;
+			int usersDone = 0;
 			DMClientUserData dMClientUserData = new DMClientUserData(this.m_CDSDBConnection.ConnectionString(false));
 			DMUser dMUser = new DMUser(this.m_CDSDBConnection.ConnectionString(false));
 			// The user number list is loaded once and shared by every name key import below.
@@ -2513,235 +2406,212 @@ namespace ZenmeDor.Update600
 			// The dictionary is sized to the user count and keyed by user ID; a repeated ID would
 			// just overwrite its own entry.
 			List<int> allUserIDsForMigratingBlob = dMClientUserData.GetAllUserIDsForMigratingBlob();
-			Dictionary<int, byte[]> dictionary = new Dictionary<int, byte[]>(allUserIDsForMigratingBlob.Count);
-			foreach (int current in allUserIDsForMigratingBlob)
+			Dictionary<int, byte[]> blobsByUserID = new Dictionary<int, byte[]>(allUserIDsForMigratingBlob.Count);
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
 				// The checked additions throw on overflow instead of wrapping the progress count.
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_GetBlobUserData, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				dictionary[current] = dMUser.getUserData(current);
-				num = checked(num + 1);
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_GetBlobUserData, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				blobsByUserID[userID] = dMUser.getUserData(userID);
+				usersDone = checked(usersDone + 1);
 			}
-			num = 0;
-			foreach (int current2 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateGenericList, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array = dictionary[current2];
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateGenericList, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
 				// Users with a null or empty blob are skipped in every pass and not counted.
-				bool flag = array != null && array.Length > 0;
-				if (flag)
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag2 = dMClientUserData.ImportGenericListFromBlob(current2, array);
-					if (flag2)
+					if (dMClientUserData.ImportGenericListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} GenericList", new object[]
 						{
-							current2
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current3 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateNameKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array2 = dictionary[current3];
-				bool flag3 = array2 != null && array2.Length > 0;
-				if (flag3)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateNameKey, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag4 = dMClientUserData.ImportNameKeyListFromBlob(current3, array2, userNumberList);
-					if (flag4)
+					if (dMClientUserData.ImportNameKeyListFromBlob(userID, blob, userNumberList))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} NameKeys", new object[]
 						{
-							current3
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current4 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateLineKey, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array3 = dictionary[current4];
-				bool flag5 = array3 != null && array3.Length > 0;
-				if (flag5)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateLineKey, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag6 = dMClientUserData.ImportLineKeyListFromBlob(current4, array3);
-					if (flag6)
+					if (dMClientUserData.ImportLineKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} LineKeys", new object[]
 						{
-							current4
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current5 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateHotKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array4 = dictionary[current5];
-				bool flag7 = array4 != null && array4.Length > 0;
-				if (flag7)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateHotKeys, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag8 = dMClientUserData.ImportHotKeyListFromBlob(current5, array4);
-					if (flag8)
+					if (dMClientUserData.ImportHotKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} HotKeys", new object[]
 						{
-							current5
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current6 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_PhoneSettings, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array5 = dictionary[current6];
-				bool flag9 = array5 != null && array5.Length > 0;
-				if (flag9)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_PhoneSettings, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag10 = dMClientUserData.ImportPhoneSettingsFromBlob(current6, array5);
-					if (flag10)
+					if (dMClientUserData.ImportPhoneSettingsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} PhoneSettings", new object[]
 						{
-							current6
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current7 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateUrlKeys, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array6 = dictionary[current7];
-				bool flag11 = array6 != null && array6.Length > 0;
-				if (flag11)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateUrlKeys, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag12 = dMClientUserData.ImporUrlKeyListFromBlob(current7, array6);
-					if (flag12)
+					if (dMClientUserData.ImporUrlKeyListFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} UrlKeys", new object[]
 						{
-							current7
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current8 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRedirectionHistory, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array7 = dictionary[current8];
-				bool flag13 = array7 != null && array7.Length > 0;
-				if (flag13)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRedirectionHistory, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag14 = dMClientUserData.ImportRedirectionHistoryFromBlob(current8, array7);
-					if (flag14)
+					if (dMClientUserData.ImportRedirectionHistoryFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RedirectionHistory", new object[]
 						{
-							current8
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current9 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRingtones, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array8 = dictionary[current9];
-				bool flag15 = array8 != null && array8.Length > 0;
-				if (flag15)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateRingtones, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag16 = dMClientUserData.ImportRingingSettingsFromBlob(current9, array8);
-					if (flag16)
+					if (dMClientUserData.ImportRingingSettingsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} RingingSounds", new object[]
 						{
-							current9
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current10 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateSpecialRelations, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array9 = dictionary[current10];
-				bool flag17 = array9 != null && array9.Length > 0;
-				if (flag17)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateSpecialRelations, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag18 = dMClientUserData.ImportSpecialRealtionsFromBlob(current10, array9);
-					if (flag18)
+					if (dMClientUserData.ImportSpecialRealtionsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} SpecialRelations", new object[]
 						{
-							current10
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current11 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateTabs, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array10 = dictionary[current11];
-				bool flag19 = array10 != null && array10.Length > 0;
-				if (flag19)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateTabs, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag20 = dMClientUserData.ImportTabsFromBlob(current11, array10);
-					if (flag20)
+					if (dMClientUserData.ImportTabsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Tabs", new object[]
 						{
-							current11
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
-			num = 0;
-			foreach (int current12 in allUserIDsForMigratingBlob)
+			usersDone = 0;
+			foreach (int userID in allUserIDsForMigratingBlob)
 			{
-				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateCallbacks, checked(num + 1), allUserIDsForMigratingBlob.Count);
-				byte[] array11 = dictionary[current12];
-				bool flag21 = array11 != null && array11.Length > 0;
-				if (flag21)
+				this.onProgress(SStringResources.RString_MigrateUserData, SStringResources.RString_MigrateCallbacks, checked(usersDone + 1), allUserIDsForMigratingBlob.Count);
+				byte[] blob = blobsByUserID[userID];
+				if (blob != null && blob.Length > 0)
 				{
-					bool flag22 = dMClientUserData.ImportCallbackOnBusyItemsFromBlob(current12, array11);
-					if (flag22)
+					if (dMClientUserData.ImportCallbackOnBusyItemsFromBlob(userID, blob))
 					{
 						Setup.ClassTrace.Trace("MirgrateAllNameKeyLists", "UserID: {0} Callbacks", new object[]
 						{
-							current12
+							userID
 						});
 					}
-					num = checked(num + 1);
+					usersDone = checked(usersDone + 1);
 				}
 			}
 			// The return value is the number of users with a non-empty blob counted in the last
 			// pass only, not a total over all passes.
-			return num;
+			return usersDone;
 		}
 
 		public event Setup.OnProgressEventHandler OnProgress;
 
 		internal void onProgress(SStringResources maincategory, SStringResources subcategory, int Current, int Estimated)
 		{
-			bool flag = this.OnProgress != null;
-			if (flag)
+			if (this.OnProgress != null)
 			{
 				// The constructor takes Estimated before Current, the reverse of this method's
 				// parameter order, so the arguments are swapped here on purpose.
