@@ -56,10 +56,10 @@ namespace IpPbx.Client.View.Controls {
 
       private Visual GetVisualParentRoot(Visual child) {
          Visual visual = child;
-         Visual visual2;
-         for (; visual != null; visual = visual2) {
-            visual2 = (VisualTreeHelper.GetParent(visual) as Visual);
-            if (visual2 == null) {
+         Visual parent;
+         for (; visual != null; visual = parent) {
+            parent = VisualTreeHelper.GetParent(visual) as Visual;
+            if (parent == null) {
                return visual;
             }
          }
