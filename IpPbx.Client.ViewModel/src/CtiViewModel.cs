@@ -417,7 +417,7 @@ namespace IpPbx.Client.ViewModel
                     {
                         ToggleUseCtiEachTime();
                     },
-                    (param2) =>
+                    (param) =>
                     {
                         return GatheredState == CtiGatheredState.Success;
                     });

@@ -37,7 +37,7 @@ namespace IpPbx.Client.ViewModel
         {
             get
             {
-                return new RelayCommand<object>(parama =>
+                return new RelayCommand<object>(param =>
                                                     {
                                                         OnClose();
                                                     });

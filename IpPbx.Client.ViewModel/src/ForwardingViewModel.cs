@@ -253,7 +253,7 @@ namespace IpPbx.Client.ViewModel
         {
             get
             {
-                return new RelayCommand<object>(parama => this.OnClose());
+                return new RelayCommand<object>(param => this.OnClose());
             }
         }
 
