@@ -200,8 +200,8 @@ namespace IpPbx.Client.ClMgr.Login
                 key = Registry.CurrentUser.OpenSubKey(RegistryRootKey, true) ??
                       Registry.CurrentUser.CreateSubKey(RegistryRootKey);
 
-                key.SetValue(PbxServer, (object)Server);
-                key.SetValue(PbxUser, (object)User);
+                key.SetValue(PbxServer, Server);
+                key.SetValue(PbxUser, User);
                 // Stored as 0 or 1 to match how ReadSettings converts it back.
                 key.SetValue(Trusted, System.Convert.ToInt32(TrustedAuthentication));
             }
@@ -226,7 +226,7 @@ namespace IpPbx.Client.ClMgr.Login
                 var reg = Registry.CurrentUser.OpenSubKey(RegistryRootKey, true) ??
                           Registry.CurrentUser.CreateSubKey(RegistryRootKey);
                 // Written explicitly as DWORD so ReadSettings can cast it to int.
-                reg?.SetValue(Cti, (object)useEachTime, RegistryValueKind.DWord);
+                reg?.SetValue(Cti, useEachTime, RegistryValueKind.DWord);
                 CtiUseEachTime = useEachTime;
             }
             catch (Exception ex)
@@ -290,11 +290,11 @@ namespace IpPbx.Client.ClMgr.Login
                 if (key.GetValue(Connector) == null)
                 {
                     // Connector usage defaults to 2 for a new profile.
-                    key.SetValue(Connector, (int)2);
+                    key.SetValue(Connector, 2);
                 }
                 if (key.GetValue(Certificate) == null)
                 {
-                    key.SetValue(Certificate, (int)0);
+                    key.SetValue(Certificate, 0);
                 }
                 if (key.GetValue(PublicServerName) == null)
                 {
@@ -315,11 +315,11 @@ namespace IpPbx.Client.ClMgr.Login
                 }
                 if (key.GetValue(Cti) == null)
                 {
-                    key.SetValue(Cti, (int)0);
+                    key.SetValue(Cti, 0);
                 }
                 if (key.GetValue(Trusted) == null)
                 {
-                    key.SetValue(Trusted, (int)0);
+                    key.SetValue(Trusted, 0);
                 }
             }
             catch (Exception ex)
