@@ -98,15 +98,15 @@ namespace EWSAccess
         {
             traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName({0})", userName);
 
-            string d = string.Empty;
-            string e = string.Empty;
+            string resolvedDisplayName = string.Empty;
+            string resolvedUniqueName = string.Empty;
             // Uses the field rather than the EwsClient property; the two are the same. On failure
             // both outputs are empty strings and the method still returns 0.
-            ewsClient.ResolveName(userName, ref d, ref e);
-            displayName = d;
-            uniqueName = e;
+            ewsClient.ResolveName(userName, ref resolvedDisplayName, ref resolvedUniqueName);
+            displayName = resolvedDisplayName;
+            uniqueName = resolvedUniqueName;
 
-            traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName() return '{0}', '{1}'", d, e);
+            traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName() return '{0}', '{1}'", resolvedDisplayName, resolvedUniqueName);
 
             return 0;
         }
@@ -252,9 +252,9 @@ namespace EWSAccess
             // with an error response, which gives NoData.
             if (!mailaddress.Contains("@"))
             {
-                string displayName0 = string.Empty;
+                string displayName = string.Empty;
                 string mailAddress = string.Empty;
-                this.ResolveName(mailaddress, ref displayName0, ref mailAddress);
+                this.ResolveName(mailaddress, ref displayName, ref mailAddress);
                 if (!string.IsNullOrEmpty(mailAddress))
                 {
                     traceObject.TraceInfo("ExchangeWebServiceClient", "GetUserAvailability() found mailaddress {0} for {1}", mailAddress, mailaddress);
