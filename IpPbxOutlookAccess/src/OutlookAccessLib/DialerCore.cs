@@ -363,9 +363,9 @@ namespace OutlookAccessLib
             isResolved = true;
 
             // 4) take the resolved name and see if this is in the gal so we have a mailbox (see 2)
-            OutlookAccessProvider.ResolveRecipient(resolvedName, out string pResolvedName2, out resolvedEMailAddress, out isExchangeUser, showDetails);
-            if (!string.IsNullOrWhiteSpace(pResolvedName2))
-                resolvedName = pResolvedName2;
+            OutlookAccessProvider.ResolveRecipient(resolvedName, out string galResolvedName, out resolvedEMailAddress, out isExchangeUser, showDetails);
+            if (!string.IsNullOrWhiteSpace(galResolvedName))
+                resolvedName = galResolvedName;
 
             // 5) if the recipient is no Exchange user, show the contact
             if (showDetails && !isExchangeUser)

@@ -373,19 +373,19 @@ namespace OutlookAccessLib
             {
                 // A blank search returns every entry that has a number, private ones before global
                 // ones.
-                IEnumerable<ContactWrapper> enumerable1 =
+                IEnumerable<ContactWrapper> privateWithNumbers =
                privateEntryList.Where(cw => cw.Value != null && cw.Value.HasNonEmptyNumbers)
                               .Select(cw => cw.Value);
-                IEnumerable<ContactWrapper> enumerable2 =
+                IEnumerable<ContactWrapper> globalWithNumbers =
                     globalEntryList.Where(cw => cw.Value != null && cw.Value.HasNonEmptyNumbers)
                                    .Select(cw => cw.Value);
-                return enumerable1.Concat(enumerable2);
+                return privateWithNumbers.Concat(globalWithNumbers);
             }
 
             // Evaluation is lazy, so the dictionaries are read only when the caller enumerates and
             // reflect changes made up to then. Name and company are matched case-insensitively in
             // the current culture.
-            IEnumerable<ContactWrapper> r =
+            IEnumerable<ContactWrapper> privateMatches =
                 privateEntryList.Where(
                     cw =>
                     cw.Value != null && cw.Value.HasNonEmptyNumbers &&
@@ -393,7 +393,7 @@ namespace OutlookAccessLib
                      (!string.IsNullOrWhiteSpace(cw.Value.Company) && cw.Value.Company.IndexOf(searchSubstring, StringComparison.CurrentCultureIgnoreCase) >= 0)))
                                 .Select(cw => cw.Value);
 
-            IEnumerable<ContactWrapper> r2 =
+            IEnumerable<ContactWrapper> globalMatches =
                 globalEntryList.Where(
                     cw =>
                     cw.Value != null && cw.Value.HasNonEmptyNumbers &&
@@ -401,7 +401,7 @@ namespace OutlookAccessLib
                     (!string.IsNullOrWhiteSpace(cw.Value.Company) && cw.Value.Company.IndexOf(searchSubstring, StringComparison.CurrentCultureIgnoreCase) >= 0)))
                                .Select(cw => cw.Value);
 
-            return r.Concat(r2);
+            return privateMatches.Concat(globalMatches);
         }
 
         public bool FulltextSearchInContacts(string szSearchText, Dictionary<string, NamedNumberWithDescription> results)
