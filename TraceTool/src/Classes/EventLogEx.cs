@@ -47,10 +47,10 @@ namespace TraceTool.Classes
 
             // The inverted result is stored first so CloseEventLog always runs before any throw;
             // the last error is then read after the close call.
-            bool result = !BackupEventLog(hLog, filename);
+            bool backupFailed = !BackupEventLog(hLog, filename);
             CloseEventLog(hLog);
 
-            if (result)
+            if (backupFailed)
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }

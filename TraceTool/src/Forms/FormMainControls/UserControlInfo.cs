@@ -63,9 +63,9 @@ namespace TraceTool.Forms.FormMainControls
                 {
                     this.memoryDumpFolder = new Folder(this.ipPbxConfig.MemoryDumpFolder);
                 }
-                catch (Exception e2)
+                catch (Exception e)
                 {
-                    HandleException(e2);
+                    HandleException(e);
                     this.memoryDumpFolder = null;
                 }
             }
@@ -151,9 +151,9 @@ namespace TraceTool.Forms.FormMainControls
                     }
                 }
             }
-            catch (Exception e3)
+            catch (Exception e)
             {
-                HandleException(e3);
+                HandleException(e);
             }
 
             if (this.memoryDumpFolder == null || this.traceFolder == null)
