@@ -109,7 +109,7 @@ internal class CDatabaseConfig
                     // The hide flag is set to 0 only when the value is absent.
                     if( cHideFlag == null )
                     {
-                        rk.SetValue( this.m_sHideFlagKey, (int)0, RegistryValueKind.DWord );
+                        rk.SetValue( this.m_sHideFlagKey, 0, RegistryValueKind.DWord );
                         a_bAlreadyEnabled = false;
                     }
                 }
@@ -271,8 +271,8 @@ internal class CDatabaseConfig
                     a_bAlreadyEnabled = ( iCurrent != 0 );
                     // Enabled and ListenOnAllIPs are both written as 1 whatever their previous
                     // values were.
-                    rk.SetValue( "Enabled", (int)1, RegistryValueKind.DWord );
-                    rk.SetValue( "ListenOnAllIPs", (int)1, RegistryValueKind.DWord );
+                    rk.SetValue( "Enabled", 1, RegistryValueKind.DWord );
+                    rk.SetValue( "ListenOnAllIPs", 1, RegistryValueKind.DWord );
                 }
 
                 fReturn = true;
