@@ -446,8 +446,7 @@ namespace IfbSetup
             string sProductVersion;
 
             ms_cProductionDBConnection.ReadServerInformations(out sProductVersion, out sProductLevel, out iPid);
-            Version cVersion = new Version(sProductVersion);
-            return cVersion;
+            return new Version(sProductVersion);
         }
     }
 }
