@@ -36,7 +36,7 @@ namespace EWSAccess
             // we set that value in Initialize method
             if (!EwsClient.Initialize())
             {
-                return (uint)0x80004005;
+                return 0x80004005;
             }
             return 0;
         }
@@ -311,7 +311,7 @@ namespace EWSAccess
                 req.TimeZone.StandardTime.DayOfWeek = timeZoneAdjustRule[0].DaylightTransitionEnd.DayOfWeek.ToString();
                 req.TimeZone.StandardTime.DayOrder = (short)timeZoneAdjustRule[0].DaylightTransitionEnd.Week;
                 req.TimeZone.StandardTime.Month = (short)timeZoneAdjustRule[0].DaylightTransitionEnd.Month;
-                req.TimeZone.StandardTime.Time = timeZoneAdjustRule[0].DaylightTransitionEnd.TimeOfDay.ToString("HH:mm:ss", (IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
+                req.TimeZone.StandardTime.Time = timeZoneAdjustRule[0].DaylightTransitionEnd.TimeOfDay.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 req.TimeZone.DaylightTime = new SerializableTimeZoneTime();
                 // Negated like the base bias: a 60-minute DaylightDelta becomes a daylight bias of
                 // -60.
@@ -319,7 +319,7 @@ namespace EWSAccess
                 req.TimeZone.DaylightTime.DayOfWeek = timeZoneAdjustRule[0].DaylightTransitionStart.DayOfWeek.ToString();
                 req.TimeZone.DaylightTime.DayOrder = (short)timeZoneAdjustRule[0].DaylightTransitionStart.Week;
                 req.TimeZone.DaylightTime.Month = (short)timeZoneAdjustRule[0].DaylightTransitionStart.Month;
-                req.TimeZone.DaylightTime.Time = timeZoneAdjustRule[0].DaylightTransitionStart.TimeOfDay.ToString("HH:mm:ss", (IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
+                req.TimeZone.DaylightTime.Time = timeZoneAdjustRule[0].DaylightTransitionStart.TimeOfDay.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }
             traceObject.TraceVerbose("ExchangeWebServiceClient", "request.TimeZone.StandardTime.Bias={0}", req.TimeZone.StandardTime?.Bias);
             traceObject.TraceVerbose("ExchangeWebServiceClient", "request.TimeZone.StandardTime.DayOfWeek={0}", req.TimeZone.StandardTime?.DayOfWeek);
