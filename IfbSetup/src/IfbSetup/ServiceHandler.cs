@@ -339,7 +339,7 @@ namespace IfbSetup
                         ClassTrace.TraceInfo("GetServiceConfig", "QueryService done");
 
                         a_sAccount = scqs.lpServiceStartName;
-                        a_bAutomaticStart = (2 == (UInt32)scqs.dwStartType);
+                        a_bAutomaticStart = (2 == scqs.dwStartType);
                         ret = true;
                     }
                     ClassTrace.TraceInfo("GetServiceConfig", "Closing Service");
