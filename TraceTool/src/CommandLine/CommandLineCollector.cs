@@ -256,10 +256,10 @@ namespace TraceTool.CommandLine
                 try
                 {
                     delPrintMsg(StringConfigParser.Replace(Resources.StringProgressCreateSysinfo));
-                    XmlDocTraceToolSysinfo xTtX = new XmlDocTraceToolSysinfo();
-                    xTtX.AddSystemInformation();
-                    xTtX.AddProblemDescription(Description);
-                    xTtX.AddIpPbxMsiInformation();
+                    XmlDocTraceToolSysinfo sysinfoXml = new XmlDocTraceToolSysinfo();
+                    sysinfoXml.AddSystemInformation();
+                    sysinfoXml.AddProblemDescription(Description);
+                    sysinfoXml.AddIpPbxMsiInformation();
 
                     // Only components whose MSI directory resolves are listed. An empty result is
                     // skipped.
@@ -270,7 +270,7 @@ namespace TraceTool.CommandLine
                         {
                             string strFolder = CheckDbUpdate.RtfLineWriter.Escape(strMsiDir);
                             delPrintMsg(string.Format(Resources.StringProgressAddingDir, strFolder));
-                            xTtX.AddFileInformation(strMsiDir);
+                            sysinfoXml.AddFileInformation(strMsiDir);
                         }
                     }
 
@@ -286,7 +286,7 @@ namespace TraceTool.CommandLine
                         {
                             string strFolder = CheckDbUpdate.RtfLineWriter.Escape(strDrivers);
                             delPrintMsg(string.Format(Resources.StringProgressAddingDir, strFolder));
-                            xTtX.AddFileInformation(strDrivers, @"sx2*.sys");
+                            sysinfoXml.AddFileInformation(strDrivers, @"sx2*.sys");
                         }
 
                         // product system folder
@@ -295,15 +295,15 @@ namespace TraceTool.CommandLine
                         {
                             string strFolder = CheckDbUpdate.RtfLineWriter.Escape(strTracesSystemData);
                             delPrintMsg(string.Format(Resources.StringProgressAddingDir, strFolder));
-                            xTtX.AddFileInformation(strTracesSystemData, @"*.*");
+                            sysinfoXml.AddFileInformation(strTracesSystemData, @"*.*");
                         }
                     }
 
                     delPrintMsg(Resources.StringProgressAddGacFiles);
-                    xTtX.AddFileInformationGAC();
+                    sysinfoXml.AddFileInformationGAC();
 
                     string strTtXml = Path.Combine(tempDir.FullName, "TraceToolSysinfo.xml");
-                    xTtX.Save(strTtXml);
+                    sysinfoXml.Save(strTtXml);
                     fileList.Add(strTtXml);
                     // fileListCreated holds the files this tool made itself, as opposed to
                     // existing product files that are only referenced.
