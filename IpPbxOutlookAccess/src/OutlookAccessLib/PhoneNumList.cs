@@ -107,21 +107,21 @@ namespace OutlookAccessLib
                 if (kvp.Value != null)
                 {
                     ContactWrapperExtract e;
-                    int currentLeht = kvp.Value.FindNumber(phoneNum, exactMatch, searchInTrunk, out e);
+                    int currentMatchLength = kvp.Value.FindNumber(phoneNum, exactMatch, searchInTrunk, out e);
 
-                    if (currentLeht == 0)
+                    if (currentMatchLength == 0)
                     {
                         // Perfect Match
                         extract = e;
                         return 0;
                     }
-                    else if (currentLeht > 0)
+                    else if (currentMatchLength > 0)
                     {
                         // it's a match
-                        if (currentLeht < bestMatch)
+                        if (currentMatchLength < bestMatch)
                         {
                             extract = e;
-                            bestMatch = currentLeht;
+                            bestMatch = currentMatchLength;
                             // bestIndex holds the best match length, not a position. 0 means a
                             // perfect match, a positive value is the smallest length seen, and -1
                             // means no match. For entries returning 3, -1 and 1 the result is 1,

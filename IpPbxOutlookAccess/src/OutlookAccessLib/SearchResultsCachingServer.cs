@@ -86,12 +86,12 @@ namespace OutlookAccessLib
             // oldest LastHitUtc go. A failed removal ends the loop so it cannot spin.
             while (cachedSearchResults.Count >= SEARCH_RESULTS_CACHE_MAX)
             {
-                var vlRx = cachedSearchResults.FirstOrDefault(kvp => kvp.Value.Contacts.Count < 1);
+                var emptyEntry = cachedSearchResults.FirstOrDefault(kvp => kvp.Value.Contacts.Count < 1);
                 // FirstOrDefault returns a default pair with a null key when no empty entry
                 // exists; comparing against that default tells the two cases apart.
-                if (!vlRx.Equals(default(KeyValuePair<string, SearchResultsCacheItem>)))
+                if (!emptyEntry.Equals(default(KeyValuePair<string, SearchResultsCacheItem>)))
                 {
-                    if (!cachedSearchResults.TryRemove(vlRx.Key, out var _))
+                    if (!cachedSearchResults.TryRemove(emptyEntry.Key, out var _))
                         break;
                     continue;
                 }
