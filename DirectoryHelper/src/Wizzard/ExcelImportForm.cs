@@ -177,12 +177,12 @@ namespace DirectoryHelper.Wizzard
 
             foreach (DataGridViewRow dataGridRow in excelDataGridView.Rows)
             {
-                var dayaGridRowSelection = (DataGridViewComboBoxCell)dataGridRow.Cells["GridExcelColumn"];
+                var excelColumnCell = (DataGridViewComboBoxCell)dataGridRow.Cells["GridExcelColumn"];
                 // Optional rows that still show the sentinel are skipped and keep -1 in idxMap.
-                if (object.Equals(dayaGridRowSelection.Value, doNotImportString))
+                if (object.Equals(excelColumnCell.Value, doNotImportString))
                     continue;
 
-                var currentSelectedColumn = (string)dayaGridRowSelection.Value;
+                var currentSelectedColumn = (string)excelColumnCell.Value;
                 // IndexOf gives the header's position in sheetColumnNames, and sheetColumnNumbers
                 // gives EPPlus's column number at that position. If two headers have the same text,
                 // the first one wins.
@@ -389,8 +389,8 @@ namespace DirectoryHelper.Wizzard
                         string columnName = currentSheetColumn.Text;
                         string columnNameLower = currentSheetColumn.Text.ToLowerInvariant();
 
-                        var dayaGridRowSelection = (DataGridViewComboBoxCell)dataGridRow.Cells["GridExcelColumn"];
-                        dayaGridRowSelection.Items.Add(columnName);
+                        var excelColumnCell = (DataGridViewComboBoxCell)dataGridRow.Cells["GridExcelColumn"];
+                        excelColumnCell.Items.Add(columnName);
 
                         // Order matters: the first branch that matches wins. "NT Account Name"
                         // contains "name" and maps to Username, not NT Account. "Mobile Phone
