@@ -11,7 +11,7 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
         /// Each property is read in its own try block, so one failing lookup leaves its default in
         /// place and never stops the others.
         /// </summary>
-        public AssemblyInformation(Assembly ass)
+        public AssemblyInformation(Assembly assembly)
         {
             // Defaults set first so every property is non-null even when all lookups throw.
             AssemblyName = string.Empty;
@@ -20,7 +20,7 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
             Version = "(none)";
 
             // Get file path
-            try { FilePath = ass.CodeBase; }
+            try { FilePath = assembly.CodeBase; }
             catch (Exception) { }
 
             // Get file name
@@ -36,7 +36,7 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
             catch (Exception) { }
 
             // Assembly name
-            try { AssemblyName = ass.FullName; }
+            try { AssemblyName = assembly.FullName; }
             catch (Exception) { }
 
             // Get version
@@ -44,9 +44,9 @@ namespace IpPbx.Client.PlugIns.ContactStore.HttpServer
             {
                 // Uses Location rather than CodeBase, so the version can fail while the path
                 // succeeds.
-                FileVersionInfo assVersion = FileVersionInfo.GetVersionInfo(ass.Location);
-                if (assVersion != null)
-                    Version = assVersion.ProductVersion;
+                FileVersionInfo fileVersion = FileVersionInfo.GetVersionInfo(assembly.Location);
+                if (fileVersion != null)
+                    Version = fileVersion.ProductVersion;
             }
             catch (Exception) { }
         }
