@@ -13,7 +13,7 @@ namespace TraceTool.Forms.FormMainControls
     /// </summary>
     public class UserControlTraceLevel : UserControlTraceTool
     {
-        private TraceLevel traceTevel;
+        private TraceLevel traceLevel;
 
         public UserControlTraceLevel()
         {
@@ -25,9 +25,9 @@ namespace TraceTool.Forms.FormMainControls
             // Keeps the designer from building a TraceLevel while the page is edited.
             if (DesignMode) return;
 
-            this.traceTevel = new TraceLevel();
-            this.radioButtonDefault.Checked = this.traceTevel.IsDefault;
-            this.radioButtonFile.Checked = !this.traceTevel.IsDefault;
+            this.traceLevel = new TraceLevel();
+            this.radioButtonDefault.Checked = this.traceLevel.IsDefault;
+            this.radioButtonFile.Checked = !this.traceLevel.IsDefault;
             this.SetStateApplyButton();
             this.OpenFileTraceSettings.InitialDirectory = Application.StartupPath;
         }
@@ -52,7 +52,7 @@ namespace TraceTool.Forms.FormMainControls
             // Enabled when the radio choice differs from the stored state, or in file mode once a
             // file is picked. For example, stored custom with the file radio checked and no file
             // picked leaves Apply disabled.
-            this.buttonApply.Enabled = (this.traceTevel.IsDefault != this.radioButtonDefault.Checked || this.radioButtonFile.Checked && this.textBoxFileName.Text.Length > 0);
+            this.buttonApply.Enabled = (this.traceLevel.IsDefault != this.radioButtonDefault.Checked || this.radioButtonFile.Checked && this.textBoxFileName.Text.Length > 0);
         }
 
         public override bool CanHide()
@@ -69,7 +69,7 @@ namespace TraceTool.Forms.FormMainControls
                 string info = "";
                 if (this.radioButtonDefault.Checked)
                 {
-                    this.traceTevel.ResetToDefault();
+                    this.traceLevel.ResetToDefault();
                     info = string.Format(Resources.StringInfoSetDefaultTraceLevel);
                 }
                 else
@@ -82,7 +82,7 @@ namespace TraceTool.Forms.FormMainControls
 
                     // The box is cleared only after Load returns. If Load throws, the name stays
                     // so the user can retry.
-                    string name = this.traceTevel.Load(this.textBoxFileName.Text);
+                    string name = this.traceLevel.Load(this.textBoxFileName.Text);
                     this.textBoxFileName.Text = "";
 
                     info = string.Format(Resources.StringInfoTraveLevelLoaded, name);
