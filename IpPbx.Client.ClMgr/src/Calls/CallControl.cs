@@ -351,11 +351,11 @@ namespace IpPbx.Client.ClMgr.Calls
 
             // This is the OLE automation zero date, which the line reports when no connection has
             // started yet; such a value never overwrites the start time.
-            DateTime dateTime1_12_1899 = new DateTime(1899, 12, 30, 0, 0, 0);
+            DateTime oleAutomationZeroDate = new DateTime(1899, 12, 30, 0, 0, 0);
 
             if (clientLineManager.DispGetLine(lineIndex) is ClientLine clientLine)
             {
-                if (clientLine.DispConnectionStartTime != dateTime1_12_1899)
+                if (clientLine.DispConnectionStartTime != oleAutomationZeroDate)
                 {
                     // ctrlCall must not be null here; the only caller checks this before calling.
                     if (ctrlCall.ConnectionStartTime != clientLine.DispConnectionStartTime)
