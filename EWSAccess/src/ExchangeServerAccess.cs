@@ -36,7 +36,7 @@ namespace EWSAccess
             // we set that value in Initialize method
             if (!EwsClient.Initialize())
             {
-                return (uint)0x80004005;
+                return 0x80004005;
             }
             return 0;
         }
@@ -98,15 +98,15 @@ namespace EWSAccess
         {
             traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName({0})", userName);
 
-            string d = string.Empty;
-            string e = string.Empty;
+            string resolvedDisplayName = string.Empty;
+            string resolvedUniqueName = string.Empty;
             // Uses the field rather than the EwsClient property; the two are the same. On failure
             // both outputs are empty strings and the method still returns 0.
-            ewsClient.ResolveName(userName, ref d, ref e);
-            displayName = d;
-            uniqueName = e;
+            ewsClient.ResolveName(userName, ref resolvedDisplayName, ref resolvedUniqueName);
+            displayName = resolvedDisplayName;
+            uniqueName = resolvedUniqueName;
 
-            traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName() return '{0}', '{1}'", d, e);
+            traceObject.TraceVerbose("EWSAccess", "GetMailboxUniqueName() return '{0}', '{1}'", resolvedDisplayName, resolvedUniqueName);
 
             return 0;
         }
@@ -252,9 +252,9 @@ namespace EWSAccess
             // with an error response, which gives NoData.
             if (!mailaddress.Contains("@"))
             {
-                string displayName0 = string.Empty;
+                string displayName = string.Empty;
                 string mailAddress = string.Empty;
-                this.ResolveName(mailaddress, ref displayName0, ref mailAddress);
+                this.ResolveName(mailaddress, ref displayName, ref mailAddress);
                 if (!string.IsNullOrEmpty(mailAddress))
                 {
                     traceObject.TraceInfo("ExchangeWebServiceClient", "GetUserAvailability() found mailaddress {0} for {1}", mailAddress, mailaddress);
@@ -311,7 +311,7 @@ namespace EWSAccess
                 req.TimeZone.StandardTime.DayOfWeek = timeZoneAdjustRule[0].DaylightTransitionEnd.DayOfWeek.ToString();
                 req.TimeZone.StandardTime.DayOrder = (short)timeZoneAdjustRule[0].DaylightTransitionEnd.Week;
                 req.TimeZone.StandardTime.Month = (short)timeZoneAdjustRule[0].DaylightTransitionEnd.Month;
-                req.TimeZone.StandardTime.Time = timeZoneAdjustRule[0].DaylightTransitionEnd.TimeOfDay.ToString("HH:mm:ss", (IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
+                req.TimeZone.StandardTime.Time = timeZoneAdjustRule[0].DaylightTransitionEnd.TimeOfDay.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 req.TimeZone.DaylightTime = new SerializableTimeZoneTime();
                 // Negated like the base bias: a 60-minute DaylightDelta becomes a daylight bias of
                 // -60.
@@ -319,7 +319,7 @@ namespace EWSAccess
                 req.TimeZone.DaylightTime.DayOfWeek = timeZoneAdjustRule[0].DaylightTransitionStart.DayOfWeek.ToString();
                 req.TimeZone.DaylightTime.DayOrder = (short)timeZoneAdjustRule[0].DaylightTransitionStart.Week;
                 req.TimeZone.DaylightTime.Month = (short)timeZoneAdjustRule[0].DaylightTransitionStart.Month;
-                req.TimeZone.DaylightTime.Time = timeZoneAdjustRule[0].DaylightTransitionStart.TimeOfDay.ToString("HH:mm:ss", (IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
+                req.TimeZone.DaylightTime.Time = timeZoneAdjustRule[0].DaylightTransitionStart.TimeOfDay.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             }
             traceObject.TraceVerbose("ExchangeWebServiceClient", "request.TimeZone.StandardTime.Bias={0}", req.TimeZone.StandardTime?.Bias);
             traceObject.TraceVerbose("ExchangeWebServiceClient", "request.TimeZone.StandardTime.DayOfWeek={0}", req.TimeZone.StandardTime?.DayOfWeek);
