@@ -269,10 +269,10 @@ namespace ConfigWiz
                 return false;
             }
 
-            int num = _wtoi(esr(serverPort));
+            int port = _wtoi(esr(serverPort));
             // _wtoi returns 0 for text with no leading digits and saturates to int.MinValue or
             // int.MaxValue when the value does not fit, so those results are refused too.
-            return (num != 0 && num != int.MinValue && num != int.MaxValue && (num <= 65535));
+            return (port != 0 && port != int.MinValue && port != int.MaxValue && (port <= 65535));
         }
 
         static internal unsafe void ebh(CWizPageVoiceMail* pThis)
@@ -567,10 +567,10 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal void een(CGridCell* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0)
             {
-                Module1.epk(num);
+                Module1.epk(editWnd);
             }
         }
 
@@ -902,8 +902,8 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal CWnd* ehi(CGridCellCombo* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0 && (eyd((CWnd*)num) & 3u) != 3u)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0 && (eyd((CWnd*)editWnd) & 3u) != 3u)
             {
                 return ((CWnd*)(*(int*)((byte*)pThis + 48) + 128));
             }
@@ -912,10 +912,10 @@ namespace ConfigWiz
 
         static unsafe internal void ehk(CGridCellCombo* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0)
             {
-                ego((CInPlaceList*)num);
+                ego((CInPlaceList*)editWnd);
             }
         }
 
@@ -1031,8 +1031,8 @@ namespace ConfigWiz
             CWnd* ptr = ehp((CWnd*)pThis);
             if (ptr != null && IsWindow(*(HWND__**)((byte*)ptr + 32)) != 0)
             {
-                uint num = (uint)*(int*)((byte*)pDisplayInfo + 4);
-                return SendMessageW(*(HWND__**)((byte*)ptr + 32), 78u, num, (int)pDisplayInfo);
+                uint controlId = (uint)*(int*)((byte*)pDisplayInfo + 4);
+                return SendMessageW(*(HWND__**)((byte*)ptr + 32), 78u, controlId, (int)pDisplayInfo);
 
             }
             return 0;
@@ -1058,8 +1058,7 @@ namespace ConfigWiz
             uint result = 129u;
             if (*(int*)((byte*)pThis + 216) != 0)
             {
-                uint num = ((ushort)(GetKeyState(vkControl) & 0x8000)) == 0 ? (uint)131 : result;
-                result = num;
+                result = ((ushort)(GetKeyState(vkControl) & 0x8000)) == 0 ? (uint)131 : result;
             }
             return result;
         }
@@ -1193,35 +1192,35 @@ namespace ConfigWiz
         static unsafe internal void ekn(CGridCtrl* pThis, int nBar, int bEnable)
         {
             int* barState = (int*)((byte*)pThis + 228);
-            int num;
-            int num2;
+            int vertState;
+            int horzState;
             if (bEnable != 0)
             {
-                num2 = *barState;
-                if ((num2 & 1) <= 0 && (nBar == 0 || nBar == 3))
+                horzState = *barState;
+                if ((horzState & 1) <= 0 && (nBar == 0 || nBar == 3))
                 {
-                    *barState = num2 | 1;
+                    *barState = horzState | 1;
                     eyx((CWnd*)pThis, 0, bEnable);
                 }
-                num = *barState;
-                if ((num & 2) <= 0 && (nBar == 1 || nBar == 3))
+                vertState = *barState;
+                if ((vertState & 2) <= 0 && (nBar == 1 || nBar == 3))
                 {
-                    *barState = num | 2;
+                    *barState = vertState | 2;
                     eyx((CWnd*)pThis, 1, bEnable);
                 }
             }
             else
             {
-                num2 = *barState;
-                if ((num2 & 1) > 0 && (nBar == 0 || nBar == 3))
+                horzState = *barState;
+                if ((horzState & 1) > 0 && (nBar == 0 || nBar == 3))
                 {
-                    *barState = num2 & -2;
+                    *barState = horzState & -2;
                     eyx((CWnd*)pThis, 0, 0);
                 }
-                num = *barState;
-                if ((num & 2) > 0 && (nBar == 1 || nBar == 3))
+                vertState = *barState;
+                if ((vertState & 2) > 0 && (nBar == 1 || nBar == 3))
                 {
-                    *barState = num & -3;
+                    *barState = vertState & -3;
                     eyx((CWnd*)pThis, 1, 0);
                 }
             }
@@ -1259,10 +1258,10 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal void elz(CGridCtrl* pThis, int nCol)
         {
-            int num = *(int*)((byte*)pThis + 1084);
-            if (num >= 0)
+            int oldCol = *(int*)((byte*)pThis + 1084);
+            if (oldCol >= 0)
             {
-                emg(pThis, 0, num);
+                emg(pThis, 0, oldCol);
             }
             *(int*)((byte*)pThis + 1084) = nCol;
             if (nCol >= 0)
@@ -1299,25 +1298,25 @@ namespace ConfigWiz
         static unsafe internal int emh(CGridCtrl* pThis, uint nFlags, short zDelta, CPoint pt)
         {
             const uint wmVScroll = 277;
-            int num = *(int*)((byte*)pThis + 736);
-            if (num == -1)
+            int scrollLines = *(int*)((byte*)pThis + 736);
+            if (scrollLines == -1)
             {
                 // Integer division drops part-notches: zDelta 240 gives two SB_PAGEUP posts,
                 // zDelta -120 gives one SB_PAGEDOWN, and zDelta 60 gives none.
-                int num3 = zDelta / 120;
-                if (num3 > 0)
+                int notches = zDelta / 120;
+                if (notches > 0)
                 {
-                    for (int i = 0; i < num3; i++)
+                    for (int i = 0; i < notches; i++)
                     {
                         // The messages are posted, not sent, so the scrolling runs after this
                         // handler returns.
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 2, 0);
                     }
                 }
-                else if (num3 < 0)
+                else if (notches < 0)
                 {
-                    int num4 = -num3;
-                    for (int i = 0; i < num4; i++)
+                    int notchesDown = -notches;
+                    for (int i = 0; i < notchesDown; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 3, 0);
                     }
@@ -1327,18 +1326,18 @@ namespace ConfigWiz
             {
                 // Multiplying before dividing keeps fine wheel steps. zDelta 60 with +736 at 3
                 // gives 60*3/120 = 1 line up; zDelta -240 gives 6 lines down.
-                int num2 = zDelta * num / 120;
-                if (num2 > 0)
+                int lines = zDelta * scrollLines / 120;
+                if (lines > 0)
                 {
-                    for (int i = 0; i < num2; i++)
+                    for (int i = 0; i < lines; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 0, 0);
                     }
                 }
-                else if (num2 < 0)
+                else if (lines < 0)
                 {
-                    int num5 = -num2;
-                    for (int i = 0; i < num5; i++)
+                    int linesDown = -lines;
+                    for (int i = 0; i < linesDown; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 1, 0);
                     }

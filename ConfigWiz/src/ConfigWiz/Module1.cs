@@ -119,10 +119,10 @@ namespace ConfigWiz
         /// </summary>
         internal static void BstrRelease(_bstr_t* b)
         {
-            uint num = (uint)(*(int*)b);
-            if (num != 0)
+            uint data = (uint)(*(int*)b);
+            if (data != 0)
             {
-                ckc(num);
+                ckc(data);
                 *(int*)b = 0;
             }
         }
@@ -160,10 +160,10 @@ namespace ConfigWiz
 
             // The old data is released only after the new data exists, so appending a string to
             // itself still reads valid input.
-            uint num = (uint)(*(int*)b);
-            if (num != 0)
+            uint oldData = (uint)(*(int*)b);
+            if (oldData != 0)
             {
-                ckc(num);
+                ckc(oldData);
                 *(int*)b = 0;
             }
 
@@ -177,17 +177,17 @@ namespace ConfigWiz
         /// </summary>
         internal static void BstrDataFree(_bstr_t.Data_t* b)
         {
-            uint num = (uint)(*(int*)b);
-            if (num != 0)
+            uint bstr = (uint)(*(int*)b);
+            if (bstr != 0)
             {
-                SysFreeString(num);
+                SysFreeString(bstr);
                 *(int*)b = 0;
             }
 
-            uint num2 = (uint)(*(int*)((long)b + 4L));
-            if (num2 != 0)
+            uint secondBuffer = (uint)(*(int*)((long)b + 4L));
+            if (secondBuffer != 0)
             {
-                eso(num2);
+                eso(secondBuffer);
                 *(int*)((long)b + 4L) = 0;
             }
         }
@@ -269,12 +269,12 @@ namespace ConfigWiz
             // reading out of range.
             if (index < (uint)(*(int*)((long)b + 20L)))
             {
-                int num = (int)index;
-                if (num >= 0 && num < *(int*)((long)b + 8L))
+                int signedIndex = (int)index;
+                if (signedIndex >= 0 && signedIndex < *(int*)((long)b + 8L))
                 {
                     // Each entry is a 4-byte pointer, so entry 3 is read from the array base plus
                     // 12.
-                    etk(csResult, num * 4 + *(int*)((long)b + 4L));
+                    etk(csResult, signedIndex * 4 + *(int*)((long)b + 4L));
                     *dwEnum = *dwEnum + 1;
                     result = 1;
                 }
@@ -596,10 +596,10 @@ namespace ConfigWiz
         [return: MarshalAs(UnmanagedType.U1)]
         internal static bool CertificateComboSelectByThumbprint(CCertificateComboBox* b, CBinaryBuffer* Thumbprint)
         {
-            int num = cpo((CCertificateList*)((long)b + 116L), Thumbprint);
-            if (num >= 0)
+            int certificateIndex = cpo((CCertificateList*)((long)b + 116L), Thumbprint);
+            if (certificateIndex >= 0)
             {
-                SendMessageW(*(int*)((long)b + 32L), 334u, (uint)num, 0);
+                SendMessageW(*(int*)((long)b + 32L), 334u, (uint)certificateIndex, 0);
                 return true;
             }
 
@@ -645,8 +645,8 @@ namespace ConfigWiz
         /// </summary>
         internal static void CertificateManualPageUpdateButtons(CWizPageCertificateManual* b)
         {
-            int num = ((!esx((ATL.bw*)((long)b + 476L)) && !esx((ATL.bw*)((long)b + 732L))) ? 1 : 0);
-            caq((CConfigWizPage*)b, num);
+            int buttonFlags = ((!esx((ATL.bw*)((long)b + 476L)) && !esx((ATL.bw*)((long)b + 732L))) ? 1 : 0);
+            caq((CConfigWizPage*)b, buttonFlags);
         }
 
         internal static void ReleaseHtContainer(std.ht* b)
