@@ -442,7 +442,7 @@ internal partial class Module1
 		return b;
 	}
 
-	internal static unsafe void delete(void* A_0, void* A_1)
+	internal static unsafe void delete(void* p, void* place)
 	{
 	}
 
@@ -956,7 +956,7 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe int cdn(CDialogConfigureFaxFwd* b, uint A_0, int A_1)
+	internal static unsafe int cdn(CDialogConfigureFaxFwd* b, uint wParam, int lParam)
 	{
 		evn((CWnd*)b, (CCmdTarget*)b, 0);
 		return 0;

@@ -403,7 +403,7 @@ namespace ConfigWiz
             return ((CWnd*)*(int*)((byte*)pThis + 48U));
         }
 
-        static internal unsafe void edc(CGridCell* pThis, int A_0, int A_1)
+        static internal unsafe void edc(CGridCell* pThis, int nRow, int nCol)
         {
         }
 
@@ -475,11 +475,11 @@ namespace ConfigWiz
             *(int*)((byte*)pThis + 56U) = nHeight;
         }
 
-        static internal unsafe void edr(CGridDefaultCell* pThis, int A_0)
+        static internal unsafe void edr(CGridDefaultCell* pThis, int lParam)
         {
         }
 
-        static internal unsafe void eds(CGridDefaultCell* pThis, uint A_0)
+        static internal unsafe void eds(CGridDefaultCell* pThis, uint nState)
         {
         }
 
@@ -491,7 +491,7 @@ namespace ConfigWiz
             return ((uint)((*(int*)((byte*)pThis + 4U) | 8)));
         }
 
-        static internal unsafe void edu(CGridDefaultCell* pThis, int A_0, int A_1)
+        static internal unsafe void edu(CGridDefaultCell* pThis, int nRow, int nCol)
         {
         }
 
@@ -590,7 +590,7 @@ namespace ConfigWiz
             return ((CFont*)((byte*)pThis + 60U));
         }
 
-        static unsafe internal int eev(CGridCellBase* pThis, int A_0, int A_1, CRect A_2, CPoint A_3, uint A_4, uint A_5)
+        static unsafe internal int eev(CGridCellBase* pThis, int nRow, int nCol, CRect rect, CPoint point, uint nID, uint nChar)
         {
             return 0;
         }
