@@ -35,30 +35,30 @@ namespace ConfigWiz
         /// </summary>
         internal static _bstr_t* BstrConstruct(_bstr_t* b, sbyte* s)
         {
-            _bstr_t.Data_t* _Ptr = (_bstr_t.Data_t*)@new(12u);
-            _bstr_t.Data_t* _Ptr2;
+            _bstr_t.Data_t* data = (_bstr_t.Data_t*)@new(12u);
+            _bstr_t.Data_t* initialized;
             try
             {
                 // If the allocation returned null, the null pointer is stored in b and the check
                 // below reports it as out of memory.
-                if (_Ptr != null)
+                if (data != null)
                 {
-                    *(int*)((long)_Ptr + 4L) = 0;
-                    *(int*)((long)_Ptr + 8L) = 1;
-                    *(int*)_Ptr = (int)ewh(s);
-                    _Ptr2 = _Ptr;
+                    *(int*)((long)data + 4L) = 0;
+                    *(int*)((long)data + 8L) = 1;
+                    *(int*)data = (int)ewh(s);
+                    initialized = data;
                 }
                 else
                 {
-                    _Ptr2 = null;
+                    initialized = null;
                 }
             }
             catch
             {
-                delete((void*)_Ptr);
+                delete((void*)data);
                 throw;
             }
-            *(int*)b = (int)_Ptr2;
+            *(int*)b = (int)initialized;
             // A zero handle means the Data_t allocation failed; -2147024882 is E_OUTOFMEMORY,
             // raised through the COM error path instead of leaving a null _bstr_t.
             if (*(int*)b == 0)
@@ -75,16 +75,16 @@ namespace ConfigWiz
         /// </summary>
         internal static _bstr_t* BstrConstruct(_bstr_t* b, char* s)
         {
-            _bstr_t.Data_t* _Ptr = (_bstr_t.Data_t*)@new(12u);
-            _bstr_t.Data_t* _Ptr2;
+            _bstr_t.Data_t* data = (_bstr_t.Data_t*)@new(12u);
+            _bstr_t.Data_t* initialized;
             try
             {
-                if (_Ptr != null)
+                if (data != null)
                 {
-                    *(int*)((long)_Ptr + 4L) = 0;
-                    *(int*)((long)_Ptr + 8L) = 1;
+                    *(int*)((long)data + 4L) = 0;
+                    *(int*)((long)data + 8L) = 1;
                     char* value = SysAllocString(s);
-                    *(int*)_Ptr = (int)value;
+                    *(int*)data = (int)value;
                     // SysAllocString returns null for a null input, so only a null result for a
                     // non-null source counts as an allocation failure.
                     if (value == null && s != null)
@@ -92,19 +92,19 @@ namespace ConfigWiz
                         _com_issue_error(-2147024882);
                     }
 
-                    _Ptr2 = _Ptr;
+                    initialized = data;
                 }
                 else
                 {
-                    _Ptr2 = null;
+                    initialized = null;
                 }
             }
             catch
             {
-                delete((void*)_Ptr);
+                delete((void*)data);
                 throw;
             }
-            *(int*)b = (int)_Ptr2;
+            *(int*)b = (int)initialized;
             if (*(int*)b == 0)
             {
                 _com_issue_error(-2147024882);
@@ -133,27 +133,27 @@ namespace ConfigWiz
         /// </summary>
         internal static _bstr_t* BstrAppend(_bstr_t* b, _bstr_t* s)
         {
-            _bstr_t.Data_t* _Ptr = (_bstr_t.Data_t*)@new(12u);
-            _bstr_t.Data_t* ptr;
+            _bstr_t.Data_t* data = (_bstr_t.Data_t*)@new(12u);
+            _bstr_t.Data_t* appended;
             try
             {
-                if (_Ptr != null)
+                if (data != null)
                 {
-                    ptr = ckb(_Ptr, b, s);
+                    appended = ckb(data, b, s);
                 }
                 else
                 {
-                    ptr = null;
+                    appended = null;
                 }
             }
             catch
             {
-                delete((void*)_Ptr);
+                delete((void*)data);
                 throw;
             }
             // A null result, either from the allocation or from ckb, is reported as E_OUTOFMEMORY
             // before b is changed.
-            if (ptr == null)
+            if (appended == null)
             {
                 _com_issue_error(-2147024882);
             }
@@ -167,7 +167,7 @@ namespace ConfigWiz
                 *(int*)b = 0;
             }
 
-            *(int*)b = (int)ptr;
+            *(int*)b = (int)appended;
             return b;
         }
 
@@ -292,25 +292,25 @@ namespace ConfigWiz
         /// </summary>
         internal static CObject* CreateAccountPage()
         {
-            CWizPageAccount* ptr = (CWizPageAccount*)@new(240u);
-            CWizPageAccount* ptr2;
+            CWizPageAccount* page = (CWizPageAccount*)@new(240u);
+            CWizPageAccount* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = clw(ptr);
+                    result = clw(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* AccountPageGetRuntimeClass()
@@ -325,25 +325,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateAdExtensionPage()
         {
-            CWizPageAdExtension* ptr = (CWizPageAdExtension*)@new(344u);
-            CWizPageAdExtension* ptr2;
+            CWizPageAdExtension* page = (CWizPageAdExtension*)@new(344u);
+            CWizPageAdExtension* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cmx(ptr);
+                    result = cmx(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* AdExtensionPageGetRuntimeClass()
@@ -358,25 +358,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateCapiWarningPage()
         {
-            CWizPageCAPIWarning* ptr = (CWizPageCAPIWarning*)@new(232u);
-            CWizPageCAPIWarning* ptr2;
+            CWizPageCAPIWarning* page = (CWizPageCAPIWarning*)@new(232u);
+            CWizPageCAPIWarning* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cnn(ptr);
+                    result = cnn(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* CapiWarningPageGetRuntimeClass()
@@ -399,25 +399,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateCertificateModePage()
         {
-            CWizPageCertificateMode* ptr = (CWizPageCertificateMode*)@new(236u);
-            CWizPageCertificateMode* ptr2;
+            CWizPageCertificateMode* page = (CWizPageCertificateMode*)@new(236u);
+            CWizPageCertificateMode* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = coa(ptr);
+                    result = coa(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* CertificateModePageGetRuntimeClass()
@@ -437,25 +437,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateCertificateAutoPage()
         {
-            CWizPageCertificateAuto* ptr = (CWizPageCertificateAuto*)@new(364u);
-            CWizPageCertificateAuto* ptr2;
+            CWizPageCertificateAuto* page = (CWizPageCertificateAuto*)@new(364u);
+            CWizPageCertificateAuto* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cop(ptr);
+                    result = cop(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* CertificateAutoPageGetRuntimeClass()
@@ -608,25 +608,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateCertificateManualPage()
         {
-            CWizPageCertificateManual* ptr = (CWizPageCertificateManual*)@new(736u);
-            CWizPageCertificateManual* ptr2;
+            CWizPageCertificateManual* page = (CWizPageCertificateManual*)@new(736u);
+            CWizPageCertificateManual* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cpx(ptr);
+                    result = cpx(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* CertificateManualPageGetRuntimeClass()
@@ -672,31 +672,30 @@ namespace ConfigWiz
         internal static CCertificateEx* CertificateUninitializedCopy(CCertificateEx* _First, CCertificateEx* _Last, CCertificateEx* _Dest, std.hu* _Al)
         {
             std._Nonscalar_ptr_iterator_tag _Range_tag = default(std._Nonscalar_ptr_iterator_tag);
-            std._Nonscalar_ptr_iterator_tag _Range_tag2 = _Range_tag;
-            return crf(_First, _Last, _Dest, _Al, 0, _Range_tag2);
+            return crf(_First, _Last, _Dest, _Al, 0, _Range_tag);
         }
 
         internal static CObject* CreateConferenceMgrPage()
         {
-            CWizPageConferenceMgr* ptr = (CWizPageConferenceMgr*)@new(236u);
-            CWizPageConferenceMgr* ptr2;
+            CWizPageConferenceMgr* page = (CWizPageConferenceMgr*)@new(236u);
+            CWizPageConferenceMgr* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = crk(ptr);
+                    result = crk(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* ConferenceMgrPageGetRuntimeClass()
@@ -711,25 +710,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateDatabasePage()
         {
-            CWizPageDatabase* ptr = (CWizPageDatabase*)@new(1532u);
-            CWizPageDatabase* ptr2;
+            CWizPageDatabase* page = (CWizPageDatabase*)@new(1532u);
+            CWizPageDatabase* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = csa(ptr);
+                    result = csa(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* DatabasePageGetRuntimeClass()
@@ -817,25 +816,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateErrorPage()
         {
-            CWizPageError* ptr = (CWizPageError*)@new(232u);
-            CWizPageError* ptr2;
+            CWizPageError* page = (CWizPageError*)@new(232u);
+            CWizPageError* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = ctf(ptr);
+                    result = ctf(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* ErrorPageGetRuntimeClass()
@@ -845,25 +844,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateExternalPage()
         {
-            CWizPageExternal* ptr = (CWizPageExternal*)@new(364u);
-            CWizPageExternal* ptr2;
+            CWizPageExternal* page = (CWizPageExternal*)@new(364u);
+            CWizPageExternal* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = ctp(ptr);
+                    result = ctp(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* ExternalPageGetRuntimeClass()
@@ -873,25 +872,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxChannelPage()
         {
-            CWizPageFaxChannel* ptr = (CWizPageFaxChannel*)@new(236u);
-            CWizPageFaxChannel* ptr2;
+            CWizPageFaxChannel* page = (CWizPageFaxChannel*)@new(236u);
+            CWizPageFaxChannel* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cub(ptr);
+                    result = cub(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxChannelPageGetRuntimeClass()
@@ -901,25 +900,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxFwdUpgrade0Page()
         {
-            CWizPageFaxFwdUpgrade0* ptr = (CWizPageFaxFwdUpgrade0*)@new(232u);
-            CWizPageFaxFwdUpgrade0* ptr2;
+            CWizPageFaxFwdUpgrade0* page = (CWizPageFaxFwdUpgrade0*)@new(232u);
+            CWizPageFaxFwdUpgrade0* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cuo(ptr);
+                    result = cuo(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxFwdUpgrade0PageGetRuntimeClass()
@@ -1016,25 +1015,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxFwdUpgrade1Page()
         {
-            CWizPageFaxFwdUpgrade1* ptr = (CWizPageFaxFwdUpgrade1*)@new(1348u);
-            CWizPageFaxFwdUpgrade1* ptr2;
+            CWizPageFaxFwdUpgrade1* page = (CWizPageFaxFwdUpgrade1*)@new(1348u);
+            CWizPageFaxFwdUpgrade1* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cvq(ptr);
+                    result = cvq(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxFwdUpgrade1PageGetRuntimeClass()
@@ -1057,25 +1056,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxFwdUpgrade2Page()
         {
-            CWizPageFaxFwdUpgrade2* ptr = (CWizPageFaxFwdUpgrade2*)@new(588u);
-            CWizPageFaxFwdUpgrade2* ptr2;
+            CWizPageFaxFwdUpgrade2* page = (CWizPageFaxFwdUpgrade2*)@new(588u);
+            CWizPageFaxFwdUpgrade2* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cwg(ptr);
+                    result = cwg(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxFwdUpgrade2PageGetRuntimeClass()
@@ -1090,25 +1089,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxJobsUpgradePage()
         {
-            CWizPageFaxJobsUpgrade* ptr = (CWizPageFaxJobsUpgrade*)@new(1348u);
-            CWizPageFaxJobsUpgrade* ptr2;
+            CWizPageFaxJobsUpgrade* page = (CWizPageFaxJobsUpgrade*)@new(1348u);
+            CWizPageFaxJobsUpgrade* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cwy(ptr);
+                    result = cwy(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxJobsUpgradePageGetRuntimeClass()
@@ -1118,25 +1117,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxProgressPage()
         {
-            CWizPageFaxProgress* ptr = (CWizPageFaxProgress*)@new(480u);
-            CWizPageFaxProgress* ptr2;
+            CWizPageFaxProgress* page = (CWizPageFaxProgress*)@new(480u);
+            CWizPageFaxProgress* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cxo(ptr);
+                    result = cxo(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxProgressPageGetRuntimeClass()
@@ -1200,25 +1199,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFaxSummaryPage()
         {
-            CWizPageFaxSummary* ptr = (CWizPageFaxSummary*)@new(344u);
-            CWizPageFaxSummary* ptr2;
+            CWizPageFaxSummary* page = (CWizPageFaxSummary*)@new(344u);
+            CWizPageFaxSummary* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cyf(ptr);
+                    result = cyf(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FaxSummaryPageGetRuntimeClass()
@@ -1240,25 +1239,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFeatureFallbackListPage()
         {
-            CWizPageFeatureFallbackList* ptr = (CWizPageFeatureFallbackList*)@new(564u);
-            CWizPageFeatureFallbackList* ptr2;
+            CWizPageFeatureFallbackList* page = (CWizPageFeatureFallbackList*)@new(564u);
+            CWizPageFeatureFallbackList* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = cyu(ptr);
+                    result = cyu(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FeatureFallbackListPageGetRuntimeClass()
@@ -1273,25 +1272,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFileDataPosPage()
         {
-            CWizPageFileDataPos* ptr = (CWizPageFileDataPos*)@new(368u);
-            CWizPageFileDataPos* ptr2;
+            CWizPageFileDataPos* page = (CWizPageFileDataPos*)@new(368u);
+            CWizPageFileDataPos* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = czl(ptr);
+                    result = czl(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
 
         internal static CRuntimeClass* FileDataPosPageGetRuntimeClass()
@@ -1351,25 +1350,25 @@ namespace ConfigWiz
 
         internal static CObject* CreateFileDataPosDirPage()
         {
-            CWizPageFileDataPosDir* ptr = (CWizPageFileDataPosDir*)@new(848u);
-            CWizPageFileDataPosDir* ptr2;
+            CWizPageFileDataPosDir* page = (CWizPageFileDataPosDir*)@new(848u);
+            CWizPageFileDataPosDir* result;
             try
             {
-                if (ptr != null)
+                if (page != null)
                 {
-                    ptr2 = dah(ptr);
+                    result = dah(page);
                 }
                 else
                 {
-                    ptr2 = null;
+                    result = null;
                 }
             }
             catch
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)ptr);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&bwa), (void*)page);
                 throw;
             }
-            return (CObject*)ptr2;
+            return (CObject*)result;
         }
     }
 }
