@@ -1082,7 +1082,7 @@ internal partial class Module1
 		*(int*)b = 0;
 	}
 
-	internal static unsafe int* ceu(int* _First, int* _Last, int* _Dest, std.ej* __unnamed003, int* __unnamed004, std._Scalar_ptr_iterator_tag __unnamed005)
+	internal static unsafe int* ceu(int* _First, int* _Last, int* _Dest, std.ej* _Al, int* _Unused, std._Scalar_ptr_iterator_tag _Tag)
 	{
 		// Pointer difference counts ints, so it is scaled by 4 for memmove. For example, 3
 		// elements give 12 bytes, and the result points just past the last copied int.
