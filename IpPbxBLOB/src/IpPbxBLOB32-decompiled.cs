@@ -143,12 +143,12 @@ public class CUrlSetting : IDisposable
 	}
 
 	/// <summary>
-	/// Both paths reach ReleaseManaged, which is empty; there is no finalizer, so A_0 is true on
+	/// Both paths reach ReleaseManaged, which is empty; there is no finalizer, so disposing is true on
 	/// every call shown.
 	/// </summary>
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			this.ReleaseManaged();
 		}
@@ -253,9 +253,9 @@ public class CTab : IDisposable
 		}
 	}
 
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			this.ReleaseManaged();
 		}
