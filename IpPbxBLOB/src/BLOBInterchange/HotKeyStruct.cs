@@ -77,8 +77,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_bCtrl;
-                return result;
+                return m_bCtrl;
             }
             set
             {
@@ -90,8 +89,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_bShift;
-                return result;
+                return m_bShift;
             }
             set
             {
@@ -103,8 +101,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_bAlt;
-                return result;
+                return m_bAlt;
             }
             set
             {
@@ -116,8 +113,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_uKey;
-                return result;
+                return m_uKey;
             }
             set
             {
@@ -129,8 +125,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_ScanCode;
-                return result;
+                return m_ScanCode;
             }
             set
             {
@@ -142,8 +137,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_iCommand;
-                return result;
+                return m_iCommand;
             }
             set
             {
@@ -158,8 +152,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                bool result = m_bIsRegistered;
-                return result;
+                return m_bIsRegistered;
             }
             set
             {
@@ -174,8 +167,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                bool result = m_bDirty;
-                return result;
+                return m_bDirty;
             }
             set
             {
