@@ -61,16 +61,16 @@ namespace IpPbxBLOB
         return false;
       }
       hotKeyStruct = obj as HotKeyStruct;
-      bool flag;
+      bool isEqual;
       if (Alt == hotKeyStruct.Alt && Ctrl == hotKeyStruct.Ctrl && Shift == hotKeyStruct.Shift && Command == hotKeyStruct.Command && ScanCode == hotKeyStruct.ScanCode && Key == hotKeyStruct.Key)
       {
-        flag = true;
+        isEqual = true;
       }
       else
       {
-        flag = false;
+        isEqual = false;
       }
-      return flag;
+      return isEqual;
     }
 
         public int Ctrl
