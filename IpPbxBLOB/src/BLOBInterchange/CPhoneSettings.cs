@@ -88,7 +88,7 @@ namespace IpPbxBLOB
     /// </summary>
     public int SetProgKeyNumber(int iNumberOfProgKeys)
     {
-      int num1 = -1;
+      int newCount = -1;
       int newSize = m_ProgKeySettings.Length;
       if (iNumberOfProgKeys >= 0)
       {
@@ -116,10 +116,10 @@ namespace IpPbxBLOB
             m_ProgKeySettings[i] = new CProgKeySetting();
           }
         }
-        num1 = iNumberOfProgKeys;
-        m_iNumberOfProgKeys = num1;
+        newCount = iNumberOfProgKeys;
+        m_iNumberOfProgKeys = newCount;
       }
-      return num1;
+      return newCount;
     }
 
     public string PhoneType
