@@ -501,9 +501,9 @@ namespace IpPbxBLOB
 		private unsafe void LoadSettings()
 		{
 			int i;
-			int i2;
-			bool bSave;
-			bool bSave2;
+			int keyIndex;
+			bool nameKeyHotkeyChanged;
+			bool hotkeyChanged;
 
 			CProgKeySetting prgSS;
 			string szUserBitmap = null;
@@ -517,8 +517,8 @@ namespace IpPbxBLOB
 			// array must therefore hold at least nLineKeys entries.
 			SetLineKeyNumber(m_Blob->nLineKeys);
 			{
-				var forEndVar = m_iNumberOfLineKeys;
-				for (i = 0; i < forEndVar; i++)
+				var lineKeyCount = m_iNumberOfLineKeys;
+				for (i = 0; i < lineKeyCount; i++)
 				{
 					m_LineKeySettings[i].HideDialNumber = m_Blob->pLineKeys[i].HideDialNumber;
 
@@ -536,8 +536,8 @@ namespace IpPbxBLOB
 			}
 			SetNameKeyNumber(m_Blob->nNameKeys);
 			{
-				var forEndVar2 = m_iNumberOfNameKeys;
-				for (i = 0; i < forEndVar2; i++)
+				var nameKeyCount = m_iNumberOfNameKeys;
+				for (i = 0; i < nameKeyCount; i++)
 				{
 
 					m_NameKeySettings[i].DialNumber = Convertwchar_tToString((char*) m_Blob->pNameKeys[i].DialNumber.GetBuffer());
@@ -561,31 +561,31 @@ namespace IpPbxBLOB
 					// The hotkey is marked Dirty when any of its six parts differs from the native
 					// value. The comparison runs before the copy, since afterwards they would
 					// always be equal.
-					bSave = false;
+					nameKeyHotkeyChanged = false;
 					// HotkeyStructure
 					if (m_NameKeySettings[i].m_pHotKeyStruct.Alt != m_Blob->pNameKeys[i].Alt)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					if (m_NameKeySettings[i].m_pHotKeyStruct.Ctrl != m_Blob->pNameKeys[i].Ctrl)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					if (m_NameKeySettings[i].m_pHotKeyStruct.Shift != m_Blob->pNameKeys[i].Shift)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					if (m_NameKeySettings[i].m_pHotKeyStruct.Command != m_Blob->pNameKeys[i].Command)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					if (m_NameKeySettings[i].m_pHotKeyStruct.ScanCode != m_Blob->pNameKeys[i].ScanCode)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					if (m_NameKeySettings[i].m_pHotKeyStruct.Key != m_Blob->pNameKeys[i].Key)
 					{
-						bSave = true;
+						nameKeyHotkeyChanged = true;
 					}
 					m_NameKeySettings[i].m_pHotKeyStruct.Alt = m_Blob->pNameKeys[i].Alt;
 					m_NameKeySettings[i].m_pHotKeyStruct.Ctrl = m_Blob->pNameKeys[i].Ctrl;
@@ -593,7 +593,7 @@ namespace IpPbxBLOB
 					m_NameKeySettings[i].m_pHotKeyStruct.Command = m_Blob->pNameKeys[i].Command;
 					m_NameKeySettings[i].m_pHotKeyStruct.ScanCode = m_Blob->pNameKeys[i].ScanCode;
 					m_NameKeySettings[i].m_pHotKeyStruct.Key = m_Blob->pNameKeys[i].Key;
-					if (bSave)
+					if (nameKeyHotkeyChanged)
 					{
 						m_NameKeySettings[i].m_pHotKeyStruct.Dirty = true;
 					}
@@ -619,8 +619,8 @@ namespace IpPbxBLOB
 			// non-negative count the two are equal.
 			SetRedirectionHistoryNumber(m_Blob->nRedirectionHistory);
 			{
-				var forEndVar3 = m_Blob->nRedirectionHistory;
-				for (i = 0; i < forEndVar3; i++)
+				var redirectionHistoryCount = m_Blob->nRedirectionHistory;
+				for (i = 0; i < redirectionHistoryCount; i++)
 				{
 					m_RedirectionHistoryArray[i].DialNumber = Convertwchar_tToString((char*) m_Blob->pRedirectionHistory[i].DialNumber.GetBuffer());
 				}
@@ -676,8 +676,8 @@ namespace IpPbxBLOB
 			m_CtiSlaveLastIP = (uint) m_Blob->CtiSlaveLastIP;
 			SetUrlKeyNumber(m_Blob->nUrlKeys);
 			{
-				var forEndVar4 = m_iNumberOfUrlKeys;
-				for (i = 0; i < forEndVar4; i++)
+				var urlKeyCount = m_iNumberOfUrlKeys;
+				for (i = 0; i < urlKeyCount; i++)
 				{
 					m_UrlKeySettings[i].CommandLine = Convertwchar_tToString((char*) m_Blob->pUrlKeys[i].CommandLine.GetBuffer());
 					m_UrlKeySettings[i].CurrentDirectory = Convertwchar_tToString((char*) m_Blob->pUrlKeys[i].CurrentDirectory.GetBuffer());
@@ -692,8 +692,8 @@ namespace IpPbxBLOB
 			}
 			SetTabCount(m_Blob->nTabs);
 			{
-				var forEndVar5 = m_iNumberOfTabs;
-				for (i = 0; i < forEndVar5; i++)
+				var tabCount = m_iNumberOfTabs;
+				for (i = 0; i < tabCount; i++)
 				{
 					m_Tabs[i].Title = Convertwchar_tToString((char*) m_Blob->Tabs[i].Title.GetBuffer());
 					m_Tabs[i].GroupID = m_Blob->Tabs[i].GroupID;
@@ -704,8 +704,8 @@ namespace IpPbxBLOB
 			// container itself, so m_iNumberOfCallbackOnBusyItems is derived, not stored.
 			SetCallbackItemCount(m_Blob->pCallbackItems.Size());
 			{
-				var forEndVar6 = m_Blob->pCallbackItems.Size();
-				for (i = 0; i < forEndVar6; i++)
+				var callbackItemCount = m_Blob->pCallbackItems.Size();
+				for (i = 0; i < callbackItemCount; i++)
 				{
 					m_CallbackOnBusyItems[i].ItemId = m_Blob->pCallbackItems[i].ItemId;
 					m_CallbackOnBusyItems[i].Year = m_Blob->pCallbackItems[i].Year;
@@ -724,8 +724,8 @@ namespace IpPbxBLOB
 			}
 			SetPhoneSettingsNumber(m_Blob->nPhoneSettings);
 			{
-				var forEndVar7 = m_iNumberOfPhoneSettings;
-				for (i = 0; i < forEndVar7; i++)
+				var phoneSettingsCount = m_iNumberOfPhoneSettings;
+				for (i = 0; i < phoneSettingsCount; i++)
 				{
 					m_PhoneSettings[i].PhoneType = Convertwchar_tToString((char*) m_Blob->pPhoneSettings[i].PhoneType.GetBuffer());
 					// The count is set explicitly and the prog-key array is also rebuilt. The
@@ -733,19 +733,19 @@ namespace IpPbxBLOB
 					m_PhoneSettings[i].NumberOfProgKeys = m_Blob->pPhoneSettings[i].nProgKeys;
 					m_PhoneSettings[i].SetProgKeyNumber(m_Blob->pPhoneSettings[i].nProgKeys);
 					{
-						var forEndVar8 = m_Blob->pPhoneSettings[i].nProgKeys;
-						for (i2 = 0; i2 < forEndVar8; i2++)
+						var progKeyCount = m_Blob->pPhoneSettings[i].nProgKeys;
+						for (keyIndex = 0; keyIndex < progKeyCount; keyIndex++)
 						{
-							prgSS = m_PhoneSettings[i].m_ProgKeySettings[i2];
+							prgSS = m_PhoneSettings[i].m_ProgKeySettings[keyIndex];
 							if (prgSS != null)
 							{
 								// Null slots on either side are skipped. A skipped key keeps the
 								// defaults of the fresh managed element.
-								if (!(m_Blob->pPhoneSettings[i].pProgKeys[i2] == null))
+								if (!(m_Blob->pPhoneSettings[i].pProgKeys[keyIndex] == null))
 								{
-									prgSS.ItspKeyCode = m_Blob->pPhoneSettings[i].pProgKeys[i2].ItspKeyCode;
-									prgSS.SortOfKey = m_Blob->pPhoneSettings[i].pProgKeys[i2].SortOfKey;
-									prgSS.Mapping = m_Blob->pPhoneSettings[i].pProgKeys[i2].Mapping;
+									prgSS.ItspKeyCode = m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].ItspKeyCode;
+									prgSS.SortOfKey = m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].SortOfKey;
+									prgSS.Mapping = m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].Mapping;
 								}
 							}
 						}
@@ -771,35 +771,35 @@ namespace IpPbxBLOB
 			}
 			SetHotkeyNumber(m_Blob->nHotKeys);
 			{
-				var forEndVar9 = m_iNumberOfHotkeys;
-				for (i = 0; i < forEndVar9; i++)
+				var hotkeyCount = m_iNumberOfHotkeys;
+				for (i = 0; i < hotkeyCount; i++)
 				{
 					// This follows the same dirty rule as the name-key hotkeys. Any change in the
 					// six key parts sets Dirty, and otherwise Dirty is left as it was.
-					bSave2 = false;
+					hotkeyChanged = false;
 					if (m_HotkeySettings[i].Ctrl != m_Blob->pHotKeys[i].Ctrl)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					if (m_HotkeySettings[i].Shift != m_Blob->pHotKeys[i].Shift)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					if (m_HotkeySettings[i].Alt != m_Blob->pHotKeys[i].Alt)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					if (m_HotkeySettings[i].Key != m_Blob->pHotKeys[i].Key)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					if (m_HotkeySettings[i].ScanCode != m_Blob->pHotKeys[i].ScanCode)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					if (m_HotkeySettings[i].Command != m_Blob->pHotKeys[i].Command)
 					{
-						bSave2 = true;
+						hotkeyChanged = true;
 					}
 					m_HotkeySettings[i].Ctrl = m_Blob->pHotKeys[i].Ctrl;
 					m_HotkeySettings[i].Shift = m_Blob->pHotKeys[i].Shift;
@@ -807,7 +807,7 @@ namespace IpPbxBLOB
 					m_HotkeySettings[i].Key = m_Blob->pHotKeys[i].Key;
 					m_HotkeySettings[i].ScanCode = m_Blob->pHotKeys[i].ScanCode;
 					m_HotkeySettings[i].Command = m_Blob->pHotKeys[i].Command;
-					if (bSave2)
+					if (hotkeyChanged)
 					{
 						m_HotkeySettings[i].Dirty = true;
 					}
@@ -817,8 +817,8 @@ namespace IpPbxBLOB
 			// container's Size.
 			SetRingingSoundSettingsNumber(m_Blob->pRingingSoundSettings.Size());
 			{
-				var forEndVar10 = m_Blob->pRingingSoundSettings.Size();
-				for (i = 0; i < forEndVar10; i++)
+				var ringingSoundCount = m_Blob->pRingingSoundSettings.Size();
+				for (i = 0; i < ringingSoundCount; i++)
 				{
 					m_RingingSoundArray[i].Name = Convertwchar_tToString((char*) m_Blob->pRingingSoundSettings[i].Name.GetBuffer());
 					m_RingingSoundArray[i].Number = Convertwchar_tToString((char*) m_Blob->pRingingSoundSettings[i].Number.GetBuffer());
@@ -829,8 +829,8 @@ namespace IpPbxBLOB
 			}
 			SetSpecialRelationNumber(m_Blob->nSpecialRelation);
 			{
-				var forEndVar11 = m_Blob->nSpecialRelation;
-				for (i = 0; i < forEndVar11; i++)
+				var specialRelationCount = m_Blob->nSpecialRelation;
+				for (i = 0; i < specialRelationCount; i++)
 				{
 					m_SpecialRelation[i].PartnerUserId = (uint) m_Blob->pSpecialRelation[i].PartnerUserId;
 					m_SpecialRelation[i].RelationType = (uint) m_Blob->pSpecialRelation[i].RelationType;
@@ -873,7 +873,7 @@ namespace IpPbxBLOB
 		private unsafe void SaveSettings()
 		{
 			int i;
-			int i2;
+			int keyIndex;
 			IntPtr strp = default(IntPtr);
 			CPhoneSettings pPhoneSettings;
 			CCallbackOnBusyItem pCallbackOnBusyItem;
@@ -896,8 +896,8 @@ namespace IpPbxBLOB
 			m_Blob->nLineKeys = m_iNumberOfLineKeys;
 			m_Blob->pLineKeys.Resize(m_iNumberOfLineKeys);
 			{
-				var forEndVar = m_iNumberOfLineKeys;
-				for (i = 0; i < forEndVar; i++)
+				var lineKeyCount = m_iNumberOfLineKeys;
+				for (i = 0; i < lineKeyCount; i++)
 				{
 					pLineKeySetting = m_LineKeySettings[i];
 					m_Blob->pLineKeys[i].HideDialNumber = pLineKeySetting.HideDialNumber;
@@ -925,8 +925,8 @@ namespace IpPbxBLOB
 			m_Blob->nNameKeys = m_iNumberOfNameKeys;
 			m_Blob->pNameKeys.Resize(m_iNumberOfNameKeys);
 			{
-				var forEndVar2 = m_iNumberOfNameKeys;
-				for (i = 0; i < forEndVar2; i++)
+				var nameKeyCount = m_iNumberOfNameKeys;
+				for (i = 0; i < nameKeyCount; i++)
 				{
 					pNameKeySetting = m_NameKeySettings[i];
 					strp = Marshal.StringToHGlobalUni(pNameKeySetting.DialNumber);
@@ -976,8 +976,8 @@ namespace IpPbxBLOB
 			m_Blob->nRedirectionHistory = m_RedirectionHistoryArray.Length;
 			m_Blob->pRedirectionHistory.Resize(m_Blob->nRedirectionHistory);
 			{
-				var forEndVar3 = m_Blob->nRedirectionHistory;
-				for (i = 0; i < forEndVar3; i++)
+				var redirectionHistoryCount = m_Blob->nRedirectionHistory;
+				for (i = 0; i < redirectionHistoryCount; i++)
 				{
 					strp = Marshal.StringToHGlobalUni(m_RedirectionHistoryArray[i].DialNumber);
 					m_Blob->pRedirectionHistory[i].DialNumber.Assign((char*) strp.ToPointer());
@@ -1045,8 +1045,8 @@ namespace IpPbxBLOB
 			m_Blob->nUrlKeys = m_iNumberOfUrlKeys;
 			m_Blob->pUrlKeys.Resize(m_iNumberOfUrlKeys);
 			{
-				var forEndVar4 = m_iNumberOfUrlKeys;
-				for (i = 0; i < forEndVar4; i++)
+				var urlKeyCount = m_iNumberOfUrlKeys;
+				for (i = 0; i < urlKeyCount; i++)
 				{
 					pCUrlSetting = m_UrlKeySettings[i];
 					strp = Marshal.StringToHGlobalUni(pCUrlSetting.CommandLine);
@@ -1067,8 +1067,8 @@ namespace IpPbxBLOB
 			m_Blob->nTabs = m_iNumberOfTabs;
 			m_Blob->Tabs.Resize(m_iNumberOfTabs);
 			{
-				var forEndVar5 = m_iNumberOfTabs;
-				for (i = 0; i < forEndVar5; i++)
+				var tabCount = m_iNumberOfTabs;
+				for (i = 0; i < tabCount; i++)
 				{
 					pTab = m_Tabs[i];
 					strp = Marshal.StringToHGlobalUni(pTab.Title);
@@ -1083,8 +1083,8 @@ namespace IpPbxBLOB
 			m_iNumberOfCallbackOnBusyItems = m_CallbackOnBusyItems.Length;
 			m_Blob->pCallbackItems.Resize(m_iNumberOfCallbackOnBusyItems);
 			{
-				var forEndVar6 = m_iNumberOfCallbackOnBusyItems;
-				for (i = 0; i < forEndVar6; i++)
+				var callbackItemCount = m_iNumberOfCallbackOnBusyItems;
+				for (i = 0; i < callbackItemCount; i++)
 				{
 					pCallbackOnBusyItem = m_CallbackOnBusyItems[i];
 					m_Blob->pCallbackItems[i].ItemId = pCallbackOnBusyItem.ItemId;
@@ -1112,8 +1112,8 @@ namespace IpPbxBLOB
 			m_Blob->nPhoneSettings = m_iNumberOfPhoneSettings;
 			m_Blob->pPhoneSettings.Resize(m_iNumberOfPhoneSettings);
 			{
-				var forEndVar7 = m_iNumberOfPhoneSettings;
-				for (i = 0; i < forEndVar7; i++)
+				var phoneSettingsCount = m_iNumberOfPhoneSettings;
+				for (i = 0; i < phoneSettingsCount; i++)
 				{
 					pPhoneSettings = m_PhoneSettings[i];
 					// A null phone entry leaves its resized native slot as it was, while
@@ -1129,17 +1129,17 @@ namespace IpPbxBLOB
 						m_Blob->pPhoneSettings[i].nProgKeys = pPhoneSettings.NumberOfProgKeys;
 						m_Blob->pPhoneSettings[i].pProgKeys.Resize(m_Blob->pPhoneSettings[i].nProgKeys);
 						{
-							var forEndVar8 = m_Blob->pPhoneSettings[i].nProgKeys;
-							for (i2 = 0; i2 < forEndVar8; i2++)
+							var progKeyCount = m_Blob->pPhoneSettings[i].nProgKeys;
+							for (keyIndex = 0; keyIndex < progKeyCount; keyIndex++)
 							{
-								prgSS = pPhoneSettings.m_ProgKeySettings[i2];
+								prgSS = pPhoneSettings.m_ProgKeySettings[keyIndex];
 								if (prgSS != null)
 								{
-									if (!(m_Blob->pPhoneSettings[i].pProgKeys[i2] == null))
+									if (!(m_Blob->pPhoneSettings[i].pProgKeys[keyIndex] == null))
 									{
-										m_Blob->pPhoneSettings[i].pProgKeys[i2].ItspKeyCode = prgSS.ItspKeyCode;
-										m_Blob->pPhoneSettings[i].pProgKeys[i2].SortOfKey = prgSS.SortOfKey;
-										m_Blob->pPhoneSettings[i].pProgKeys[i2].Mapping = prgSS.Mapping;
+										m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].ItspKeyCode = prgSS.ItspKeyCode;
+										m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].SortOfKey = prgSS.SortOfKey;
+										m_Blob->pPhoneSettings[i].pProgKeys[keyIndex].Mapping = prgSS.Mapping;
 									}
 								}
 							}
@@ -1166,8 +1166,8 @@ namespace IpPbxBLOB
 			m_Blob->nHotKeys = m_iNumberOfHotkeys;
 			m_Blob->pHotKeys.Resize(m_iNumberOfHotkeys);
 			{
-				var forEndVar9 = m_iNumberOfHotkeys;
-				for (i = 0; i < forEndVar9; i++)
+				var hotkeyCount = m_iNumberOfHotkeys;
+				for (i = 0; i < hotkeyCount; i++)
 				{
 					phk = m_HotkeySettings[i];
 					m_Blob->pHotKeys[i].Ctrl = phk.Ctrl;
@@ -1182,8 +1182,8 @@ namespace IpPbxBLOB
 			// container is what LoadSettings reads back.
 			m_Blob->pRingingSoundSettings.Resize(m_RingingSoundArray.Length);
 			{
-				var forEndVar10 = m_RingingSoundArray.Length;
-				for (i = 0; i < forEndVar10; i++)
+				var ringingSoundCount = m_RingingSoundArray.Length;
+				for (i = 0; i < ringingSoundCount; i++)
 				{
 					strp = Marshal.StringToHGlobalUni(m_RingingSoundArray[i].Name);
 					m_Blob->pRingingSoundSettings[i].Name.Assign((char*) strp.ToPointer());
@@ -1201,8 +1201,8 @@ namespace IpPbxBLOB
 			m_Blob->nSpecialRelation = m_SpecialRelation.Length;
 			m_Blob->pSpecialRelation.Resize(m_Blob->nSpecialRelation);
 			{
-				var forEndVar11 = m_Blob->nSpecialRelation;
-				for (i = 0; i < forEndVar11; i++)
+				var specialRelationCount = m_Blob->nSpecialRelation;
+				for (i = 0; i < specialRelationCount; i++)
 				{
 					m_Blob->pSpecialRelation[i].PartnerUserId = (int) m_SpecialRelation[i].PartnerUserId;
 					m_Blob->pSpecialRelation[i].RelationType = (int) m_SpecialRelation[i].RelationType;
