@@ -1250,8 +1250,7 @@ namespace IpPbxBLOB
 		public unsafe int GetSizeOfBLOB()
 		{
 			SaveSettings();
-			int result = (int) m_Blob->GetSize();
-			return result;
+			return (int) m_Blob->GetSize();
 		}
 		/// <summary>
 		/// The native record is released only on explicit disposal. No finalizer is declared here,
