@@ -257,7 +257,7 @@ namespace IpPbxBLOB
 		/// Releases the native record, if one is held, and then clears the pointer. A second call
 		/// does nothing.
 		/// </summary>
-		private unsafe void pw()
+		private unsafe void ReleaseBlob()
 		{
 			// The pointer is compared after a cast to int. On a 64-bit process this truncates the
 			// address, so the test looks only at its low 32 bits.
@@ -1260,7 +1260,7 @@ namespace IpPbxBLOB
 		{
 			if (disposing)
 			{
-				pw();
+				ReleaseBlob();
 			}
 		}
 		public void Dispose()
