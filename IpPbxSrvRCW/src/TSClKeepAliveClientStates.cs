@@ -19,12 +19,12 @@ namespace IpPbxSrvRCW
             m_eClientType = (ushort)pInfo->m_eClientType;
             m_sName = new string((char*)pInfo->m_sName);
             m_sPrimaryInstance = new string((char*)pInfo->m_sPrimaryInstance);
-            m_uTimeout = (uint)pInfo->m_uTimeout;
-            m_bBoundToMss = (int)pInfo->m_bBoundToMss;
-            m_bBoundToSss = (int)pInfo->m_bBoundToSss;
-            m_u16Port = (ushort)pInfo->m_u16Port;
-            m_bActive = (int)pInfo->m_bActive;
-            m_bIsAlive = (int)pInfo->m_bIsAlive;
+            m_uTimeout = pInfo->m_uTimeout;
+            m_bBoundToMss = pInfo->m_bBoundToMss;
+            m_bBoundToSss = pInfo->m_bBoundToSss;
+            m_u16Port = pInfo->m_u16Port;
+            m_bActive = pInfo->m_bActive;
+            m_bIsAlive = pInfo->m_bIsAlive;
             // The address is always copied as 16 raw bytes, whatever address family is stored in
             // it.
             m_IpAddress = new byte[16];
@@ -79,8 +79,8 @@ namespace IpPbxSrvRCW
 
         {
 
-            m_uTimeoutIntervalMilliSeconds = (uint)pInfo->m_uTimeoutIntervalMilliSeconds;
-            m_bIsMss = (int)pInfo->m_bIsMss;
+            m_uTimeoutIntervalMilliSeconds = pInfo->m_uTimeoutIntervalMilliSeconds;
+            m_bIsMss = pInfo->m_bIsMss;
             m_Version = new int[4];
             int j = 0;
             // Four 16-bit version parts start at byte offset 8, two bytes apart, ending at offset
@@ -89,16 +89,16 @@ namespace IpPbxSrvRCW
             for (; j < 4; i = (__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003*)((int)i + 2))
 
             {
-                m_Version[j] = (int)(*(ushort*)i);
+                m_Version[j] = *(ushort*)i;
                 j++;
             }
-            m_bActive = (int)pInfo->m_bActive;
-            m_u16Port = (ushort)pInfo->m_u16Port;
-            m_bSendKeepAliveMessages = (int)pInfo->m_bSendKeepAliveMessages;
-            m_bConnectedToPeerServer = (int)pInfo->m_bConnectedToPeerServer;
-            m_u32ActiveSince = (uint)pInfo->m_u32ActiveSince;
+            m_bActive = pInfo->m_bActive;
+            m_u16Port = pInfo->m_u16Port;
+            m_bSendKeepAliveMessages = pInfo->m_bSendKeepAliveMessages;
+            m_bConnectedToPeerServer = pInfo->m_bConnectedToPeerServer;
+            m_u32ActiveSince = pInfo->m_u32ActiveSince;
             m_sRemoteServer = new string((char*)pInfo->m_sRemoteServer);
-            m_u16RemoteServersPort = (ushort)pInfo->m_u16RemoteServersPort;
+            m_u16RemoteServersPort = pInfo->m_u16RemoteServersPort;
             __MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003* pAddressByte;
             m_ServerIpAddress = new byte[16];
             j = 0;
@@ -110,8 +110,8 @@ namespace IpPbxSrvRCW
                 m_ServerIpAddress[j] = *(byte*)pAddressByte;
                 j++;
             }
-            m_bPeerServerAuthenticated = (int)pInfo->m_bPeerServerAuthenticated;
-            m_uNumConnectedClients = (uint)pInfo->m_uNumConnectedClients;
+            m_bPeerServerAuthenticated = pInfo->m_bPeerServerAuthenticated;
+            m_uNumConnectedClients = pInfo->m_uNumConnectedClients;
             // When the client count is zero, an empty array is produced and the loop does not run.
             m_ascList = new TSClKeepAliveClientStates[pInfo->m_uNumConnectedClients];
             uint ii = 0;
