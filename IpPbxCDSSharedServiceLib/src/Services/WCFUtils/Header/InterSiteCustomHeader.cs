@@ -14,7 +14,7 @@ namespace IpPbxCDSSharedServiceLib.Services.WCFUtils.Header
     public string CallbackAddressString
     {
       get { return this.CallbackAddress == null ? null : this.CallbackAddress.ToString(); }
-      set { this.CallbackAddress = string.IsNullOrEmpty(value) ? (IPAddress)null : IPAddress.Parse(value); }
+      set { this.CallbackAddress = string.IsNullOrEmpty(value) ? null : IPAddress.Parse(value); }
     }
 
     [XmlIgnore]
