@@ -991,7 +991,7 @@ namespace IpPbxPresMgr.PresentityManagement
                 {
                     try
                     {
-                        PresentitiyContext context = GetPresentityContext((EntityID)id);
+                        PresentitiyContext context = GetPresentityContext(id);
                         // The addresses are emptied before removal so that the user's numbers and
                         // name become free for other contexts.
                         context.SetAddressNumbers(new List<string>(0));
