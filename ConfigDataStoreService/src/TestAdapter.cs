@@ -497,7 +497,7 @@ namespace ConfigDataStoreService
                 var dataSetSecurity = new DataSetSecurity();
                 dmSecurity.fillDataSetWithAdminProfiles( ref dataSetSecurity, adminWindowsUserName );
 
-                var adminProfilesRows = ((DataSetSecurity.AdminProfilesDataTable)dataSetSecurity.AdminProfiles).Select( "Name='" + adminProfileName + "'" );
+                var adminProfilesRows = dataSetSecurity.AdminProfiles.Select( "Name='" + adminProfileName + "'" );
 
                 DataSetSecurity.AdminProfilesRow superAdminProfile;
                 // An existing profile is reused only when exactly one row matches. Zero or several
@@ -511,8 +511,8 @@ namespace ConfigDataStoreService
                 // If the filled data set already holds an admin user row, only the first row's
                 // profile is switched. Otherwise a row is added with the name in the name column
                 // or the SID column, depending on nameIsSid.
-                if( ((DataSetSecurity.AdminUsersDataTable)dataSetSecurity.AdminUsers).Rows.Count > 0 ) {
-                    ((DataSetSecurity.AdminUsersRow)((DataSetSecurity.AdminUsersDataTable)dataSetSecurity.AdminUsers).Rows[ 0 ]).AdminProfileID = superAdminProfile.AdminProfileID;
+                if( dataSetSecurity.AdminUsers.Rows.Count > 0 ) {
+                    ((DataSetSecurity.AdminUsersRow)dataSetSecurity.AdminUsers.Rows[ 0 ]).AdminProfileID = superAdminProfile.AdminProfileID;
                 } else if( nameIsSid ) {
                     dataSetSecurity.AdminUsers.AddAdminUsersRow( null, adminWindowsUserName, superAdminProfile ); //Empty Users Permissions
                 } else {
