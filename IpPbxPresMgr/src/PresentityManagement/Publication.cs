@@ -149,7 +149,7 @@ namespace IpPbxPresMgr.PresentityManagement
                     {
                         m_bIsCTIMaster = false,
                         m_dLoginTime = DateTime.UtcNow,
-                        m_iDeviceType = 39,
+                        m_iDeviceType = (int)DeviceType.RegLessApplication,
                         m_iUserID = Transport.UserId,
                         m_sDeviceName = Transport.DeviceName,
                         m_sMacAddress = string.Empty,
