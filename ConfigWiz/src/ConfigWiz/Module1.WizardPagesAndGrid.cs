@@ -14,7 +14,7 @@ namespace ConfigWiz
     {
         #region Methods
 
-        static internal unsafe AFX_MSGMAP* dyv(CWizPageSqlUserSelect* pThis)
+        static internal unsafe AFX_MSGMAP* SqlUserSelectPageGetMessageMap(CWizPageSqlUserSelect* pThis)
         {
             return dyw();
         }
@@ -23,7 +23,7 @@ namespace ConfigWiz
         /// MFC-style dynamic creation. A failed allocation returns null, and the constructor runs
         /// only on a non-null block.
         /// </summary>
-        static internal unsafe CObject* dzc()
+        static internal unsafe CObject* CreateStandbySelectPage()
         {
             CWizPageStandbySelect* page = (CWizPageStandbySelect*)@new(232u);
             bool constructed = false;
@@ -144,7 +144,7 @@ namespace ConfigWiz
             return pThis;
         }
 
-        static internal unsafe CObject* dzr()
+        static internal unsafe CObject* CreateVelvodexServerPage()
         {
             CWizPageVelvodexServer* page = (CWizPageVelvodexServer*)@new(424u);
             bool constructed = false;
@@ -181,12 +181,12 @@ namespace ConfigWiz
             byq((cz*)pThis);
         }
 
-        static internal unsafe AFX_MSGMAP* eaa(CWizPageVelvodexServer* pThis)
+        static internal unsafe AFX_MSGMAP* VelvodexServerPageGetMessageMap(CWizPageVelvodexServer* pThis)
         {
             return eab();
         }
 
-        static internal unsafe CObject* eam()
+        static internal unsafe CObject* CreateVoiceMailPage()
         {
             CWizPageVoiceMail* page = (CWizPageVoiceMail*)@new(260u);
             bool constructed = false;
@@ -223,7 +223,7 @@ namespace ConfigWiz
             }
         }
 
-        static internal unsafe AFX_MSGMAP* eau(CWizPageVoiceMail* pThis)
+        static internal unsafe AFX_MSGMAP* VoiceMailPageGetMessageMap(CWizPageVoiceMail* pThis)
         {
             return eav();
         }
@@ -289,7 +289,7 @@ namespace ConfigWiz
             return cam((CConfigWizPage*)pThis);
         }
 
-        static internal unsafe CObject* ebj()
+        static internal unsafe CObject* CreateMobileClientsStandbyPage()
         {
             CWizPageMobileClientsStandby* page = (CWizPageMobileClientsStandby*)@new(256u);
             bool constructed = false;
@@ -314,7 +314,7 @@ namespace ConfigWiz
             return cae();
         }
 
-        static internal unsafe AFX_MSGMAP* ebs(CWizPageMobileClientsStandby* pThis)
+        static internal unsafe AFX_MSGMAP* MobileClientsStandbyPageGetMessageMap(CWizPageMobileClientsStandby* pThis)
         {
             return ebt();
         }
@@ -325,7 +325,7 @@ namespace ConfigWiz
             return false;
         }
 
-        static internal unsafe CObject* ecd()
+        static internal unsafe CObject* CreateWriteServerPage()
         {
             CWizPageWriteServer* page = (CWizPageWriteServer*)@new(224u);
             bool constructed = false;
@@ -495,7 +495,7 @@ namespace ConfigWiz
         {
         }
 
-        static internal unsafe CObject* edv()
+        static internal unsafe CObject* CreateGridCell()
         {
             CGridCell* cell = (CGridCell*)@new(52u);
             bool constructed = false;
@@ -520,7 +520,7 @@ namespace ConfigWiz
             return Module1.eey();
         }
 
-        static internal unsafe CObject* edz()
+        static internal unsafe CObject* CreateGridDefaultCell()
         {
             CGridDefaultCell* cell = (CGridDefaultCell*)@new(72u);
             bool constructed = false;
@@ -711,7 +711,7 @@ namespace ConfigWiz
             return eym((CWnd*)pThis, pMsg);
         }
 
-        static unsafe internal AFX_MSGMAP* egg(CComboEdit* pThis)
+        static unsafe internal AFX_MSGMAP* ComboEditGetMessageMap(CComboEdit* pThis)
         {
                 return egh();
         }
@@ -791,7 +791,7 @@ namespace ConfigWiz
             }
         }
 
-        static unsafe internal AFX_MSGMAP* egr(CInPlaceList* pThis)
+        static unsafe internal AFX_MSGMAP* InPlaceListGetMessageMap(CInPlaceList* pThis)
         {
             return egs();
         }
@@ -871,7 +871,7 @@ namespace ConfigWiz
             return null;
         }
 
-        static unsafe internal CObject* eha()
+        static unsafe internal CObject* CreateGridCellCombo()
         {
             CGridCellCombo* cell = (CGridCellCombo*)@new(84u);
             bool constructed = false;
@@ -978,7 +978,7 @@ namespace ConfigWiz
             return 0;
         }
 
-        static unsafe internal CObject* ehx()
+        static unsafe internal CObject* CreateGridCtrl()
         {
             CGridCtrl* grid = (CGridCtrl*)@new(1124u);
             bool constructed = false;
@@ -1038,7 +1038,7 @@ namespace ConfigWiz
             return 0;
         }
 
-        static unsafe internal AFX_MSGMAP* ein(CGridCtrl* pThis)
+        static unsafe internal AFX_MSGMAP* GridCtrlGetMessageMap(CGridCtrl* pThis)
         {
             return eio();
         }
