@@ -85,11 +85,11 @@ namespace IpPbxSrvRCW
             int j = 0;
             // Four 16-bit version parts start at byte offset 8, two bytes apart, ending at offset
             // 16.
-            __MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003* i = (__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003*)((int)pInfo + 8);
-            for (; j < 4; i = (__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003*)((int)i + 2))
+            __MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003* pVersionPart = (__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003*)((int)pInfo + 8);
+            for (; j < 4; pVersionPart = (__MIDL___MIDL_itf_SnapinIfKeepAlive_0000_0000_0003*)((int)pVersionPart + 2))
 
             {
-                m_Version[j] = *(ushort*)i;
+                m_Version[j] = *(ushort*)pVersionPart;
                 j++;
             }
             m_bActive = pInfo->m_bActive;
