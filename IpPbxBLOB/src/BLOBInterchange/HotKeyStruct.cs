@@ -61,24 +61,23 @@ namespace IpPbxBLOB
         return false;
       }
       hotKeyStruct = obj as HotKeyStruct;
-      bool flag;
+      bool isEqual;
       if (Alt == hotKeyStruct.Alt && Ctrl == hotKeyStruct.Ctrl && Shift == hotKeyStruct.Shift && Command == hotKeyStruct.Command && ScanCode == hotKeyStruct.ScanCode && Key == hotKeyStruct.Key)
       {
-        flag = true;
+        isEqual = true;
       }
       else
       {
-        flag = false;
+        isEqual = false;
       }
-      return flag;
+      return isEqual;
     }
 
         public int Ctrl
         {
             get
             {
-                int result = m_bCtrl;
-                return result;
+                return m_bCtrl;
             }
             set
             {
@@ -90,8 +89,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_bShift;
-                return result;
+                return m_bShift;
             }
             set
             {
@@ -103,8 +101,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_bAlt;
-                return result;
+                return m_bAlt;
             }
             set
             {
@@ -116,8 +113,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_uKey;
-                return result;
+                return m_uKey;
             }
             set
             {
@@ -129,8 +125,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_ScanCode;
-                return result;
+                return m_ScanCode;
             }
             set
             {
@@ -142,8 +137,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                int result = m_iCommand;
-                return result;
+                return m_iCommand;
             }
             set
             {
@@ -158,8 +152,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                bool result = m_bIsRegistered;
-                return result;
+                return m_bIsRegistered;
             }
             set
             {
@@ -174,8 +167,7 @@ namespace IpPbxBLOB
         {
             get
             {
-                bool result = m_bDirty;
-                return result;
+                return m_bDirty;
             }
             set
             {

@@ -14,7 +14,7 @@ namespace ConfigWiz
     {
         #region Methods
 
-        static internal unsafe AFX_MSGMAP* dyv(CWizPageSqlUserSelect* pThis)
+        static internal unsafe AFX_MSGMAP* SqlUserSelectPageGetMessageMap(CWizPageSqlUserSelect* pThis)
         {
             return dyw();
         }
@@ -23,7 +23,7 @@ namespace ConfigWiz
         /// MFC-style dynamic creation. A failed allocation returns null, and the constructor runs
         /// only on a non-null block.
         /// </summary>
-        static internal unsafe CObject* dzc()
+        static internal unsafe CObject* CreateStandbySelectPage()
         {
             CWizPageStandbySelect* page = (CWizPageStandbySelect*)@new(232u);
             bool constructed = false;
@@ -144,7 +144,7 @@ namespace ConfigWiz
             return pThis;
         }
 
-        static internal unsafe CObject* dzr()
+        static internal unsafe CObject* CreateVelvodexServerPage()
         {
             CWizPageVelvodexServer* page = (CWizPageVelvodexServer*)@new(424u);
             bool constructed = false;
@@ -181,12 +181,12 @@ namespace ConfigWiz
             byq((cz*)pThis);
         }
 
-        static internal unsafe AFX_MSGMAP* eaa(CWizPageVelvodexServer* pThis)
+        static internal unsafe AFX_MSGMAP* VelvodexServerPageGetMessageMap(CWizPageVelvodexServer* pThis)
         {
             return eab();
         }
 
-        static internal unsafe CObject* eam()
+        static internal unsafe CObject* CreateVoiceMailPage()
         {
             CWizPageVoiceMail* page = (CWizPageVoiceMail*)@new(260u);
             bool constructed = false;
@@ -223,7 +223,7 @@ namespace ConfigWiz
             }
         }
 
-        static internal unsafe AFX_MSGMAP* eau(CWizPageVoiceMail* pThis)
+        static internal unsafe AFX_MSGMAP* VoiceMailPageGetMessageMap(CWizPageVoiceMail* pThis)
         {
             return eav();
         }
@@ -269,10 +269,10 @@ namespace ConfigWiz
                 return false;
             }
 
-            int num = _wtoi(esr(serverPort));
+            int port = _wtoi(esr(serverPort));
             // _wtoi returns 0 for text with no leading digits and saturates to int.MinValue or
             // int.MaxValue when the value does not fit, so those results are refused too.
-            return (num != 0 && num != int.MinValue && num != int.MaxValue && (num <= 65535));
+            return (port != 0 && port != int.MinValue && port != int.MaxValue && (port <= 65535));
         }
 
         static internal unsafe void ebh(CWizPageVoiceMail* pThis)
@@ -289,7 +289,7 @@ namespace ConfigWiz
             return cam((CConfigWizPage*)pThis);
         }
 
-        static internal unsafe CObject* ebj()
+        static internal unsafe CObject* CreateMobileClientsStandbyPage()
         {
             CWizPageMobileClientsStandby* page = (CWizPageMobileClientsStandby*)@new(256u);
             bool constructed = false;
@@ -314,7 +314,7 @@ namespace ConfigWiz
             return cae();
         }
 
-        static internal unsafe AFX_MSGMAP* ebs(CWizPageMobileClientsStandby* pThis)
+        static internal unsafe AFX_MSGMAP* MobileClientsStandbyPageGetMessageMap(CWizPageMobileClientsStandby* pThis)
         {
             return ebt();
         }
@@ -325,7 +325,7 @@ namespace ConfigWiz
             return false;
         }
 
-        static internal unsafe CObject* ecd()
+        static internal unsafe CObject* CreateWriteServerPage()
         {
             CWizPageWriteServer* page = (CWizPageWriteServer*)@new(224u);
             bool constructed = false;
@@ -403,7 +403,7 @@ namespace ConfigWiz
             return ((CWnd*)*(int*)((byte*)pThis + 48U));
         }
 
-        static internal unsafe void edc(CGridCell* pThis, int A_0, int A_1)
+        static internal unsafe void edc(CGridCell* pThis, int nRow, int nCol)
         {
         }
 
@@ -475,11 +475,11 @@ namespace ConfigWiz
             *(int*)((byte*)pThis + 56U) = nHeight;
         }
 
-        static internal unsafe void edr(CGridDefaultCell* pThis, int A_0)
+        static internal unsafe void edr(CGridDefaultCell* pThis, int lParam)
         {
         }
 
-        static internal unsafe void eds(CGridDefaultCell* pThis, uint A_0)
+        static internal unsafe void eds(CGridDefaultCell* pThis, uint nState)
         {
         }
 
@@ -491,11 +491,11 @@ namespace ConfigWiz
             return ((uint)((*(int*)((byte*)pThis + 4U) | 8)));
         }
 
-        static internal unsafe void edu(CGridDefaultCell* pThis, int A_0, int A_1)
+        static internal unsafe void edu(CGridDefaultCell* pThis, int nRow, int nCol)
         {
         }
 
-        static internal unsafe CObject* edv()
+        static internal unsafe CObject* CreateGridCell()
         {
             CGridCell* cell = (CGridCell*)@new(52u);
             bool constructed = false;
@@ -520,7 +520,7 @@ namespace ConfigWiz
             return Module1.eey();
         }
 
-        static internal unsafe CObject* edz()
+        static internal unsafe CObject* CreateGridDefaultCell()
         {
             CGridDefaultCell* cell = (CGridDefaultCell*)@new(72u);
             bool constructed = false;
@@ -567,10 +567,10 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal void een(CGridCell* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0)
             {
-                Module1.epk(num);
+                Module1.epk(editWnd);
             }
         }
 
@@ -590,7 +590,7 @@ namespace ConfigWiz
             return ((CFont*)((byte*)pThis + 60U));
         }
 
-        static unsafe internal int eev(CGridCellBase* pThis, int A_0, int A_1, CRect A_2, CPoint A_3, uint A_4, uint A_5)
+        static unsafe internal int eev(CGridCellBase* pThis, int nRow, int nCol, CRect rect, CPoint point, uint nID, uint nChar)
         {
             return 0;
         }
@@ -711,7 +711,7 @@ namespace ConfigWiz
             return eym((CWnd*)pThis, pMsg);
         }
 
-        static unsafe internal AFX_MSGMAP* egg(CComboEdit* pThis)
+        static unsafe internal AFX_MSGMAP* ComboEditGetMessageMap(CComboEdit* pThis)
         {
                 return egh();
         }
@@ -791,7 +791,7 @@ namespace ConfigWiz
             }
         }
 
-        static unsafe internal AFX_MSGMAP* egr(CInPlaceList* pThis)
+        static unsafe internal AFX_MSGMAP* InPlaceListGetMessageMap(CInPlaceList* pThis)
         {
             return egs();
         }
@@ -871,7 +871,7 @@ namespace ConfigWiz
             return null;
         }
 
-        static unsafe internal CObject* eha()
+        static unsafe internal CObject* CreateGridCellCombo()
         {
             CGridCellCombo* cell = (CGridCellCombo*)@new(84u);
             bool constructed = false;
@@ -902,8 +902,8 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal CWnd* ehi(CGridCellCombo* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0 && (eyd((CWnd*)num) & 3u) != 3u)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0 && (eyd((CWnd*)editWnd) & 3u) != 3u)
             {
                 return ((CWnd*)(*(int*)((byte*)pThis + 48) + 128));
             }
@@ -912,10 +912,10 @@ namespace ConfigWiz
 
         static unsafe internal void ehk(CGridCellCombo* pThis)
         {
-            uint num = (uint)*(int*)((byte*)pThis + 48);
-            if (num != 0)
+            uint editWnd = (uint)*(int*)((byte*)pThis + 48);
+            if (editWnd != 0)
             {
-                ego((CInPlaceList*)num);
+                ego((CInPlaceList*)editWnd);
             }
         }
 
@@ -978,7 +978,7 @@ namespace ConfigWiz
             return 0;
         }
 
-        static unsafe internal CObject* ehx()
+        static unsafe internal CObject* CreateGridCtrl()
         {
             CGridCtrl* grid = (CGridCtrl*)@new(1124u);
             bool constructed = false;
@@ -1031,14 +1031,14 @@ namespace ConfigWiz
             CWnd* ptr = ehp((CWnd*)pThis);
             if (ptr != null && IsWindow(*(HWND__**)((byte*)ptr + 32)) != 0)
             {
-                uint num = (uint)*(int*)((byte*)pDisplayInfo + 4);
-                return SendMessageW(*(HWND__**)((byte*)ptr + 32), 78u, num, (int)pDisplayInfo);
+                uint controlId = (uint)*(int*)((byte*)pDisplayInfo + 4);
+                return SendMessageW(*(HWND__**)((byte*)ptr + 32), 78u, controlId, (int)pDisplayInfo);
 
             }
             return 0;
         }
 
-        static unsafe internal AFX_MSGMAP* ein(CGridCtrl* pThis)
+        static unsafe internal AFX_MSGMAP* GridCtrlGetMessageMap(CGridCtrl* pThis)
         {
             return eio();
         }
@@ -1058,8 +1058,7 @@ namespace ConfigWiz
             uint result = 129u;
             if (*(int*)((byte*)pThis + 216) != 0)
             {
-                uint num = ((ushort)(GetKeyState(vkControl) & 0x8000)) == 0 ? (uint)131 : result;
-                result = num;
+                result = ((ushort)(GetKeyState(vkControl) & 0x8000)) == 0 ? (uint)131 : result;
             }
             return result;
         }
@@ -1193,35 +1192,35 @@ namespace ConfigWiz
         static unsafe internal void ekn(CGridCtrl* pThis, int nBar, int bEnable)
         {
             int* barState = (int*)((byte*)pThis + 228);
-            int num;
-            int num2;
+            int vertState;
+            int horzState;
             if (bEnable != 0)
             {
-                num2 = *barState;
-                if ((num2 & 1) <= 0 && (nBar == 0 || nBar == 3))
+                horzState = *barState;
+                if ((horzState & 1) <= 0 && (nBar == 0 || nBar == 3))
                 {
-                    *barState = num2 | 1;
+                    *barState = horzState | 1;
                     eyx((CWnd*)pThis, 0, bEnable);
                 }
-                num = *barState;
-                if ((num & 2) <= 0 && (nBar == 1 || nBar == 3))
+                vertState = *barState;
+                if ((vertState & 2) <= 0 && (nBar == 1 || nBar == 3))
                 {
-                    *barState = num | 2;
+                    *barState = vertState | 2;
                     eyx((CWnd*)pThis, 1, bEnable);
                 }
             }
             else
             {
-                num2 = *barState;
-                if ((num2 & 1) > 0 && (nBar == 0 || nBar == 3))
+                horzState = *barState;
+                if ((horzState & 1) > 0 && (nBar == 0 || nBar == 3))
                 {
-                    *barState = num2 & -2;
+                    *barState = horzState & -2;
                     eyx((CWnd*)pThis, 0, 0);
                 }
-                num = *barState;
-                if ((num & 2) > 0 && (nBar == 1 || nBar == 3))
+                vertState = *barState;
+                if ((vertState & 2) > 0 && (nBar == 1 || nBar == 3))
                 {
-                    *barState = num & -3;
+                    *barState = vertState & -3;
                     eyx((CWnd*)pThis, 1, 0);
                 }
             }
@@ -1259,10 +1258,10 @@ namespace ConfigWiz
         /// </summary>
         static unsafe internal void elz(CGridCtrl* pThis, int nCol)
         {
-            int num = *(int*)((byte*)pThis + 1084);
-            if (num >= 0)
+            int oldCol = *(int*)((byte*)pThis + 1084);
+            if (oldCol >= 0)
             {
-                emg(pThis, 0, num);
+                emg(pThis, 0, oldCol);
             }
             *(int*)((byte*)pThis + 1084) = nCol;
             if (nCol >= 0)
@@ -1299,25 +1298,25 @@ namespace ConfigWiz
         static unsafe internal int emh(CGridCtrl* pThis, uint nFlags, short zDelta, CPoint pt)
         {
             const uint wmVScroll = 277;
-            int num = *(int*)((byte*)pThis + 736);
-            if (num == -1)
+            int scrollLines = *(int*)((byte*)pThis + 736);
+            if (scrollLines == -1)
             {
                 // Integer division drops part-notches: zDelta 240 gives two SB_PAGEUP posts,
                 // zDelta -120 gives one SB_PAGEDOWN, and zDelta 60 gives none.
-                int num3 = zDelta / 120;
-                if (num3 > 0)
+                int notches = zDelta / 120;
+                if (notches > 0)
                 {
-                    for (int i = 0; i < num3; i++)
+                    for (int i = 0; i < notches; i++)
                     {
                         // The messages are posted, not sent, so the scrolling runs after this
                         // handler returns.
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 2, 0);
                     }
                 }
-                else if (num3 < 0)
+                else if (notches < 0)
                 {
-                    int num4 = -num3;
-                    for (int i = 0; i < num4; i++)
+                    int notchesDown = -notches;
+                    for (int i = 0; i < notchesDown; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 3, 0);
                     }
@@ -1327,18 +1326,18 @@ namespace ConfigWiz
             {
                 // Multiplying before dividing keeps fine wheel steps. zDelta 60 with +736 at 3
                 // gives 60*3/120 = 1 line up; zDelta -240 gives 6 lines down.
-                int num2 = zDelta * num / 120;
-                if (num2 > 0)
+                int lines = zDelta * scrollLines / 120;
+                if (lines > 0)
                 {
-                    for (int i = 0; i < num2; i++)
+                    for (int i = 0; i < lines; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 0, 0);
                     }
                 }
-                else if (num2 < 0)
+                else if (lines < 0)
                 {
-                    int num5 = -num2;
-                    for (int i = 0; i < num5; i++)
+                    int linesDown = -lines;
+                    for (int i = 0; i < linesDown; i++)
                     {
                         PostMessageW(*(HWND__**)((byte*)pThis + 32), wmVScroll, 1, 0);
                     }
