@@ -100,27 +100,27 @@ namespace ConfigurationTasks
                 // A failed connection ends the task quietly, without failing setup.
                 return;
             }
-            bool flag = false;
+            bool defaultLocationFound = false;
             LocationEnum locationEnum = null;
             try
             {
                 locationEnum = libManager.GetLocationEnum();
                 LogMessage(TraceEventType.Verbose, "Get default location from CDS");
                 locationEnum.ExecuteFilterDefaultLocation();
-                flag = locationEnum.MoveNext();
+                defaultLocationFound = locationEnum.MoveNext();
             }
-            catch (SConfigDataException ex2)
+            catch (SConfigDataException ex)
             {
-                LogException(TraceEventType.Information, ex2, "Default location could not be determined");
+                LogException(TraceEventType.Information, ex, "Default location could not be determined");
             }
-            catch (SConfigException ex3)
+            catch (SConfigException ex)
             {
-                LogException(TraceEventType.Information, ex3, "Default location could not be determined");
+                LogException(TraceEventType.Information, ex, "Default location could not be determined");
             }
             LocationEntry locationEntry = null;
             // Lookup failures are logged, not thrown, so they are treated like a missing default
             // location and a new one is created if the location enum was obtained.
-            if (!flag)
+            if (!defaultLocationFound)
             {
                 if (locationEnum == null)
                 {
@@ -141,7 +141,7 @@ namespace ConfigurationTasks
                     return;
                 }
                 LogMessage(TraceEventType.Information, "Default location properties will be updated");
-                // locationEnum can be null only if GetLocationEnum threw, but then flag stays
+                // locationEnum can be null only if GetLocationEnum threw, but then defaultLocationFound stays
                 // false, so this branch is not reached in that case.
                 if (locationEnum == null)
                 {
@@ -181,30 +181,30 @@ namespace ConfigurationTasks
             locationEntry.DefaultPublicAccessPrefix = (string)Parameters["LocationPublicLineAccessPrefix1"];
             if (IsParameterPresent("LocationTimeZone"))
             {
-                string text2 = (string)Parameters["LocationTimeZone"];
+                string timeZoneId = (string)Parameters["LocationTimeZone"];
                 // An empty time zone falls back to the zone of the user running setup, so the
                 // stored value depends on the installing account.
-                if (string.IsNullOrEmpty(text2))
+                if (string.IsNullOrEmpty(timeZoneId))
                 {
-                    text2 = TimeZoneInfo.Local.Id;
-                    LogMessage(TraceEventType.Information, "No timezone for default location defined, using current user's time zone '{0}'", text2);
+                    timeZoneId = TimeZoneInfo.Local.Id;
+                    LogMessage(TraceEventType.Information, "No timezone for default location defined, using current user's time zone '{0}'", timeZoneId);
                 }
                 try
                 {
-                    TimeZoneInfo timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(text2);
+                    TimeZoneInfo timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
                     LogMessage(TraceEventType.Information, "Default location timezone: {0}", timeZoneInfo.DisplayName);
                 }
                 catch (TimeZoneNotFoundException exception)
                 {
-                    LogException(TraceEventType.Error, exception, "Time zone '{0}' not found. Cannot continue", text2);
+                    LogException(TraceEventType.Error, exception, "Time zone '{0}' not found. Cannot continue", timeZoneId);
                     // Rethrown so an unknown zone ID is never stored on the location.
                     throw;
                 }
-                locationEntry.SystemTimeZoneID = text2;
+                locationEntry.SystemTimeZoneID = timeZoneId;
             }
             try
             {
-                if (!flag)
+                if (!defaultLocationFound)
                 {
                     // A new entry joins the collection only when no default location was found; on
                     // upgrade the fetched entry is already in it, so adding it again would
@@ -213,13 +213,13 @@ namespace ConfigurationTasks
                 }
                 locationEnum.Update();
             }
-            catch (SBaseException ex4)
+            catch (SBaseException ex)
             {
-                LogException(TraceEventType.Error, ex4, "Could not write default location parameter");
+                LogException(TraceEventType.Error, ex, "Could not write default location parameter");
                 // On upgrade the existing default location still works, so a failed write is
                 // logged and setup continues; on first install there is no location at all, so the
                 // exception propagates.
-                if (flag)
+                if (defaultLocationFound)
                 {
                     LogMessage(TraceEventType.Error, "Modifying default location failed. Proceed with setup because error is not fatal during update.");
                     return;
