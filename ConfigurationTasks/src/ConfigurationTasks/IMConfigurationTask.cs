@@ -57,11 +57,11 @@ namespace ConfigurationTasks
 
                 // Only "true" in any letter case selects CPaaS. Any other value, including an
                 // empty string, selects Cmi.
-                bool flag = string.Compare(useNewIM, "true", StringComparison.OrdinalIgnoreCase) == 0;
-                gce.MessagingSystem = flag ? MessagingSystem.CPaaS : MessagingSystem.Cmi;
+                bool useCPaaS = string.Compare(useNewIM, "true", StringComparison.OrdinalIgnoreCase) == 0;
+                gce.MessagingSystem = useCPaaS ? MessagingSystem.CPaaS : MessagingSystem.Cmi;
                 gce.Update(true);
 
-                LogMessage(TraceEventType.Information, $"Updated IM global config flag with {flag}: {gce.MessagingSystem}");
+                LogMessage(TraceEventType.Information, $"Updated IM global config flag with {useCPaaS}: {gce.MessagingSystem}");
             }
             catch (SBaseException ex)
             {
