@@ -195,14 +195,14 @@ namespace ConfigurationTasks
             else if (newInstallation)
             {
                 LogMessage(TraceEventType.Verbose, "New installation, setting default ftp settings");
-                XmlNode configFTPNode2 = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpServerName", nsManager);
-                configData.FTPServerName = configFTPNode2.InnerText;
-                configFTPNode2 = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpUserName", nsManager);
-                configData.FTPUserName = configFTPNode2.InnerText;
-                configFTPNode2 = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpPassword", nsManager);
-                configData.FTPPasswordDecrypted = configFTPNode2.InnerText;
-                configFTPNode2 = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpPath", nsManager);
-                configData.FTPFirmwarePath = configFTPNode2.InnerText;
+                XmlNode defaultFtpSettingNode = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpServerName", nsManager);
+                configData.FTPServerName = defaultFtpSettingNode.InnerText;
+                defaultFtpSettingNode = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpUserName", nsManager);
+                configData.FTPUserName = defaultFtpSettingNode.InnerText;
+                defaultFtpSettingNode = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpPassword", nsManager);
+                configData.FTPPasswordDecrypted = defaultFtpSettingNode.InnerText;
+                defaultFtpSettingNode = firmwareInfo.SelectSingleNode("/f:FirmwareInfo/f:FirmwareServer/f:FtpPath", nsManager);
+                configData.FTPFirmwarePath = defaultFtpSettingNode.InnerText;
             }
             else
             {

@@ -604,9 +604,9 @@ namespace ConfigurationTasks
                         }
                         // Translated to a SID first. This throws if the IpPbxReport account cannot
                         // be resolved, which aborts the whole method.
-                        IdentityReference account2 = account.Translate(typeof(SecurityIdentifier));
+                        IdentityReference accountSid = account.Translate(typeof(SecurityIdentifier));
                         appDirSecurity.AddAccessRule(new FileSystemAccessRule(
-                                                    account2,
+                                                    accountSid,
                                                     FileSystemRights.ReadAndExecute,
                                                     InheritanceFlags.ObjectInherit,
                                                     PropagationFlags.NoPropagateInherit,
