@@ -99,8 +99,7 @@ namespace ConfigurationTasks
 			{
 				// The direct cast assumes SMTPServerCheck holds a bool; ValidateParameter only
 				// confirmed that it is boolean.
-				var CheckConnection = (bool)this.Parameters["SMTPServerCheck"];
-				if (CheckConnection)
+				if ((bool)this.Parameters["SMTPServerCheck"])
 				{
 					if (!this.SendTestEMail())
 					{
