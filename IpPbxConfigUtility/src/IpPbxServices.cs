@@ -644,8 +644,7 @@ namespace IpPbxConfigUtility
             // It throws if the account cannot be resolved.
             NTAccount accountName = new NTAccount(account);
             SecurityIdentifier id = accountName.Translate(typeof(SecurityIdentifier)) as SecurityIdentifier;
-            NTAccount accountName2 = id.Translate(typeof(NTAccount)) as NTAccount;
-            return accountName2;
+            return id.Translate(typeof(NTAccount)) as NTAccount;
         }
 
         /// <summary>
