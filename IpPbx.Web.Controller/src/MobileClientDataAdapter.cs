@@ -275,22 +275,22 @@ namespace IpPbx.Web.Controller
 						List<string> currentNumbers = currentEntity.ParallelCalls.Select(x => x.Number).ToList();
 						List<string> modifiedNumbers = newEntity.ParallelCalls.Select(x => x.Number).ToList();
 
-						foreach (ParallelCallEntity num in currentPCEntities)
+						foreach (ParallelCallEntity parallelCall in currentPCEntities)
 						{
-							if (!modifiedNumbers.Contains(num.Number))
+							if (!modifiedNumbers.Contains(parallelCall.Number))
 							{
-								context.ParallelCalls.Remove(num);
+								context.ParallelCalls.Remove(parallelCall);
 							}
 						}
 
-						foreach (string num in modifiedNumbers)
+						foreach (string parallelNumber in modifiedNumbers)
 						{
-							if (!currentNumbers.Contains(num))
+							if (!currentNumbers.Contains(parallelNumber))
 							{
 								ParallelCallEntity newNumber = new ParallelCallEntity()
 								{
 									UserId = userId,
-									Number = num,
+									Number = parallelNumber,
 									ForwardingEntity = currentEntity
 								};
 
@@ -542,22 +542,22 @@ namespace IpPbx.Web.Controller
 						List<ParallelCallEntity> currentPCEntities = currentEntity.ParallelCalls.ToList();
 						List<string> currentNumbers = currentEntity.ParallelCalls.Select(x => x.Number).ToList();
 
-						foreach (ParallelCallEntity num in currentPCEntities)
+						foreach (ParallelCallEntity parallelCall in currentPCEntities)
 						{
-							if (!forwardingConfiguration.ParallelNumbers.Contains(num.Number))
+							if (!forwardingConfiguration.ParallelNumbers.Contains(parallelCall.Number))
 							{
-								context.ParallelCalls.Remove(num);
+								context.ParallelCalls.Remove(parallelCall);
 							}
 						}
 
-						foreach (string num in forwardingConfiguration.ParallelNumbers)
+						foreach (string parallelNumber in forwardingConfiguration.ParallelNumbers)
 						{
-							if (!currentNumbers.Contains(num))
+							if (!currentNumbers.Contains(parallelNumber))
 							{
 								ParallelCallEntity newNumber = new ParallelCallEntity()
 								{
 									UserId = userId,
-									Number = num,
+									Number = parallelNumber,
 									ForwardingEntity = currentEntity
 								};
 								currentEntity.ParallelCalls.Add(newNumber);
@@ -667,17 +667,17 @@ namespace IpPbx.Web.Controller
 						List<UserIntrusionNumberEntity> currentIntrusionNumberEntities = callConfigurationEntity.UserIntrusionNumbers.ToList();
 						List<string> currentIntrusionNumbers = callConfigurationEntity.UserIntrusionNumbers.Select(x => x.Number).ToList();
 
-						foreach (UserIntrusionNumberEntity num in currentIntrusionNumberEntities)
+						foreach (UserIntrusionNumberEntity intrusionNumberEntity in currentIntrusionNumberEntities)
 						{
-							if (!callConfiguration.UserIntrusionNumbers.Contains(num.Number))
+							if (!callConfiguration.UserIntrusionNumbers.Contains(intrusionNumberEntity.Number))
 							{
 								throw new UnauthorizedAccessException("Not allowed to remove Numbers from UserIntrusionNumbers.");
 							}
 						}
 
-						foreach (string num in callConfiguration.UserIntrusionNumbers)
+						foreach (string intrusionNumber in callConfiguration.UserIntrusionNumbers)
 						{
-							if (!currentIntrusionNumbers.Contains(num))
+							if (!currentIntrusionNumbers.Contains(intrusionNumber))
 							{
 								throw new UnauthorizedAccessException("Not allowed to add Numbers to UserIntrusionNumbers.");
 							}
