@@ -420,9 +420,9 @@ namespace ConfigurationTasks
             // User names may not contain \ / : * ? " < > | or @. Logins also may not contain !. A
             // null name throws here, so callers test for null or whitespace first.
             if (isUsername)
-                return !(name.IndexOfAny("\\/:*?\"<>|@".ToCharArray()) != -1) ? true : false;
+                return name.IndexOfAny("\\/:*?\"<>|@".ToCharArray()) == -1;
             else
-                return !(name.IndexOfAny("\\/:*?\"<>|@!".ToCharArray()) != -1) ? true : false;
+                return name.IndexOfAny("\\/:*?\"<>|@!".ToCharArray()) == -1;
         }
 
         // Searches the administrator login - returns true if user found, false if no user found
@@ -432,7 +432,7 @@ namespace ConfigurationTasks
             {
                 LogMessage(TraceEventType.Verbose, "Search for administrator user name");
                 userEnum.ExecuteNameFilter(name, new OrderByList());
-                return userEnum.MoveFirst() ? true : false;
+                return userEnum.MoveFirst();
             }
             catch (Exception ex)
             {
@@ -453,7 +453,7 @@ namespace ConfigurationTasks
                 string shortName = "admin";
                 LogMessage(TraceEventType.Verbose, "Search for administrator shortname");
                 userEnum.ExecuteInternalNameFilter(shortName, new OrderByList());
-                return userEnum.MoveFirst() ? true : false;
+                return userEnum.MoveFirst();
             }
             catch (Exception ex)
             {
