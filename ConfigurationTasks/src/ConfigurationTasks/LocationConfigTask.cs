@@ -151,12 +151,12 @@ namespace ConfigurationTasks
             }
             if (IsParameterPresent("LocationName"))
             {
-                string text = (string)Parameters["LocationName"];
+                string locationName = (string)Parameters["LocationName"];
                 // An empty LocationName keeps the current name, or the resource default for a new
                 // entry.
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(locationName))
                 {
-                    locationEntry.Name = text;
+                    locationEntry.Name = locationName;
                 }
             }
             locationEntry.AreaCode = (string)Parameters["LocationAreaCode"];
