@@ -64,7 +64,7 @@ namespace ConfigurationTasks
                     LogMessage(TraceEventType.Warning, "No options key for service '{0}', skipped", svcName);
                     continue;
                 }
-                opt.SetValue("IpPbxServer", (object)ipPbxServerName, Microsoft.Win32.RegistryValueKind.String);
+                opt.SetValue("IpPbxServer", ipPbxServerName, Microsoft.Win32.RegistryValueKind.String);
                 opt.Close();
             }
 
