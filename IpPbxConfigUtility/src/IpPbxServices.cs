@@ -510,7 +510,7 @@ namespace IpPbxConfigUtility
         {
             // Anything other than the disabled start type, including manual, counts as enabled.
             NativeMethods.QUERY_SERVICE_CONFIG config = NativeMethods.QueryServiceConfig(sc);
-            return config.dwStartType == (uint)ServiceStartType.ServiceDisabled ? false : true;
+            return config.dwStartType != (uint)ServiceStartType.ServiceDisabled;
         }
 
         /// <summary>
