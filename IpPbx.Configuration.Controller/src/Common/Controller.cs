@@ -109,7 +109,7 @@ namespace IpPbx.Configuration.Controller.Common
     {
       sb.AppendLine(ex.Message);
       if (ex.EntityValidationErrors != null)
-        foreach (DbEntityValidationResult error in ((DbEntityValidationException)ex).EntityValidationErrors)
+        foreach (DbEntityValidationResult error in ex.EntityValidationErrors)
         {
           sb.AppendLine(string.Format("{0}: {1}", new object[] { error.ValidationErrors.FirstOrDefault<DbValidationError>().PropertyName, error.ValidationErrors.FirstOrDefault<DbValidationError>().ErrorMessage }));
         }
