@@ -1316,19 +1316,19 @@ namespace IpPbxConfig
                     UserEntry userEntry = userEnum.GetCurrentObject();
 
                     // Check if the entry is already present
-                    bool haveToSave = false;
-                    // Despite its name, haveToSave becomes true when the SID is already linked,
-                    // and in that case the user is skipped.
+                    bool alreadyLinked = false;
+                    // alreadyLinked becomes true when the SID is already linked, and in that case
+                    // the user is skipped.
                     foreach (UserNTAccountEntry account in userEntry.UserNTAccountEntryCollection)
                     {
                         if (account.NTAccount.ToUpper(CultureInfo.InvariantCulture) == entry.NTAccount)
                         {
-                            haveToSave = true;
+                            alreadyLinked = true;
                             break;
                         }
                     }
 
-                    if (!haveToSave)
+                    if (!alreadyLinked)
                     {
                         userEntry.UserNTAccountEntryCollection.Add(entry);
 
@@ -1536,25 +1536,25 @@ namespace IpPbxConfig
             var sid = (SecurityIdentifier)account.Translate(typeof(SecurityIdentifier));
             if (localLaunchPermission || localActivationPermission)
             {
-                int msg = 0x1; // local activation (only)
+                int accessMask = 0x1; // local activation (only)
                 if (localLaunchPermission && localActivationPermission)
                 {
-                    msg = 0x1 | 0x2 | 0x8; // local activation, local launch and remote activation
+                    accessMask = 0x1 | 0x2 | 0x8; // local activation, local launch and remote activation
                 }
                 else if (localActivationPermission)
                 {
-                    msg = 0x1 | 0x8; // local activation and remote activation
+                    accessMask = 0x1 | 0x8; // local activation and remote activation
                 }
                 else if (localLaunchPermission)
                 {
-                    msg = 0x1 | 0x2; // local launch and local activation
+                    accessMask = 0x1 | 0x2; // local launch and local activation
                 }
-                descriptor.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sid, msg, InheritanceFlags.None, PropagationFlags.None);
+                descriptor.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sid, accessMask, InheritanceFlags.None, PropagationFlags.None);
             }
             if (localAccessPermission)
             {
-                int msg = 0x1 | 0x2; // local launch and local activation
-                accessDescriptor.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sid, msg, InheritanceFlags.None, PropagationFlags.None);
+                int accessMask = 0x1 | 0x2; // local launch and local activation
+                accessDescriptor.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sid, accessMask, InheritanceFlags.None, PropagationFlags.None);
             }
 
             // Write into Registry
