@@ -90,20 +90,20 @@ namespace IpPbx.Configuration.Controller.Adapter
                     // ToList takes a copy of the removed entities so that one change can be
                     // reported per deleted feature once the save has run.
                     var addOnFeatures = context.UserAddOnFeatures.RemoveRange(context.UserAddOnFeatures.Where(x => x.UserId == userId && featureIDs.Contains(x.FeatureId))).ToList();
-                    var r = context.SaveChanges();
-                    if (r > 0)
+                    var deletedRows = context.SaveChanges();
+                    if (deletedRows > 0)
                     {
-                        var u = context.Users.Where(x => x.UserID == userId).Select(x => x.Name).FirstOrDefault();
+                        var userName = context.Users.Where(x => x.UserID == userId).Select(x => x.Name).FirstOrDefault();
                         addOnFeatures.ForEach(d => onChange(new ChangeInfo
                         {
-                            ItemName = u,
+                            ItemName = userName,
                             ItemAttributeName = string.Empty,
                             Type = KindOfChange.GeneralDeleted,
                             OldValue = new SWConfigDataSharedLib.Config.Feature(d.FeatureId).NameLocalized,
                             NewValue = string.Empty
                         }));
                     }
-                    return r;
+                    return deletedRows;
                 }
             }
             catch (Exception exc)
