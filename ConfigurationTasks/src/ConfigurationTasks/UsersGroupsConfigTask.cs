@@ -649,32 +649,32 @@ namespace ConfigurationTasks
                 // none has that text, the empty default feature profile is used.
                 var result = featureprofileIdList.FirstOrDefault(x => x.DisplayName == "Deactivated");
 
-                UserEntry r = new UserEntry();
-                r.Comment = Properties.Resources.UserOperatorDescription;
-                r.LocationID = gci.DefautLocationID;
-                r.Name = name;
-                r.Login = login;
-                r.ProfileID = profileEntry != null ? profileEntry.ProfileID : gci.ReadGlobalConfigIntItem("Setup", "AccessProfile", "InternalCallsId");
+                UserEntry adminUser = new UserEntry();
+                adminUser.Comment = Properties.Resources.UserOperatorDescription;
+                adminUser.LocationID = gci.DefautLocationID;
+                adminUser.Name = name;
+                adminUser.Login = login;
+                adminUser.ProfileID = profileEntry != null ? profileEntry.ProfileID : gci.ReadGlobalConfigIntItem("Setup", "AccessProfile", "InternalCallsId");
                 // The fixed short name "admin" is what ShortnameExists looks for, so a later run
                 // updates this user instead of creating another one.
-                r.ShortName = "admin";
-                r.SIPLoginAllowed = false;
-                r.AdminProfileID = profile != null ? profile.AdminProfileID : gci.DefaultAdminProfileID;
+                adminUser.ShortName = "admin";
+                adminUser.SIPLoginAllowed = false;
+                adminUser.AdminProfileID = profile != null ? profile.AdminProfileID : gci.DefaultAdminProfileID;
                 if (result !=null )
                 {
-                    r.FeatureProfileID = result.FeatrueProfileID;
+                    adminUser.FeatureProfileID = result.FeatrueProfileID;
                 } else
                 {
-                    r.FeatureProfileID = gci.DefaultEmptyFeatureProfileID;
+                    adminUser.FeatureProfileID = gci.DefaultEmptyFeatureProfileID;
                 }
-                r.WindowsLoginAllowed = false;
-                r.IpPbxLoginAllowed = true;
-                r.IpPbxPasswordDecrypted = password;
-                r.PasswordPolicyEnabled = PasswordPolicyEnabled.Enabled; // For initial install, It will set IPPBX config to false. No new entry will be added in the System Event Logs table
+                adminUser.WindowsLoginAllowed = false;
+                adminUser.IpPbxLoginAllowed = true;
+                adminUser.IpPbxPasswordDecrypted = password;
+                adminUser.PasswordPolicyEnabled = PasswordPolicyEnabled.Enabled; // For initial install, It will set IPPBX config to false. No new entry will be added in the System Event Logs table
 
-                LogMessage(TraceEventType.Information, "Create administrator user with name '{0}' with admin profile: '{1}'", r.Name, profile != null ? profile.DisplayName : "DefaultAdminProfile");
+                LogMessage(TraceEventType.Information, "Create administrator user with name '{0}' with admin profile: '{1}'", adminUser.Name, profile != null ? profile.DisplayName : "DefaultAdminProfile");
 
-                userEnum.PrimaryCollection.Add(r);
+                userEnum.PrimaryCollection.Add(adminUser);
                 userEnum.Update();
 
                 // need user with ID
@@ -684,7 +684,7 @@ namespace ConfigurationTasks
                     return;
                 }
 
-                r = userEnum.PrimaryCollection.GetEntryFromLocalCollectionByName(name) as UserEntry;
+                adminUser = userEnum.PrimaryCollection.GetEntryFromLocalCollectionByName(name) as UserEntry;
 
                 // add user to everyone group
                 LogMessage(TraceEventType.Verbose, "Add administrator user to everyone group");
@@ -702,9 +702,9 @@ namespace ConfigurationTasks
                         maxPos = Math.Max(maxPos, membership.Position);
                     }
                     MembershipEntry newMembership = new MembershipEntry();
-                    newMembership.UserID = r.UserID;
+                    newMembership.UserID = adminUser.UserID;
                     newMembership.Position = maxPos + 1;
-                    LogMessage(TraceEventType.Information, "Add administrator user ID={0} to everyone group", r.UserID);
+                    LogMessage(TraceEventType.Information, "Add administrator user ID={0} to everyone group", adminUser.UserID);
                     membershipCollection.Add(newMembership);
                     groupEnum.Update();
                 }
