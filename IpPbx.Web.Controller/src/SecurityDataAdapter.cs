@@ -123,8 +123,8 @@ namespace IpPbx.Web.Controller
                     // Matching is by UserID only, so a user keeps at most one reference through
                     // this method; a second put overwrites Key and Reference instead of adding a
                     // row.
-                    var e = context.UserTokenReferences.FirstOrDefault(x => x.UserID == userTokenReference.UserID);
-                    if (e == null)
+                    var existingReference = context.UserTokenReferences.FirstOrDefault(x => x.UserID == userTokenReference.UserID);
+                    if (existingReference == null)
                     {
                         // The caller's object itself is attached and inserted, so any key
                         // generated on save is written back into it.
@@ -132,8 +132,8 @@ namespace IpPbx.Web.Controller
                     }
                     else
                     {
-                        e.Key = userTokenReference.Key;
-                        e.Reference = userTokenReference.Reference;
+                        existingReference.Key = userTokenReference.Key;
+                        existingReference.Reference = userTokenReference.Reference;
                      }
                     
                     context.SaveChanges();
