@@ -33,8 +33,7 @@ namespace IpPbx.Configuration.Controller
                     // Include loads AdminProfileEntries eagerly, since the context is disposed
                     // before the profile is returned. Returns null when no profile has that name,
                     // and the first match if several do.
-                    var ret = db.AdminProfiles.Where(x => x.Name == name).Include(x => x.AdminProfileEntries).FirstOrDefault();
-                    return ret;
+                    return db.AdminProfiles.Where(x => x.Name == name).Include(x => x.AdminProfileEntries).FirstOrDefault();
                 }
             }
             catch (Exception ex)

@@ -315,8 +315,7 @@ namespace IpPbx.Configuration.Controller.Adapter
             {
                 using (var context = CreateContext())
                 {
-                    var ret = context.DcfDeviceInfos.Where(x => !string.IsNullOrEmpty(x.PhoneID)).ToList();
-                    return ret;
+                    return context.DcfDeviceInfos.Where(x => !string.IsNullOrEmpty(x.PhoneID)).ToList();
                 }
             }
             catch (Exception ex)
@@ -965,9 +964,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         firmDb.ApplyPropertyValues(firmware);
                     }
 
-                    var res = context.SaveChanges() > 0;
-
-                    return res;
+                    return context.SaveChanges() > 0;
                 }
             }
             catch (Exception ex)
@@ -1091,9 +1088,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         return new List<DcfDevicePhoneKeyConfiguration>(); //Empty list
                     }
 
-                    var res = context.DcfDevicePhoneKeyConfigurations.Where(x => x.DeviceID == deviceId).ToList();
-
-                    return res;
+                    return context.DcfDevicePhoneKeyConfigurations.Where(x => x.DeviceID == deviceId).ToList();
 
                 }
             }
