@@ -100,9 +100,7 @@ namespace IpPbx.Configuration.Controller.Adapter
             try
             {
                 string command = "delete from dbo.CallDetailRecords where EntryDate < @olderThan and EntryDate >= @newerThan";
-                var number = CreateContext().Database.ExecuteSqlCommand(command, new SqlParameter("@olderThan", olderThan), new SqlParameter("@newerThan", newerThan));
-
-                return number;
+                return CreateContext().Database.ExecuteSqlCommand(command, new SqlParameter("@olderThan", olderThan), new SqlParameter("@newerThan", newerThan));
             }
             catch (Exception ex)
             {
@@ -118,9 +116,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                 // This overload includes the boundary (<=), unlike the two-date overload, which
                 // excludes olderThan.
                 string command = "delete from dbo.CallDetailRecords where EntryDate <= @olderThan";
-                var number = CreateContext().Database.ExecuteSqlCommand(command, new SqlParameter("@olderThan", olderThan));
-
-                return number;
+                return CreateContext().Database.ExecuteSqlCommand(command, new SqlParameter("@olderThan", olderThan));
             }
             catch (Exception ex)
             {

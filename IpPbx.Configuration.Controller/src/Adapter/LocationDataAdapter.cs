@@ -24,9 +24,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                     ctx.Configuration.AutoDetectChangesEnabled = false;
                     // Returns null when no location has the given ID; change detection is off
                     // because nothing is saved.
-                    Location location = ctx.Locations.FirstOrDefault(x => x.LocationID == locationId);
-
-                    return location;
+                    return ctx.Locations.FirstOrDefault(x => x.LocationID == locationId);
                 }
             }
             catch (Exception ex)

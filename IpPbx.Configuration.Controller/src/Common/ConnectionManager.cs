@@ -88,8 +88,7 @@ namespace IpPbx.Configuration.Controller.Common
     /// </summary>
     public static string GetLocalConnectionString(string localDbName)
     {
-      string connectionString = String.Format("Data Source=(localdb)\\Projects;Initial Catalog=ippbxtest;Integrated Security=True;Connect Timeout=30;Encrypt=False;TrustServerCertificate=False");
-      return connectionString;
+      return String.Format("Data Source=(localdb)\\Projects;Initial Catalog=ippbxtest;Integrated Security=True;Connect Timeout=30;Encrypt=False;TrustServerCertificate=False");
     }
   }
 }
