@@ -75,9 +75,7 @@ namespace IpPbx.Web.Controller
 					int locationId = context.UserEntities.Where(x => x.UserId == userId).Select(x => x.LocationId).FirstOrDefault();
 					if (locationId != 0)
 					{
-						Location result = context.Locations.Where(x => x.LocationId == locationId).FirstOrDefault();
-
-						return result;
+						return context.Locations.Where(x => x.LocationId == locationId).FirstOrDefault();
 					}
 
 					return null;
