@@ -537,9 +537,7 @@ namespace ConfigurationTasks
             }
 
             this.LogMessage(TraceEventType.Information, "ComponentLocation: '{0}' / InstallState: {1}", localizeResult.Location, localizeResult.State);
-            var componentLocation = Path.GetDirectoryName(localizeResult.Location);
-
-            return componentLocation;
+            return Path.GetDirectoryName(localizeResult.Location);
         }
 
         /// <summary>
