@@ -157,13 +157,13 @@ namespace IpPbx.DCF.Provisioning.Yealink
         /// </summary>
         private static bool IsDCF2(DeviceContext deviceContext)
         {
-            Version vesion = new Version(deviceContext.FirmwareVersion);
-            var isDcf2NotSupportedDevice = (deviceContext.DeviceTypeId == "SIP-CP920" && vesion <= new Version("78.84.133.4")) ||
-                                           (deviceContext.DeviceTypeId == "SIP-T41S" && vesion <= new Version("66.84.133.3")) ||
-                                           (deviceContext.DeviceTypeId == "SIP-T42S" && vesion <= new Version("66.84.133.3")) ||
-                                           (deviceContext.DeviceTypeId == "SIP-T46S" && vesion <= new Version("66.84.133.3")) ||
-                                           (deviceContext.DeviceTypeId == "SIP-T48S" && vesion <= new Version("66.84.133.3")) ||
-                                           (deviceContext.DeviceTypeId == "SIP-CP960" && vesion <= new Version("73.84.133.2"));
+            Version firmwareVersion = new Version(deviceContext.FirmwareVersion);
+            var isDcf2NotSupportedDevice = (deviceContext.DeviceTypeId == "SIP-CP920" && firmwareVersion <= new Version("78.84.133.4")) ||
+                                           (deviceContext.DeviceTypeId == "SIP-T41S" && firmwareVersion <= new Version("66.84.133.3")) ||
+                                           (deviceContext.DeviceTypeId == "SIP-T42S" && firmwareVersion <= new Version("66.84.133.3")) ||
+                                           (deviceContext.DeviceTypeId == "SIP-T46S" && firmwareVersion <= new Version("66.84.133.3")) ||
+                                           (deviceContext.DeviceTypeId == "SIP-T48S" && firmwareVersion <= new Version("66.84.133.3")) ||
+                                           (deviceContext.DeviceTypeId == "SIP-CP960" && firmwareVersion <= new Version("73.84.133.2"));
             return !isDcf2NotSupportedDevice;
         }
 
