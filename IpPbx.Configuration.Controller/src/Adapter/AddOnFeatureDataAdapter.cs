@@ -200,26 +200,26 @@ namespace IpPbx.Configuration.Controller.Adapter
 
                     // This list holds the current assignments whose user is not in userIds. These
                     // are the assignments to delete.
-                    var addedsAddOnFeatures = addOnFeatures.Where(x => !userIds.Contains(x.UserId)).ToList();
+                    var removedAddOnFeatures = addOnFeatures.Where(x => !userIds.Contains(x.UserId)).ToList();
                     var addedUserIds = userIds.Where(x => !existingUserIds.Contains(x)).ToList();
 
                     // If the set of holders already matches, the method returns true without
                     // saving.
-                    if (addedsAddOnFeatures.Count == 0 && addedUserIds.Count == 0) return true;
+                    if (removedAddOnFeatures.Count == 0 && addedUserIds.Count == 0) return true;
 
-                    foreach (var addedFeature in addedsAddOnFeatures)
+                    foreach (var removedFeature in removedAddOnFeatures)
                     {
                         // onChange is called before SaveChanges, so a change is reported even when
                         // the save later throws.
                         onChange(new ChangeInfo
                         {
-                            ItemName = context.Users.Where(x => x.UserID == addedFeature.UserId).Select(x => x.Name).FirstOrDefault(),
+                            ItemName = context.Users.Where(x => x.UserID == removedFeature.UserId).Select(x => x.Name).FirstOrDefault(),
                             ItemAttributeName = string.Empty,
                             Type = KindOfChange.GeneralDeleted, 
                             OldValue = new SWConfigDataSharedLib.Config.Feature(featureId).NameLocalized,
                             NewValue = string.Empty
                         });
-                        context.UserAddOnFeatures.Remove(addedFeature);
+                        context.UserAddOnFeatures.Remove(removedFeature);
                     }
                     foreach (var userId in addedUserIds)
                     {
