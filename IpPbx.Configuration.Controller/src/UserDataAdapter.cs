@@ -227,7 +227,7 @@ namespace IpPbx.Configuration.Controller
         /// single SaveChanges call. It must change the entity in place, because only changes to
         /// tracked entities are written.
         /// </summary>
-        public ICollection<SipCredentials> ResetPasswordInAllThirdPartySipCredentials(Action<SipCredentials> resetPassowrd)
+        public ICollection<SipCredentials> ResetPasswordInAllThirdPartySipCredentials(Action<SipCredentials> resetPassword)
         {
             try
             {
@@ -243,7 +243,7 @@ namespace IpPbx.Configuration.Controller
 
                     foreach (var credentials in thirdPartyCredentials)
                     {
-                        resetPassowrd.Invoke(credentials);
+                        resetPassword.Invoke(credentials);
                     }
                     context.SaveChanges();
                     return thirdPartyCredentials.ToList();
@@ -1483,9 +1483,9 @@ namespace IpPbx.Configuration.Controller
         /// and return a list of all impacted users that have been updated.
         /// </summary>
         /// <param name="sourceFeatureProfileId">The feature profile id to replace.</param>
-        /// <param name="destiantionFeatureProfileId">The destiantion feature profile.</param>
+        /// <param name="destinationFeatureProfileId">The destination feature profile.</param>
         /// <exception cref="IpPbxControllerException"></exception>
-        public ICollection<UserProfileInfo> ReplaceFeatureProfile(int sourceFeatureProfileId, int destiantionFeatureProfileId)
+        public ICollection<UserProfileInfo> ReplaceFeatureProfile(int sourceFeatureProfileId, int destinationFeatureProfileId)
         {
             try
             {
@@ -1497,7 +1497,7 @@ namespace IpPbx.Configuration.Controller
                     var impactedUsers = context.UserProfileInfos.Where(x => x.FeatureProfileID == sourceFeatureProfileId).ToList();
                     foreach (var user in impactedUsers)
                     {
-                        user.FeatureProfileID = destiantionFeatureProfileId;
+                        user.FeatureProfileID = destinationFeatureProfileId;
                     }
 
                     context.SaveChanges();
