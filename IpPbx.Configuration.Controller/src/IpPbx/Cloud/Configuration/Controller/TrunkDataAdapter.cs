@@ -508,11 +508,11 @@ namespace IpPbx.Cloud.Configuration.Controller
 
                     // The ids are passed as a table-valued parameter of type [dbo].[IdList] to the
                     // stored procedure, which performs the deletion.
-                    SqlParameter gameIdParam = new SqlParameter("@IdList", SqlDbType.Structured);
-                    gameIdParam.TypeName = "[dbo].[IdList]";
-                    gameIdParam.Value = idList;
+                    SqlParameter idListParam = new SqlParameter("@IdList", SqlDbType.Structured);
+                    idListParam.TypeName = "[dbo].[IdList]";
+                    idListParam.Value = idList;
 
-                    db.Database.ExecuteSqlCommand("[dbo].[ixtenex_DeletePublicNumbers] @IdList", gameIdParam);
+                    db.Database.ExecuteSqlCommand("[dbo].[ixtenex_DeletePublicNumbers] @IdList", idListParam);
 
                     // Change tracking is off and nothing is tracked as modified, so this save
                     // writes nothing. The deletion is done by the procedure above.
