@@ -1195,7 +1195,7 @@ namespace ConfigurationTasks
         {
             FileDataManagerConfig check = new Setup("127.0.0.1", this.sqlIpPbxConnection, this.sqlAdminConnection).GetFileDatamanagerConfig();
 
-            bool sqlIpPbxFileUseFileSytem = (bool)this.Parameters["SQLIpPbxUseFileSystem"];
+            bool sqlIpPbxUseFileSystem = (bool)this.Parameters["SQLIpPbxUseFileSystem"];
 
             // optional:[d]
             string sqlIpPbxFileStorePath = (string)this.Parameters["SQLIpPbxFileDataPath"];
@@ -1214,7 +1214,7 @@ namespace ConfigurationTasks
                 sqlIpPbxFileStorePath = builder.ToString();
             }
 
-            if (sqlIpPbxFileUseFileSytem)
+            if (sqlIpPbxUseFileSystem)
             {
                 // The category list is replaced by these five fixed categories; any other category
                 // stored before is dropped.

@@ -165,17 +165,17 @@ namespace ConfigurationTasks
             }
 
             // Get the right name of the conference service from the ServiceController            
-            using (var userNaccount = new UserNTAccountEntry())
+            using (var ntAccountEntry = new UserNTAccountEntry())
             {
                 using (var svc = new ServiceController("ConferenceMgr"))
                 {
                     // Store the service account as a SID string, so an account rename keeps the
                     // link.
-                    userNaccount.NTAccount = svc.GetAccount().Translate(typeof(SecurityIdentifier)).ToString();
+                    ntAccountEntry.NTAccount = svc.GetAccount().Translate(typeof(SecurityIdentifier)).ToString();
                 }
                 // Clear the list first so only the service's current account is kept.
                 userEntry.UserNTAccountEntryCollection.RemoveAll();
-                userEntry.UserNTAccountEntryCollection.Add(userNaccount);
+                userEntry.UserNTAccountEntryCollection.Add(ntAccountEntry);
             }
 
             // Save and we're done...
