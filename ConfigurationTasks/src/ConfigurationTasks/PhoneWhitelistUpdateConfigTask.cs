@@ -69,7 +69,7 @@ namespace ConfigurationTasks
                 this.CreateTask(folderPath);
 
                 // grant service the access for writing the PhoneWhitelist
-                ApplyModifyPermision(folderPath);
+                ApplyModifyPermission(folderPath);
             }
 
             LogMessage(TraceEventType.Information, "finished");
@@ -153,7 +153,7 @@ namespace ConfigurationTasks
         /// account "NT TASK\PhoneWhitelistUpdate". This account resolves only once the task is
         /// registered, so this must run after CreateTask.
         /// </summary>
-        private void ApplyModifyPermision(string folderPath)
+        private void ApplyModifyPermission(string folderPath)
         {
             string accountName = "NT TASK\\" + this.scheduledTaskName;
 
