@@ -1024,7 +1024,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         // Dcf firmware entries are unique per VendorId and DeviceTypeId; each
                         // entry is saved on its own, so a failure part way leaves earlier ones
                         // stored.
-                        var dcfFirmwareExisting = context.FirmwareDcfEntries.FirstOrDefault(firwmareEntry => firwmareEntry.VendorId == firmwareDcf.VendorId && firwmareEntry.DeviceTypeId == firmwareDcf.DeviceTypeId);
+                        var dcfFirmwareExisting = context.FirmwareDcfEntries.FirstOrDefault(firmwareEntry => firmwareEntry.VendorId == firmwareDcf.VendorId && firmwareEntry.DeviceTypeId == firmwareDcf.DeviceTypeId);
 
                         if (dcfFirmwareExisting == null)
                         {
