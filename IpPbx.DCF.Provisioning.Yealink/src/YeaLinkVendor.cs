@@ -535,7 +535,7 @@ namespace IpPbx.DCF.Provisioning.Yealink
             var targetVersion = new Version(config.DeviceTargetFirmwareVersion);
 
             var bridgeFirmwareCfg = IntermediateFirmwares.FirstOrDefault(ifw => ifw.deviceTypeIds.Contains(actualDeviceTypeId));
-            var secondBridgeFirmwareCfg = SencondIntermediateFirmwares.FirstOrDefault(ifw => ifw.deviceTypeIds.Contains(actualDeviceTypeId));
+            var secondBridgeFirmwareCfg = SecondIntermediateFirmwares.FirstOrDefault(ifw => ifw.deviceTypeIds.Contains(actualDeviceTypeId));
             if(bridgeFirmwareCfg == null || secondBridgeFirmwareCfg == null)
             {
                 // Used only for types missing from a bridge table. In that case the plain target
@@ -1089,7 +1089,7 @@ namespace IpPbx.DCF.Provisioning.Yealink
         /// <summary>
         /// Second bridge step. It applies only to phones already at or past the first bridge.
         /// </summary>
-        private readonly IntermediateFW[] SencondIntermediateFirmwares = new[]
+        private readonly IntermediateFW[] SecondIntermediateFirmwares = new[]
         {
             new IntermediateFW {deviceTypeIds = new [] { "SIP-T48S", "SIP-T46S", "SIP-T42S", "SIP-T41S"}, version = new Version("66.84.133.11"), fileName = "T46S(T48S,T42S,T41S)-66.84.133.11.rom"},
             new IntermediateFW {deviceTypeIds = new [] { "SIP-CP920" }, version = new Version("78.84.133.5"),  fileName = "CP920-78.84.133.5.rom"},
