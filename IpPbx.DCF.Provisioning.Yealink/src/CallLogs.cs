@@ -65,7 +65,7 @@ namespace IpPbx.DCF.Provisioning.Yealink {
         /// Received and missed calls swap the roles: the far party is the caller and UserId carries
         /// the called extension.
         /// </summary>
-        public void AddRecevied(Call receivedCall) {
+        public void AddReceived(Call receivedCall) {
             Received.Add(new CallLogsEntry() { PhoneNumber = receivedCall.CallingNumber, Name = receivedCall.CallingName, Time = receivedCall.StartTime, CallLogId = receivedCall.CallId.ToString(), UserId = "x-ippbx-ext=" + receivedCall.CalledNumber });
         }
 

@@ -1014,7 +1014,7 @@ namespace IpPbx.DCF.Provisioning.Yealink
                     case CallDirection.Inbound:
                         if (call.State == CallState.Connected)
                         {
-                            callLogs.AddRecevied(call);
+                            callLogs.AddReceived(call);
                         }
                         else
                         {
