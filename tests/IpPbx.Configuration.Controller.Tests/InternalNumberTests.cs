@@ -44,8 +44,8 @@ namespace IpPbx.Configuration.Controller.Tests
 
             var map = adapter.GetInternalNumberMap();
 
-            Assert.False(adapter.IsInternalNumberUnqiue(map, "200", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 1));
-            Assert.False(adapter.IsInternalNumberUnqiue(map, "2", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 0));
+            Assert.False(adapter.IsInternalNumberUnique(map, "200", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 1));
+            Assert.False(adapter.IsInternalNumberUnique(map, "2", InternalNumberDataAdapter.UniqueInternalSourceTable.Internals, 0));
         }
     }
 }

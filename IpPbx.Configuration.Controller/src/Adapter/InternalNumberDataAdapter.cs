@@ -118,7 +118,7 @@ namespace IpPbx.Configuration.Controller.Adapter
         /// The map is keyed by number length. A number is unique when no entry is a prefix of it
         /// and it is a prefix of no entry, except for its own entry or PAP overlapping PAP.
         /// </summary>
-        public bool IsInternalNumberUnqiue(Dictionary<int, SortedList<string, UniqueInternalResultEntry>> uniqueInternalMap,
+        public bool IsInternalNumberUnique(Dictionary<int, SortedList<string, UniqueInternalResultEntry>> uniqueInternalMap,
                                            string number,
                                            UniqueInternalSourceTable table,
                                            int sourceId)
@@ -202,7 +202,7 @@ namespace IpPbx.Configuration.Controller.Adapter
             return result;
         }
 
-        public bool IsInternalNumberUnqiue(string number,
+        public bool IsInternalNumberUnique(string number,
                                            UniqueInternalSourceTable table,
                                            int sourceId)
         {
@@ -210,7 +210,7 @@ namespace IpPbx.Configuration.Controller.Adapter
             // once and use the overload taking the map.
             var uniqueInternalMap = GetInternalNumberMap();
 
-            return IsInternalNumberUnqiue(uniqueInternalMap, number, table, sourceId);
+            return IsInternalNumberUnique(uniqueInternalMap, number, table, sourceId);
         }
 
         public Dictionary<int, SortedList<string, UniqueInternalResultEntry>> GetInternalNumberMap()
