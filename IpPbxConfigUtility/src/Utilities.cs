@@ -498,7 +498,7 @@ namespace IpPbxConfigUtility
 
             this.LogMessage(TraceEventType.Verbose, "AppId: '{0}' / Account: '{1}' / Launch: {2} / Activation: {3} / Access: {4} / RemoteActivation: {5}", applicationIdCopy, string.IsNullOrWhiteSpace(windowsAccount.Value) ? "empty" : windowsAccount.Value, grantLocalLaunch, grantLocalActivation, grantLocalAccess, grantRemoteActivation);
 
-            int activationOrLeaunch = (int)ComRights.Execute;
+            int activationOrLaunch = (int)ComRights.Execute;
             RegistryKey keyLocal = null;
             try
             {
@@ -585,46 +585,46 @@ namespace IpPbxConfigUtility
                 {
                     if (this.IsWindowsXPOrNewer())
                     {
-                        activationOrLeaunch = (int)ComRights.Execute;
+                        activationOrLaunch = (int)ComRights.Execute;
                         if (grantLocalLaunch)
                         {
                             this.LogMessage(TraceEventType.Verbose, "Adding permission: LocalLaunch (ExecuteLocal)");
-                            activationOrLeaunch |= (int)ComRights.ExecuteLocal;
+                            activationOrLaunch |= (int)ComRights.ExecuteLocal;
                         }
 
                         // Remote activation alone gives Execute|ActivateRemote = 1|16 = 17.
                         if (grantRemoteActivation)
                         {
                             this.LogMessage(TraceEventType.Verbose, "Adding permission: RemoteActivation (ActivateRemote)");
-                            activationOrLeaunch |= (int)ComRights.ActivateRemote;
+                            activationOrLaunch |= (int)ComRights.ActivateRemote;
                         }
 
                         if (grantLocalActivation)
                         {
                             this.LogMessage(TraceEventType.Verbose, "Adding permission: LocalActivation (ActivateLocal)");
-                            activationOrLeaunch |= (int)ComRights.ActivateLocal;
+                            activationOrLaunch |= (int)ComRights.ActivateLocal;
                         }
                     }
 
-                    launchPermissions.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sidToAdd, activationOrLeaunch, InheritanceFlags.None, PropagationFlags.None);
+                    launchPermissions.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sidToAdd, activationOrLaunch, InheritanceFlags.None, PropagationFlags.None);
                 }
 
                 if (grantLocalAccess)
                 {
                     // Reset so launch bits do not leak into access rights. XP or newer gives 1|2 =
                     // 3.
-                    activationOrLeaunch = (int)ComRights.Execute;
+                    activationOrLaunch = (int)ComRights.Execute;
                     if (this.IsWindowsXPOrNewer())
                     {
                         this.LogMessage(TraceEventType.Verbose, "Adding permission: LocalAccess (ExecuteLocal)");
-                        activationOrLeaunch |= (int)ComRights.ExecuteLocal;
+                        activationOrLaunch |= (int)ComRights.ExecuteLocal;
                     }
                     else
                     {
                         this.LogMessage(TraceEventType.Verbose, "Adding permission: LocalAccess (Execute)");
                     }
 
-                    accessPermissions.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sidToAdd, activationOrLeaunch, InheritanceFlags.None, PropagationFlags.None);
+                    accessPermissions.DiscretionaryAcl.AddAccess(AccessControlType.Allow, sidToAdd, activationOrLaunch, InheritanceFlags.None, PropagationFlags.None);
                 }
 
                 // Set new access and launch permissions on CLSID
