@@ -510,7 +510,7 @@ namespace IpPbxConfigUtility
         {
             // Anything other than the disabled start type, including manual, counts as enabled.
             NativeMethods.QUERY_SERVICE_CONFIG config = NativeMethods.QueryServiceConfig(sc);
-            return config.dwStartType == (uint)ServiceStartType.ServiceDisabled ? false : true;
+            return config.dwStartType != (uint)ServiceStartType.ServiceDisabled;
         }
 
         /// <summary>
@@ -644,8 +644,7 @@ namespace IpPbxConfigUtility
             // It throws if the account cannot be resolved.
             NTAccount accountName = new NTAccount(account);
             SecurityIdentifier id = accountName.Translate(typeof(SecurityIdentifier)) as SecurityIdentifier;
-            NTAccount accountName2 = id.Translate(typeof(NTAccount)) as NTAccount;
-            return accountName2;
+            return id.Translate(typeof(NTAccount)) as NTAccount;
         }
 
         /// <summary>

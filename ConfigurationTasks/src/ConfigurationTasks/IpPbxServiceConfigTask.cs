@@ -537,9 +537,7 @@ namespace ConfigurationTasks
             }
 
             this.LogMessage(TraceEventType.Information, "ComponentLocation: '{0}' / InstallState: {1}", localizeResult.Location, localizeResult.State);
-            var componentLocation = Path.GetDirectoryName(localizeResult.Location);
-
-            return componentLocation;
+            return Path.GetDirectoryName(localizeResult.Location);
         }
 
         /// <summary>
@@ -604,9 +602,9 @@ namespace ConfigurationTasks
                         }
                         // Translated to a SID first. This throws if the IpPbxReport account cannot
                         // be resolved, which aborts the whole method.
-                        IdentityReference account2 = account.Translate(typeof(SecurityIdentifier));
+                        IdentityReference accountSid = account.Translate(typeof(SecurityIdentifier));
                         appDirSecurity.AddAccessRule(new FileSystemAccessRule(
-                                                    account2,
+                                                    accountSid,
                                                     FileSystemRights.ReadAndExecute,
                                                     InheritanceFlags.ObjectInherit,
                                                     PropagationFlags.NoPropagateInherit,

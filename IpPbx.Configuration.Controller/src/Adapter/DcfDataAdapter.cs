@@ -315,8 +315,7 @@ namespace IpPbx.Configuration.Controller.Adapter
             {
                 using (var context = CreateContext())
                 {
-                    var ret = context.DcfDeviceInfos.Where(x => !string.IsNullOrEmpty(x.PhoneID)).ToList();
-                    return ret;
+                    return context.DcfDeviceInfos.Where(x => !string.IsNullOrEmpty(x.PhoneID)).ToList();
                 }
             }
             catch (Exception ex)
@@ -965,9 +964,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         firmDb.ApplyPropertyValues(firmware);
                     }
 
-                    var res = context.SaveChanges() > 0;
-
-                    return res;
+                    return context.SaveChanges() > 0;
                 }
             }
             catch (Exception ex)
@@ -1027,7 +1024,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         // Dcf firmware entries are unique per VendorId and DeviceTypeId; each
                         // entry is saved on its own, so a failure part way leaves earlier ones
                         // stored.
-                        var dcfFirmwareExisting = context.FirmwareDcfEntries.FirstOrDefault(firwmareEntry => firwmareEntry.VendorId == firmwareDcf.VendorId && firwmareEntry.DeviceTypeId == firmwareDcf.DeviceTypeId);
+                        var dcfFirmwareExisting = context.FirmwareDcfEntries.FirstOrDefault(firmwareEntry => firmwareEntry.VendorId == firmwareDcf.VendorId && firmwareEntry.DeviceTypeId == firmwareDcf.DeviceTypeId);
 
                         if (dcfFirmwareExisting == null)
                         {
@@ -1091,9 +1088,7 @@ namespace IpPbx.Configuration.Controller.Adapter
                         return new List<DcfDevicePhoneKeyConfiguration>(); //Empty list
                     }
 
-                    var res = context.DcfDevicePhoneKeyConfigurations.Where(x => x.DeviceID == deviceId).ToList();
-
-                    return res;
+                    return context.DcfDevicePhoneKeyConfigurations.Where(x => x.DeviceID == deviceId).ToList();
 
                 }
             }
