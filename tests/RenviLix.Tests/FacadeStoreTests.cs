@@ -19,6 +19,8 @@ namespace RenviLix.Tests
         [InlineData(typeof(CAdminFacadeImpl), BuildInRoles.SecurityAdmin, "GetAdminUsersView")]
         [InlineData(typeof(CAdminFacadeImpl), BuildInRoles.SecurityAdmin, "DeleteAdminUser", 5)]
         [InlineData(typeof(CAdminFacadeImpl), BuildInRoles.GetCertificates, "GetClientCertificate", 7, null)]
+        [InlineData(typeof(CAdminFacadeImpl), BuildInRoles.OverallAdministrator, "DeleteClientCertificate")]
+        [InlineData(typeof(CAdminFacadeImpl), BuildInRoles.CDSSynchronizeActiveDirectory, "GetFirstAdminUserWebViewEntry")]
         [InlineData(typeof(CGlobalConfigEnumImpl), BuildInRoles.GeneralSettingsRead, "ReadGlobalConfigItem", "Server", "LicenseServer", "Host")]
         [InlineData(typeof(CGlobalConfigEnumImpl), BuildInRoles.GeneralSettingsWrite, "DeleteGlobalConfigItem", "Server", "LicenseServer", "Host")]
         [InlineData(typeof(CRoleEnumImpl), BuildInRoles.RoleAdministrator, "getEnumByID", 3)]
