@@ -41,6 +41,21 @@ namespace RenviLix.Tests
             FacadeCaller.RefusedThenReachesStore(facade, role, operation, arguments);
         }
 
+        /// <summary>A phone client user may unregister the user's own mobile devices, not another user's.</summary>
+        [Fact]
+        public void MobileDevicesOfAnotherUserNeedMoreThanTheUserRole()
+        {
+            using (var presMgr = new PresenceManagerFacade())
+            using (IHostedFacade phoneClient = FacadeCaller.Host(typeof(CPhoneClientFacadeImpl)))
+            {
+                FacadeCaller.SignIn(FacadeCaller.User("alice", 7, BuildInRoles.User));
+                phoneClient.Invoke("UnregisterAllMobileDevices", FacadeCaller.ClientVersion, 7);
+                Assert.Equal("UnregisterAllMobileDevices 7", presMgr.Next());
+                FacadeCaller.Fault(() => phoneClient.Invoke("UnregisterAllMobileDevices", FacadeCaller.ClientVersion, 8));
+                Assert.Empty(presMgr.Calls);
+            }
+        }
+
         [Theory]
         [InlineData(BuildInRoles.UpnpAdmin, "GetPBXPhonebook", "A%", false)]
         [InlineData(BuildInRoles.UpnpAdmin, "GetSchemaVersion", null, null, null)]
