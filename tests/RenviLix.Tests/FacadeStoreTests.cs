@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using LanvaNex.Datamanager;
 using RenviLix.WebServices;
 using RenviLix.WebServices.Interfaces;
@@ -39,6 +40,24 @@ namespace RenviLix.Tests
         public void PhoneClient(Type facade, BuildInRoles role, string operation, params object[] arguments)
         {
             FacadeCaller.RefusedThenReachesStore(facade, role, operation, arguments);
+        }
+
+        /// <summary>The phone client user's role suffices for the user's own media encryption type, not for another user's.</summary>
+        [Theory]
+        [InlineData("GetDefaultMediaEncryptionType")]
+        [InlineData("SetDefaultMediaEncryptionType", 1)]
+        public void MediaEncryptionTypeOfAnotherUserNeedsMoreThanTheUserRole(string operation, params object[] more)
+        {
+            using (IHostedFacade phoneClient = FacadeCaller.Host(typeof(CPhoneClientFacadeImpl)))
+            {
+                var user = FacadeCaller.User("alice", 7, BuildInRoles.User);
+                FacadeCaller.SignIn(user);
+                FacadeCaller.AssertReachedStore(FacadeCaller.Fault(() => phoneClient.Invoke(operation, FacadeCaller.ClientVersion, new object[] { 7 }.Concat(more).ToArray())));
+                Assert.False(user.IsExpired, operation + " of the user's own id asked for more than User");
+                FacadeCaller.Fault(() => phoneClient.Invoke(operation, FacadeCaller.ClientVersion, new object[] { 8 }.Concat(more).ToArray()));
+                // A missing role expires the principal to read its roles again.
+                Assert.True(user.IsExpired, operation + " of user 8 asked for no more than User");
+            }
         }
 
         /// <summary>A phone client user may unregister the user's own mobile devices, not another user's.</summary>

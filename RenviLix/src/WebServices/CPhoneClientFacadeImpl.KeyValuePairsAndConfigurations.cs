@@ -653,7 +653,7 @@ namespace RenviLix.WebServices
 
                 if (CalleNex.GetCurrentIpPbxUserID() != userId)
                 {
-                    CalleNex.AssertCallingPrincipalRole(accessRoles);
+                    CalleNex.AssertCallingPrincipalRole(accessRolesServer);
                 }
                 #endregion
 
