@@ -278,7 +278,7 @@ namespace ZenmeDor.DataManager._501 {
                     connectionManager.close();
                 }
             } catch (System.Exception e) {
-                throw new SWConfigDataSharedLib.Exceptions.SSystemException("Fill DataSet GlobalConfig 501 Failed. Constr: " + connectionManager.Connection.ConnectionString, e);
+                throw new SWConfigDataSharedLib.Exceptions.SSystemException("Fill DataSet GlobalConfig 501 Failed. " + e.Message, e);
             }
         }
 
