@@ -122,7 +122,6 @@ namespace EWSAccess
     using System.Globalization;
     using System.Net.Security;
     using System.Security.Cryptography.X509Certificates;
-    using System.Net;
 
     /// <summary>
     /// Wraps one ExchangeServiceBinding for one server. Initialize must run before any query. The
@@ -170,7 +169,8 @@ namespace EWSAccess
             X509Chain chain,
             SslPolicyErrors errors)
         {
-            // When this setting is on, every certificate is accepted and nothing is logged.
+            // When this setting is on, every certificate the mail server shows is accepted and nothing
+            // is logged (the check is set on the mail server's requests only, see GetWebRequest).
             if (Properties.Settings.Default.AcceptInvalidEWSCertificate)
             {
                 return true;
@@ -226,10 +226,6 @@ namespace EWSAccess
                 // default value for ExchangeServiceBinding.Url is EWS WDSL Url, not Exchange Web Service
                 ExchangeBinding.Url = string.Format(CultureInfo.InvariantCulture, Properties.Settings.Default.EwsUrl, this.serverName);
                 traceObject.TraceVerbose("ExchangeWebServiceClient", "url={0}", ExchangeBinding.Url);
-
-                // This callback is process-wide through ServicePointManager, so it affects every
-                // HTTPS request made by the process, not only EWS calls.
-                ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
             }
             catch (Exception ex)
             {
@@ -455,6 +451,27 @@ namespace EWSAccess
 
                 this.disposed = true;
             }
+        }
+    }
+}
+
+namespace EWSAccess.ExchangeWebServices
+{
+    using System;
+    using System.Net;
+
+    public partial class ExchangeServiceBinding
+    {
+        /// <summary>
+        /// The certificate check (with its AcceptInvalidEWSCertificate override) is set on each
+        /// request to the mail server only, not process-wide, so other HTTPS of the process keeps
+        /// the default check.
+        /// </summary>
+        protected override WebRequest GetWebRequest(Uri uri)
+        {
+            HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(uri);
+            request.ServerCertificateValidationCallback = EwsClient.ValidateServerCertificate;
+            return request;
         }
     }
 }

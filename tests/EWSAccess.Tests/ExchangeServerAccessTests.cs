@@ -1,4 +1,9 @@
 using System;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using EwsResponder;
 using EWSAccess;
 using Xunit;
@@ -37,6 +42,67 @@ namespace EWSAccess.Tests
         public void Dispose()
         {
             Responder.Dispose();
+        }
+    }
+
+    /// <summary>TLS with a self-signed certificate on a loopback port, passing the plain bytes on to the stand-in.</summary>
+    public sealed class TlsFront : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly X509Certificate2 certificate;
+        private readonly int backendPort;
+
+        public TlsFront(Responder responder)
+        {
+            var generator = new IpPbx.Certificate.X509CertGenerator { KeySize = 1024 };
+            generator.SetDistinguishedNames("127.0.0.1", null, null, null, null, null);
+            certificate = generator.CreateSelfSignedCert(X509KeyStorageFlags.Exportable);
+            backendPort = int.Parse(responder.ServerName.Substring(responder.ServerName.LastIndexOf(':') + 1));
+            listener.Start();
+            ServerName = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            Task.Run(Accept);
+        }
+
+        public string ServerName { get; }
+
+        private async Task Accept()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = await listener.AcceptTcpClientAsync();
+                }
+                catch (Exception)
+                {
+                    return; // stopped
+                }
+                _ = Task.Run(async () =>
+                {
+                    try
+                    {
+                        using (client)
+                        using (SslStream tls = new SslStream(client.GetStream()))
+                        using (TcpClient backend = new TcpClient())
+                        {
+                            await tls.AuthenticateAsServerAsync(certificate);
+                            await backend.ConnectAsync(IPAddress.Loopback, backendPort);
+                            NetworkStream plain = backend.GetStream();
+                            await Task.WhenAny(tls.CopyToAsync(plain), plain.CopyToAsync(tls));
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // the client refused the certificate or went away
+                    }
+                });
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
         }
     }
 
@@ -114,6 +180,37 @@ namespace EWSAccess.Tests
             Assert.Equal(0u, access.GetMailboxUniqueName("alice", ref displayName, ref uniqueName));
             Assert.Equal(string.Empty, uniqueName);
             access.LogOff();
+        }
+
+        // The setting accepts the mail server's invalid certificate for the queries only: another HTTPS request
+        // of the process, here to another server with such a certificate, still rejects it.
+        [Fact]
+        public void AcceptInvalidCertificateCoversTheQueriesOnly()
+        {
+            using (TlsFront front = new TlsFront(server.Responder))
+            using (TlsFront otherServer = new TlsFront(server.Responder))
+            {
+                EWSAccess.Properties.Settings.Default["EwsUrl"] = "https://{0}/EWS/Exchange.asmx";
+                EWSAccess.Properties.Settings.Default["AcceptInvalidEWSCertificate"] = true;
+                try
+                {
+                    ExchangeServerAccess access = new ExchangeServerAccess();
+                    Assert.Equal(0u, access.LogOn(front.ServerName));
+                    object displayName = null, uniqueName = null;
+                    access.GetMailboxUniqueName("tom", ref displayName, ref uniqueName);
+                    Assert.Equal("tom@example.test", uniqueName);
+
+                    WebRequest other = WebRequest.Create("https://" + otherServer.ServerName + "/EWS/Exchange.asmx");
+                    WebException refused = Assert.Throws<WebException>(() => other.GetResponse().Dispose());
+                    Assert.NotEqual(WebExceptionStatus.ProtocolError, refused.Status);
+                    access.LogOff();
+                }
+                finally
+                {
+                    EWSAccess.Properties.Settings.Default["EwsUrl"] = "http://{0}/EWS/Exchange.asmx";
+                    EWSAccess.Properties.Settings.Default["AcceptInvalidEWSCertificate"] = false;
+                }
+            }
         }
     }
 }
