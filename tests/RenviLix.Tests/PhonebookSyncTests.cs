@@ -6,7 +6,10 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Threading;
+using IpPbxCDSSharedServiceLib.CommonModules;
+using LanvaNex.Datamanager;
 using RenviLix.Server.LdapPhonebookSync;
+using RenviLix.Server.PhonebookManager;
 using Xunit;
 
 namespace RenviLix.Tests
@@ -216,6 +219,25 @@ namespace RenviLix.Tests
 
                 Assert.Equal("cn=Carl Jones", Assert.Single(directory.PhoneBook()).Key);
             });
+        }
+
+        [Fact]
+        public void HiddenExternalNumberIsListedOnlyWhenHiddenEntriesAreShown()
+        {
+            var sales = new QualilifiedEntityID(1, 3, QualilifiedEntityType.Group);
+            var entry = new PBXPhonebookDataEntry2(new TPBXPhonebookGroupData { m_EntityID = sales, m_strName = "Sales", m_strDescription = "" }, new TPBXPhonebookDataEntryBase[]
+            {
+                new TPBXPhonebookExternalNumberData { m_EntityID = sales, m_strNumber = "+4930111" },
+                new TPBXPhonebookExternalNumberData { m_EntityID = sales, m_strNumber = "+4930222", m_bHide = true },
+            });
+
+            var hidden = new DataSetPhoneClient();
+            entry.AddPBXPhonebookRows(null, 1, 5, hidden, false, false, false, null);
+            var shown = new DataSetPhoneClient();
+            entry.AddPBXPhonebookRows(null, 1, 5, shown, true, false, false, null);
+
+            Assert.Equal("+4930111", Assert.Single(hidden.PBXPhoneBook).Number);
+            Assert.Equal(new[] { "+4930111:False", "+4930222:True" }, shown.PBXPhoneBook.Select(row => row.Number + ":" + row.Hide));
         }
     }
 }

@@ -616,8 +616,7 @@ namespace RenviLix.Server.PhonebookManager
                     {
                         TPBXPhonebookExternalNumberData entryExternalNumber = (TPBXPhonebookExternalNumberData)data;
 
-                        // External numbers ignore bShowHidden, and their rows are always written
-                        // as not hidden.
+                        if (!bShowHidden && entryExternalNumber.m_bHide) continue;
                         if (bSearchNumbers && !PhonebookManager.IsSqlLikeMatch(entryExternalNumber.m_strNumber, SearchString)) continue;
 
                         PhonebookStatus eStatus = PhonebookStatus.NoStatus;
@@ -631,7 +630,7 @@ namespace RenviLix.Server.PhonebookManager
                                 eStatus = statusEntry.m_eStatus;
                             }
                         }
-                        DataSetPhoneClient.PBXPhoneBookRow row = ds.PBXPhoneBook.AddPBXPhoneBookRow(Name, entryExternalNumber.m_strNumber, false, false, Comment, 0, (short)eStatus);
+                        DataSetPhoneClient.PBXPhoneBookRow row = ds.PBXPhoneBook.AddPBXPhoneBookRow(Name, entryExternalNumber.m_strNumber, entryExternalNumber.m_bHide, false, Comment, 0, (short)eStatus);
                         row.UserID = 0;
                         if (m_EntityData.m_EntityID.eQualilifiedEntityType == QualilifiedEntityType.User)
                         {
