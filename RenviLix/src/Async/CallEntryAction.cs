@@ -586,14 +586,18 @@ namespace RenviLix.Async
             CallEntryManager.ClassTrace.TraceInfo( "ProcessAction", "CallEntryDeleteListAction({0})", new object[] { m_UserID } );
             DataSetPhoneCalls ds = new DataSetPhoneCalls();
             dm.fillDataSetPhoneCallsByUserID( ds, m_UserID );
+            int iCount = ds.UserPhoneCalls.Rows.Count;
             foreach ( DataSetPhoneCalls.UserPhoneCallsRow row in ds.UserPhoneCalls.Rows )
             {
-                // One notification is sent for each deleted row; nothing is sent when the user has
-                // no calls.
-                ChangeManager.NotifyChanged( SubscriptionType.UserPhoneCalls, m_UserID, true, false );
                 row.Delete();
             }
             dm.updateDataSet( ds );
+            // One notification is sent for each deleted row once the rows are gone from the
+            // database; nothing is sent when the user has no calls.
+            for ( int i = 0; i < iCount; i++ )
+            {
+                ChangeManager.NotifyChanged( SubscriptionType.UserPhoneCalls, m_UserID, true, false );
+            }
 
             MessagesNS.NumMessages numMessages = MessagesNS.UserMessageCounts.GetMessageCounts(m_UserID, false);
             if (numMessages != null) {

@@ -8,7 +8,7 @@ namespace RenviLix.Async
 {
     /// <summary>
     /// Deletes one call-log entry for a user, adjusts the cached incoming message counts and
-    /// notifies subscribers before the row is removed from the database.
+    /// notifies subscribers after the row is removed from the database.
     /// </summary>
     internal class CallEntryDeleteAction : CallEntryAction
     {
@@ -61,12 +61,12 @@ namespace RenviLix.Async
                 }
             }
 
-            // Subscribers are notified before the row is deleted and written back, so a subscriber
-            // that reads at once may still see the entry.
-            ChangeManager.NotifyChanged(SubscriptionType.UserPhoneCalls, m_UserID, true, false);
-
             row.Delete();
             dm.updateDataSet(data);
+
+            // Subscribers are notified once the row is deleted and written back, so a subscriber
+            // that reads at once no longer sees the entry.
+            ChangeManager.NotifyChanged(SubscriptionType.UserPhoneCalls, m_UserID, true, false);
 
             CallEntryManager.ClassTrace.TraceInfo("ProcessAction",
                 "CallEntryDeleteAction() done");
