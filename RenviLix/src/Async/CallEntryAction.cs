@@ -188,7 +188,7 @@ namespace RenviLix.Async
                 actionLock.ExitWriteLock();
             }
             CallEntryManager.ClassTrace.TraceInfo("ProcessAction", $"CallEntryAddAction({m_UserID}...) processing {callEntryAddActionList.Count} actions");
-            int m_UserPhoneCallID;
+            int m_UserPhoneCallCount;
             CallEntryManager.ClassTrace.TraceInfo("ProcessAction", $"CallEntryAddAction - MaxPhoneCallListLength = {m_MaxPhoneCallListLength}");
 
             foreach (var action in callEntryAddActionList)
@@ -207,15 +207,15 @@ namespace RenviLix.Async
                                 action._connectedName,
                                 action._endDate,
                                 m_MaxPhoneCallListLength,
-                                out m_UserPhoneCallID, out int m_CallEntriesLen);
+                                out m_UserPhoneCallCount, out int m_NewPhoneCallCount);
                 //NotifyMessageCountChanged
                 MessagesNS.NumMessages numMessages = MessagesNS.UserMessageCounts.GetMessageCounts(action.m_UserID, false);
                 if (numMessages != null)
                 {
-                    // The counts come from the database call: the new-entries length becomes
-                    // NewIncoming and the returned call id becomes TotalIncoming.
-                    numMessages.NewIncoming = m_CallEntriesLen;
-                    numMessages.TotalIncoming = m_UserPhoneCallID;
+                    // The counts come from the database call: the number of new (not viewed) entries
+                    // becomes NewIncoming and the number of journal entries becomes TotalIncoming.
+                    numMessages.NewIncoming = m_NewPhoneCallCount;
+                    numMessages.TotalIncoming = m_UserPhoneCallCount;
                     ChangeManager.NotifyMessageCountChanged(action.m_UserID, new TMessageCount() { NumMessages = numMessages, IncomingCallsChanged = true });
                 }
                 // Notifies for the processing action's user; all batched actions share it because
