@@ -188,7 +188,7 @@ namespace RenviLix.Async
                 actionLock.ExitWriteLock();
             }
             CallEntryManager.ClassTrace.TraceInfo("ProcessAction", $"CallEntryAddAction({m_UserID}...) processing {callEntryAddActionList.Count} actions");
-            int m_UserPhoneCallID;
+            int m_UserPhoneCallCount;
             CallEntryManager.ClassTrace.TraceInfo("ProcessAction", $"CallEntryAddAction - MaxPhoneCallListLength = {m_MaxPhoneCallListLength}");
 
             foreach (var action in callEntryAddActionList)
@@ -207,15 +207,15 @@ namespace RenviLix.Async
                                 action._connectedName,
                                 action._endDate,
                                 m_MaxPhoneCallListLength,
-                                out m_UserPhoneCallID, out int m_CallEntriesLen);
+                                out m_UserPhoneCallCount, out int m_NewPhoneCallCount);
                 //NotifyMessageCountChanged
                 MessagesNS.NumMessages numMessages = MessagesNS.UserMessageCounts.GetMessageCounts(action.m_UserID, false);
                 if (numMessages != null)
                 {
-                    // The counts come from the database call: the new-entries length becomes
-                    // NewIncoming and the returned call id becomes TotalIncoming.
-                    numMessages.NewIncoming = m_CallEntriesLen;
-                    numMessages.TotalIncoming = m_UserPhoneCallID;
+                    // The counts come from the database call: the number of new (not viewed) entries
+                    // becomes NewIncoming and the number of journal entries becomes TotalIncoming.
+                    numMessages.NewIncoming = m_NewPhoneCallCount;
+                    numMessages.TotalIncoming = m_UserPhoneCallCount;
                     ChangeManager.NotifyMessageCountChanged(action.m_UserID, new TMessageCount() { NumMessages = numMessages, IncomingCallsChanged = true });
                 }
                 // Notifies for the processing action's user; all batched actions share it because
@@ -586,14 +586,18 @@ namespace RenviLix.Async
             CallEntryManager.ClassTrace.TraceInfo( "ProcessAction", "CallEntryDeleteListAction({0})", new object[] { m_UserID } );
             DataSetPhoneCalls ds = new DataSetPhoneCalls();
             dm.fillDataSetPhoneCallsByUserID( ds, m_UserID );
+            int iCount = ds.UserPhoneCalls.Rows.Count;
             foreach ( DataSetPhoneCalls.UserPhoneCallsRow row in ds.UserPhoneCalls.Rows )
             {
-                // One notification is sent for each deleted row; nothing is sent when the user has
-                // no calls.
-                ChangeManager.NotifyChanged( SubscriptionType.UserPhoneCalls, m_UserID, true, false );
                 row.Delete();
             }
             dm.updateDataSet( ds );
+            // One notification is sent for each deleted row once the rows are gone from the
+            // database; nothing is sent when the user has no calls.
+            for ( int i = 0; i < iCount; i++ )
+            {
+                ChangeManager.NotifyChanged( SubscriptionType.UserPhoneCalls, m_UserID, true, false );
+            }
 
             MessagesNS.NumMessages numMessages = MessagesNS.UserMessageCounts.GetMessageCounts(m_UserID, false);
             if (numMessages != null) {
