@@ -23,8 +23,9 @@ namespace ConfigDataStoreService.Tests
         static readonly MethodInfo OnStopMethod = typeof(ServiceBase).GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic);
 
         readonly Collector collector = new Collector();
-        // the event log's entries written before the run; a run reads only those after them
-        readonly int before = new EventLog("Application").Entries.Count;
+        // the event log's entries written before the run (none before the first entry makes the log); a run reads
+        // only those after them
+        readonly int before = EventLog.Exists("Application") ? new EventLog("Application").Entries.Count : 0;
 
         public ServiceRun()
         {
