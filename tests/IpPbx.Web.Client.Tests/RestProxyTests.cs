@@ -255,11 +255,14 @@ namespace IpPbx.Web.Client.Tests
         [Fact]
         public void PushNotifications_ReachSubscribersUntilLogOut()
         {
+            server.CallbackOpened.Reset();
             var proxy = LoggedIn();
             var received = new List<PushNotification>();
             var arrived = new ManualResetEventSlim();
             proxy.Notification.OnNotifyCallback += (sender, notify) => { received.Add(notify); arrived.Set(); };
 
+            // the server takes up the push connection after the log-in has returned
+            Assert.True(server.CallbackOpened.Wait(10000));
             Assert.Equal(server.CurrentToken, server.CallbackQueryToken);
             server.CallbackSessions.Broadcast(RestResponder.Json(new PushNotification { Type = "ForwardingConfiguration", Event = "Changed", Data = "{}" }));
             Assert.True(arrived.Wait(10000));

@@ -39,6 +39,7 @@ namespace IpPbx.Web.Client.Tests
         public byte[] Image;
         public string CurrentToken;
         public string CallbackQueryToken;
+        public readonly ManualResetEventSlim CallbackOpened = new ManualResetEventSlim();
         public readonly ManualResetEventSlim CallbackClosed = new ManualResetEventSlim();
         public readonly X509Certificate2 Certificate;
 
@@ -202,7 +203,11 @@ namespace IpPbx.Web.Client.Tests
         private class Callbacks : WebSocketBehavior
         {
             public RestResponder Responder;
-            protected override void OnOpen() => Responder.CallbackQueryToken = Context.QueryString["AccessToken"];
+            protected override void OnOpen()
+            {
+                Responder.CallbackQueryToken = Context.QueryString["AccessToken"];
+                Responder.CallbackOpened.Set();
+            }
             protected override void OnClose(WebSocketSharp.CloseEventArgs e) => Responder.CallbackClosed.Set();
         }
 
