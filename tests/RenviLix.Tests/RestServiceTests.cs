@@ -219,7 +219,8 @@ namespace RenviLix.Tests
         {
             int before = m_Host.Store.Connections;
             Assert.ThrowsAny<Exception>(call);
-            Assert.True(m_Host.Store.Connections > before);
+            // the store's accept may be counted after the SQL client's timeout when the thread pool is busy
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => m_Host.Store.Connections > before, 10000));
         }
 
         /// <summary>
