@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using LanvaNex.Datamanager;
 using RenviLix.Transport.Groups;
@@ -142,6 +143,60 @@ namespace RenviLix.Tests
             Assert.Equal("200", number.Number);
             Assert.False(number.IsGroupIDNull());
             Assert.Equal(Assert.Single(ds.Groups).GroupID, number.GroupID);
+        }
+
+        /// <summary>
+        /// An enum a read operation builds from its rows (forUpdate by default), sent to the client and
+        /// back: each entry writes into the row it came from, and Delete removes that row.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(RenviLix.Transport.Admin.TGroupAdminView1Enum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TNumberMappingAdminViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TNumberRangeAdminViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TPhoneControllerAddressRangeEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TPhoneControllerEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TRoutingTableAdminView1Enum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TSIDNTAccountEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TSignalRelationEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TSignalRelationViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TTrunkAdminView1Enum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TUsedSubstitutionNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TUserAdminView1Enum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxAdminJobQueueViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxClientArchiveViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxClientInboxViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxClientOutboxViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxJobStatusEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxJobs.TFaxServerQueueViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxServer.TFaxForwardingEnum))]
+        [InlineData(typeof(RenviLix.Transport.FaxServerConfig.TFaxChannelStatusEnum))]
+        [InlineData(typeof(RenviLix.Transport.Files.TFileListEnum))]
+        [InlineData(typeof(TPublicNumbersWithOwnersViewEnum))]
+        public void AnEnumReadForUpdateGoesBackIntoItsOwnRows(Type enumType)
+        {
+            MethodInfo update = enumType.GetMethod("UpdateDataSet");
+            var ds = (DataSet)Activator.CreateInstance(update.GetParameters()[0].ParameterType.GetElementType());
+            ds.EnforceConstraints = false;
+            Type entryType = enumType.GetFields().First(f => f.FieldType.IsArray && !f.Name.Contains("Deleted")).FieldType.GetElementType();
+            Type rowType = entryType.GetMethod("GetBoundDataRow", Type.EmptyTypes).ReturnType;
+            DataTable table = ds.Tables.Cast<DataTable>().Single(t => t.NewRow().GetType() == rowType);
+            DataRow row = table.NewRow();
+            foreach (DataColumn column in table.Columns)
+            {
+                Type type = column.DataType;
+                row[column] = type == typeof(string) ? "1" : type == typeof(DateTime) ? new DateTime(2026, 1, 1) : type == typeof(Guid) ? Guid.NewGuid()
+                    : type == typeof(byte[]) ? new byte[] { 1 } : type == typeof(bool) ? true : Convert.ChangeType(1, type);
+            }
+            table.Rows.Add(row);
+            ds.AcceptChanges();
+
+            object received = typeof(TransportConversionTests).GetMethod("OverTheWire", BindingFlags.NonPublic | BindingFlags.Static)
+                .MakeGenericMethod(enumType).Invoke(null, new[] { Activator.CreateInstance(enumType, ds) });
+            update.Invoke(received, new object[] { ds });
+            Assert.Same(row, Assert.Single(table.Rows.Cast<DataRow>()));
+
+            enumType.GetMethod("Delete").Invoke(received, null);
+            Assert.Equal(DataRowState.Deleted, row.RowState);
         }
     }
 }

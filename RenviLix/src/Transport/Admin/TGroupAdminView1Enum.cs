@@ -216,7 +216,10 @@ namespace RenviLix.Transport.Admin
             /// </summary>
             public virtual void Init(DataSetAdmin.GroupAdminView1Row dataRow, bool forUpdate)
             {
-                m_DataRowId = Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
 
                 m_GroupID = dataRow.GroupID;
                 this.m_Name = dataRow.Name;

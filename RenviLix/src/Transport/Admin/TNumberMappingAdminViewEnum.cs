@@ -225,12 +225,15 @@ namespace RenviLix.Transport.Admin
             }
 
             /// <summary>
-            /// m_DataRowId is reset to Guid.Empty, so an entry built here counts as new in
-            /// UpdateDataSet until something else binds it. forUpdate is not read here.
+            /// With forUpdate the entry is bound to its row through DataRowStore; without it
+            /// m_DataRowId is Guid.Empty, and UpdateDataSet counts the entry as new.
             /// </summary>
             public virtual void Init(DataSetAdmin.NumberMappingAdminViewRow dataRow, bool forUpdate)
             {
-                m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 // PublicNumberID, PublicNumber, InternalNumber and InternalNumberID are read
                 // without a null check, so their _Is_Null flags stay false; the typed getters
                 // throw if the column is DBNull.

@@ -36,8 +36,8 @@ namespace RenviLix.Transport.Admin
         }
 
         /// <summary>
-        /// Copies the NumberRangeAdminView table in row order. forUpdate is passed on but the entry
-        /// does not read it. The deleted array starts empty so UpdateDataSet can always loop over
+        /// Copies the NumberRangeAdminView table in row order; forUpdate is passed on to each
+        /// entry. The deleted array starts empty so UpdateDataSet can always loop over
         /// it.
         /// </summary>
         public TNumberRangeAdminViewEnum(DataSetAdmin dataSet, bool forUpdate)
@@ -243,11 +243,15 @@ namespace RenviLix.Transport.Admin
 
             /// <summary>
             /// Every column is read through its typed getter without a null test, so a DBNull
-            /// column throws here. m_DataRowId becomes Guid.Empty, which marks the entry as new.
+            /// column throws here. With forUpdate the entry is bound to its row through DataRowStore;
+            /// without it m_DataRowId is Guid.Empty, which marks the entry as new.
             /// </summary>
             public virtual void Init(DataSetAdmin.NumberRangeAdminViewRow dataRow, bool forUpdate)
             {
-                m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_PortNumberRangeID = dataRow.PortNumberRangeID;
                 m_PortID = dataRow.PortID;
                 m_NumberType = dataRow.NumberType;

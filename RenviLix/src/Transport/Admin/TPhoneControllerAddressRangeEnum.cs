@@ -266,9 +266,11 @@ namespace RenviLix.Transport.Admin
             ///</summary>
             public virtual void Init(DataSetAdmin.PhoneControllerAddressRangeRow dataRow, bool forUpdate)
             {
-                    // Always unbound after Init, whatever forUpdate is; forUpdate is accepted but
-                    // not used here.
-                    this.m_DataRowId = System.Guid.Empty;
+                    // With forUpdate the entry is bound to its row through DataRowStore; else unbound.
+                    if (forUpdate)
+                        this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                    else
+                        this.m_DataRowId = System.Guid.Empty;
                     this.m_PhoneControllerAddressRangeID = dataRow.PhoneControllerAddressRangeID;
                     this.m_PhoneControllerID = dataRow.PhoneControllerID;
                     this.m_BeginAddress = dataRow.BeginAddress;

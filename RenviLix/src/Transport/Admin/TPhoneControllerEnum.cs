@@ -256,9 +256,11 @@ namespace RenviLix.Transport.Admin
             ///</summary>
             public virtual void Init(DataSetAdmin.PhoneControllerRow dataRow, bool forUpdate)
             {
-                    // The cache key is reset, so an entry built from a row is not bound to it;
-                    // binding has to be set by other code.
-                    this.m_DataRowId = System.Guid.Empty;
+                    // With forUpdate the entry is bound to its row through DataRowStore; else unbound.
+                    if (forUpdate)
+                        this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                    else
+                        this.m_DataRowId = System.Guid.Empty;
                     this.m_PhoneControllerID = dataRow.PhoneControllerID;
                     this.m_Period = dataRow.Period;
                     this.m_RescanInterval = dataRow.RescanInterval;

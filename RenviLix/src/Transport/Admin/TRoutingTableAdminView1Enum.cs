@@ -293,12 +293,15 @@ namespace RenviLix.Transport.Admin
 			}
 
 			/// <summary>
-			/// m_DataRowId is always reset to Guid.Empty, so a freshly read entry counts as new in
-			/// UpdateDataSet unless the id is set somewhere else. forUpdate is never read here.
+			/// With forUpdate the entry is bound to its row through DataRowStore; without it
+			/// m_DataRowId is Guid.Empty, so the entry counts as new in UpdateDataSet.
 			/// </summary>
 			public virtual void Init(DataSetAdmin.RoutingTableAdminView1Row dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				this.m_RoutedNumbersEntryID = dataRow.RoutedNumbersEntryID;
 				this.m_GrantAccess = dataRow.GrantAccess;
 				this.m_NumberFilter = dataRow.NumberFilter;

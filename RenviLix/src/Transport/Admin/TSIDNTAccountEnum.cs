@@ -161,12 +161,15 @@ namespace RenviLix.Transport.Admin
 			}
 
 			/// <summary>
-			/// The id is reset to Guid.Empty, so the entry is treated as new until something else
-			/// binds it. forUpdate is never read.
+			/// With forUpdate the entry is bound to its row through DataRowStore; without it the
+			/// id is Guid.Empty, so the entry is treated as new.
 			/// </summary>
 			public virtual void Init(DataSetIppbxServer.SIDNTAccountsRow dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				this.m_NTAccount = dataRow.NTAccount;
 				this.m_Name_Is_Null = dataRow.IsNameNull();
 				if (!dataRow.IsNameNull())

@@ -250,7 +250,10 @@ namespace RenviLix.Transport.Admin
 		// ------------------------------------------------------------------------------
 		public virtual void Init(DataSetIppbxServer.SignalRelationsRow dataRow, bool forUpdate)
 		{
-			this.m_DataRowId = Guid.Empty;
+			if (forUpdate)
+				this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+			else
+				this.m_DataRowId = Guid.Empty;
 			this.m_SigRelID = dataRow.SigRelID;
 			this.m_UserId_Is_Null = dataRow.IsUserIdNull();
 			if ( !dataRow.IsUserIdNull()) this.m_UserId = dataRow.UserId;

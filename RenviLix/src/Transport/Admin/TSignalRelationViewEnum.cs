@@ -272,9 +272,12 @@ namespace RenviLix.Transport.Admin
 			/// <param name="forUpdate">True for update entry, false for read only copy.</param>
 			public virtual void Init(DataSetAdmin.SignalRelationViewRow dataRow, bool forUpdate)
 			{
-				// Every entry built from a row starts unbound. UpdateDataSet therefore treats it
-				// as a new row unless the id is assigned later.
-				m_DataRowId = Guid.Empty;
+				// An update entry is bound to its row; a read only copy starts unbound, and
+				// UpdateDataSet treats it as a new row.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				this.m_Type = dataRow.Type;
 				this.m_RelatedUserId_Is_Null = dataRow.IsRelatedUserIdNull();
 				// Reading a null column through the typed accessor throws. When the column is

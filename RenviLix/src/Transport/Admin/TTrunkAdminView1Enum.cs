@@ -330,7 +330,10 @@ namespace RenviLix.Transport.Admin
 			public virtual void Init(DataSetAdmin.TrunkAdminView1Row dataRow, bool forUpdate)
 			{
 				//Identify Data ROW
-				this.m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = System.Guid.Empty;
 
 				/*Copy DataRow to Data Object*/
 				this.m_PortID = dataRow.PortID;

@@ -186,9 +186,12 @@ namespace RenviLix.Transport.Admin
 
 			public virtual void Init(DataAdmin.UsedSubstitutionNumbersRow dataRow, bool forUpdate)
 			{
-				// Entries built here start unbound (empty id), so UpdateDataSet adds them as new
-				// rows; forUpdate is not read in this method.
-				m_DataRowId = Guid.Empty;
+				// With forUpdate the entry is bound to its row through DataRowStore; else it
+				// starts unbound (empty id), and UpdateDataSet adds it as a new row.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				m_UserID_Is_Null = dataRow.IsUserIDNull();
 				if	(dataRow.IsUserIDNull()==false)
 				{

@@ -365,7 +365,10 @@ namespace RenviLix.Transport.Admin {
             }
 
             public virtual void Init(LanvaNex.Datamanager.DataSetAdmin.UserAdminView1Row dataRow, bool forUpdate) {
-                m_DataRowId = Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
                 m_UserID = dataRow.UserID;
                 m_Name = dataRow.Name;
                 m_Location = dataRow.Location;

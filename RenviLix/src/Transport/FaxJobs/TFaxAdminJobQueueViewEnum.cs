@@ -245,13 +245,16 @@ namespace RenviLix.Transport.FaxJobs
             }
 
         /// <summary>
-        /// forUpdate is not read and m_DataRowId is always set to Guid.Empty, so an entry built
-        /// here is never bound; UpdateDataSet will treat it as new and add it, and GetBoundDataRow
-        /// and Delete need the Guid to be set some other way first.
+        /// With forUpdate the entry is bound to its row through DataRowStore, which
+        /// GetBoundDataRow and Delete need; without it m_DataRowId is Guid.Empty, and
+        /// UpdateDataSet treats the entry as new and adds it.
         /// </summary>
         public virtual void Init(DataSetFaxServer.FaxAdminJobQueueViewRow dataRow, bool forUpdate)
             {
-            m_DataRowId = System.Guid.Empty;
+            if (forUpdate)
+                m_DataRowId = DataRowStore.Instance.Add(dataRow);
+            else
+                m_DataRowId = System.Guid.Empty;
             // JobID, Status, StatusString, DestinationType and Destination are read without a null
             // check; when one of these columns holds DBNull, the typed row accessor throws.
             m_JobID = dataRow.JobID;

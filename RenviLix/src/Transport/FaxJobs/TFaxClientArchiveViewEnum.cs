@@ -161,9 +161,12 @@ namespace RenviLix.Transport.FaxJobs
 
 			public virtual void Init(DataSetFaxServer.FaxClientArchiveViewRow dataRow, bool forUpdate)
 			{
-				// The row id is cleared, so an entry built from a row counts as unbound until an
-				// id is assigned.
-				this.m_DataRowId = Guid.Empty;
+				// With forUpdate the entry is bound to its row through DataRowStore; else it
+				// counts as unbound until an id is assigned.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				this.m_JobID = dataRow.JobID;
 				// Nullable m_SendReceiveTime
 

@@ -207,9 +207,12 @@ namespace RenviLix.Transport.FaxJobs
 
 			public virtual void Init(DataSetFaxServer.FaxClientInboxViewRow dataRow, bool forUpdate)
 			{
-				// The row id is cleared, so a freshly built entry is treated as new by
-				// UpdateDataSet until an id is assigned.
-				this.m_DataRowId = Guid.Empty;
+				// With forUpdate the entry is bound to its row through DataRowStore; else it
+				// is treated as new by UpdateDataSet until an id is assigned.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				this.m_JobID = dataRow.JobID;
 				// Nullable m_Description
 

@@ -248,9 +248,12 @@ namespace RenviLix.Transport.FaxJobs {
 				  DataSetFaxServer.FaxClientOutboxViewRow dataRow, 
 			    bool forUpdate
 				) {  
-			    // An entry built from a row starts unbound; m_DataRowId stays empty unless set
-			    // later, so UpdateDataSet treats it as a new row.
-			    m_DataRowId = Guid.Empty;
+			    // With forUpdate the entry is bound to its row through DataRowStore; else
+			    // m_DataRowId stays empty unless set later, and UpdateDataSet treats it as a new row.
+			    if (forUpdate)
+			    	m_DataRowId = DataRowStore.Instance.Add(dataRow);
+			    else
+			    	m_DataRowId = Guid.Empty;
 
 				  //-------------------
 

@@ -208,9 +208,12 @@ namespace RenviLix.Transport.FaxJobs
 			/// <param name="forUpdate">should be set to true if this data will be beeing updated later on otherwise set it to false.</param>
 			public virtual void Init(DataSetFaxServer.FaxJobStatusRow dataRow, bool forUpdate)
 			{
-				// The row itself carries no store id, so the entry starts unbound until the caller
-				// assigns it.
-				this.m_DataRowId = Guid.Empty; // Needs to be filled in from the DataRowStore
+				// With forUpdate the entry is bound to its row through DataRowStore; else it
+				// starts unbound until the caller assigns it.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				// Only ChannelID is null-checked; the typed getters for the other columns are read
 				// directly, and the *_Is_Null flags for JobID, Status and StatusString are never
 				// set here, so they stay false.

@@ -59,13 +59,16 @@ namespace RenviLix.Transport.FaxJobs
       }
 
       /// <summary>
-      /// m_DataRowId is reset to Guid.Empty, so a freshly built entry counts as new. Only
-      /// ScheduledTime, CallingNumber and CalledNumber are checked for null. The forUpdate flag is
-      /// not read.
+      /// With forUpdate the entry is bound to its row through DataRowStore; without it
+      /// m_DataRowId is Guid.Empty, so the entry counts as new. Only ScheduledTime,
+      /// CallingNumber and CalledNumber are checked for null.
       /// </summary>
       public virtual void Init(LanvaNex.Datamanager.DataSetFaxServer.FaxServerQueueViewRow dataRow, bool forUpdate)
       {
-        m_DataRowId = Guid.Empty;
+        if (forUpdate)
+          m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+        else
+          m_DataRowId = Guid.Empty;
         m_JobID = dataRow.JobID;
         m_Status = dataRow.Status;
         m_ScheduledTime_Is_Null = dataRow.IsScheduledTimeNull();

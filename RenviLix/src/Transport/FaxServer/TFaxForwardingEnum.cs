@@ -209,12 +209,16 @@ namespace RenviLix.Transport.FaxServer
             }
 
             /// <summary>
-            /// m_DataRowId is always Guid.Empty here, whatever forUpdate is. The _Is_Null flags for
+            /// With forUpdate the entry is bound to its row through DataRowStore, else m_DataRowId
+            /// is Guid.Empty. The _Is_Null flags for
             /// FaxForwardingID, UserID and Type are not filled.
             /// </summary>
             public virtual void Init(DataSetUser.FaxForwardingRow dataRow, bool forUpdate)
             {
-                m_DataRowId = Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
                 m_FaxForwardingID = dataRow.FaxForwardingID;
                 m_UserID = dataRow.UserID;
                 m_Type = dataRow.Type;

@@ -52,12 +52,15 @@ namespace RenviLix.Transport.FaxServerConfig
                 Init(dataRow, true);
             }
             /// <summary>
-            /// m_DataRowId is always reset to Guid.Empty here, so UpdateDataSet treats this entry
-            /// as a new row unless the id is assigned afterwards. forUpdate is not read.
+            /// With forUpdate the entry is bound to its row through DataRowStore; without it
+            /// m_DataRowId is Guid.Empty, so UpdateDataSet treats the entry as a new row.
             /// </summary>
             public virtual void Init(DataSetFaxServer.FaxChannelStatusRow dataRow, bool forUpdate)
             {
-				m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 				m_ChannelID = dataRow.ChannelID;
 				m_Status = dataRow.Status;
 				m_StatusString = dataRow.StatusString;

@@ -253,9 +253,12 @@ namespace RenviLix.Transport.Files
 
             public virtual void Init(DataSetFiles.FileListRow dataRow, bool forUpdate)
             {
-                // The row id is always empty here, whatever forUpdate says. An entry built from a
-                // row is therefore added as a new row by UpdateDataSet.
-                this.m_DataRowId = Guid.Empty;
+                // With forUpdate the entry is bound to its row through DataRowStore; else the
+                // row id is empty, and UpdateDataSet adds the entry as a new row.
+                if (forUpdate)
+                    this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = Guid.Empty;
         
                 this.m_FileID = dataRow.FileID;
                 this.m_Name = dataRow.Name;

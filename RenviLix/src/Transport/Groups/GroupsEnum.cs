@@ -334,17 +334,20 @@ namespace RenviLix.Transport.Groups
 		}
 
 		/// <summary>
-		/// This method is used to initialize the object's variables. The Identifier is set to an empty Guid.
+		/// This method is used to initialize the object's variables. With forUpdate the row is registered in DataRowStore, else the Identifier is set to an empty Guid.
 		/// </summary>
 		/// <param name="dataRow">Specify the source DataRow.</param>
 		/// <param name="forUpdate">Specifies that any changes to the object instance should be added to the 
 		/// supplied dataset.</param>
 		public virtual void Init(LanvaNex.Datamanager.DataSetUser.PublicNumbersWithOwnersViewRow dataRow, bool forUpdate)
 		{
-			// This Init never registers the row in DataRowStore, whatever forUpdate says, so an
-			// entry built here always has an empty m_DataRowId. UpdateDataSet then takes it down
-			// the AddToDataSet path.
-			this.m_DataRowId = System.Guid.Empty;
+			// With forUpdate the row is registered in DataRowStore and the entry bound to it;
+			// else m_DataRowId is empty, and UpdateDataSet takes the entry down the
+			// AddToDataSet path.
+			if (forUpdate)
+				this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+			else
+				this.m_DataRowId = System.Guid.Empty;
 
 			this.m_PublicNumber = dataRow.PublicNumber;
 
