@@ -145,6 +145,20 @@ namespace RenviLix.Tests
             Assert.Equal(Assert.Single(ds.Groups).GroupID, number.GroupID);
         }
 
+        [Fact]
+        public void ANewObleRoPinEntryIsStoredForItsUser()
+        {
+            var sent = new RenviLix.Transport.PhoneClient.TUserObleRoPINMACListEnum
+            {
+                UserObleRoPINMACListEntries = new[] { new RenviLix.Transport.PhoneClient.TUserObleRoPINMACListEnum.TUserObleRoPINMACListEntry { m_UserID = 12, m_ObleRoPin = "4711", m_AutoLoginPhone_Is_Null = true } },
+                UserObleRoPINMACListDeletedEntries = new RenviLix.Transport.PhoneClient.TUserObleRoPINMACListEnum.TUserObleRoPINMACListEntry[0]
+            };
+            var ds = new DataSetPhoneClient();
+            OverTheWire(sent).UpdateDataSet(ref ds);
+
+            Assert.Equal(12, Assert.Single(ds.UserObleRoPINMACList).UserID);
+        }
+
         /// <summary>
         /// An enum a read operation builds from its rows (forUpdate by default), sent to the client and
         /// back: each entry writes into the row it came from, and Delete removes that row.
@@ -172,6 +186,37 @@ namespace RenviLix.Tests
         [InlineData(typeof(RenviLix.Transport.FaxServerConfig.TFaxChannelStatusEnum))]
         [InlineData(typeof(RenviLix.Transport.Files.TFileListEnum))]
         [InlineData(typeof(TPublicNumbersWithOwnersViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TConnectedSiteEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TEnabledCRMRuleEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TInternalNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TLcrRateEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TLocationEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TMatchingRoutedNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TNamesByNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TNumberMappingEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TNumberOwnerListEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TNumberProfileEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortBundleLineOutNumReplEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortBundleParameterEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortPublicNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortSelectionEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TProviderProfileEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TRedialItemEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TSyncPortsViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TUserEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TUserNTAccountEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortNumberRangeEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPortParameterEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TParallelCallEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TMobileIdentificationNumberEnum))]
+        [InlineData(typeof(RenviLix.Transport.IppbxServer.TPublicAccessPrefixEnum))]
+        [InlineData(typeof(RenviLix.Transport.Admin.TLcrRateEnum))]
+        [InlineData(typeof(RenviLix.Transport.PhoneClient.TUserEnum))]
+        [InlineData(typeof(RenviLix.Transport.PhoneClient.TPhoneClientViewEnum))]
+        [InlineData(typeof(RenviLix.Transport.PhoneClient.TRedialItemEnum))]
+        [InlineData(typeof(RenviLix.Transport.PhoneClient.TUserObleRoPINMACListEnum))]
+        [InlineData(typeof(RenviLix.Transport.PhoneClient.TUserPhoneCallbackRequestEnum))]
         public void AnEnumReadForUpdateGoesBackIntoItsOwnRows(Type enumType)
         {
             MethodInfo update = enumType.GetMethod("UpdateDataSet");

@@ -76,8 +76,14 @@ namespace LanvaNex.Datamanager {
                 this.columnEndDayLightSavingTime = base.Columns["EndDayLightSavingTime"];
                 this.columnbWindowsLoginAllowed = base.Columns["bWindowsLoginAllowed"];
                 this.columnRIEnabled = base.Columns["RIEnabled"];
+                this.columnRIServername = base.Columns["RIServername"];
+                this.columnRIUsername = base.Columns["RIUsername"];
+                this.columnRIPassword = base.Columns["RIPassword"];
+                this.columnRIFolder = base.Columns["RIFolder"];
+                this.columnRIUseSSL = base.Columns["RIUseSSL"];
                 this.columnRIUsePIN = base.Columns["RIUsePIN"];
                 this.columnRIPIN = base.Columns["RIPIN"];
+                this.columnRIUseFromAddress = base.Columns["RIUseFromAddress"];
                 this.columnEnableParallelCalls = base.Columns["EnableParallelCalls"];
                 this.columnMobileExtensionEnabled = base.Columns["MobileExtensionEnabled"];
                 this.columnNumberMobilePhone = base.Columns["NumberMobilePhone"];

@@ -618,9 +618,8 @@ namespace RenviLix.Transport.Admin
 			public virtual void Init(
 				DataSetIppbxServer.LcrRatesRow dataRow)
 			{
-				// The id stays empty until the proxy registers the row, so an unregistered entry
-				// is treated as new by UpdateDataSet.
-				this.m_DataRowId = Guid.Empty; //We have no way to know until it is updated
+				// The entry is bound to its row through DataRowStore, so UpdateDataSet writes into it.
+				this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
 				// RateId and Enabled are read without null checks, so the _Is_Null flags stay
 				// false.
 				this.m_RateId = dataRow.RateId;

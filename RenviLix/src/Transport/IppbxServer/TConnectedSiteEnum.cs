@@ -37,7 +37,7 @@ namespace RenviLix.Transport.IppbxServer
 		}
 		
 		/// <summary>
-		/// Passes forUpdate as true, though Init here never uses that value.
+		/// Passes forUpdate as true, so each entry is bound to its row.
 		/// </summary>
 		public TConnectedSiteEnum(DataSetSyncManager dataSet) : this(dataSet, true)
 		{
@@ -207,12 +207,15 @@ namespace RenviLix.Transport.IppbxServer
 			}
 			
 			/// <summary>
-			/// m_DataRowId is always set to Guid.Empty here whatever forUpdate says, so the row is
-			/// not put into DataRowStore.
+			/// With forUpdate the row is put into DataRowStore and the entry keeps its id; without it
+			/// the id is Guid.Empty.
 			/// </summary>
 			public virtual void Init(DataSetSyncManager.ConnectedSitesRow dataRow, bool forUpdate)
 			{
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				
 				m_ConnectedIpPbxID = dataRow.ConnectedIpPbxID;
 				// Typed-row getters throw when the column holds DBNull, so the nullable realm and

@@ -210,17 +210,17 @@ namespace RenviLix.Transport.IppbxServer
             /// [/Summary]
             public virtual void Init(DataSetUserView.EnabledCRMRulesRow dataRow)
             {
-                // forUpdate is accepted but never read in Init, so both overloads produce the same
-                // entry.
                 Init(dataRow, true);
             }
 
             public virtual void Init(DataSetUserView.EnabledCRMRulesRow dataRow, bool forUpdate)
             {
-                // Init always leaves the entry unbound. Unless m_DataRowId is set elsewhere,
-                // UpdateDataSet treats the entry as new and adds a copy of the row instead of
-                // editing it.
-                m_DataRowId = System.Guid.Empty;
+                // With forUpdate the entry is bound to its row, so UpdateDataSet edits that row;
+                // without it the entry is treated as new.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_EntryID = dataRow.EntryID;
                 m_UserID = dataRow.UserID;
                 m_RuleName = dataRow.RuleName;

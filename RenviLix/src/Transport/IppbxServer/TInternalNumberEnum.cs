@@ -232,9 +232,12 @@ namespace RenviLix.Transport.IppbxServer
 
             public virtual void Init(DataSetUserView.InternalNumbersRow dataRow, bool forUpdate)
             {
-                // The entry starts unbound. Unless a caller sets m_DataRowId, UpdateDataSet
-                // inserts it as a new row.
-                m_DataRowId = System.Guid.Empty;
+                // With forUpdate the entry is bound to its row; without it UpdateDataSet inserts
+                // it as a new row.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_InternalNumberID = dataRow.InternalNumberID;
                 m_Number = dataRow.Number;
                 m_Hide = dataRow.Hide;

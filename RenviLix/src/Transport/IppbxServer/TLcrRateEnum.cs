@@ -173,8 +173,8 @@ namespace RenviLix.Transport.IppbxServer
             /// [/Summary]
             public virtual void Init(DataSetIppbxServer.LcrRatesRow dataRow)
             {
-                // The entry always starts unbound, so UpdateDataSet would insert it as a new row.
-                m_DataRowId = System.Guid.Empty;
+                // The entry is bound to its row through DataRowStore, so UpdateDataSet writes into it.
+                m_DataRowId = DataRowStore.Instance.Add(dataRow);
                 m_RateId = dataRow.RateId;
                 m_Enabled = dataRow.Enabled;
             }

@@ -365,7 +365,10 @@ namespace RenviLix.Transport.IppbxServer
 			public virtual void Init(DataSetLocations.LocationsRow dataRow, bool forUpdate)
 			{
 				// Populate immediate instance data.
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 
 				m_LocationID = dataRow.LocationID;
 			

@@ -81,7 +81,7 @@ namespace RenviLix.Transport.IppbxServer
 			{
 			}
 			/// <summary>
-			/// Same as passing forUpdate true; the flag is not read by Init.
+			/// Same as passing forUpdate true.
 			/// </summary>
 			public TMatchingRoutedNumberEntry(DataSetIppbxServer.MatchingRoutedNumbersRow dataRow)
 			{
@@ -96,12 +96,15 @@ namespace RenviLix.Transport.IppbxServer
 				Init(dataRow,true);
 			}
 			/// <summary>
-			/// Always leaves m_DataRowId empty, so an entry built here is treated as new unless the
-			/// id is set afterwards.
+			/// With forUpdate the entry is bound to its row through DataRowStore; without it
+			/// m_DataRowId is empty and the entry is treated as new.
 			/// </summary>
 			public virtual void Init(DataSetIppbxServer.MatchingRoutedNumbersRow dataRow, bool forUpdate)
 			{
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				m_RoutingAccessGranted = dataRow.RoutingAccessGranted;
 				m_Priority = dataRow.Priority;
 				m_NoFurtherRetries = dataRow.NoFurtherRetries;

@@ -53,12 +53,16 @@ namespace RenviLix.Transport.IppbxServer
 				Init(dataRow,true);
 			}
 			/// <summary>
-			/// m_DataRowId is always reset to empty here. EntryID, UserID and MIN are read without
-			/// null checks, so a DBNull column throws from the typed accessor.
+			/// With forUpdate the entry is bound to its row; without it m_DataRowId is empty. EntryID,
+			/// UserID and MIN are read without null checks, so a DBNull column throws from the typed
+			/// accessor.
 			/// </summary>
 			public virtual void Init(DataSetUserView.MobileIdentificationNumbersRow dataRow, bool forUpdate)
 			{
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				m_EntryID = dataRow.EntryID;
 				m_UserID = dataRow.UserID;
 				m_MIN = dataRow.MIN;

@@ -187,12 +187,15 @@ namespace RenviLix.Transport.IppbxServer
             }
 
             /// <summary>
-            /// Init always sets m_DataRowId to Guid.Empty, and forUpdate is never read. m_Name is
+            /// With forUpdate the entry is bound to its row; without it m_DataRowId is Guid.Empty. m_Name is
             /// left untouched when the column is null.
             /// </summary>
             public virtual void Init(DataSetIppbxServer.NamesByNumberRow dataRow, bool forUpdate)
             {
-                m_DataRowId = Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
                     m_Name_Is_Null = dataRow.IsNameNull();
                     if (!dataRow.IsNameNull()) m_Name = dataRow.Name;
             }

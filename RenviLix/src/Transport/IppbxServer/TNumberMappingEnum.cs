@@ -183,12 +183,15 @@ namespace RenviLix.Transport.IppbxServer
             }
 
             /// <summary>
-            /// Copies the three columns directly, with no null checks. m_DataRowId is always reset
-            /// to Guid.Empty, and forUpdate is not read.
+            /// Copies the three columns directly, with no null checks. With forUpdate the entry is
+            /// bound to its row; without it m_DataRowId is Guid.Empty.
             /// </summary>
             public virtual void Init(DataSetIppbxServer.NumberMappingRow dataRow, bool forUpdate)
             {
-                m_DataRowId = Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
                         m_InternalNumberID = dataRow.InternalNumberID;
                         m_InternalNumber = dataRow.InternalNumber;
                         m_PublicNumber = dataRow.PublicNumber;

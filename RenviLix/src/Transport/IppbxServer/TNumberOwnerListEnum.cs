@@ -127,9 +127,12 @@ namespace RenviLix.Transport.IppbxServer
     		///<param name="dataRow">bound data row</param>
     		public virtual void Init(DataSetIppbxServer.NumberOwnerListRow dataRow, bool forUpdate)
     		{
-    			// Entries built here always start unbound, so UpdateDataSet treats them as new
-    			// rows unless m_DataRowId is set afterwards.
-    			this.m_DataRowId = System.Guid.Empty;
+    			// With forUpdate the entry is bound to its row; without it UpdateDataSet treats
+    			// it as a new row.
+    			if (forUpdate)
+    				this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+    			else
+    				this.m_DataRowId = System.Guid.Empty;
     			// The flag is copied first and the value is read only when the column is not null,
     			// because typed row getters throw on DBNull.
     			this.m_MatchType_Is_Null = dataRow.IsMatchTypeNull();

@@ -88,7 +88,10 @@ namespace RenviLix.Transport.IppbxServer
     		{
     			// Columns are read directly without null checks, so a DBNull in any column makes
     			// the typed getter throw.
-    			this.m_DataRowId = System.Guid.Empty;
+    			if (forUpdate)
+    				this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+    			else
+    				this.m_DataRowId = System.Guid.Empty;
     			// NumberProfileID is copied out but never written back by CreateDataRow or
     			// ExecuteChanges.
     			this.m_NumberProfileID = dataRow.NumberProfileID;

@@ -45,8 +45,7 @@ namespace RenviLix.Transport.IppbxServer
           }
 
            /// <summary>
-           /// forUpdate is passed to each entry, but the entry's Init does not read it, so both
-           /// overloads build the same entries.
+           /// forUpdate is passed to each entry, which binds to its row when it is true.
            /// </summary>
            public TParallelCallEnum(LanvaNex.Datamanager.DataSetUserView dataSet, bool forUpdate)
 
@@ -184,8 +183,8 @@ namespace RenviLix.Transport.IppbxServer
         #region ** public attributes **
 
                 /// <summary>
-                /// Key into DataRowStore for the row this entry is bound to. Init always sets it to
-                /// Guid.Empty, so entries built from rows count as new until a key is assigned.
+                /// Key into DataRowStore for the row this entry is bound to. Init sets it with forUpdate,
+                /// else to Guid.Empty, so the entry counts as new.
                 /// </summary>
                 [DataMember]
                 public System.Guid m_DataRowId;
@@ -239,7 +238,10 @@ namespace RenviLix.Transport.IppbxServer
                 /// </summary>
                 public virtual void Init(LanvaNex.Datamanager.DataSetUserView.ParallelCallsRow dataRow, bool forUpdate)
                 {
-                    this.m_DataRowId = Guid.Empty;
+                    if (forUpdate)
+                        this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                    else
+                        this.m_DataRowId = Guid.Empty;
                     this.m_EntryID = dataRow.EntryID;
                     this.m_UserID = dataRow.UserID;
                     this.m_Number = dataRow.Number;

@@ -181,13 +181,16 @@ namespace RenviLix.Transport.IppbxServer
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortBundleLineOutNumReplsRow dataRow) { Init(dataRow, true); }
 
             /// <summary>
-            /// m_DataRowId is always reset to Guid.Empty here. An entry built from a row is
-            /// therefore treated as new by UpdateDataSet unless its id is set afterwards. The
+            /// With forUpdate the entry is bound to its row; without it m_DataRowId is Guid.Empty and
+            /// UpdateDataSet treats the entry as new. The
             /// _Is_Null flags are left false for every field.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortBundleLineOutNumReplsRow dataRow, bool forUpdate) 
             { 
-                m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_EntryID = dataRow.EntryID;
                 m_PortBundleID = dataRow.PortBundleID;
                 m_Number = dataRow.Number;

@@ -200,15 +200,18 @@ namespace RenviLix.Transport.IppbxServer
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortBundleParametersRow dataRow) { Init(dataRow, true); }
 
             /// <summary>
-            /// m_DataRowId is always reset to Guid.Empty, so UpdateDataSet adds an entry built here
-            /// as a new row unless the id is set later. For each nullable column the flag is taken
+            /// With forUpdate the entry is bound to its row; without it m_DataRowId is Guid.Empty and
+            /// UpdateDataSet adds the entry as a new row. For each nullable column the flag is taken
             /// from the row and the value is read only when it is not null, because reading a null
             /// typed column throws. For example, a null ValueInt leaves m_ValueInt at 0 with
             /// m_ValueInt_Is_Null true.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortBundleParametersRow dataRow, bool forUpdate) 
             { 
-                m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_EntryID = dataRow.EntryID;
                 m_PortBundleID = dataRow.PortBundleID;
                 m_Name = dataRow.Name;

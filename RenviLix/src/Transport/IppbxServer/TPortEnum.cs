@@ -448,9 +448,12 @@ namespace RenviLix.Transport.IppbxServer
 
             public virtual void Init(DataSetIppbxServer.PortRow dataRow, bool forUpdate)
             {
-                // Rows read here are not registered in DataRowStore, so the entry starts unbound
-                // and UpdateDataSet will treat it as a new row to insert.
-                m_DataRowId = Guid.Empty;
+                // With forUpdate the row is registered in DataRowStore and the entry is bound to it;
+                // without it UpdateDataSet treats the entry as a new row to insert.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
 
                 m_PortID = dataRow.PortID;
                 m_PortBundleID = dataRow.PortBundleID;

@@ -39,9 +39,11 @@ namespace RenviLix.Transport.IppbxServer
 
 			public virtual void Init(DataSetIppbxServer.PortPublicNumbersRow dataRow, bool forUpdate)
 			{
-				// The id is reset here, so an entry built from a row is unbound until something
-				// sets m_DataRowId.
-				m_DataRowId = Guid.Empty;
+				// With forUpdate the entry is bound to its row; without it the id is empty.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 
 				// HidePublic, PublicNumber, InternalNumber, HideInternal and PortID are copied
 				// without null checks, and their _Is_Null flags stay false.

@@ -41,8 +41,11 @@ namespace RenviLix.Transport.IppbxServer
 
 			public virtual void Init(DataSetIppbxServer.PortSelectionRow dataRow, bool forUpdate)
 			{
-				// Reset to empty, so the entry counts as new until a row id is assigned to it.
-				m_DataRowId = Guid.Empty;
+				// Bound to its row with forUpdate; else empty, so the entry counts as new.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 
 				m_Number_Is_Null = dataRow.IsNumberNull();
 				if ( ! dataRow.IsNumberNull() )

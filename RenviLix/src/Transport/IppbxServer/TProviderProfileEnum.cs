@@ -219,12 +219,15 @@ namespace RenviLix.Transport.IppbxServer
             }
 
             /// <summary>
-            /// forUpdate and the _Is_Null flags are not read or set here. The row id is reset to
-            /// empty, so a new entry is treated as unbound until something else sets the id.
+            /// The _Is_Null flags are not read or set here. With forUpdate the entry is bound to its
+            /// row; without it the row id is empty and the entry is treated as unbound.
             /// </summary>
             public virtual void Init(DataSetIppbxServer.ProviderProfilesRow dataRow, bool forUpdate)
             {
-                this.m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = System.Guid.Empty;
                 this.m_ProviderProfileID = dataRow.ProviderProfileID;
                 this.m_ProviderID = dataRow.ProviderID;
                 this.m_ProviderName = dataRow.ProviderName;

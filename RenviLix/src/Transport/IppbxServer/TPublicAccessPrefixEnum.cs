@@ -197,12 +197,15 @@ namespace RenviLix.Transport.IppbxServer
             }
 
             /// <summary>
-            /// forUpdate and the _Is_Null flags are not used here. The row id stays empty until set
-            /// elsewhere.
+            /// The _Is_Null flags are not used here. With forUpdate the entry is bound to its row;
+            /// without it the row id is empty.
             /// </summary>
             public virtual void Init(DataSetLocations.PublicAccessPrefixRow dataRow, bool forUpdate)
             {
-                this.m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = System.Guid.Empty;
                 this.m_PublicAccessPrefixID = dataRow.PublicAccessPrefixID;
                 this.m_Prefix = dataRow.Prefix;
                 this.m_LocationID = dataRow.LocationID;

@@ -229,13 +229,16 @@ namespace RenviLix.Transport.IppbxServer
 			}
 
 			/// <summary>
-			/// forUpdate is not read here. m_DataRowId is reset to empty, so a fresh entry counts
-			/// as new until a row id is set on it.
+			/// With forUpdate the entry is bound to its row; without it m_DataRowId is empty and the
+			/// entry counts as new.
 			/// </summary>
 			public virtual void Init(DataSetUser.RedialItemsRow dataRow, bool forUpdate)
 			{
 
-				m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 
 				// Id, UserID and DateTime are copied without null checks, so their null flags stay
 				// false; a null value in the row throws here.

@@ -227,13 +227,16 @@ namespace RenviLix.Transport.IppbxServer
 			}
 
 			/// <summary>
-			/// forUpdate is not read here. All fields are copied without null checks, so a null
+			/// With forUpdate the entry is bound to its row. All fields are copied without null checks, so a null
 			/// column throws and every null flag stays false.
 			/// </summary>
 			public virtual void Init(DataSetSyncManager.SyncPortsViewRow dataRow, bool forUpdate)
 			{
 
-				m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 
 				m_PortID = dataRow.PortID;
 				m_ConnectedIpPbxID = dataRow.ConnectedIpPbxID;

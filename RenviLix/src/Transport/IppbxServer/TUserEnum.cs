@@ -118,9 +118,8 @@ namespace RenviLix.Transport.IppbxServer
 			int i = 0;
 
 			for(i = 0; i < UsersEntries.Length; i++) {
-				// Guid.Empty is the marker for "not yet bound". Init always resets it to
-				// Guid.Empty, so an entry built from a row counts as new until something else
-				// assigns an id.
+				// Guid.Empty is the marker for "not yet bound"; Init binds an entry built from a
+				// row for update.
 				if(UsersEntries[i].m_DataRowId.Equals(Guid.Empty))
 					UsersEntries[i].AddToDataSet(ref ds);
 				else
@@ -820,7 +819,10 @@ namespace RenviLix.Transport.IppbxServer
 			public virtual void Init(DataSetUserView.UsersRow dataRow, bool forUpdate)
 			{
 				//Database
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 				// UserID and Name are read without a null check, so the source row must have both
 				// set.
 				m_UserID = dataRow.UserID;

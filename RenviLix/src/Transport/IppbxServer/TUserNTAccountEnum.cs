@@ -173,9 +173,12 @@ namespace RenviLix.Transport.IppbxServer
 
 			public virtual void Init(DataSetIppbxServer.UserNTAccountsRow dataRow, bool forUpdate)
 	    {
-				// This entry never registers its row in DataRowStore, so the id stays empty for
-				// every forUpdate value, and UpdateDataSet always adds it again as a new row.
-				this.m_DataRowId = Guid.Empty;
+				// With forUpdate the row is registered in DataRowStore and the entry is bound to
+				// it; without it UpdateDataSet adds the entry as a new row.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				m_UserID = dataRow.UserID;
 				m_NTAccount = dataRow.NTAccount;
 				m_EntryID = dataRow.EntryID;

@@ -255,10 +255,12 @@ namespace RenviLix.Transport.IppbxServer
 
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortNumberRangesRow dataRow, bool forUpdate)
             {
-                // The row id is always left empty here. If an entry built by this method is passed
-                // back to UpdateDataSet, it is treated as new and added, not matched to its source
-                // row.
-                m_DataRowId = System.Guid.Empty;
+                // With forUpdate the entry is bound to its source row; without it the row id is
+                // empty and UpdateDataSet adds the entry as new.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_PortNumberRangeID = dataRow.PortNumberRangeID;
                 m_PortID = dataRow.PortID;
                 m_NumberType = dataRow.NumberType;
@@ -731,10 +733,12 @@ namespace RenviLix.Transport.IppbxServer
 
             public virtual void Init(LanvaNex.Datamanager.DataSetIppbxServer.PortParametersRow dataRow, bool forUpdate)
             {
-                // The row id is always left empty here. If an entry built by this method is passed
-                // back to UpdateDataSet, it is treated as new and added, not matched to its source
-                // row.
-                m_DataRowId = System.Guid.Empty;
+                // With forUpdate the entry is bound to its source row; without it the row id is
+                // empty and UpdateDataSet adds the entry as new.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_EntryID = dataRow.EntryID;
                 m_PortID = dataRow.PortID;
                 m_Name = dataRow.Name;

@@ -220,14 +220,17 @@ namespace RenviLix.Transport.PhoneClient
 			}
 		
 			/// <summary>
-			/// Copies a stored row into the entry. m_DataRowId is reset to Guid.Empty, so
-			/// UpdateDataSet treats the entry as new unless an id is set later. forUpdate is
-			/// accepted but unused. Only ObleRoPin and AutoLoginPhone get their null flags filled
-			/// in. The string fields stay null when the column is null.
+			/// Copies a stored row into the entry. With forUpdate the entry is bound to the row;
+			/// without it m_DataRowId is Guid.Empty and UpdateDataSet treats the entry as new. Only
+			/// ObleRoPin and AutoLoginPhone get their null flags filled in. The string fields stay
+			/// null when the column is null.
 			/// </summary>
 			public virtual void Init(DataSetPhoneClient.UserObleRoPINMACListRow dataRow, bool forUpdate)
 			{
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 		
 				m_UserID = dataRow.UserID;
 		
@@ -248,14 +251,15 @@ namespace RenviLix.Transport.PhoneClient
 			}
 		
 			/// <summary>
-			/// Builds a detached row from the entry. UserID is not copied, so the new row keeps the
-			/// table's default for it. Nothing is added to the table; AddToDataSet does that.
+			/// Builds a detached row from the entry, for the entry's user. Nothing is added to the
+			/// table; AddToDataSet does that.
 			/// </summary>
 			public virtual DataSetPhoneClient.UserObleRoPINMACListRow CreateDataRow(DataSetPhoneClient.UserObleRoPINMACListDataTable dataTable)
 			{
 				DataSetPhoneClient.UserObleRoPINMACListRow dataRow;
 				dataRow = dataTable.NewUserObleRoPINMACListRow();
 		
+				dataRow.UserID = m_UserID;
 				if (m_ObleRoPin_Is_Null)
 					dataRow.SetObleRoPinNull();
 				else
@@ -620,13 +624,16 @@ namespace RenviLix.Transport.PhoneClient
 			}
 		
 			/// <summary>
-			/// Copies a stored row into the entry with m_DataRowId reset to Guid.Empty. Null flags
-			/// are set only for CalledNumber and CalledName. The other columns are read directly,
-			/// so the row must hold values for them.
+			/// Copies a stored row into the entry, bound to it with forUpdate (else m_DataRowId is
+			/// Guid.Empty). Null flags are set only for CalledNumber and CalledName. The other
+			/// columns are read directly, so the row must hold values for them.
 			/// </summary>
 			public virtual void Init(DataSetPhoneCalls.UserPhoneCallbackRequestsRow dataRow, bool forUpdate)
 			{
-				m_DataRowId = Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = Guid.Empty;
 		
 				m_IpPbxPhoneCallID = dataRow.IpPbxPhoneCallID;
 		

@@ -129,9 +129,8 @@ namespace RenviLix.Transport.PhoneClient
 
       for (i = 0; i < this.PhoneClientViewEntries.Length; i++)
       {
-        // Guid.Empty marks an entry that has no stored row yet. Init always resets m_DataRowId to
-        // Guid.Empty, so an entry built from a row counts as new unless a non-empty id is set on
-        // it before this call.
+        // Guid.Empty marks an entry that has no stored row yet; Init binds an entry built from a
+        // row for update.
         if (this.PhoneClientViewEntries[i].m_DataRowId.Equals(Guid.Empty))
         {
           // Creates a fresh row in ds and adds it to the table. The row enters the Added state.
@@ -675,7 +674,7 @@ namespace RenviLix.Transport.PhoneClient
       }
       
       /// <summary>
-      /// Delegates to Init. In the code shown, forUpdate does not change which fields are copied.
+      /// Delegates to Init. forUpdate binds the entry to its row and does not change which fields are copied.
       /// </summary>
       public TPhoneClientViewEntry(LanvaNex.Datamanager.DataSetPhoneClient.PhoneClientViewRow dataRow, bool forUpdate)
       {
@@ -689,17 +688,20 @@ namespace RenviLix.Transport.PhoneClient
       }
       
       /// <summary>
-      /// Copies every column of dataRow into the fields and leaves the entry unbound by setting
-      /// m_DataRowId to Guid.Empty. For a nullable column the flag is always set, but the value
+      /// Copies every column of dataRow into the fields; with forUpdate the entry is bound to the
+      /// row, else m_DataRowId is Guid.Empty. For a nullable column the flag is always set, but the value
       /// field is only assigned when the column is not null. If Init is called again on an already
       /// populated entry, a column that is now null keeps the stale value from the earlier call.
       /// Readers must therefore check the flag and not the value.
       /// </summary>
       public virtual void Init(LanvaNex.Datamanager.DataSetPhoneClient.PhoneClientViewRow dataRow, bool forUpdate)
       {
-        // Resetting the id makes UpdateDataSet treat this entry as new unless a caller binds it
-        // afterwards.
-        this.m_DataRowId = Guid.Empty;
+        // With forUpdate the entry is bound to its row; without it UpdateDataSet treats the entry
+        // as new.
+        if (forUpdate)
+          this.m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+        else
+          this.m_DataRowId = Guid.Empty;
         // No null check here. If UserID is DBNull, the typed getter throws StrongTypingException.
         this.m_UserID = dataRow.UserID;
         this.m_Name = dataRow.Name;

@@ -26,7 +26,7 @@ namespace RenviLix.Transport.PhoneClient
     }
 
     /// <summary>
-    /// forUpdate defaults to true; Init takes the flag but does not read it.
+    /// forUpdate defaults to true, so each entry is bound to its row.
     /// </summary>
     public TRedialItemEnum(DataSetUser dataSet) : this(dataSet, true) {}
     public TRedialItemEnum(DataSetUser dataSet, bool forUpdate)
@@ -79,8 +79,7 @@ namespace RenviLix.Transport.PhoneClient
       for (int i=0; i<RedialItemsEntries.Length; i++)
       {
         // An empty m_DataRowId marks an entry that has no row yet and must be inserted; Init
-        // always leaves the id empty, so entries built from rows take this branch unless the id is
-        // set later.
+        // binds an entry built from a row for update, so that one takes the other branch.
         if (RedialItemsEntries[i].m_DataRowId.Equals(Guid.Empty))
           RedialItemsEntries[i].AddToDataSet(ref ds);
         else
@@ -178,7 +177,10 @@ namespace RenviLix.Transport.PhoneClient
 
       public virtual void Init(DataSetUser.RedialItemsRow dataRow, bool forUpdate)
       {
-        m_DataRowId = Guid.Empty;
+        if (forUpdate)
+          m_DataRowId = DataRowStore.Instance.Add(dataRow);
+        else
+          m_DataRowId = Guid.Empty;
         // m_Id, m_UserID and m_DateTime are copied without a null check, and their _Is_Null flags
         // are left false.
         m_Id = dataRow.Id;

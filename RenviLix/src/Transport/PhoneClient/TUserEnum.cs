@@ -454,14 +454,16 @@ namespace RenviLix.Transport.PhoneClient {
             }
             
             /// <summary>
-            /// Copies one row's columns into this entry and resets m_DataRowId to Guid.Empty. For
+            /// Copies one row's columns into this entry; with forUpdate it is bound to the row, else
+            /// m_DataRowId is Guid.Empty. For
             /// each nullable column the flag is set first, and the value is read only when the
             /// column is not null. Reading a typed DataSet property on a null column throws.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetPhoneClient.UsersRow dataRow, bool forUpdate) {
-                // The entry starts out unbound. Any binding to a stored row has to be set after
-                // Init.
-                this.m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    this.m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = System.Guid.Empty;
                 this.m_bDefaultFwd_Is_Null = dataRow.IsbDefaultFwdNull();
                 if ((dataRow.IsbDefaultFwdNull() != true)) {
                     this.m_bDefaultFwd = dataRow.bDefaultFwd;
