@@ -408,9 +408,8 @@ namespace IpPbx.Client.ViewModel
                 Trace.Error(ex);
             }
 
-            // Without a configuration, all flags and texts keep their defaults. The toggle
-            // handlers check for null, but the number, voicemail and delay handlers use the
-            // configuration directly.
+            // Without a configuration, all flags and texts keep their defaults, and the handlers
+            // return without a change.
             if (this.ForwardingConfiguration == null)
             {
                 Trace.Info("Forwarding Configuration is null --> could not read config");
@@ -498,6 +497,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToNumberBusy(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             // Returns false when the parameter is not a ContextMenu or the dialog was not
             // confirmed with a valid number. The dialog view model is dropped either way, so the
             // next click builds a fresh one.
@@ -534,6 +538,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToNumberNoReply(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             if (!this.HandleForwardToNumberViewModel(param, this.lastNumberNoReply))
             {
                 this.forwardToNumberViewModel = null;
@@ -563,6 +572,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToNumberUnconditional(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             if (!this.HandleForwardToNumberViewModel(param, this.lastNumberUnconditional))
             {
                 this.forwardToNumberViewModel = null;
@@ -592,6 +606,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToVoiceMailBusy(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             // Switching to voicemail leaves lastNumberBusy untouched, so the number dialog still
             // offers the previously used number.
             this.ForwardingConfiguration.Busy.State = ForwardingState.ToVoiceMail;
@@ -615,6 +634,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToVoiceMailNoReply(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             this.ForwardingConfiguration.NoReply.State = ForwardingState.ToVoiceMail;
             this.ForwardingConfiguration.NoReply.Number = "voicemail";
             this.IsForwardToVoiceMailNoReplyVisible = false;
@@ -636,6 +660,11 @@ namespace IpPbx.Client.ViewModel
         /// <param name="param">The position of the corresponding UI element.</param>
         public void OnForwardToVoiceMailUnconditional(object param)
         {
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             this.ForwardingConfiguration.Unconditional.State = ForwardingState.ToVoiceMail;
             this.ForwardingConfiguration.Unconditional.Number = "voicemail";
             this.IsForwardToVoiceMailUnconditionalVisible = false;
@@ -838,6 +867,11 @@ namespace IpPbx.Client.ViewModel
         private void OnDelay()
         {
             Trace.Info(string.Empty);
+            if (this.ForwardingConfiguration == null)
+            {
+                return;
+            }
+
             // Unlike the number dialog, the delay dialog is placed at the mouse cursor, read in
             // screen pixels through Windows Forms.
             var mousePosition = System.Windows.Forms.Control.MousePosition;

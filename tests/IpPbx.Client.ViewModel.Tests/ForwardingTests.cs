@@ -142,6 +142,24 @@ namespace IpPbx.Client.ViewModel.Tests
             Assert.Equal(stored, Stored.NoReply.Timeout);
             Assert.Equal(stored, forwarding.DelayIfNoReply);
         }
+
+        /// <summary>The first read fails (the server has no configuration): the handlers change nothing and show no dialog.</summary>
+        [Fact]
+        public void Handlers_WithoutAConfiguration_DoNothing()
+        {
+            var managers = new Managers();
+            var proxy = host.Proxy;
+            host.Server.Documents.Remove("forwardingconfiguration");
+            var forwarding = new ForwardingViewModel(managers, proxy, managers);
+            forwarding.InitializeForwardingConfiguration();
+
+            forwarding.OnDelayCommand.Execute(null);
+            forwarding.OnForwardToNumberBusyCommand.Execute(new ContextMenu());
+            forwarding.OnForwardToVoiceMailNoReplyCommand.Execute(null);
+
+            Assert.Empty(managers.Log);
+            Assert.False(host.Server.Documents.ContainsKey("forwardingconfiguration"));
+        }
     }
 
     [Collection("Host")]

@@ -89,6 +89,20 @@ namespace BLOBInterchange.Tests
             Assert.Equal(us.m_LatestCallbackRequestTimeStamp, back.m_LatestCallbackRequestTimeStamp);
         }
 
+        [Fact]
+        public void PhoneSettingsCopyHasItsOwnKeys()
+        {
+            var phone = new CPhoneSettings();
+            phone.SetProgKeyNumber(2);
+            phone.m_ProgKeySettings[0].ItspKeyCode = 5;
+
+            var copy = new CPhoneSettings(phone);
+            copy.m_ProgKeySettings[0].ItspKeyCode = 9;
+
+            Assert.Equal(2, copy.m_ProgKeySettings.Length);
+            Assert.Equal(5, phone.m_ProgKeySettings[0].ItspKeyCode);
+        }
+
         [Theory]
         [InlineData("size")]
         [InlineData("short")]

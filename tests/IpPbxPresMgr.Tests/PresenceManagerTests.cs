@@ -197,6 +197,21 @@ namespace IpPbxPresMgr.Tests
 
         const int EUnsubscribeReasonShutdown = (int)PresentityManagement.EUnsubscribeReason.Shutdown;
 
+        /// <summary>A queued unsubscribe action ends a callback-on-busy subscription; an ActiveInternal state that reaches it later is dropped.</summary>
+        [Fact]
+        public void UnsubscribeAction_EndsTheSubscription()
+        {
+            var context = PresentityManagement.PresenceManager.GetPresentitiyManager().GetPresentityContext(Guid.Empty, 2);
+            var watcher = new StandInSubscription();
+            var subscription = context.EnqueueSubscribe(watcher, 3600, new QualilifiedEntityID(0, 1, QualilifiedEntityType.User), true);
+
+            context.PresentitiySiteManager.AddAction(new PresentityManagement.ActionItems.UnSubscribeAction(context, subscription));
+            Assert.True(Wait.Until(() => watcher.UnSubscribed));
+
+            subscription.Notify(RichUserState.ActiveInternal);
+            Assert.DoesNotContain((int)RichUserState.ActiveInternal, watcher.Notified);
+        }
+
         [Fact]
         public void SubscriptionWithoutSignalRelation_IsRefused()
         {

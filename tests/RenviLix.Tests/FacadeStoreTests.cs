@@ -75,6 +75,25 @@ namespace RenviLix.Tests
             }
         }
 
+        /// <summary>A phone client user's logged-in devices are listed by their ids, their MAC addresses.</summary>
+        [Fact]
+        public void CurrentUserDevicesAreListedByTheirIds()
+        {
+            RenviLix.Server.Devices.DeviceListManager.AddUserDevice("alice-phone", new IpPbxCDSSharedServiceLib.PresMgr.DataContracts.TUserDevice { m_iUserID = 7, m_sMacAddress = "00:15:5d:0a:0b:0c", m_sVersion = "13.1" });
+            try
+            {
+                using (IHostedFacade phoneClient = FacadeCaller.Host(typeof(CPhoneClientFacadeImpl)))
+                {
+                    FacadeCaller.SignIn(FacadeCaller.User("alice", 7, BuildInRoles.User));
+                    Assert.Equal(new[] { "00:15:5d:0a:0b:0c" }, phoneClient.Invoke("GetCurrentUserDevices", FacadeCaller.ClientVersion));
+                }
+            }
+            finally
+            {
+                RenviLix.Server.Devices.DeviceListManager.RemoveUserDevice(7, "alice-phone");
+            }
+        }
+
         [Theory]
         [InlineData(BuildInRoles.UpnpAdmin, "GetPBXPhonebook", "A%", false)]
         [InlineData(BuildInRoles.UpnpAdmin, "GetSchemaVersion", null, null, null)]

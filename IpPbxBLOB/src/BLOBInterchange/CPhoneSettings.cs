@@ -34,8 +34,8 @@ namespace IpPbxBLOB
     }
 
       /// <summary>
-      /// The contrast values are copied as well. The array assignment leaves the two objects sharing
-      /// one array, so resizing or changing elements through one of them affects the other.
+      /// The contrast values are copied as well. Each programmable key is copied into a new array, so
+      /// the two objects share no key.
       /// </summary>
       public bool op_Assign(CPhoneSettings objother)
       {
@@ -64,7 +64,8 @@ namespace IpPbxBLOB
             // true. The format string has no placeholder, so the exception message does not appear
             // in the output.
             m_ProgKeySettings = new CProgKeySetting[objother.m_ProgKeySettings.Length];
-            m_ProgKeySettings = objother.m_ProgKeySettings;
+            for (int i = 0; i < m_ProgKeySettings.Length; i++)
+              m_ProgKeySettings[i] = new CProgKeySetting(objother.m_ProgKeySettings[i]);
           }
           catch (Exception ex)
           {

@@ -146,9 +146,8 @@ namespace IpPbxPresMgr.PresentityManagement
       // Re-entered by base.Notify; Monitor locks are reentrant, so this does not deadlock.
       lock (m_Sync)
       {
-        // Reads m_PresentityContext before the validity check in the base class. After Unsubscribe
-        // has nulled the context, an ActiveInternal status reaching here would throw.
-        if (status == IpPbxCDSSharedServiceLib.CommonModules.RichUserState.ActiveInternal
+        // Unsubscribe nulls the context under this lock, so it is read only while valid.
+        if (m_bValid && status == IpPbxCDSSharedServiceLib.CommonModules.RichUserState.ActiveInternal
           && m_PresentityContext.LastUserStatusInclAlerting == IpPbxCDSSharedServiceLib.CommonModules.RichUserState.Alerting)
         {
           ClassTrace.TraceInfo("Notify", "SubscriptionOnBusy modify status to ActiveInternal because user status is Alerting");

@@ -174,9 +174,12 @@ namespace RenviLix.Transport
 			
 			public virtual void Init(DataSetPhoneClient.NarrowUserListRow dataRow, bool forUpdate) 
 				{
-				// The id is always Guid.Empty, whatever forUpdate is. Entries built here are never
-				// bound, so UpdateDataSet adds them as new rows.
-				this.m_DataRowId = Guid.Empty;
+				// With forUpdate the entry is bound to its row; without it the id is Guid.Empty and
+				// UpdateDataSet adds the entry as a new row.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 // Name, Locked and FaxType are read without null checks. The generated row accessors throw if
 // those columns are DBNull.
 this.m_UserID = dataRow.UserID;

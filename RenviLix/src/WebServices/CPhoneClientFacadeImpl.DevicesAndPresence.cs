@@ -171,9 +171,9 @@ namespace RenviLix.WebServices
 				var listDevices = new List<string>(devices.Length);
 				for (int i = 0; i < devices.Length; i ++)
 				{
-					// The result holds this field of each device, in the order the device list
-					// returns them.
-					listDevices.Add(devices[i].m_sVersion);
+					// The result holds each device's id, its MAC address, in the order the device
+					// list returns them.
+					listDevices.Add(devices[i].m_sMacAddress);
 				}
  
                // With no logged-in devices, the result is an empty array.

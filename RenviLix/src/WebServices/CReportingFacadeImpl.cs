@@ -213,9 +213,7 @@ namespace RenviLix.WebServices
 
                 DMReportLicensing dmReportLicensing = new DMReportLicensing();
                 DataSetReportLicensing ds = new DataSetReportLicensing();
-                // The data set is filled with resellers, not clients, so TClientEnum is built from
-                // reseller data.
-                dmReportLicensing.fillDataSetWithAllResellers(ds);
+                dmReportLicensing.fillDataSetWithAllClients(ds);
 
                 return new TClientEnum(ds);
             }

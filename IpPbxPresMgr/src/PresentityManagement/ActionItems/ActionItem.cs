@@ -150,8 +150,8 @@ namespace IpPbxPresMgr.PresentityManagement.ActionItems
 
     internal override void PerformAction()
     {
-      // Calls SubscribeSync, the same method SubscribeAction uses.
-      m_PresentityContext.SubscribeSync(m_Subscription);
+      // Unsubscribe queues the removal from the context, as a client's unsubscribe does.
+      m_Subscription.Unsubscribe(EUnsubscribeReason.Unknown);
     }
   }
 

@@ -19,7 +19,7 @@ namespace RenviLix.Transport.PhoneClient
 		{
 		}
 		/// <summary>
-		/// forUpdate is passed to each entry, but Init does not use its value.
+		/// forUpdate is passed to each entry, so each entry is bound to its row.
 		/// </summary>
 		public TUserNumberMappingViewEnum(DataSetPhoneClient dataSet) : this(dataSet, true)
 		{
@@ -171,9 +171,12 @@ namespace RenviLix.Transport.PhoneClient
 			///<param name="dataRow">The instance of the <see cref="DataSetPhoneClient.UserNumberMappingViewRow"/> to use</param>	
 			public virtual void Init(DataSetPhoneClient.UserNumberMappingViewRow dataRow, bool forUpdate)
 			{
-				// The row id is always reset to Guid.Empty here, so an entry built from a row is
-				// treated as new by UpdateDataSet and added again rather than bound to that row.
-				m_DataRowId = System.Guid.Empty;
+				// With forUpdate the row is put into DataRowStore and the entry keeps its id; without
+				// it the id is Guid.Empty and UpdateDataSet treats the entry as new.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 				// GroupNumber, Name and InternalNumber are read without a null check, so a DBNull
 				// in one of these columns throws here.
 				m_GroupNumber = dataRow.GroupNumber;

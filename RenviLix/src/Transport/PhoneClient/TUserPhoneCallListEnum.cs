@@ -226,7 +226,10 @@ namespace RenviLix.Transport.PhoneClient {
             /// default and only the _Is_Null flag carries the state.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetPhoneCalls.UserPhoneCallListRow dataRow, bool forUpdate) {
-                this.m_DataRowId = new global::System.Guid();
+                if (forUpdate)
+                    this.m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = new global::System.Guid();
                 this.m_IpPbxPhoneCallID = dataRow.IpPbxPhoneCallID;
                 this.m_UserID = dataRow.UserID;
                 this.m_CallingNumber_Is_Null = dataRow.IsCallingNumberNull();

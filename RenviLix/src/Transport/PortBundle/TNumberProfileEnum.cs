@@ -233,9 +233,11 @@ namespace RenviLix.Transport.PortBundle
 			/// 
 			public virtual void Init(DataSetIppbxServer.NumberProfilesRow dataRow, bool forUpdate)
 			{
-				// The forUpdate flag is ignored; rows are never registered in DataRowStore, so
-				// entries stay unbound.
-				this.m_DataRowId = Guid.Empty;
+				// With forUpdate the row is registered in DataRowStore, so the entry is bound to it.
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = Guid.Empty;
 				this.m_NumberProfileID = dataRow.NumberProfileID;
 				this.m_ProfileID = dataRow.ProfileID;
 				this.m_ProfileName = dataRow.ProfileName;

@@ -28,8 +28,8 @@ namespace RenviLix.Transport.PortManager {
 			
 			for( int i=0; i<dataSet.LocationPAP.Rows.Count; i++)
 			{
-				// Every entry starts unbound (m_DataRowId is Guid.Empty), so UpdateDataSet adds it
-				// as a new row unless an id is set afterwards.
+				// With forUpdate each entry is bound to its row; otherwise UpdateDataSet adds it as a
+				// new row.
 				this.objectList.Add(new TLocationPAPEntry(( (LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow)(dataSet.LocationPAP.Rows[i])), forUpdate));
 			}
 			this.LocationPAPEntries = new TLocationPAPEntry[objectList.Count];
@@ -154,12 +154,15 @@ namespace RenviLix.Transport.PortManager {
 				this.Init(dataRow, true);
 			}
 			/// <summary>
-			/// forUpdate is ignored. PublicAccessPrefixID and PortBundleID are copied from the row
+			/// With forUpdate the entry is bound to its row. PublicAccessPrefixID and PortBundleID are copied from the row
 			/// even though CreateDataRow and ExecuteChanges never write them back.
 			/// </summary>
 			public virtual void Init(LanvaNex.Datamanager.DataSetPortManager.LocationPAPRow dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = System.Guid.Empty;
 				this.m_PublicAccessPrefixID = dataRow.PublicAccessPrefixID;
 				this.m_Prefix = dataRow.Prefix;
 				this.m_LocationID = dataRow.LocationID;

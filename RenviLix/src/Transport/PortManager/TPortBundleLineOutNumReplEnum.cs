@@ -244,9 +244,12 @@ namespace RenviLix.Transport.PortManager
             public virtual void Init(DataSetPortManager.PortBundleLineOutNumReplsRow dataRow, bool forUpdate)
             {
 
-                // Init always clears the row id, so an entry built here is not bound to a stored
-                // row, and UpdateDataSet would treat it as new.
-                m_DataRowId = Guid.Empty;
+                // With forUpdate the entry is bound to its row; without it the id is empty and
+                // UpdateDataSet would treat it as new.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
 
                 // Reading a typed column that holds DBNull throws, so every column copied here
                 // must be non-null in the row.

@@ -267,9 +267,12 @@ namespace RenviLix.Transport.PortManager
             public virtual void Init(DataSetPortManager.PortBundleParametersRow dataRow, bool forUpdate)
             {
 
-                // The row id is always cleared, so an entry built here is unbound and is added as
-                // a new row by UpdateDataSet.
-                m_DataRowId = Guid.Empty;
+                // With forUpdate the entry is bound to its row; without it the id is empty and
+                // UpdateDataSet adds the entry as a new row.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
 
                 // EntryID, PortBundleID, Name and ValueType are read without null checks, so a
                 // DBNull in any of them throws.

@@ -343,13 +343,16 @@ namespace RenviLix.Transport.PortManager
 			}
 
 			/// <summary>
-			/// Copies the row's columns and child rows into this entry. m_DataRowId is always reset
-			/// to Guid.Empty here, so an entry built by this method counts as new in UpdateDataSet
-			/// until something binds it to a stored row.
+			/// Copies the row's columns and child rows into this entry. With forUpdate the entry is
+			/// bound to its row; without it m_DataRowId is Guid.Empty and the entry counts as new in
+			/// UpdateDataSet.
 			/// </summary>
 			public virtual void Init(DataSetPortManager.PortRow dataRow,bool forUpdate)
 			{
-				m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 				m_PortID = dataRow.PortID;
 				m_PortBundleID = dataRow.PortBundleID;
 				m_Name = dataRow.Name;

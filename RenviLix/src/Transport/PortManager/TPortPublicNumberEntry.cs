@@ -342,9 +342,12 @@ namespace RenviLix.Transport.PortManager
 				DataSetPortManager.PortPublicNumbersRow dataRow,
 				bool forUpdate)
 			{
-				// Init always clears the binding, so an entry built from a row starts out unbound
-				// and is added as a new row by UpdateDataSet unless m_DataRowId is set afterwards.
-				m_DataRowId = System.Guid.Empty;
+				// With forUpdate the entry is bound to its row; without it the entry is unbound
+				// and is added as a new row by UpdateDataSet.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 
 				m_PublicNumber = dataRow.PublicNumber;
 				m_HidePublic = dataRow.HidePublic;

@@ -322,9 +322,11 @@ namespace RenviLix.Transport.PortManager
 				DataSetIppbxServer.ProviderProfilesRow dataRow,
 				bool forUpdate)
 			{
-				// The binding is cleared on every Init, so an entry built from a row is unbound
-				// until m_DataRowId is set.
-				m_DataRowId = System.Guid.Empty;
+				// With forUpdate the entry is bound to its row; without it the entry is unbound.
+				if (forUpdate)
+					m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					m_DataRowId = System.Guid.Empty;
 
 				// The columns are read without null checks and the _Is_Null flags are not set
 				// here, so every column read must hold a value.

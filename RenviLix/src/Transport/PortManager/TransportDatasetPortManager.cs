@@ -207,9 +207,12 @@ namespace RenviLix.Transport.PortManager
 		
 		public virtual void Init( DataSetPortManager.PortNumberRangesRow dataRow, bool forUpdate )
 		{
-			// The entry always starts unbound, so UpdateDataSet treats it as new unless
-			// m_DataRowId is set afterwards.
-			m_DataRowId = Guid.Empty;
+			// With forUpdate the entry is bound to its row; without it UpdateDataSet treats it as
+			// new.
+			if (forUpdate)
+				m_DataRowId = DataRowStore.Instance.Add(dataRow);
+			else
+				m_DataRowId = Guid.Empty;
 			m_PortNumberRangeID = dataRow.PortNumberRangeID;
 			m_PortID = dataRow.PortID;
 			m_NumberType = dataRow.NumberType;
@@ -546,9 +549,12 @@ namespace RenviLix.Transport.PortManager
 		
 		public virtual void Init( DataSetPortManager.PortParametersRow dataRow, bool forUpdate )
 		{
-			// The entry starts unbound, so UpdateDataSet adds it as a new row unless m_DataRowId
-			// is set later.
-			m_DataRowId = Guid.Empty;
+			// With forUpdate the entry is bound to its row; without it UpdateDataSet adds it as
+			// a new row.
+			if (forUpdate)
+				m_DataRowId = DataRowStore.Instance.Add(dataRow);
+			else
+				m_DataRowId = Guid.Empty;
 			m_EntryID = dataRow.EntryID;
 			m_PortID = dataRow.PortID;
 			m_Name = dataRow.Name;

@@ -241,14 +241,17 @@ namespace RenviLix.Transport.Reporting
             }
 
             /// <summary>
-            /// forUpdate is not read in this method; it is only accepted. Columns with no null
+            /// With forUpdate the entry is bound to its row in DataRowStore. Columns with no null
             /// check are read directly, so a DBNull in them makes the typed accessor throw. The two
             /// send dates are copied only when they are not null, and otherwise keep
             /// default(DateTime) with the flag set to true.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetReportLicensing.ReportDocRow dataRow, bool forUpdate)
             {
-                this.m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = System.Guid.Empty;
                 this.m_ReportDocID = dataRow.ReportDocID;
                 this.m_ReportID = dataRow.ReportID;
                 this.m_Status = dataRow.Status;

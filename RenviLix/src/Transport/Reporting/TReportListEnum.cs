@@ -247,12 +247,16 @@ namespace RenviLix.Transport.Reporting
             }
 
             /// <summary>
-            /// forUpdate is passed on only to the child enum. The *_Is_Null flags are read back
+            /// With forUpdate the entry is bound to its row, and the flag is passed on to the child
+            /// enum. The *_Is_Null flags are read back
             /// only for ReversalDate. Other nullable columns would throw in their typed accessors.
             /// </summary>
             public virtual void Init(LanvaNex.Datamanager.DataSetReportLicensing.ReportListRow dataRow, bool forUpdate)
             {
-                this.m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    this.m_DataRowId = System.Guid.Empty;
                 this.m_ReportID = dataRow.ReportID;
                 this.m_Status = dataRow.Status;
                 this.m_ReportType = dataRow.ReportType;

@@ -29,9 +29,8 @@ namespace RenviLix.Transport.Reporting {
 			
 			for( int i=0; i<dataSet.Reseller.Rows.Count; i++)
 			{
-				// Every entry built here starts with m_DataRowId set to Guid.Empty by Init, so
-				// UpdateDataSet later treats it as a new row unless a bound id is assigned
-				// afterwards.
+				// With forUpdate Init binds each entry to its row; otherwise UpdateDataSet later
+				// treats it as a new row.
 				this.objectList.Add(new TResellerEntry(( (LanvaNex.Datamanager.DataSetReportLicensing.ResellerRow)(dataSet.Reseller.Rows[i])), forUpdate));
 			}
 			this.ResellerEntries = new TResellerEntry[this.objectList.Count];
@@ -181,12 +180,15 @@ namespace RenviLix.Transport.Reporting {
 				this.Init(dataRow, true);
 			}
 			/// <summary>
-			/// forUpdate is accepted but not read; the copy is the same either way. The _Is_Null
+			/// With forUpdate the entry is bound to its row; the copy is the same either way. The _Is_Null
 			/// flags are left false.
 			/// </summary>
 			public virtual void Init(LanvaNex.Datamanager.DataSetReportLicensing.ResellerRow dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = System.Guid.Empty;
 				this.m_ResellerID = dataRow.ResellerID;
 				this.m_Name = dataRow.Name;
 				this.m_EMail = dataRow.EMail;

@@ -218,7 +218,10 @@ namespace RenviLix.Transport.UserPhoneBook
 			/// </summary>
 			public virtual void Init(DataSetPhoneClient.PBXPhoneBookRow dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = System.Guid.Empty;
 				this.m_UserID = dataRow.UserID;
 				this.m_Name = dataRow.Name;
 				this.m_Number_Is_Null = dataRow.IsNumberNull();

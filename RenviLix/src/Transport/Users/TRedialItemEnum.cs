@@ -107,7 +107,10 @@ namespace RenviLix.Transport.Users
             }
 		public virtual void Init(LanvaNex.Datamanager.DataSetUser.RedialItemsRow dataRow, bool forUpdate)
             {
-                m_DataRowId = System.Guid.Empty;
+                if (forUpdate)
+                    m_DataRowId = LanvaNex.Datamanager.DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = System.Guid.Empty;
                 m_Id = dataRow.Id;
                 m_UserID = dataRow.UserID;
                 // Each nullable column carries a separate _Is_Null flag, because int and DateTime

@@ -301,7 +301,10 @@ namespace RenviLix.Transport.Users
 			
 			public virtual void Init(DataSetPhoneCalls.UserPhoneCallListRow dataRow, bool forUpdate)
 			{
-				this.m_DataRowId = System.Guid.Empty;
+				if (forUpdate)
+					this.m_DataRowId = DataRowStore.Instance.Add(dataRow);
+				else
+					this.m_DataRowId = System.Guid.Empty;
 				// IpPbxPhoneCallID, UserID, State, DateTime and Viewed are read without a null
 				// test; reading a NULL from a typed row throws StrongTypingException.
 				this.m_IpPbxPhoneCallID = dataRow.IpPbxPhoneCallID;

@@ -23,7 +23,7 @@ namespace RenviLix.Transport.Users
 		}
 
 		/// <summary>
-		/// forUpdate defaults to true. Init accepts the flag but does not read it.
+		/// forUpdate defaults to true, so Init binds each entry to its row.
 		/// </summary>
 		public TUserPhoneCallbackRequestEnum(DataSetPhoneCalls dataSet) : this(dataSet, true)
 		{
@@ -183,9 +183,12 @@ namespace RenviLix.Transport.Users
 
             public virtual void Init(DataSetPhoneCalls.UserPhoneCallbackRequestsRow dataRow, bool forUpdate)
             {
-                // Always resets to Guid.Empty, so an entry built from a row counts as new in
-                // UpdateDataSet and is added again instead of being matched to its source row.
-                m_DataRowId = Guid.Empty;
+                // With forUpdate the entry is bound to its source row; without it the id is
+                // Guid.Empty and the entry counts as new in UpdateDataSet.
+                if (forUpdate)
+                    m_DataRowId = DataRowStore.Instance.Add(dataRow);
+                else
+                    m_DataRowId = Guid.Empty;
                 // The ID, user, state, called user and time columns are copied without a null
                 // check. Only CalledNumber and CalledName record their null flags, so the other
                 // _Is_Null members stay false here.

@@ -82,8 +82,7 @@ namespace RenviLix.Transport.Users
 		for(l_Ctr = 0; l_Ctr < InternalNumbersWithOwnersViewEntries.Length; l_Ctr++)
 		{
 			// An empty m_DataRowId means the entry has no bound row, so a new row is added.
-			// Entries built by the constructors of this class always start with Guid.Empty and
-			// take this branch.
+			// Entries built by the constructors of this class without forUpdate take this branch.
 			if(InternalNumbersWithOwnersViewEntries[l_Ctr].m_DataRowId.Equals(Guid.Empty))
 			{
 				InternalNumbersWithOwnersViewEntries[l_Ctr].AddToDataSet(ref ds);
@@ -201,9 +200,11 @@ namespace RenviLix.Transport.Users
 
     public virtual void Init(DataSetUser.InternalNumbersWithOwnersViewRow dataRow, bool forUpdate)
     {
-      // The key is cleared, so an entry built from a row starts unbound, whatever the value of
-      // forUpdate.
-      m_DataRowId = Guid.Empty;
+      // With forUpdate the entry is bound to its row; without it the key is empty.
+      if (forUpdate)
+        m_DataRowId = DataRowStore.Instance.Add(dataRow);
+      else
+        m_DataRowId = Guid.Empty;
                 m_InternalNumberID = dataRow.InternalNumberID;
                 m_Number = dataRow.Number;
                 m_Hide = dataRow.Hide;
@@ -550,7 +551,10 @@ namespace RenviLix.Transport.Users
 
     public virtual void Init(DataSetUser.PublicNumbersWithOwnersViewRow dataRow, bool forUpdate)
     {
-      m_DataRowId = Guid.Empty;
+      if (forUpdate)
+        m_DataRowId = DataRowStore.Instance.Add(dataRow);
+      else
+        m_DataRowId = Guid.Empty;
                 m_PublicNumber = dataRow.PublicNumber;
                 m_PublicNumberID = dataRow.PublicNumberID;
                 m_PublicHide = dataRow.PublicHide;
